@@ -1,0 +1,123 @@
+using System;
+using SipPhone.App.Interfaces;
+using SipPhone.VippieII.Common;
+using System.Windows.Forms;
+using System.Management;
+using SipPhone.Common.Logger;
+
+namespace DorveNex
+{
+    partial class MainForm
+    {
+        /// <summary>
+        /// Records which page is showing from the control just added to the right panel. Checks run
+        /// in order and each match overwrites activeViewPage, so a later match wins and an
+        /// unmatched control leaves it unchanged.
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void pnlRight_ControlAdded(object b, ControlEventArgs c)
+        {
+            SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlRight_ControlAdded(object, ControlEventArgs): called");
+            Control tmpctrl = c.Control;
+
+            // ========== PAGE CONTACTS ==========
+            if (this.npcContacts != null)
+            {
+                // Controls are compared by reference, so only the exact instance the page holds
+                // matches.
+                if (tmpctrl == this.npcContacts.Ed)
+                {
+                    activeViewPage = EnumAppViewPage.eavpContactsEdit;
+                }
+                else
+                {
+                    if (tmpctrl == this.npcContacts.Vi)
+                    {
+                        activeViewPage = EnumAppViewPage.eavpContactsView;
+                    }
+                }
+            }
+
+
+            // ========== PAGE CHAT ==========
+            // chat page
+            if (this.theChatPage != null)
+            {
+                if (tmpctrl == this.theChatPage.Ed)
+                {
+                    activeViewPage = EnumAppViewPage.eavpChatEdit;
+                }
+                else
+                {
+                    if (tmpctrl == this.theChatPage.Vi)
+                    {
+                        activeViewPage = EnumAppViewPage.eavpChatView;
+                    }
+                }
+            }
+
+            // ========== PAGE HISTORY ==========
+            if (this.myHistoryEngine != null)
+            {
+                if (tmpctrl == this.myHistoryEngine.Ed)
+                {
+                    activeViewPage = EnumAppViewPage.eavpHistoryEdit;
+                }
+                else
+                {
+                    if (tmpctrl == this.myHistoryEngine.Vi)
+                    {
+                        activeViewPage = EnumAppViewPage.eavpHistoryView;
+                    }
+                }
+            }
+
+            // ================ PAGE VOICEMAIL ==========
+            if (this.myVoicemailEngine != null)
+            {
+                if (tmpctrl == this.myVoicemailEngine.Ed)
+                {
+                    activeViewPage = EnumAppViewPage.eavpVoicemailEdit;
+                }
+                else
+                {
+                    if (tmpctrl == this.myVoicemailEngine.Vi)
+                    {
+                        activeViewPage = EnumAppViewPage.eavpVoicemailView;
+                    }
+                }
+            }
+
+
+            // Ganz andere Pages....
+            if (tmpctrl == this.pnlCall)
+            {
+                // The call and add-contact panels are tested last, so they override any page match
+                // above.
+                activeViewPage = EnumAppViewPage.eavpCall;
+            }
+            if (tmpctrl == this.pnlAddContact)
+            {
+                activeViewPage = EnumAppViewPage.eavpAddContact;
+            }
+            SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlRight_ControlAdded(object, ControlEventArgs): finished");
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void pnlReturnToCall_ButtonReturnClicked(object b, EventArgs c)
+        {
+            SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlReturnToCall_ButtonReturnClicked(object, ControlEventArgs): called");
+            vgaRestoreFromTray();
+            SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlReturnToCall_ButtonReturnClicked(object, ControlEventArgs): finished");
+        }
+
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public System.Drawing.Point getWindowCenter()
+        {
+            // The center is computed from the form's screen bounds. Integer division truncates, so
+            // Left 100 with Width 801 gives X 500.
+            return new System.Drawing.Point(this.Left + this.Width / 2, this.Top + this.Height / 2);
+        }
+    }
+}

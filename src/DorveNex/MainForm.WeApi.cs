@@ -1,0 +1,21 @@
+using SipPhone.App.Interfaces;
+using SipPhone.VippieII.Common;
+using System.Windows.Forms;
+using SipPhone.VippieII.Contacts;
+using System.Net.Sockets;
+using SipPhone.Common;
+using SipPhone.Common.Logger;
+using SipPhone.App.ContactEngine;
+using SipPhone.Common.Contacts;
+using SipPhone.VippieII.Chat;
+
+
+namespace DorveNex
+{
+    /// <summary>
+    /// methods for webapi issues in winforms 
+    /// </summary>
+    partial class MainForm
+    {
+    }
+}

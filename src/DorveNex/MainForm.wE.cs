@@ -1,0 +1,217 @@
+using System;
+using System.Collections.Generic;
+using SipPhone.App.Interfaces;
+using SipPhone.VippieII.Common;
+using System.Windows.Forms;
+using SipPhone.VippieII.Contacts;
+using System.Net.Sockets;
+using SipPhone.Common;
+using System.Threading;
+using System.Runtime.InteropServices;
+using SipPhone.Common.Logger;
+using SipPhone.App.ContactEngine;
+using SipPhone.Common.Contacts;
+using SipPhone.VippieII.Chat;
+
+
+namespace DorveNex
+{
+    /// <summary>
+    /// Winforms-specific methods of application
+    /// </summary>
+    partial class MainForm
+    {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void session_Timer_Tick(object b, EventArgs c)
+        {
+            fbackCnt++;
+            if (fbackCnt % 2 == 0)
+            {
+                session_label_.BackColor = System.Drawing.Color.FromArgb(77, 77, 77);
+            }
+            else
+            {
+                session_label_.BackColor = System.Drawing.Color.FromArgb(177, 77, 77);
+            }
+            if (fbackCnt == fbackMyLoopToWork)
+            {
+                fbackCnt = 0;
+                session_Timer.Stop();
+            }
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void pnlContactsEmpty_InviteButtonClicked(object b, EventArgs c)
+        {
+            SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlContactsEmpty_InviteButtonClicked(object, ControlEventArgs): called");
+            btn_MainMenu_Chat_Clicked2_(this, new SipPhone.VippieII.Menus.MainMenuEventArgs(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsInvite, 0));
+            SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlContactsEmpty_InviteButtonClicked(object, ControlEventArgs): finished");
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void btnClearFilterContacts_Click(object b, EventArgs c)
+        {
+            ((Control)this.txtFilterContacts).Text = "";
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void btnClearFilterHistory_Click(object b, EventArgs c)
+        {
+            ((Control)this.txtFilterHistory).Text = "";
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void btnClearFilterChat_Click(object b, EventArgs c)
+        {
+            ((Control)this.txtFilterChat).Text = "";
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void btnClearFilterRecordings_Click(object b, EventArgs c)
+        {
+            ((Control)this.txtFilterRecordings).Text = "";
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void RefreshView()
+        {
+            this.viewHandler.vgaRefresh();
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void RefreshView_Handler(object b, EventArgs c)
+        {
+            RefreshView();
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        protected void showPhoneStatusForm()
+        {
+            // local callback functions can be called only from the thread, that created the control
+            // to access them they must invoke the control instead
+
+            if (this.InvokeRequired)
+            {
+                InvokeDelegate d = new InvokeDelegate(showPhoneStatusForm);
+
+                this.Invoke(d, new object[] { });
+            }
+            else
+            {
+                this.populatePhoneStatusNumbers();
+                ((Form)this.phoneStatusFormMainForm).ShowDialog((IWin32Window)this);
+            }
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void showPhoneStatusFormAsync()
+        {
+            Thread t = new Thread(new ThreadStart(phoneStatusThreadProc));
+            t.Start();
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void userComment_AfterLabelEdit(object b, LabelEditEventArgs c)
+        {
+            this.appCe.setUserComment(c.Label, 0);
+            this.appCe.PublishUserComment(0);
+            this.appCe.AppConf.SaveUserStatusLine();
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void enableDebugging_Click(object b, EventArgs c)
+        {
+            this.appOptions.enableDebugging(true);
+            this.viewHandler.vgaShowNewChatDialog(true);
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void goPublicAsRichContent_Click(object b, EventArgs c)
+        {
+            this.appOptions.goPublicAsRichContent();
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void goPublicAsHomeUser_Click(object b, EventArgs c)
+        {
+            this.appOptions.goPublicAsHomeUser();
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void goPublicAsEmployee_Click(object b, EventArgs c)
+        {
+            this.appOptions.goPublicAsEmployee();
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void btnMore_Click(object b, EventArgs c)
+        {
+            btn_MainMenu_Chat_Clicked2_(this, new SipPhone.VippieII.Menus.MainMenuEventArgs(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsMore, 0));
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void returnToCall_Requested(object b, LabelEditEventArgs c)
+        {
+            vgaRestoreFromTray();
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        public void endCall_Requested(object b, LabelEditEventArgs c)
+        {
+            this.appCe.EndCall(c.Label, null);
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void btnAddContact_Click(object b, EventArgs c)
+        {
+            this.viewHandler.vgaShowAddContactDialog(true);
+            this.viewHandler.vgaShowNewChatDialog(false);
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void btnNewContact_Click(object b, EventArgs c)
+        {
+            this.viewHandler.vgaShowAddContactDialog(true);
+            this.viewHandler.vgaShowNewChatDialog(false);
+            this.viewHandler.vgaSetAddContactName("");
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void addContactName_Requested(object b, LabelEditEventArgs c)
+        {
+            this.viewHandler.vgaSetAddContactName(c.Label);
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void DelayedReadContacts()
+        {
+            SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, DelayedReadContacts(): thread started");
+            System.Threading.Thread.Sleep(2000);
+            SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, DelayedReadContacts(): resending request");
+            rereadContactsExpress("0");
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void unselectAllContactsProc()
+        {
+            UnselectAllContacts();
+        }
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void phoneStatusThreadProc()
+        {
+            showPhoneStatusForm();
+        }
+#if(true)
+        private class EntryList
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            public EntryList() { }
+            public System.Collections.Generic.List<MainForm.Entry> Items = new System.Collections.Generic.List<MainForm.Entry>();
+        }
+
+        private class Entry
+        {
+            public int Id;
+            public string Name = "";
+            public string Address = "";
+            public string Info = "";
+
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            public Entry() { }
+        }
+
+        private delegate void InvokeDelegate();
+
+        [StructLayout(LayoutKind.Sequential)]
+        public struct CoreAudioBufferId
+        { // _COREAUDIO_BUFFER_ID
+            public uint Timestamp;   // timestamp in ms
+            public IntPtr Data;  // pointer to audio data on recplay_buffer
+            public uint Length;  // length
+            public uint AvailableStart;   // available  start
+            public uint AvailableSize;   // available  size
+        }
+#endif
+    }
+}

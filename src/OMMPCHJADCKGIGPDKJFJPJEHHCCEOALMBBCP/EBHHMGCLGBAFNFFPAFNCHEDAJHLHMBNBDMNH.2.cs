@@ -1,0 +1,445 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Windows.Forms;
+using System.IO;
+using System.Diagnostics;
+
+
+using SipPhone.Common.Contacts;
+using SipPhone.Common.UI;
+using Newtonsoft.Json;
+using System.Data.SQLite;
+using SipPhone.Common.Logger;
+using SipPhone.Common.Interfaces;
+using SipPhone.VippieII.Common;
+using SipPhone.App;
+using DevExpress.XtraBars;
+using DevExpress.XtraEditors;
+using DevExpress.XtraBars.Ribbon;
+using DevExpress.XtraBars.Ribbon.ViewInfo;
+using DevExpress.XtraBars.Ribbon.Drawing;
+using DevExpress.XtraBars.Ribbon.Design;
+using DevExpress.XtraBars.Ribbon.Gallery;
+using System.Threading;
+
+using SipPhone.CommApp;
+using SipPhone.CommApp.WebApiClient;
+using ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN;
+using SipPhone.CommApp.UCUI;
+using DevExpress.LookAndFeel;
+using System.Drawing;
+using SipPhone.App.Interfaces;
+using GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC;
+using ABNDNJFKKMEGNJIMPBKFKABHFNFJCGAEDBBP;
+using Microsoft.VisualBasic.CompilerServices;
+
+namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
+{
+    internal partial class EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus,
+            IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND
+    {
+        private void getContactAvatar(string contactId, DateTime changeTime)
+		{
+			if (!string.IsNullOrEmpty(contactId))
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getContactAvatar(String, DateTime): Called with myContactId = " + contactId);
+			}
+			else
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getContactAvatar(String, DateTime): Called with myContactId = null");
+			}
+			WebSynch webSynch = new WebSynch();
+			// The first argument is passed twice, as both of the first two parameters. The ids 0,
+			// 0 and the changeTime parameter go unused, so every call requests the avatar
+			// regardless of the time given.
+			CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI avatarRequest = new CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), contactId, 0, 0);
+			avatarRequest.setResultHandlers(new Action<CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI>(this.resAddContactAvatar), this, null, null);
+			webSynch.addRequest(avatarRequest);
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getContactAvatar(String, DateTime): finished");
+		}
+
+		public string getRegDomain(string destination)
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): called");
+			// Index 0 selects the voice destination table. getVideoRegDomain uses 1 for video. A
+			// negative index means no match and yields the fixed default domain.
+			int destIndexCall = this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getDestIndex(0, destination);
+			if (destIndexCall >= 0)
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with found value");
+				return this.ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI[0][destIndexCall].dns;
+			}
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with default value");
+			return "s1.sip-service.example";
+		}
+
+		public string getVideoRegDomain(string destination)
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): called");
+			int destIndexVideoCall = this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getDestIndex(1, destination);
+			if (destIndexVideoCall >= 0)
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with found value");
+				return this.ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI[1][destIndexVideoCall].dns;
+			}
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with default value");
+			return "s1.sip-service.example";
+		}
+
+		public void resAddContactAvatar(CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI webProgressData)
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): called");
+			// On a 200 with an image, the cached file is replaced and its path recorded. On a 404,
+			// any cached file is deleted and an empty path recorded. Other codes leave the cache
+			// untouched.
+			if (webProgressData.ResCode == 200 && webProgressData.KEGJJKMCMCHKIEANNFOACMPJPNHNBLEDHNLO() != null)
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): new avatar section entered");
+				Bitmap bitmap1 = webProgressData.KEGJJKMCMCHKIEANNFOACMPJPNHNBLEDHNLO();
+				string text1 = Path.Combine(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.dataFolder, "Avatars");
+				// File.Exists is false for a directory. CreateDirectory is therefore called every
+				// time, which does nothing when the folder already exists.
+				if (!File.Exists(text1))
+				{
+					Directory.CreateDirectory(text1);
+				}
+				// The file name comes from the contact id encrypted with a fixed key, so the same
+				// contact always maps to the same cache file.
+				string text2 = StringCipher.EncryptPath(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "<avatar-path-key>");
+				string text3 = Path.Combine(text1, text2 + ".jpg");
+				try
+				{
+					if (File.Exists(text3))
+					{
+						SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): deleting old file");
+						// The old file is deleted first, so if Save then throws, the contact has
+						// no cached avatar and updateAvatar is skipped.
+						File.Delete(text3);
+					}
+					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): saving new file");
+					bitmap1.Save(text3);
+					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): dstatusManager.updateAvatar() calling");
+					this.JBGEIGANJOOEPOFGDEDBKBBPEEBCOMMDCOFG.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), text3, DateTime.UtcNow);
+				}
+				catch (Exception ex)
+				{
+					SipPhone.Common.Logger.CommonLogger.Warn("MainForm.WeApi, resAddContactAvatar(WebProgressData): avatar file operiation error", ex);
+					return;
+				}
+			}
+			else if (webProgressData.ResCode == 404)
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): no avatar section entered");
+				string text4 = Path.Combine(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.dataFolder, "Avatars");
+				if (!File.Exists(text4))
+				{
+					Directory.CreateDirectory(text4);
+				}
+				string text5 = StringCipher.EncryptPath(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "<avatar-path-key>");
+				string text6 = Path.Combine(text4, text5 + ".jpg");
+				try
+				{
+					if (File.Exists(text6))
+					{
+						SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): deleting old file");
+						File.Delete(text6);
+					}
+					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): dstatusManager.updateAvatar() calling");
+					// An empty path records that the contact has no avatar.
+					this.JBGEIGANJOOEPOFGDEDBKBBPEEBCOMMDCOFG.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "", DateTime.UtcNow);
+				}
+				catch (Exception ex2)
+				{
+					SipPhone.Common.Logger.CommonLogger.Warn("MainForm.WeApi, resAddContactAvatar(WebProgressData): avatar file operiation error", ex2);
+					return;
+				}
+			}
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): finished");
+		}
+
+		public void processAvatars(GECPLCDHLICPECNNBAJEELCEKKKHMNFGOCAP webProgressData)
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, processAvatars(WebProgressData): called");
+			if (webProgressData.ResCode == 200 && webProgressData.PHPPECFKBBEPJLKCGPMNBGEPIGIJBCGLLMGC() != null)
+			{
+				// Sorting first puts entries with the same l next to each other, but the duplicate
+				// scan below compares every later entry anyway, so the removal works whatever
+				// order Sort produces. For example, l values 7, 3, 7, 7 reduce to 3, 7 and each
+				// contact is requested only once.
+				List<ATcheck> list = webProgressData.PHPPECFKBBEPJLKCGPMNBGEPIGIJBCGLLMGC();
+				list.Sort();
+				int index1 = 0;
+				DateTime currALC = DateTime.Now;
+				// The new ALC value is saved before any avatar request is sent, so a later
+				// findGlobalALC returns this time even when some downloads then fail.
+				SQLite3UserAppData.getInstance().UpdateAppDataField("ALC", currALC.ToString());
+				// This is an in-place duplicate removal. num only moves forward when nothing was
+				// removed, because RemoveAt shifts the next entry into the slot at num. An empty
+				// or single-entry list skips the loop.
+				while (index1 < list.Count - 1)
+				{
+					int num = index1 + 1;
+					while (num < list.Count)
+					{
+						if (list[index1].l == list[num].l)
+						{
+							list.RemoveAt(num);
+						}
+						else
+						{
+							num = num + 1;
+						}
+					}
+					index1++;
+				}
+				for (int i = 0; i < list.Count; i++)
+				{
+					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getContactAvatar(myAvList[i].l.ToString(), currALC): calling");
+					this.getContactAvatar(list[i].l.ToString(), currALC);
+				}
+			}
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, processAvatars(WebProgressData): finished");
+		}
+
+		public void resAddContact(JNIEBFGOJGOIPEPLCPOFCKOHNINHAFLKPMEP webProgressData)
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): called");
+			if (webProgressData.ResCode == 200)
+			{
+				try
+				{
+					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): Trying to parse contact");
+					CTcontact ct = webProgressData.KNCHPJOIEIKJOEIADMHJAELPNFPONKMFNNCD();
+					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): updateOneContactFromWebApi(newContact) calling");
+					Contact contact = this.NFODBMOIGOFPOABMLJPBCCHPPIGKMFPIIHHH(ct, true);
+					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): appCe.sendSubscribe(0) calling");
+					// The subscription is sent before avatars are requested, once for each profile
+					// login of the new contact.
+					this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.sendSubscribe(0);
+					foreach (ContactItemProfile contactItemProfile in contact.Profiles)
+					{
+						string login = contactItemProfile.Login;
+						SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): getContactAvatar(cip.Login, DateTime.Now) calling");
+						this.getContactAvatar(login, DateTime.Now);
+					}
+				}
+				catch (Exception ex)
+				{
+					SipPhone.Common.Logger.CommonLogger.Warn("MainForm.WeApi, resAddContact(WebProgressData): error processing new contact", ex);
+				}
+			}
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): finished");
+		}
+
+		public void UpdateAllContactsFromWebAPI(NBKBPMAJFDLDHJNPCOPKIIENMILANMODHGMD webProgressData)
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): called");
+			if (webProgressData.ResCode == 200 && webProgressData.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH() != null)
+			{
+				// Sorting is suspended on both lists while contacts are merged one at a time, and
+				// it is restored with a single SortItems call each at the end.
+				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.IsSortSuspended = true;
+				this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.IsSortSuspended = true;
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): parsing contact list");
+				this.JMHEEECNEFAPBHIIEHOBEPBAPPOKAHLJNAHD = webProgressData.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH();
+				int num = 0;
+				DateTime now;
+				foreach (CTcontact ct in this.JMHEEECNEFAPBHIIEHOBEPBAPPOKAHLJNAHD)
+				{
+					now = DateTime.Now;
+					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): updateOneContactFromWebApi(con) calling");
+					// Passing false here, where resAddContact passes true, is the only difference
+					// between the bulk sync path and the single-add path.
+					this.NFODBMOIGOFPOABMLJPBCCHPPIGKMFPIIHHH(ct, false);
+					DateTime now2 = DateTime.Now;
+					// num2 is elapsed milliseconds, since 10,000 ticks make one millisecond. For
+					// example, 25,000 ticks gives 2.
+					long num2 = (now2.Ticks - now.Ticks) / 10000L;
+					num++;
+					// This keeps the window responsive during a long sync. It also lets other UI
+					// events run in the middle of the merge while sorting is still suspended.
+					Application.DoEvents();
+				}
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): removeNotSynhronizedContacts() calling");
+				// The order here matters. Removal drops every contact that the loop above did not
+				// mark as synchronized. Only after that does markContactNotSynchronized reset the
+				// flags on the database and both lists, so the next full sync starts from
+				// all-unsynchronized.
+				this.removeNotSynchronizedContacts();
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): markContactNotSynchronized() calling");
+				this.markContactNotSynchronized();
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): CheckAvatars() calling");
+				this.BAECFOMJABDEOJPDIOAABIIONGAEEHBNAIFP();
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): processing engines");
+				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.IsSortSuspended = false;
+				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.SortItems();
+				this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.IsSortSuspended = false;
+				this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.SortItems();
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): updateOneContactFromWebApi(con) calling");
+				this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.sendSubscribe(0);
+			}
+			else
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): error reading contacts");
+				// This counter is only incremented here. Retries stop once it reaches 10, so the
+				// delayed read runs at most 9 times across the object's lifetime.
+				this.PJODEBEJLIBJLNGMFHLDIOMDHJCHMKECABFG++;
+				if (this.PJODEBEJLIBJLNGMFHLDIOMDHJCHMKECABFG < 10)
+				{
+					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): starting delayed request, i=" + this.PJODEBEJLIBJLNGMFHLDIOMDHJCHMKECABFG);
+					this.startDelayedReadContacts();
+				}
+				else
+				{
+					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): starting delayed request max counetr reached, no more retrays");
+				}
+			}
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): finished");
+		}
+
+		private void startDelayedReadContacts()
+		{
+			// The retry runs on its own thread so the delay does not block the UI thread.
+			new Thread(new ThreadStart(this.MHEIDLLELKEONEFGBOGHHIEKKIIBKCDAAGIH))
+			{
+				Name = "DelayedReadContacts"
+			}.Start();
+		}
+
+		public void removeContact(string contactId)
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(contactId): called");
+			if (string.IsNullOrEmpty(contactId))
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(contactId): contactId empty, exiting");
+				return;
+			}
+			Contact contact = this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemFindById(contactId);
+			if (contact != null)
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(contactId): removing contact");
+				this.removeContact(contact);
+			}
+			else
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(contactId): no contact found for removal");
+			}
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(contactId): finished");
+		}
+
+		public void removeContact(Contact oldContact)
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(oldContact): called");
+			// The contact is removed from both in-memory lists and then from the SQLite contacts
+			// table. The web service is not contacted here.
+			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemRemove(oldContact);
+			this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.itemRemove(oldContact);
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(oldContact): removing from database, contacts table");
+			SQLite3Contacts.getInstance().deleteContact(oldContact);
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(oldContact): finished");
+		}
+
+		public void removeNotSynchronizedContacts()
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeNotSynhronizedContacts(): called");
+			List<Contact> list = new List<Contact>();
+			// Contacts are collected under the list mutex and removed only after releasing it.
+			// removeContact calls itemRemove, which would modify the dictionary being enumerated.
+			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.ItemsMutWait();
+			using (Dictionary<string, Contact>.Enumerator enumerator = this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.Items.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					KeyValuePair<string, Contact> keyValuePair = enumerator.Current;
+					if (!keyValuePair.Value.Synchronized)
+					{
+						list.Add(keyValuePair.Value);
+					}
+				}
+			}
+			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.ItemsMutRelease();
+			for (int i = 0; i < list.Count; i++)
+			{
+				this.removeContact(list[i]);
+			}
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeNotSynhronizedContacts(): finished");
+		}
+
+		public void markContactNotSynchronized()
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, markContactNotSynchronized(): called");
+			SQLite3Contacts.getInstance().markAllNotSynchronized();
+			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.ItemsMutWait();
+			using (Dictionary<string, Contact>.Enumerator enumerator = this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.Items.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					KeyValuePair<string, Contact> keyValuePair = enumerator.Current;
+					keyValuePair.Value.Synchronized = false;
+				}
+			}
+			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.ItemsMutRelease();
+			this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.ItemsMutWait();
+			using (Dictionary<string, Contact>.Enumerator enumerator2 = this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.Items.GetEnumerator())
+			{
+				while (enumerator2.MoveNext())
+				{
+					KeyValuePair<string, Contact> keyValuePair2 = enumerator2.Current;
+					keyValuePair2.Value.Synchronized = false;
+				}
+			}
+			this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.ItemsMutRelease();
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, markContactNotSynchronized(): finished");
+		}
+
+		public DateTime findGlobalALC()
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, findGlobalALC(): called");
+			DateTime result;
+			string appDataField = SQLite3UserAppData.getInstance().getAppDataField("ALC");
+			if (string.IsNullOrEmpty(appDataField))
+			{
+				// When the stored field is missing or unparsable, the fallback is 1 Jan 1900,
+				// which is earlier than any real ALC value.
+				result = new DateTime(1900, 1, 1, 0, 0, 0);
+			}
+			else
+			{
+				try
+				{
+					// The value is parsed with the current culture, and it was written by
+					// DateTime.ToString in processAvatars. A change of culture between writing and
+					// reading makes parsing fail and fall back to 1900.
+					result = Convert.ToDateTime(appDataField);
+				}
+				catch
+				{
+					result = new DateTime(1900, 1, 1, 0, 0, 0);
+				}
+			}
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, findGlobalALC(): finished");
+			return result;
+		}
+
+		private void deleteContactWebApi(Contact contact)
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, deleteContactWebApi(Contact): called");
+			CTcontactDelete ctcontactDelete = new CTcontactDelete();
+			try
+			{
+				// A contact Id that does not convert to an int is sent to the server as id 0.
+				ctcontactDelete.id = Convert.ToInt32(contact.Id);
+			}
+			catch
+			{
+				ctcontactDelete.id = 0;
+			}
+			WebSynch webSynch = new WebSynch();
+			CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH deleteRequest = new CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), ctcontactDelete, contact);
+			deleteRequest.setResultHandlers(new Action<CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH>(this.BPOGLJNIEAFBIMJNEFJPGJKIFHEKBADIANHI), this, null, null);
+			webSynch.addRequest(deleteRequest);
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, deleteContactWebApi(Contact): finished");
+		}
+	}
+}

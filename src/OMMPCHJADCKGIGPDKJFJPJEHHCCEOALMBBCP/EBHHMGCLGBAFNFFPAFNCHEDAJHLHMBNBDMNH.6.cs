@@ -1,0 +1,241 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using DevExpress.XtraBars;
+using DevExpress.XtraBars.Docking;
+using DevExpress.XtraBars.Ribbon;
+using DevExpress.XtraBars.Ribbon.ViewInfo;
+using DevExpress.XtraEditors;
+using log4net;
+using SipPhone.App;
+using SipPhone.App.Controls;
+using SipPhone.App.Interfaces;
+using SipPhone.App.Models;
+using SipPhone.App.Presenters;
+using SipPhone.App.Views;
+using SipPhone.Common.EventArgs;
+using SipPhone.Common.Logger;
+using SipPhone.Common.Native;
+using SipPhone.Common.Resource;
+using SipPhone.Common.Utils;
+using SipPhone.VippieII;
+using SipPhone.VippieII.Common;
+namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
+{
+	internal partial class EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH : RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo, SipPhone.App.Interfaces.IViewPresence, SipPhone.App.Interfaces.IViewAppStatus, SipPhone.App.Interfaces.IViewCallState, IVippieIIGlobalAccess, SipPhone.App.Interfaces.IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, SipPhone.App.Interfaces.IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage, GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC.GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND
+	{
+		/// <summary>
+		/// Shows or hides the right-hand panel and re-derives the form and panel size limits. The
+		/// call is idempotent: showing an already shown panel only re-applies the limits when the
+		/// tutorial flag differs from APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL, and hiding an already
+		/// hidden panel behaves the same way.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private void ShowHideRightPanel(bool showRight, bool tutorView = false)
+		{
+			CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): starting with showRight:" + showRight.ToString() + "tutorView:" + tutorView.ToString());
+			if (showRight)
+			{
+				if (!this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO)
+				{
+					CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): showing right");
+					this.MaximumSize = new Size(10000, 5000);
+					this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO = true;
+					this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN = this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Width;
+					// The left panel is pinned to its current size and docked left before the
+					// right panel appears. This keeps docking from squeezing it while the form
+					// grows.
+					this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MinimumSize = this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Size;
+					this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MaximumSize = this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Size;
+					this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Dock = DockStyle.Left;
+					// The right panel is fixed to its stored width and the left panel's height. It
+					// is only released to Fill after the form has been resized, so it opens at its
+					// remembered width.
+					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OLOMGIPCCEKDDLDFDABODCNAFFJAECMAENPD, this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Height);
+					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Size = this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MaximumSize;
+					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MinimumSize = this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MaximumSize;
+					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Show();
+					// Adds the right panel's width to the window so the left panel keeps its
+					// width. For example, a left width of 300, a right width of 500 and extras of
+					// 16 and 8 give a form width of 824.
+					if (base.WindowState != FormWindowState.Maximized)
+					{
+						base.Width = this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OLOMGIPCCEKDDLDFDABODCNAFFJAECMAENPD + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL;
+					}
+					else
+					{
+						// A maximized window ignores the Width property, so the form is restored
+						// and then maximized again at the screen origin to lay out the newly shown
+						// panel. The old location is put back afterwards.
+						Screen screen = Screen.FromControl(this);
+						Point point = new Point(base.Left, base.Top);
+						base.Location = screen.Bounds.Location;
+						base.WindowState = FormWindowState.Normal;
+						base.WindowState = FormWindowState.Maximized;
+						base.Location = point;
+					}
+					this.HHPLFEHABBAJCLPACOOHGFOLMFDMAPMAAGAK.Show();
+					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Dock = DockStyle.Fill;
+					// The tutorial window height minus the MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK
+					// offset is used here. The same offset is added back for the form limits
+					// below.
+					this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK, 5000);
+					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MaximumSize = new Size(10000, 5000);
+					if (!tutorView)
+					{
+						// The minimum width is the left width plus both extras plus the minimum
+						// right width. The right panel can therefore never be squeezed below
+						// JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD.
+						this.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					}
+					else
+					{
+						// In tutorial view the maximum and minimum sizes are set to the same
+						// values, which locks the form to a fixed size. MaximumSize is set before
+						// MinimumSize in this branch.
+						this.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+						this.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					}
+				}
+				else if (tutorView != this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
+				{
+					if (!tutorView)
+					{
+						this.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+						this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MaximumSize = new Size(10000, 5000);
+					}
+					else
+					{
+						this.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+						this.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					}
+				}
+			}
+			else if (this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO)
+			{
+				CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): hiding right");
+				// The minimum size is lowered before any shrinking happens, so the narrower width
+				// set later is not clamped up by the old minimum.
+				this.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+				// The visibility flag is cleared before the early width capture. This means
+				// everything later in this branch treats the panel as hidden.
+				this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO = false;
+				if (base.WindowState != FormWindowState.Maximized)
+				{
+					// Both panel widths are remembered only while the window is not maximized, so
+					// the maximized widths never overwrite the normal-mode values. The stored
+					// right width is never less than the minimum right width.
+					this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN = this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Width;
+					this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OLOMGIPCCEKDDLDFDABODCNAFFJAECMAENPD = Math.Max(this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Width, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD);
+				}
+				// Both panels are frozen at their current sizes before the right panel is
+				// re-docked and hidden. This stops the left panel from jumping while the right
+				// panel is still visible.
+				this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MinimumSize = this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Size;
+				this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MaximumSize = this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Size;
+				this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MinimumSize = this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Size;
+				this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MaximumSize = this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Size;
+				this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Dock = DockStyle.Right;
+				this.HHPLFEHABBAJCLPACOOHGFOLMFDMAPMAAGAK.Hide();
+				this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Dock = DockStyle.Left;
+				if (base.WindowState == FormWindowState.Maximized)
+				{
+					// When maximized, the form is restored, narrowed to the left-only width and
+					// maximized again. This ensures the left-only width applies when the user
+					// later restores the window, and the original location is put back.
+					Screen screen2 = Screen.FromControl(this);
+					Point point2 = new Point(base.Left, base.Top);
+					base.Location = screen2.Bounds.Location;
+					base.WindowState = FormWindowState.Normal;
+					this.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, 5000);
+					base.Width = this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL;
+					base.WindowState = FormWindowState.Maximized;
+					base.Location = point2;
+				}
+				else if (!tutorView)
+				{
+					// When not maximized, Width is set before MaximumSize. The wider limit still
+					// allows the old width at that point, and then the cap is applied.
+					base.Width = this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL;
+					this.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, 5000);
+				}
+				else
+				{
+					// In tutorial view the window is locked at the maximum left width plus the
+					// extra. Its height is the tutorial height plus the offset.
+					this.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					this.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+				}
+				// The left panel only fills the form after the right panel is hidden. Its limits
+				// are then loosened to the usual left-panel range.
+				this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Hide();
+				this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Dock = DockStyle.Fill;
+				this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+				this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK, 5000);
+			}
+			else if (tutorView != this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
+			{
+				if (!tutorView)
+				{
+					// The right panel is already hidden and only the tutorial mode changed, so
+					// just the form limits and width are re-derived here.
+					this.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					base.Width = this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL;
+					this.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, 5000);
+				}
+				else
+				{
+					this.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					this.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+				}
+			}
+			// This records the requested state even when nothing was changed. The visibility of
+			// the related control instead follows the actual panel flag.
+			this.CLCCEPHMBFIOEBPIHHCPHDLCPMLKPJCABNPO = showRight;
+			this.ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Visible = this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO;
+			CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): updateFormButtons() calling");
+			// The form buttons are refreshed after each call, including calls that changed
+			// nothing.
+			this.NBFNKKLEGFJOINEGLDOKLFIPGFHGCHJPGMOA();
+			CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): finished");
+		}
+		/// <summary>
+		/// Stores (x, y) as the new centre point and, unless this form is the sender, moves the
+		/// window so it is centred on that point. Calls from other threads are marshalled through
+		/// Invoke, which blocks until the UI thread finishes.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public void EAODFIAGPIHGEMDIOPPMKINELCALPAKJPCKG(object sender, int x, int y)
+		{
+			if (base.InvokeRequired)
+			{
+				CommonLogger.Debug("MainForm, setNewCenter(Object, int, int): self invoking");
+				base.Invoke(new Action<object, int, int>(this.EAODFIAGPIHGEMDIOPPMKINELCALPAKJPCKG), new object[]
+				{
+					sender,
+					x,
+					y
+				});
+				return;
+			}
+			CommonLogger.Debug("MainForm, setNewCenter(Object, int, int): starting");
+			this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.X = x;
+			this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.Y = y;
+			// When the form itself is the sender, the centre is only recorded and the window is
+			// not moved. This avoids repositioning the window in response to its own move.
+			if (sender != this)
+			{
+				// The horizontal offset uses half of EPDFIDIGCGHCALKHDBOKPCKCLENDKJEIALCM()
+				// instead of the form's Width. The top is clamped at 0 so the caption stays on
+				// screen. For example, with a centre of (800, 100) and a height of 600, the top is
+				// max(0, -200), which is 0.
+				base.Location = new Point(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.X - this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EPDFIDIGCGHCALKHDBOKPCKCLENDKJEIALCM() / 2, Math.Max(0, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.Y - base.Height / 2));
+			}
+			CommonLogger.Debug("MainForm, setNewCenter(Object, int, int): finished");
+		}
+	}
+}

@@ -1,0 +1,492 @@
+using System.Windows.Forms;
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Globalization;
+using Bitmap = System.Drawing.Bitmap;
+using Newtonsoft.Json;
+using SipPhone.Common.Logger;
+using SipPhone.Common.Contacts;
+using SipPhone.Common.Interfaces;
+using SipPhone.VippieII;
+using SipPhone.VippieII.Common;
+using DevExpress.XtraBars.Ribbon;
+using SipPhone.App;
+using SipPhone.App.Interfaces;
+using DesktopShell.Helpers;
+using SipPhone.Desktop;
+using SipPhone.VippieII.Commands;
+using SipPhone.MWI;
+using System.Timers;
+using SipPhone.CommApp.WebApiClient;
+using RegistrationApi;
+using SipPhone.Common.Resources;
+
+namespace SipPhone.Desktop
+{
+    internal partial class MainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, DesktopShell.IMainWindow
+    {
+		#region Tray and window chrome
+
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void DisposeTrayIcon()
+		{
+			try
+			{
+				trayIcon.Visible = false;
+				trayIcon.Dispose();
+				trayIcon = null;
+			}
+			catch
+			{
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void trayMenuShow_Click(object b, EventArgs c)
+		{
+			Visible = true;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void trayIcon_MouseClick(object b, MouseEventArgs c)
+		{
+			if (c.Button != MouseButtons.Left)
+			{
+				return;
+			}
+			Visible = true;
+		}
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void btnHide_Click(object b, EventArgs c)
+		{
+			if (isModalActive)
+			{
+				modalFlashCount = 0;
+				modalFlashTimer.Start();
+				return;
+			}
+			Visible = false;
+			return;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void btnClose_Click(object b, EventArgs c)
+		{
+			if (isModalActive)
+			{
+				modalFlashCount = 0;
+				modalFlashTimer.Start();
+				return;
+			}
+			if (this.isClosing)
+			{
+				return;
+			}
+			prepareExit(false);
+			exitApplication();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void titleBar_MouseDown(object b, MouseEventArgs c)
+		{
+			if (isModalActive)
+			{
+				modalFlashCount = 0;
+				modalFlashTimer.Start();
+				return;
+			}
+			dragState.IsDragging = true;
+			dragState.StartLocation = new System.Drawing.Point(base.Location.X, base.Location.Y);
+			dragState.StartCursor = new System.Drawing.Point(System.Windows.Forms.Cursor.Position.X, System.Windows.Forms.Cursor.Position.Y);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void titleBar_MouseMove(object b, MouseEventArgs c)
+		{
+			if (!dragState.IsDragging)
+			{
+				return;
+			}
+			Point point = System.Windows.Forms.Cursor.Position;
+			Point point2 = new System.Drawing.Point(point.X, System.Windows.Forms.Cursor.Position.Y);
+			base.Location = new System.Drawing.Point(dragState.StartLocation.X + point2.X - dragState.StartCursor.X, dragState.StartLocation.Y + point2.Y - dragState.StartCursor.Y);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void titleBar_MouseUp(object b, MouseEventArgs c)
+		{
+			dragState.IsDragging = false;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void resizeGrip_MouseDown(object b, MouseEventArgs c)
+		{
+			if (isModalActive)
+			{
+				modalFlashCount = 0;
+				modalFlashTimer.Start();
+				return;
+			}
+			dragState.IsResizing = true;
+			dragState.StartLocation = new System.Drawing.Point(base.Location.X, base.Location.Y);
+			dragState.StartCursor = new System.Drawing.Point(System.Windows.Forms.Cursor.Position.X, System.Windows.Forms.Cursor.Position.Y);
+			dragState.StartSize = new System.Drawing.Size(base.Width, base.Height);
+			dragState.CurrentSize = new System.Drawing.Size(base.Width, base.Height);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void resizeGrip_MouseMove(object b, MouseEventArgs c)
+		{
+			if (!dragState.IsResizing)
+			{
+				return;
+			}
+			Point point = System.Windows.Forms.Cursor.Position;
+			Point point2 = new System.Drawing.Point(point.X, System.Windows.Forms.Cursor.Position.Y);
+			if (dragState.StartSize.Height - point2.Y + dragState.StartCursor.Y < dragState.MinimumBodyHeight + dragState.HeaderHeight)
+			{
+				return;
+			}
+			base.Location = new System.Drawing.Point(dragState.StartLocation.X, dragState.StartLocation.Y + point2.Y - dragState.StartCursor.Y);
+			base.Size = new System.Drawing.Size(dragState.StartSize.Width, dragState.StartSize.Height - point2.Y + dragState.StartCursor.Y);
+			Refresh();
+			System.Windows.Forms.Application.DoEvents();
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void resizeGrip_MouseUp(object b, MouseEventArgs c)
+		{
+			dragState.IsResizing = false;
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		private void updateRestart_Click(object b, EventArgs c)
+		{
+			if (AppState.UpdateReady)
+			{
+				AppState.RestartPending = true;
+				this.closeForUpdate();
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void FlashWindowIfInactive()
+		{
+			if (GetForegroundWindow() == base.Handle)
+			{
+				return;
+			}
+			MainForm.FLASHWINFO ogf = default(MainForm.FLASHWINFO);
+			ogf.cbSize = System.Convert.ToUInt32(Marshal.SizeOf(ogf));
+			ogf.hwnd = base.Handle;
+			ogf.dwFlags = 3u;
+			ogf.uCount = 3u;
+			ogf.dwTimeout = 0u;
+			FlashWindowEx(ref ogf);
+		}
+		#endregion
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void UpdateIconBadge(bool b)
+		{
+			SipPhone.VippieII.Common.FormVisibilityConnector forceWindowData = this.ForeWindowData;
+			if (b || forceWindowData.FormType != SipPhone.Common.FormType.AppStack)
+			{
+				this.UpdateIconBadge(0);
+				return;
+			}
+			int limit = MissedCallCounter.Count(badgeContext) + UnreadChatCounter.Count(badgeContext);
+			this.UpdateIconBadge(limit);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void UpdateIconBadge(int contactCount)
+		{
+			if (lastContactCount != contactCount)
+			{
+				if (contactCount == 0)
+				{
+					base.Icon = AppIcons.GetAppIcon();
+				}
+				else
+				{
+					Bitmap baseImage = new Bitmap(AppIcons.GetAppImage());
+					Bitmap badgeImage = AppIcons.GetBadgeImage();
+					Graphics graphics = Graphics.FromImage(baseImage);
+					Rectangle destRect = new Rectangle(baseImage.Width - badgeImage.Width, baseImage.Height - badgeImage.Height, badgeImage.Width, badgeImage.Height);
+					RectangleF destF = new Rectangle(baseImage.Width - badgeImage.Width - 5, baseImage.Height - badgeImage.Height, badgeImage.Width + 10, badgeImage.Height);
+					graphics.DrawImage(badgeImage, destRect);
+					StringFormat stringFormat = new StringFormat();
+					stringFormat.Alignment = StringAlignment.Center;
+					stringFormat.LineAlignment = StringAlignment.Center;
+					graphics.DrawString(contactCount.ToString(), SipPhone.VippieII.Properties.ConfigurationSettings.Default.ICON_BADGE_FONT, new SolidBrush(SipPhone.VippieII.Properties.ConfigurationSettings.Default.ICON_BADGE_FONT_COLOR), destF, stringFormat);
+					graphics.Flush();
+					Icon icon = System.Drawing.Icon.FromHandle(baseImage.GetHicon());
+					if (icon != null)
+					{
+						base.Icon = icon;
+					}
+					else
+					{
+						base.Icon = AppIcons.GetAppIcon();
+					}
+				}
+				base.Icon = new Icon(this.Icon, new System.Drawing.Size(128, 128));
+				lastContactCount = contactCount;
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void accountBalanceChangedAction(string line)
+		{
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): called", null);
+			if (!string.IsNullOrEmpty(line))
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): Line: " + line, null);
+			}
+			else
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): line empty", null);
+			}
+			double num = 0.0;
+			NumberFormatInfo numberFormatInfo = new NumberFormatInfo();
+			numberFormatInfo.NumberDecimalSeparator = ".";
+			numberFormatInfo.NumberGroupSeparator = " ";
+			numberFormatInfo.NumberGroupSizes = new int[]
+			{
+				3
+			};
+			try
+			{
+				SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): Trying to parse account balance", null);
+				num = Convert.ToDouble(line, numberFormatInfo);
+			}
+			catch (Exception ex)
+			{
+				SipPhone.Common.Logger.CommonLogger.Warn("MainForm, accountBalanceChangedAction(String): balance parsing error", ex);
+				num = 0.0;
+			}
+			this.accountBalance = num;
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): pnlTopMenuUser.setAccountBalance(newB) calling", null);
+			this.pnlTopMenuUser.setAccountBalance(num);
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): dialpadMain.updateCallCost() calling", null);
+			this.dialpadMain.updateCallCost();
+			SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): finished", null);
+		}
+
+		System.Windows.Forms.Form IViewAccountBalance.TheAccountBalanceForm
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return this;
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		void IViewAccountBalance.AccountBalanceChanged(string line)
+		{
+			this.accountBalanceChangedAction(line);
+		}
+
+		System.Windows.Forms.Form IViewOtherNotifications.TheNotifyForm
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return this;
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		void IViewOtherNotifications.Alert()
+		{
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		void IViewOtherNotifications.BeforeInitStack()
+		{
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		void IViewOtherNotifications.MWINotify(string line, string fromField)
+		{
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		void IViewOtherNotifications.OnAlertDeviceListChange(string msg)
+		{
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		void IViewOtherNotifications.OnForwardDTMF(int pSessionId, int pInbandDtmfByte)
+		{
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		void IViewOtherNotifications.AviAnswerEnded(bool reinvite)
+		{
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		void IViewOtherNotifications.WelcomeVideoListChanged()
+		{
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		void IViewOtherNotifications.LongProcessInfoStart(int pupil, string text, Control c)
+		{
+			SipPhone.Common.Logger.CommonLogger.Warn("Long process info start called", null);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		void IViewOtherNotifications.LongProcessInfoEnd(int pupil)
+		{
+			SipPhone.Common.Logger.CommonLogger.Warn("Long process info end called", null);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		int IViewOtherNotifications.GetDestIndex(int dialplanNo, string prefix)
+		{
+			if (this.bOneServers == null || !this.bOneServers.ContainsKey(dialplanNo) || string.IsNullOrEmpty(prefix))
+			{
+				return -1;
+			}
+			List<BOneServer> list = this.bOneServers[dialplanNo];
+			for (int i = 0; i < list.Count; i++)
+			{
+				if (prefix.IndexOf(list[i].prefix) == 0)
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		System.Windows.Forms.Form IViewContact.TheContactForm
+		{
+			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+			get
+			{
+				return this;
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		void IViewContact.ContactChangedAdd(string line)
+		{
+			if (line.Contains("phones"))
+			{
+				MainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<MainForm.ContactPhonesMessage>(line);
+				for (int i = 0; i < phonesMessage.phones.Count; i++)
+				{
+					List<Contact> list = ContactStore.FindByPhone(phonesMessage.phones[i].number);
+					for (int j = 0; j < list.Count; j++)
+					{
+						this.updateContactWebApi(list[j]);
+					}
+				}
+				return;
+			}
+			if (line.Contains("users"))
+			{
+				return;
+			}
+			SipPhone.Common.Logger.CommonLogger.Debug("Siplink add", null);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		void IViewContact.ContactChangedDel(string line)
+		{
+			if (line.Contains("phones"))
+			{
+				MainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<MainForm.ContactPhonesMessage>(line);
+				for (int i = 0; i < phonesMessage.phones.Count; i++)
+				{
+					List<Contact> list = ContactStore.FindByPhone(phonesMessage.phones[i].number);
+					for (int j = 0; j < list.Count; j++)
+					{
+						this.updateContactWebApi(list[j]);
+					}
+				}
+				return;
+			}
+			SipPhone.Common.Logger.CommonLogger.Debug("Siplink del", null);
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void loadBOneDestinations()
+		{
+			if (base.InvokeRequired)
+			{
+				base.Invoke(new MethodInvoker(delegate
+				{
+					this.loadBOneDestinations();
+				}));
+				return;
+			}
+			this.destinationDialpad.clearDest(0);
+			if (this.bOneServers != null)
+			{
+				List<BOneServer> list;
+				this.bOneServers.TryGetValue(0, out list);
+				if (list != null)
+				{
+					using (List<BOneServer>.Enumerator enumerator = list.GetEnumerator())
+					{
+						while (enumerator.MoveNext())
+						{
+							BOneServer current = enumerator.Current;
+							this.destinationDialpad.addDest(current.dns, "");
+						}
+					}
+				}
+				List<BOneServer> list2;
+				this.bOneServers.TryGetValue(1, out list2);
+				if (list2 != null)
+				{
+					using (List<BOneServer>.Enumerator enumerator2 = list2.GetEnumerator())
+					{
+						while (enumerator2.MoveNext())
+						{
+							BOneServer current2 = enumerator2.Current;
+							this.destinationDialpad.addDestOffnet(current2.dns, "");
+						}
+					}
+				}
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		protected void onRegisterUserResponse(RegisterUserResponse response)
+		{
+			AppState.RegistrationInProgress = false;
+			if (this.A1RegionControl == null)
+			{
+				return;
+			}
+			if (response.ResCode == 201)
+			{
+				if (AppState.ShowRegistrationSuccess)
+				{
+					this.A1RegionControl.showRegisterSuccess();
+					return;
+				}
+			}
+			else
+			{
+				this.A1RegionControl.showRegisterError(response.ResCode);
+			}
+		}
+
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+		public void registerNewUser(string user, string password, string app_version)
+		{
+			this.registerUser(user, password, app_version, new Action<RegisterUserResponse>(this.onRegisterUserResponse), this);
+		}
+	}
+}

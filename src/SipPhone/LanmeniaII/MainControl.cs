@@ -1,0 +1,27 @@
+namespace SipPhone.LanmeniaII
+{
+    using System.Windows.Forms;
+    using SipEngine;
+    using SipEngine.Sip;
+    using SipEngine.Events;
+    using System.Resources;
+    using SipPhone.LanmeniaII.Classes;
+    using SipPhone.LanmeniaII.Properties;
+    using Microsoft.Win32;
+    using DevExpress.XtraEditors;
+    using DevExpress.XtraEditors.Controls;
+    using SipPhone.LanmeniaII.JsonClasses;
+    using SipPocketSystem;
+    using Newtonsoft.Json;
+    using SipEngine.Helpers;
+    using System.Web;
+    using log4net;
+
+    /// <summary>
+    /// Main screen control on XtraUserControl; its file imports log4net, the registry and SIP
+    /// engine namespaces.
+    /// </summary>
+    public class MainControl : XtraUserControl
+    {
+    }
+}

@@ -1,0 +1,68 @@
+namespace SipPhone.LanmeniaII
+{
+    using System;
+    using System.Collections.Generic;
+    using System.Windows.Forms;
+
+    using SipEngine;
+    using SipEngine.Sip;
+    using SipEngine.Events;
+    using DevExpress.XtraEditors;
+    using SipPhone.LanmeniaII.JsonClasses;
+    using SipPhone.LanmeniaII.Classes;
+    using SipPhone.LanmeniaII.Properties;
+
+    public partial class NumberInputControl : XtraUserControl
+    {
+        #region Functions
+        /// <summary>
+        /// Rebuilds numberList and listSearch on every call, so both are cleared before anything is
+        /// added.
+        /// </summary>
+        private void SearchInNumberListByText()
+        {
+            numberList.Clear();
+            listSearch.Clear();
+
+            // When TimeBetweenKeys is true for the VoiceMail list type, the list is reloaded from
+            // the full text instead of being filtered locally.
+            if (SipPhone.LanmeniaII.Classes.SearchTime.TimeBetweenKeys(SipPhone.LanmeniaII.Classes.SearchTime.ListType.VoiceMail))
+            {
+                LoadNumberList(t9Search.entireText, appContext.getNetSiphomeNumber());
+            }
+            else
+            {
+                foreach (CustomListItems listItem in numberBaseList)
+                {
+                    // string.Contains is ordinal and case-sensitive, and an item matches on either
+                    // text field.
+                    if (listItem.text2.Contains(t9Search.variantsText) || listItem.text1.Contains(t9Search.variantsText))
+                    {
+
+                        numberList.Add(listItem);
+                        // Removing before re-adding keeps each value once in listSearch when two
+                        // items share it.
+                        if (listSearch.Items.Contains(listItem.text2))
+                        {
+                            listSearch.Items.Remove(listItem.text2);
+                        }
+                        if (listSearch.Items.Contains(listItem.text1))
+                        {
+                            listSearch.Items.Remove(listItem.text1);
+                        }
+
+                        listSearch.Items.Add(listItem.text2);
+                        listSearch.Items.Add(listItem.text1);
+                    }
+                }
+                ListButtonsDefaultColor();
+            }
+
+            textEditNumber.Focus();
+            textEditNumber.Text = t9Search.entireText;
+            // The caret goes to the end of the entire text.
+            textEditNumber.SelectionStart = t9Search.entireText.Length;
+        }
+        #endregion
+    }
+}
