@@ -7,7 +7,6 @@ namespace ClientLayout {
   using DevExpress.XtraEditors;
   using DevExpress.LookAndFeel;
   using DevExpress.Skins;
-  using ApplicationSkins;
 
   class LayoutState {
     #region Fields

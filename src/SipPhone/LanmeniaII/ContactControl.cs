@@ -2,11 +2,9 @@ namespace SipPhone.LanmeniaII
 {
     using System.Windows.Forms;
 
-    using SipPhone.LanmeniaII.Classes;
     using SipPhone.LanmeniaII.Properties;
 
     using DevExpress.XtraEditors;
-    using SipPhone.LanmeniaII.JsonClasses;
 
     /// <summary>
     /// Contact screen control on the DevExpress XtraUserControl base.

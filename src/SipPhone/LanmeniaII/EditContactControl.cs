@@ -2,10 +2,8 @@ namespace SipPhone.LanmeniaII
 {
     using System.Windows.Forms;
 
-    using SipPhone.LanmeniaII.Classes;
 
     using DevExpress.XtraEditors;
-    using SipPhone.LanmeniaII.JsonClasses;
     using SipPhone.LanmeniaII.Properties;
 
     /// <summary>

@@ -1,19 +1,12 @@
 namespace SipPhone.LanmeniaII
 {
     using System.Windows.Forms;
-    using SipEngine;
-    using SipEngine.Sip;
-    using SipEngine.Events;
     using System.Resources;
-    using SipPhone.LanmeniaII.Classes;
     using SipPhone.LanmeniaII.Properties;
     using Microsoft.Win32;
     using DevExpress.XtraEditors;
     using DevExpress.XtraEditors.Controls;
-    using SipPhone.LanmeniaII.JsonClasses;
-    using SipPocketSystem;
     using Newtonsoft.Json;
-    using SipEngine.Helpers;
     using System.Web;
     using log4net;
 

@@ -2,13 +2,8 @@ namespace SipPhone.LanmeniaII
 {
     using System.Windows.Forms;
 
-    using SipEngine;
-    using SipEngine.Sip;
-    using SipEngine.Events;
-    using SipPhone.LanmeniaII.Classes;
     using SipPhone.LanmeniaII.Properties;
     using DevExpress.XtraEditors;
-    using SipPhone.LanmeniaII.JsonClasses;
     using Newtonsoft.Json;
 
     /// <summary>

@@ -2,15 +2,10 @@ namespace SipPhone.LanmeniaII
 {
     using System.Windows.Forms;
 
-    using SipEngine.Events;
-    using SipEngine.Sip;
-    using SipEngine;
 
-    using SipPhone.LanmeniaII.Classes;
     using SipPhone.LanmeniaII.Properties;
 
     using DevExpress.XtraEditors;
-    using SipPhone.LanmeniaII.JsonClasses;
     using System.Collections.Concurrent;
 
     /// <summary>

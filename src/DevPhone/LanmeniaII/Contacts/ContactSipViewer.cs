@@ -1,8 +1,5 @@
 namespace DevPhone.LanmeniaII.Contacts
 {
-    using SipPhone.LanmeniaII.Classes;
-    using SipPhone.LanmeniaII.JsonClasses;
-    using SipPhone.LanmeniaII.Populate;
     using System.Windows.Forms;
 
     /// <summary>
