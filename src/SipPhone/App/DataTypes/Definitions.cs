@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using SipPhone.App.AppLogic;
 using SipPhone.App.Enums;
-using SipPhone.UI.port;
 using SipPhone.Common;
 using System.Runtime.CompilerServices;
 using Newtonsoft.Json;

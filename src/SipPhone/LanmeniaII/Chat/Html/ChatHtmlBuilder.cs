@@ -8,9 +8,6 @@ namespace SipPhone.LanmeniaII.Chat.Html
     using log4net;
     using SipPhone.LanmeniaII;
     using SipPhone.LanmeniaII.Chat;
-    using SipPhone.LanmeniaII.Chat.Helpers;
-    using SipPhone.LanmeniaII.Chat.Classes;
-    using SipPhone.LanmeniaII.Chat.Emoticons;
 
     internal class ChatHtmlBuilder
     {

@@ -1,0 +1,29 @@
+using System;
+using SipPhone.Common.Contacts;
+using SipPhone.Common.DataTypes;
+
+namespace SipPhone.Common.Chat
+{
+    /// <summary>
+    /// One chat message, sent or received. Status follows a message through its life: Pending, Trying, Sent or
+    /// Error for a sent one, New and then Read for a received one, "n/a" before any of these. MessID is the id the
+    /// message carries between the two phones, AttID and AttType ("type:extension") describe an attachment.
+    /// </summary>
+    public class ChatMessage : ItemCommon
+    {
+        public string MessageText = "";
+        public bool Incoming;
+        public string Address = "";
+        public bool AddressInt;
+        public string DisplayName = "";
+        public string LocalContact = "";
+        public string Status = "n/a";
+        public Contact Contact;
+        public string ContactID = "";
+        public DateTime DateAdded = DateTime.Now;
+        public DateTime DateEdited = DateTime.Now;
+        public string MessID = "";
+        public string AttID = "";
+        public string AttType = "";
+    }
+}
