@@ -593,7 +593,7 @@ namespace SipEngine
                     return;
                 }
                 SetMedia(call, pjsua_call_media_status.PJSUA_CALL_MEDIA_LOCAL_HOLD, pjmedia_dir.PJMEDIA_DIR_ENCODING);
-                if (call.Peer != null && call.Peer.State == StateConfirmed)
+                if (call.Peer != null && call.Peer.MediaStatus == (int)pjsua_call_media_status.PJSUA_CALL_MEDIA_ACTIVE)
                 {
                     SetMedia(call.Peer, pjsua_call_media_status.PJSUA_CALL_MEDIA_REMOTE_HOLD, pjmedia_dir.PJMEDIA_DIR_DECODING);
                 }
@@ -645,7 +645,7 @@ namespace SipEngine
                 if (caller != null)
                 {
                     Disconnect(caller, e_pjsip_status_code.PJSIP_SC_MOVED_TEMPORARILY(), "Moved Temporarily");
-                    Dial(caller.AccId, RemoteUri(number, account, destIdx), false);
+                    if (accounts[caller.AccId] != null) Dial(caller.AccId, RemoteUri(number, account, destIdx), false);
                 }
             }
         }
@@ -667,7 +667,7 @@ namespace SipEngine
                 if (other != null)
                 {
                     Disconnect(other, e_pjsip_status_code.PJSIP_SC_OK(), "Call transferred");
-                    Dial(other.AccId, RemoteUri(number, account, destIdx), false);
+                    if (accounts[other.AccId] != null) Dial(other.AccId, RemoteUri(number, account, destIdx), false);
                 }
             }
         }
