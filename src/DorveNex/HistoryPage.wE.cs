@@ -2,9 +2,9 @@ using SipPhone.App.Interfaces;
 using SipPhone.VippieII.Common;
 using System.Windows.Forms;
 
-namespace DorveNex
+namespace SipPhone.VippieII.MainWindow
 {
-    partial class MainForm
+    partial class VippieMainForm
     {
     }
 }

@@ -8,9 +8,9 @@ using SipPhone.Common.Chat;
 using SipPhone.Common.Contacts;
 using DorveNex.Helpers;
 
-namespace DorveNex
+namespace SipPhone.VippieII.MainWindow
 {
-    partial class MainForm
+    partial class VippieMainForm
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void sendMessage(Contact recipient, String messageText)

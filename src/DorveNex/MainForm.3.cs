@@ -7,9 +7,9 @@ using System.Management;
 using SipPhone.Common.Logger;
 using SipPhone.Common.Contacts;
 
-namespace DorveNex
+namespace SipPhone.VippieII.MainWindow
 {
-    partial class MainForm
+    partial class VippieMainForm
     {
         /// <summary>
         /// Sends the pending message to every selected contact with one sendMessage call each, so

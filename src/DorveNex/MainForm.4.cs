@@ -5,9 +5,9 @@ using System.Windows.Forms;
 using System.Management;
 using SipPhone.Common.Logger;
 
-namespace DorveNex
+namespace SipPhone.VippieII.MainWindow
 {
-    partial class MainForm
+    partial class VippieMainForm
     {
         /// <summary>
         /// Records which page is showing from the control just added to the right panel. Checks run

@@ -10,12 +10,12 @@ using SipPhone.Common.Contacts;
 using SipPhone.VippieII.Chat;
 
 
-namespace DorveNex
+namespace SipPhone.VippieII.MainWindow
 {
     /// <summary>
     /// methods for webapi issues in winforms 
     /// </summary>
-    partial class MainForm
+    partial class VippieMainForm
     {
     }
 }

@@ -1,8 +1,8 @@
 using System;
 
-namespace DorveNex
+namespace SipPhone.VippieII.MainWindow
 {
-    partial class MainForm
+    partial class VippieMainForm
     {
         /// <summary>
         /// Wird bei jeder Änderung geprüft

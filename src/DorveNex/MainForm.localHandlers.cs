@@ -9,9 +9,9 @@ using SipPhone.App.ContactEngine;
 using SipPhone.Common.Contacts;
 using SipPhone.VippieII.Chat;
 
-namespace DorveNex
+namespace SipPhone.VippieII.MainWindow
 {
-    partial class MainForm
+    partial class VippieMainForm
     {
     }
 }

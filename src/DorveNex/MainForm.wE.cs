@@ -14,12 +14,12 @@ using SipPhone.Common.Contacts;
 using SipPhone.VippieII.Chat;
 
 
-namespace DorveNex
+namespace SipPhone.VippieII.MainWindow
 {
     /// <summary>
     /// Winforms-specific methods of application
     /// </summary>
-    partial class MainForm
+    partial class VippieMainForm
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void session_Timer_Tick(object b, EventArgs c)

@@ -25,10 +25,10 @@ using App = SipPhone.App;
 using VippieII = SipPhone.VippieII;
 using Logger = SipPhone.Common.Logger;
 
-namespace DorveNex7_0
+namespace SipPhone.VippieII.MainWindow
 {
     #region class tMainForm
-    internal partial class tMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, IMainFormAccess
+    internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, IMainFormAccess
     {
         #region IViewAppStatus Implementation
         /// <summary>

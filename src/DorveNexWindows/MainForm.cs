@@ -58,9 +58,9 @@ using System.Collections.Concurrent;
 using SipPhone.VippieII.Registry;
 using SipPhone.VippieII.Desktop.Activity;
 
-namespace DorveNexWindows
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class MainForm : global::DevExpress.XtraBars.Ribbon.RibbonForm, global::SipPhone.App.Interfaces.IViewAccountBalance, global::SipPhone.App.Interfaces.IViewOtherNotifications, global::SipPhone.App.Interfaces.IViewContact, global::SipPhone.App.Interfaces.IViewConnectVideo, global::SipPhone.App.Interfaces.IViewPresence, global::SipPhone.App.Interfaces.IViewAppStatus, global::SipPhone.App.Interfaces.IViewCallState, global::SipPhone.VippieII.Common.IVippieIIGlobalAccess, global::SipPhone.App.Interfaces.IViewCloseAppNotify, global::SipPhone.Common.Interfaces.IPlaceholder, global::SipPhone.VippieII.Common.IWindowCenterer, global::SipPhone.App.Interfaces.IViewHistory, global::SipPhone.Common.Interfaces.IGlobalAccess, global::SipPhone.App.Interfaces.IViewChatMessage, IMainView
+    internal partial class VippieMainForm : global::DevExpress.XtraBars.Ribbon.RibbonForm, global::SipPhone.App.Interfaces.IViewAccountBalance, global::SipPhone.App.Interfaces.IViewOtherNotifications, global::SipPhone.App.Interfaces.IViewContact, global::SipPhone.App.Interfaces.IViewConnectVideo, global::SipPhone.App.Interfaces.IViewPresence, global::SipPhone.App.Interfaces.IViewAppStatus, global::SipPhone.App.Interfaces.IViewCallState, global::SipPhone.VippieII.Common.IVippieIIGlobalAccess, global::SipPhone.App.Interfaces.IViewCloseAppNotify, global::SipPhone.Common.Interfaces.IPlaceholder, global::SipPhone.VippieII.Common.IWindowCenterer, global::SipPhone.App.Interfaces.IViewHistory, global::SipPhone.Common.Interfaces.IGlobalAccess, global::SipPhone.App.Interfaces.IViewChatMessage, IMainView
     {
         /// <summary>
         /// Switches the main tab and side panels to the menu entry in e. Help is handled apart and

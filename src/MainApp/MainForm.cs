@@ -40,9 +40,9 @@ using DevExpress.Utils.Win;
 using Microsoft.Win32;
 using EventArgsCountChanged = SipPhone.Common.Interfaces.EventArgsCountChanged;
 
-namespace MainApp
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class MainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, AppShared.IMainFormView
+    internal partial class VippieMainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, AppShared.IMainFormView
     {
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void VippieMainForm_Resize(object b, EventArgs c)

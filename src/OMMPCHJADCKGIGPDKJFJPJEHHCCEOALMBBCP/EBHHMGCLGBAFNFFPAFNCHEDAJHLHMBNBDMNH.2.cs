@@ -34,9 +34,9 @@ using GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC;
 using ABNDNJFKKMEGNJIMPBKFKABHFNFJCGAEDBBP;
 using Microsoft.VisualBasic.CompilerServices;
 
-namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus,
+    internal partial class VippieMainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus,
             IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND
     {
         private void getContactAvatar(string contactId, DateTime changeTime)

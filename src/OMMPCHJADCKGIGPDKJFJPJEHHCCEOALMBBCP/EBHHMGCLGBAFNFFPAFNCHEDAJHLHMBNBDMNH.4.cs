@@ -1,4 +1,4 @@
-namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP {
+namespace SipPhone.VippieII.MainWindow {
 	using System;
 	using System.IO;
 	using System.Configuration;
@@ -46,7 +46,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP {
 	using SipPhone.VippieII.Favourites;
 	using DevExpress.XtraBars.Docking;
 
-	partial class EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage, IVippieIIWebApi {
+	partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage, IVippieIIWebApi {
 
 		#region IVippieIIWebApi
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

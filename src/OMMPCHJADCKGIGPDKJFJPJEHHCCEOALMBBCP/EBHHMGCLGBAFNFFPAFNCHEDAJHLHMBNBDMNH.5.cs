@@ -1,4 +1,4 @@
-namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
+namespace SipPhone.VippieII.MainWindow
 {
 	using System;
 	using System.Windows.Forms;
@@ -31,7 +31,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
     using WebApiClientSearchRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.OGKMAPGCLOCHMJHCHIACAAEPLCBHMKBCODLB;
     using WebApiClientGetBalanceRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.OOFNMHGPJHDPBPDCJCBKGGDJMHHHNDGNEKIJ;
 
-    internal partial class EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH : DevExpress.XtraBars.Ribbon.RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo,
+    internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo,
     SipPhone.App.Interfaces.IViewPresence, SipPhone.App.Interfaces.IViewAppStatus, SipPhone.App.Interfaces.IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, SipPhone.App.Interfaces.IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder,
     SipPhone.VippieII.Common.IWindowCenterer, SipPhone.App.Interfaces.IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage,
     GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC.GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND

@@ -20,9 +20,9 @@ using Vippie.MainWindow.Contacts;
 using Vippie.MainWindow.Dialpad;
 using Vippie.MainWindow.Panels;
 
-namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH :
+    internal partial class VippieMainForm :
         RibbonForm,
         IViewAccountBalance,
         IViewOtherNotifications,
@@ -49,7 +49,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(VippieMainForm));
             this.defaultLookAndFeel = new DefaultLookAndFeel(this.components);
             this.tabControlSections = new XtraTabControl();
             this.tabPageContacts = new XtraTabPage();
@@ -1234,6 +1234,86 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.pnlGlobalHider.ResumeLayout(false);
             this.contextMenuStripNotify.ResumeLayout(false);
             this.ResumeLayout(false);
+        }
+
+        private System.ComponentModel.IContainer components;
+        private DefaultLookAndFeel defaultLookAndFeel;
+        private XtraTabControl tabControlSections;
+        private XtraTabPage tabPageContacts;
+        private PanelControl panelControlContacts;
+        private PanelControl panelControl3;
+        private PanelControl pnlContacts;
+        private ContactsEmptyPanel pnlContactsEmpty;
+        private PanelControl pnlAddcontactBck;
+        private LabelControl btnAddContact;
+        private PanelControl menuContactsSubmenu;
+        private LabelControl lblMenuContactsBin;
+        private PanelTilesFromImageHor txtFilterContactsBck;
+        private TextEdit txtFilterContacts;
+        private LabelControl btnFilterContactsClear;
+        private LabelControl lblMenuContactsFavorites;
+        private XtraTabPage tabPageChat;
+        private PanelControl pnlMessages;
+        private PanelControl menuChatSubnemu;
+        private LabelControl lblMenuChatBin;
+        private PanelTilesFromImageHor txtFilterChatBck;
+        private LabelControl lblFilterChatClear;
+        private TextEdit txtFilterChat;
+        private XtraTabPage tabPageKeypad;
+        private PanelControl pnlDialpadBck;
+        private DialpadControl dialpadMain;
+        private XtraTabPage tabPageRecents;
+        private PanelControl pnlHistory;
+        private PanelControl menuRecentsSubmenu;
+        private LabelControl lblMenuRecentsBin;
+        private PanelTilesFromImageHor txtFilterHistoryBck;
+        private LabelControl lblFilterHistoryClear;
+        private TextEdit txtFilterHistory;
+        private XtraTabPage tabPageRecordings;
+        private PanelControl pnlVoicemail;
+        private PanelControl menuRecordingsSubmenu;
+        private LabelControl lblMenuRecordingsBin;
+        private PanelTilesFromImageHor txtFilterRecordingsBck;
+        private LabelControl lblFilterRecordingsClear;
+        private TextEdit txtFilterRecordings;
+        private XtraTabPage tabPageMore;
+        private HelpPanel pnlHelp;
+        private SettingsPanel pnlSettings;
+        private PersonalDataPanel pnlPersonalData;
+        private XtraTabPage tabPageInvite;
+        private InvitePanel pnlInvite;
+        private TopMenuUserPanel pnlTopMenuUser;
+        private PanelControl pnlLeft;
+        private ReturnToCallPanel pnlReturnToCall;
+        private NoInternetPanel pnlNoInternet;
+        private MainMenuPanel pnlMainMenu;
+        private FormBorderPanel formTopBorder;
+        private FormBorderPanel formTitleBar;
+        private LabelControl btnFormHideRight;
+        private LabelControl btnFormMinimize;
+        private LabelControl btnFormRestore;
+        private LabelControl btnFormMaximize;
+        private LabelControl btnFormClose;
+        private LabelControl btnFormIcon;
+        private LabelControl lblFormCaption;
+        private PanelControl pnlRight;
+        private SplitterControl splitterMain;
+        private PanelControl pnlGlobalHider;
+        private GlobalConfirmPanel pnlGlobalConfirm;
+        private TutorialPanel pnlTutorial;
+        private System.Windows.Forms.Timer timerMove;
+        private ContextMenuStrip contextMenuStripNotify;
+        private ToolStripMenuItem toolStripNotifyRestore;
+        private ToolStripMenuItem toolStripNotifyClose;
+        private ToolStripMenuItem toolStripMenuSignOut;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

@@ -28,7 +28,7 @@ using SipPhone.LanmeniaII.Common;
 using log4net;
 using SipPhone.Common.Logger;
 
-namespace SipPhoneGlobal
+namespace SipPhone.VippieII.MainWindow
 {
     #region BEGIN Events ProcessingMethods
 
@@ -36,7 +36,7 @@ namespace SipPhoneGlobal
 
 
     #region BEGIN Presence Processing methods
-    partial class MainForm : DevExpress.XtraBars.Ribbon.RibbonForm,
+    partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm,
                 IViewAccountBalance,
                 IViewOtherNotifications,
                 IViewContact,

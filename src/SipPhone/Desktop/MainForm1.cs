@@ -24,9 +24,9 @@ using SipPhone.CommApp.WebApiClient;
 using RegistrationApi;
 using SipPhone.Common.Resources;
 
-namespace SipPhone.Desktop
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class MainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, DesktopShell.IMainWindow
+    internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, DesktopShell.IMainWindow
     {
 		#region Tray and window chrome
 

@@ -1,10 +1,10 @@
-namespace SipPhone.VippieII
+namespace SipPhone.VippieII.MainWindow
 {
     using System;
     using System.Windows.Forms;
     using SipPhone.App.Interfaces;
 
-    internal partial class MainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, IViewChatMessage, SipPhone.VippieII.WebApi.IVippieIIWebApi
+    internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, IViewChatMessage, SipPhone.VippieII.WebApi.IVippieIIWebApi
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void onNewMessageAction(SipPhone.Common.Chat.ChatMessage newMessage)

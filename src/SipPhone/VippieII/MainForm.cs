@@ -25,9 +25,9 @@ using SipPhone.CommApp.WebApiClient;
 using log4net;
 
 
-namespace SipPhone.VippieII
+namespace SipPhone.VippieII.MainWindow
 {
-  partial class MainForm
+  partial class VippieMainForm
   {
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void AddTurnServersFromCommandLine()

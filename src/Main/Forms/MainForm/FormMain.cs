@@ -30,9 +30,9 @@ using ApplicationSkins;
 using ContractsPackage;
 using DevExpress.XtraBars.Helpers;
 
-namespace Main.Forms.MainForm
+namespace SipPhone.VippieII.MainWindow
 {
-    partial class FormMain
+    partial class VippieMainForm
     {
         protected void InitializeContacts()
         {

@@ -20,9 +20,9 @@ using SipPhone.Common.Interfaces;
 using SipPhone.App.DataTypes;
 using SipPhone.VippieII.WebApi;
 
-namespace SipPhone.VippieII.UI
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class MainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewHistory, IViewChatMessage, IViewPresence, IViewCallState, IViewContact, IViewAccountBalance, IViewOtherNotifications, IViewCloseAppNotify
+    internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewHistory, IViewChatMessage, IViewPresence, IViewCallState, IViewContact, IViewAccountBalance, IViewOtherNotifications, IViewCloseAppNotify
         , IViewAppStatus, IViewConnectVideo, IVippieIIGlobalAccess, IWindowCenterer, IPlaceholder, IGlobalAccess
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
