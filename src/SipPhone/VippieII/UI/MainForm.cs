@@ -19,6 +19,7 @@ using DevExpress.XtraBars.Ribbon;
 using SipPhone.Common.Interfaces;
 using SipPhone.App.DataTypes;
 using SipPhone.VippieII.WebApi;
+using DorveNex_Application.WebApi;
 
 namespace SipPhone.VippieII.UI
 {
@@ -341,7 +342,7 @@ namespace SipPhone.VippieII.UI
                 CommonLogger.Debug("MainForm.WeApi, WebApiBalancing(): Called");
                 WebSynch ws = new WebSynch();
                 // Account 0's username is passed twice, together with its data entry.
-                WebBalancing wb = new WebBalancing(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0));
+                WebApiDataBalancing wb = new WebApiDataBalancing(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0));
                 wb.setResultHandlers(resBalancing, this, null, null);
                 ws.addRequest(wb);
                 CommonLogger.Debug("MainForm.WeApi, WebApiBalancing(): Finished");
@@ -349,11 +350,11 @@ namespace SipPhone.VippieII.UI
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public void resBalancing(WebBalancing WP)
+            public void resBalancing(WebApiDataBalancing WP)
             {
                 CommonLogger.Debug("MainForm.WeApi, resBalancing(WebProgressData): Called");
                 // The server map is rebuilt only from a 200 reply that contains a server list.
-                if (WP.ResCode == 200 && WP.getWww() != null && WP.getWww().servers != null)
+                if (WP.ResCode == 200 && WP.GetServers() != null && WP.GetServers().servers != null)
                 {
                     if (ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI != null)
                     {
@@ -362,13 +363,13 @@ namespace SipPhone.VippieII.UI
                         ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI.Clear();
                     }
 
-                    EDAKKJLFIIDABFIKEJHNOLJBPKLLJFJLHFDJ = WP.getWww().turn;
+                    EDAKKJLFIIDABFIKEJHNOLJBPKLLJFJLHFDJ = WP.GetServers().turn;
                     CommonLogger.Debug("MainForm.WeApi, resBalancing(WebProgressData): Parsing servers");
                     List<BOneServer> bl1 = new List<BOneServer>();
                     List<BOneServer> bl2 = new List<BOneServer>();
-                    for (int i = 0; i < WP.getWww().servers.Count; i++)
+                    for (int i = 0; i < WP.GetServers().servers.Count; i++)
                     {
-                        BOneServer bones = WP.getWww().servers[i];
+                        BOneServer bones = WP.GetServers().servers[i];
                         // Key 1 holds servers whose prefix contains INT_PREFIX; key 0 holds all
                         // the others.
                         if (bones.prefix.Contains(CC.Default.INT_PREFIX))

@@ -1,0 +1,148 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using System.Windows.Forms;
+using ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN;
+using DorveNex_Application.WebApi;
+using SipPhone.CommApp.WebApiClient;
+using Xunit;
+using CC = SipPhone.VippieII.Properties.ConfigurationSettings;
+
+namespace DorveNex.Tests
+{
+    /// <summary>The web API client against the stand-in server, started on a free port for each test.</summary>
+    public class WebApiTests : IDisposable
+    {
+        private readonly Process server;
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "webapi-" + Guid.NewGuid().ToString("N"));
+
+        public WebApiTests()
+        {
+            Directory.CreateDirectory(folder);
+            string accounts = Path.Combine(folder, "accounts.json");
+            File.WriteAllText(accounts, "{ \"clientUser\": \"" + CC.Default.WEBAPI_USER + "\", \"clientPassword\": \"" + CC.Default.WEBAPI_PASSWORD + "\", " +
+                "\"minVersion\": \"1.0\", \"offnetPrefix\": \"int\", \"accounts\": [ { \"login\": \"alice\", \"password\": \"alice-pass\", " +
+                "\"sipUser\": \"100100\", \"sipPassword\": \"sip-alice\", \"domain\": \"127.0.0.1\", \"balance\": 5 } ] }");
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+
+            string exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(WebApiTests).Assembly.CodeBase).LocalPath), "WebApiServer.exe");
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            server = new Process { StartInfo = new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + port + " \"" + accounts + "\"")
+            {
+                UseShellExecute = false,
+                RedirectStandardOutput = true,
+            } };
+            ManualResetEventSlim listening = new ManualResetEventSlim();
+            server.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("listening")) listening.Set(); };
+            server.Start();
+            server.BeginOutputReadLine();
+            Assert.True(listening.Wait(TimeSpan.FromSeconds(30)), "the web API stand-in did not start");
+
+            WebApiDataBase.serwerAddr = "http://127.0.0.1:" + port + "/";
+            WebApiDataBase.user = CC.Default.WEBAPI_USER;
+            WebApiDataBase.password = CC.Default.WEBAPI_PASSWORD;
+            WebApiDataBase.DEVICE_ID_HEADER = CC.Default.WEBAPI_DEVICE_ID_HEADER;
+            WebApiDataBase.headerUserAgent = CC.Default.WEBAPI_USER_AGENT;
+            WebApiDataBase.headerPlatform = CC.Default.WEBAPI_PLATFORM;
+        }
+
+        public void Dispose()
+        {
+            server.Kill();
+            server.WaitForExit();
+            Directory.Delete(folder, true);
+        }
+
+        private static T Send<T>(T request) where T : WebApiDataBaseString<T>
+        {
+            using (ManualResetEventSlim done = new ManualResetEventSlim())
+            {
+                request.setResultHandlers(answer => done.Set(), null);
+                new WebSynch().addRequest(request);
+                Assert.True(done.Wait(TimeSpan.FromSeconds(30)), typeof(T).Name + " got no answer");
+                return request;
+            }
+        }
+
+        private static CTauthorize SignIn(string password)
+        {
+            WebAuthorize authorize = Send(new WebAuthorize("device", "alice", password));
+            Assert.Equal(200, authorize.ResCode);
+            return authorize.GetAuthorize();
+        }
+
+        [Fact]
+        public void SignInGoesFromHelloThroughBalancingToAuthorize()
+        {
+            WebHello hello = Send(new WebHello("device"));
+            Assert.Equal(200, hello.ResCode);
+            Assert.True(hello.verCheck(hello.getHdata().mv));
+
+            WebApiDataBalancing balancing = Send(new WebApiDataBalancing("device", "device", ""));
+            Assert.Equal(200, balancing.ResCode);
+            Assert.Contains(balancing.GetServers().servers, s => s.dns == "127.0.0.1" && s.prefix == "int");
+
+            CTauthorize sip = SignIn("alice-pass");
+            Assert.Equal("100100", sip.l);
+            Assert.Equal("sip-alice", sip.p);
+
+            WebAuthorize wrong = Send(new WebAuthorize("device", "alice", "not-the-password"));
+            Assert.Equal(401, wrong.ResCode);
+            Assert.Null(wrong.GetAuthorize());
+        }
+
+        [Fact]
+        public void AnswerIsHandedToTheGivenControlsThread()
+        {
+            using (Form form = new Form())
+            {
+                IntPtr handle = form.Handle;
+                int handlerThread = -1;
+                WebHello hello = new WebHello("device");
+                hello.setResultHandlers(answer => handlerThread = Thread.CurrentThread.ManagedThreadId, form);
+                new WebSynch().addRequest(hello);
+                DateTime end = DateTime.Now.AddSeconds(30);
+                while (handlerThread < 0 && DateTime.Now < end)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(10);
+                }
+                Assert.Equal(Thread.CurrentThread.ManagedThreadId, handlerThread);
+            }
+        }
+
+        [Fact]
+        public void AddedContactIsListed()
+        {
+            CTauthorize sip = SignIn("alice-pass");
+            CTcontactAdd contact = new CTcontactAdd { firstName = "Dora", lastName = "Grey" };
+            contact.items.Add(new CTitemShort { label = "Mobile", type = 1, value = "48500100200" });
+            WebApiDataContactAdd add = Send(new WebApiDataContactAdd(sip.l, sip.l, sip.p, contact));
+            Assert.Equal(200, add.ResCode);
+            CTcontact added = add.KNCHPJOIEIKJOEIADMHJAELPNFPONKMFNNCD();
+
+            WebGetGroupContact list = Send(new WebGetGroupContact(sip.l, sip.l, sip.p, "{\"id\":0}"));
+            Assert.Equal(200, list.ResCode);
+            CTcontact listed = Assert.Single(list.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH(), c => c.id == added.id);
+            Assert.Equal("Dora", listed.firstName);
+            Assert.Equal("48500100200", Assert.Single(listed.items).value);
+        }
+
+        [Fact]
+        public void ChangedPasswordIsTheOneTheNextSignInNeeds()
+        {
+            CTauthorize sip = SignIn("alice-pass");
+            Assert.Equal(403, Send(new EPMKOLHLGOAKLKGFMIJNEKNFFHHHAGDLFGMJ(sip.l, sip.l, sip.p, "not-the-password", "new-pass")).ResCode);
+            Assert.Equal(200, Send(new EPMKOLHLGOAKLKGFMIJNEKNFFHHHAGDLFGMJ(sip.l, sip.l, sip.p, "alice-pass", "new-pass")).ResCode);
+
+            Assert.Equal(401, Send(new WebAuthorize("device", "alice", "alice-pass")).ResCode);
+            Assert.Equal("100100", SignIn("new-pass").l);
+        }
+    }
+}
