@@ -83,6 +83,7 @@ namespace DorveNex.Tests
             WebHello hello = Send(new WebHello("device"));
             Assert.Equal(200, hello.ResCode);
             Assert.True(hello.verCheck(hello.getHdata().mv));
+            Assert.False(hello.verCheck("99.0"));
 
             WebApiDataBalancing balancing = Send(new WebApiDataBalancing("device", "device", ""));
             Assert.Equal(200, balancing.ResCode);
