@@ -8,6 +8,9 @@ using System.Windows.Forms;
 using ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN;
 using DorveNex_Application.WebApi;
 using SipPhone.CommApp.WebApiClient;
+using SipPhone.Common.Chat;
+using SipPhone.Common.Contacts;
+using SipPhone.VippieII.WebApi;
 using Xunit;
 using CC = SipPhone.VippieII.Properties.ConfigurationSettings;
 
@@ -119,7 +122,7 @@ namespace DorveNex.Tests
         }
 
         [Fact]
-        public void AddedContactIsListed()
+        public void AddedContactIsListedAndGoneAfterDelete()
         {
             CTauthorize sip = SignIn("alice-pass");
             CTcontactAdd contact = new CTcontactAdd { firstName = "Dora", lastName = "Grey" };
@@ -133,6 +136,29 @@ namespace DorveNex.Tests
             CTcontact listed = Assert.Single(list.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH(), c => c.id == added.id);
             Assert.Equal("Dora", listed.firstName);
             Assert.Equal("48500100200", Assert.Single(listed.items).value);
+
+            Contact local = new Contact(added.id.ToString());
+            CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH delete = Send(new CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH(sip.l, sip.l, sip.p, new CTcontactDelete { id = added.id }, local));
+            Assert.Equal(200, delete.ResCode);
+            Assert.Same(local, delete.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+            Assert.DoesNotContain(Send(new WebGetGroupContact(sip.l, sip.l, sip.p, "{\"id\":0}")).KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH(), c => c.id == added.id);
+        }
+
+        [Fact]
+        public void UploadedFileDownloadsByteForByte()
+        {
+            CTauthorize sip = SignIn("alice-pass");
+            byte[] content = new byte[100000];
+            new Random(5).NextBytes(content);
+            ChatMessage message = new ChatMessage { PathFull = Path.Combine(folder, "note.bin") };
+            File.WriteAllBytes(message.PathFull, content);
+            WebApiDataUpload upload = Send(new WebApiDataUpload(sip.l, sip.l, sip.p, message, "", sip.l));
+            Assert.Equal(200, upload.ResCode);
+
+            WebApiDataDownload download = Send(new WebApiDataDownload(sip.l, sip.l, sip.p, message, upload.ResLine, "", false, 0, 0));
+            Assert.Equal(200, download.ResCode);
+            Assert.Equal(content, File.ReadAllBytes(download.DownloadedFileFullPath()));
+            File.Delete(download.DownloadedFileFullPath());
         }
 
         [Fact]

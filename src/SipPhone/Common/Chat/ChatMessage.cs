@@ -25,5 +25,8 @@ namespace SipPhone.Common.Chat
         public string MessID = "";
         public string AttID = "";
         public string AttType = "";
+        /// <summary>The attachment's file on this computer, and the picture attachment's thumbnail.</summary>
+        public string PathFull = "";
+        public string PathThumb = "";
     }
 }

@@ -13,7 +13,7 @@ namespace SipPhone.Common.Chat
         public override void initializeTables()
         {
             Execute("create table if not exists chat (Id TEXT PRIMARY KEY, FirstName TEXT, MessageText TEXT, Incoming INTEGER, Address TEXT, AddressInt INTEGER, " +
-                "DisplayName TEXT, LocalContact TEXT, Status TEXT, ContactID TEXT, DateAdded INTEGER, DateEdited INTEGER, MessID TEXT, AttID TEXT, AttType TEXT);");
+                "DisplayName TEXT, LocalContact TEXT, Status TEXT, ContactID TEXT, DateAdded INTEGER, DateEdited INTEGER, MessID TEXT, AttID TEXT, AttType TEXT, PathFull TEXT, PathThumb TEXT);");
         }
 
         /// <summary>
@@ -27,7 +27,7 @@ namespace SipPhone.Common.Chat
                 { "Address", message.Address }, { "AddressInt", message.AddressInt }, { "DisplayName", message.DisplayName },
                 { "LocalContact", message.LocalContact }, { "Status", message.Status }, { "ContactID", message.ContactID },
                 { "DateAdded", message.DateAdded }, { "DateEdited", message.DateEdited }, { "MessID", message.MessID },
-                { "AttID", message.AttID }, { "AttType", message.AttType }
+                { "AttID", message.AttID }, { "AttType", message.AttType }, { "PathFull", message.PathFull }, { "PathThumb", message.PathThumb }
             });
         }
 
@@ -89,7 +89,9 @@ namespace SipPhone.Common.Chat
                 DateEdited = Time(row, "DateEdited"),
                 MessID = Text(row, "MessID"),
                 AttID = Text(row, "AttID"),
-                AttType = Text(row, "AttType")
+                AttType = Text(row, "AttType"),
+                PathFull = Text(row, "PathFull"),
+                PathThumb = Text(row, "PathThumb")
             };
         }
     }
