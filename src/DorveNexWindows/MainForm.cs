@@ -419,7 +419,7 @@ namespace SipPhone.VippieII.MainWindow
               CommonLogger.Debug("MainForm, VippieMainForm_Activated(object, EventArgs): setAttachedCallsList() calling", null);
               setAttachedCallsList();
               CommonLogger.Debug("MainForm, VippieMainForm_Activated(object, EventArgs): popUpFormsManager.repositionRestart() calling", null);
-              popUpFormsManager.repositionReset();
+              popUpFormsManager.repositionRestart();
 
               // MainForm_Shown(true) is called only after the form has been initialized.
               if (currentWS.isInitializedForm)
@@ -492,7 +492,7 @@ namespace SipPhone.VippieII.MainWindow
               CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): setAttachedCallsList() calling", null);
               setAttachedCallsList();
               CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): popUpFormsManager.repositionRestart() calling", null);
-              popUpFormsManager.repositionReset();
+              popUpFormsManager.repositionRestart();
            }
            CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): finished", null);
         }

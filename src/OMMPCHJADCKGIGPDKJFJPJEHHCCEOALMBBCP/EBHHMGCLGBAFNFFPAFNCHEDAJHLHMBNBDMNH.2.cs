@@ -212,7 +212,7 @@ namespace SipPhone.VippieII.MainWindow
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): Trying to parse contact");
 					CTcontact ct = webProgressData.KNCHPJOIEIKJOEIADMHJAELPNFPONKMFNNCD();
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): updateOneContactFromWebApi(newContact) calling");
-					Contact contact = this.NFODBMOIGOFPOABMLJPBCCHPPIGKMFPIIHHH(ct, true);
+					Contact contact = this.updateOneContactFromWebApi(ct, true);
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): appCe.sendSubscribe(0) calling");
 					// The subscription is sent before avatars are requested, once for each profile
 					// login of the new contact.
@@ -251,7 +251,7 @@ namespace SipPhone.VippieII.MainWindow
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): updateOneContactFromWebApi(con) calling");
 					// Passing false here, where resAddContact passes true, is the only difference
 					// between the bulk sync path and the single-add path.
-					this.NFODBMOIGOFPOABMLJPBCCHPPIGKMFPIIHHH(ct, false);
+					this.updateOneContactFromWebApi(ct, false);
 					DateTime now2 = DateTime.Now;
 					// num2 is elapsed milliseconds, since 10,000 ticks make one millisecond. For
 					// example, 25,000 ticks gives 2.
@@ -270,7 +270,7 @@ namespace SipPhone.VippieII.MainWindow
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): markContactNotSynchronized() calling");
 				this.markContactNotSynchronized();
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): CheckAvatars() calling");
-				this.BAECFOMJABDEOJPDIOAABIIONGAEEHBNAIFP();
+				this.CheckAvatars();
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): processing engines");
 				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.IsSortSuspended = false;
 				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.SortItems();
@@ -301,7 +301,7 @@ namespace SipPhone.VippieII.MainWindow
 		private void startDelayedReadContacts()
 		{
 			// The retry runs on its own thread so the delay does not block the UI thread.
-			new Thread(new ThreadStart(this.MHEIDLLELKEONEFGBOGHHIEKKIIBKCDAAGIH))
+			new Thread(new ThreadStart(this.DelayedReadContacts))
 			{
 				Name = "DelayedReadContacts"
 			}.Start();
@@ -437,7 +437,7 @@ namespace SipPhone.VippieII.MainWindow
 			}
 			WebSynch webSynch = new WebSynch();
 			CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH deleteRequest = new CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), ctcontactDelete, contact);
-			deleteRequest.setResultHandlers(new Action<CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH>(this.BPOGLJNIEAFBIMJNEFJPGJKIFHEKBADIANHI), this, null, null);
+			deleteRequest.setResultHandlers(new Action<CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH>(this.resDeleteContactWebApi), this, null, null);
 			webSynch.addRequest(deleteRequest);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, deleteContactWebApi(Contact): finished");
 		}

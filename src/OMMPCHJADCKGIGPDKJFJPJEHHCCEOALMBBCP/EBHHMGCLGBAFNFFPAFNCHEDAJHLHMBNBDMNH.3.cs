@@ -43,7 +43,7 @@ namespace SipPhone.VippieII.MainWindow
                     if (ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.SelectedItem != null &&
                         ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
                     {
-                        BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(false, false);
+                        ShowHideRightPanel(false, false);
                         ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.selectItem(null);
                         ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.showEdit(false, null);
                     }
@@ -57,7 +57,7 @@ namespace SipPhone.VippieII.MainWindow
                     if (POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.SelectedItem != null &&
                         POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
                     {
-                        BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(false, false);
+                        ShowHideRightPanel(false, false);
                         POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.selectItem(null);
                         POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.showEdit(false, null);
                     }
@@ -73,7 +73,7 @@ namespace SipPhone.VippieII.MainWindow
                     if (EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.SelectedItem != null &&
                         EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
                     {
-                        BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(false, false);
+                        ShowHideRightPanel(false, false);
                         EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.selectItem(null);
                         EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.showEdit(false, null);
                     }
@@ -455,7 +455,7 @@ namespace SipPhone.VippieII.MainWindow
             this.WindowState = FormWindowState.Normal;
             // The first argument is true when an enabled child sits at the top-left probe point
             // after restoring.
-            BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(hasChildAtTopLeft(), false);
+            ShowHideRightPanel(hasChildAtTopLeft(), false);
         }
 
         void restoreButton_Click(object sender, EventArgs e)
@@ -507,7 +507,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Normal;
                 this.WindowState = FormWindowState.Normal;
-                BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(hasChildAtTopLeft(), false);
+                ShowHideRightPanel(hasChildAtTopLeft(), false);
             }
             else
             {

@@ -124,7 +124,7 @@ namespace SipPhone.VippieII.MainWindow {
 			{
 				SipPhone.CommApp.WebApiClient.CTcontact tc = data.getContact();
 				CommonLogger.Debug("MainForm.IVippieIIWebApi, resUpdateContactWebApi(WebProgressData): update starting");
-				saveContactFromWebApi(tc, false);
+				updateOneContactFromWebApi(tc, false);
 				CommonLogger.Debug("MainForm.IVippieIIWebApi, resUpdateContactWebApi(WebProgressData): update finished");
 			}
 			else
@@ -141,7 +141,7 @@ namespace SipPhone.VippieII.MainWindow {
 			if (contact.Phones.Count() == 0 && contact.Profiles.Count() == 0)
 			{
 				CommonLogger.Debug("MainForm.IVippieIIWebApi, updateContactWebApi(Contact, WebProgressDelegate): contact has no phones neither profiles, exiting");
-				deleteContact(contact);
+				deleteContactWebApi(contact);
 				return;
 			}
 

@@ -155,7 +155,7 @@ namespace SipPhone.VippieII.MainWindow
                 formatInfo.NumberDecimalSeparator = ".";
                 formatInfo.NumberGroupSeparator = " ";
                 formatInfo.NumberGroupSizes = new int[] { 3 };
-                MMCJDKCEGPDHFJFDEGALDHMBNJNCGFLDIAGF(p_response.CDGBLDHPAFIBMKPJMAEPCPMMFAHIJPELCBFP().bv.ToString(formatInfo));
+                accountBalanceChangedAction(p_response.CDGBLDHPAFIBMKPJMAEPCPMMFAHIJPELCBFP().bv.ToString(formatInfo));
             }
         }
 

@@ -141,7 +141,7 @@ namespace SipPhone.VippieII.MainWindow
             if (b == LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD)
             {
                 CommonLogger.Debug("MainForm, emptyPlaceholder(Control): hideAllOnPanelRight(true) calling");
-                NPJNMEJHIDEBJBNPHOENMDNEIMGOLHHAKKDH(true);
+                hideAllOnPanelRight(true);
                 CommonLogger.Debug("MainForm, emptyPlaceholder(Control): showHideReturnToCall(true) calling");
                 showHideReturnToCall();
             }
@@ -192,7 +192,7 @@ namespace SipPhone.VippieII.MainWindow
                 LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.setUserOffline(0);//Dispose phone first...
             }
             CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): destroyNotifyIcon() calling");
-            INNKFAGHDGEPNAJLMOLNOFHGEBLIHLEPBBBC();//Destroy notify icon
+            DisposeTrayIcon();//Destroy notify icon
             // A fresh WebSynch instance is created here just to request the stop. The request is
             // made whether or not the close goes ahead.
             WebSynch objWebSynch = new WebSynch();
@@ -321,14 +321,14 @@ namespace SipPhone.VippieII.MainWindow
             {
                 CommonLogger.Debug("MainForm, showTutor(int):hidinh tutorial");
                 ((Control)this.ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN).Hide();
-                BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(false, false);
+                ShowHideRightPanel(false, false);
 
                 this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = false;
             }
             else if (b <= 3)
             {
                 CommonLogger.Debug("MainForm, showTutor(int): showing small tutorial view");
-                BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(false, true);
+                ShowHideRightPanel(false, true);
 
                 if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
                 {
@@ -347,7 +347,7 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm, showTutor(int): showing large tutorial view");
                 if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
                 {
-                    BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(true, true);
+                    ShowHideRightPanel(true, true);
                     this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = true;
                 }
                 else

@@ -256,7 +256,7 @@ namespace SipPhone.VippieII.MainWindow
             this.pnlContactsEmpty.Name = "pnlContactsEmpty";
             this.pnlContactsEmpty.Size = new Size(299, 259);
             this.pnlContactsEmpty.TabIndex = 1;
-            this.pnlContactsEmpty.ActionClicked += new EventHandler(this.pnlContactsEmpty_ActionClicked);
+            this.pnlContactsEmpty.ActionClicked += new EventHandler(this.pnlContactsEmpty_InviteButtonClicked);
             // 
             // pnlAddcontactBck
             // 
@@ -375,7 +375,7 @@ namespace SipPhone.VippieII.MainWindow
             this.btnFilterContactsClear.Name = "btnFilterContactsClear";
             this.btnFilterContactsClear.Size = new Size(20, 20);
             this.btnFilterContactsClear.TabIndex = 0;
-            this.btnFilterContactsClear.Click += new EventHandler(this.btnFilterContactsClear_Click);
+            this.btnFilterContactsClear.Click += new EventHandler(this.btnClearFilterContacts_Click);
             // 
             // lblMenuContactsFavorites
             // 
@@ -391,8 +391,8 @@ namespace SipPhone.VippieII.MainWindow
             this.lblMenuContactsFavorites.Name = "lblMenuContactsFavorites";
             this.lblMenuContactsFavorites.Size = new Size(31, 31);
             this.lblMenuContactsFavorites.TabIndex = 0;
-            this.lblMenuContactsFavorites.GiveFeedback += new GiveFeedbackEventHandler(this.lblMenuContactsFavorites_GiveFeedback);
-            this.lblMenuContactsFavorites.MouseDown += new MouseEventHandler(this.lblMenuContactsFavorites_MouseDown);
+            this.lblMenuContactsFavorites.GiveFeedback += new GiveFeedbackEventHandler(this.lblFavorites_GiveFeedback);
+            this.lblMenuContactsFavorites.MouseDown += new MouseEventHandler(this.lblFavorites_MouseDown);
             // 
             // tabPageChat
             // 
@@ -481,7 +481,7 @@ namespace SipPhone.VippieII.MainWindow
             this.lblFilterChatClear.Name = "lblFilterChatClear";
             this.lblFilterChatClear.Size = new Size(20, 20);
             this.lblFilterChatClear.TabIndex = 8;
-            this.lblFilterChatClear.Click += new EventHandler(this.lblFilterChatClear_Click);
+            this.lblFilterChatClear.Click += new EventHandler(this.btnClearFilterChat_Click);
             // 
             // txtFilterChat
             // 
@@ -538,7 +538,7 @@ namespace SipPhone.VippieII.MainWindow
             this.dialpadMain.TabIndex = 0;
             this.dialpadMain.Model = null;
             this.dialpadMain.Presenter = null;
-            this.dialpadMain.KeyPressed += new EventHandler<DialpadEventArgs>(this.dialpadMain_KeyPressed);
+            this.dialpadMain.KeyPressed += new EventHandler<DialpadEventArgs>(this.dialpadMain_Clicked);
             // 
             // tabPageRecents
             // 
@@ -644,7 +644,7 @@ namespace SipPhone.VippieII.MainWindow
             this.txtFilterHistory.Properties.BorderStyle = BorderStyles.NoBorder;
             this.txtFilterHistory.Size = new Size(203, 20);
             this.txtFilterHistory.TabIndex = 7;
-            this.txtFilterHistory.TextChanged += new EventHandler(this.txtFilterHistory_TextChanged);
+            this.txtFilterHistory.TextChanged += new EventHandler(this.txtFilterRecents_TextChanged);
             // 
             // tabPageRecordings
             // 
@@ -730,7 +730,7 @@ namespace SipPhone.VippieII.MainWindow
             this.lblFilterRecordingsClear.Name = "lblFilterRecordingsClear";
             this.lblFilterRecordingsClear.Size = new Size(20, 20);
             this.lblFilterRecordingsClear.TabIndex = 9;
-            this.lblFilterRecordingsClear.Click += new EventHandler(this.lblFilterRecordingsClear_Click);
+            this.lblFilterRecordingsClear.Click += new EventHandler(this.btnClearFilterRecordings_Click);
             // 
             // txtFilterRecordings
             // 
@@ -871,7 +871,7 @@ namespace SipPhone.VippieII.MainWindow
             this.pnlReturnToCall.Name = "pnlReturnToCall";
             this.pnlReturnToCall.Size = new Size(300, 40);
             this.pnlReturnToCall.TabIndex = 20;
-            this.pnlReturnToCall.ReturnClicked += new EventHandler(this.pnlReturnToCall_ReturnClicked);
+            this.pnlReturnToCall.ReturnClicked += new EventHandler(this.pnlReturnToCall_ButtonReturnClicked);
             // 
             // pnlNoInternet
             // 
@@ -910,9 +910,9 @@ namespace SipPhone.VippieII.MainWindow
             this.formTopBorder.Name = "formTopBorder";
             this.formTopBorder.Size = new Size(640, 5);
             this.formTopBorder.TabIndex = 18;
-            this.formTopBorder.MouseDown += new MouseEventHandler(this.formTopBorder_MouseDown);
-            this.formTopBorder.MouseMove += new MouseEventHandler(this.formTopBorder_MouseMove);
-            this.formTopBorder.MouseUp += new MouseEventHandler(this.formTopBorder_MouseUp);
+            this.formTopBorder.MouseDown += new MouseEventHandler(this.resizeGrip_MouseDown);
+            this.formTopBorder.MouseMove += new MouseEventHandler(this.resizeGrip_MouseMove);
+            this.formTopBorder.MouseUp += new MouseEventHandler(this.resizeGrip_MouseUp);
             // 
             // formTitleBar
             // 
@@ -935,10 +935,10 @@ namespace SipPhone.VippieII.MainWindow
             this.formTitleBar.Name = "formTitleBar";
             this.formTitleBar.Size = new Size(640, 28);
             this.formTitleBar.TabIndex = 19;
-            this.formTitleBar.DoubleClick += new EventHandler(this.formTitleBar_DoubleClick);
-            this.formTitleBar.MouseDown += new MouseEventHandler(this.formTitleBar_MouseDown);
-            this.formTitleBar.MouseMove += new MouseEventHandler(this.formTitleBar_MouseMove);
-            this.formTitleBar.MouseUp += new MouseEventHandler(this.formTitleBar_MouseUp);
+            this.formTitleBar.DoubleClick += new EventHandler(this.maximizeRestoreToggle_Click);
+            this.formTitleBar.MouseDown += new MouseEventHandler(this.titleBar_MouseDown);
+            this.formTitleBar.MouseMove += new MouseEventHandler(this.titleBar_MouseMove);
+            this.formTitleBar.MouseUp += new MouseEventHandler(this.titleBar_MouseUp);
             // 
             // btnFormHideRight
             // 
@@ -971,7 +971,7 @@ namespace SipPhone.VippieII.MainWindow
             this.btnFormMinimize.Name = "btnFormMinimize";
             this.btnFormMinimize.Size = new Size(20, 20);
             this.btnFormMinimize.TabIndex = 5;
-            this.btnFormMinimize.Click += new EventHandler(this.btnFormMinimize_Click);
+            this.btnFormMinimize.Click += new EventHandler(this.minimizeButton_Click);
             // 
             // btnFormRestore
             // 
@@ -988,7 +988,7 @@ namespace SipPhone.VippieII.MainWindow
             this.btnFormRestore.Size = new Size(20, 20);
             this.btnFormRestore.TabIndex = 5;
             this.btnFormRestore.Visible = false;
-            this.btnFormRestore.Click += new EventHandler(this.btnFormRestore_Click);
+            this.btnFormRestore.Click += new EventHandler(this.restoreButton_Click);
             // 
             // btnFormMaximize
             // 
@@ -1003,7 +1003,7 @@ namespace SipPhone.VippieII.MainWindow
             this.btnFormMaximize.Name = "btnFormMaximize";
             this.btnFormMaximize.Size = new Size(20, 20);
             this.btnFormMaximize.TabIndex = 5;
-            this.btnFormMaximize.Click += new EventHandler(this.btnFormMaximize_Click);
+            this.btnFormMaximize.Click += new EventHandler(this.maximizeButton_Click);
             // 
             // btnFormClose
             // 
@@ -1019,7 +1019,7 @@ namespace SipPhone.VippieII.MainWindow
             this.btnFormClose.Name = "btnFormClose";
             this.btnFormClose.Size = new Size(20, 20);
             this.btnFormClose.TabIndex = 5;
-            this.btnFormClose.Click += new EventHandler(this.btnFormClose_Click);
+            this.btnFormClose.Click += new EventHandler(this.btnClose_Click);
             // 
             // btnFormIcon
             // 
@@ -1045,9 +1045,9 @@ namespace SipPhone.VippieII.MainWindow
             this.lblFormCaption.Name = "lblFormCaption";
             this.lblFormCaption.Size = new Size(100, 22);
             this.lblFormCaption.TabIndex = 0;
-            this.lblFormCaption.MouseDown += new MouseEventHandler(this.formTitleBar_MouseDown);
-            this.lblFormCaption.MouseMove += new MouseEventHandler(this.formTitleBar_MouseMove);
-            this.lblFormCaption.MouseUp += new MouseEventHandler(this.formTitleBar_MouseUp);
+            this.lblFormCaption.MouseDown += new MouseEventHandler(this.titleBar_MouseDown);
+            this.lblFormCaption.MouseMove += new MouseEventHandler(this.titleBar_MouseMove);
+            this.lblFormCaption.MouseUp += new MouseEventHandler(this.titleBar_MouseUp);
             // 
             // pnlRight
             // 
@@ -1073,7 +1073,7 @@ namespace SipPhone.VippieII.MainWindow
             this.splitterMain.Size = new Size(5, 525);
             this.splitterMain.TabIndex = 20;
             this.splitterMain.TabStop = false;
-            this.splitterMain.SplitterMoved += new SplitterEventHandler(this.splitterMain_SplitterMoved);
+            this.splitterMain.SplitterMoved += new SplitterEventHandler(this.splitter_SplitterMoved);
             // 
             // pnlGlobalHider
             // 
@@ -1111,8 +1111,8 @@ namespace SipPhone.VippieII.MainWindow
             this.pnlTutorial.Model = null;
             this.pnlTutorial.Presenter = null;
             this.pnlTutorial.Visible = false;
-            this.pnlTutorial.Finished += new EventHandler(this.pnlTutorial_Finished);
-            this.pnlTutorial.Skipped += new EventHandler(this.pnlTutorial_Skipped);
+            this.pnlTutorial.Finished += new EventHandler(this.pnlTutorial_BtnNextClicked);
+            this.pnlTutorial.Skipped += new EventHandler(this.pnlTutorial_BtnSkipClicked);
             // 
             // timerMove
             // 
@@ -1134,7 +1134,7 @@ namespace SipPhone.VippieII.MainWindow
             this.toolStripNotifyRestore.Name = "toolStripNotifyRestore";
             this.toolStripNotifyRestore.Size = new Size(133, 22);
             this.toolStripNotifyRestore.Text = "Open";
-            this.toolStripNotifyRestore.Click += new EventHandler(this.toolStripNotifyRestore_Click);
+            this.toolStripNotifyRestore.Click += new EventHandler(this.trayMenuShow_Click);
             // 
             // toolStripNotifyClose
             // 
@@ -1142,7 +1142,7 @@ namespace SipPhone.VippieII.MainWindow
             this.toolStripNotifyClose.Name = "toolStripNotifyClose";
             this.toolStripNotifyClose.Size = new Size(133, 22);
             this.toolStripNotifyClose.Text = "Quit Vippie";
-            this.toolStripNotifyClose.Click += new EventHandler(this.toolStripNotifyClose_Click);
+            this.toolStripNotifyClose.Click += new EventHandler(this.exitMenuItem_Click);
             // 
             // toolStripMenuSignOut
             // 

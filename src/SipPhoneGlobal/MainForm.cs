@@ -73,7 +73,7 @@ namespace SipPhone.VippieII.MainWindow
             statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(callsEngine.OnContactStatusChanged);
             // The status manager asks the form for a contact's avatar through this callback,
             // passing the ID and the change time.
-            statusManager.getAvatarD = new Action<string, DateTime>(GetContactAvatar);
+            statusManager.getAvatarD = new Action<string, DateTime>(getContactAvatar);
             // Both engines share the one manager, so their status reads match what the events
             // report.
             contactsEngine.statusManager = statusManager;
@@ -572,7 +572,7 @@ namespace SipPhone.VippieII.MainWindow
                 accountForm.UpdateAccountStatus();
             }
             CommonLogger.Debug("MainForm.IAppStatus, postLogin(): webApiGetProfile() calling");
-            WebApiGetProfile();
+            webApiGetProfile();
             CommonLogger.Debug("MainForm.IAppStatus, postLogin(): updateTopMenu() calling");
             UpdateTopMenuItems();
 

@@ -71,7 +71,7 @@ namespace SipPhone.VippieII.MainWindow
             InitializePowerListener();
             InitializeNetworkListener();
             CommonLogger.Debug("MainForm, VippieMainForm(): createNotifyIcon starting");
-            createNotifyIcon();
+            createTrayIcon();
             Random r = new Random();
             // Next(Int32.MaxValue) gives a value from 0 to 2147483646, logged to tell separate
             // runs apart in the log.
