@@ -7,14 +7,8 @@ using System.Windows.Forms;
 
 using DevExpress.XtraEditors;
 
-using SipPhone.Vipsie;
-using SipPhone.VippieII.Exceptions;
-using SipPhone.VippieII.Forms;
-using SipPhone.VippieII.Forms.Controls;
-using SipPhone.VippieII.Forms.Popups;
 using SipPhone.VippieII.Menus;
 using SipPhone.VippieII.Properties;
-using Skins.SkinClasses;
 using SkinResources = Skins.Properties.Resources;
 
 namespace SipPhone.VippieII.Menus {

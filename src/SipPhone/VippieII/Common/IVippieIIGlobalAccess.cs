@@ -1,0 +1,43 @@
+using System;
+
+using SipPhone.Common.Contacts;
+using SipPhone.VippieII.Contacts;
+
+namespace SipPhone.VippieII.Common
+{
+    /// <summary>
+    /// What the main window offers to its panels: the foreground window, calls to contacts, file
+    /// transfer checks, the country list and the confirmation overlay.
+    /// </summary>
+    public interface IVippieIIGlobalAccess
+    {
+        FormVisibilityConnector ForeWindowData { get; }
+
+        bool IsActive { get; set; }
+
+        bool SuspendActive { get; set; }
+
+        FormCountries FrmCountries { get; }
+
+        bool checkFileDownloading(string ChatMessageID);
+
+        bool checkFileUploading(string ChatMessageID);
+
+        void vgaFormActivate();
+
+        void vgaFormRestore();
+
+        void vgaShowInvite();
+
+        void vgaUpdatePopupsVisibility();
+
+        bool vgaCheckContactExists(string sipId);
+
+        bool vgaCallContactAudio(Contact contact, bool isConference);
+
+        /// <summary>Shows the text over the window with an OK and, when cancel is given, a cancel button.</summary>
+        void vgaShowGlobalConfirmation(string text, string caption, EventHandler ok, EventHandler cancel = null);
+
+        void vgaHideGlobalConfirmation();
+    }
+}
