@@ -40,6 +40,17 @@ namespace SipPhone.Common.Chat
         }
 
         /// <summary>
+        /// The number of received messages with this status added after the given time.
+        /// </summary>
+        public int countIncomingSince(string status, System.DateTime since)
+        {
+            return Query("select Id from chat where Incoming = 1 and Status = @status and DateAdded > @since;", new Dictionary<string, object>
+            {
+                { "@status", status }, { "@since", since }
+            }).Rows.Count;
+        }
+
+        /// <summary>
         /// The sent message a delivery receipt with this message id confirms, or null.
         /// </summary>
         public ChatMessage getMessageForConfirmation(string messId)

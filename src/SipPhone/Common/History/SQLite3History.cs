@@ -77,6 +77,17 @@ namespace SipPhone.Common.History
             currentHistory = Read(Query("select * from history order by DateAdded;"));
         }
 
+        /// <summary>
+        /// The number of stored items of this call type added after the given time.
+        /// </summary>
+        public int countHistoryItemsSince(CallTypeE callType, System.DateTime since)
+        {
+            return Query("select Id from history where CallType = @type and DateAdded > @since;", new Dictionary<string, object>
+            {
+                { "@type", callType }, { "@since", since }
+            }).Rows.Count;
+        }
+
         public int getHistoryCount()
         {
             return currentHistory.Count;

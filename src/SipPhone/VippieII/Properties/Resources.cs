@@ -76,6 +76,50 @@ namespace SipPhone.VippieII.Properties
 
         internal static string AvatarUploadError() { return "The picture could not be sent."; }
 
+        internal static string ContactsEmptyText() { return "You have no contacts yet."; }
+
+        internal static string ContactsEmptyActionText() { return "Invite friends"; }
+
+        internal static string HelpLinkText() { return "Help"; }
+
+        internal static string FaqLinkText() { return "Frequently asked questions"; }
+
+        internal static string EulaLinkText() { return "Terms of use"; }
+
+        internal static string PrivacyLinkText() { return "Privacy policy"; }
+
+        internal static string InviteText() { return "Invite your friends to $APPLICATION_NAME_SHORT and talk for free."; }
+
+        internal static string InviteButtonText() { return "Send an invitation"; }
+
+        internal static string InviteMailSubject() { return "Join me on $APPLICATION_NAME_SHORT"; }
+
+        internal static string NoInternetText() { return "No internet connection"; }
+
+        internal static string ReturnToCallText() { return "Return to call"; }
+
+        internal static string BalanceText() { return "Balance"; }
+
+        internal static string ConfirmOkText() { return "OK"; }
+
+        internal static string ConfirmCancelText() { return "Cancel"; }
+
+        internal static string TutorialNextText() { return "Next"; }
+
+        internal static string TutorialSkipText() { return "Skip"; }
+
+        internal static string TutorialPageText(int page)
+        {
+            switch (page)
+            {
+                case 1: return "Your contacts are listed here. Click one to call or write.";
+                case 2: return "Use the menu on the left to switch between contacts, messages, keypad and recents.";
+                case 3: return "Drag the star onto a contact to make it a favorite.";
+                case 4: return "Your calls, recordings and voicemail are kept under Recents.";
+                default: return "Set up your profile and settings under More.";
+            }
+        }
+
         /// <summary>Hidden text of the show-more bar.</summary>
         internal static string JHNEMCGKBAKIEHCBLCOLLIGALDBBFNCPMADC() { return ""; }
 

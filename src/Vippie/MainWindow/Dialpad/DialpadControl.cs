@@ -7,6 +7,7 @@ using SipPhone.Common.Contacts;
 using SipPhone.Common.Delegates;
 using SipPhone.Common.Logger;
 using SipPhone.VippieII.Common;
+using Vippie.MainWindow.Common;
 
 namespace Vippie.MainWindow.Dialpad
 {
@@ -101,16 +102,10 @@ namespace Vippie.MainWindow.Dialpad
 
         private LabelControl CreateButton(string name, string text, enumDialpadButton button)
         {
-            LabelControl label = new LabelControl();
-            label.Name = name;
-            label.Text = text;
+            LabelControl label = PanelLabels.Button(name, text, new EventHandler(Button_Click));
             label.Tag = button;
-            label.AutoSizeMode = LabelAutoSizeMode.None;
             label.Size = new Size(90, 40);
             label.Dock = button >= enumDialpadButton.eDBnum0 ? DockStyle.Fill : DockStyle.None;
-            label.Appearance.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
-            label.Cursor = Cursors.Hand;
-            label.Click += new EventHandler(Button_Click);
             return label;
         }
 

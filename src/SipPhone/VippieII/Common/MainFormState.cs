@@ -1,0 +1,14 @@
+namespace SipPhone.VippieII.MainState
+{
+    /// <summary>The main window's state: what is ready, the sign-in and the network connection.</summary>
+    internal class MainFormState
+    {
+        public bool AppCenterReady;
+        public bool MainFormReady;
+        public bool IsLoggingOut;
+        public bool IsLoggedIn;
+        public bool NoInternet;
+        /// <summary>The network interface of the last connection check; 0 without a connection.</summary>
+        public int ActiveInterface;
+    }
+}
