@@ -167,7 +167,7 @@ namespace DorveNexWindows
               case MainMenuSelectionEnum.mmsChat:
                  CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering chat section", null);
                  MainTabControl.SelectedTabPageIndex = 1;
-                 pnlMainMenu.resetSelectedItems(MainMenuSelectionEnum.mmsChat, 0);
+                 pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsChat, 0);
                  break;
 
               case MainMenuSelectionEnum.mmsDialpad:
@@ -187,14 +187,14 @@ namespace DorveNexWindows
                     case 0:
                     case 1:
                        MainTabControl.SelectedTabPageIndex = 3;
-                       pnlMainMenu.resetSelectedItems(MainMenuSelectionEnum.mmsRecents, 0);
-                       pnlMainMenu.resetSelectedItems(MainMenuSelectionEnum.mmsRecents, 1);
+                       pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 0);
+                       pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 1);
                        break;
 
                     case 2:
                        MainTabControl.SelectedTabPageIndex = 4;
-                       pnlMainMenu.resetSelectedItems(MainMenuSelectionEnum.mmsRecents, 0);
-                       pnlMainMenu.resetSelectedItems(MainMenuSelectionEnum.mmsRecents, 2);
+                       pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 0);
+                       pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 2);
                        break;
                  }
                  break;
@@ -247,7 +247,7 @@ namespace DorveNexWindows
               pnlPersonalData.ChangeState(false);
            }
            CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): pnlMainMenu.selectMenuPage(MainMenuEventArhs) calling", null);
-           pnlMainMenu.selectMenuPage(new MainMenuEventArgs(e.Selection, e.SubSelection));
+           pnlMainMenu.SetSelection(new MainMenuEventArgs(e.Selection, e.SubSelection));
            CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): finished", null);
         }
 
@@ -353,7 +353,7 @@ namespace DorveNexWindows
             {
                 pnlSettings.Visible = false;
                 CommonLogger.Debug("MainForm, MainMenuMoreProfile_Clicked(): pnlSettings.resetMenus() calling", null);
-                pnlSettings.resetMenus();
+                pnlSettings.DJIOAEDJBLCMCOMAJDMDEGLHJNPCOLLDLIFK();
             }
 
             pnlHTMLHelp.Visible = false;
@@ -369,7 +369,7 @@ namespace DorveNexWindows
         public void MainMenuMoreSettings_Clicked()
         {
             CommonLogger.Debug("MainForm, MainMenuMoreSettings_Clicked(): called", null);
-            pnlSettings.setSettings();
+            pnlSettings.DKDCFMEILKONNPFEKIBAPEKAKKIDNPMDKHIK();
             pnlPersonalData.Visible = false;
             pnlHTMLHelp.Visible = false;
             pnlSettings.Dock = DockStyle.Fill;
@@ -389,7 +389,7 @@ namespace DorveNexWindows
             if (pnlSettings.Visible)
             {
                 pnlSettings.Visible = false;
-                pnlSettings.resetMenus();
+                pnlSettings.DJIOAEDJBLCMCOMAJDMDEGLHJNPCOLLDLIFK();
             }
 
             pnlHTMLHelp.Dock = DockStyle.Fill;

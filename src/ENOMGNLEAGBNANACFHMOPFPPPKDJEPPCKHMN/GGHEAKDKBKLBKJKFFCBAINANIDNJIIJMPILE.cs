@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using SipPhone.LanmeniaII.Common;
 using SipPhone.LanmeniaII.Properties;
-using ApplicationSkins;
 using DevExpress.XtraEditors;
 using System.Threading;
 using SipEngine;
@@ -11,9 +10,9 @@ using System.Windows.Forms;
 using System.Drawing.Imaging;
 using GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC;
 
-namespace ENOMGNLEAGBNANACFHMOPFPPPKDJEPPCKHMN
+namespace Vippie.MainWindow.Panels
 {
-    internal partial class GGHEAKDKBKLBKJKFFCBAINANIDNJIIJMPILE : XtraUserControl
+    internal partial class SettingsPanel : XtraUserControl
     {
         #region Instantiate variables
 
@@ -33,7 +32,7 @@ namespace ENOMGNLEAGBNANACFHMOPFPPPKDJEPPCKHMN
 
         #region Constructor
 
-        public GGHEAKDKBKLBKJKFFCBAINANIDNJIIJMPILE()
+        public SettingsPanel()
 		{
             // Captions and link visibility are applied before the collapse step, so the collapsed
             // height is computed from the caption's final position and size.

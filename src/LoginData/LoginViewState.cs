@@ -1,4 +1,4 @@
-using SipPhone.LanmeniaII.Common;
+using SipPhone.VippieII.Common;
 using SipPhone.LanmeniaII.UI;
 
 namespace LoginData

@@ -185,14 +185,14 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
                 {
                     if (NNFFJFPFFLILFMFMBFPHGJPEINKMNOPKFKPI != SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents)
                     {
-                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.NMNHDNAKPJACOJEAPBPGKADAEPHGLBHNJMNJ(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
-                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.NMNHDNAKPJACOJEAPBPGKADAEPHGLBHNJMNJ(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
+                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
+                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
                     }
                     else
                     {
                         if (KHPNCHMABAIOBHJINAPEEMHJBEIHMMNMCCIC != 1)
                         {
-                            BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.NMNHDNAKPJACOJEAPBPGKADAEPHGLBHNJMNJ(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
+                            BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
                         }
                     }
                 }
@@ -208,14 +208,14 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
                 {
                     if (NNFFJFPFFLILFMFMBFPHGJPEINKMNOPKFKPI != SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents)
                     {
-                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.NMNHDNAKPJACOJEAPBPGKADAEPHGLBHNJMNJ(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
-                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.NMNHDNAKPJACOJEAPBPGKADAEPHGLBHNJMNJ(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
+                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
+                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
                     }
                     else
                     {
                         if (KHPNCHMABAIOBHJINAPEEMHJBEIHMMNMCCIC != 2)
                         {
-                            BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.NMNHDNAKPJACOJEAPBPGKADAEPHGLBHNJMNJ(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
+                            BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
                         }
                     }
                 }

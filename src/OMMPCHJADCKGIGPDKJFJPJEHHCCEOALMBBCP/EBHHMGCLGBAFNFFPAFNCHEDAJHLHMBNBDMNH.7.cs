@@ -302,15 +302,15 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             {
                 case 0:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
-                    BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.JLIGMBFLJANPGIKGJMALFIKHNPNBHDOEFEAP(new MainMenuEventArgs(BLNJMKKAJPNHGCBCAKPKLNPGCKLAEDHOKALI, EIKILBPLOIEGODKFHLIGHHGNELKKHGIPKMIO));
+                    BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.SetSelection(new MainMenuEventArgs(BLNJMKKAJPNHGCBCAKPKLNPGCKLAEDHOKALI, EIKILBPLOIEGODKFHLIGHHGNELKKHGIPKMIO));
                     break;
                 case 1:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
-                    BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.JLIGMBFLJANPGIKGJMALFIKHNPNBHDOEFEAP(new MainMenuEventArgs(MainMenuSelectionEnum.mmsContacts, 1));
+                    BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.SetSelection(new MainMenuEventArgs(MainMenuSelectionEnum.mmsContacts, 1));
                     break;
                 case 3:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
-                    BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.JLIGMBFLJANPGIKGJMALFIKHNPNBHDOEFEAP(new MainMenuEventArgs(MainMenuSelectionEnum.mmsContacts, 3));
+                    BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.SetSelection(new MainMenuEventArgs(MainMenuSelectionEnum.mmsContacts, 3));
                     break;
                 default:
                     break;

@@ -99,7 +99,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.pnlLeft = new PanelControl();
             this.pnlReturnToCall = new ReturnToCallPanel();
             this.pnlNoInternet = new NoInternetPanel();
-            this.pnlMainMenu = new MainMenuPanel();
+            this.pnlMainMenu = new MainMenuMenu();
             this.formTopBorder = new FormBorderPanel();
             this.formTitleBar = new FormBorderPanel();
             this.btnFormHideRight = new LabelControl();
@@ -785,8 +785,8 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.pnlSettings.Name = "pnlSettings";
             this.pnlSettings.Size = new Size(299, 109);
             this.pnlSettings.TabIndex = 3;
-            this.pnlSettings.Presenter = null;
-            this.pnlSettings.SettingsClicked += new EventHandler(this.pnlSettings_SettingsClicked);
+            this.pnlSettings.PIDMLEJJJCPPFFLJJBCCDKFJEODHMGHKGGAM(null);
+            this.pnlSettings.MJHEEKOFLGNFLEBKNDDEPGELCAALBOIEOIBI += new EventHandler(this.pnlSettings_SettingsClicked);
             // 
             // pnlPersonalData
             // 
@@ -893,7 +893,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.pnlMainMenu.Padding = new System.Windows.Forms.Padding(3, 0, 3, 0);
             this.pnlMainMenu.Size = new Size(46, 525);
             this.pnlMainMenu.TabIndex = 19;
-            this.pnlMainMenu.ItemSelected += new MainMenuEventHandler(this.pnlMainMenu_ItemSelected);
+            this.pnlMainMenu.MainMenuEvent += new MainMenuEventHandler(this.pnlMainMenu_ItemSelected);
             // 
             // formTopBorder
             // 

@@ -7,6 +7,8 @@ using SipPhone.Common.Contacts;
 using SipPhone.Common.Delegates;
 using SipPhone.Common.Logger;
 using SipPhone.VippieII.Common;
+using SipPhone.VippieII.Properties;
+using SipPhone.VippieII.WebApi;
 using Vippie.MainWindow.Common;
 
 namespace Vippie.MainWindow.Dialpad
@@ -44,10 +46,12 @@ namespace Vippie.MainWindow.Dialpad
             txtNumber.TextAlign = HorizontalAlignment.Center;
             txtNumber.Font = new Font(FontFamily.GenericSansSerif, 16f);
             txtNumber.Properties.BorderStyle = DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+            txtNumber.TextChanged += delegate { updateCallCost(); };
 
             lblCallCost.Dock = DockStyle.Top;
             lblCallCost.AutoSizeMode = LabelAutoSizeMode.None;
             lblCallCost.Height = 18;
+            lblCallCost.ForeColor = ConfigurationSettings.Default.DIALPAD_RATE_COLOR;
             lblCallCost.Appearance.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
 
             keys.Dock = DockStyle.Fill;
@@ -98,6 +102,26 @@ namespace Vippie.MainWindow.Dialpad
         {
             txtNumber.Text = "";
             lblCallCost.Text = "";
+        }
+
+        /// <summary>
+        /// Asks the window's web service for the rate of the typed number and shows it below the
+        /// number; nothing is shown for an empty number or outside a window that offers rates.
+        /// </summary>
+        public void updateCallCost()
+        {
+            lblCallCost.Text = "";
+            IVippieIIWebApi webApi = FindForm() as IVippieIIWebApi;
+            if (webApi == null || txtNumber.Text.Length == 0)
+                return;
+            webApi.getRatesNumber(txtNumber.Text, new Action<WebApiDataGetCRnumber>(ShowCallCost), this);
+        }
+
+        private void ShowCallCost(WebApiDataGetCRnumber rate)
+        {
+            if (rate.ResCode != 200 || rate.getResult() == null || !rate.getNumber().EndsWith(NumberUtils.cleanNumber(txtNumber.Text)))
+                return;
+            lblCallCost.Text = ConfigurationSettings.Default.CURRENCY_CHAR + rate.getResult().cr.r.ToString("0.00");
         }
 
         private LabelControl CreateButton(string name, string text, enumDialpadButton button)
