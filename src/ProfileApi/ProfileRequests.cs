@@ -49,8 +49,21 @@ namespace ProfileApi
     /// <summary>Reads the user's profile.</summary>
     public class GetProfileRequest : WebApiDataBaseString<GetProfileRequest>
     {
+        private ContactClass profile;
+
         public GetProfileRequest(string login, string userName, string password) : base(login, userName, password, "profile.ashx", null)
         {
+        }
+
+        /// <summary>The profile read; null before an answer or after a failed one.</summary>
+        public ContactClass GetProfile()
+        {
+            return profile;
+        }
+
+        protected override int processResult(string json)
+        {
+            return parse(json, out profile);
         }
     }
 }

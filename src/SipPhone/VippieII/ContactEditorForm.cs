@@ -11,7 +11,7 @@ using Newtonsoft.Json;
 
 namespace SipPhone.VippieII
 {
-    partial class ContactEditorForm : XtraUserControl
+    partial class PersonalDataPanel : XtraUserControl
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnQueueTimer(object sender, EventArgs e)

@@ -21,7 +21,7 @@ using SipPhone.VippieII.HelpClasses;
 
 namespace SipPhone.VippieII
 {
-    internal partial class PanelPersonalData : DevExpress.XtraEditors.XtraUserControl
+    internal partial class PersonalDataPanel : DevExpress.XtraEditors.XtraUserControl
     {
         #region new avatar methods
 
@@ -43,7 +43,7 @@ namespace SipPhone.VippieII
             //first copy the bitmap to the data dir
 
             string newAvatarPath = Path.Combine(AppCore.dataFolder, "Avatar_temp.jpg");
-            Bitmap saveImage = PrepareAvatarBitmap(imageFile);
+            Bitmap saveImage = CropToSquare(imageFile);
             try
             {
                 saveImage.Save(newAvatarPath, System.Drawing.Imaging.ImageFormat.Jpeg);
@@ -87,7 +87,7 @@ namespace SipPhone.VippieII
             //first copy the bitmap to the data dir
 
             string newAvatarPath = Path.Combine(AppCore.dataFolder, "Avatar_temp.jpg");
-            Bitmap saveImage = PrepareAvatarBitmap(imageFile);
+            Bitmap saveImage = CropToSquare(imageFile);
             try
             {
                 // Any earlier temporary avatar is removed first, so the save writes a fresh file.
@@ -293,12 +293,12 @@ namespace SipPhone.VippieII
                 return;
 
             //enable save button
-            EnableSaveButton();
+            HideBusyOverlay();
 
             //this will block the edit fields
             LockEditFields();
 
-            if (!updateError)
+            if (updateError)
                 CommonLogger.Debug("PanelPersonalData, finishUpdates: error updating data");
 
             if (UpdatesFinished != null)

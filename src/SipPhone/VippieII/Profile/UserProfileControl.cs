@@ -1,4 +1,4 @@
-namespace SipPhone.VippieII.Profile
+namespace SipPhone.VippieII
 {
     using ProfileApi;
     using DevExpress.XtraEditors;
@@ -17,7 +17,7 @@ namespace SipPhone.VippieII.Profile
     using System.Web;
     using System.Windows.Forms;
 
-    internal partial class UserProfileControl : XtraUserControl
+    internal partial class PersonalDataPanel : XtraUserControl
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void ShowBusyOverlay()
@@ -33,7 +33,7 @@ namespace SipPhone.VippieII.Profile
                 Point p = new Point((base.Width - busyOverlay.Width) / 2, (base.Height - busyOverlay.Height) / 2);
                 Bitmap bitmap2 = b.Clone(new Rectangle(p, busyOverlay.Size), b.PixelFormat);
                 busyOverlay.Location = p;
-                busyOverlay.SetBackground(bitmap2);
+                busyOverlay.SetForegroundImage(bitmap2);
                 busyOverlay.Show();
                 busyOverlay.StartAnimation();
                 SetControlsEnabled(false);
@@ -70,7 +70,7 @@ namespace SipPhone.VippieII.Profile
                 // any field really differed, so unchanged data is not sent.
                 this.profileChanged = this.ApplyChanges();
                 this.SetEditMode(false);
-                if (this.profileChanged || this.avatarChanged || this.refreshRequested)
+                if (this.profileChanged || this.avatarChanged || this.avatarDeleted || this.refreshRequested)
                 {
                     // The overlay is shown only when at least one request below will run. It
                     // disables the fields and buttons while they are pending.
@@ -91,6 +91,10 @@ namespace SipPhone.VippieII.Profile
                     this.avatarSaved = true;
                     this.UploadAvatar(path);
                 }
+                if (this.avatarDeleted)
+                {
+                    this.DeleteAvatar();
+                }
                 if (this.refreshRequested)
                 {
                     // This is set before the request starts, so the result handler can tell that
@@ -110,7 +114,8 @@ namespace SipPhone.VippieII.Profile
         {
             WebSynch synch = new WebSynch();
             UpdateProfileRequest request = new UpdateProfileRequest(UserAccount.getUsername(0), UserAccount.getUsername(0), UserAccount.getData(0), this.profile);
-            request.setResultHandlers(null, null, new Action<UpdateProfileRequest>(this.OnProfileUpdateResult), this);
+            request.setResultHandlers(null, null, new Action<UpdateProfileRequest>(this.resWebApiPersonalData), this);
+            this.personalDataPending = true;
             synch.addRequest(request);
         }
 
@@ -119,7 +124,8 @@ namespace SipPhone.VippieII.Profile
         {
             WebSynch synch = new WebSynch();
             UploadAvatarRequest request = new UploadAvatarRequest(UserAccount.getUsername(0), UserAccount.getUsername(0), UserAccount.getData(0), avatarPath);
-            request.setResultHandlers(null, null, new Action<UploadAvatarRequest>(this.OnAvatarUploadResult), this);
+            request.setResultHandlers(null, null, new Action<UploadAvatarRequest>(this.resSendAvatarToServer), this);
+            this.avatarUploadPending = true;
             synch.addRequest(request);
             // The flag is cleared as soon as the request is queued, not when the result arrives,
             // so a second save does not upload the same avatar again.
@@ -420,7 +426,7 @@ namespace SipPhone.VippieII.Profile
                 {
                     this.callingCode = Resources.NotSetText();
                 }
-                FormCountries countries = MainForm.FrmCountries.getReplacingClicked(new EventHandler<CountryClickedEventArgs>(this.OnCountryClicked));
+                FormCountries countries = MainForm.FrmCountries.getReplacingClicked(new EventHandler<CountryClickedEventArgs>(this.CountryClicked));
                 Bitmap flagForAcronim = countries.getFlagForAcronim(contact.co);
                 this.SetCountryFlag(flagForAcronim);
                 string nameForAcronym = countries.getNameForAcronym(contact.co);

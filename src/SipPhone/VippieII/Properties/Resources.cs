@@ -120,6 +120,22 @@ namespace SipPhone.VippieII.Properties
             }
         }
 
+        internal static string PersonalDataEdit() { return "Edit"; }
+
+        internal static string PersonalDataCamera() { return "Take a picture"; }
+
+        internal static string PersonalDataFile() { return "Choose a picture"; }
+
+        internal static string PersonalDataRemovePicture() { return "Remove the picture"; }
+
+        internal static string PersonalDataAccount() { return "My account"; }
+
+        internal static string PersonalDataTopUp() { return "Top up"; }
+
+        internal static string PersonalDataLinkAccount() { return "Link accounts"; }
+
+        internal static string PersonalDataRemoveAccount() { return "Remove my account"; }
+
         /// <summary>Hidden text of the show-more bar.</summary>
         internal static string JHNEMCGKBAKIEHCBLCOLLIGALDBBFNCPMADC() { return ""; }
 
