@@ -244,7 +244,7 @@ namespace DorveNexWindows
 
               pnlTopMenuUser.IndicateEditState(false);
               CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): pnlPersonalData.ChangeState(false) calling", null);
-              pnlPersonalData.ChangeState(false);
+              pnlPersonalData.SetEditMode(false);
            }
            CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): pnlMainMenu.selectMenuPage(MainMenuEventArhs) calling", null);
            pnlMainMenu.SetSelection(new MainMenuEventArgs(e.Selection, e.SubSelection));

@@ -8,9 +8,9 @@ using SipPhone.App;
 using SipPhone.App.DataTypes;
 using SipPhone.VippieII.Common;
 
-namespace NCFMCPLMPKIHFKOHBDLONFDCCINCGGJGKJMD
+namespace SipPhone.VippieII.Common
 {
-	internal partial class ENJPKHJGEAHAOODGPLDPPOCLCHLFKNAAIILM : System.Windows.Forms.UserControl
+	internal partial class GUI_MainCallView : System.Windows.Forms.UserControl
 	{
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -158,11 +158,11 @@ namespace NCFMCPLMPKIHFKOHBDLONFDCCINCGGJGKJMD
 		private class ButtonEntry
 		{
 			private bool enabled;
-			private ENJPKHJGEAHAOODGPLDPPOCLCHLFKNAAIILM.FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN kind;
+			private GUI_MainCallView.FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN kind;
 			private int order;
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			public ButtonEntry(bool isEnabled, ENJPKHJGEAHAOODGPLDPPOCLCHLFKNAAIILM.FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN buttonKind, int position)
+			public ButtonEntry(bool isEnabled, GUI_MainCallView.FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN buttonKind, int position)
 			{
 				enabled = isEnabled;
 				kind = buttonKind;
@@ -176,7 +176,7 @@ namespace NCFMCPLMPKIHFKOHBDLONFDCCINCGGJGKJMD
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			public ENJPKHJGEAHAOODGPLDPPOCLCHLFKNAAIILM.FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN GetKind()
+			public GUI_MainCallView.FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN GetKind()
 			{
 				return kind;
 			}
