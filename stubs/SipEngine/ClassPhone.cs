@@ -896,6 +896,12 @@ namespace SipEngine
             return 0;
         }
 
+        // The handles of the video windows of the calls: there is no video, so there are none.
+        public List<IntPtr> GetVidWinList()
+        {
+            return new List<IntPtr>();
+        }
+
         public void StartVideoPreview()
         {
         }

@@ -63,6 +63,7 @@ namespace DorveNex.Tests
         }
     }
 
+    [Collection("User stores")]
     public class StoreTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "DorveNexTests" + Guid.NewGuid().ToString("N"));

@@ -412,7 +412,7 @@ namespace SipPhone.App
             // to it. An earlier instance is not disposed here.
             mobj_Phone = new ClassPhone(app_inst_id);
             mobj_Phone.regStateDelegate = new DRegStateDelegate(regStateNotify);
-            mobj_Phone.callStateDelegate = new DCallStateDelegate(callStateNotify);
+            mobj_Phone.callStateDelegate = new DCallStateDelegate(CallStateDelegateQueue);
             mobj_Phone.connectVideoDelegate = new DConnectVideoDelegate(ConnectVideoDelegate);
             mobj_Phone.stopVideoDelegate = new DStopVideoDelegate(StopVideoDelegate);
             mobj_Phone.localCameraPreviewConfigChangedDelegate = new DLocalCameraPreviewConfigChangedDelegate(LocalCameraPreviewConfigChanged);

@@ -462,7 +462,7 @@ namespace SipPhone.App
         private bool IsActiveAudio(DataTypes.AppCallInfo aci)
         {
             for (int SLIndex = 0; SLIndex < aci.media_cnt; ++SLIndex)
-                if (aci.stream_info[SLIndex].type == SipEngine.Enums.pjmedia_type.PJMEDIA_TYPE_AUDIO && aci.stream_info[SLIndex].dir == SipEngine.Enums.pjmedia_dir.PJMEDIA_DIR_ENCODING_DECODING)
+                if (aci.media[SLIndex].type == (int)SipEngine.pjmedia_type.PJMEDIA_TYPE_AUDIO && aci.media[SLIndex].dir == (int)SipEngine.pjmedia_dir.PJMEDIA_DIR_ENCODING_DECODING)
                     return true;
             return false;
         }

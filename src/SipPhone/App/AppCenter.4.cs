@@ -4,7 +4,6 @@ using System;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
-using SipPhone.App.Config;
 using SipPhone.App.DataTypes;
 using SipPhone.App.Interfaces;
 using SipPhone.Common;
@@ -47,7 +46,7 @@ namespace SipPhone.App
 
 		private string applicationName = "";
 
-		private Queue<CallStateQueueDef> callStateQueue = new Queue<CallStateQueueDef>();
+		private System.Collections.Concurrent.ConcurrentQueue<CallStateQueueDef> callStateQueue = new System.Collections.Concurrent.ConcurrentQueue<CallStateQueueDef>();
 			
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void DisconnectAudioFromSink(int call_id)
@@ -156,7 +155,7 @@ namespace SipPhone.App
 		public void NoCallRecordVideoStart(string newFileName)
 		{
 			this.noCallRecordFileName = newFileName;
-			this.GetSipEngine().RecordStartNoCall(newFileName, true);
+			this.getMobj_Phone().RecordStartNoCall(newFileName, true);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string RecordNewWelcomeVideoStart()
@@ -171,7 +170,7 @@ namespace SipPhone.App
 			{
 				this.noCallRecordFileName = this.GetWelcomeRecDefName();
 			}
-			this.GetSipEngine().RecordStartNoCall(this.GetWelcomeRecFileName(this.noCallRecordFileName), true);
+			this.getMobj_Phone().RecordStartNoCall(this.GetWelcomeRecFileName(this.noCallRecordFileName), true);
 			return this.noCallRecordFileName;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -196,7 +195,7 @@ namespace SipPhone.App
 			if (string.IsNullOrEmpty(this.noCallRecordFileName))
 			{
 				this.noCallRecordFileName = newFileName;
-				this.GetSipEngine().RecordStartNoCall(this.noCallRecordFileName, false);
+				this.getMobj_Phone().RecordStartNoCall(this.noCallRecordFileName, false);
 				return true;
 			}
 			return false;
@@ -209,7 +208,7 @@ namespace SipPhone.App
 			if (!string.IsNullOrEmpty(this.noCallRecordFileName))
 			{
 				this.noCallRecordFileName = "";
-				this.GetSipEngine().RecordStopNoCall();
+				this.getMobj_Phone().RecordStopNoCall();
 				return true;
 			}
 			return false;
@@ -423,10 +422,11 @@ namespace SipPhone.App
 		public static void Initialize()
 		{
 			// Lazy singleton without locking. It is meant to be called before Instance is used,
-			// and Instance stays null until then.
+			// and Instance stays null until then. The first call also starts the engine.
 			if (AppCenter.instance == null)
 			{
 				AppCenter.instance = new AppCenter();
+				AppCenter.instance.Reinitialize();
 			}
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]

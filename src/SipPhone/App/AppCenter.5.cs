@@ -15,7 +15,6 @@ using SipPhone.Common.Chat;
 using SipPhone.Common.DataTypes;
 using SipPhone.Common.History;
 using SipPhone.Common.Contacts;
-using SipPhone.Common.PublicMethods;
 using SipPhone.Common.Interfaces;
 
 namespace SipPhone.App
@@ -37,6 +36,11 @@ namespace SipPhone.App
             InitializeDBs();
 
             MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB.ReadAppData();
+
+            // Both accounts register as this program instance, which the registrar reports back to every
+            // client of the account.
+            setAppInstance(app_instance);
+            setAppInstanceOffnet(app_instance);
 
             // Both account configs are filled in before the stack is initialised, so InitStack and
             // the account registration below use the current settings.
@@ -758,7 +762,7 @@ namespace SipPhone.App
             // Unlike the direct delegate, this one queues the connect so it is handled in order
             // with call-state events, then starts the queue drain.
             MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP.Enqueue(new CallStateQueueDef(CallStateQueueReq.vidConnect, connVD));
-            _dequeueCallStates(true);
+            EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
         }
 
 
@@ -807,16 +811,6 @@ namespace SipPhone.App
         private void DisconnectingVideo(ref AppCallInfo newACI)
         {
             newACI.currState.IsActiveVideo = false;
-        }
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private void StopVideoDelegate(String call_id, List<IntPtr> vidList)
-        {
-            CommonLogger.Debug("AppCente.ConnectVideo, StopVideoDelegate(String call_id, List<IntPtr> vidList): called", null);
-            DisconnectVideoData dcVD = new DisconnectVideoData();
-            dcVD.call_id = call_id;
-            dcVD.vidList = vidList;
-            StopVideoNotify(dcVD);
-            CommonLogger.Debug("AppCente.ConnectVideo, StopVideoDelegate(String call_id, List<IntPtr> vidList): finished", null);
         }
         #endregion
     }

@@ -79,7 +79,7 @@ namespace SipPhone.App
             if(this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(dcvd.call_id)) 
             { 
                 call_data = this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[dcvd.call_id];
-                BFMNHPOKKGIINLJAMABINDAHDFGMEJOEKMJA(ref call_data); 
+                DisconnectingVideo(ref call_data); 
             }
         }
 

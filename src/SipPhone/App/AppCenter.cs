@@ -245,10 +245,10 @@ namespace SipPhone.App
         {
             String RTTMessageText = "";  // Building the string
 						
-            // Storage service
+            // Nothing to format when all four buffers, received and sent, stored and current, are empty
             if (string.IsNullOrEmpty(LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA)
                 && string.IsNullOrEmpty(FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN)
-                && string.IsNullOrEmpty(LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA)
+                && string.IsNullOrEmpty(HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC)
                 && string.IsNullOrEmpty(DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK))
             {
                 return "";

@@ -3,10 +3,9 @@ using System.Runtime.CompilerServices;
 using log4net;
 using System.Drawing;
 using SipPhone.Common.Utils;
+using SipPhone.Common.Enumerations;
 
-using SipPhone.Updater;
 using SipEngine;
-using COMMON.APP;
 using SipPhone.App;
 
 namespace SipPhone.App
@@ -828,7 +827,100 @@ namespace SipPhone.App
             addProxy(newPrefix, newServer, newPort, newSuffix, ref m_AppUserAccount_Offnet);
         }
 
-       
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        private void addProxy(string newPrefix, string newServer, string newPort, string newSuffix, bool newEnabled, ref PjsuaAccConfig account)
+        {
+            PjsuaServerDef proxy = new PjsuaServerDef(newPrefix, newServer, newPort, newSuffix);
+            proxy.enabled = newEnabled;
+            account.AddProxy(proxy);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void setSipTransport(EnumTransportType newTransport, ref PjsuaAccConfig account)
+        {
+            account.sip_transport = newTransport;
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void setSipTransport(EnumTransportType newTransport)
+        {
+            setSipTransport(newTransport, ref m_AppUserAccount_Onnet);
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void setSipTransportOffnet(EnumTransportType newTransport)
+        {
+            setSipTransport(newTransport, ref m_AppUserAccount_Offnet);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void setICE(bool newUseIce, ref PjsuaAccConfig account)
+        {
+            account.use_ice = newUseIce;
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void setICE(bool newUseIce)
+        {
+            setICE(newUseIce, ref m_AppUserAccount_Onnet);
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void setICEOffnet(bool newUseIce)
+        {
+            setICE(newUseIce, ref m_AppUserAccount_Offnet);
+        }
+
+        /// <summary>
+        /// The STUN and TURN lists are fixed arrays, as the engine holds them; servers past their end are left out.
+        /// </summary>
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void clearSTUN(ref PjsuaAccConfig account)
+        {
+            Array.Clear(account.stun_srv, 0, account.stun_srv.Length);
+            account.stun_srv_cnt = 0;
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void addSTUN(string newServer, string newPort, bool newEnabled, ref PjsuaAccConfig account)
+        {
+            if (account.stun_srv_cnt < account.stun_srv.Length)
+            {
+                PjsuaServerDef stun = new PjsuaServerDef(newServer, newPort);
+                stun.enabled = newEnabled;
+                account.stun_srv[account.stun_srv_cnt++] = stun;
+            }
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void addSTUN(string newServer, string newPort)
+        {
+            addSTUN(newServer, newPort, true, ref m_AppUserAccount_Onnet);
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void clearTURN(ref PjsuaAccConfig account)
+        {
+            Array.Clear(account.turn_srv, 0, account.turn_srv.Length);
+            account.turn_srv_cnt = 0;
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void addTURN(string newServer, string newPort, string newRealm, string newUser, string newPassword, ref PjsuaAccConfig account)
+        {
+            if (account.turn_srv_cnt < account.turn_srv.Length)
+            {
+                PjsuaServerDef turn = new PjsuaServerDef(newServer, newPort);
+                turn.realm = newRealm;
+                turn.user = newUser;
+                turn.password = newPassword;
+                account.turn_srv[account.turn_srv_cnt++] = turn;
+            }
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void addTURN(string newServer, string newPort, string newRealm, string newUser, string newPassword)
+        {
+            addTURN(newServer, newPort, newRealm, newUser, newPassword, ref m_AppUserAccount_Onnet);
+        }
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public void addTURNOffnet(string newServer, string newPort, string newRealm, string newUser, string newPassword)
+        {
+            addTURN(newServer, newPort, newRealm, newUser, newPassword, ref m_AppUserAccount_Offnet);
+        }
+
         #endregion // SIP CONFIG Functions
     }
 }

@@ -322,7 +322,7 @@ namespace SipPhone.App
 
             // STUN, TURN and proxy lists are cleared and rebuilt from the profile; a null list in
             // the profile leaves that list empty.
-            this.clearSTUN();
+            this.clearSTUN(ref account);
             if (userData.Stun!=null)
                 foreach (Common.DataTypes.ServerDef stun_srv in userData.Stun)
                 {

@@ -83,4 +83,13 @@ namespace SipPhone.App.DataTypes
         public Action PlayStarted;
         public Action PlayStopped;
     }
+
+    /// <summary>
+    /// A name with a number, such as a codec with its priority.
+    /// </summary>
+    public class IntStrData
+    {
+        public int Int;
+        public string Name;
+    }
 }

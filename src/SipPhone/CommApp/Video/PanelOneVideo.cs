@@ -5,7 +5,6 @@ using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Security.Permissions;
 using SipPhone.App;
-using SipPhone.App.AppLogic;
 using SipPhone.App.DataTypes;
 using SipPhone.Common.Logger;
 

@@ -65,14 +65,27 @@ namespace SipPhone.Common.Chat
             Execute("update chat set Status = @new where Status = @old and (ContactID = @contactId" + byAddress + ");", parameters);
         }
 
+        /// <summary>
+        /// Every stored message, oldest first.
+        /// </summary>
+        public List<ChatMessage> getMessages()
+        {
+            return Query("select * from chat order by DateAdded;").Rows.Cast<DataRow>().Select(Message).ToList();
+        }
+
+        public void deleteChatItem(ChatMessage message)
+        {
+            Execute("delete from chat where Id = @id;", Parameter("@id", message.Id));
+        }
+
         private ChatMessage Read(string sql, Dictionary<string, object> parameters)
         {
             DataTable table = Query(sql, parameters);
-            if (table.Rows.Count == 0)
-            {
-                return null;
-            }
-            DataRow row = table.Rows[0];
+            return table.Rows.Count == 0 ? null : Message(table.Rows[0]);
+        }
+
+        private static ChatMessage Message(DataRow row)
+        {
             return new ChatMessage
             {
                 Id = Text(row, "Id"),

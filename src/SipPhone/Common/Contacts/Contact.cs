@@ -101,6 +101,18 @@ namespace SipPhone.Common.Contacts
     {
         private readonly List<T> items = new List<T>();
 
+        public ContactItemList()
+        {
+        }
+
+        /// <summary>
+        /// A list holding the items in the order given, as a contact read back from a file has them.
+        /// </summary>
+        public ContactItemList(IEnumerable<T> items)
+        {
+            this.items.AddRange(items);
+        }
+
         /// <summary>
         /// Adds the item after every item whose rank is not higher.
         /// </summary>

@@ -1,0 +1,128 @@
+using System;
+using System.Collections.Concurrent;
+using System.Collections.Generic;
+using AppHelpers;
+using SipEngine;
+using SipPhone.App.DataTypes;
+using SipPhone.App.Interfaces;
+using SipPhone.Common.Chat;
+using SipPhone.Common.Contacts;
+using SipPhone.Common.History;
+
+namespace SipPhone.App
+{
+    // The state AppCenter keeps that no other part declares, and the other names its parts read state under: each
+    // such name is a property over the one field (the accounts and credentials, passed by reference, return a
+    // reference to it).
+    public partial class AppCenter : IDisposable, IAppController
+    {
+        // The engine's return code for success.
+        private const int BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ = 0;
+
+        private static AppCenter DGLBIDPBJGPBNCPBELEKHLMMKHLLJEBEHBJP { get { return instance; } set { instance = value; } }
+
+        // The SIP engine
+        private ClassPhone mobj_Phone { get { return phone; } set { phone = value; } }
+        private ClassPhone PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI { get { return phone; } set { phone = value; } }
+        private ClassPhone sipEngine { get { return phone; } set { phone = value; } }
+        private ClassPhone model { get { return phone; } set { phone = value; } }
+
+        // The call table and the calls in the conference
+        private List<string> conf_call_ids = new List<string>();
+        private Dictionary<string, AppCallInfo> mdict_CallTable { get { return m_callTable; } set { m_callTable = value; } }
+        private Dictionary<string, AppCallInfo> OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO { get { return m_callTable; } set { m_callTable = value; } }
+        private Dictionary<string, AppCallInfo> callInfoTable { get { return m_callTable; } set { m_callTable = value; } }
+        private Dictionary<string, AppCallInfo> compl_cr2sCallId { get { return m_callTable; } set { m_callTable = value; } }
+        private List<string> mlst_Conf_CallId { get { return conf_call_ids; } set { conf_call_ids = value; } }
+        private List<string> KNJHKGFLGNPBKNCOKNEKHBICBFFALGHCKIKB { get { return conf_call_ids; } set { conf_call_ids = value; } }
+
+        // The contact a call to an address is placed for, kept until the call is reported
+        private Dictionary<string, Contact> mdict_CallContactTable = new Dictionary<string, Contact>();
+        private Dictionary<string, Contact> EFAPHBCPKOBPPOPGJEIBGDGAILKGBNLMJPLB { get { return mdict_CallContactTable; } set { mdict_CallContactTable = value; } }
+
+        // The call-state queue, filled from the engine's and the window's threads and drained by the processing thread
+        private ConcurrentQueue<CallStateQueueDef> MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP { get { return callStateQueue; } set { callStateQueue = value; } }
+
+        // The account slots, the on-net and off-net accounts and their credentials
+        private PjsuaAccConfig[] mdict_AccConfigTable { get { return acc_config; } set { acc_config = value; } }
+        private PjsuaAccConfig[] accountConfigs { get { return acc_config; } set { acc_config = value; } }
+        private PjsuaAccConfig[] m_AccountPool { get { return acc_config; } set { acc_config = value; } }
+        private PjsuaAccConfig[] account_config { get { return acc_config; } set { acc_config = value; } }
+        private ref PjsuaAccConfig mobj_CurrAccInfo { get { return ref account; } }
+        private ref PjsuaAccConfig JJFCGEGCILFBCHGMMLGIKJEFDENKJNMLIDPK { get { return ref account; } }
+        private ref PjsuaAccConfig m_AppUserAccount_Onnet { get { return ref account; } }
+        private ref PjsuaAccConfig temp_account_config { get { return ref account; } }
+        private ref PjsuaAccConfig EJLCCECJJOEDOJCMJAOFDABAJCDPNNJOKJCP { get { return ref aac_account; } }
+        private ref PjsuaAccConfig m_AppUserAccount_Offnet { get { return ref aac_account; } }
+        private ref PjsuaAccConfig temp_offnet_account_config { get { return ref aac_account; } }
+        private ref PjsipCredInfo m_CredentialsOnnet { get { return ref _ciLocalCredInfo; } }
+        private ref PjsipCredInfo cred_info { get { return ref _ciLocalCredInfo; } }
+        private ref PjsipCredInfo m_CredentialsOffnet { get { return ref _aacCredInfo; } }
+        private ref PjsipCredInfo offnet_cred_info { get { return ref _aacCredInfo; } }
+
+        // The settings, the avatar store and the program's state
+        private AppConfObj mobjAppConf { get { return _appConfObj; } set { _appConfObj = value; } }
+        private AppConfObj appConfObj { get { return _appConfObj; } set { _appConfObj = value; } }
+        private AppConfObj MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB { get { return _appConfObj; } set { _appConfObj = value; } }
+        private AppConfObj MyAbonentsDataSingleton { get { return _appConfObj; } set { _appConfObj = value; } }
+        private AppHelper m_AppStorage;
+        private AppHelper appHelper { get { return m_AppStorage; } set { m_AppStorage = value; } }
+        private AppState mobjAppState;
+
+        // The stores
+        private SQLite3Users usersDb { get { return _sqlite3Users; } set { _sqlite3Users = value; } }
+        private SQLite3Users myUsersDB { get { return _sqlite3Users; } set { _sqlite3Users = value; } }
+        private SQLite3Contacts contactsDb { get { return _sqlite3Contacts; } set { _sqlite3Contacts = value; } }
+        private SQLite3History historyDb { get { return _sqlite3History; } set { _sqlite3History = value; } }
+        private SQLite3Chat chatDb { get { return _sqlite3Chat; } set { _sqlite3Chat = value; } }
+        private SQLite3UserAppData userAppDataDb { get { return _sqlite3UserAppData; } set { _sqlite3UserAppData = value; } }
+
+        // The views
+        private List<IViewChatMessage> mlstViewChatMessageConnectors { get { return viewChatMessages; } set { viewChatMessages = value; } }
+        private List<IViewChatMessage> chatMessageViews { get { return viewChatMessages; } set { viewChatMessages = value; } }
+        private List<IViewCallState> callStateViews { get { return m_viewCallStatus; } set { m_viewCallStatus = value; } }
+        private List<IViewCallState> LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO { get { return m_viewCallStatus; } set { m_viewCallStatus = value; } }
+        private List<IViewConnectVideo> connectVideoViews { get { return m_viewConnectVideos; } set { m_viewConnectVideos = value; } }
+        private List<IViewConnectVideo> FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM { get { return m_viewConnectVideos; } set { m_viewConnectVideos = value; } }
+        private IViewHistory PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC { get { return m_viewCtHistory; } set { m_viewCtHistory = value; } }
+        private IViewPresence NIMMHKKECHGDBNHAHHKDBNNCBLILDOEEDCMN { get { return m_viewCtPresence; } set { m_viewCtPresence = value; } }
+
+        // Recording and the WAV players
+        private RecordingDataItem recorder { get { return _activeRecordingDataItem; } set { _activeRecordingDataItem = value; } }
+        private List<WavPlayerData> wavPlayers { get { return _idsWavPlayersData; } set { _idsWavPlayersData = value; } }
+        private string noCallRecordFileName = "";
+        private bool recordToTempFile;
+
+        // Real-time text: the text received and sent before the last clear (stored) and since (current), the peer,
+        // the SIP text waiting for the timer and the call the chat runs on
+        private string LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA = "";
+        private string FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN = "";
+        private string HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC = "";
+        private string DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK = "";
+        private string HPCMBDOADLEAAEKBKPLKGMJIANEDNJFKENPN = "";
+        private string LMIHHDFGHNBGLIPFJADGHCOLDOFAIMODOPMA = "";
+        private bool DMNBDKPGHEFMGIPAKADDNGBEKJNDAFPFKKCJ = true;
+        private bool EPBALBFKPFNNLPGGBGLJKJOADJKMAMGCBKGE;
+        private string _wib_PreviousMessageText { get { return FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN; } set { FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN = value; } }
+        private string _wib_fromwhom { get { return HPCMBDOADLEAAEKBKPLKGMJIANEDNJFKENPN; } set { HPCMBDOADLEAAEKBKPLKGMJIANEDNJFKENPN = value; } }
+        private int PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN { get { return RTChatCallId; } set { RTChatCallId = value; } }
+        private int _wib_CurrentCallId { get { return RTChatCallId; } set { RTChatCallId = value; } }
+        private readonly object NewChatRtLock = new object();
+        private int myChatMessageToken;
+
+        // Welcome videos and the meeting mode
+        private string JFMAONGPJDBADJLIDBMGOIBEJIEHGHCIFELB { get { return welcomeVideoName; } set { welcomeVideoName = value; } }
+        private bool FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF;
+        private bool ONHLIEBECILPMFIJKGFKMDNLJCLLLICHCJFF;
+
+        // Contacts and groups of the profile
+        private Dictionary<string, Contact> contactsTable;
+        private Dictionary<string, Contact> groupsTable;
+        private List<string> idList;
+
+        private bool m_is_monitor_mode;
+        private bool is_account_monitor_mode;
+
+        bool IAppController.threadedProcessing { get { return threadedProcessing; } set { threadedProcessing = value; } }
+    }
+}
