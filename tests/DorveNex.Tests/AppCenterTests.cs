@@ -122,8 +122,8 @@ namespace DorveNex.Tests
             HistoryDataItem item = view.WaitFor(() => app.historyEngine.itemFindById(callId));
             Assert.Equal(CallTypeE.CtCallDialed, item.CallType);
             Assert.Equal("2002", item.Address);
-            SQLite3History.getInstance().updateHistoryTable();
-            Assert.Equal(CallTypeE.CtCallDialed, SQLite3History.getInstance().getHistoryItemAtInd(SQLite3History.getInstance().getHistoryCount() - 1, EHistoryTableType.httCurrentHistory).CallType);
+            SQLite3History.getInstance().oneCallTable_update(callId);
+            Assert.Equal(CallTypeE.CtCallDialed, SQLite3History.getInstance().getHistoryItemAtInd(0, EHistoryTableType.httOneItemTable).CallType);
             Assert.False(app.CallExists(callId));
         }
 

@@ -12,8 +12,8 @@ namespace SipPhone.App
     /// The program's settings. Each is kept as text under its key: the login settings (AutoLogin, RememberPassword)
     /// in the appData table of the users database, where they are found before any user's data is open, the others
     /// in the user's own database (SQLite3UserAppData). MakeDefault gives every key its default, ReadAppData takes the
-    /// stored values over them; a Set method stores its value at once when the user's database is open, and the
-    /// properties are stored by their Save method.
+    /// stored values over them; a Set method stores its value at once, and the properties are stored by their Save
+    /// method. The user's settings are stored once the user's database is open.
     /// </summary>
     public class AppConfObj
     {
@@ -257,19 +257,19 @@ namespace SipPhone.App
         private void SetStored(string key, object value)
         {
             Set(key, value);
-            if (appCenter._sqlite3UserAppData != null)
-            {
-                Store(key);
-            }
+            Store(key);
         }
 
+        /// <summary>
+        /// Stores the setting; one of the user's is kept only in memory until the user's database is open.
+        /// </summary>
         private void Store(string key)
         {
             if (IsLoginKey(key))
             {
                 appCenter.UpdateAppDataField(key, values[key]);
             }
-            else
+            else if (appCenter._sqlite3UserAppData != null)
             {
                 appCenter._sqlite3UserAppData.UpdateAppDataField(key, values[key]);
             }
