@@ -187,7 +187,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public EntryList() { }
-            public System.Collections.Generic.List<MainForm.Entry> Items = new System.Collections.Generic.List<MainForm.Entry>();
+            public System.Collections.Generic.List<VippieMainForm.Entry> Items = new System.Collections.Generic.List<VippieMainForm.Entry>();
         }
 
         private class Entry

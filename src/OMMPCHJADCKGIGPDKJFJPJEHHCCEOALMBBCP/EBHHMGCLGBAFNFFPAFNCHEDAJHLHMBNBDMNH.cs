@@ -1286,7 +1286,7 @@ namespace SipPhone.VippieII.MainWindow
         private PanelControl pnlLeft;
         private ReturnToCallPanel pnlReturnToCall;
         private NoInternetPanel pnlNoInternet;
-        private MainMenuPanel pnlMainMenu;
+        private MainMenuMenu pnlMainMenu;
         private FormBorderPanel formTopBorder;
         private FormBorderPanel formTitleBar;
         private LabelControl btnFormHideRight;

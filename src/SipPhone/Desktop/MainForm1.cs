@@ -180,7 +180,7 @@ namespace SipPhone.VippieII.MainWindow
 			{
 				return;
 			}
-			MainForm.FLASHWINFO ogf = default(MainForm.FLASHWINFO);
+			VippieMainForm.FLASHWINFO ogf = default(VippieMainForm.FLASHWINFO);
 			ogf.cbSize = System.Convert.ToUInt32(Marshal.SizeOf(ogf));
 			ogf.hwnd = base.Handle;
 			ogf.dwFlags = 3u;
@@ -381,7 +381,7 @@ namespace SipPhone.VippieII.MainWindow
 		{
 			if (line.Contains("phones"))
 			{
-				MainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<MainForm.ContactPhonesMessage>(line);
+				VippieMainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<VippieMainForm.ContactPhonesMessage>(line);
 				for (int i = 0; i < phonesMessage.phones.Count; i++)
 				{
 					List<Contact> list = ContactStore.FindByPhone(phonesMessage.phones[i].number);
@@ -404,7 +404,7 @@ namespace SipPhone.VippieII.MainWindow
 		{
 			if (line.Contains("phones"))
 			{
-				MainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<MainForm.ContactPhonesMessage>(line);
+				VippieMainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<VippieMainForm.ContactPhonesMessage>(line);
 				for (int i = 0; i < phonesMessage.phones.Count; i++)
 				{
 					List<Contact> list = ContactStore.FindByPhone(phonesMessage.phones[i].number);
