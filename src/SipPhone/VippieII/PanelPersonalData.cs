@@ -8,16 +8,10 @@ using System.IO;
 using System.Globalization;
 using SipPhone.Common.Logger;
 using DevExpress.XtraBars;
-using DevExpress.XtraLayout;
 using DevExpress.Utils;
-using DevExpress.XtraEditors.DXErrorProvider;
-using SipPhone.VippieII.DAL;
-using DevExpress.XtraSplashScreen;
 using System.Web;
 using SipPhone.VippieII.Contacts;
 using Newtonsoft.Json;
-using SipPhone.VippieII.Server;
-using SipPhone.VippieII.HelpClasses;
 
 namespace SipPhone.VippieII
 {
