@@ -136,6 +136,18 @@ namespace SipPhone.VippieII.Properties
 
         internal static string PersonalDataRemoveAccount() { return "Remove my account"; }
 
+        internal static string CallAnswerText() { return "Answer"; }
+
+        internal static string CallAnswerVideoText() { return "Answer with video"; }
+
+        internal static string CallEndText() { return "End"; }
+
+        internal static string CallHoldText() { return "Hold"; }
+
+        internal static string CallBackText() { return "Call back"; }
+
+        internal static string CallTransferText() { return "Transfer"; }
+
         /// <summary>Hidden text of the show-more bar.</summary>
         internal static string JHNEMCGKBAKIEHCBLCOLLIGALDBBFNCPMADC() { return ""; }
 

@@ -1,0 +1,262 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Windows.Forms;
+
+using DevExpress.XtraEditors;
+using SipPhone.App;
+using SipPhone.App.DataTypes;
+using SipPhone.Common.Chat;
+using SipPhone.Common.Logger;
+using SipPhone.LanmeniaII.Common;
+using SipPhone.VippieII.Properties;
+using Vippie.MainWindow.Common;
+using Vippie.MainWindow.Dialpad;
+
+namespace SipPhone.VippieII.Common
+{
+    /// <summary>The window that hosts the call view and takes the texts it forwards.</summary>
+    internal interface ICallViewHost
+    {
+        void NMMNLFDGKPCCLKCELFNGDNNFJLHBEGNHAGAF(string text, bool flag);
+    }
+
+    /// <summary>
+    /// The call page of the main window: the calls AppCenter holds with their states, the answer,
+    /// hang-up, hold and call-back buttons, a keypad that sends tones to the connected calls, the
+    /// transfer box, the messages of the call's party and the video areas. It reads the calls
+    /// from AppCenter twice a second.
+    /// </summary>
+    internal partial class GUI_MainCallView
+    {
+        /// <summary>The kinds of button the view shows.</summary>
+        internal enum FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN
+        {
+            Answer,
+            AnswerVideo,
+            HangUp,
+            Hold,
+            CallContact,
+            Transfer
+        }
+
+        private AppCenter LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB;
+        private ILanmeniaIIGlobalAccess MNMCNOICECKBMKJCGDDFOPJJBAIBPKAACIPH;
+        private ICallViewHost HONLOOIFOKBEOLFAGFLCOBNDCGONHHKOHEHG;
+        /// <summary>Every call AppCenter holds, as last read.</summary>
+        private Dictionary<string, AppCallInfo> PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI = new Dictionary<string, AppCallInfo>();
+        /// <summary>The connected calls, which the keypad's tones go to.</summary>
+        private Dictionary<string, AppCallInfo> JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD = new Dictionary<string, AppCallInfo>();
+        /// <summary>The last call shown, whose party the call-back button calls.</summary>
+        private AppCallInfo DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB;
+        private bool LKKAGGMJKHMOCMDEKKOLILFLMLBDIABGFMHH;
+        private Timer MIFJBIJPFMELIKOPHGODECKNCFILDKNOIGBD;
+
+        private Form parentForm;
+        private Timer refreshTimer;
+        private LabelControl lblCalls;
+        private LabelControl btnAnswer, btnAnswerVideo, btnHangUp, btnHold, btnCallContact, btnTransfer;
+        private TextEdit txtTransfer;
+        private Panel pnlTransfer, pnlVideo, pnlPreview;
+        private ListBox lstChat;
+        private DialpadControl dialpad;
+
+        public void setParent(Form parent)
+        {
+            parentForm = parent;
+            HONLOOIFOKBEOLFAGFLCOBNDCGONHHKOHEHG = parent as ICallViewHost;
+        }
+
+        public void setGlobalAccess(ILanmeniaIIGlobalAccess access)
+        {
+            MNMCNOICECKBMKJCGDDFOPJJBAIBPKAACIPH = access;
+        }
+
+        /// <summary>Builds the view's controls and starts reading the calls from AppCenter.</summary>
+        public void initializeFields()
+        {
+            LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB = AppCenter.Instance;
+            SuspendLayout();
+            lblCalls = new LabelControl { Name = "lblCalls", Dock = DockStyle.Top, Height = 60, AutoSizeMode = LabelAutoSizeMode.None };
+            lblCalls.Appearance.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
+
+            btnAnswer = CallButton("btnAnswer", Resources.CallAnswerText(), FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN.Answer, AnswerRinging_Click);
+            btnAnswerVideo = CallButton("btnAnswerVideo", Resources.CallAnswerVideoText(), FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN.AnswerVideo, AnswerRingingWithVideo_Click);
+            btnHangUp = CallButton("btnHangUp", Resources.CallEndText(), FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN.HangUp, HangUp_Click);
+            btnHold = CallButton("btnHold", Resources.CallHoldText(), FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN.Hold, delegate { if (TryBeginClickGuard(500)) HoldActiveCalls(); });
+            btnCallContact = CallButton("btnCallContact", Resources.CallBackText(), FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN.CallContact, CallContactAudio_Click);
+            FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 30 };
+            buttons.Controls.AddRange(new Control[] { btnAnswer, btnAnswerVideo, btnHangUp, btnHold, btnCallContact });
+
+            txtTransfer = new TextEdit { Name = "txtTransfer", Width = 180 };
+            btnTransfer = CallButton("btnTransfer", Resources.CallTransferText(), FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN.Transfer, Transfer_Click);
+            pnlTransfer = new FlowLayoutPanel { Name = "pnlTransfer", Dock = DockStyle.Top, Height = 30, Visible = false };
+            pnlTransfer.Controls.AddRange(new Control[] { txtTransfer, btnTransfer });
+
+            pnlVideo = new Panel { Name = "pnlVideo", Dock = DockStyle.Top, Height = 150, BackColor = Color.Black, Visible = false };
+            pnlPreview = new Panel { Name = "pnlPreview", Size = new Size(80, 60), BackColor = Color.DimGray, Visible = false };
+            pnlVideo.Controls.Add(pnlPreview);
+            lstChat = new ListBox { Name = "lstChat", Dock = DockStyle.Bottom, Height = 80, Visible = false };
+            dialpad = new DialpadControl { Name = "dialpad", Dock = DockStyle.Fill };
+            dialpad.KeyPressed += Dialpad_KeyPressed;
+
+            Controls.AddRange(new Control[] { dialpad, lstChat, pnlVideo, pnlTransfer, buttons, lblCalls });
+            MIFJBIJPFMELIKOPHGODECKNCFILDKNOIGBD = new Timer();
+            MIFJBIJPFMELIKOPHGODECKNCFILDKNOIGBD.Tick += ClickGuardTimer_Tick;
+            refreshTimer = new Timer { Interval = 500 };
+            refreshTimer.Tick += delegate { RefreshCalls(); };
+            refreshTimer.Start();
+            ResumeLayout(false);
+            RefreshCalls();
+        }
+
+        /// <summary>Whether a call waits for the user: one ringing in.</summary>
+        public bool HasCallAction()
+        {
+            RefreshCalls();
+            foreach (AppCallInfo call in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.Values)
+            {
+                if (call.currState.IsRinging && call.currState.IsIncoming)
+                    return true;
+            }
+            return false;
+        }
+
+        /// <summary>Whether the call is one of the calls AppCenter holds.</summary>
+        public bool contains(AppCallInfo call)
+        {
+            RefreshCalls();
+            return call != null && PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.ContainsKey(call.call_id);
+        }
+
+        public new bool IsHandleCreated()
+        {
+            return base.IsHandleCreated;
+        }
+
+        public void showTransferTab()
+        {
+            pnlTransfer.Visible = JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Count > 0;
+        }
+
+        /// <summary>The call's party offers video: answering with video is offered.</summary>
+        public void CallStatePreCanVideoQuery(AppCallInfo call)
+        {
+            DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB = call;
+            btnAnswerVideo.Visible = true;
+        }
+
+        public void ConnectVideo(ConnectVideoData data)
+        {
+            pnlVideo.Visible = true;
+            pnlPreview.Visible = data.prevPtr != IntPtr.Zero;
+        }
+
+        public void DisconnectVideo(DisconnectVideoData data)
+        {
+            pnlVideo.Visible = false;
+        }
+
+        public void LocalCameraPreviewConfigChanged(IntPtr handle)
+        {
+            pnlPreview.Visible = handle != IntPtr.Zero;
+        }
+
+        public void LocalCameraPreviewInActiveCallChanged(IntPtr handle)
+        {
+            pnlPreview.Visible = pnlVideo.Visible && handle != IntPtr.Zero;
+        }
+
+        /// <summary>Shows a message to or from the party of one of the calls.</summary>
+        public void updateChatMessagesList(ChatMessage message)
+        {
+            foreach (AppCallInfo call in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.Values)
+            {
+                if (message.Address == call.name || (call.contact != null && message.ContactID == call.contact.Id))
+                {
+                    lstChat.Items.Add((message.Incoming ? message.DisplayName : message.LocalContact) + ": " + message.MessageText);
+                    lstChat.Visible = true;
+                    return;
+                }
+            }
+        }
+
+        private LabelControl CallButton(string name, string text, FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN kind, EventHandler click)
+        {
+            LabelControl button = PanelLabels.Button(name, text, click);
+            button.Tag = new ButtonEntry(true, kind, (int)kind);
+            return button;
+        }
+
+        /// <summary>Reads the calls from AppCenter and shows them with the buttons that fit.</summary>
+        private void RefreshCalls()
+        {
+            if (LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB == null)
+                return;
+            Dictionary<string, AppCallInfo> calls;
+            lock (LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.CiTable)
+            {
+                calls = new Dictionary<string, AppCallInfo>(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.CiTable);
+            }
+            PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI = calls;
+            JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD = new Dictionary<string, AppCallInfo>();
+            List<string> lines = new List<string>();
+            bool ringing = false;
+            foreach (KeyValuePair<string, AppCallInfo> entry in calls)
+            {
+                AppCallInfo call = entry.Value;
+                if (call.currState.IsEnded)
+                    continue;
+                DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB = call;
+                ringing |= call.currState.IsRinging && call.currState.IsIncoming;
+                if (call.currState.IsConfirmed)
+                    JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Add(entry.Key, call);
+                string name = !string.IsNullOrEmpty(call.remote_display_name) ? call.remote_display_name : call.name;
+                lines.Add(name + " - " + call.state_text);
+            }
+            lblCalls.Text = string.Join(Environment.NewLine, lines.ToArray());
+            btnAnswer.Visible = ringing;
+            btnAnswerVideo.Visible = ringing;
+            btnHangUp.Visible = lines.Count > 0;
+            btnHold.Visible = JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Count > 0;
+            btnCallContact.Visible = lines.Count == 0 && DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB != null && DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB.contact != null;
+            if (JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Count == 0)
+                pnlTransfer.Visible = false;
+        }
+
+        /// <summary>Ends every call shown.</summary>
+        private void HangUp_Click(object sender, EventArgs e)
+        {
+            if (!TryBeginClickGuard(500))
+                return;
+            foreach (KeyValuePair<string, AppCallInfo> entry in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI)
+            {
+                if (!entry.Value.currState.IsEnded)
+                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.EndCall(entry.Key, entry.Value);
+            }
+        }
+
+        /// <summary>Transfers the connected call to the number typed in the transfer box.</summary>
+        private void Transfer_Click(object sender, EventArgs e)
+        {
+            if (!TryBeginClickGuard(500) || txtTransfer.Text.Length == 0)
+                return;
+            foreach (string callId in JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Keys)
+            {
+                CommonLogger.Debug("GUI_MainCallView, Transfer_Click: " + callId + " to " + txtTransfer.Text);
+                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.TransferCall(NumberUtils.cleanNumber(txtTransfer.Text), callId);
+                return;
+            }
+        }
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && refreshTimer != null)
+            {
+                refreshTimer.Dispose();
+                MIFJBIJPFMELIKOPHGODECKNCFILDKNOIGBD.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+    }
+}
