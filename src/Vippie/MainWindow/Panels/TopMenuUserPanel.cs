@@ -56,8 +56,8 @@ namespace Vippie.MainWindow.Panels
 
             btnEdit.Name = "btnEdit";
             btnEdit.AutoSizeMode = LabelAutoSizeMode.None;
-            btnEdit.SetBounds(255, 10, 24, 24);
-            btnEdit.Appearance.Image = Resources.FormIcon;
+            btnEdit.SetBounds(230, 10, 60, 20);
+            btnEdit.Text = Resources.PersonalDataEdit();
             btnEdit.Cursor = Cursors.Hand;
             btnEdit.Visible = false;
             btnEdit.Click += delegate(object sender, EventArgs e) { if (ProfileClicked != null) ProfileClicked(this, e); };
