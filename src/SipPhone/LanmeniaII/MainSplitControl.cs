@@ -6,7 +6,6 @@ namespace SipPhone.LanmeniaII
     using SipPhone.LanmeniaII.Classes;
     using SipPhone.LanmeniaII.Properties;
     using Newtonsoft.Json;
-    using SipPhone.LanmeniaII.JsonClasses;
 
     public partial class MainSplitControl : UserControl
     {

@@ -5,10 +5,7 @@ namespace SipPhone.LanmeniaII
     using System.Windows.Forms;
 
     using SipEngine;
-    using SipEngine.Sip;
-    using SipEngine.Events;
     using DevExpress.XtraEditors;
-    using SipPhone.LanmeniaII.JsonClasses;
     using SipPhone.LanmeniaII.Classes;
     using SipPhone.LanmeniaII.Properties;
 
@@ -28,7 +25,7 @@ namespace SipPhone.LanmeniaII
             // the full text instead of being filtered locally.
             if (SipPhone.LanmeniaII.Classes.SearchTime.TimeBetweenKeys(SipPhone.LanmeniaII.Classes.SearchTime.ListType.VoiceMail))
             {
-                LoadNumberList(t9Search.entireText, appContext.getNetSiphomeNumber());
+                LoadNumberList(t9Search.entireText, appContext.getUsernameOnnet());
             }
             else
             {
