@@ -76,6 +76,78 @@ namespace SipPhone.VippieII.Properties
 
         internal static string AvatarUploadError() { return "The picture could not be sent."; }
 
+        internal static string ContactsEmptyText() { return "You have no contacts yet."; }
+
+        internal static string ContactsEmptyActionText() { return "Invite friends"; }
+
+        internal static string HelpLinkText() { return "Help"; }
+
+        internal static string FaqLinkText() { return "Frequently asked questions"; }
+
+        internal static string EulaLinkText() { return "Terms of use"; }
+
+        internal static string PrivacyLinkText() { return "Privacy policy"; }
+
+        internal static string InviteText() { return "Invite your friends to $APPLICATION_NAME_SHORT and talk for free."; }
+
+        internal static string InviteButtonText() { return "Send an invitation"; }
+
+        internal static string InviteMailSubject() { return "Join me on $APPLICATION_NAME_SHORT"; }
+
+        internal static string NoInternetText() { return "No internet connection"; }
+
+        internal static string ReturnToCallText() { return "Return to call"; }
+
+        internal static string BalanceText() { return "Balance"; }
+
+        internal static string ConfirmOkText() { return "OK"; }
+
+        internal static string ConfirmCancelText() { return "Cancel"; }
+
+        internal static string TutorialNextText() { return "Next"; }
+
+        internal static string TutorialSkipText() { return "Skip"; }
+
+        internal static string TutorialPageText(int page)
+        {
+            switch (page)
+            {
+                case 1: return "Your contacts are listed here. Click one to call or write.";
+                case 2: return "Use the menu on the left to switch between contacts, messages, keypad and recents.";
+                case 3: return "Drag the star onto a contact to make it a favorite.";
+                case 4: return "Your calls, recordings and voicemail are kept under Recents.";
+                default: return "Set up your profile and settings under More.";
+            }
+        }
+
+        internal static string PersonalDataEdit() { return "Edit"; }
+
+        internal static string PersonalDataCamera() { return "Take a picture"; }
+
+        internal static string PersonalDataFile() { return "Choose a picture"; }
+
+        internal static string PersonalDataRemovePicture() { return "Remove the picture"; }
+
+        internal static string PersonalDataAccount() { return "My account"; }
+
+        internal static string PersonalDataTopUp() { return "Top up"; }
+
+        internal static string PersonalDataLinkAccount() { return "Link accounts"; }
+
+        internal static string PersonalDataRemoveAccount() { return "Remove my account"; }
+
+        internal static string CallAnswerText() { return "Answer"; }
+
+        internal static string CallAnswerVideoText() { return "Answer with video"; }
+
+        internal static string CallEndText() { return "End"; }
+
+        internal static string CallHoldText() { return "Hold"; }
+
+        internal static string CallBackText() { return "Call back"; }
+
+        internal static string CallTransferText() { return "Transfer"; }
+
         /// <summary>Hidden text of the show-more bar.</summary>
         internal static string JHNEMCGKBAKIEHCBLCOLLIGALDBBFNCPMADC() { return ""; }
 
