@@ -126,6 +126,7 @@ namespace SipPhone.Common.UI
 		public IPlaceholder Placeholder
 		{
 			get { return editsPlaceholder; }
+			set { editsPlaceholder = value; }
 		}
 
 		// The dictionary of the items.

@@ -1,5 +1,7 @@
 using System;
 using System.Windows.Forms;
+using SipPhone.CommApp.WebApiClient;
+using SipPhone.Common.Contacts;
 
 namespace SipPhone.VippieII.WebApi
 {
@@ -7,5 +9,10 @@ namespace SipPhone.VippieII.WebApi
     public interface IVippieIIWebApi
     {
         void getRatesNumber(string number, Action<WebApiDataGetCRnumber> outerDelegate, Control caller);
+
+        /// <summary>Sends a new contact; false when it has no first name and is not sent.</summary>
+        bool addContactWebApi(CTcontactAdd contact);
+
+        void updateContactWebApi(Contact contact);
     }
 }

@@ -1,0 +1,304 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using AppShared;
+using SipPhone.Common.Contacts;
+using SipPhone.Common.Interfaces;
+using SipPhone.Common.UI;
+using SipPhone.VippieII.Chat;
+using SipPhone.VippieII.Common;
+
+namespace SipPhone.Common.Chat
+{
+    /// <summary>
+    /// The chat list of the main window: its list display, the list with one row for each conversation, and the
+    /// conversation pane.
+    /// </summary>
+    public static class AppChatListSubControl
+    {
+        /// <summary>
+        /// The chat engine shown as a list of conversations (see MessageItemDisplayBase.ConversationOf): of the
+        /// messages it holds, the list shows the newest of each conversation, newest conversation first, filtered
+        /// by a template message (a status, the contact's typed name). The conversation pane shows them all.
+        /// </summary>
+        public class ChatListDisplay<P, R, S, T> : ChatEngine<P, R, S, T>, IItemDisplayEngine<ChatMessage>
+            where P : MessageItemDisplayBase, new()
+            where R : MessageItemDisplayBase, new()
+            where S : MessageItemDisplayBase, new()
+            where T : GenericListDisplay<S, ChatMessage>, new()
+        {
+            public ContactStatusManager statusManager;
+
+            public ChatListDisplay(Control listParent, Control editsParent, IPlaceholder editsPlaceholder)
+                : base(listParent, editsParent, editsPlaceholder)
+            {
+            }
+
+            public void SetGlobalAccess(IGlobalAccess globalAccess)
+            {
+                AppGA = globalAccess;
+            }
+
+            public void SetPlaceholder(IPlaceholder placeholder)
+            {
+                Placeholder = placeholder;
+            }
+
+            /// <summary>
+            /// Stores the message as the base does; it takes its conversation's row when it is the newest, and the
+            /// pane that shows the conversation shows it.
+            /// </summary>
+            public override void itemAddOrUpdate(ChatMessage newItem, bool visible)
+            {
+                base.itemAddOrUpdate(newItem, visible);
+                RefreshFilter();
+                SortItems();
+                updateChatMessagesList(newItem);
+                doCountChanged();
+            }
+
+            /// <summary>
+            /// Shows the conversation of the message again in the pane that shows it.
+            /// </summary>
+            public void updateChatMessagesList(ChatMessage message)
+            {
+                string conversation = MessageItemDisplayBase.ConversationOf(message);
+                foreach (MessageItemDisplayBase pane in new MessageItemDisplayBase[] { itemEditDetails, itemViewDetails })
+                {
+                    if (pane.item != null && MessageItemDisplayBase.ConversationOf(pane.item) == conversation)
+                        pane.setItem(pane.item);
+                }
+            }
+
+            /// <summary>
+            /// Reads the stored messages as the base does and finds the contacts of their addresses.
+            /// </summary>
+            public override void readFromDataBase()
+            {
+                base.readFromDataBase();
+                if (contactFinder != null)
+                {
+                    foreach (ChatMessage message in ItemsWhere(m => m.Contact == null))
+                    {
+                        message.Contact = ContactItemDisplayBase.FindByAddress(contactFinder, message.Address, message.AddressInt, false, "");
+                    }
+                }
+                RefreshFilter();
+                SortItems();
+                updateViews();
+                doCountChanged();
+            }
+
+            /// <summary>
+            /// Only the newest message of a conversation is shown; a template status, when set, must be the
+            /// message's, and the template contact's display name, when set, must be found in the conversation's
+            /// name or address.
+            /// </summary>
+            protected override bool CalcItemVisiblityByFilter(ChatMessage filter, ChatMessage item)
+            {
+                string conversation = MessageItemDisplayBase.ConversationOf(item);
+                if (FindItem(m => m != item && MessageItemDisplayBase.ConversationOf(m) == conversation && m.DateAdded > item.DateAdded) != null)
+                    return false;
+                if (filter == null)
+                    return true;
+                if (!String.IsNullOrEmpty(filter.Status) && filter.Status != item.Status)
+                    return false;
+                return filter.Contact == null || ContactItemDisplayBase.MatchesText(MessageItemDisplayBase.NameOf(item), filter.Contact.DisplayName) ||
+                    ContactItemDisplayBase.MatchesText(item.Address, filter.Contact.DisplayName);
+            }
+
+            /// <summary>
+            /// Showing a conversation reads it: its new messages become read.
+            /// </summary>
+            public override void showItemEdit(ChatMessage item)
+            {
+                if (item != null)
+                {
+                    string conversation = MessageItemDisplayBase.ConversationOf(item);
+                    foreach (ChatMessage message in ItemsWhere(m => m.Incoming && m.Status == "New" && MessageItemDisplayBase.ConversationOf(m) == conversation))
+                    {
+                        message.Status = "Read";
+                    }
+                }
+                base.showItemEdit(item);
+            }
+
+            /// <summary>
+            /// Deletes the conversation with the contact: its messages, stored and shown.
+            /// </summary>
+            public void GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(string contactId)
+            {
+                foreach (ChatMessage message in ItemsWhere(m => m.ContactID == contactId))
+                {
+                    ActionDelete(message);
+                }
+                RefreshFilter();
+                doCountChanged();
+            }
+
+            /// <summary>
+            /// Gives the contact its messages and those of its addresses (an unknown caller's that became the
+            /// contact, say), which join its conversation.
+            /// </summary>
+            public void LIDHGKJCNKHDHDNGJFLDGNJNLPBPFIDCININ(Contact contact)
+            {
+                UpdateItems(m => m.ContactID == contact.Id || ContactItemDisplayBase.IsAddressOf(contactFinder, contact, m.Address, m.AddressInt), m =>
+                {
+                    m.Contact = contact;
+                    m.ContactID = contact.Id;
+                });
+                RefreshFilter();
+            }
+
+            /// <summary>
+            /// Gives the contact's messages the contact's display name.
+            /// </summary>
+            public void AKPLBFAHKLMIGLKCCBKHBFKNOLIDOCOALKIM(Contact contact)
+            {
+                UpdateItems(m => m.ContactID == contact.Id, m => m.DisplayName = ContactItemDisplayBase.NameOf(contact));
+            }
+
+            /// <summary>
+            /// Shows, in the rows and panes of the conversation with the address, whether the other side types.
+            /// </summary>
+            public void typingStateChanged(string address, bool isTyping)
+            {
+                foreach (MessageItemDisplayBase pane in Panes(m => m.Address == address))
+                {
+                    pane.IsTyping = isTyping;
+                }
+            }
+
+            /// <summary>
+            /// Shows the contact's new presence in its conversation's row and panes.
+            /// </summary>
+            public void OnContactStatusChanged(object sender, ContactStatusEventArgs args)
+            {
+                ContactItemDisplayBase.KeepStatus(args.ContactStatus);
+                ContactItemDisplayBase.OnControlThread(itemListView, () =>
+                {
+                    foreach (MessageItemDisplayBase pane in Panes(m => m.ContactID == args.ContactID))
+                    {
+                        pane.updateThisView();
+                    }
+                });
+            }
+
+            private void UpdateItems(Func<ChatMessage, bool> match, Action<ChatMessage> change)
+            {
+                foreach (ChatMessage message in ItemsWhere(match))
+                {
+                    change(message);
+                    DBUpdateItem(message);
+                    itemService.updateView(message.Id);
+                }
+            }
+
+            private List<MessageItemDisplayBase> Panes(Func<ChatMessage, bool> match)
+            {
+                return itemListView.views.Values.Concat(new MessageItemDisplayBase[] { itemEditDetails, itemViewDetails })
+                    .Where(pane => pane.item != null && match(pane.item)).ToList();
+            }
+
+            private List<ChatMessage> ItemsWhere(Func<ChatMessage, bool> match)
+            {
+                itemsMut.WaitOne();
+                try
+                {
+                    return items.Values.Where(match).ToList();
+                }
+                finally
+                {
+                    itemsMut.ReleaseMutex();
+                }
+            }
+        }
+
+        /// <summary>
+        /// The chat list: conversations newest first.
+        /// </summary>
+        public class ChatItemsDisplay : NewestFirstListDisplay<ChatTopButtons, ChatMessage>
+        {
+            protected override DateTime DateOf(ChatMessage item)
+            {
+                return item.DateAdded;
+            }
+        }
+
+        /// <summary>
+        /// A row of the chat list: the other side's name (bold while its last message is unread), the last
+        /// message, or that the other side types, and the time. A click opens the conversation; the row can be
+        /// dragged to the chat bin.
+        /// </summary>
+        public class ChatTopButtons : MessageItemDisplayBase
+        {
+            private readonly Label lblName = new Label();
+            private readonly Label lblText = new Label();
+            private readonly Label lblTime = new Label();
+            private readonly Font unreadFont;
+
+            public ChatTopButtons()
+            {
+                unreadFont = new Font(Font, FontStyle.Bold);
+                Size = new Size(260, 40);
+                lblTime.Dock = DockStyle.Right;
+                lblTime.AutoSize = true;
+                lblName.Dock = DockStyle.Top;
+                lblText.Dock = DockStyle.Fill;
+                Controls.AddRange(new Control[] { lblText, lblName, lblTime });
+                foreach (Control part in Controls.Cast<Control>().Concat(new Control[] { this }).ToList())
+                {
+                    part.Click += (s, e) => ((IItemDisplayEngine<ChatMessage>)engine).showItemEdit(item);
+                    ContactItemDisplayBase.DragOnMove(part, () => new AppDragData(EnumAppDragData.eaddMessage, item.ContactID, NameOf(item), item.Address));
+                }
+            }
+
+            public override void updateThisView()
+            {
+                if (item == null)
+                    return;
+                lblName.Text = ContactItemDisplayBase.WithStatus(NameOf(item), item.ContactID);
+                lblName.Font = item.Incoming && item.Status == "New" ? unreadFont : Font;
+                lblText.Text = IsTyping ? "typing..." : ChatConfirmation.Parse(item.MessageText).Text;
+                lblTime.Text = item.DateAdded.ToShortTimeString();
+            }
+        }
+
+        /// <summary>
+        /// The conversation pane: every stored message of the conversation, oldest first, and whether the other
+        /// side types.
+        /// </summary>
+        public class ViewModes : MessageItemDisplayBase
+        {
+            private readonly Label lblName = ContactItemDisplayBase.TitleLabel();
+            private readonly TextBox txtConversation = new TextBox();
+            private readonly Label lblTyping = new Label();
+
+            public ViewModes()
+            {
+                lblTyping.Dock = DockStyle.Bottom;
+                txtConversation.Dock = DockStyle.Fill;
+                txtConversation.Multiline = true;
+                txtConversation.ReadOnly = true;
+                txtConversation.ScrollBars = ScrollBars.Vertical;
+                Controls.AddRange(new Control[] { txtConversation, lblTyping, lblName });
+            }
+
+            public override void updateThisView()
+            {
+                if (item == null)
+                    return;
+                string conversation = ConversationOf(item);
+                lblName.Text = ContactItemDisplayBase.WithStatus(NameOf(item), item.ContactID);
+                lblTyping.Text = IsTyping ? NameOf(item) + " is typing..." : "";
+                txtConversation.Lines = SQLite3Chat.getInstance().getMessages().Where(m => ConversationOf(m) == conversation)
+                    .Select(m => m.DateAdded.ToString("g") + "  " + (m.Incoming ? NameOf(item) : "Me") + ": " + ChatConfirmation.Parse(m.MessageText).Text + (m.Incoming ? "" : "  (" + m.Status + ")"))
+                    .ToArray();
+                txtConversation.SelectionStart = txtConversation.TextLength;
+                txtConversation.ScrollToCaret();
+            }
+        }
+    }
+}
