@@ -8,20 +8,14 @@ using System.IO;
 using System.Globalization;
 using SipPhone.Common.Logger;
 using DevExpress.XtraBars;
-using DevExpress.XtraLayout;
 using DevExpress.Utils;
-using DevExpress.XtraEditors.DXErrorProvider;
-using SipPhone.VippieII.DAL;
-using DevExpress.XtraSplashScreen;
 using System.Web;
 using SipPhone.VippieII.Contacts;
 using Newtonsoft.Json;
-using SipPhone.VippieII.Server;
-using SipPhone.VippieII.HelpClasses;
 
 namespace SipPhone.VippieII
 {
-    internal partial class PanelPersonalData : DevExpress.XtraEditors.XtraUserControl
+    internal partial class PersonalDataPanel : DevExpress.XtraEditors.XtraUserControl
     {
         #region new avatar methods
 
@@ -43,7 +37,7 @@ namespace SipPhone.VippieII
             //first copy the bitmap to the data dir
 
             string newAvatarPath = Path.Combine(AppCore.dataFolder, "Avatar_temp.jpg");
-            Bitmap saveImage = PrepareAvatarBitmap(imageFile);
+            Bitmap saveImage = CropToSquare(imageFile);
             try
             {
                 saveImage.Save(newAvatarPath, System.Drawing.Imaging.ImageFormat.Jpeg);
@@ -87,7 +81,7 @@ namespace SipPhone.VippieII
             //first copy the bitmap to the data dir
 
             string newAvatarPath = Path.Combine(AppCore.dataFolder, "Avatar_temp.jpg");
-            Bitmap saveImage = PrepareAvatarBitmap(imageFile);
+            Bitmap saveImage = CropToSquare(imageFile);
             try
             {
                 // Any earlier temporary avatar is removed first, so the save writes a fresh file.
@@ -293,12 +287,12 @@ namespace SipPhone.VippieII
                 return;
 
             //enable save button
-            EnableSaveButton();
+            HideBusyOverlay();
 
             //this will block the edit fields
             LockEditFields();
 
-            if (!updateError)
+            if (updateError)
                 CommonLogger.Debug("PanelPersonalData, finishUpdates: error updating data");
 
             if (UpdatesFinished != null)

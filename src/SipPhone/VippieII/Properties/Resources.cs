@@ -120,6 +120,34 @@ namespace SipPhone.VippieII.Properties
             }
         }
 
+        internal static string PersonalDataEdit() { return "Edit"; }
+
+        internal static string PersonalDataCamera() { return "Take a picture"; }
+
+        internal static string PersonalDataFile() { return "Choose a picture"; }
+
+        internal static string PersonalDataRemovePicture() { return "Remove the picture"; }
+
+        internal static string PersonalDataAccount() { return "My account"; }
+
+        internal static string PersonalDataTopUp() { return "Top up"; }
+
+        internal static string PersonalDataLinkAccount() { return "Link accounts"; }
+
+        internal static string PersonalDataRemoveAccount() { return "Remove my account"; }
+
+        internal static string CallAnswerText() { return "Answer"; }
+
+        internal static string CallAnswerVideoText() { return "Answer with video"; }
+
+        internal static string CallEndText() { return "End"; }
+
+        internal static string CallHoldText() { return "Hold"; }
+
+        internal static string CallBackText() { return "Call back"; }
+
+        internal static string CallTransferText() { return "Transfer"; }
+
         /// <summary>Hidden text of the show-more bar.</summary>
         internal static string JHNEMCGKBAKIEHCBLCOLLIGALDBBFNCPMADC() { return ""; }
 
