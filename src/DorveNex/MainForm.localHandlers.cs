@@ -5,7 +5,6 @@ using SipPhone.VippieII.Contacts;
 using System.Net.Sockets;
 using SipPhone.Common;
 using SipPhone.Common.Logger;
-using SipPhone.App.ContactEngine;
 using SipPhone.Common.Contacts;
 using SipPhone.VippieII.Chat;
 

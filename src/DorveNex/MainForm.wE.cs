@@ -9,7 +9,6 @@ using SipPhone.Common;
 using System.Threading;
 using System.Runtime.InteropServices;
 using SipPhone.Common.Logger;
-using SipPhone.App.ContactEngine;
 using SipPhone.Common.Contacts;
 using SipPhone.VippieII.Chat;
 

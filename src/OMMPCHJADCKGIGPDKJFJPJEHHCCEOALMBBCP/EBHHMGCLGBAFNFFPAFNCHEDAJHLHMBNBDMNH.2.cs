@@ -17,16 +17,11 @@ using SipPhone.App;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.Ribbon.ViewInfo;
-using DevExpress.XtraBars.Ribbon.Drawing;
-using DevExpress.XtraBars.Ribbon.Design;
-using DevExpress.XtraBars.Ribbon.Gallery;
 using System.Threading;
 
 using SipPhone.CommApp;
 using SipPhone.CommApp.WebApiClient;
 using ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN;
-using SipPhone.CommApp.UCUI;
 using DevExpress.LookAndFeel;
 using System.Drawing;
 using SipPhone.App.Interfaces;

@@ -5,10 +5,7 @@ using DevExpress.XtraBars.Ribbon;
 using System.Drawing;
 using DevExpress.Skins;
 using DevExpress.LookAndFeel;
-using DevExpress.UserSkins;
-using AGOGJJNNLFHKJJKHNOHHDEJOOKIOAGNMMPLF.NNCGLELMCFFGIGCCFELDBIFEKFIMAJOKMJGP;
 using DevExpress.XtraEditors;
-using AGOGJJNNLFHKJJKHNOHHDEJOOKIOAGNMMPLF.GOGDGMLBIPEBALIPEIOCLHCHAJBPIKNNIJCI;
 using SipPhone.VippieII.Common;
 namespace SipPhone.VippieII.MainWindow
 {

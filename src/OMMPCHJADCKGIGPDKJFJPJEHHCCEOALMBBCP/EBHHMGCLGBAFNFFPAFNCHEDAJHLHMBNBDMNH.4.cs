@@ -16,35 +16,22 @@ namespace SipPhone.VippieII.MainWindow {
 	using System.Security.Principal;
 	using System.Xml.Serialization;
 	using DevExpress.Utils;
-	using DevExpress.Utils.Menu;
 	using DevExpress.XtraBars;
 	using DevExpress.XtraBars.Ribbon;
-	using DevExpress.XtraBars.Ribbon.ViewInfo;
 	using DevExpress.XtraEditors;
 	using DevExpress.XtraEditors.Popup;
 	using DevExpress.XtraTab;
-	using DevExpress.XtraTab.ViewInfo;
 	using SipPhone.Common;
 	using SipPhone.Common.Chat;
-	using SipPhone.Common.Console;
 	using SipPhone.Common.Contacts;
 	using SipPhone.Common.Interfaces;
 	using SipPhone.Common.Logger;
 	using SipPhone.App;
-	using SipPhone.VippieII.App;
 	using SipPhone.VippieII.Common;
 	using SipPhone.VippieII.Properties;
 	using SipPhone.VippieII.WebApi;
-	using SipPhone.App.DO.Application;
-	using SipPhone.App.DO.Sip;
 	using SipPhone.App.Interfaces;
-	using SipPhone.MultimediaPlayer.PlayList;
-	using SipPhone.PhoneControls.ContactList;
-	using SipPhone.VippieII.CallHistory;
 	using SipPhone.VippieII.Contacts;
-	using SipPhone.VippieII.Conversations;
-	using SipPhone.VippieII.Favourites;
-	using DevExpress.XtraBars.Docking;
 
 	partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage, IVippieIIWebApi {
 

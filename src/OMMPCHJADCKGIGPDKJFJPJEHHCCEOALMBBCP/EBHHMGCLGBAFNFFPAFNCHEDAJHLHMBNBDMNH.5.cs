@@ -14,7 +14,6 @@ namespace SipPhone.VippieII.MainWindow
 	
 	using DevExpress.XtraBars;
     using DevExpress.Skins;
-	using DevExpress.UserSkins;
 	using DevExpress.LookAndFeel;
 
     using DevExpress.XtraEditors;

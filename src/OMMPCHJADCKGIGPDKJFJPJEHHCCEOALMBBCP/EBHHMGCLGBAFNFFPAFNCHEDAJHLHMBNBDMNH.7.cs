@@ -4,7 +4,6 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DevExpress.XtraBars.Ribbon;
 using SipPhone.App.Interfaces;
-using SipPhone.CommApp.Settings;
 using SipPhone.CommApp.WebApiClient;
 using SipPhone.Common.Contacts;
 using SipPhone.Common.Delegates;

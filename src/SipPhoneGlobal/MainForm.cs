@@ -8,9 +8,7 @@ using System.Runtime.CompilerServices;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.Alerter;
 using System.Web;
 using System.Drawing.Imaging;
 using System.Globalization;
@@ -25,6 +23,7 @@ using SipPhone.App;
 using SipPhone.App.Enums;
 
 using SipPhone.LanmeniaII.Common;
+using SipPhone.VippieII.Common;
 using log4net;
 using SipPhone.Common.Logger;
 

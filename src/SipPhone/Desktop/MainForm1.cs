@@ -15,14 +15,9 @@ using SipPhone.VippieII.Common;
 using DevExpress.XtraBars.Ribbon;
 using SipPhone.App;
 using SipPhone.App.Interfaces;
-using DesktopShell.Helpers;
-using SipPhone.Desktop;
-using SipPhone.VippieII.Commands;
-using SipPhone.MWI;
 using System.Timers;
 using SipPhone.CommApp.WebApiClient;
 using RegistrationApi;
-using SipPhone.Common.Resources;
 
 namespace SipPhone.VippieII.MainWindow
 {

@@ -15,11 +15,8 @@ using SipPhone.App.Interfaces;
 using SipPhone.Common;
 using SipPhone.VippieII.Common;
 
-using SipPhone.Animated;
-using SipPhone.Common.AudioVideoPlugin;
 using SipPhone.Common.Chat;
 using SipPhone.Common.Contacts;
-using SipPhone.Common.Multimedia;
 using SipPhone.CommApp.WebApiClient;
 
 using log4net;
@@ -488,6 +485,24 @@ namespace SipPhone.VippieII.MainWindow
     public void vgaFormRestore()
     {
       RestoreFromTray();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void vgaShowGlobalConfirmation(String text, String caption, EventHandler ok, EventHandler cancel = null)
+    {
+      // The hider covers the whole window, so nothing else takes a click until the confirmation
+      // is answered; the confirmation sits in its middle.
+      pnlGlobalHider.Bounds = ClientRectangle;
+      pnlGlobalConfirm.Location = new System.Drawing.Point((pnlGlobalHider.Width - pnlGlobalConfirm.Width) / 2, (pnlGlobalHider.Height - pnlGlobalConfirm.Height) / 2);
+      pnlGlobalConfirm.setConfirmation(text, caption, ok, cancel);
+      pnlGlobalHider.Visible = true;
+      pnlGlobalHider.BringToFront();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void vgaHideGlobalConfirmation()
+    {
+      pnlGlobalHider.Visible = false;
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -2,19 +2,13 @@ using System;
 using SipPhone.Common.Logger;
 using SipPhone.Common.UI;
 using SipPhone.Common.History;
-using SipPhone.Common.Tools;
 using SipPhone.VippieII.Common;
 using SipPhone.VippieII.Contacts;
 using SipPhone.Common.Interfaces;
 using SipPhone.Common.Contacts;
-using Main.Forms.MainForm;
 using System.Management;
 using SipPhone.Common.Chat;
-using SipPhone.Common.SIP.SIPML;
-using SipPhone.Common.Settings;
 using SipPhone.Common;
-using SipPhone.Common.XmlRpc;
-using SipPhone.Common.Network;
 using System.Windows.Forms;
 using System.Diagnostics;
 using DevExpress.XtraEditors;
@@ -24,11 +18,6 @@ using DevExpress.XtraBars;
 using System.Drawing;
 using SipPhone.App.Interfaces;
 using SipPhone.Common.Contacts.ContactList;
-using SipPhone.Common.AsyncCalls;
-using SipPhone.App.AsyncCalls;
-using ApplicationSkins;
-using ContractsPackage;
-using DevExpress.XtraBars.Helpers;
 
 namespace SipPhone.VippieII.MainWindow
 {

@@ -20,6 +20,7 @@ using SipPhone.Common.Interfaces;
 using SipPhone.App.DataTypes;
 using SipPhone.VippieII.WebApi;
 using DorveNex_Application.WebApi;
+using SipPhone.LanmeniaII.UI;
 
 namespace SipPhone.VippieII.MainWindow
 {
