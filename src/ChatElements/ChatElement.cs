@@ -1,5 +1,6 @@
 using System;
 using SipPhone.LanmeniaII.Chat.Helpers;
+using GMGBCCIGJDFNMEOJKPAFGOKHMPCJMGAANBKH = SipPhone.LanmeniaII.Chat.Emoticons.EmotObject;
 
 namespace ChatElements
 {

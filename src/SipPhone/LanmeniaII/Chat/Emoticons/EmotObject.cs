@@ -5,7 +5,7 @@ namespace SipPhone.LanmeniaII.Chat.Emoticons
     using System.Windows.Forms;
     using System.Web;
     using SipPhone.LanmeniaII;
-    using SipPhone.LanmeniaII.Chat.Helpers;
+    using SipPhone.VippieII.Chat.Helpers;
 
     internal class EmotObject
     {
