@@ -38,5 +38,10 @@ namespace LoginData
       public bool Flag23;
       public bool Flag24;
       public ELoginViews View;
+
+      // The names the main window and the sign-in and splash windows use for some of the fields above.
+      public bool EMKCOEKCNAMEMGBIJBICGKNDLELBIMGFAJIO { get { return Flag05; } set { Flag05 = value; } }
+      public bool IsLoggedIn { get { return Flag06; } set { Flag06 = value; } }
+      public bool updateErrorRequestDone { get { return Flag07; } set { Flag07 = value; } }
    }
 }

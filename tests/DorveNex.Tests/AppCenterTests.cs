@@ -54,7 +54,7 @@ namespace DorveNex.Tests
     }
 
     [Collection("User stores")]
-    public class AppCenterTests : IClassFixture<AppCenterFixture>
+    public partial class AppCenterTests : IClassFixture<AppCenterFixture>
     {
         private readonly AppCenter app = AppCenter.Instance;
         private readonly TestView view;
