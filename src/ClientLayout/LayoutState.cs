@@ -43,6 +43,14 @@ namespace ClientLayout {
     public System.Drawing.Point RestoreLocation;
     public System.Drawing.Size FormSize;
     public System.Drawing.Size RestoreSize;
+
+    // The names the window's title-bar drag and top-edge resize use for the same state.
+    public bool IsDragging { get { return IsMoving; } set { IsMoving = value; } }
+    public System.Drawing.Point StartLocation { get { return FormLocation; } set { FormLocation = value; } }
+    public System.Drawing.Point StartCursor { get { return MouseDownLocation; } set { MouseDownLocation = value; } }
+    public System.Drawing.Size StartSize { get { return FormSize; } set { FormSize = value; } }
+    public System.Drawing.Size CurrentSize { get { return RestoreSize; } set { RestoreSize = value; } }
+    public int MinimumBodyHeight { get { return ContentHeight; } set { ContentHeight = value; } }
     #endregion
   }
 }

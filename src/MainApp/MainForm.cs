@@ -80,7 +80,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 filtercontact.Profiles.itemAdd(new ContactItemProfile());
             }
-            this.pnlContacts.ApplyFilter(filtercontact);
+            this.contactsDisplay.ApplyFilter(filtercontact);
             CommonLogger.Debug("MainForm, txtFilterContacts_TextChanged(object, EventArgs): finished", null);
         }
 
@@ -148,14 +148,14 @@ namespace SipPhone.VippieII.MainWindow
                 // treats nothing as copied.
                 c.Effect = DragDropEffects.None;
                 // If no contact matches ItemId, the drop changes nothing and no update is sent.
-                Contact itemToRemove = this.pnlContacts.itemFindById(dragdata.ItemId);
+                Contact itemToRemove = this.contactsDisplay.itemFindById(dragdata.ItemId);
                 if (itemToRemove != null)
                 {
                     // Each star drop lowers Rank by exactly one. The panel is updated before
                     // SortItems so the sort sees the new rank, and the web update is sent last.
                     itemToRemove.Rank--;
-                    this.pnlContacts.itemAddOrUpdate(itemToRemove);
-                    this.pnlContacts.SortItems();
+                    this.contactsDisplay.itemAddOrUpdate(itemToRemove);
+                    this.contactsDisplay.SortItems();
                     this.updateContactWebApi(itemToRemove);
                 }
             }
@@ -343,10 +343,10 @@ namespace SipPhone.VippieII.MainWindow
             // The add-contact panel moves into the list only when it is not already there, so
             // further count changes do not re-parent it. Giving it a new Parent also removes it
             // from the empty-state panel.
-            if (c.Count > 0 && this.pnlAddContact.Parent != this.pnlContacts.Li)
+            if (c.Count > 0 && this.pnlAddContact.Parent != this.contactsDisplay.Li)
             {
                 this.lblNoContacts.Hide();
-                this.pnlAddContact.Parent = this.pnlContacts.Li;
+                this.pnlAddContact.Parent = this.contactsDisplay.Li;
             }
             // With no contacts, the add-contact panel returns to the empty-state panel next to the
             // "no contacts" label. A negative count matches neither branch and changes nothing.

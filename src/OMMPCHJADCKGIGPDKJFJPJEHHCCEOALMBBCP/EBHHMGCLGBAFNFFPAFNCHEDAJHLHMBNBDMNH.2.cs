@@ -13,6 +13,7 @@ using System.Data.SQLite;
 using SipPhone.Common.Logger;
 using SipPhone.Common.Interfaces;
 using SipPhone.VippieII.Common;
+using SipPhone.LanmeniaII.Common;
 using SipPhone.App;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;

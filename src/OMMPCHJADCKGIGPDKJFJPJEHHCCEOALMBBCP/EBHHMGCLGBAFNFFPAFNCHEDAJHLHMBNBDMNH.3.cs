@@ -7,6 +7,7 @@ using DevExpress.Skins;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
 using SipPhone.VippieII.Common;
+using OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP;
 namespace SipPhone.VippieII.MainWindow
 {
     internal partial class VippieMainForm

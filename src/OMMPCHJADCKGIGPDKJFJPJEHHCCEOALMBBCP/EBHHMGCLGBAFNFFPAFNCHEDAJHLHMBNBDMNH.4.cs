@@ -171,9 +171,9 @@ namespace SipPhone.VippieII.MainWindow {
 			{
 				SipPhone.CommApp.WebApiClient.CTitemShort itemPhone = new SipPhone.CommApp.WebApiClient.CTitemShort();
 				ContactItemPhone phone = contact.Phones.itemAt(i);
-				if (phone.PhoneType == SipPhone.Common.Phones.ContactItemPhoneType.VIPPIEII_PHONE)
+				if (phone.PhoneType == EnumPhoneType.Sip)
 				{
-					itemPhone.type = (int)SipPhone.Common.Phones.ContactItemPhoneType.VIPPIEII_PHONE;
+					itemPhone.type = (int)EnumPhoneType.Sip;
 					itemPhone.label = "1:" + SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT;
 					itemPhone.countryCode = "";
 					itemPhone.value = phone.Number;

@@ -19,6 +19,7 @@ namespace SipPhone.VippieII.MainWindow
     using DevExpress.XtraEditors;
 
     using SipEngine;
+    using Skins;
 
     using SipPhone.App;
     using SipPhone.App.Interfaces;

@@ -4,6 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DevExpress.XtraBars.Ribbon;
 using SipPhone.App.Interfaces;
+using SipPhone.CommApp.Settings;
 using SipPhone.CommApp.WebApiClient;
 using SipPhone.Common.Contacts;
 using SipPhone.Common.Delegates;

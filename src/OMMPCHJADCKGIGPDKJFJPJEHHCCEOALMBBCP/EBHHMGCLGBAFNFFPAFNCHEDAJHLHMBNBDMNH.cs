@@ -13,6 +13,7 @@ using SipPhone.Common.Delegates;
 using SipPhone.Common.Interfaces;
 using SipPhone.VippieII.Common;
 using SipPhone.VippieII.Menus;
+using SipPhone.VippieII.Properties;
 using Vippie.MainWindow.Calls;
 using Vippie.MainWindow.Common;
 using Vippie.MainWindow.Confirm;

@@ -171,7 +171,7 @@ namespace SipPhone.VippieII.MainWindow
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void FlashWindowIfInactive()
 		{
-			if (GetForegroundWindow() == base.Handle)
+			if (GetForegroundWindowHandle() == base.Handle)
 			{
 				return;
 			}
@@ -189,7 +189,7 @@ namespace SipPhone.VippieII.MainWindow
 		public void UpdateIconBadge(bool b)
 		{
 			SipPhone.VippieII.Common.FormVisibilityConnector forceWindowData = this.ForeWindowData;
-			if (b || forceWindowData.FormType != SipPhone.Common.FormType.AppStack)
+			if (b || forceWindowData.FormType != EnumFormType.eftNone)
 			{
 				this.UpdateIconBadge(0);
 				return;
@@ -483,5 +483,31 @@ namespace SipPhone.VippieII.MainWindow
 		{
 			this.registerUser(user, password, app_version, new Action<RegisterUserResponse>(this.onRegisterUserResponse), this);
 		}
-	}
+	
+		/// <summary>What FlashWindowEx is told: the window, how it flashes, how often and how fast.</summary>
+		[StructLayout(LayoutKind.Sequential)]
+		public struct FLASHWINFO
+		{
+			public uint cbSize;
+			public IntPtr hwnd;
+			public uint dwFlags;
+			public uint uCount;
+			public uint dwTimeout;
+		}
+
+		[DllImport("user32.dll")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		private static extern bool FlashWindowEx(ref FLASHWINFO pwfi);
+
+		/// <summary>A contact change pushed by the server: the phone numbers it concerns.</summary>
+		public class ContactPhonesMessage
+		{
+			public List<ContactPhone> phones = new List<ContactPhone>();
+
+			public class ContactPhone
+			{
+				public string number;
+			}
+		}
+}
 }

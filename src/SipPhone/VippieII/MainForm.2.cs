@@ -178,10 +178,10 @@ namespace SipPhone.VippieII.MainWindow
 
                 // The popup and window flash are shown only while the main form is the foreground
                 // form.
-                if (isNewIncoming && this.ForeWindowData.FormType == SipPhone.App.FormTypeEnum.fmtMain)
+                if (isNewIncoming && this.ForeWindowData.FormType == SipPhone.VippieII.Common.EnumFormType.eftMain)
                 {
                     this.chatNotifier.showNotification(chatMessage);
-                    this.flashWindow();
+                    this.FlashWindowIfInactive();
                 }
 
                 bool applicationInTheRailChat = !(this.mainMenuSelection == SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat);

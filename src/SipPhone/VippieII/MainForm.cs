@@ -14,6 +14,7 @@ using System.Media;
 using SipPhone.App.Interfaces;
 using SipPhone.Common;
 using SipPhone.VippieII.Common;
+using SipPhone.LanmeniaII.Common;
 
 using SipPhone.Common.Chat;
 using SipPhone.Common.Contacts;

@@ -28,5 +28,32 @@ namespace SipPhone.Common.Chat
         /// <summary>The attachment's file on this computer, and the picture attachment's thumbnail.</summary>
         public string PathFull = "";
         public string PathThumb = "";
+
+        public ChatMessage()
+        {
+        }
+
+        /// <summary>A copy of the message, the same message under the same id.</summary>
+        public ChatMessage(ChatMessage source)
+        {
+            Id = source.Id;
+            FirstName = source.FirstName;
+            MessageText = source.MessageText;
+            Incoming = source.Incoming;
+            Address = source.Address;
+            AddressInt = source.AddressInt;
+            DisplayName = source.DisplayName;
+            LocalContact = source.LocalContact;
+            Status = source.Status;
+            Contact = source.Contact;
+            ContactID = source.ContactID;
+            DateAdded = source.DateAdded;
+            DateEdited = source.DateEdited;
+            MessID = source.MessID;
+            AttID = source.AttID;
+            AttType = source.AttType;
+            PathFull = source.PathFull;
+            PathThumb = source.PathThumb;
+        }
     }
 }

@@ -46,12 +46,32 @@ namespace SipPhone.Common.Contacts
             {
                 return found;
             }
-            Contact unknown = new Contact(newId);
+            Contact unknown = new Contact(string.IsNullOrEmpty(newId) ? "unknown" + address : newId);
             unknown.Unknown = true;
             unknown.Username = address;
             unknown.DisplayName = address;
-            unknown.Phones.itemAdd(new ContactItemPhone(newId, isInt ? "Home" : "Sip", 0, isInt ? EnumPhoneType.Phone1 : EnumPhoneType.SipAddress, address, true, !isInt, 0));
+            unknown.Phones.itemAdd(new ContactItemPhone(unknown.Id, isInt ? "Home" : "Sip", 0, isInt ? EnumPhoneType.Phone1 : EnumPhoneType.SipAddress, address, true, !isInt, 0));
             return unknown;
+        }
+
+        /// <summary>Every contact that has this number among its phones.</summary>
+        public List<Contact> FindByPhone(string number)
+        {
+            List<Contact> found = new List<Contact>();
+            ItemsMutWait();
+            foreach (Contact contact in Items.Values)
+            {
+                foreach (ContactItemPhone phone in contact.Phones)
+                {
+                    if (phone.Number == number)
+                    {
+                        found.Add(contact);
+                        break;
+                    }
+                }
+            }
+            ItemsMutRelease();
+            return found;
         }
 
         private static bool HasAddress(Contact contact, string address, bool isInt)

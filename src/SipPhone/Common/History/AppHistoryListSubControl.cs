@@ -64,7 +64,7 @@ namespace SipPhone.Common.History
                 return filter.CallType == CallTypeE.CtAll || base.CalcItemVisiblityByFilter(filter, item);
             }
 
-            public Contact getContactByInt(string number, bool create, string newId)
+            public Contact getContactByInt(string number, bool create, string newId = null)
             {
                 return FindContact(number, true, create, newId);
             }

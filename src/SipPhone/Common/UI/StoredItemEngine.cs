@@ -46,7 +46,7 @@ namespace SipPhone.Common.UI
 
         protected abstract Contact FindContact(string address, bool isInt, bool create, string newId);
 
-        public Contact getContactByInt(string number, bool create, string newId)
+        public Contact getContactByInt(string number, bool create, string newId = null)
         {
             return FindContact(number, true, create, newId);
         }

@@ -20,7 +20,7 @@ using SipPhone.CommApp.WebApiClient;
 using SipPhone.VippieII.Properties;
 
 using SipPhone.VippieII.MainState;
-using SipPhone.VippieII.ChatWindows;
+using SipPhone.VippieII.Chat;
 
 namespace SipPhone.VippieII.MainWindow
 {
