@@ -42,7 +42,7 @@ namespace SipPhone.VippieII.MainWindow
         private void pnlContactsEmpty_InviteButtonClicked(object b, EventArgs c)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlContactsEmpty_InviteButtonClicked(object, ControlEventArgs): called");
-            btn_MainMenu_Chat_Clicked2_(this, new SipPhone.VippieII.Menus.MainMenuEventArgs(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsInvite, 0));
+            selectMenuPage(this, new SipPhone.VippieII.Menus.MainMenuEventArgs(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsInvite, 0));
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlContactsEmpty_InviteButtonClicked(object, ControlEventArgs): finished");
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -132,12 +132,12 @@ namespace SipPhone.VippieII.MainWindow
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnMore_Click(object b, EventArgs c)
         {
-            btn_MainMenu_Chat_Clicked2_(this, new SipPhone.VippieII.Menus.MainMenuEventArgs(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsMore, 0));
+            selectMenuPage(this, new SipPhone.VippieII.Menus.MainMenuEventArgs(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsMore, 0));
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void returnToCall_Requested(object b, LabelEditEventArgs c)
         {
-            vgaRestoreFromTray();
+            vgaFormRestore();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void endCall_Requested(object b, LabelEditEventArgs c)
@@ -168,7 +168,7 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, DelayedReadContacts(): thread started");
             System.Threading.Thread.Sleep(2000);
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, DelayedReadContacts(): resending request");
-            rereadContactsExpress("0");
+            ReadContactFromWebAPI("0");
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -490,7 +490,7 @@ namespace SipPhone.VippieII.MainWindow
                     if (videoTutorVisible)
                     {
                         Logger.CommonLogger.Debug("MainForm.ICallState, CallStateChangedMainView(AppCallInfo newACI): hiding tutor");
-                        pnlTutor_VisibilityChanged(0);
+                        showTutor(0);
                     }
                     Logger.CommonLogger.Debug("MainForm.ICallState, CallStateChangedMainView(AppCallInfo newACI): showCallPanel() calling");
                     showCallPanel();

@@ -54,7 +54,7 @@ namespace SipPhone.VippieII.MainWindow
            {
               CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering help section", null);
               if (infoLocked)
-                 restoreLastMenu(0);
+                 showTutor(0);
               else
               {
                  hideAllOnPanelRight(false);
@@ -63,16 +63,16 @@ namespace SipPhone.VippieII.MainWindow
                  // The favourites contacts page (contacts, sub-selection 3) is the only one that
                  // passes 3 to restoreLastMenu. Every other page passes 1.
                  if ((currentMenuMain == MainMenuSelectionEnum.mmsContacts) && (currentMenuSub == 3))
-                    restoreLastMenu(3);
+                    showTutor(3);
                  else
-                    restoreLastMenu(1);
+                    showTutor(1);
               }
               return;
            }
-           // For non-help selections the lock only triggers restoreLastMenu(0). Unlike help,
+           // For non-help selections the lock only triggers showTutor(0). Unlike help,
            // navigation then goes on.
            if (infoLocked)
-              restoreLastMenu(0);
+              showTutor(0);
 
            CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): showHideReturnToCall() calling", null);
            // This runs on every non-help selection. It runs a second time below, after the right

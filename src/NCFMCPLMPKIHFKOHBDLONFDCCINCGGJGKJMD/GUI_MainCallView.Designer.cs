@@ -172,13 +172,59 @@ namespace SipPhone.VippieII.Common
         {
             foreach (AppCallInfo call in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.Values)
             {
-                if (message.Address == call.name || (call.contact != null && message.ContactID == call.contact.Id))
+                if (IsPartyOf(call, message.Address, message.ContactID))
                 {
                     lstChat.Items.Add((message.Incoming ? message.DisplayName : message.LocalContact) + ": " + message.MessageText);
                     lstChat.Visible = true;
                     return;
                 }
             }
+        }
+
+        /// <summary>Shows the message when it belongs to a call's party; tells whether it did.</summary>
+        public bool notifyNewMessage(ChatMessage message, bool isNew)
+        {
+            RefreshCalls();
+            foreach (AppCallInfo call in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.Values)
+            {
+                if (IsPartyOf(call, message.Address, message.ContactID))
+                {
+                    updateChatMessagesList(message);
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        /// <summary>Marks, in the calls line, the party that is typing a message.</summary>
+        public void typingStateChanged(string address, bool isTyping)
+        {
+            foreach (AppCallInfo call in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.Values)
+            {
+                if (IsPartyOf(call, address, null))
+                {
+                    lblCalls.Appearance.Image = null;
+                    lblCalls.ToolTip = isTyping ? Resources.TypingText() : "";
+                }
+            }
+        }
+
+        /// <summary>Empties the view: the calls, the messages and the video areas.</summary>
+        public void ClearAllViews()
+        {
+            PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.Clear();
+            JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Clear();
+            DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB = null;
+            lblCalls.Text = "";
+            lstChat.Items.Clear();
+            lstChat.Visible = false;
+            pnlVideo.Visible = false;
+            pnlTransfer.Visible = false;
+        }
+
+        private static bool IsPartyOf(AppCallInfo call, string address, string contactId)
+        {
+            return address == call.name || (call.contact != null && !string.IsNullOrEmpty(contactId) && contactId == call.contact.Id);
         }
 
         private LabelControl CallButton(string name, string text, FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN kind, EventHandler click)

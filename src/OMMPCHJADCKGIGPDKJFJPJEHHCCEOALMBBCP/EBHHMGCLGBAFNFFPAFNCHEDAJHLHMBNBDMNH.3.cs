@@ -28,8 +28,8 @@ namespace SipPhone.VippieII.MainWindow
 
             if (progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE() != null)
             {
-                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
-                FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+                FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
                 if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit ||
                     BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView)
                 {
@@ -250,7 +250,7 @@ namespace SipPhone.VippieII.MainWindow
             // one is updated in place. Every other list and view then gets the same new object.
             if (PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.getContactByID(newContact.Id, false) == null)
             {
-                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.KLEPGEHNDDIJLALNIOOMKBOLCHNLBNBHBJEC(newContact);
+                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemAddOrUpdate(newContact);
             }
             else
             {
@@ -360,7 +360,7 @@ namespace SipPhone.VippieII.MainWindow
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO = new NotifyIcon();
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Icon = NHFMOEIGABPCADBOJPHLHCKGPNKGHMANDFDB.LLAIONOOBDAGDHGJPABIBHDDPKJEBFNKGEHB();
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Text = Application.ProductName;
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.MouseClick += new MouseEventHandler(BEKAOEHAECILKHJHPJDOIBLBFBPMMOJEBMJK);
+            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.MouseClick += new MouseEventHandler(trayIcon_MouseClick);
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.ContextMenuStrip = KMOLEAGNPNOAMDMJJCHDJENIEPJDLFHBMIGP;
             // The icon is shown only after its image, text, click handler and menu are attached.
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Visible = true;
@@ -473,7 +473,7 @@ namespace SipPhone.VippieII.MainWindow
             // JAJGEMPFEGOIKDHDEADIHOMAOJMADCBBAINA(0) runs before the window is maximized.
             if (APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
             {
-                JAJGEMPFEGOIKDHDEADIHOMAOJMADCBBAINA(0);
+                showTutor(0);
             }
             EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Maximized;
             this.WindowState = FormWindowState.Maximized;
@@ -511,7 +511,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 if (APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
                 {
-                    JAJGEMPFEGOIKDHDEADIHOMAOJMADCBBAINA(0);
+                    showTutor(0);
                 }
                 EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Maximized;
                 this.WindowState = FormWindowState.Maximized;

@@ -43,7 +43,7 @@ namespace SipPhone.VippieII.MainWindow {
 			CommonLogger.Debug("MainForm.IVippieIIWebApi, getVoicemailSettings(WebProgressDelegate): called");
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
 			SipPhone.CommApp.WebApiClient.WebApiDataVoicemail webApi = new SipPhone.CommApp.WebApiClient.WebApiDataVoicemail(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0));
-			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataVoicemail>(this.getVoicemailSettingsRes), this, outerDelegate, outerControl);
+			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataVoicemail>(this.getGetVoicemailSettingsRes), this, outerDelegate, outerControl);
 			webApiSender.addRequest(webApi);
 			CommonLogger.Debug("MainForm.IVippieIIWebApi, getVoicemailSettings(WebProgressDelegate): finished");
 		}
@@ -215,7 +215,7 @@ namespace SipPhone.VippieII.MainWindow {
 
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
             SipPhone.CommApp.WebApiClient.WebApiDataContactAdd webApi = new SipPhone.CommApp.WebApiClient.WebApiDataContactAdd(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), contact);
-            webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataContactAdd>(this.resAddContactWebApi), this, null, null);
+            webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataContactAdd>(this.resAddContact), this, null, null);
             CommonLogger.Debug("MainForm.IVippieIIWebApi, addContactWebApi(CTcontactAdd): adding request");
             webApiSender.addRequest(webApi);
             CommonLogger.Debug("MainForm.IVippieIIWebApi, addContactWebApi(CTcontactAdd): finished");
@@ -400,7 +400,7 @@ namespace SipPhone.VippieII.MainWindow {
 			ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.updateChatMessagesList(messageToAdd);
 			NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.updateChatMessagesList(messageToAdd);
 			for (int i = 0; i < GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC.Count; i++)
-				GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC[i].updateByUrgentMessage(messageToAdd);
+				GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC[i].notifyNewMessage(messageToAdd);
 		}
 		#endregion
 }

@@ -191,7 +191,7 @@ namespace SipPhone.VippieII.MainWindow
 			CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): updateFormButtons() calling");
 			// The form buttons are refreshed after each call, including calls that changed
 			// nothing.
-			this.NBFNKKLEGFJOINEGLDOKLFIPGFHGCHJPGMOA();
+			this.updateCaptionLayout();
 			CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): finished");
 		}
 		/// <summary>

@@ -894,7 +894,7 @@ namespace SipPhone.VippieII.MainWindow
             this.pnlMainMenu.Padding = new System.Windows.Forms.Padding(3, 0, 3, 0);
             this.pnlMainMenu.Size = new Size(46, 525);
             this.pnlMainMenu.TabIndex = 19;
-            this.pnlMainMenu.MainMenuEvent += new MainMenuEventHandler(this.pnlMainMenu_ItemSelected);
+            this.pnlMainMenu.MainMenuEvent += new MainMenuEventHandler(this.selectMenuPage);
             // 
             // formTopBorder
             // 

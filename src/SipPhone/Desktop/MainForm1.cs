@@ -82,7 +82,7 @@ namespace SipPhone.VippieII.MainWindow
 				return;
 			}
 			prepareExit(false);
-			exitApplication();
+			closeApplication();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -142,7 +142,7 @@ namespace SipPhone.VippieII.MainWindow
                     if (chatConfirmation4.AttachmentType == "0")
                     {
                         string thumbPath = getFileName(SipPhone.VippieII.Common.FolderType.ftThumb, chatConfirmation4.AttachmentExtension);
-                        downloadImageWebApi(thumbPath, chatMessage, this.chatThumbnails.getThumbnailSize().Width, this.chatThumbnails.getThumbnailSize().Height);
+                        downloadImageWebApi(thumbPath, chatMessage, SipPhone.VippieII.Properties.Settings.Default.getThumbSize().Width, SipPhone.VippieII.Properties.Settings.Default.getThumbSize().Height);
                     }
                 }
             }
@@ -207,7 +207,7 @@ namespace SipPhone.VippieII.MainWindow
                     {
                         if (showMessageInDashBord)
                         {
-                            this.mainMenu.markItem(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat, 0);
+                            this.pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat, 0);
                         }
                     }
                 }

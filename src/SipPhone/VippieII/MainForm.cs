@@ -302,7 +302,7 @@ namespace SipPhone.VippieII.MainWindow
 
       // The entered values are kept in fields first, because the reply handlers read them later,
       // after the request finishes.
-      Authorize(username, password, "", OnAuthorizeResponse);
+      WebApiAuthorize(username, password, "", OnAuthorizeResponse);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -509,7 +509,7 @@ namespace SipPhone.VippieII.MainWindow
     [MethodImpl(MethodImplOptions.NoInlining)]
     public void vgaShowInvite()
     {
-      OnMainMenuSelection(this, new VippieII.Menus.MainMenuEventArgs(VippieII.Menus.MainMenuSelectionEnum.mmsInvite, 0));
+      selectMenuPage(this, new VippieII.Menus.MainMenuEventArgs(VippieII.Menus.MainMenuSelectionEnum.mmsInvite, 0));
     }
 
 

@@ -158,8 +158,8 @@ namespace SipPhone.VippieII.MainWindow
         private void initializeSettings()
         {
             CommonLogger.Debug("MainForm, initializeSettings(): started");
-            barManager.SetPlaceholder(this);
-            barManager.SetGlobalAccess(this);
+            barManager.PIDMLEJJJCPPFFLJJBCCDKFJEODHMGHKGGAM(this);
+            barManager.MAAEEPDJFFMKPBBOOCCGHDPBFODHNNGEMBBH(this);
             CommonLogger.Debug("MainForm, initializeSettings(): finished");
         }
 
@@ -174,8 +174,8 @@ namespace SipPhone.VippieII.MainWindow
         private void initializeHelp()
         {
             CommonLogger.Debug("MainForm, initializeHelp(): started");
-            formHelpSystem.SetGlobalAccess(this);
-            formHelpSystem.SetPlaceholder(this);
+            formHelpSystem.Presenter = this;
+            formHelpSystem.Model = this;
             CommonLogger.Debug("MainForm, initializeHelp(): finished");
         }
 

@@ -92,6 +92,8 @@ namespace SipPhone.Common.Contacts
         public string City = "";
         public string Country = "";
         public string CountryCode = "";
+        /// <summary>The profile calls and messages go to first.</summary>
+        public bool Primary;
     }
 
     /// <summary>

@@ -21,6 +21,7 @@ namespace SipPhone.Common.Contacts
         public DateTime AvatarLC;
         public string StatusLine = "";
         public DateTime StatusLineTime;
+        public string AvatarPath = "";
     }
 
     public class ContactStatusEventArgs : EventArgs
@@ -48,6 +49,27 @@ namespace SipPhone.Common.Contacts
 
         /// <summary>Fetches a contact's avatar: the contact id and the avatar's change time.</summary>
         public Action<string, DateTime> getAvatarD;
+
+        /// <summary>
+        /// The contact's avatar is now the file at this path ("" when it has none), as of the given time; the
+        /// lists are told so they show it.
+        /// </summary>
+        public void updateAvatar(string contactId, string avatarPath, DateTime changeTime)
+        {
+            ContactStatus status;
+            lock (statuses)
+            {
+                ContactStatus old;
+                statuses.TryGetValue(contactId, out old);
+                status = old == null ? new ContactStatus { ContactID = contactId } : new ContactStatus { ContactID = contactId, State = old.State, AvatarLC = old.AvatarLC, StatusLine = old.StatusLine, StatusLineTime = old.StatusLineTime };
+                status.AvatarPath = avatarPath;
+                if (changeTime > status.AvatarLC)
+                    status.AvatarLC = changeTime;
+                statuses[contactId] = status;
+            }
+            if (ContactStatusChanged != null)
+                ContactStatusChanged(this, new ContactStatusEventArgs(status));
+        }
 
         public void updateCurrentStatus(string contactId, EnumContactState state, DateTime avatarLC, string statusLine, DateTime statusLineTime)
         {

@@ -13,6 +13,7 @@ using SipPhone.Common.History;
 using SipPhone.Common.UI;
 using SipPhone.VippieII.Chat;
 using SipPhone.VippieII.Common;
+using SipPhone.VippieII.Contacts;
 using ContactsDisplay = SipPhone.Common.Contacts.ContactList.GroupsSubControl.ContactsListDisplay<SipPhone.Common.Contacts.ContactList.GroupsSubControl.ViewModes, SipPhone.Common.Contacts.ContactList.GroupsSubControl.EditModes, SipPhone.Common.Contacts.ContactList.GroupsSubControl.TopButtons, SipPhone.Common.UI.GenericListDisplay<SipPhone.Common.Contacts.ContactList.GroupsSubControl.TopButtons, SipPhone.Common.Contacts.Contact>>;
 using SelectContactsDisplay = SipPhone.Common.Contacts.ContactList.GroupsSubControl.ContactsListDisplay<SipPhone.Common.Contacts.ContactList.GroupsSubControl.ViewModes, SipPhone.Common.Contacts.ContactList.GroupsSubControl.ViewModes, SipPhone.Common.Contacts.ContactList.GroupsSubControl.SelectTopButtons, SipPhone.Common.UI.GenericListDisplay<SipPhone.Common.Contacts.ContactList.GroupsSubControl.SelectTopButtons, SipPhone.Common.Contacts.Contact>>;
 using HistoryDisplay = SipPhone.Common.History.AppHistoryListSubControl.HistoryListDisplay<SipPhone.Common.History.AppHistoryListSubControl.ViewModes, SipPhone.Common.History.HistoryItemDisplayBase, SipPhone.Common.History.AppHistoryListSubControl.HistoryTopButtons, SipPhone.Common.History.AppHistoryListSubControl.HistoryItemsDisplay>;
@@ -67,6 +68,7 @@ namespace SipPhone.VippieII.MainWindow
         private ContactsDisplay npcContacts { get { return contactsDisplay; } }
         private ContactsDisplay PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM { get { return contactsDisplay; } }
         private ContactsDisplay ContactStore { get { return contactsDisplay; } }
+        private ContactsDisplay OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK { get { return contactsDisplay; } }
         private SelectContactsDisplay selContactsDisplay;
         private SelectContactsDisplay myContactsSelectEngine { get { return selContactsDisplay; } }
         private SelectContactsDisplay callsEngine { get { return selContactsDisplay; } }
@@ -77,13 +79,13 @@ namespace SipPhone.VippieII.MainWindow
         private HistoryDisplay POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD { get { return historyDisplay; } }
         private VoicemailDisplay voicemailDisplay;
         private VoicemailDisplay myVoicemailEngine { get { return voicemailDisplay; } }
-        private VoicemailDisplay messagesEngine { get { return voicemailDisplay; } }
         private VoicemailDisplay EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF { get { return voicemailDisplay; } }
         private ChatDisplay chatDisplay;
         private ChatDisplay myChatEngine { get { return chatDisplay; } }
         private ChatDisplay chatEngine { get { return chatDisplay; } }
         private ChatDisplay theChatPage { get { return chatDisplay; } }
         private ChatDisplay ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM { get { return chatDisplay; } }
+        private ChatDisplay messagesEngine { get { return chatDisplay; } }
         private GroupsSubControl.SelectContactSubControl selectContacts;
         private GroupsSubControl.AddContactSubControl frmAddContact;
         private GroupsSubControl.AddContactSubControl pnlAddContact { get { return frmAddContact; } }
@@ -104,6 +106,21 @@ namespace SipPhone.VippieII.MainWindow
         private PanelControl voicemailPanel { get { return pnlVoicemail; } }
         private PanelControl chatListPanel { get { return pnlMessages; } }
         private PanelControl connectButtonNotify { get { return pnlAddcontactBck; } }
+        private PanelControl lvContacts { get { return pnlContacts; } }
+        private Vippie.MainWindow.Common.PanelTilesFromImageHor lblFilterName { get { return txtFilterContactsBck; } }
+        private LabelControl pnlContactFilterStatus { get { return lblMenuContactsFavorites; } }
+        private TextEdit tbFilterName { get { return txtFilterContacts; } }
+        private Vippie.MainWindow.Contacts.ContactsEmptyPanel lblNoContacts { get { return pnlContactsEmpty; } }
+        private LabelControl lblAppTitle { get { return lblFormCaption; } }
+        private LabelControl session_label_ { get { return lblFormCaption; } }
+        private LabelControl btnAppMenu { get { return btnFormIcon; } }
+        private LabelControl btnAction1 { get { return lblMenuContactsBin; } }
+        private LabelControl btnAction2 { get { return lblMenuContactsFavorites; } }
+        private LabelControl btnAction3 { get { return lblMenuChatBin; } }
+        private LabelControl btnAction4 { get { return lblMenuRecentsBin; } }
+        private LabelControl btnAction5 { get { return lblMenuRecordingsBin; } }
+        private ToolStripMenuItem logoutItem { get { return toolStripMenuSignOut; } }
+        private Vippie.MainWindow.Panels.TopMenuUserPanel accountForm { get { return pnlTopMenuUser; } }
         private Vippie.MainWindow.Panels.SettingsPanel barManager { get { return pnlSettings; } }
         private Vippie.MainWindow.Panels.HelpPanel formHelpSystem { get { return pnlHelp; } }
         private Vippie.MainWindow.Panels.HelpPanel pnlHTMLHelp { get { return pnlHelp; } }
@@ -139,6 +156,54 @@ namespace SipPhone.VippieII.MainWindow
         private Dictionary<string, AppCallInfo> localVoicemailCiTable = new Dictionary<string, AppCallInfo>();
         private Dictionary<string, ExecutionLock> BOHKEJOCBCCJIKGNPKEICMAKKNLOGCONHBPM = new Dictionary<string, ExecutionLock>();
 
+        // The window's own status lines and the sign-in fields: this layout shows them on the login form and in the
+        // title bar, so here they hold their texts only.
+        private readonly LabelControl lblAppInfo = new LabelControl();
+        private readonly LabelControl lblStatus = new LabelControl();
+        private readonly TextEdit txtUserName = new TextEdit();
+        private readonly TextEdit txtPassword = new TextEdit();
+        private readonly TextEdit txtAccountField1 = new TextEdit();
+        private readonly TextEdit txtAccountField2 = new TextEdit();
+
+        // Helpers the window hands work to.
+        private MainFormHelper mainFormHelper;
+        private DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel;
+        private DevExpress.LookAndFeel.UserLookAndFeel ONGJEBAJAAHCCOEFCMFAHHALDJBBMDIJGIJE { get { return lookAndFeel; } }
+        private PopUpFormsManager popUpFormsManager;
+        private SipPhone.CommApp.Settings.SettingsDlg KOBBBOCNFHCLLMNBFLIGDJEGONPMCJPEFBIE;
+        private FormCountries formCountries;
+        private readonly AppOptions appOptions = new AppOptions();
+        private VippieMainForm viewHandler { get { return this; } }
+        private VippieMainForm chatNotifier { get { return this; } }
+        private VippieMainForm callsManager { get { return this; } }
+        private VippieMainForm contactsFilterSelector { get { return this; } }
+        private Dictionary<string, AppCallInfo> CallsAttached { get { return ciTable; } }
+        private PopUpFormsManager _callForms { get { return popUpFormsManager; } }
+        private PopUpFormsManager _notifications { get { return popUpFormsManager; } }
+        private SipPhone.VippieII.MainState.MainFormState currentWS { get { return appState; } }
+        private List<FormChat> GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC { get { return chatForms; } }
+
+        // The profile shown on the profile page, the contacts last read from the web API, the balance.
+        private SipPhone.CommApp.WebApiClient.CTpresonalData accountSettings = new SipPhone.CommApp.WebApiClient.CTpresonalData();
+        private SipPhone.CommApp.WebApiClient.CTpresonalData EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG { get { return accountSettings; } }
+        private List<SipPhone.CommApp.WebApiClient.CTcontact> JMHEEECNEFAPBHIIEHOBEPBAPPOKAHLJNAHD;
+        private int contactSyncCounter;
+        private int PJODEBEJLIBJLNGMFHLDIOMDHJCHMKECABFG { get { return contactSyncCounter; } set { contactSyncCounter = value; } }
+        private double accountBalance;
+
+        // The chat message being forwarded to picked contacts.
+        private ChatMessage currentSelectMessage;
+
+        // The calls watchdog and its running flag; the caption blink; connection and badge state.
+        private Timer DOEHHHGLCLBGLKBHMKKKABCJDDOCHLDDFBOE;
+        private bool HECKIMAGBLHPAKOMAOKMFADLGACFKLBLFDMC;
+        private Timer session_Timer = new Timer();
+        private int fbackCnt;
+        private int fbackMyLoopToWork = 6;
+        private bool lastNoInternet;
+        private int lastInterface;
+        private int lastContactCount = -1;
+
         // The tray icon.
         private NotifyIcon trayIcon;
         private NotifyIcon EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO { get { return trayIcon; } set { trayIcon = value; } }
@@ -150,9 +215,18 @@ namespace SipPhone.VippieII.MainWindow
         private SipPhone.VippieII.Menus.MainMenuSelectionEnum currentMenuMain { get { return currentMenuSelection; } set { currentMenuSelection = value; } }
         private SipPhone.VippieII.Menus.MainMenuSelectionEnum mainMenuSelection { get { return currentMenuSelection; } }
         private SipPhone.VippieII.Menus.MainMenuSelectionEnum NNFFJFPFFLILFMFMBFPHGJPEINKMNOPKFKPI { get { return currentMenuSelection; } }
-        private SipPhone.VippieII.Menus.MainMenuSelectionEnum BLNJMKKAJPNHGCBCAKPKLNPGCKLAEDHOKALI { get { return currentMenuSelection; } }
         private int currentMenuSub;
-        private int EIKILBPLOIEGODKFHLIGHHGNELKKHGIPKMIO { get { return currentMenuSub; } }
+        private int KHPNCHMABAIOBHJINAPEEMHJBEIHMMNMCCIC { get { return currentMenuSub; } }
+        // The page shown before the tutorial started, shown again when it ends.
+        private SipPhone.VippieII.Menus.MainMenuSelectionEnum helpTemp;
+        private int helpSubTemp;
+        private SipPhone.VippieII.Menus.MainMenuSelectionEnum BLNJMKKAJPNHGCBCAKPKLNPGCKLAEDHOKALI { get { return helpTemp; } }
+        private int EIKILBPLOIEGODKFHLIGHHGNELKKHGIPKMIO { get { return helpSubTemp; } }
+        // The tutorial is showing; the right panel was asked for.
+        private bool APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL;
+        private bool infoLocked { get { return APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL; } }
+        private bool videoTutorVisible { get { return APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL; } }
+        private bool CLCCEPHMBFIOEBPIHHCPHDLCPMLKPJCABNPO;
 
         // The window's own size, focus and modal state.
         private ClientLayout.LayoutState dragState = new ClientLayout.LayoutState();

@@ -233,7 +233,7 @@ namespace SipPhone.VippieII.MainWindow
             // pnlAddContact and popUpFormsManager can be null here, unlike the other panels and
             // engines, which are used without a check.
             if (pnlAddContact != null)
-                pnlAddContact.resetData();
+                pnlAddContact.cleanup();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): pnlReturnToCall.resetData() starting");
             pnlReturnToCall.resetData();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): popUpFormsManager.resetData() starting");

@@ -52,9 +52,9 @@ namespace SipPhone.VippieII.Properties
 
         internal static string AppInfoText() { return "About $APPLICATION_NAME_SHORT"; }
 
-        internal static string CommonTooltipText() { return "Open"; }
+        internal static string CommonTooltipText() { return "Drop here to delete"; }
 
-        internal static string SecondTooltipText() { return "Show more"; }
+        internal static string SecondTooltipText() { return "Drag onto a contact to make it a favourite"; }
 
         internal static string StatusText() { return "Status"; }
 
@@ -137,6 +137,8 @@ namespace SipPhone.VippieII.Properties
         internal static string PersonalDataRemoveAccount() { return "Remove my account"; }
 
         internal static string CallAnswerText() { return "Answer"; }
+
+        internal static string TypingText() { return "typing..."; }
 
         internal static string CallAnswerVideoText() { return "Answer with video"; }
 

@@ -458,7 +458,7 @@ namespace SipPhone.VippieII.MainWindow
                 // tgid is inserted unquoted, so the body is valid JSON only when it is a JSON
                 // literal. For example, "42" gives {"id":42}.
                 WebGetGroupContact gc = new WebGetGroupContact(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), "{\"id\":" + tgid + "}");
-                gc.setResultHandlers(resGroupContact, this, null, null);
+                gc.setResultHandlers(UpdateAllContactsFromWebAPI, this, null, null);
                 ws.addRequest(gc);
                 CommonLogger.Debug("MainForm.WeApi, ReadContactFromWebAPI(String): finished");
 
@@ -470,10 +470,10 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm.WeApi, CheckAvatars(): Called");
 
                 // The avatar request is filtered by this date.
-                DateTime filterDate = GetAvatarsFilterDate();
+                DateTime filterDate = findGlobalALC();
                 WebSynch ws = new WebSynch();
                 WebGetAvatars ga = new WebGetAvatars(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), filterDate);
-                ga.setResultHandlers(resGetAvatars, this, null, null);
+                ga.setResultHandlers(processAvatars, this, null, null);
                 ws.addRequest(ga);
                 CommonLogger.Debug("MainForm.WeApi, CheckAvatars(): finished");
 

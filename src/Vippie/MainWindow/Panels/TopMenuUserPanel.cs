@@ -1,4 +1,5 @@
 using System;
+using SipPhone.App;
 using System.Drawing;
 using System.Globalization;
 using System.Windows.Forms;
@@ -123,6 +124,16 @@ namespace Vippie.MainWindow.Panels
             txtName.ReadOnly = !editing;
             txtName.BackColor = editing ? Color.White : BackColor;
             btnEdit.BorderStyle = editing ? DevExpress.XtraEditors.Controls.BorderStyles.Simple : DevExpress.XtraEditors.Controls.BorderStyles.NoBorder;
+        }
+
+        /// <summary>Shows the signed-in account's name, greyed while it is not registered.</summary>
+        public void UpdateAccountStatus()
+        {
+            AppCenter app = AppCenter.Instance;
+            if (app == null)
+                return;
+            txtName.Text = app.getDisplayName(0);
+            txtName.ForeColor = app.IsLoggedIn ? ForeColor : Color.Gray;
         }
 
         public void setAccountBalance(double balance)

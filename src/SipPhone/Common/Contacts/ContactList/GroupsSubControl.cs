@@ -29,6 +29,14 @@ namespace SipPhone.Common.Contacts.ContactList
 
             public ContactStatusManager statusManager;
 
+            /// <summary>Shows the list again as its filter and order now say, the favourites first when they are shown.</summary>
+            public void fillFavoritesList()
+            {
+                SortItems();
+                RefreshFilter();
+                updateViews();
+            }
+
             public ContactsListDisplay(Control listParent, Control editsParent, IPlaceholder editsPlaceholder)
                 : base(listParent, editsParent, editsPlaceholder)
             {

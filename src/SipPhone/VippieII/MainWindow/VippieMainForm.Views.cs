@@ -1,0 +1,625 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
+using SipPhone.App;
+using SipPhone.App.DataTypes;
+using SipPhone.App.Enums;
+using SipPhone.App.Interfaces;
+using SipPhone.Common.Chat;
+using SipPhone.Common.Contacts;
+using SipPhone.Common.History;
+using SipPhone.Common.Interfaces;
+using SipPhone.Common.Logger;
+using SipPhone.VippieII.Chat;
+using SipPhone.VippieII.Common;
+using SipPhone.VippieII.Menus;
+using SipPhone.VippieII.Properties;
+
+namespace SipPhone.VippieII.MainWindow
+{
+    /// <summary>
+    /// The window's members its parts call and no part holds: its start-up, the sign-in steps around the web
+    /// API chain, the handlers the designer wires, and the small views of chat, calls and pages.
+    /// </summary>
+    partial class VippieMainForm
+    {
+        #region Start-up
+
+        /// <summary>Registers the window with AppCenter for every kind of event it shows.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void ConnectListenersToAppCenter()
+        {
+            appCe.addAppStatusListener(this);
+            appCe.addCallStateListener(this);
+            appCe.addConnectChatMessageListener(this);
+            appCe.addConnectVideoListener(this);
+            appCe.setConnectHistory(this);
+            appCe.setPresenceListener(this);
+            appCe.setOtherNotificationsListener(this);
+            appCe.setCloseAppNotifyListener(this);
+            appCe.setAccountBalanceListener(this);
+            appCe.setContactListener(this);
+        }
+
+        /// <summary>Lays the window out as it first shows: only the left panel, the caption to fit.</summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void MainViewAndSizeInitialization()
+        {
+            popUpFormsManager = new PopUpFormsManager(this);
+            EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = WindowState;
+            ShowHideRightPanel(false, false);
+            updateCaptionLayout();
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private void InitializeDialpad()
+        {
+            dialpadMain.Presenter = this;
+            dialpadMain.resetDialpad();
+        }
+
+        /// <summary>After the computer wakes up, the connection is checked again and a signed-in phone reconnects.</summary>
+        private void OnPowerModeChanged(object sender, Microsoft.Win32.PowerModeChangedEventArgs e)
+        {
+            if (e.Mode != Microsoft.Win32.PowerModes.Resume)
+                return;
+            CheckConnection();
+            if (loginState.IsLoggedIn && !loginState.IsLoggingOut)
+                Reconnect();
+        }
+
+        #endregion
+
+        #region Sign-in
+
+        /// <summary>The user and password are accepted: the web API chain starts with the hello.</summary>
+        private void ProceedAfterAuthorize()
+        {
+            loginState.IsLoggingIn = true;
+            WebApiHello();
+        }
+
+        /// <summary>The answer to the sign-in authorize of the chain: the accounts are set, then the phone signs in.</summary>
+        private void resAutorize(SipPhone.CommApp.WebApiClient.WebAuthorize response)
+        {
+            OnLoginAuthorizeResponse(response);
+            if (loginState.LoginState == LoginCnditionsStates.lcsOK)
+                StartLoginThread();
+        }
+
+        /// <summary>The accounts of this sign-in get the destinations the balancing answer gave, and no old servers.</summary>
+        private void PrepareLoginAccounts()
+        {
+            loadBOneDestinations();
+        }
+
+        /// <summary>The SIP domain for a number: that of the on-net destination it matches.</summary>
+        private string GetDomain(string number)
+        {
+            return getRegDomain(number);
+        }
+
+        /// <summary>The SIP domain for a number reached off-net.</summary>
+        private string GetOffnetDomain(string number)
+        {
+            return getVideoRegDomain(number);
+        }
+
+        private void LoginThreadProc()
+        {
+            LoginToWebApi();
+        }
+
+        /// <summary>Another copy of the program signed in with this account: this one signs out.</summary>
+        private void OnAppInstance(int otherInstanceId)
+        {
+            checkAppInstanceID(otherInstanceId);
+        }
+
+        private void OnTypingState(string address, bool isTyping)
+        {
+            typingStateChanged(address, isTyping);
+        }
+
+        private void ShowMessage(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
+        {
+            ShowSkinnedMessageBox(text, caption, buttons, icon);
+        }
+
+        /// <summary>The signed-in window is shown (the login form closes on its own); signed out, it hides.</summary>
+        private void SetLoggedInView(bool loggedIn)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action<bool>(SetLoggedInView), loggedIn);
+                return;
+            }
+            appState.IsLoggedIn = loggedIn;
+            if (loggedIn)
+            {
+                showMainForm(true);
+                Activate();
+            }
+            else
+            {
+                showMainForm(false);
+            }
+        }
+
+        private void UpdateLoginControls(bool loggedIn)
+        {
+            btnAppMenu.Enabled = loggedIn;
+            toolStripMenuSignOut.Enabled = loggedIn;
+            pnlTopMenuUser.ShowEditButton = loggedIn;
+        }
+
+        /// <summary>The user's name, status line, avatar and balance as they now are, on the strip at the top.</summary>
+        private void UpdateTopMenuItems()
+        {
+            pnlTopMenuUser.UpdateAccountStatus();
+            pnlTopMenuUser.Comment = appCe.AppConf.UserStatusLine;
+            Bitmap avatar = appCe.getUserThumb();
+            if (avatar != null)
+                pnlTopMenuUser.setTempAvatar(avatar);
+            pnlTopMenuUser.setAccountBalance(accountBalance);
+        }
+
+        /// <summary>The registration was lost: the on-net account registers again.</summary>
+        private void Reconnect()
+        {
+            appCe.AccountReInitialize(appCe.getUserID(0));
+        }
+
+        private void UpdateAppStatusInfoQueued(IAppAccInfo accountInfo)
+        {
+            if (InvokeRequired)
+            {
+                BeginInvoke(new Action<IAppAccInfo>(UpdateAppStatusInfoQueued), accountInfo);
+                return;
+            }
+            AppStatusAction(accountInfo);
+        }
+
+        private void removeAccounts()
+        {
+            appCe.RemoveAllAccounts();
+        }
+
+        /// <summary>The user gave up a sign-in in progress: the accounts it registered are removed.</summary>
+        private void JPJIPPMAEDHIKAAFIFKDKDKJACPOHGHBNBCD()
+        {
+            loginState.IsLoggingIn = false;
+            loginState.IsLoginPending = false;
+            if (!loginState.IsLoggedIn)
+                appCe.RemoveAllAccounts();
+        }
+
+        private void sendAccountBalance_isDirty_Threaded(bool wait)
+        {
+            Thread thread = new Thread(delegate() { appCe.sendUpdateAccountBalance(); });
+            thread.IsBackground = true;
+            thread.Start();
+            if (wait)
+                thread.Join();
+        }
+
+        #endregion
+
+        #region Window
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private IntPtr GetForegroundWindowHandle()
+        {
+            Form active = Form.ActiveForm;
+            return active != null && active.IsHandleCreated ? active.Handle : IntPtr.Zero;
+        }
+
+        private void RestoreFromTray()
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action(RestoreFromTray));
+                return;
+            }
+            Show();
+            ShowInTaskbar = true;
+            if (WindowState == FormWindowState.Minimized)
+                WindowState = FormWindowState.Normal;
+            Activate();
+        }
+
+        private void UpdatePopupsVisibility()
+        {
+            popUpFormsManager.repositionRestart();
+        }
+
+        private void MainForm_Shown(bool focused)
+        {
+            popUpFormsManager.UpdateVisibility();
+            if (focused)
+                updateChatCounters();
+        }
+
+        private void prepareExit(bool forUpdate)
+        {
+            isClosing = true;
+            AppState.RestartPending = forUpdate;
+            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.AIOOEMHJKIGPACPOLOOOJIDLEOOFGKDKFLDO = true;
+        }
+
+        private void closeForUpdate()
+        {
+            prepareExit(true);
+            closeApplication();
+        }
+
+        private void btnFormHideRight_Click(object sender, EventArgs e)
+        {
+            hideAllOnPanelRight(false);
+        }
+
+        private void btnFormIcon_Click(object sender, EventArgs e)
+        {
+            contextMenuStripNotify.Show(btnFormIcon, new Point(0, btnFormIcon.Height));
+        }
+
+        private void VippieMainForm_SizeChanged(object sender, EventArgs e)
+        {
+            if (WindowState != FormWindowState.Minimized)
+                EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = WindowState;
+            updateCaptionLayout();
+        }
+
+        /// <summary>While a modal window is open, a click on the main window shakes it a few times.</summary>
+        private void timerMove_Tick(object sender, EventArgs e)
+        {
+            modalFlashCount++;
+            Left += modalFlashCount % 2 == 0 ? 4 : -4;
+            if (modalFlashCount >= 8)
+            {
+                timerMove.Stop();
+                modalFlashCount = 0;
+            }
+        }
+
+        private void toolStripMenuSignOut_Click(object sender, EventArgs e)
+        {
+            DoLogout();
+        }
+
+        /// <summary>The cursor a favourite star is dragged with.</summary>
+        private Cursor StarOnCursor
+        {
+            get { return Cursors.Hand; }
+        }
+
+        /// <summary>The phone's own status: its accounts, shown in a small dialog.</summary>
+        private Form phoneStatusFormMainForm = new Form { Text = "Status", FormBorderStyle = FormBorderStyle.FixedDialog, StartPosition = FormStartPosition.CenterParent, Size = new Size(320, 200) };
+
+        private void populatePhoneStatusNumbers()
+        {
+            EntryList entries = new EntryList();
+            for (int i = 0; i < 2; i++)
+            {
+                string user = appCe.getUsername(i);
+                if (!string.IsNullOrEmpty(user))
+                    entries.Items.Add(new Entry { Id = i, Name = user, Address = appCe.getDisplayName(i), Info = i == 0 ? appCe.LoginStatus.ToString() : "" });
+            }
+            ListBox list = new ListBox { Dock = DockStyle.Fill };
+            foreach (Entry entry in entries.Items)
+                list.Items.Add(entry.Name + " (" + entry.Address + ") " + entry.Info);
+            phoneStatusFormMainForm.Controls.Clear();
+            phoneStatusFormMainForm.Controls.Add(list);
+        }
+
+        #endregion
+
+        #region Designer-wired handlers of the panels
+
+        private void pnlSettings_SettingsClicked(object sender, EventArgs e)
+        {
+            UpdateSettingsData();
+            KOBBBOCNFHCLLMNBFLIGDJEGONPMCJPEFBIE.ShowDialog(this);
+        }
+
+        private void pnlPersonalData_PhotoClicked(object sender, EventArgs e)
+        {
+            pnlPersonalData.SetEditMode(true);
+        }
+
+        private void pnlPersonalData_BalanceClicked(object sender, EventArgs e)
+        {
+            getBalance();
+        }
+
+        private void pnlPersonalData_NumberClicked(object sender, EventArgs e)
+        {
+            Clipboard.SetText(appCe.getUsername(0));
+        }
+
+        private void pnlPersonalData_BuyCreditClicked(object sender, EventArgs e)
+        {
+            pnlPersonalData.OpenTopUpPage();
+        }
+
+        private void pnlPersonalData_NameEdited(object sender, LabelEditEventArgs e)
+        {
+            pnlTopMenuUser_NameEditing(sender, e);
+            pnlTopMenuUser.UpdateAccountStatus();
+        }
+
+        /// <summary>The user's name was edited: it becomes the name the account shows to others.</summary>
+        private void pnlTopMenuUser_NameEditing(object sender, LabelEditEventArgs e)
+        {
+            if (string.IsNullOrEmpty(e.Label))
+                return;
+            appCe.setDisplayName(e.Label);
+            appCe.SaveUserData(0);
+        }
+
+        private void pnlTopMenuUser_AvatarClicked(object sender, EventArgs e)
+        {
+            selectMenuPage(this, new MainMenuEventArgs(MainMenuSelectionEnum.mmsMore, 1));
+            pnlPersonalData.SetEditMode(true);
+        }
+
+        private void pnlTopMenuUser_StatusClicked(object sender, EventArgs e)
+        {
+            pnlTopMenuUser.IndicateEditState(true);
+        }
+
+        private void pnlTopMenuUser_BalanceClicked(object sender, EventArgs e)
+        {
+            getBalance();
+        }
+
+        private void pnlTopMenuUser_ProfileClicked(object sender, EventArgs e)
+        {
+            selectMenuPage(this, new MainMenuEventArgs(MainMenuSelectionEnum.mmsMore, 1));
+        }
+
+        #endregion
+
+        #region Pages and lists
+
+        /// <summary>The contacts sub-page chosen on the menu (1 all, 2 this program's users, 3 favourites).</summary>
+        private int GetSelectedFilter()
+        {
+            return currentMenuMain == MainMenuSelectionEnum.mmsContacts ? currentMenuSub : 0;
+        }
+
+        /// <summary>Opens the conversation with the contact on the chat page; an address given is the one written to.</summary>
+        public void vgaShowSendMessage(Contact contact, string address)
+        {
+            if (contact == null)
+                return;
+            selectMenuPage(this, new MainMenuEventArgs(MainMenuSelectionEnum.mmsChat, 0));
+            ChatMessage conversation = new ChatMessage();
+            conversation.Contact = contact;
+            conversation.ContactID = contact.Id;
+            conversation.DisplayName = contact.DisplayName;
+            ContactItemPhone phone = contact.Phones.Primary ?? contact.Phones.FirstOrDefault();
+            conversation.Address = !string.IsNullOrEmpty(address) ? address : (phone != null ? phone.Number : contact.Username);
+            conversation.AddressInt = phone != null && phone.PhoneType != EnumPhoneType.Sip;
+            hideAllOnPanelRight(true);
+            chatDisplay.showItemEdit(conversation);
+            currentViewPage = EnumAppViewPage.eavpChatEdit;
+        }
+
+        /// <summary>Takes the contact picker off the window and forgets the message it was to forward.</summary>
+        public void vgaHideSelectContactList()
+        {
+            if (selectContacts != null)
+            {
+                selectContacts.Visible = false;
+                selectContacts.Parent = null;
+            }
+            currentSelectMessage = null;
+        }
+
+        public void vgaShowAddContactDialog(bool show)
+        {
+            if (show)
+                showAddContact();
+            else if (currentViewPage == EnumAppViewPage.eavpAddContact)
+                hideAllOnPanelRight(false);
+        }
+
+        /// <summary>Shows the contact picker, to pick whom a new conversation goes to, or takes it away.</summary>
+        public void vgaShowNewChatDialog(bool show)
+        {
+            if (!show)
+            {
+                vgaHideSelectContactList();
+                return;
+            }
+            hideAllOnPanelRight(true);
+            selectContacts.Dock = DockStyle.Fill;
+            selectContacts.Parent = rightedPanel;
+            selectContacts.Visible = true;
+        }
+
+        public void vgaSetAddContactName(string name)
+        {
+            if (frmAddContact == null)
+                return;
+            Contact contact = new Contact();
+            contact.LastName = name;
+            frmAddContact.initialize(contact);
+        }
+
+        public void vgaRefresh()
+        {
+            Refresh();
+        }
+
+        private void UnselectAllContacts()
+        {
+            selContactsDisplay.selectItem(null);
+            foreach (KeyValuePair<string, SipPhone.Common.Contacts.ContactList.GroupsSubControl.SelectTopButtons> view in selContactsDisplay.Li.views)
+                view.Value.Checked = false;
+        }
+
+        /// <summary>A contact was dropped on the contacts bin: it is deleted on the server, then here.</summary>
+        private void vgaDeleteContact(string contactId)
+        {
+            Contact contact = contactsDisplay.itemFindById(contactId);
+            if (contact != null)
+                deleteContactWebApi(contact);
+        }
+
+        private void vgaDeleteChatWithContact(string contactId)
+        {
+            chatDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(contactId);
+        }
+
+        private void vgaDeleteHistoryWithContact(string contactId)
+        {
+            historyDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(contactId);
+        }
+
+        private void vgaDeleteVoicemailsWithContact(string contactId)
+        {
+            voicemailDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(contactId);
+        }
+
+        /// <summary>The selected contact is called.</summary>
+        private void executeDefaultAction()
+        {
+            if (contactsDisplay.SelectedItem != null)
+                vgaCallContactAudio(contactsDisplay.SelectedItem, false);
+        }
+
+        /// <summary>A message is written to the selected contact.</summary>
+        private void executeAlternateAction()
+        {
+            if (contactsDisplay.SelectedItem != null)
+                vgaShowSendMessage(contactsDisplay.SelectedItem, "");
+        }
+
+        private void contactsEngine_ItemsCountChanged(object sender, EventArgsCountChanged e)
+        {
+            pnlContacts_CountChange(sender, e);
+            pnlContactsEmpty.Visible = e.Count == 0;
+        }
+
+        private void selectContacts_MakeCallClick(object sender, EventArgs e)
+        {
+            List<Contact> picked = selContactsDisplay.getSelectedList();
+            for (int i = 0; i < picked.Count; i++)
+                vgaCallContactAudio(picked[i], i > 0);
+            vgaHideSelectContactList();
+        }
+
+        /// <summary>A contact was picked: the message being forwarded goes to the picked contacts.</summary>
+        private void selectContacts_ContactSelected(object sender, EventArgs e)
+        {
+            if (currentSelectMessage != null)
+                btnSelectOK_Click(sender, e);
+        }
+
+        private void historyEngine_ItemSelected(HistoryDataItem item)
+        {
+            if (item != null)
+                currentViewPage = EnumAppViewPage.eavpHistoryView;
+            if (item != null && item.CallType == CallTypeE.CtCallMissed)
+                pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 1);
+        }
+
+        private void voicemailEngine_ItemSelected(HistoryDataItem item)
+        {
+            if (item != null)
+                currentViewPage = EnumAppViewPage.eavpVoicemailView;
+            if (item != null && item.CallType == CallTypeE.CtVoicemailNew)
+                pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 2);
+        }
+
+        private void chatEngine_ItemSelected(ChatMessage item)
+        {
+            if (item != null)
+                currentViewPage = EnumAppViewPage.eavpChatEdit;
+            chatEngineItemSelectedCallback(item);
+            updateChatCounters();
+        }
+
+        private void chatEngine_ItemsCountChanged()
+        {
+            updateChatCounters();
+        }
+
+        /// <summary>The chat mark on the menu and the icon badge follow the messages not yet read.</summary>
+        private void updateChatCounters()
+        {
+            int unread = UnreadChatCounter.Count(DateTime.MinValue);
+            if (unread > 0 && currentMenuMain != MainMenuSelectionEnum.mmsChat)
+                pnlMainMenu.StartIndicator(MainMenuSelectionEnum.mmsChat, 0);
+            else
+                pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsChat, 0);
+            UpdateIconBadge(false);
+        }
+
+        private void playMessageSound(bool repeat)
+        {
+            System.Media.SystemSounds.Asterisk.Play();
+        }
+
+        /// <summary>A new message pops up from the tray icon.</summary>
+        private void showNotification(ChatMessage message)
+        {
+            if (trayIcon != null)
+                trayIcon.ShowBalloonTip(3000, message.DisplayName, message.MessageText, ToolTipIcon.Info);
+        }
+
+        /// <summary>Where a file of this kind and extension is kept: a new name in the user's folder for it.</summary>
+        private string getFileName(FolderType folder, string extension)
+        {
+            string directory = Path.Combine(appCe.dataFolder, folder == FolderType.ftThumb ? "Thumbs" : "Files");
+            Directory.CreateDirectory(directory);
+            return Path.Combine(directory, Guid.NewGuid().ToString("N") + extension);
+        }
+
+        /// <summary>Shows the call page on the right (true), or leaves it (false).</summary>
+        private void lnkNavCall_clicked(bool show)
+        {
+            if (show)
+            {
+                if (currentViewPage != EnumAppViewPage.eavpCall)
+                    hideAllOnPanelRight(true);
+            }
+            else
+            {
+                hideAllOnPanelRight(false);
+            }
+        }
+
+        /// <summary>A voicemail call plays the message that came down for it, and stops when it ends.</summary>
+        private void playDownloadedWAV(AppCallInfo voicemailCall)
+        {
+            if (voicemailCall.currState.IsEnded)
+            {
+                appCe.WAVFileStop(voicemailCall.call_id);
+                return;
+            }
+            string file = appCe.getRecordingFileName(voicemailCall.call_id, false);
+            if (voicemailCall.currState.IsConfirmed && File.Exists(file) && !appCe.WavFilePlaying(voicemailCall.call_id, null))
+                appCe.WAVfilePlay(voicemailCall.call_id, null, null, file);
+        }
+
+        private VippieMainForm tempVoicemailObj
+        {
+            get { return this; }
+        }
+
+        /// <summary>The calls watchdog found a call the engine no longer has: it ends as if the engine ended it.</summary>
+        private void HandleCallState(AppCallInfo call)
+        {
+            appCe.CallStateDelegateQueued(call);
+        }
+
+        #endregion
+    }
+}
