@@ -86,7 +86,7 @@ namespace SipPhone.VippieII.MainWindow
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private static Boolean HasMultiInstanceArgument()
+    internal static Boolean HasMultiInstanceArgument()
     {
       // Any argument that contains this text in any letter case counts, so a longer flag that
       // includes it also matches.
@@ -131,7 +131,7 @@ namespace SipPhone.VippieII.MainWindow
         }
         else
         {
-          _loginConditions.IsAuthorized = false;
+          _loginConditions.IsAuthorized = true;
           _loginConditions.AuthorizeState = LoginCnditionsStates.lcsOK;
           ProceedAfterAuthorize();
         }

@@ -51,6 +51,9 @@ namespace SipPhone.VippieII.MainWindow
         {
             popUpFormsManager = new PopUpFormsManager(this);
             EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = WindowState;
+            // The window, and the login form over it, open in the middle of the screen.
+            Rectangle screen = Screen.PrimaryScreen.WorkingArea;
+            layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO = new Point(screen.Left + screen.Width / 2, screen.Top + screen.Height / 2);
             ShowHideRightPanel(false, false);
             updateCaptionLayout();
         }
@@ -75,6 +78,12 @@ namespace SipPhone.VippieII.MainWindow
         #endregion
 
         #region Sign-in
+
+        /// <summary>The login form is showing: the connection is checked, so the window knows whether it has one.</summary>
+        private void DAHAHMOLLCAMNMNMAPFEJAJNAOBJNPPOONMF()
+        {
+            CheckConnection();
+        }
 
         /// <summary>The user and password are accepted: the web API chain starts with the hello.</summary>
         private void ProceedAfterAuthorize()
@@ -504,7 +513,6 @@ namespace SipPhone.VippieII.MainWindow
         private void contactsEngine_ItemsCountChanged(object sender, EventArgsCountChanged e)
         {
             pnlContacts_CountChange(sender, e);
-            pnlContactsEmpty.Visible = e.Count == 0;
         }
 
         private void selectContacts_MakeCallClick(object sender, EventArgs e)

@@ -50,6 +50,7 @@ namespace SipPhone.VippieII.MainWindow
             // The splash screen runs on its own thread so it stays visible while the rest of this
             // constructor blocks the UI thread with setup.
             Thread splash = new Thread(ShowSplashScreen);
+            splash.SetApartmentState(ApartmentState.STA);
             CommonLogger.Debug("MainForm, VippieMainForm(): ShowSplashScreen Thread created");
             splash.Start();
             CommonLogger.Debug("MainForm, VippieMainForm(): ShowSplashScreen Thread started");
@@ -60,6 +61,7 @@ namespace SipPhone.VippieII.MainWindow
             // The login form thread starts before InitializeComponent, so it runs at the same time
             // as the main form's own control setup.
             Thread asyncLoginForm = new Thread(ShowLoginForm);
+            asyncLoginForm.SetApartmentState(ApartmentState.STA);
             CommonLogger.Debug("MainForm, VippieMainForm(): ShowLoginForm Thread created");
             asyncLoginForm.Start();
             CommonLogger.Debug("MainForm, VippieMainForm(): InitializeComponent starting");
@@ -257,6 +259,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): ShowLoginForm thread starting");
             appState.IsLoggingOut = false;
             Thread asyncLoginForm = new Thread(ShowLoginForm);
+            asyncLoginForm.SetApartmentState(ApartmentState.STA);
             asyncLoginForm.Start();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): finished");
         }
