@@ -9,17 +9,35 @@ namespace DorveNex.Tests
     /// </summary>
     public static class AppConfigDomain
     {
-        public static void Main()
+        /// <summary>
+        /// With arguments, runs one of the test programs that need a process of their own (see MainWindowSignInTests)
+        /// and prints its result; without, does nothing, which is all an application domain needs to take this
+        /// program as its entry.
+        /// </summary>
+        public static void Main(string[] args)
         {
+            if (args.Length > 0 && args[0] == "sign-in")
+            {
+                Console.WriteLine(MainWindowSignInTests.WindowSignIn.SignIn(args[1], args[2], args[3], args[4]));
+                // The window's own threads (splash, login form, web requests) would keep the process alive.
+                Environment.Exit(0);
+            }
+        }
+
+        /// <summary>A new domain whose entry assembly is this test program.</summary>
+        public static AppDomain Create(string name)
+        {
+            string exe = typeof(AppConfigDomain).Assembly.Location;
+            AppDomain domain = AppDomain.CreateDomain(name, null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(exe), ConfigurationFile = exe + ".config" });
+            domain.ExecuteAssembly(exe);
+            return domain;
         }
 
         public static string Get(Func<string> read)
         {
-            string exe = typeof(AppConfigDomain).Assembly.Location;
-            AppDomain domain = AppDomain.CreateDomain("AppConfig", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(exe), ConfigurationFile = exe + ".config" });
+            AppDomain domain = Create("AppConfig");
             try
             {
-                domain.ExecuteAssembly(exe);
                 domain.SetData("read", read);
                 domain.DoCallBack(() => AppDomain.CurrentDomain.SetData("result", ((Func<string>)AppDomain.CurrentDomain.GetData("read"))()));
                 return (string)domain.GetData("result");

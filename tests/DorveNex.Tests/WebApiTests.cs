@@ -1,8 +1,5 @@
 using System;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Windows.Forms;
 using ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN;
@@ -19,35 +16,11 @@ namespace DorveNex.Tests
     /// <summary>The web API client against the stand-in server, started on a free port for each test.</summary>
     public class WebApiTests : IDisposable
     {
-        private readonly Process server;
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "webapi-" + Guid.NewGuid().ToString("N"));
+        private readonly WebApiServerProcess server = new WebApiServerProcess();
 
         public WebApiTests()
         {
-            Directory.CreateDirectory(folder);
-            string accounts = Path.Combine(folder, "accounts.json");
-            File.WriteAllText(accounts, "{ \"clientUser\": \"" + CC.Default.WEBAPI_USER + "\", \"clientPassword\": \"" + CC.Default.WEBAPI_PASSWORD + "\", " +
-                "\"minVersion\": \"1.0\", \"offnetPrefix\": \"int\", \"accounts\": [ { \"login\": \"alice\", \"password\": \"alice-pass\", " +
-                "\"sipUser\": \"100100\", \"sipPassword\": \"sip-alice\", \"domain\": \"127.0.0.1\", \"balance\": 5 } ] }");
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-
-            string exe = Path.Combine(Path.GetDirectoryName(new Uri(typeof(WebApiTests).Assembly.CodeBase).LocalPath), "WebApiServer.exe");
-            bool mono = Type.GetType("Mono.Runtime") != null;
-            server = new Process { StartInfo = new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + port + " \"" + accounts + "\"")
-            {
-                UseShellExecute = false,
-                RedirectStandardOutput = true,
-            } };
-            ManualResetEventSlim listening = new ManualResetEventSlim();
-            server.OutputDataReceived += (sender, e) => { if (e.Data != null && e.Data.Contains("listening")) listening.Set(); };
-            server.Start();
-            server.BeginOutputReadLine();
-            Assert.True(listening.Wait(TimeSpan.FromSeconds(30)), "the web API stand-in did not start");
-
-            WebApiDataBase.serwerAddr = "http://127.0.0.1:" + port + "/";
+            WebApiDataBase.serwerAddr = server.Url;
             WebApiDataBase.user = CC.Default.WEBAPI_USER;
             WebApiDataBase.password = CC.Default.WEBAPI_PASSWORD;
             WebApiDataBase.DEVICE_ID_HEADER = CC.Default.WEBAPI_DEVICE_ID_HEADER;
@@ -57,9 +30,7 @@ namespace DorveNex.Tests
 
         public void Dispose()
         {
-            server.Kill();
-            server.WaitForExit();
-            Directory.Delete(folder, true);
+            server.Dispose();
         }
 
         private static T Send<T>(T request) where T : WebApiDataBaseString<T>
@@ -150,7 +121,7 @@ namespace DorveNex.Tests
             CTauthorize sip = SignIn("alice-pass");
             byte[] content = new byte[100000];
             new Random(5).NextBytes(content);
-            ChatMessage message = new ChatMessage { PathFull = Path.Combine(folder, "note.bin") };
+            ChatMessage message = new ChatMessage { PathFull = Path.Combine(server.Folder, "note.bin") };
             File.WriteAllBytes(message.PathFull, content);
             WebApiDataUpload upload = Send(new WebApiDataUpload(sip.l, sip.l, sip.p, message, "", sip.l));
             Assert.Equal(200, upload.ResCode);

@@ -1,0 +1,105 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using LoginData;
+using NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF;
+using SipPhone.App;
+using SipPhone.CommApp.WebApiClient;
+using SipPhone.LanmeniaII.UI;
+using SipPhone.VippieII.MainWindow;
+using Xunit;
+
+namespace DorveNex.Tests
+{
+    /// <summary>
+    /// The main window signing in through its own login path, against the web API stand-in and the SIP engine
+    /// stand-in. Each sign-in runs in a process of its own, so the window and AppCenter start afresh as when the
+    /// program starts.
+    /// </summary>
+    [Collection("User stores")]
+    public class MainWindowSignInTests : IDisposable
+    {
+        private readonly WebApiServerProcess server = new WebApiServerProcess();
+        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "DorveNexWin" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            server.Dispose();
+            try { Directory.Delete(dataFolder, true); } catch (IOException) { }
+        }
+
+        /// <summary>Signs in as alice with this password in a process of its own, so the window and AppCenter start afresh.</summary>
+        private string SignIn(string password)
+        {
+            string exe = new Uri(typeof(MainWindowSignInTests).Assembly.CodeBase).LocalPath;
+            bool mono = Type.GetType("Mono.Runtime") != null;
+            string args = "sign-in " + server.Url + " alice " + password + " \"" + dataFolder + "\"";
+            using (Process process = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
+            {
+                string errors = "";
+                process.ErrorDataReceived += (sender, e) => errors += e.Data + "\n";
+                process.BeginErrorReadLine();
+                string output = process.StandardOutput.ReadToEnd() + errors;
+                Assert.True(process.WaitForExit(120000), "the window did not finish");
+                string[] lines = output.Trim().Split('\n');
+                return lines[lines.Length - 1].Trim();
+            }
+        }
+
+        [Fact]
+        public void TheWindowSignsInAndShowsItself()
+        {
+            Assert.Equal("signed in, shown, SIP 100100", SignIn("alice-pass"));
+        }
+
+        [Fact]
+        public void AWrongPasswordLeavesTheWindowSignedOutOnTheFailureView()
+        {
+            Assert.Equal("elvLoginFailed, not signed in, hidden", SignIn("wrong"));
+        }
+
+        /// <summary>The program's window, made and signed in within the domain it is created in.</summary>
+        public static class WindowSignIn
+        {
+            public static string SignIn(string webApiUrl, string user, string password, string dataFolder)
+            {
+                // AppCenter keeps the user's data under the configuration folder it finds when the window makes it.
+                string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dataFolder);
+                VippieMainForm form = null;
+                ManualResetEvent made = new ManualResetEvent(false);
+                Thread windowThread = new Thread(() => { form = new VippieMainForm(); made.Set(); Application.Run(); });
+                windowThread.SetApartmentState(ApartmentState.STA);
+                windowThread.IsBackground = true;
+                windowThread.Start();
+                if (!made.WaitOne(TimeSpan.FromSeconds(40))) throw new InvalidOperationException("the window was not made");
+                Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", configHome);
+
+                // The window points the web API client at this machine's address from its settings; here the stand-in
+                // listens on a port of the test's own.
+                WebApiDataBase.serwerAddr = webApiUrl;
+                // The user and password go in as the login form hands them over, once the form shows.
+                FieldInfo loginView = typeof(VippieMainForm).GetField("_loginView", BindingFlags.Instance | BindingFlags.NonPublic);
+                DateTime end = DateTime.Now.AddSeconds(60);
+                JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO login = null;
+                while (DateTime.Now < end && (login == null || !login.IsHandleCreated))
+                {
+                    Thread.Sleep(100);
+                    login = (JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO)loginView.GetValue(form);
+                }
+                login.Invoke(new Action(() => login.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL(user, password, false, false)));
+
+                LoginViewState state = (LoginViewState)typeof(VippieMainForm).GetField("loginState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                while (DateTime.Now < end && !(AppCenter.Instance.IsLoggedIn && form.Visible) && state.View != ELoginViews.elvLoginFailed)
+                    Thread.Sleep(100);
+                bool visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
+                if (state.View == ELoginViews.elvLoginFailed)
+                    return "elvLoginFailed, " + (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden");
+                return (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden") + ", SIP " + AppCenter.Instance.getUsername(0);
+            }
+        }
+    }
+}
