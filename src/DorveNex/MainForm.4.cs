@@ -5,9 +5,9 @@ using System.Windows.Forms;
 using System.Management;
 using SipPhone.Common.Logger;
 
-namespace DorveNex
+namespace SipPhone.VippieII.MainWindow
 {
-    partial class MainForm
+    partial class VippieMainForm
     {
         /// <summary>
         /// Records which page is showing from the control just added to the right panel. Checks run
@@ -107,7 +107,7 @@ namespace DorveNex
         private void pnlReturnToCall_ButtonReturnClicked(object b, EventArgs c)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlReturnToCall_ButtonReturnClicked(object, ControlEventArgs): called");
-            vgaRestoreFromTray();
+            vgaFormRestore();
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlReturnToCall_ButtonReturnClicked(object, ControlEventArgs): finished");
         }
 

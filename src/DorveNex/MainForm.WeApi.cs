@@ -5,17 +5,16 @@ using SipPhone.VippieII.Contacts;
 using System.Net.Sockets;
 using SipPhone.Common;
 using SipPhone.Common.Logger;
-using SipPhone.App.ContactEngine;
 using SipPhone.Common.Contacts;
 using SipPhone.VippieII.Chat;
 
 
-namespace DorveNex
+namespace SipPhone.VippieII.MainWindow
 {
     /// <summary>
     /// methods for webapi issues in winforms 
     /// </summary>
-    partial class MainForm
+    partial class VippieMainForm
     {
     }
 }

@@ -5,13 +5,12 @@ using SipPhone.VippieII.Contacts;
 using System.Net.Sockets;
 using SipPhone.Common;
 using SipPhone.Common.Logger;
-using SipPhone.App.ContactEngine;
 using SipPhone.Common.Contacts;
 using SipPhone.VippieII.Chat;
 
-namespace DorveNex
+namespace SipPhone.VippieII.MainWindow
 {
-    partial class MainForm
+    partial class VippieMainForm
     {
     }
 }

@@ -9,17 +9,16 @@ using SipPhone.Common;
 using System.Threading;
 using System.Runtime.InteropServices;
 using SipPhone.Common.Logger;
-using SipPhone.App.ContactEngine;
 using SipPhone.Common.Contacts;
 using SipPhone.VippieII.Chat;
 
 
-namespace DorveNex
+namespace SipPhone.VippieII.MainWindow
 {
     /// <summary>
     /// Winforms-specific methods of application
     /// </summary>
-    partial class MainForm
+    partial class VippieMainForm
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void session_Timer_Tick(object b, EventArgs c)
@@ -43,7 +42,7 @@ namespace DorveNex
         private void pnlContactsEmpty_InviteButtonClicked(object b, EventArgs c)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlContactsEmpty_InviteButtonClicked(object, ControlEventArgs): called");
-            btn_MainMenu_Chat_Clicked2_(this, new SipPhone.VippieII.Menus.MainMenuEventArgs(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsInvite, 0));
+            selectMenuPage(this, new SipPhone.VippieII.Menus.MainMenuEventArgs(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsInvite, 0));
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlContactsEmpty_InviteButtonClicked(object, ControlEventArgs): finished");
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -133,12 +132,12 @@ namespace DorveNex
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnMore_Click(object b, EventArgs c)
         {
-            btn_MainMenu_Chat_Clicked2_(this, new SipPhone.VippieII.Menus.MainMenuEventArgs(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsMore, 0));
+            selectMenuPage(this, new SipPhone.VippieII.Menus.MainMenuEventArgs(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsMore, 0));
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void returnToCall_Requested(object b, LabelEditEventArgs c)
         {
-            vgaRestoreFromTray();
+            vgaFormRestore();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void endCall_Requested(object b, LabelEditEventArgs c)
@@ -169,7 +168,7 @@ namespace DorveNex
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, DelayedReadContacts(): thread started");
             System.Threading.Thread.Sleep(2000);
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, DelayedReadContacts(): resending request");
-            rereadContactsExpress("0");
+            ReadContactFromWebAPI("0");
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -187,7 +186,7 @@ namespace DorveNex
         {
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public EntryList() { }
-            public System.Collections.Generic.List<MainForm.Entry> Items = new System.Collections.Generic.List<MainForm.Entry>();
+            public System.Collections.Generic.List<VippieMainForm.Entry> Items = new System.Collections.Generic.List<VippieMainForm.Entry>();
         }
 
         private class Entry

@@ -10,14 +10,7 @@ using System.Web.UI;
 using System.Management;
 using DevExpress.XtraBars;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.Docking;
-using DevExpress.XtraBars.Helpers;
-using DevExpress.XtraTabbedMdi;
-using DevExpress.XtraEditors.Repository;
-using DevExpress.XtraLayout;
-using DevExpress.XtraLayout.Utils;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.ViewInfo;
 using SipPhone.App.Interfaces;
 using SipPhone.VippieII.Common;
 using SipPhone.Common.Interfaces;
@@ -25,10 +18,10 @@ using App = SipPhone.App;
 using VippieII = SipPhone.VippieII;
 using Logger = SipPhone.Common.Logger;
 
-namespace DorveNex7_0
+namespace SipPhone.VippieII.MainWindow
 {
     #region class tMainForm
-    internal partial class tMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, IMainFormAccess
+    internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, IMainFormAccess
     {
         #region IViewAppStatus Implementation
         /// <summary>
@@ -497,7 +490,7 @@ namespace DorveNex7_0
                     if (videoTutorVisible)
                     {
                         Logger.CommonLogger.Debug("MainForm.ICallState, CallStateChangedMainView(AppCallInfo newACI): hiding tutor");
-                        pnlTutor_VisibilityChanged(0);
+                        showTutor(0);
                     }
                     Logger.CommonLogger.Debug("MainForm.ICallState, CallStateChangedMainView(AppCallInfo newACI): showCallPanel() calling");
                     showCallPanel();

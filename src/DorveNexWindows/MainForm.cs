@@ -12,55 +12,24 @@ using System.Data.SqlClient;
 using Microsoft.Win32;
 using System.Security.Cryptography;
 using System.Net.NetworkInformation;
-using SipPhone.XMPPClient;
-using SipPhone.VippieII.Voicemail;
-using SipPhone.XMPPClient.Properties;
 using SipPhone.Common;
 using SipPhone.App;
 using SipPhone.Common.Logger;
 using SipPhone.Common.Utils;
-using SipPhone.App.Config;
-using SipPhone.Common.Dialection;
-using SipPhone.XMPPClient.ContactManager;
 using SipPhone.Common.Contacts;
 using SipPhone.Common.Controls;
 using SipPhone.App.Interfaces;
-using SipPhone.Audio;
 using SipPhone.VippieII.Common;
 using SipPhone.VippieII.Menus;
-using SipPhone.JingleClient;
-using SipPhone.VippieII.Streams;
-using SipPhone.VippieII.QualityServer;
-using SipPhone.VippieII.Calls;
 using SipPhone.Common.Enumerations;
-using SipPhone.VippieII.Calls.Tones;
 using SipPhone.VippieII.Chat;
-using SipPhone.VippieII.ChatRooms.Storage;
-using SipPhone.VippieII.ReportSys;
-using SipPhone.VippieII.Billing;
-using SipPhone.VippieII.Presence;
-using SipPhone.Common.Enumerations.IM;
-using SipPhone.XMPPClient.IM.Vippie;
 using System.Linq.Expressions;
-using SipPhone.XMPPClient.IM;
-using SipPhone.XMPPClient.IM.DataTypes;
-using SipPhone.VippieII.Timings.Ringing;
-using SipPhone.VippieII.Account;
-using SipPhone.VippieII.XMPP.DataTypes;
-using SipPhone.VippieII.Timings;
 using SipPhone.App.DataTypes;
-using SipPhone.VippieII.Calls.DTMF;
-using SipPhone.XMPPClient.ContactManager.DataTypes;
-using SipPhone.VippieII.Delete;
-using SipPhone.VippieII.Image;
-using SipPhone.VippieII.Voice;
 using System.Collections.Concurrent;
-using SipPhone.VippieII.Registry;
-using SipPhone.VippieII.Desktop.Activity;
 
-namespace DorveNexWindows
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class MainForm : global::DevExpress.XtraBars.Ribbon.RibbonForm, global::SipPhone.App.Interfaces.IViewAccountBalance, global::SipPhone.App.Interfaces.IViewOtherNotifications, global::SipPhone.App.Interfaces.IViewContact, global::SipPhone.App.Interfaces.IViewConnectVideo, global::SipPhone.App.Interfaces.IViewPresence, global::SipPhone.App.Interfaces.IViewAppStatus, global::SipPhone.App.Interfaces.IViewCallState, global::SipPhone.VippieII.Common.IVippieIIGlobalAccess, global::SipPhone.App.Interfaces.IViewCloseAppNotify, global::SipPhone.Common.Interfaces.IPlaceholder, global::SipPhone.VippieII.Common.IWindowCenterer, global::SipPhone.App.Interfaces.IViewHistory, global::SipPhone.Common.Interfaces.IGlobalAccess, global::SipPhone.App.Interfaces.IViewChatMessage, IMainView
+    internal partial class VippieMainForm : global::DevExpress.XtraBars.Ribbon.RibbonForm, global::SipPhone.App.Interfaces.IViewAccountBalance, global::SipPhone.App.Interfaces.IViewOtherNotifications, global::SipPhone.App.Interfaces.IViewContact, global::SipPhone.App.Interfaces.IViewConnectVideo, global::SipPhone.App.Interfaces.IViewPresence, global::SipPhone.App.Interfaces.IViewAppStatus, global::SipPhone.App.Interfaces.IViewCallState, global::SipPhone.VippieII.Common.IVippieIIGlobalAccess, global::SipPhone.App.Interfaces.IViewCloseAppNotify, global::SipPhone.Common.Interfaces.IPlaceholder, global::SipPhone.VippieII.Common.IWindowCenterer, global::SipPhone.App.Interfaces.IViewHistory, global::SipPhone.Common.Interfaces.IGlobalAccess, global::SipPhone.App.Interfaces.IViewChatMessage, IMainView
     {
         /// <summary>
         /// Switches the main tab and side panels to the menu entry in e. Help is handled apart and
@@ -85,7 +54,7 @@ namespace DorveNexWindows
            {
               CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering help section", null);
               if (infoLocked)
-                 restoreLastMenu(0);
+                 showTutor(0);
               else
               {
                  hideAllOnPanelRight(false);
@@ -94,16 +63,16 @@ namespace DorveNexWindows
                  // The favourites contacts page (contacts, sub-selection 3) is the only one that
                  // passes 3 to restoreLastMenu. Every other page passes 1.
                  if ((currentMenuMain == MainMenuSelectionEnum.mmsContacts) && (currentMenuSub == 3))
-                    restoreLastMenu(3);
+                    showTutor(3);
                  else
-                    restoreLastMenu(1);
+                    showTutor(1);
               }
               return;
            }
-           // For non-help selections the lock only triggers restoreLastMenu(0). Unlike help,
+           // For non-help selections the lock only triggers showTutor(0). Unlike help,
            // navigation then goes on.
            if (infoLocked)
-              restoreLastMenu(0);
+              showTutor(0);
 
            CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): showHideReturnToCall() calling", null);
            // This runs on every non-help selection. It runs a second time below, after the right
@@ -419,7 +388,7 @@ namespace DorveNexWindows
               CommonLogger.Debug("MainForm, VippieMainForm_Activated(object, EventArgs): setAttachedCallsList() calling", null);
               setAttachedCallsList();
               CommonLogger.Debug("MainForm, VippieMainForm_Activated(object, EventArgs): popUpFormsManager.repositionRestart() calling", null);
-              popUpFormsManager.repositionReset();
+              popUpFormsManager.repositionRestart();
 
               // MainForm_Shown(true) is called only after the form has been initialized.
               if (currentWS.isInitializedForm)
@@ -492,7 +461,7 @@ namespace DorveNexWindows
               CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): setAttachedCallsList() calling", null);
               setAttachedCallsList();
               CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): popUpFormsManager.repositionRestart() calling", null);
-              popUpFormsManager.repositionReset();
+              popUpFormsManager.repositionRestart();
            }
            CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): finished", null);
         }

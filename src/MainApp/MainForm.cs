@@ -14,35 +14,25 @@ using System.Threading;
 using System.Diagnostics;
 using DevExpress.XtraBars.Ribbon;
 using DevExpress.Utils;
-using DevExpress.Utils.Paint;
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.Docking;
-using DevExpress.XtraBars.Alerter;
 using SipPhone.App;
-using SipPhone.App.Forms;
-using SipPhone.App.Webcam;
 using SipPhone.App.Interfaces;
 using SipPhone.VippieII;
 using SipPhone.VippieII.Common;
 using SipPhone.Common;
 using SipPhone.Common.Logger;
-using SipPhone.Common.Audio;
-using SipPhone.Common.Config;
-using SipPhone.Common.Devices;
 using SipPhone.Common.Chat;
-using SipPhone.Common.Recordings;
 using SipPhone.Common.Interfaces;
 using SipPhone.Common.Contacts;
-using SipPhone.Common.Providers;
 using SipPhone.Common.History;
 
 using DevExpress.Utils.Win;
 using Microsoft.Win32;
 using EventArgsCountChanged = SipPhone.Common.Interfaces.EventArgsCountChanged;
 
-namespace MainApp
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class MainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, AppShared.IMainFormView
+    internal partial class VippieMainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, AppShared.IMainFormView
     {
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void VippieMainForm_Resize(object b, EventArgs c)
@@ -90,7 +80,7 @@ namespace MainApp
             {
                 filtercontact.Profiles.itemAdd(new ContactItemProfile());
             }
-            this.pnlContacts.ApplyFilter(filtercontact);
+            this.contactsDisplay.ApplyFilter(filtercontact);
             CommonLogger.Debug("MainForm, txtFilterContacts_TextChanged(object, EventArgs): finished", null);
         }
 
@@ -158,14 +148,14 @@ namespace MainApp
                 // treats nothing as copied.
                 c.Effect = DragDropEffects.None;
                 // If no contact matches ItemId, the drop changes nothing and no update is sent.
-                Contact itemToRemove = this.pnlContacts.itemFindById(dragdata.ItemId);
+                Contact itemToRemove = this.contactsDisplay.itemFindById(dragdata.ItemId);
                 if (itemToRemove != null)
                 {
                     // Each star drop lowers Rank by exactly one. The panel is updated before
                     // SortItems so the sort sees the new rank, and the web update is sent last.
                     itemToRemove.Rank--;
-                    this.pnlContacts.itemAddOrUpdate(itemToRemove);
-                    this.pnlContacts.SortItems();
+                    this.contactsDisplay.itemAddOrUpdate(itemToRemove);
+                    this.contactsDisplay.SortItems();
                     this.updateContactWebApi(itemToRemove);
                 }
             }
@@ -353,16 +343,16 @@ namespace MainApp
             // The add-contact panel moves into the list only when it is not already there, so
             // further count changes do not re-parent it. Giving it a new Parent also removes it
             // from the empty-state panel.
-            if (c.Count > 0 && this.pnlAddContact.Parent != this.pnlContacts.Li)
+            if (c.Count > 0 && this.connectButtonNotify.Parent != this.contactsDisplay.Li)
             {
                 this.lblNoContacts.Hide();
-                this.pnlAddContact.Parent = this.pnlContacts.Li;
+                this.connectButtonNotify.Parent = this.contactsDisplay.Li;
             }
             // With no contacts, the add-contact panel returns to the empty-state panel next to the
             // "no contacts" label. A negative count matches neither branch and changes nothing.
             if (c.Count == 0)
             {
-                this.pnlAddContact.Parent = this.pnlContactsEmpty;
+                this.connectButtonNotify.Parent = this.pnlContactsEmpty;
                 this.lblNoContacts.Show();
             }
             CommonLogger.Debug("MainForm, pnlContacts_ConuntChange(object, EventArgsCountChanged): finished", null);

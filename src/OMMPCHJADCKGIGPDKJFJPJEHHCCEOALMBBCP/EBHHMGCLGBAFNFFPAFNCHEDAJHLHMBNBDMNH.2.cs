@@ -13,20 +13,16 @@ using System.Data.SQLite;
 using SipPhone.Common.Logger;
 using SipPhone.Common.Interfaces;
 using SipPhone.VippieII.Common;
+using SipPhone.LanmeniaII.Common;
 using SipPhone.App;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.Ribbon.ViewInfo;
-using DevExpress.XtraBars.Ribbon.Drawing;
-using DevExpress.XtraBars.Ribbon.Design;
-using DevExpress.XtraBars.Ribbon.Gallery;
 using System.Threading;
 
 using SipPhone.CommApp;
 using SipPhone.CommApp.WebApiClient;
 using ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN;
-using SipPhone.CommApp.UCUI;
 using DevExpress.LookAndFeel;
 using System.Drawing;
 using SipPhone.App.Interfaces;
@@ -34,9 +30,9 @@ using GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC;
 using ABNDNJFKKMEGNJIMPBKFKABHFNFJCGAEDBBP;
 using Microsoft.VisualBasic.CompilerServices;
 
-namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus,
+    internal partial class VippieMainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus,
             IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND
     {
         private void getContactAvatar(string contactId, DateTime changeTime)
@@ -212,7 +208,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): Trying to parse contact");
 					CTcontact ct = webProgressData.KNCHPJOIEIKJOEIADMHJAELPNFPONKMFNNCD();
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): updateOneContactFromWebApi(newContact) calling");
-					Contact contact = this.NFODBMOIGOFPOABMLJPBCCHPPIGKMFPIIHHH(ct, true);
+					Contact contact = this.updateOneContactFromWebApi(ct, true);
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): appCe.sendSubscribe(0) calling");
 					// The subscription is sent before avatars are requested, once for each profile
 					// login of the new contact.
@@ -251,7 +247,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): updateOneContactFromWebApi(con) calling");
 					// Passing false here, where resAddContact passes true, is the only difference
 					// between the bulk sync path and the single-add path.
-					this.NFODBMOIGOFPOABMLJPBCCHPPIGKMFPIIHHH(ct, false);
+					this.updateOneContactFromWebApi(ct, false);
 					DateTime now2 = DateTime.Now;
 					// num2 is elapsed milliseconds, since 10,000 ticks make one millisecond. For
 					// example, 25,000 ticks gives 2.
@@ -270,7 +266,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): markContactNotSynchronized() calling");
 				this.markContactNotSynchronized();
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): CheckAvatars() calling");
-				this.BAECFOMJABDEOJPDIOAABIIONGAEEHBNAIFP();
+				this.CheckAvatars();
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): processing engines");
 				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.IsSortSuspended = false;
 				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.SortItems();
@@ -301,7 +297,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
 		private void startDelayedReadContacts()
 		{
 			// The retry runs on its own thread so the delay does not block the UI thread.
-			new Thread(new ThreadStart(this.MHEIDLLELKEONEFGBOGHHIEKKIIBKCDAAGIH))
+			new Thread(new ThreadStart(this.DelayedReadContacts))
 			{
 				Name = "DelayedReadContacts"
 			}.Start();
@@ -437,7 +433,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
 			}
 			WebSynch webSynch = new WebSynch();
 			CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH deleteRequest = new CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), ctcontactDelete, contact);
-			deleteRequest.setResultHandlers(new Action<CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH>(this.BPOGLJNIEAFBIMJNEFJPGJKIFHEKBADIANHI), this, null, null);
+			deleteRequest.setResultHandlers(new Action<CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH>(this.resDeleteContactWebApi), this, null, null);
 			webSynch.addRequest(deleteRequest);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, deleteContactWebApi(Contact): finished");
 		}

@@ -5,14 +5,12 @@ using DevExpress.XtraBars.Ribbon;
 using System.Drawing;
 using DevExpress.Skins;
 using DevExpress.LookAndFeel;
-using DevExpress.UserSkins;
-using AGOGJJNNLFHKJJKHNOHHDEJOOKIOAGNMMPLF.NNCGLELMCFFGIGCCFELDBIFEKFIMAJOKMJGP;
 using DevExpress.XtraEditors;
-using AGOGJJNNLFHKJJKHNOHHDEJOOKIOAGNMMPLF.GOGDGMLBIPEBALIPEIOCLHCHAJBPIKNNIJCI;
 using SipPhone.VippieII.Common;
-namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
+using OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP;
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH
+    internal partial class VippieMainForm
     {
         public void resDeleteContactWebApi(ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH progressData)
         {
@@ -30,8 +28,8 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
 
             if (progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE() != null)
             {
-                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
-                FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+                FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
                 if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit ||
                     BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView)
                 {
@@ -43,7 +41,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
                     if (ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.SelectedItem != null &&
                         ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
                     {
-                        BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(false, false);
+                        ShowHideRightPanel(false, false);
                         ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.selectItem(null);
                         ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.showEdit(false, null);
                     }
@@ -57,7 +55,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
                     if (POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.SelectedItem != null &&
                         POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
                     {
-                        BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(false, false);
+                        ShowHideRightPanel(false, false);
                         POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.selectItem(null);
                         POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.showEdit(false, null);
                     }
@@ -73,7 +71,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
                     if (EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.SelectedItem != null &&
                         EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
                     {
-                        BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(false, false);
+                        ShowHideRightPanel(false, false);
                         EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.selectItem(null);
                         EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.showEdit(false, null);
                     }
@@ -252,7 +250,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             // one is updated in place. Every other list and view then gets the same new object.
             if (PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.getContactByID(newContact.Id, false) == null)
             {
-                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.KLEPGEHNDDIJLALNIOOMKBOLCHNLBNBHBJEC(newContact);
+                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemAddOrUpdate(newContact);
             }
             else
             {
@@ -362,7 +360,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO = new NotifyIcon();
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Icon = NHFMOEIGABPCADBOJPHLHCKGPNKGHMANDFDB.LLAIONOOBDAGDHGJPABIBHDDPKJEBFNKGEHB();
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Text = Application.ProductName;
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.MouseClick += new MouseEventHandler(BEKAOEHAECILKHJHPJDOIBLBFBPMMOJEBMJK);
+            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.MouseClick += new MouseEventHandler(trayIcon_MouseClick);
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.ContextMenuStrip = KMOLEAGNPNOAMDMJJCHDJENIEPJDLFHBMIGP;
             // The icon is shown only after its image, text, click handler and menu are attached.
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Visible = true;
@@ -455,7 +453,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.WindowState = FormWindowState.Normal;
             // The first argument is true when an enabled child sits at the top-left probe point
             // after restoring.
-            BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(hasChildAtTopLeft(), false);
+            ShowHideRightPanel(hasChildAtTopLeft(), false);
         }
 
         void restoreButton_Click(object sender, EventArgs e)
@@ -475,7 +473,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             // JAJGEMPFEGOIKDHDEADIHOMAOJMADCBBAINA(0) runs before the window is maximized.
             if (APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
             {
-                JAJGEMPFEGOIKDHDEADIHOMAOJMADCBBAINA(0);
+                showTutor(0);
             }
             EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Maximized;
             this.WindowState = FormWindowState.Maximized;
@@ -507,13 +505,13 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             {
                 EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Normal;
                 this.WindowState = FormWindowState.Normal;
-                BDGBOMDPGFBMHHDJIKAABIGACFONBMBGKACJ(hasChildAtTopLeft(), false);
+                ShowHideRightPanel(hasChildAtTopLeft(), false);
             }
             else
             {
                 if (APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
                 {
-                    JAJGEMPFEGOIKDHDEADIHOMAOJMADCBBAINA(0);
+                    showTutor(0);
                 }
                 EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Maximized;
                 this.WindowState = FormWindowState.Maximized;

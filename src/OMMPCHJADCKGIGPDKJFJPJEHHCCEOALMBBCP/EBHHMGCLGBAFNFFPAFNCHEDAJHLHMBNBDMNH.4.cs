@@ -1,4 +1,4 @@
-namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP {
+namespace SipPhone.VippieII.MainWindow {
 	using System;
 	using System.IO;
 	using System.Configuration;
@@ -16,37 +16,24 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP {
 	using System.Security.Principal;
 	using System.Xml.Serialization;
 	using DevExpress.Utils;
-	using DevExpress.Utils.Menu;
 	using DevExpress.XtraBars;
 	using DevExpress.XtraBars.Ribbon;
-	using DevExpress.XtraBars.Ribbon.ViewInfo;
 	using DevExpress.XtraEditors;
 	using DevExpress.XtraEditors.Popup;
 	using DevExpress.XtraTab;
-	using DevExpress.XtraTab.ViewInfo;
 	using SipPhone.Common;
 	using SipPhone.Common.Chat;
-	using SipPhone.Common.Console;
 	using SipPhone.Common.Contacts;
 	using SipPhone.Common.Interfaces;
 	using SipPhone.Common.Logger;
 	using SipPhone.App;
-	using SipPhone.VippieII.App;
 	using SipPhone.VippieII.Common;
 	using SipPhone.VippieII.Properties;
 	using SipPhone.VippieII.WebApi;
-	using SipPhone.App.DO.Application;
-	using SipPhone.App.DO.Sip;
 	using SipPhone.App.Interfaces;
-	using SipPhone.MultimediaPlayer.PlayList;
-	using SipPhone.PhoneControls.ContactList;
-	using SipPhone.VippieII.CallHistory;
 	using SipPhone.VippieII.Contacts;
-	using SipPhone.VippieII.Conversations;
-	using SipPhone.VippieII.Favourites;
-	using DevExpress.XtraBars.Docking;
 
-	partial class EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage, IVippieIIWebApi {
+	partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage, IVippieIIWebApi {
 
 		#region IVippieIIWebApi
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -56,7 +43,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP {
 			CommonLogger.Debug("MainForm.IVippieIIWebApi, getVoicemailSettings(WebProgressDelegate): called");
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
 			SipPhone.CommApp.WebApiClient.WebApiDataVoicemail webApi = new SipPhone.CommApp.WebApiClient.WebApiDataVoicemail(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0));
-			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataVoicemail>(this.getVoicemailSettingsRes), this, outerDelegate, outerControl);
+			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataVoicemail>(this.getGetVoicemailSettingsRes), this, outerDelegate, outerControl);
 			webApiSender.addRequest(webApi);
 			CommonLogger.Debug("MainForm.IVippieIIWebApi, getVoicemailSettings(WebProgressDelegate): finished");
 		}
@@ -124,7 +111,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP {
 			{
 				SipPhone.CommApp.WebApiClient.CTcontact tc = data.getContact();
 				CommonLogger.Debug("MainForm.IVippieIIWebApi, resUpdateContactWebApi(WebProgressData): update starting");
-				saveContactFromWebApi(tc, false);
+				updateOneContactFromWebApi(tc, false);
 				CommonLogger.Debug("MainForm.IVippieIIWebApi, resUpdateContactWebApi(WebProgressData): update finished");
 			}
 			else
@@ -141,7 +128,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP {
 			if (contact.Phones.Count() == 0 && contact.Profiles.Count() == 0)
 			{
 				CommonLogger.Debug("MainForm.IVippieIIWebApi, updateContactWebApi(Contact, WebProgressDelegate): contact has no phones neither profiles, exiting");
-				deleteContact(contact);
+				deleteContactWebApi(contact);
 				return;
 			}
 
@@ -184,9 +171,9 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP {
 			{
 				SipPhone.CommApp.WebApiClient.CTitemShort itemPhone = new SipPhone.CommApp.WebApiClient.CTitemShort();
 				ContactItemPhone phone = contact.Phones.itemAt(i);
-				if (phone.PhoneType == SipPhone.Common.Phones.ContactItemPhoneType.VIPPIEII_PHONE)
+				if (phone.PhoneType == EnumPhoneType.Sip)
 				{
-					itemPhone.type = (int)SipPhone.Common.Phones.ContactItemPhoneType.VIPPIEII_PHONE;
+					itemPhone.type = (int)EnumPhoneType.Sip;
 					itemPhone.label = "1:" + SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT;
 					itemPhone.countryCode = "";
 					itemPhone.value = phone.Number;
@@ -228,7 +215,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP {
 
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
             SipPhone.CommApp.WebApiClient.WebApiDataContactAdd webApi = new SipPhone.CommApp.WebApiClient.WebApiDataContactAdd(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), contact);
-            webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataContactAdd>(this.resAddContactWebApi), this, null, null);
+            webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataContactAdd>(this.resAddContact), this, null, null);
             CommonLogger.Debug("MainForm.IVippieIIWebApi, addContactWebApi(CTcontactAdd): adding request");
             webApiSender.addRequest(webApi);
             CommonLogger.Debug("MainForm.IVippieIIWebApi, addContactWebApi(CTcontactAdd): finished");
@@ -413,7 +400,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP {
 			ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.updateChatMessagesList(messageToAdd);
 			NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.updateChatMessagesList(messageToAdd);
 			for (int i = 0; i < GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC.Count; i++)
-				GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC[i].updateByUrgentMessage(messageToAdd);
+				GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC[i].notifyNewMessage(messageToAdd);
 		}
 		#endregion
 }

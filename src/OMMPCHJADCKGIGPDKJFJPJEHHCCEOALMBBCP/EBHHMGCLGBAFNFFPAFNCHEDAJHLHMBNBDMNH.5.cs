@@ -1,4 +1,4 @@
-namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
+namespace SipPhone.VippieII.MainWindow
 {
 	using System;
 	using System.Windows.Forms;
@@ -14,12 +14,12 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
 	
 	using DevExpress.XtraBars;
     using DevExpress.Skins;
-	using DevExpress.UserSkins;
 	using DevExpress.LookAndFeel;
 
     using DevExpress.XtraEditors;
 
     using SipEngine;
+    using Skins;
 
     using SipPhone.App;
     using SipPhone.App.Interfaces;
@@ -31,7 +31,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
     using WebApiClientSearchRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.OGKMAPGCLOCHMJHCHIACAAEPLCBHMKBCODLB;
     using WebApiClientGetBalanceRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.OOFNMHGPJHDPBPDCJCBKGGDJMHHHNDGNEKIJ;
 
-    internal partial class EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH : DevExpress.XtraBars.Ribbon.RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo,
+    internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo,
     SipPhone.App.Interfaces.IViewPresence, SipPhone.App.Interfaces.IViewAppStatus, SipPhone.App.Interfaces.IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, SipPhone.App.Interfaces.IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder,
     SipPhone.VippieII.Common.IWindowCenterer, SipPhone.App.Interfaces.IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage,
     GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC.GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND
@@ -49,7 +49,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
                 // shows the new thumbnail.
                 ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.itemAddOrUpdate(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
                 ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.Ed.updateThisView();
-                HPEAKIEDJNGILPJPGNBMGAPPOONCJACHLLDO(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
+                updateChatMessagesList(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
             }
         }
 
@@ -155,7 +155,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
                 formatInfo.NumberDecimalSeparator = ".";
                 formatInfo.NumberGroupSeparator = " ";
                 formatInfo.NumberGroupSizes = new int[] { 3 };
-                MMCJDKCEGPDHFJFDEGALDHMBNJNCGFLDIAGF(p_response.CDGBLDHPAFIBMKPJMAEPCPMMFAHIJPELCBFP().bv.ToString(formatInfo));
+                accountBalanceChangedAction(p_response.CDGBLDHPAFIBMKPJMAEPCPMMFAHIJPELCBFP().bv.ToString(formatInfo));
             }
         }
 
@@ -325,10 +325,10 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             // Callbacks are wired before Application.Run, because the login form can raise them as
             // soon as it is shown.
             FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.LDDDLHMLNIHEFHJBCBCOFDPGAJFGMMEIKJBE = new Action(DAHAHMOLLCAMNMNMAPFEJAJNAOBJNPPOONMF);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.NDKBLPIIAPAOJLBPIJDLNGKJBALKOPMCGEOM = new System.Action(EOHOLCAECJBGPEBJLCONHELMBHELNICJBBBA);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL = new Action<string, string, bool, bool>(PMGINNJABCPDGIHIHIFIKOGEGNCPDKEFDLJM);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.BMKHNDHFGMGIHABOCOMKPHGAELPCCHBPKNPK = new System.Action(JBHDBEJAPOJBJKAAHPNAHDCALEPILKLLLHIG);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.GEJPMBCPHCFBDKFDLJEOEJJNIKHLKLKIFHPO = new Action<string, string, string>(CEEHOBIKCHBPGIGMFMPPLAIBFAOPGLAJCPNF);
+            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.NDKBLPIIAPAOJLBPIJDLNGKJBALKOPMCGEOM = new System.Action(closeForm);
+            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL = new Action<string, string, bool, bool>(Login);
+            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.BMKHNDHFGMGIHABOCOMKPHGAELPCCHBPKNPK = new System.Action(closeForUpdate);
+            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.GEJPMBCPHCFBDKFDLJEOEJJNIKHLKLKIFHPO = new Action<string, string, string>(registerNewUser);
             FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.MOIOAFMKJLGPOMEJFBBHPINNGHOPGDCCINLJ = new Action<object, int, int>(EAODFIAGPIHGEMDIOPPMKINELCALPAKJPCKG);
             FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.EAOMBOPEAPPJMBCFEDOAEIGLDLOBJKAJOBEJ = new Action(JPJIPPMAEDHIKAAFIFKDKDKJACPOHGHBNBCD);
 

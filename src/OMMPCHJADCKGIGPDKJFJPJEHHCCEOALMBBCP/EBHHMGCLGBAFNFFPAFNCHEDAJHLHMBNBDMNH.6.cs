@@ -4,27 +4,18 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DevExpress.XtraBars;
-using DevExpress.XtraBars.Docking;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.Ribbon.ViewInfo;
 using DevExpress.XtraEditors;
 using log4net;
 using SipPhone.App;
-using SipPhone.App.Controls;
 using SipPhone.App.Interfaces;
-using SipPhone.App.Models;
-using SipPhone.App.Presenters;
-using SipPhone.App.Views;
-using SipPhone.Common.EventArgs;
 using SipPhone.Common.Logger;
-using SipPhone.Common.Native;
-using SipPhone.Common.Resource;
 using SipPhone.Common.Utils;
 using SipPhone.VippieII;
 using SipPhone.VippieII.Common;
-namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
+namespace SipPhone.VippieII.MainWindow
 {
-	internal partial class EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH : RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo, SipPhone.App.Interfaces.IViewPresence, SipPhone.App.Interfaces.IViewAppStatus, SipPhone.App.Interfaces.IViewCallState, IVippieIIGlobalAccess, SipPhone.App.Interfaces.IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, SipPhone.App.Interfaces.IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage, GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC.GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND
+	internal partial class VippieMainForm : RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo, SipPhone.App.Interfaces.IViewPresence, SipPhone.App.Interfaces.IViewAppStatus, SipPhone.App.Interfaces.IViewCallState, IVippieIIGlobalAccess, SipPhone.App.Interfaces.IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, SipPhone.App.Interfaces.IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage, GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC.GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND
 	{
 		/// <summary>
 		/// Shows or hides the right-hand panel and re-derives the form and panel size limits. The
@@ -200,7 +191,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
 			CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): updateFormButtons() calling");
 			// The form buttons are refreshed after each call, including calls that changed
 			// nothing.
-			this.NBFNKKLEGFJOINEGLDOKLFIPGFHGCHJPGMOA();
+			this.updateCaptionLayout();
 			CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): finished");
 		}
 		/// <summary>

@@ -13,6 +13,7 @@ using SipPhone.Common.Delegates;
 using SipPhone.Common.Interfaces;
 using SipPhone.VippieII.Common;
 using SipPhone.VippieII.Menus;
+using SipPhone.VippieII.Properties;
 using Vippie.MainWindow.Calls;
 using Vippie.MainWindow.Common;
 using Vippie.MainWindow.Confirm;
@@ -20,9 +21,9 @@ using Vippie.MainWindow.Contacts;
 using Vippie.MainWindow.Dialpad;
 using Vippie.MainWindow.Panels;
 
-namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH :
+    internal partial class VippieMainForm :
         RibbonForm,
         IViewAccountBalance,
         IViewOtherNotifications,
@@ -49,7 +50,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EBHHMGCLGBAFNFFPAFNCHEDAJHLHMBNBDMNH));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(VippieMainForm));
             this.defaultLookAndFeel = new DefaultLookAndFeel(this.components);
             this.tabControlSections = new XtraTabControl();
             this.tabPageContacts = new XtraTabPage();
@@ -256,7 +257,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.pnlContactsEmpty.Name = "pnlContactsEmpty";
             this.pnlContactsEmpty.Size = new Size(299, 259);
             this.pnlContactsEmpty.TabIndex = 1;
-            this.pnlContactsEmpty.ActionClicked += new EventHandler(this.pnlContactsEmpty_ActionClicked);
+            this.pnlContactsEmpty.ActionClicked += new EventHandler(this.pnlContactsEmpty_InviteButtonClicked);
             // 
             // pnlAddcontactBck
             // 
@@ -375,7 +376,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.btnFilterContactsClear.Name = "btnFilterContactsClear";
             this.btnFilterContactsClear.Size = new Size(20, 20);
             this.btnFilterContactsClear.TabIndex = 0;
-            this.btnFilterContactsClear.Click += new EventHandler(this.btnFilterContactsClear_Click);
+            this.btnFilterContactsClear.Click += new EventHandler(this.btnClearFilterContacts_Click);
             // 
             // lblMenuContactsFavorites
             // 
@@ -391,8 +392,8 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.lblMenuContactsFavorites.Name = "lblMenuContactsFavorites";
             this.lblMenuContactsFavorites.Size = new Size(31, 31);
             this.lblMenuContactsFavorites.TabIndex = 0;
-            this.lblMenuContactsFavorites.GiveFeedback += new GiveFeedbackEventHandler(this.lblMenuContactsFavorites_GiveFeedback);
-            this.lblMenuContactsFavorites.MouseDown += new MouseEventHandler(this.lblMenuContactsFavorites_MouseDown);
+            this.lblMenuContactsFavorites.GiveFeedback += new GiveFeedbackEventHandler(this.lblFavorites_GiveFeedback);
+            this.lblMenuContactsFavorites.MouseDown += new MouseEventHandler(this.lblFavorites_MouseDown);
             // 
             // tabPageChat
             // 
@@ -481,7 +482,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.lblFilterChatClear.Name = "lblFilterChatClear";
             this.lblFilterChatClear.Size = new Size(20, 20);
             this.lblFilterChatClear.TabIndex = 8;
-            this.lblFilterChatClear.Click += new EventHandler(this.lblFilterChatClear_Click);
+            this.lblFilterChatClear.Click += new EventHandler(this.btnClearFilterChat_Click);
             // 
             // txtFilterChat
             // 
@@ -538,7 +539,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.dialpadMain.TabIndex = 0;
             this.dialpadMain.Model = null;
             this.dialpadMain.Presenter = null;
-            this.dialpadMain.KeyPressed += new EventHandler<DialpadEventArgs>(this.dialpadMain_KeyPressed);
+            this.dialpadMain.KeyPressed += new EventHandler<DialpadEventArgs>(this.dialpadMain_Clicked);
             // 
             // tabPageRecents
             // 
@@ -644,7 +645,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.txtFilterHistory.Properties.BorderStyle = BorderStyles.NoBorder;
             this.txtFilterHistory.Size = new Size(203, 20);
             this.txtFilterHistory.TabIndex = 7;
-            this.txtFilterHistory.TextChanged += new EventHandler(this.txtFilterHistory_TextChanged);
+            this.txtFilterHistory.TextChanged += new EventHandler(this.txtFilterRecents_TextChanged);
             // 
             // tabPageRecordings
             // 
@@ -730,7 +731,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.lblFilterRecordingsClear.Name = "lblFilterRecordingsClear";
             this.lblFilterRecordingsClear.Size = new Size(20, 20);
             this.lblFilterRecordingsClear.TabIndex = 9;
-            this.lblFilterRecordingsClear.Click += new EventHandler(this.lblFilterRecordingsClear_Click);
+            this.lblFilterRecordingsClear.Click += new EventHandler(this.btnClearFilterRecordings_Click);
             // 
             // txtFilterRecordings
             // 
@@ -871,7 +872,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.pnlReturnToCall.Name = "pnlReturnToCall";
             this.pnlReturnToCall.Size = new Size(300, 40);
             this.pnlReturnToCall.TabIndex = 20;
-            this.pnlReturnToCall.ReturnClicked += new EventHandler(this.pnlReturnToCall_ReturnClicked);
+            this.pnlReturnToCall.ReturnClicked += new EventHandler(this.pnlReturnToCall_ButtonReturnClicked);
             // 
             // pnlNoInternet
             // 
@@ -893,7 +894,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.pnlMainMenu.Padding = new System.Windows.Forms.Padding(3, 0, 3, 0);
             this.pnlMainMenu.Size = new Size(46, 525);
             this.pnlMainMenu.TabIndex = 19;
-            this.pnlMainMenu.MainMenuEvent += new MainMenuEventHandler(this.pnlMainMenu_ItemSelected);
+            this.pnlMainMenu.MainMenuEvent += new MainMenuEventHandler(this.selectMenuPage);
             // 
             // formTopBorder
             // 
@@ -910,9 +911,9 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.formTopBorder.Name = "formTopBorder";
             this.formTopBorder.Size = new Size(640, 5);
             this.formTopBorder.TabIndex = 18;
-            this.formTopBorder.MouseDown += new MouseEventHandler(this.formTopBorder_MouseDown);
-            this.formTopBorder.MouseMove += new MouseEventHandler(this.formTopBorder_MouseMove);
-            this.formTopBorder.MouseUp += new MouseEventHandler(this.formTopBorder_MouseUp);
+            this.formTopBorder.MouseDown += new MouseEventHandler(this.resizeGrip_MouseDown);
+            this.formTopBorder.MouseMove += new MouseEventHandler(this.resizeGrip_MouseMove);
+            this.formTopBorder.MouseUp += new MouseEventHandler(this.resizeGrip_MouseUp);
             // 
             // formTitleBar
             // 
@@ -935,10 +936,10 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.formTitleBar.Name = "formTitleBar";
             this.formTitleBar.Size = new Size(640, 28);
             this.formTitleBar.TabIndex = 19;
-            this.formTitleBar.DoubleClick += new EventHandler(this.formTitleBar_DoubleClick);
-            this.formTitleBar.MouseDown += new MouseEventHandler(this.formTitleBar_MouseDown);
-            this.formTitleBar.MouseMove += new MouseEventHandler(this.formTitleBar_MouseMove);
-            this.formTitleBar.MouseUp += new MouseEventHandler(this.formTitleBar_MouseUp);
+            this.formTitleBar.DoubleClick += new EventHandler(this.maximizeRestoreToggle_Click);
+            this.formTitleBar.MouseDown += new MouseEventHandler(this.titleBar_MouseDown);
+            this.formTitleBar.MouseMove += new MouseEventHandler(this.titleBar_MouseMove);
+            this.formTitleBar.MouseUp += new MouseEventHandler(this.titleBar_MouseUp);
             // 
             // btnFormHideRight
             // 
@@ -971,7 +972,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.btnFormMinimize.Name = "btnFormMinimize";
             this.btnFormMinimize.Size = new Size(20, 20);
             this.btnFormMinimize.TabIndex = 5;
-            this.btnFormMinimize.Click += new EventHandler(this.btnFormMinimize_Click);
+            this.btnFormMinimize.Click += new EventHandler(this.minimizeButton_Click);
             // 
             // btnFormRestore
             // 
@@ -988,7 +989,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.btnFormRestore.Size = new Size(20, 20);
             this.btnFormRestore.TabIndex = 5;
             this.btnFormRestore.Visible = false;
-            this.btnFormRestore.Click += new EventHandler(this.btnFormRestore_Click);
+            this.btnFormRestore.Click += new EventHandler(this.restoreButton_Click);
             // 
             // btnFormMaximize
             // 
@@ -1003,7 +1004,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.btnFormMaximize.Name = "btnFormMaximize";
             this.btnFormMaximize.Size = new Size(20, 20);
             this.btnFormMaximize.TabIndex = 5;
-            this.btnFormMaximize.Click += new EventHandler(this.btnFormMaximize_Click);
+            this.btnFormMaximize.Click += new EventHandler(this.maximizeButton_Click);
             // 
             // btnFormClose
             // 
@@ -1019,7 +1020,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.btnFormClose.Name = "btnFormClose";
             this.btnFormClose.Size = new Size(20, 20);
             this.btnFormClose.TabIndex = 5;
-            this.btnFormClose.Click += new EventHandler(this.btnFormClose_Click);
+            this.btnFormClose.Click += new EventHandler(this.btnClose_Click);
             // 
             // btnFormIcon
             // 
@@ -1045,9 +1046,9 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.lblFormCaption.Name = "lblFormCaption";
             this.lblFormCaption.Size = new Size(100, 22);
             this.lblFormCaption.TabIndex = 0;
-            this.lblFormCaption.MouseDown += new MouseEventHandler(this.formTitleBar_MouseDown);
-            this.lblFormCaption.MouseMove += new MouseEventHandler(this.formTitleBar_MouseMove);
-            this.lblFormCaption.MouseUp += new MouseEventHandler(this.formTitleBar_MouseUp);
+            this.lblFormCaption.MouseDown += new MouseEventHandler(this.titleBar_MouseDown);
+            this.lblFormCaption.MouseMove += new MouseEventHandler(this.titleBar_MouseMove);
+            this.lblFormCaption.MouseUp += new MouseEventHandler(this.titleBar_MouseUp);
             // 
             // pnlRight
             // 
@@ -1073,7 +1074,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.splitterMain.Size = new Size(5, 525);
             this.splitterMain.TabIndex = 20;
             this.splitterMain.TabStop = false;
-            this.splitterMain.SplitterMoved += new SplitterEventHandler(this.splitterMain_SplitterMoved);
+            this.splitterMain.SplitterMoved += new SplitterEventHandler(this.splitter_SplitterMoved);
             // 
             // pnlGlobalHider
             // 
@@ -1111,8 +1112,8 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.pnlTutorial.Model = null;
             this.pnlTutorial.Presenter = null;
             this.pnlTutorial.Visible = false;
-            this.pnlTutorial.Finished += new EventHandler(this.pnlTutorial_Finished);
-            this.pnlTutorial.Skipped += new EventHandler(this.pnlTutorial_Skipped);
+            this.pnlTutorial.Finished += new EventHandler(this.pnlTutorial_BtnNextClicked);
+            this.pnlTutorial.Skipped += new EventHandler(this.pnlTutorial_BtnSkipClicked);
             // 
             // timerMove
             // 
@@ -1134,7 +1135,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.toolStripNotifyRestore.Name = "toolStripNotifyRestore";
             this.toolStripNotifyRestore.Size = new Size(133, 22);
             this.toolStripNotifyRestore.Text = "Open";
-            this.toolStripNotifyRestore.Click += new EventHandler(this.toolStripNotifyRestore_Click);
+            this.toolStripNotifyRestore.Click += new EventHandler(this.trayMenuShow_Click);
             // 
             // toolStripNotifyClose
             // 
@@ -1142,7 +1143,7 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.toolStripNotifyClose.Name = "toolStripNotifyClose";
             this.toolStripNotifyClose.Size = new Size(133, 22);
             this.toolStripNotifyClose.Text = "Quit Vippie";
-            this.toolStripNotifyClose.Click += new EventHandler(this.toolStripNotifyClose_Click);
+            this.toolStripNotifyClose.Click += new EventHandler(this.exitMenuItem_Click);
             // 
             // toolStripMenuSignOut
             // 
@@ -1234,6 +1235,86 @@ namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
             this.pnlGlobalHider.ResumeLayout(false);
             this.contextMenuStripNotify.ResumeLayout(false);
             this.ResumeLayout(false);
+        }
+
+        private System.ComponentModel.IContainer components;
+        private DefaultLookAndFeel defaultLookAndFeel;
+        private XtraTabControl tabControlSections;
+        private XtraTabPage tabPageContacts;
+        private PanelControl panelControlContacts;
+        private PanelControl panelControl3;
+        private PanelControl pnlContacts;
+        private ContactsEmptyPanel pnlContactsEmpty;
+        private PanelControl pnlAddcontactBck;
+        private LabelControl btnAddContact;
+        private PanelControl menuContactsSubmenu;
+        private LabelControl lblMenuContactsBin;
+        private PanelTilesFromImageHor txtFilterContactsBck;
+        private TextEdit txtFilterContacts;
+        private LabelControl btnFilterContactsClear;
+        private LabelControl lblMenuContactsFavorites;
+        private XtraTabPage tabPageChat;
+        private PanelControl pnlMessages;
+        private PanelControl menuChatSubnemu;
+        private LabelControl lblMenuChatBin;
+        private PanelTilesFromImageHor txtFilterChatBck;
+        private LabelControl lblFilterChatClear;
+        private TextEdit txtFilterChat;
+        private XtraTabPage tabPageKeypad;
+        private PanelControl pnlDialpadBck;
+        private DialpadControl dialpadMain;
+        private XtraTabPage tabPageRecents;
+        private PanelControl pnlHistory;
+        private PanelControl menuRecentsSubmenu;
+        private LabelControl lblMenuRecentsBin;
+        private PanelTilesFromImageHor txtFilterHistoryBck;
+        private LabelControl lblFilterHistoryClear;
+        private TextEdit txtFilterHistory;
+        private XtraTabPage tabPageRecordings;
+        private PanelControl pnlVoicemail;
+        private PanelControl menuRecordingsSubmenu;
+        private LabelControl lblMenuRecordingsBin;
+        private PanelTilesFromImageHor txtFilterRecordingsBck;
+        private LabelControl lblFilterRecordingsClear;
+        private TextEdit txtFilterRecordings;
+        private XtraTabPage tabPageMore;
+        private HelpPanel pnlHelp;
+        private SettingsPanel pnlSettings;
+        private PersonalDataPanel pnlPersonalData;
+        private XtraTabPage tabPageInvite;
+        private InvitePanel pnlInvite;
+        private TopMenuUserPanel pnlTopMenuUser;
+        private PanelControl pnlLeft;
+        private ReturnToCallPanel pnlReturnToCall;
+        private NoInternetPanel pnlNoInternet;
+        private MainMenuMenu pnlMainMenu;
+        private FormBorderPanel formTopBorder;
+        private FormBorderPanel formTitleBar;
+        private LabelControl btnFormHideRight;
+        private LabelControl btnFormMinimize;
+        private LabelControl btnFormRestore;
+        private LabelControl btnFormMaximize;
+        private LabelControl btnFormClose;
+        private LabelControl btnFormIcon;
+        private LabelControl lblFormCaption;
+        private PanelControl pnlRight;
+        private SplitterControl splitterMain;
+        private PanelControl pnlGlobalHider;
+        private GlobalConfirmPanel pnlGlobalConfirm;
+        private TutorialPanel pnlTutorial;
+        private System.Windows.Forms.Timer timerMove;
+        private ContextMenuStrip contextMenuStripNotify;
+        private ToolStripMenuItem toolStripNotifyRestore;
+        private ToolStripMenuItem toolStripNotifyClose;
+        private ToolStripMenuItem toolStripMenuSignOut;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && components != null)
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
         }
     }
 }

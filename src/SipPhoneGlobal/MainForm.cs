@@ -8,9 +8,7 @@ using System.Runtime.CompilerServices;
 using DevExpress.Utils;
 using DevExpress.XtraBars;
 using DevExpress.XtraEditors;
-using DevExpress.XtraEditors.Repository;
 using DevExpress.XtraBars.Ribbon;
-using DevExpress.XtraBars.Alerter;
 using System.Web;
 using System.Drawing.Imaging;
 using System.Globalization;
@@ -25,10 +23,11 @@ using SipPhone.App;
 using SipPhone.App.Enums;
 
 using SipPhone.LanmeniaII.Common;
+using SipPhone.VippieII.Common;
 using log4net;
 using SipPhone.Common.Logger;
 
-namespace SipPhoneGlobal
+namespace SipPhone.VippieII.MainWindow
 {
     #region BEGIN Events ProcessingMethods
 
@@ -36,7 +35,7 @@ namespace SipPhoneGlobal
 
 
     #region BEGIN Presence Processing methods
-    partial class MainForm : DevExpress.XtraBars.Ribbon.RibbonForm,
+    partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm,
                 IViewAccountBalance,
                 IViewOtherNotifications,
                 IViewContact,
@@ -73,7 +72,7 @@ namespace SipPhoneGlobal
             statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(callsEngine.OnContactStatusChanged);
             // The status manager asks the form for a contact's avatar through this callback,
             // passing the ID and the change time.
-            statusManager.getAvatarD = new Action<string, DateTime>(GetContactAvatar);
+            statusManager.getAvatarD = new Action<string, DateTime>(getContactAvatar);
             // Both engines share the one manager, so their status reads match what the events
             // report.
             contactsEngine.statusManager = statusManager;
@@ -572,7 +571,7 @@ namespace SipPhoneGlobal
                 accountForm.UpdateAccountStatus();
             }
             CommonLogger.Debug("MainForm.IAppStatus, postLogin(): webApiGetProfile() calling");
-            WebApiGetProfile();
+            webApiGetProfile();
             CommonLogger.Debug("MainForm.IAppStatus, postLogin(): updateTopMenu() calling");
             UpdateTopMenuItems();
 

@@ -15,18 +15,13 @@ using SipPhone.VippieII.Common;
 using DevExpress.XtraBars.Ribbon;
 using SipPhone.App;
 using SipPhone.App.Interfaces;
-using DesktopShell.Helpers;
-using SipPhone.Desktop;
-using SipPhone.VippieII.Commands;
-using SipPhone.MWI;
 using System.Timers;
 using SipPhone.CommApp.WebApiClient;
 using RegistrationApi;
-using SipPhone.Common.Resources;
 
-namespace SipPhone.Desktop
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class MainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, DesktopShell.IMainWindow
+    internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, DesktopShell.IMainWindow
     {
 		#region Tray and window chrome
 
@@ -87,7 +82,7 @@ namespace SipPhone.Desktop
 				return;
 			}
 			prepareExit(false);
-			exitApplication();
+			closeApplication();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -176,11 +171,11 @@ namespace SipPhone.Desktop
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void FlashWindowIfInactive()
 		{
-			if (GetForegroundWindow() == base.Handle)
+			if (GetForegroundWindowHandle() == base.Handle)
 			{
 				return;
 			}
-			MainForm.FLASHWINFO ogf = default(MainForm.FLASHWINFO);
+			VippieMainForm.FLASHWINFO ogf = default(VippieMainForm.FLASHWINFO);
 			ogf.cbSize = System.Convert.ToUInt32(Marshal.SizeOf(ogf));
 			ogf.hwnd = base.Handle;
 			ogf.dwFlags = 3u;
@@ -194,7 +189,7 @@ namespace SipPhone.Desktop
 		public void UpdateIconBadge(bool b)
 		{
 			SipPhone.VippieII.Common.FormVisibilityConnector forceWindowData = this.ForeWindowData;
-			if (b || forceWindowData.FormType != SipPhone.Common.FormType.AppStack)
+			if (b || forceWindowData.FormType != EnumFormType.eftNone)
 			{
 				this.UpdateIconBadge(0);
 				return;
@@ -381,7 +376,7 @@ namespace SipPhone.Desktop
 		{
 			if (line.Contains("phones"))
 			{
-				MainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<MainForm.ContactPhonesMessage>(line);
+				VippieMainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<VippieMainForm.ContactPhonesMessage>(line);
 				for (int i = 0; i < phonesMessage.phones.Count; i++)
 				{
 					List<Contact> list = ContactStore.FindByPhone(phonesMessage.phones[i].number);
@@ -404,7 +399,7 @@ namespace SipPhone.Desktop
 		{
 			if (line.Contains("phones"))
 			{
-				MainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<MainForm.ContactPhonesMessage>(line);
+				VippieMainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<VippieMainForm.ContactPhonesMessage>(line);
 				for (int i = 0; i < phonesMessage.phones.Count; i++)
 				{
 					List<Contact> list = ContactStore.FindByPhone(phonesMessage.phones[i].number);
@@ -488,5 +483,31 @@ namespace SipPhone.Desktop
 		{
 			this.registerUser(user, password, app_version, new Action<RegisterUserResponse>(this.onRegisterUserResponse), this);
 		}
-	}
+	
+		/// <summary>What FlashWindowEx is told: the window, how it flashes, how often and how fast.</summary>
+		[StructLayout(LayoutKind.Sequential)]
+		public struct FLASHWINFO
+		{
+			public uint cbSize;
+			public IntPtr hwnd;
+			public uint dwFlags;
+			public uint uCount;
+			public uint dwTimeout;
+		}
+
+		[DllImport("user32.dll")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		private static extern bool FlashWindowEx(ref FLASHWINFO pwfi);
+
+		/// <summary>A contact change pushed by the server: the phone numbers it concerns.</summary>
+		public class ContactPhonesMessage
+		{
+			public List<ContactPhone> phones = new List<ContactPhone>();
+
+			public class ContactPhone
+			{
+				public string number;
+			}
+		}
+}
 }

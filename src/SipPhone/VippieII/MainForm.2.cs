@@ -1,10 +1,10 @@
-namespace SipPhone.VippieII
+namespace SipPhone.VippieII.MainWindow
 {
     using System;
     using System.Windows.Forms;
     using SipPhone.App.Interfaces;
 
-    internal partial class MainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, IViewChatMessage, SipPhone.VippieII.WebApi.IVippieIIWebApi
+    internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, IViewChatMessage, SipPhone.VippieII.WebApi.IVippieIIWebApi
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void onNewMessageAction(SipPhone.Common.Chat.ChatMessage newMessage)
@@ -142,7 +142,7 @@ namespace SipPhone.VippieII
                     if (chatConfirmation4.AttachmentType == "0")
                     {
                         string thumbPath = getFileName(SipPhone.VippieII.Common.FolderType.ftThumb, chatConfirmation4.AttachmentExtension);
-                        downloadImageWebApi(thumbPath, chatMessage, this.chatThumbnails.getThumbnailSize().Width, this.chatThumbnails.getThumbnailSize().Height);
+                        downloadImageWebApi(thumbPath, chatMessage, SipPhone.VippieII.Properties.Settings.Default.getThumbSize().Width, SipPhone.VippieII.Properties.Settings.Default.getThumbSize().Height);
                     }
                 }
             }
@@ -178,10 +178,10 @@ namespace SipPhone.VippieII
 
                 // The popup and window flash are shown only while the main form is the foreground
                 // form.
-                if (isNewIncoming && this.ForeWindowData.FormType == SipPhone.App.FormTypeEnum.fmtMain)
+                if (isNewIncoming && this.ForeWindowData.FormType == SipPhone.VippieII.Common.EnumFormType.eftMain)
                 {
                     this.chatNotifier.showNotification(chatMessage);
-                    this.flashWindow();
+                    this.FlashWindowIfInactive();
                 }
 
                 bool applicationInTheRailChat = !(this.mainMenuSelection == SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat);
@@ -207,7 +207,7 @@ namespace SipPhone.VippieII
                     {
                         if (showMessageInDashBord)
                         {
-                            this.mainMenu.markItem(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat, 0);
+                            this.pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat, 0);
                         }
                     }
                 }

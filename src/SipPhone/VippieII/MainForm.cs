@@ -14,20 +14,18 @@ using System.Media;
 using SipPhone.App.Interfaces;
 using SipPhone.Common;
 using SipPhone.VippieII.Common;
+using SipPhone.LanmeniaII.Common;
 
-using SipPhone.Animated;
-using SipPhone.Common.AudioVideoPlugin;
 using SipPhone.Common.Chat;
 using SipPhone.Common.Contacts;
-using SipPhone.Common.Multimedia;
 using SipPhone.CommApp.WebApiClient;
 
 using log4net;
 
 
-namespace SipPhone.VippieII
+namespace SipPhone.VippieII.MainWindow
 {
-  partial class MainForm
+  partial class VippieMainForm
   {
     [MethodImpl(MethodImplOptions.NoInlining)]
     private void AddTurnServersFromCommandLine()
@@ -88,7 +86,7 @@ namespace SipPhone.VippieII
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
-    private static Boolean HasMultiInstanceArgument()
+    internal static Boolean HasMultiInstanceArgument()
     {
       // Any argument that contains this text in any letter case counts, so a longer flag that
       // includes it also matches.
@@ -133,7 +131,7 @@ namespace SipPhone.VippieII
         }
         else
         {
-          _loginConditions.IsAuthorized = false;
+          _loginConditions.IsAuthorized = true;
           _loginConditions.AuthorizeState = LoginCnditionsStates.lcsOK;
           ProceedAfterAuthorize();
         }
@@ -304,7 +302,7 @@ namespace SipPhone.VippieII
 
       // The entered values are kept in fields first, because the reply handlers read them later,
       // after the request finishes.
-      Authorize(username, password, "", OnAuthorizeResponse);
+      WebApiAuthorize(username, password, "", OnAuthorizeResponse);
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -491,9 +489,27 @@ namespace SipPhone.VippieII
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
+    public void vgaShowGlobalConfirmation(String text, String caption, EventHandler ok, EventHandler cancel = null)
+    {
+      // The hider covers the whole window, so nothing else takes a click until the confirmation
+      // is answered; the confirmation sits in its middle.
+      pnlGlobalHider.Bounds = ClientRectangle;
+      pnlGlobalConfirm.Location = new System.Drawing.Point((pnlGlobalHider.Width - pnlGlobalConfirm.Width) / 2, (pnlGlobalHider.Height - pnlGlobalConfirm.Height) / 2);
+      pnlGlobalConfirm.setConfirmation(text, caption, ok, cancel);
+      pnlGlobalHider.Visible = true;
+      pnlGlobalHider.BringToFront();
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
+    public void vgaHideGlobalConfirmation()
+    {
+      pnlGlobalHider.Visible = false;
+    }
+
+    [MethodImpl(MethodImplOptions.NoInlining)]
     public void vgaShowInvite()
     {
-      OnMainMenuSelection(this, new VippieII.Menus.MainMenuEventArgs(VippieII.Menus.MainMenuSelectionEnum.mmsInvite, 0));
+      selectMenuPage(this, new VippieII.Menus.MainMenuEventArgs(VippieII.Menus.MainMenuSelectionEnum.mmsInvite, 0));
     }
 
 

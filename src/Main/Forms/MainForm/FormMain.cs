@@ -2,19 +2,13 @@ using System;
 using SipPhone.Common.Logger;
 using SipPhone.Common.UI;
 using SipPhone.Common.History;
-using SipPhone.Common.Tools;
 using SipPhone.VippieII.Common;
 using SipPhone.VippieII.Contacts;
 using SipPhone.Common.Interfaces;
 using SipPhone.Common.Contacts;
-using Main.Forms.MainForm;
 using System.Management;
 using SipPhone.Common.Chat;
-using SipPhone.Common.SIP.SIPML;
-using SipPhone.Common.Settings;
 using SipPhone.Common;
-using SipPhone.Common.XmlRpc;
-using SipPhone.Common.Network;
 using System.Windows.Forms;
 using System.Diagnostics;
 using DevExpress.XtraEditors;
@@ -24,15 +18,10 @@ using DevExpress.XtraBars;
 using System.Drawing;
 using SipPhone.App.Interfaces;
 using SipPhone.Common.Contacts.ContactList;
-using SipPhone.Common.AsyncCalls;
-using SipPhone.App.AsyncCalls;
-using ApplicationSkins;
-using ContractsPackage;
-using DevExpress.XtraBars.Helpers;
 
-namespace Main.Forms.MainForm
+namespace SipPhone.VippieII.MainWindow
 {
-    partial class FormMain
+    partial class VippieMainForm
     {
         protected void InitializeContacts()
         {
@@ -169,8 +158,8 @@ namespace Main.Forms.MainForm
         private void initializeSettings()
         {
             CommonLogger.Debug("MainForm, initializeSettings(): started");
-            barManager.SetPlaceholder(this);
-            barManager.SetGlobalAccess(this);
+            barManager.PIDMLEJJJCPPFFLJJBCCDKFJEODHMGHKGGAM(this);
+            barManager.MAAEEPDJFFMKPBBOOCCGHDPBFODHNNGEMBBH(this);
             CommonLogger.Debug("MainForm, initializeSettings(): finished");
         }
 
@@ -185,8 +174,8 @@ namespace Main.Forms.MainForm
         private void initializeHelp()
         {
             CommonLogger.Debug("MainForm, initializeHelp(): started");
-            formHelpSystem.SetGlobalAccess(this);
-            formHelpSystem.SetPlaceholder(this);
+            formHelpSystem.Presenter = this;
+            formHelpSystem.Model = this;
             CommonLogger.Debug("MainForm, initializeHelp(): finished");
         }
 

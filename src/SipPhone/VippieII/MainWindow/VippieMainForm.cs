@@ -20,7 +20,7 @@ using SipPhone.CommApp.WebApiClient;
 using SipPhone.VippieII.Properties;
 
 using SipPhone.VippieII.MainState;
-using SipPhone.VippieII.ChatWindows;
+using SipPhone.VippieII.Chat;
 
 namespace SipPhone.VippieII.MainWindow
 {
@@ -50,6 +50,7 @@ namespace SipPhone.VippieII.MainWindow
             // The splash screen runs on its own thread so it stays visible while the rest of this
             // constructor blocks the UI thread with setup.
             Thread splash = new Thread(ShowSplashScreen);
+            splash.SetApartmentState(ApartmentState.STA);
             CommonLogger.Debug("MainForm, VippieMainForm(): ShowSplashScreen Thread created");
             splash.Start();
             CommonLogger.Debug("MainForm, VippieMainForm(): ShowSplashScreen Thread started");
@@ -60,6 +61,7 @@ namespace SipPhone.VippieII.MainWindow
             // The login form thread starts before InitializeComponent, so it runs at the same time
             // as the main form's own control setup.
             Thread asyncLoginForm = new Thread(ShowLoginForm);
+            asyncLoginForm.SetApartmentState(ApartmentState.STA);
             CommonLogger.Debug("MainForm, VippieMainForm(): ShowLoginForm Thread created");
             asyncLoginForm.Start();
             CommonLogger.Debug("MainForm, VippieMainForm(): InitializeComponent starting");
@@ -71,7 +73,7 @@ namespace SipPhone.VippieII.MainWindow
             InitializePowerListener();
             InitializeNetworkListener();
             CommonLogger.Debug("MainForm, VippieMainForm(): createNotifyIcon starting");
-            createNotifyIcon();
+            createTrayIcon();
             Random r = new Random();
             // Next(Int32.MaxValue) gives a value from 0 to 2147483646, logged to tell separate
             // runs apart in the log.
@@ -233,7 +235,7 @@ namespace SipPhone.VippieII.MainWindow
             // pnlAddContact and popUpFormsManager can be null here, unlike the other panels and
             // engines, which are used without a check.
             if (pnlAddContact != null)
-                pnlAddContact.resetData();
+                pnlAddContact.cleanup();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): pnlReturnToCall.resetData() starting");
             pnlReturnToCall.resetData();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): popUpFormsManager.resetData() starting");
@@ -257,6 +259,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): ShowLoginForm thread starting");
             appState.IsLoggingOut = false;
             Thread asyncLoginForm = new Thread(ShowLoginForm);
+            asyncLoginForm.SetApartmentState(ApartmentState.STA);
             asyncLoginForm.Start();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): finished");
         }

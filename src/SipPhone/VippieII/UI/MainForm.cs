@@ -20,10 +20,11 @@ using SipPhone.Common.Interfaces;
 using SipPhone.App.DataTypes;
 using SipPhone.VippieII.WebApi;
 using DorveNex_Application.WebApi;
+using SipPhone.LanmeniaII.UI;
 
-namespace SipPhone.VippieII.UI
+namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class MainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewHistory, IViewChatMessage, IViewPresence, IViewCallState, IViewContact, IViewAccountBalance, IViewOtherNotifications, IViewCloseAppNotify
+    internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewHistory, IViewChatMessage, IViewPresence, IViewCallState, IViewContact, IViewAccountBalance, IViewOtherNotifications, IViewCloseAppNotify
         , IViewAppStatus, IViewConnectVideo, IVippieIIGlobalAccess, IWindowCenterer, IPlaceholder, IGlobalAccess
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -457,7 +458,7 @@ namespace SipPhone.VippieII.UI
                 // tgid is inserted unquoted, so the body is valid JSON only when it is a JSON
                 // literal. For example, "42" gives {"id":42}.
                 WebGetGroupContact gc = new WebGetGroupContact(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), "{\"id\":" + tgid + "}");
-                gc.setResultHandlers(resGroupContact, this, null, null);
+                gc.setResultHandlers(UpdateAllContactsFromWebAPI, this, null, null);
                 ws.addRequest(gc);
                 CommonLogger.Debug("MainForm.WeApi, ReadContactFromWebAPI(String): finished");
 
@@ -469,10 +470,10 @@ namespace SipPhone.VippieII.UI
                 CommonLogger.Debug("MainForm.WeApi, CheckAvatars(): Called");
 
                 // The avatar request is filtered by this date.
-                DateTime filterDate = GetAvatarsFilterDate();
+                DateTime filterDate = findGlobalALC();
                 WebSynch ws = new WebSynch();
                 WebGetAvatars ga = new WebGetAvatars(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), filterDate);
-                ga.setResultHandlers(resGetAvatars, this, null, null);
+                ga.setResultHandlers(processAvatars, this, null, null);
                 ws.addRequest(ga);
                 CommonLogger.Debug("MainForm.WeApi, CheckAvatars(): finished");
 
