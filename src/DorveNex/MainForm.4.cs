@@ -107,7 +107,7 @@ namespace SipPhone.VippieII.MainWindow
         private void pnlReturnToCall_ButtonReturnClicked(object b, EventArgs c)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlReturnToCall_ButtonReturnClicked(object, ControlEventArgs): called");
-            vgaFormRestore();
+            vgaRestoreFromTray();
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlReturnToCall_ButtonReturnClicked(object, ControlEventArgs): finished");
         }
 

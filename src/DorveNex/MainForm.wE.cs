@@ -137,7 +137,7 @@ namespace SipPhone.VippieII.MainWindow
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void returnToCall_Requested(object b, LabelEditEventArgs c)
         {
-            vgaFormRestore();
+            vgaRestoreFromTray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void endCall_Requested(object b, LabelEditEventArgs c)

@@ -107,6 +107,8 @@ namespace SipPhone.VippieII.Common
             refreshTimer.Tick += delegate { RefreshCalls(); };
             refreshTimer.Start();
             ResumeLayout(false);
+            // The window's call events wait for the view's handle; it is made now, while the view is not on the window.
+            IntPtr handle = Handle;
             RefreshCalls();
         }
 

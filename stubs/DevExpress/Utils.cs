@@ -97,7 +97,8 @@ namespace DevExpress.Utils
             set
             {
                 font = value;
-                if (owner != null && value != null)
+                // A form's appearance font is its caption's; given to the form it would pass on to every control on it.
+                if (owner != null && value != null && !(owner is Form))
                     owner.Font = value;
             }
         }

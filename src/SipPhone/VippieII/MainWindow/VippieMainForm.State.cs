@@ -113,7 +113,6 @@ namespace SipPhone.VippieII.MainWindow
         private Vippie.MainWindow.Contacts.ContactsEmptyPanel lblNoContacts { get { return pnlContactsEmpty; } }
         private LabelControl lblAppTitle { get { return lblFormCaption; } }
         private LabelControl session_label_ { get { return lblFormCaption; } }
-        private LabelControl btnAppMenu { get { return btnFormIcon; } }
         private LabelControl btnAction1 { get { return lblMenuContactsBin; } }
         private LabelControl btnAction2 { get { return lblMenuContactsFavorites; } }
         private LabelControl btnAction3 { get { return lblMenuChatBin; } }
@@ -159,6 +158,7 @@ namespace SipPhone.VippieII.MainWindow
         // The window's own status lines and the sign-in fields: this layout shows them on the login form and in the
         // title bar, so here they hold their texts only.
         private readonly LabelControl lblAppInfo = new LabelControl();
+        private readonly LabelControl btnAppMenu = new LabelControl();
         private readonly LabelControl lblStatus = new LabelControl();
         private readonly TextEdit txtUserName = new TextEdit();
         private readonly TextEdit txtPassword = new TextEdit();

@@ -175,6 +175,7 @@ namespace SipPhone.VippieII.MainWindow
             if (avatar != null)
                 pnlTopMenuUser.setTempAvatar(avatar);
             pnlTopMenuUser.setAccountBalance(accountBalance);
+            getBalance();
         }
 
         /// <summary>The registration was lost: the on-net account registers again.</summary>
@@ -239,6 +240,14 @@ namespace SipPhone.VippieII.MainWindow
             if (WindowState == FormWindowState.Minimized)
                 WindowState = FormWindowState.Normal;
             Activate();
+        }
+
+        /// <summary>Back from the tray or the call bar: the window shows, with the call page while calls are going on.</summary>
+        private void vgaRestoreFromTray()
+        {
+            RestoreFromTray();
+            if (ciTable.Count > 0 && !tempMainViewCall.Visible)
+                showCallPanel();
         }
 
         private void UpdatePopupsVisibility()

@@ -32,6 +32,9 @@ namespace SipPhone.VippieII.Menus
                 LabelControl item = new LabelControl();
                 item.AutoSizeMode = LabelAutoSizeMode.None;
                 item.Appearance.ImageAlign = ContentAlignment.MiddleCenter;
+                item.TextAlign = ContentAlignment.MiddleCenter;
+                item.ForeColor = Color.White;
+                item.Font = new Font(FontFamily.GenericSansSerif, 6.5f);
                 item.Name = i == 0 ? "itemMain" : "itemSub" + i;
                 item.Tag = i;
                 item.Cursor = Cursors.Hand;
@@ -77,11 +80,11 @@ namespace SipPhone.VippieII.Menus
         public void SetSub3Indicator(int state) { SetIndicator(3, state); }
         public void SetSub4Indicator(int state) { SetIndicator(4, state); }
 
-        public void SetCaption(string caption) { items[0].ToolTip = caption; }
-        public void SetSub1Caption(string caption) { items[1].ToolTip = caption; }
-        public void SetSub2Caption(string caption) { items[2].ToolTip = caption; }
-        public void SetSub3Caption(string caption) { items[3].ToolTip = caption; }
-        public void SetSub4Caption(string caption) { items[4].ToolTip = caption; }
+        public void SetCaption(string caption) { SetItemCaption(0, caption); }
+        public void SetSub1Caption(string caption) { SetItemCaption(1, caption); }
+        public void SetSub2Caption(string caption) { SetItemCaption(2, caption); }
+        public void SetSub3Caption(string caption) { SetItemCaption(3, caption); }
+        public void SetSub4Caption(string caption) { SetItemCaption(4, caption); }
 
         /// <summary>Shows this many sub-items (0 to 4) below the section's own item.</summary>
         public void SetSubItemCount(int count)
@@ -125,6 +128,13 @@ namespace SipPhone.VippieII.Menus
             indicators[item].BackColor = state == 2 ? IndicatorBlinkColor : IndicatorColor;
         }
 
+        /// <summary>The caption is written on the item, over its picture, and is its tool tip.</summary>
+        private void SetItemCaption(int item, string caption)
+        {
+            items[item].Text = caption;
+            items[item].ToolTip = caption;
+        }
+
         private void SetImage(int item, Image image)
         {
             images[item] = image;
@@ -150,6 +160,7 @@ namespace SipPhone.VippieII.Menus
             items[item].Appearance.Image = normal;
             items[item].Appearance.HoverImage = selected ? normal : hoverImages[item];
             items[item].Appearance.PressedImage = selectedImages[item];
+            items[item].Font = new Font(items[item].Font, selected ? FontStyle.Bold : FontStyle.Regular);
         }
 
         private void LayoutItems()
