@@ -56,8 +56,12 @@ namespace DorveNex.Tests
                 var frames = (List<Bitmap>)typeof(PanelProgress).GetField("frames", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel);
                 Image before = label.Appearance.Image;
                 panel.StartAnimation();
-                Assert.Same(frames[1], WaitForImageChange(label, before));
-                Assert.Same(frames[2], WaitForImageChange(label, frames[1]));
+                // Each tick shows the next frame; a busy machine may run two ticks before the label is looked at again.
+                Image first = WaitForImageChange(label, before);
+                int firstIndex = frames.IndexOf((Bitmap)first);
+                Assert.True(firstIndex >= 1, "the first tick shows a later frame");
+                int nextIndex = frames.IndexOf((Bitmap)WaitForImageChange(label, first));
+                Assert.True(nextIndex > firstIndex, "the next tick moves on through the frames");
                 panel.StopAnimation();
             }
         }

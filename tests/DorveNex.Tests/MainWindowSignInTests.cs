@@ -42,10 +42,10 @@ namespace DorveNex.Tests
                 string errors = "";
                 process.ErrorDataReceived += (sender, e) => errors += e.Data + "\n";
                 process.BeginErrorReadLine();
-                string output = process.StandardOutput.ReadToEnd() + errors;
+                string output = process.StandardOutput.ReadToEnd().Trim();
                 Assert.True(process.WaitForExit(120000), "the window did not finish");
-                string[] lines = output.Trim().Split('\n');
-                return lines[lines.Length - 1].Trim();
+                // The result is the last line the program printed; without one, what it wrote as errors tells why.
+                return output.Length > 0 ? output.Substring(output.LastIndexOf('\n') + 1).Trim() : errors;
             }
         }
 
