@@ -1,14 +1,19 @@
 using System;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using LoginData;
 using NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF;
 using SipPhone.App;
+using SipPhone.Common.Chat;
+using SipPhone.Common.Delegates;
 using SipPhone.CommApp.WebApiClient;
 using SipPhone.LanmeniaII.UI;
+using SipPhone.VippieII.Common;
 using SipPhone.VippieII.MainWindow;
 using Xunit;
 
@@ -50,9 +55,9 @@ namespace DorveNex.Tests
         }
 
         [Fact]
-        public void TheWindowSignsInAndShowsItself()
+        public void TheWindowSignsInShowsItselfAndChatsFromTheKeypad()
         {
-            Assert.Equal("signed in, shown, SIP 100100", SignIn("alice-pass"));
+            Assert.Equal("signed in, shown, SIP 100100, chat: 100100: hi | Me: hi  (Sent)", SignIn("alice-pass"));
         }
 
         [Fact]
@@ -98,7 +103,38 @@ namespace DorveNex.Tests
                 bool visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
                 if (state.View == ELoginViews.elvLoginFailed)
                     return "elvLoginFailed, " + (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden");
-                return (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden") + ", SIP " + AppCenter.Instance.getUsername(0);
+                string result = (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden") + ", SIP " + AppCenter.Instance.getUsername(0);
+                return result + ", chat: " + ChatToOwnNumber(form);
+            }
+
+            /// <summary>
+            /// The keypad's message button opens the conversation with the own number; what is typed in its pane
+            /// goes out and comes back as an incoming message, and the pane shows both.
+            /// </summary>
+            private static string ChatToOwnNumber(VippieMainForm form)
+            {
+                TextBox conversation = null;
+                form.Invoke(new Action(() =>
+                {
+                    form.dialpadMain_Clicked(null, new DialpadEventArgs((int)enumDialpadButton.eDBchat, "100100"));
+                    Control pane = Controls(form).First(c => c is AppChatListSubControl.ViewModes && c.Visible);
+                    conversation = Controls(pane).OfType<TextBox>().First(t => t.ReadOnly);
+                    Controls(pane).OfType<TextBox>().First(t => !t.ReadOnly).Text = "hi";
+                    Controls(pane).OfType<Button>().First().PerformClick();
+                }));
+                DateTime end = DateTime.Now.AddSeconds(20);
+                string[] lines = new string[0];
+                while (DateTime.Now < end && lines.Length < 2)
+                {
+                    Thread.Sleep(100);
+                    lines = (string[])form.Invoke(new Func<string[]>(() => conversation.Lines));
+                }
+                return string.Join(" | ", lines.Select(l => l.Substring(l.IndexOf("  ") + 2)).OrderBy(l => l));
+            }
+
+            private static IEnumerable<Control> Controls(Control parent)
+            {
+                return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
             }
         }
     }

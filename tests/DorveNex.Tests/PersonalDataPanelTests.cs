@@ -31,6 +31,7 @@ namespace DorveNex.Tests
             public bool vgaCallContactAudio(Contact contact, bool isConference) { return false; }
             public void vgaShowGlobalConfirmation(string text, string caption, EventHandler ok, EventHandler cancel = null) { Confirmations.Add(text); }
             public void vgaHideGlobalConfirmation() { }
+            public void sendMessage(Contact recipient, string messageText) { }
         }
 
         [Fact]

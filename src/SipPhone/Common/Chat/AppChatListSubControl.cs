@@ -267,14 +267,16 @@ namespace SipPhone.Common.Chat
         }
 
         /// <summary>
-        /// The conversation pane: every stored message of the conversation, oldest first, and whether the other
-        /// side types.
+        /// The conversation pane: every stored message of the conversation, oldest first, whether the other
+        /// side types, and a box whose text the main window sends to the conversation's contact.
         /// </summary>
         public class ViewModes : MessageItemDisplayBase
         {
             private readonly Label lblName = ContactItemDisplayBase.TitleLabel();
             private readonly TextBox txtConversation = new TextBox();
             private readonly Label lblTyping = new Label();
+            private readonly TextBox txtMessage = new TextBox();
+            private readonly Button btnSend = new Button();
 
             public ViewModes()
             {
@@ -283,7 +285,23 @@ namespace SipPhone.Common.Chat
                 txtConversation.Multiline = true;
                 txtConversation.ReadOnly = true;
                 txtConversation.ScrollBars = ScrollBars.Vertical;
-                Controls.AddRange(new Control[] { txtConversation, lblTyping, lblName });
+                Panel pnlSend = new Panel { Dock = DockStyle.Bottom, Height = 26 };
+                txtMessage.Dock = DockStyle.Fill;
+                txtMessage.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { e.SuppressKeyPress = true; send(); } };
+                btnSend.Text = "Send";
+                btnSend.Dock = DockStyle.Right;
+                btnSend.Click += (s, e) => send();
+                pnlSend.Controls.AddRange(new Control[] { txtMessage, btnSend });
+                Controls.AddRange(new Control[] { txtConversation, lblTyping, pnlSend, lblName });
+            }
+
+            private void send()
+            {
+                IVippieIIGlobalAccess window = ((IItemDisplayEngine<ChatMessage>)engine).AppGA as IVippieIIGlobalAccess;
+                if (window == null || item == null || item.Contact == null || txtMessage.Text.Length == 0)
+                    return;
+                window.sendMessage(item.Contact, txtMessage.Text);
+                txtMessage.Clear();
             }
 
             public override void updateThisView()

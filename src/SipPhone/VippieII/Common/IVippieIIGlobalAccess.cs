@@ -35,6 +35,9 @@ namespace SipPhone.VippieII.Common
 
         bool vgaCallContactAudio(Contact contact, bool isConference);
 
+        /// <summary>Sends the text to the contact as a chat message.</summary>
+        void sendMessage(Contact recipient, string messageText);
+
         /// <summary>Shows the text over the window with an OK and, when cancel is given, a cancel button.</summary>
         void vgaShowGlobalConfirmation(string text, string caption, EventHandler ok, EventHandler cancel = null);
 
