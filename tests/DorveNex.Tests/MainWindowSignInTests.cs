@@ -55,9 +55,9 @@ namespace DorveNex.Tests
         }
 
         [Fact]
-        public void TheWindowSignsInShowsItselfAndChatsFromTheKeypad()
+        public void TheWindowSignsInChatsFromTheKeypadAndSignsOut()
         {
-            Assert.Equal("signed in, shown, SIP 100100, chat: 100100: hi | Me: hi  (Sent)", SignIn("alice-pass"));
+            Assert.Equal("signed in, shown, SIP 100100, chat: 100100: hi | Me: hi  (Sent); signed out: login form, hidden", SignIn("alice-pass"));
         }
 
         [Fact]
@@ -97,14 +97,28 @@ namespace DorveNex.Tests
                 }
                 login.Invoke(new Action(() => login.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL(user, password, false, false)));
 
-                LoginViewState state = (LoginViewState)typeof(VippieMainForm).GetField("loginState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                LoginViewState state = (LoginViewState)typeof(VippieMainForm).GetProperty("loginState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form, null);
                 while (DateTime.Now < end && !(AppCenter.Instance.IsLoggedIn && form.Visible) && state.View != ELoginViews.elvLoginFailed)
                     Thread.Sleep(100);
                 bool visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
                 if (state.View == ELoginViews.elvLoginFailed)
                     return "elvLoginFailed, " + (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden");
                 string result = (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden") + ", SIP " + AppCenter.Instance.getUsername(0);
-                return result + ", chat: " + ChatToOwnNumber(form);
+                result += ", chat: " + ChatToOwnNumber(form);
+
+                // Signing out hides the window and brings a new login form, which stays open.
+                form.DoLogout();
+                end = DateTime.Now.AddSeconds(30);
+                JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO next = null;
+                while (DateTime.Now < end && (next == null || !next.IsHandleCreated))
+                {
+                    Thread.Sleep(100);
+                    next = (JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO)loginView.GetValue(form);
+                }
+                Thread.Sleep(2000);
+                bool loginShown = next != null && next == loginView.GetValue(form) && !next.IsDisposed && (bool)next.Invoke(new Func<bool>(() => next.Visible));
+                visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
+                return result + "; signed out: " + (loginShown ? "login form" : "no login form") + ", " + (visible ? "shown" : "hidden");
             }
 
             /// <summary>

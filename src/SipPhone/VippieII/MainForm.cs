@@ -337,6 +337,8 @@ namespace SipPhone.VippieII.MainWindow
         if (_loginView != null) _loginView.StopLoginAnimation();        // Cancel the login image
         return;
       }
+      // The phone is up: signing out or closing takes it down again.
+      _loginConditions.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL = true;
     }
 
     #region IVippieIIGlobalAccess

@@ -42,8 +42,8 @@ namespace SipPhone.VippieII.MainWindow
         private AppCenter historyTabCommands { get { return appCe; } }
         private AppCenter LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB { get { return appCe; } }
 
-        // Sign-in: the conditions shared with the splash and login forms, and those forms.
-        private LoginViewState loginState = new LoginViewState();
+        // Sign-in: the conditions shared with the splash and login forms (part of the window's state), and those forms.
+        private LoginViewState loginState { get { return appState; } }
         private LoginViewState _loginConditions { get { return loginState; } }
         private LoginViewState DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO { get { return loginState; } }
         private LoginForm _loginView;

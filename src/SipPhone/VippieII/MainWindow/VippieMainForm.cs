@@ -189,6 +189,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 CommonLogger.Debug("MainForm, MainFormDeinitialize(): appCe.setUserOffline() starting");
                 appCe.setUserOffline(0);
+                appState.IsLoggedIn = false;
             }
 
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): LogoutAndDestroyPhone() starting");
