@@ -14,6 +14,8 @@ namespace Vippie.MainWindow.Common
         {
             LabelControl label = Button(name, text, click);
             label.SetBounds(0, top, 300, height);
+            // It takes its panel's width when placed, and keeps it as the panel is sized.
+            label.ParentChanged += delegate { if (label.Parent != null) label.Width = label.Parent.ClientSize.Width; };
             label.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             if (click != null)
                 label.ForeColor = Color.CornflowerBlue;
