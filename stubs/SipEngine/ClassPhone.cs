@@ -2,15 +2,20 @@
 // small SIP network on this machine: an account registers at once (the registration callback reports 200), an
 // outgoing call rings and is answered by the far end, and a call or message to a registered account's own number
 // arrives here as an incoming one, as a registrar would route it. Hold, conference, DTMF, transfer, recording and the
-// WAV players change the calls and files as their names say. Every callback comes from one network thread, in order.
+// WAV players change the calls and files as their names say. The presence agent answers for the subscriber's accounts
+// and for its contacts, as the provider's web API lists them. Every callback comes from one network thread, in order.
 // It has no sound device, camera, video windows or USB alert device, and no voicemail, billing or real-time text
 // service stands behind it: those members do nothing or report that nothing is there.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Net;
 using System.Security;
 using System.Text;
 using System.Threading;
+using Newtonsoft.Json;
+using SipPhone.CommApp.WebApiClient;
 using SipPhone.Common.Logger;
 
 namespace SipEngine
@@ -1231,20 +1236,57 @@ namespace SipEngine
         {
         }
 
-        // The presence agent serves the accounts of this machine: a subscriber gets the state each one last published.
+        // The presence agent answers a subscription for the subscriber's own accounts and for its contacts: an
+        // account registered on this network is online, or shows what it last published; any other is offline.
         public void sendSubscribe(int accId)
         {
+            PjsuaAccConfig account;
             lock (sync)
             {
-                if (Account(accId) == null)
+                account = Account(accId);
+                if (account == null)
                 {
                     return;
                 }
                 subscribers.Add(accId);
-                foreach (KeyValuePair<int, int> published in publishedStates)
+                for (int i = 0; i < accounts.Length; i++)
                 {
-                    Notify(published.Key);
+                    if (registered[i])
+                    {
+                        Notify(accounts[i].userName, accounts[i].domain);
+                    }
                 }
+            }
+            // Whom the subscriber watches the provider keeps: its web API is asked off the caller's thread.
+            Thread watch = new Thread(() =>
+            {
+                List<string> logins = ContactLogins(account);
+                lock (sync)
+                {
+                    logins.ForEach(login => Notify(login, account.domain));
+                }
+            });
+            watch.IsBackground = true;
+            watch.Start();
+        }
+
+        // The logins of the subscriber's contacts, as the provider's web API lists them to the account.
+        private static List<string> ContactLogins(PjsuaAccConfig account)
+        {
+            try
+            {
+                using (WebClient web = new WebClient())
+                {
+                    web.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(account.userName + ":" + account.cred_info[0].data));
+                    web.Headers[HttpRequestHeader.ContentType] = "application/json; charset=utf-8";
+                    string answer = web.UploadString(WebApiDataBase.serwerAddr + "contacts.ashx", JsonConvert.SerializeObject(new { l = account.userName, d = new { id = 0 } }));
+                    return JsonConvert.DeserializeObject<List<CTcontact>>(answer).SelectMany(c => c.items).Select(i => i.login).Where(l => !string.IsNullOrEmpty(l)).ToList();
+                }
+            }
+            catch (Exception ex)
+            {
+                CommonLogger.Warn("ClassPhone, ContactLogins: the contacts could not be read", ex);
+                return new List<string>();
             }
         }
 
@@ -1258,21 +1300,29 @@ namespace SipEngine
                     return;
                 }
                 publishedStates[accId] = state;
-                Notify(accId);
+                Notify(accounts[accId].userName, accounts[accId].domain);
             }
         }
 
-        private void Notify(int accId)
+        // A registered account of this phone is open unless it published offline, and carries its avatar time and
+        // note; any other account is closed.
+        private void Notify(string user, string domain)
         {
-            if (subscribers.Count == 0 || accounts[accId] == null)
+            if (subscribers.Count == 0)
             {
                 return;
             }
-            PjsuaAccConfig account = accounts[accId];
-            string document = "<presence entity=\"sip:" + account.userName + "@" + account.domain + "\"><tuple id=\"" + accId + "\"><status><basic>"
-                + (publishedStates[accId] == 3 ? "closed" : "open") + "</basic></status><alc>" + CurrentALC.ToString("yyyy-MM-ddTHH:mm:ssZ")
-                + "</alc><note><text>" + SecurityElement.Escape(CurrentStatus ?? "") + "</text><timestamp>"
-                + CurrentStatusTime.ToString("yyyy-MM-ddTHH:mm:ssZ") + "</timestamp></note></tuple></presence>";
+            int accId = RegisteredAccount(user);
+            int published;
+            bool online = accId >= 0 && !(publishedStates.TryGetValue(accId, out published) && published == 3);
+            string document = "<presence entity=\"sip:" + user + "@" + domain + "\"><tuple id=\"" + user + "\"><status><basic>"
+                + (online ? "open" : "closed") + "</basic></status>";
+            if (accId >= 0)
+            {
+                document += "<alc>" + CurrentALC.ToString("yyyy-MM-ddTHH:mm:ssZ") + "</alc><note><text>" + SecurityElement.Escape(CurrentStatus ?? "")
+                    + "</text><timestamp>" + CurrentStatusTime.ToString("yyyy-MM-ddTHH:mm:ssZ") + "</timestamp></note>";
+            }
+            document += "</tuple></presence>";
             Schedule(StepMs, () => { if (onRxStateDelegate != null) onRxStateDelegate(document); });
         }
 

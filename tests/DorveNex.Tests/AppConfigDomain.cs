@@ -16,9 +16,10 @@ namespace DorveNex.Tests
         /// </summary>
         public static void Main(string[] args)
         {
-            if (args.Length > 0 && args[0] == "sign-in")
+            if (args.Length > 0)
             {
-                Console.WriteLine(MainWindowSignInTests.WindowSignIn.SignIn(args[1], args[2], args[3], args[4]));
+                Console.WriteLine(args[0] == "sign-in" ? MainWindowSignInTests.WindowSignIn.SignIn(args[1], args[2], args[3], args[4])
+                    : ContactsWindowTests.Jobs.Run(args[1], args[2], args[3]));
                 // The window's own threads (splash, login form, web requests) would keep the process alive.
                 Environment.Exit(0);
             }

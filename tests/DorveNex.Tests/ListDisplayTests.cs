@@ -84,17 +84,55 @@ namespace DorveNex.Tests
             contacts.ApplyFilter(new Contact { DisplayName = "ANN" });
             Assert.Equal(new[] { "Ann Lee", "Anna Smith" }, shown());
 
-            // The favourites page: the typed filter, the rank order, then the favourites view.
+            // The favourites page: the typed filter, the rank order, then the favourites view, which lists every
+            // contact, so that one can be starred there.
             contacts.ApplyFilter(new Contact { DisplayName = "" });
             Contact.CurrentSortStyle = EnumContactSortStyle.ecssRankDisplayName;
             contacts.SortItems();
             contacts.ListViewType = EnumEngineListViewType.elvtFav;
-            Assert.Equal(new[] { "Bob Brown", "Ann Lee" }, shown());
+            Assert.Equal(new[] { "Bob Brown", "Ann Lee", "Anna Smith" }, shown());
 
             contacts.ApplyFilter(new Contact { DisplayName = "lee" });
             Assert.Equal(new[] { "Ann Lee" }, shown());
             contacts.ListViewType = EnumEngineListViewType.elvtBase;
             Assert.Equal(new[] { "Ann Lee" }, shown());
+        }
+
+        /// <summary>Bob, a user of the service known by his login 100200, and Carol, who has a number.</summary>
+        private GroupsSubControl.ContactsListDisplay<GroupsSubControl.ViewModes, GroupsSubControl.EditModes, GroupsSubControl.TopButtons, GenericListDisplay<GroupsSubControl.TopButtons, Contact>> BobAndCarol()
+        {
+            Contact bob = new Contact("1") { DisplayName = "Bob Green" };
+            bob.Profiles.itemAdd(new ContactItemProfile { Login = "100200" });
+            Contact carol = new Contact("2") { DisplayName = "Carol White" };
+            carol.Phones.itemAdd(new ContactItemPhone { Number = "48500600700" });
+            SQLite3Contacts.getInstance().updateContactItem(bob);
+            SQLite3Contacts.getInstance().updateContactItem(carol);
+            var contacts = Contacts();
+            form.Show();
+            contacts.readFromDataBase();
+            return contacts;
+        }
+
+        [Fact]
+        public void TheContactsFilterFindsTheNumberARowShows()
+        {
+            var contacts = BobAndCarol();
+            contacts.ApplyFilter(new Contact { DisplayName = "1002" });
+            Assert.Equal(new[] { "Bob Green" }, Shown(contacts.Li, c => c.DisplayName));
+            contacts.ApplyFilter(new Contact { DisplayName = "0600" });
+            Assert.Equal(new[] { "Carol White" }, Shown(contacts.Li, c => c.DisplayName));
+        }
+
+        [Fact]
+        public void APresenceNoticeReachesTheRowOfTheContactWithThatLogin()
+        {
+            var contacts = BobAndCarol();
+            ContactStatusManager presence = new ContactStatusManager();
+            presence.ContactStatusChanged += contacts.OnContactStatusChanged;
+            presence.updateCurrentStatus("100200", EnumContactState.ecsOnline, DateTime.MinValue, "at work", DateTime.Now);
+            Func<string, string[]> names = id => contacts.Li.views[id].Controls.OfType<Label>().Select(l => l.Text).ToArray();
+            Assert.Contains("Bob Green  (online: at work)", names("1"));
+            Assert.Contains("Carol White", names("2"));
         }
 
         [Fact]

@@ -39,9 +39,14 @@ namespace DorveNex.Tests
         /// <summary>Signs in as alice with this password in a process of its own, so the window and AppCenter start afresh.</summary>
         private string SignIn(string password)
         {
+            return RunWindow("sign-in " + server.Url + " alice " + password + " \"" + dataFolder + "\"");
+        }
+
+        /// <summary>Runs one of this test program's window modes (AppConfigDomain.Main) in a process of its own.</summary>
+        internal static string RunWindow(string args)
+        {
             string exe = new Uri(typeof(MainWindowSignInTests).Assembly.CodeBase).LocalPath;
             bool mono = Type.GetType("Mono.Runtime") != null;
-            string args = "sign-in " + server.Url + " alice " + password + " \"" + dataFolder + "\"";
             using (Process process = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
             {
                 string errors = "";
@@ -70,6 +75,36 @@ namespace DorveNex.Tests
         public static class WindowSignIn
         {
             public static string SignIn(string webApiUrl, string user, string password, string dataFolder)
+            {
+                VippieMainForm form = Open(webApiUrl, user, password, dataFolder);
+                LoginViewState state = (LoginViewState)typeof(VippieMainForm).GetProperty("loginState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form, null);
+                bool visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
+                if (state.View == ELoginViews.elvLoginFailed)
+                    return "elvLoginFailed, " + (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden");
+                string result = (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden") + ", SIP " + AppCenter.Instance.getUsername(0);
+                result += ", chat: " + ChatToOwnNumber(form);
+
+                // Signing out hides the window and brings a new login form, which stays open.
+                form.DoLogout();
+                FieldInfo loginView = typeof(VippieMainForm).GetField("_loginView", BindingFlags.Instance | BindingFlags.NonPublic);
+                DateTime end = DateTime.Now.AddSeconds(30);
+                JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO next = null;
+                while (DateTime.Now < end && (next == null || !next.IsHandleCreated))
+                {
+                    Thread.Sleep(100);
+                    next = (JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO)loginView.GetValue(form);
+                }
+                Thread.Sleep(2000);
+                bool loginShown = next != null && next == loginView.GetValue(form) && !next.IsDisposed && (bool)next.Invoke(new Func<bool>(() => next.Visible));
+                visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
+                return result + "; signed out: " + (loginShown ? "login form" : "no login form") + ", " + (visible ? "shown" : "hidden");
+            }
+
+            /// <summary>
+            /// The program's window, made in this process and signed in through its login form; it returns once the
+            /// window shows signed in, or the login form shows the failure.
+            /// </summary>
+            internal static VippieMainForm Open(string webApiUrl, string user, string password, string dataFolder)
             {
                 // AppCenter keeps the user's data under the configuration folder it finds when the window makes it.
                 string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
@@ -100,25 +135,7 @@ namespace DorveNex.Tests
                 LoginViewState state = (LoginViewState)typeof(VippieMainForm).GetProperty("loginState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form, null);
                 while (DateTime.Now < end && !(AppCenter.Instance.IsLoggedIn && form.Visible) && state.View != ELoginViews.elvLoginFailed)
                     Thread.Sleep(100);
-                bool visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
-                if (state.View == ELoginViews.elvLoginFailed)
-                    return "elvLoginFailed, " + (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden");
-                string result = (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden") + ", SIP " + AppCenter.Instance.getUsername(0);
-                result += ", chat: " + ChatToOwnNumber(form);
-
-                // Signing out hides the window and brings a new login form, which stays open.
-                form.DoLogout();
-                end = DateTime.Now.AddSeconds(30);
-                JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO next = null;
-                while (DateTime.Now < end && (next == null || !next.IsHandleCreated))
-                {
-                    Thread.Sleep(100);
-                    next = (JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO)loginView.GetValue(form);
-                }
-                Thread.Sleep(2000);
-                bool loginShown = next != null && next == loginView.GetValue(form) && !next.IsDisposed && (bool)next.Invoke(new Func<bool>(() => next.Visible));
-                visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
-                return result + "; signed out: " + (loginShown ? "login form" : "no login form") + ", " + (visible ? "shown" : "hidden");
+                return form;
             }
 
             /// <summary>
@@ -146,7 +163,7 @@ namespace DorveNex.Tests
                 return string.Join(" | ", lines.Select(l => l.Substring(l.IndexOf("  ") + 2)).OrderBy(l => l));
             }
 
-            private static IEnumerable<Control> Controls(Control parent)
+            internal static IEnumerable<Control> Controls(Control parent)
             {
                 return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
             }

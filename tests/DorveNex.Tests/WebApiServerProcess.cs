@@ -9,7 +9,7 @@ using CC = SipPhone.VippieII.Properties.ConfigurationSettings;
 
 namespace DorveNex.Tests
 {
-    /// <summary>The web API stand-in, started on a free port with the account alice / alice-pass in a folder of its own.</summary>
+    /// <summary>The web API stand-in, started on a free port with the accounts alice / alice-pass and bob / bob-pass in a folder of its own.</summary>
     public sealed class WebApiServerProcess : IDisposable
     {
         private readonly Process server;
@@ -25,7 +25,10 @@ namespace DorveNex.Tests
             File.WriteAllText(accounts, "{ \"clientUser\": \"" + CC.Default.WEBAPI_USER + "\", \"clientPassword\": \"" + CC.Default.WEBAPI_PASSWORD + "\", " +
                 "\"minVersion\": \"1.0\", \"offnetPrefix\": \"int\", \"accounts\": [ { \"login\": \"alice\", \"password\": \"alice-pass\", " +
                 "\"sipUser\": \"100100\", \"sipPassword\": \"sip-alice\", \"domain\": \"127.0.0.1\", \"balance\": 5, " +
-                "\"contacts\": [ { \"firstName\": \"Bob\", \"lastName\": \"Green\", \"items\": [ { \"label\": \"Mobile\", \"value\": \"48600100200\" } ] } ] } ] }");
+                "\"contacts\": [ { \"firstName\": \"Bob\", \"lastName\": \"Green\", \"items\": [ { \"label\": \"Mobile\", \"value\": \"100200\" } ] }, " +
+                "{ \"firstName\": \"Carol\", \"lastName\": \"White\", \"items\": [ { \"label\": \"Mobile\", \"value\": \"48600100200\" } ] } ] }, " +
+                "{ \"login\": \"bob\", \"password\": \"bob-pass\", \"sipUser\": \"100200\", \"sipPassword\": \"sip-bob\", \"domain\": \"127.0.0.1\", " +
+                "\"profile\": { \"fn\": \"Bob\", \"ln\": \"Green\" } } ] }");
             TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;

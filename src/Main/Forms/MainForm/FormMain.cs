@@ -45,6 +45,8 @@ namespace SipPhone.VippieII.MainWindow
             contactsDisplay.Li.BackColor = Color.Transparent;
             connectButtonNotify.BringToFront();
             contactsDisplay.ItemsCountChanged += new EventHandler<EventArgsCountChanged>(contactsEngine_ItemsCountChanged);
+            contactsDisplay.Ed.DefaultActionClick += defaultAction_Click;
+            contactsDisplay.Ed.AlternateActionClick += alternateAction_Click;
             CommonLogger.Debug("MainForm, InitializeContacts(): finished");
         }
 
@@ -204,6 +206,7 @@ namespace SipPhone.VippieII.MainWindow
                 frmAddContact = new GroupsSubControl.AddContactSubControl();
                 frmAddContact.SetGlobalAccess(this);
                 frmAddContact.SetPlaceholder(this);
+                frmAddContact.AddContactNameRequested += addContactName_Requested;
             }
 
             frmAddContact.Dock = DockStyle.Fill;

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using SipPhone.Common.Interfaces;
@@ -65,6 +66,36 @@ namespace SipPhone.Common.Contacts
             ContactItemPhone phone = contact.Phones.FirstOrDefault();
             ContactItemProfile profile = contact.Profiles.FirstOrDefault();
             return phone != null ? phone.Number : profile != null ? profile.Login : "";
+        }
+
+        /// <summary>
+        /// The login of the contact's first profile, by which presence notices and avatars name the contact; null
+        /// when it has no profile.
+        /// </summary>
+        public static string LoginOf(Contact contact)
+        {
+            ContactItemProfile profile = contact.Profiles.FirstOrDefault();
+            return profile != null ? profile.Login : null;
+        }
+
+        /// <summary>
+        /// Shows the contact's avatar in the picture box, from the file its presence last named; nothing while it
+        /// has none.
+        /// </summary>
+        public static void ShowAvatar(PictureBox picture, Contact contact)
+        {
+            string login = LoginOf(contact);
+            ContactStatus status = null;
+            lock (statuses)
+            {
+                if (login != null)
+                    statuses.TryGetValue(login, out status);
+            }
+            Image old = picture.Image;
+            // Read into memory, so the file stays free for the next avatar that replaces it.
+            picture.Image = status != null && File.Exists(status.AvatarPath) ? Image.FromStream(new MemoryStream(File.ReadAllBytes(status.AvatarPath))) : null;
+            if (old != null)
+                old.Dispose();
         }
 
         /// <summary>

@@ -86,7 +86,7 @@ namespace SipPhone.Common.Contacts
                 bool changed = avatarChanged || status.State != state || status.StatusLine != statusLine || status.StatusLineTime != statusLineTime;
                 if (!changed)
                     return;
-                status = new ContactStatus { ContactID = contactId, State = state, AvatarLC = avatarLC, StatusLine = statusLine, StatusLineTime = statusLineTime };
+                status = new ContactStatus { ContactID = contactId, State = state, AvatarLC = avatarLC, StatusLine = statusLine, StatusLineTime = statusLineTime, AvatarPath = status.AvatarPath };
                 statuses[contactId] = status;
             }
             CommonLogger.Debug("ContactStatusManager, updateCurrentStatus: " + contactId + " " + state.ToString());

@@ -465,8 +465,11 @@ namespace SipPhone.VippieII.MainWindow
         {
             if (frmAddContact == null)
                 return;
+            // A name of several words is a first name and a last name.
+            int space = name.IndexOf(' ');
             Contact contact = new Contact();
-            contact.LastName = name;
+            contact.FirstName = space < 0 ? name : name.Substring(0, space);
+            contact.LastName = space < 0 ? "" : name.Substring(space + 1);
             frmAddContact.initialize(contact);
         }
 

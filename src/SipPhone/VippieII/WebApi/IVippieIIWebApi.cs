@@ -14,5 +14,8 @@ namespace SipPhone.VippieII.WebApi
         bool addContactWebApi(CTcontactAdd contact);
 
         void updateContactWebApi(Contact contact);
+
+        /// <summary>Searches the service's users by the number, e-mail or text; the result goes to outerDelegate.</summary>
+        void searchContacts(string p_textfromUI, Action<ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.OGKMAPGCLOCHMJHCHIACAAEPLCBHMKBCODLB> outerDelegate, Control c);
     }
 }

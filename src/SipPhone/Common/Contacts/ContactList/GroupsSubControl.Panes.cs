@@ -1,7 +1,9 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
+using ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN;
 using AppShared;
 using ContactHistory.Controls;
 using DevExpress.XtraEditors;
@@ -17,7 +19,8 @@ namespace SipPhone.Common.Contacts.ContactList
     public static partial class GroupsSubControl
     {
         /// <summary>
-        /// A row of the contacts list: the name, the first number and a star for a favourite. A click shows the
+        /// A row of the contacts list: the avatar, the name with the presence, the first number and a star for a
+        /// favourite. A click shows the
         /// contact, a double click calls it; the row can be dragged to the bin, its star (a favourite's) too, and
         /// the favourites star dropped on it makes the contact a favourite.
         /// </summary>
@@ -26,6 +29,7 @@ namespace SipPhone.Common.Contacts.ContactList
             private readonly Label lblName = new Label();
             private readonly Label lblInfo = new Label();
             private readonly Label lblStar = new Label();
+            private readonly PictureBox picAvatar = new PictureBox { Dock = DockStyle.Left, Width = 40, SizeMode = PictureBoxSizeMode.Zoom };
 
             public TopButtons()
             {
@@ -35,8 +39,8 @@ namespace SipPhone.Common.Contacts.ContactList
                 lblName.Dock = DockStyle.Top;
                 lblName.Font = new Font(Font, FontStyle.Bold);
                 lblInfo.Dock = DockStyle.Fill;
-                Controls.AddRange(new Control[] { lblInfo, lblName, lblStar });
-                foreach (Control part in new Control[] { this, lblName, lblInfo, lblStar })
+                Controls.AddRange(new Control[] { lblInfo, lblName, lblStar, picAvatar });
+                foreach (Control part in new Control[] { this, lblName, lblInfo, lblStar, picAvatar })
                 {
                     part.AllowDrop = true;
                     part.DragEnter += (s, e) => e.Effect = StarOf(e) != null ? DragDropEffects.Copy : DragDropEffects.None;
@@ -54,9 +58,10 @@ namespace SipPhone.Common.Contacts.ContactList
             {
                 if (item == null)
                     return;
-                lblName.Text = WithStatus(NameOf(item), item.Id);
+                lblName.Text = WithStatus(NameOf(item), LoginOf(item));
                 lblInfo.Text = AddressOf(item);
                 lblStar.Text = item.Rank > 0 ? "\u2605" : "";
+                ShowAvatar(picAvatar, item);
             }
 
             private static AppDragData StarOf(DragEventArgs e)
@@ -111,26 +116,33 @@ namespace SipPhone.Common.Contacts.ContactList
         }
 
         /// <summary>
-        /// The contact's view pane: its name and addresses in the grey details area, with buttons that call the
-        /// contact and open its edit pane.
+        /// The contact's view pane: its avatar, name and addresses in the grey details area, with buttons for the
+        /// window's default action (a call) and alternate action (a message) and one that opens the edit pane.
         /// </summary>
         public class ViewModes : ContactItemDisplayBase
         {
             private readonly ContactViewDetails details = new ContactViewDetails();
             private readonly Label lblName = TitleLabel();
             private readonly Label lblAddresses = new Label();
+            private readonly PictureBox picAvatar = new PictureBox { Dock = DockStyle.Right, Width = 64, SizeMode = PictureBoxSizeMode.Zoom };
+
+            public event EventHandler DefaultActionClick;
+
+            public event EventHandler AlternateActionClick;
 
             public ViewModes()
             {
                 lblAddresses.Dock = DockStyle.Fill;
                 details.Dock = DockStyle.Top;
-                details.Controls.AddRange(new Control[] { lblAddresses, lblName });
+                details.Controls.AddRange(new Control[] { lblAddresses, lblName, picAvatar });
                 Button btnCall = new Button { Text = "Call", Dock = DockStyle.Left };
+                Button btnMessage = new Button { Text = "Message", Dock = DockStyle.Left };
                 Button btnEdit = new Button { Text = "Edit", Dock = DockStyle.Left };
-                btnCall.Click += (s, e) => CallContact(engine, item);
+                btnCall.Click += (s, e) => { if (DefaultActionClick != null) DefaultActionClick(this, e); };
+                btnMessage.Click += (s, e) => { if (AlternateActionClick != null) AlternateActionClick(this, e); };
                 btnEdit.Click += btnEdit_Click;
                 Panel buttons = new Panel { Dock = DockStyle.Top, Height = 30 };
-                buttons.Controls.AddRange(new Control[] { btnEdit, btnCall });
+                buttons.Controls.AddRange(new Control[] { btnEdit, btnMessage, btnCall });
                 Controls.AddRange(new Control[] { buttons, details });
             }
 
@@ -138,7 +150,8 @@ namespace SipPhone.Common.Contacts.ContactList
             {
                 if (item == null)
                     return;
-                lblName.Text = WithStatus(NameOf(item), item.Id);
+                lblName.Text = WithStatus(NameOf(item), LoginOf(item));
+                ShowAvatar(picAvatar, item);
                 lblAddresses.Text = string.Join(Environment.NewLine, item.Phones.Select(p => p.Name + ": " + p.Number)
                     .Concat(item.Profiles.Select(p => p.Login + " " + p.Value)));
             }
@@ -154,13 +167,14 @@ namespace SipPhone.Common.Contacts.ContactList
         }
 
         /// <summary>
-        /// The contact's edit pane: its first and last name; saving puts a changed copy in the lists and sends it
-        /// to the web service.
+        /// The contact's edit pane: its first and last name and its first number; saving puts a changed copy in the
+        /// lists and sends it to the web service.
         /// </summary>
         public class EditModes : ContactItemDisplayBase
         {
             private readonly TextEdit txtFirstName = new TextEdit();
             private readonly TextEdit txtLastName = new TextEdit();
+            private readonly TextEdit txtNumber = new TextEdit();
 
             public EditModes()
             {
@@ -170,8 +184,8 @@ namespace SipPhone.Common.Contacts.ContactList
                 btnCancel.Click += (s, e) => ((IItemDisplayEngine<Contact>)engine).actionCancel();
                 Panel buttons = new Panel { Dock = DockStyle.Top, Height = 30 };
                 buttons.Controls.AddRange(new Control[] { btnCancel, btnSave });
-                txtFirstName.Dock = txtLastName.Dock = DockStyle.Top;
-                Controls.AddRange(new Control[] { buttons, txtLastName, txtFirstName });
+                txtFirstName.Dock = txtLastName.Dock = txtNumber.Dock = DockStyle.Top;
+                Controls.AddRange(new Control[] { buttons, txtNumber, txtLastName, txtFirstName });
             }
 
             public override void updateThisView()
@@ -180,6 +194,8 @@ namespace SipPhone.Common.Contacts.ContactList
                     return;
                 txtFirstName.Text = item.FirstName;
                 txtLastName.Text = item.LastName;
+                ContactItemPhone phone = item.Phones.FirstOrDefault();
+                txtNumber.Text = phone != null ? phone.Number : "";
             }
 
             private void btnSave_Click(object sender, EventArgs e)
@@ -190,6 +206,16 @@ namespace SipPhone.Common.Contacts.ContactList
                 changed.FirstName = txtFirstName.Text.Trim();
                 changed.LastName = txtLastName.Text.Trim();
                 changed.DisplayName = (changed.FirstName + " " + changed.LastName).Trim();
+                // The copy shares its phones with the contact, so the first one is replaced, not changed.
+                string number = NumberUtils.cleanNumber(txtNumber.Text);
+                if (number.Length > 0)
+                {
+                    ContactItemPhone old = changed.Phones.FirstOrDefault() ?? new ContactItemPhone(changed.Id, "", 0, EnumPhoneType.Mobile, "", true, false, 0.05);
+                    List<ContactItemPhone> others = changed.Phones.Skip(1).ToList();
+                    changed.Phones.Clear();
+                    changed.Phones.itemAddEnd(new ContactItemPhone(old.ContactID, number, old.Rank, old.PhoneType, number, old.CanSMS, old.CanVideo, old.Pricing));
+                    others.ForEach(changed.Phones.itemAddEnd);
+                }
                 contacts.itemAddOrUpdate(changed);
                 IVippieIIWebApi webApi = contacts.AppGA as IVippieIIWebApi;
                 if (webApi != null)
@@ -231,29 +257,43 @@ namespace SipPhone.Common.Contacts.ContactList
         }
 
         /// <summary>
-        /// The add-contact page: a first name, a last name and a number, sent to the web service as a new contact,
-        /// which then comes back into the contact lists.
+        /// The add-contact page: a search of the service's users, whose picked result fills the page, and a first
+        /// name, a last name and a number, sent to the web service as a new contact, which then comes back into the
+        /// contact lists.
         /// </summary>
         public class AddContactSubControl : XtraUserControl
         {
+            private readonly TextEdit txtSearch = new TextEdit();
+            private readonly ListBox lstFound = new ListBox();
             private readonly TextEdit txtFirstName = new TextEdit();
             private readonly TextEdit txtLastName = new TextEdit();
             private readonly TextEdit txtNumber = new TextEdit();
             private readonly Label lblError = new Label();
+            private List<CTcontact> found = new List<CTcontact>();
             private IGlobalAccess globalAccess;
             private IPlaceholder placeholder;
+
+            /// <summary>A found user was picked: the window puts the name (Label) on the page.</summary>
+            public event EventHandler<LabelEditEventArgs> AddContactNameRequested;
 
             public AddContactSubControl()
             {
                 Button btnSave = new Button { Text = "Save", Dock = DockStyle.Left };
                 Button btnCancel = new Button { Text = "Cancel", Dock = DockStyle.Left };
+                Button btnSearch = new Button { Text = "Search", Dock = DockStyle.Right };
                 btnSave.Click += btnSave_Click;
                 btnCancel.Click += (s, e) => closePage();
+                btnSearch.Click += btnSearch_Click;
+                lstFound.SelectedIndexChanged += lstFound_SelectedIndexChanged;
                 Panel buttons = new Panel { Dock = DockStyle.Top, Height = 30 };
                 buttons.Controls.AddRange(new Control[] { btnCancel, btnSave });
-                lblError.Dock = txtFirstName.Dock = txtLastName.Dock = txtNumber.Dock = DockStyle.Top;
+                Panel search = new Panel { Dock = DockStyle.Top, Height = 24 };
+                txtSearch.Dock = DockStyle.Fill;
+                search.Controls.AddRange(new Control[] { txtSearch, btnSearch });
+                lblError.Dock = lstFound.Dock = txtFirstName.Dock = txtLastName.Dock = txtNumber.Dock = DockStyle.Top;
+                lstFound.Height = 80;
                 lblError.ForeColor = Color.Red;
-                Controls.AddRange(new Control[] { lblError, buttons, txtNumber, txtLastName, txtFirstName });
+                Controls.AddRange(new Control[] { lblError, buttons, txtNumber, txtLastName, txtFirstName, lstFound, search });
             }
 
             public void SetGlobalAccess(IGlobalAccess newGlobalAccess)
@@ -286,7 +326,47 @@ namespace SipPhone.Common.Contacts.ContactList
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             public void cleanup()
             {
-                txtFirstName.Text = txtLastName.Text = txtNumber.Text = lblError.Text = "";
+                txtSearch.Text = txtFirstName.Text = txtLastName.Text = txtNumber.Text = lblError.Text = "";
+                found = new List<CTcontact>();
+                lstFound.Items.Clear();
+            }
+
+            /// <summary>Looks the typed name, number or e-mail up among the service's users; an empty one is refused.</summary>
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            private void btnSearch_Click(object sender, EventArgs e)
+            {
+                CommonLogger.Debug("GroupsSubControl.AddContactSubControl, btnSearch_Click(object, EventArgs): called");
+                IVippieIIWebApi webApi = globalAccess as IVippieIIWebApi;
+                if (webApi == null || txtSearch.Text.Trim().Length == 0)
+                {
+                    lblError.Text = "Enter a name, number or e-mail to search for.";
+                    return;
+                }
+                lblError.Text = "";
+                webApi.searchContacts(txtSearch.Text.Trim(), searchContacts_Result, this);
+            }
+
+            /// <summary>Lists the users the search found, each with its name and number.</summary>
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            private void searchContacts_Result(OGKMAPGCLOCHMJHCHIACAAEPLCBHMKBCODLB request)
+            {
+                CommonLogger.Debug("GroupsSubControl.AddContactSubControl, searchContacts_Result(WebApiClientSearchRequest): called, ResCode: " + request.ResCode);
+                lstFound.Items.Clear();
+                found = request.ResCode == 200 && request.getContacts() != null ? request.getContacts() : new List<CTcontact>();
+                foreach (CTcontact contact in found)
+                    lstFound.Items.Add((contact.firstName + " " + contact.lastName).Trim() + "  " + (contact.items.Count > 0 ? contact.items[0].value : ""));
+                lblError.Text = found.Count == 0 ? "No one was found." : "";
+            }
+
+            /// <summary>A picked user fills the page: the window puts the name on it, then the number is set.</summary>
+            private void lstFound_SelectedIndexChanged(object sender, EventArgs e)
+            {
+                if (lstFound.SelectedIndex < 0)
+                    return;
+                CTcontact picked = found[lstFound.SelectedIndex];
+                if (AddContactNameRequested != null)
+                    AddContactNameRequested(this, new LabelEditEventArgs(lstFound.SelectedIndex, (picked.firstName + " " + picked.lastName).Trim()));
+                txtNumber.Text = picked.items.Count > 0 ? picked.items[0].value : "";
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

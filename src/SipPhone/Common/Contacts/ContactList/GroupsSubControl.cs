@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using SipPhone.Common.Enumerations;
 using SipPhone.Common.Interfaces;
 using SipPhone.Common.UI;
 
@@ -15,9 +14,9 @@ namespace SipPhone.Common.Contacts.ContactList
     {
         /// <summary>
         /// The contacts engine shown as a list sorted as Contact.CurrentSortStyle says, filtered by a template
-        /// contact: its display name, when set, must be found in the contact's name or one of its numbers, and a
-        /// template holding a profile shows only the application's users (contacts with a profile). The
-        /// favourites view shows only contacts with a rank. In the picker, rows are picked and handed back.
+        /// contact: its display name, when set, must be found in the contact's name, one of its numbers or one of
+        /// its profiles' logins, and a template holding a profile shows only the application's users (contacts with
+        /// a profile). In the picker, rows are picked and handed back.
         /// </summary>
         public class ContactsListDisplay<P, R, S, T> : ContactsEngine<P, R, S, T>, IItemListener<Contact>, IItemDisplayEngine<Contact>
             where P : ContactItemDisplayBase, new()
@@ -122,12 +121,11 @@ namespace SipPhone.Common.Contacts.ContactList
 
             protected override bool CalcItemVisiblityByFilter(Contact filter, Contact item)
             {
-                if (ListViewType == EnumEngineListViewType.elvtFav && item.Rank <= 0)
-                    return false;
                 if (filter == null)
                     return true;
                 if (!ContactItemDisplayBase.MatchesText(ContactItemDisplayBase.NameOf(item), filter.DisplayName) &&
-                    !item.Phones.Any(p => ContactItemDisplayBase.MatchesText(p.Number, filter.DisplayName)))
+                    !item.Phones.Any(p => ContactItemDisplayBase.MatchesText(p.Number, filter.DisplayName)) &&
+                    !item.Profiles.Any(p => ContactItemDisplayBase.MatchesText(p.Login, filter.DisplayName)))
                     return false;
                 return filter.Profiles.Count() == 0 || item.Profiles.Count() > 0;
             }
@@ -174,12 +172,16 @@ namespace SipPhone.Common.Contacts.ContactList
             }
 
             /// <summary>
-            /// Shows the contact's new presence in its row and panes.
+            /// Shows the new presence in the row and panes of each contact with that login.
             /// </summary>
             public void OnContactStatusChanged(object sender, ContactStatusEventArgs args)
             {
                 ContactItemDisplayBase.KeepStatus(args.ContactStatus);
-                ContactItemDisplayBase.OnControlThread(itemListView, () => itemService.updateView(args.ContactID));
+                ContactItemDisplayBase.OnControlThread(itemListView, () =>
+                {
+                    foreach (S row in itemListView.views.Values.Where(r => r.item != null && ContactItemDisplayBase.LoginOf(r.item) == args.ContactID).ToList())
+                        itemService.updateView(row.item.Id);
+                });
             }
         }
     }
