@@ -3,10 +3,14 @@
 // outgoing call rings and is answered by the far end, and a call or message to a registered account's own number
 // arrives here as an incoming one, as a registrar would route it. Hold, conference, DTMF, transfer, recording and the
 // WAV players change the calls and files as their names say. Every callback comes from one network thread, in order.
-// It has no sound device, camera, video windows or USB alert device, and no voicemail, billing or real-time text
-// service stands behind it: those members do nothing or report that nothing is there.
+// The network keeps a voicemail box for each account: a call to it that ends unanswered leaves a silent message as
+// long as the call rang, announced through newVoicemail when it is left and whenever the account registers, its WAV
+// file put where the program looks for it (Recordings\<id>.wav in the user's data folder).
+// It has no sound device, camera, video windows or USB alert device, and no billing or real-time text service
+// stands behind it: those members do nothing or report that nothing is there.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Security;
 using System.Text;
@@ -82,6 +86,7 @@ namespace SipEngine
             public int MediaDir;
             public bool AddToConference;
             public bool Reported;
+            public DateTime Started = DateTime.Now;
             // The other leg when the call goes to an account of this machine.
             public Call Peer;
         }
@@ -92,6 +97,19 @@ namespace SipEngine
             public long Bytes;
             public DateTime Started;
             public bool Running;
+        }
+
+        // A voicemail message in the box of an account (user@domain); Type is 0 new, 1 unheard, 2 old, as newVoicemail
+        // reports it.
+        private class Voicemail
+        {
+            public string Id;
+            public string Box;
+            public string CallerNumber;
+            public string CallerName;
+            public int Type;
+            public DateTime Start;
+            public int Seconds;
         }
 
         private class ScheduledEvent
@@ -121,6 +139,9 @@ namespace SipEngine
         private int nextPlayerId;
         private readonly Dictionary<int, int> publishedStates = new Dictionary<int, int>();
         private readonly HashSet<int> subscribers = new HashSet<int>();
+        // The messages of every account's voicemail box; they outlive the engine object, as the network does.
+        private static readonly List<Voicemail> voicemail = new List<Voicemail>();
+        private static string dataFolder;
 
         public ClassPhone(int appInstId)
         {
@@ -140,9 +161,10 @@ namespace SipEngine
             }
         }
 
-        // The engine keeps no files of its own in the program's folders; its log goes to the program's log.
+        // The engine keeps no files of its own in the program's folders but the voicemail it fetches into the user's
+        // data folder; its log goes to the program's log.
         public static void setAppFolder(string folder) { }
-        public static void setDataFolder(string folder) { }
+        public static void setDataFolder(string folder) { dataFolder = folder; }
         public static void setMainDataFolder(string folder) { }
         public static void setLogDataFolder(string folder) { }
 
@@ -288,6 +310,13 @@ namespace SipEngine
                 // The registrar tells every client of the account which program instance now holds it.
                 if (register && hasInstance && appInstanceIDdelegate != null) appInstanceIDdelegate(instance);
             });
+            if (register)
+            {
+                lock (voicemail)
+                {
+                    voicemail.FindAll(m => m.Box == BoxOf(account)).ForEach(AnnounceVoicemail);
+                }
+            }
         }
 
         private PjsuaAccConfig Account(int accId)
@@ -580,6 +609,12 @@ namespace SipEngine
                 }
                 Disconnect(call, status, text);
                 Disconnect(call.Peer, status, text);
+                // Declined or given up: the caller is taken to the callee's voicemail box.
+                Call callee = call.Role == 1 ? call : call.Peer;
+                if (status != e_pjsip_status_code.PJSIP_SC_OK() && callee != null && accounts[callee.AccId] != null)
+                {
+                    LeaveVoicemail(callee);
+                }
             }
         }
 
@@ -1276,18 +1311,77 @@ namespace SipEngine
             Schedule(StepMs, () => { if (onRxStateDelegate != null) onRxStateDelegate(document); });
         }
 
-        // No voicemail box stands behind this network, so there is no message to delete or mark.
+        // The balance is kept by the provider's billing, which this network does not reach.
+        public void sendUpdateAccountBalance()
+        {
+        }
+
+        #endregion
+
+        #region Voicemail
+
+        private static string BoxOf(PjsuaAccConfig account)
+        {
+            return account.userName + "@" + account.domain;
+        }
+
+        // The unanswered call's caller leaves a message as long as the call rang, in whole seconds.
+        private void LeaveVoicemail(Call callee)
+        {
+            string caller = callee.RemoteInfo;
+            int quote = caller.IndexOf('"', 1);
+            Voicemail message = new Voicemail
+            {
+                Id = Guid.NewGuid().ToString("N"),
+                Box = BoxOf(accounts[callee.AccId]),
+                CallerNumber = UserPart(caller),
+                CallerName = caller.StartsWith("\"") && quote > 0 ? caller.Substring(1, quote - 1) : "",
+                Start = callee.Started,
+                Seconds = (int)Math.Ceiling((DateTime.Now - callee.Started).TotalSeconds)
+            };
+            lock (voicemail)
+            {
+                voicemail.Add(message);
+            }
+            AnnounceVoicemail(message);
+        }
+
+        // The message's recording comes down into the user's data folder, then the message is reported.
+        private void AnnounceVoicemail(Voicemail message)
+        {
+            if (dataFolder != null)
+            {
+                Directory.CreateDirectory(Path.GetDirectoryName(VoicemailFile(message.Id)));
+                WriteWav(new Recording { FileName = VoicemailFile(message.Id), Bytes = (long)message.Seconds * SampleRate * 2 });
+            }
+            string[] fields = { message.Id, message.CallerNumber, message.CallerName, message.Type.ToString(), message.Start.ToString("yyyy-MM-dd HH:mm:ss", CultureInfo.InvariantCulture), message.Seconds.ToString() };
+            Schedule(StepMs, () => { if (newVoicemail != null) newVoicemail(fields[0], fields[1], fields[2], fields[3], fields[4], fields[5]); });
+        }
+
+        private static string VoicemailFile(string messageId)
+        {
+            return Path.Combine(Path.Combine(dataFolder, "Recordings"), messageId + ".wav");
+        }
+
+        // The message leaves its box, and its recording goes with it.
         public void sendVoicemailDelete(string messageId)
         {
+            lock (voicemail)
+            {
+                voicemail.RemoveAll(m => m.Id == messageId);
+            }
+            if (dataFolder != null)
+            {
+                File.Delete(VoicemailFile(messageId));
+            }
         }
 
         public void sendVoicemailSetAsUnheard(string messageId)
         {
-        }
-
-        // The balance is kept by the provider's billing, which this network does not reach.
-        public void sendUpdateAccountBalance()
-        {
+            lock (voicemail)
+            {
+                voicemail.ForEach(m => { if (m.Id == messageId) m.Type = 1; });
+            }
         }
 
         #endregion

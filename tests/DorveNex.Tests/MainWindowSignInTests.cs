@@ -39,9 +39,14 @@ namespace DorveNex.Tests
         /// <summary>Signs in as alice with this password in a process of its own, so the window and AppCenter start afresh.</summary>
         private string SignIn(string password)
         {
+            return RunOwnProcess("sign-in " + server.Url + " alice " + password + " \"" + dataFolder + "\"");
+        }
+
+        /// <summary>Runs this test program with the arguments (see AppConfigDomain.Main) and gives what it printed last.</summary>
+        public static string RunOwnProcess(string args)
+        {
             string exe = new Uri(typeof(MainWindowSignInTests).Assembly.CodeBase).LocalPath;
             bool mono = Type.GetType("Mono.Runtime") != null;
-            string args = "sign-in " + server.Url + " alice " + password + " \"" + dataFolder + "\"";
             using (Process process = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
             {
                 string errors = "";
@@ -71,6 +76,34 @@ namespace DorveNex.Tests
         {
             public static string SignIn(string webApiUrl, string user, string password, string dataFolder)
             {
+                VippieMainForm form = Open(webApiUrl, dataFolder);
+                LoginViewState state = LogIn(form, user, password, null);
+                bool visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
+                if (state.View == ELoginViews.elvLoginFailed)
+                    return "elvLoginFailed, " + (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden");
+                string result = (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden") + ", SIP " + AppCenter.Instance.getUsername(0);
+                result += ", chat: " + ChatToOwnNumber(form);
+
+                // Signing out hides the window and brings a new login form, which stays open.
+                form.DoLogout();
+                DateTime end = DateTime.Now.AddSeconds(30);
+                JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO next = null;
+                while (DateTime.Now < end && (next == null || !next.IsHandleCreated))
+                {
+                    Thread.Sleep(100);
+                    next = (JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO)LoginView.GetValue(form);
+                }
+                Thread.Sleep(2000);
+                bool loginShown = next != null && next == LoginView.GetValue(form) && !next.IsDisposed && (bool)next.Invoke(new Func<bool>(() => next.Visible));
+                visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
+                return result + "; signed out: " + (loginShown ? "login form" : "no login form") + ", " + (visible ? "shown" : "hidden");
+            }
+
+            private static readonly FieldInfo LoginView = typeof(VippieMainForm).GetField("_loginView", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            /// <summary>The program's window, made on a thread of its own with the user's data in the folder.</summary>
+            internal static VippieMainForm Open(string webApiUrl, string dataFolder)
+            {
                 // AppCenter keeps the user's data under the configuration folder it finds when the window makes it.
                 string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
                 Environment.SetEnvironmentVariable("XDG_CONFIG_HOME", dataFolder);
@@ -86,39 +119,28 @@ namespace DorveNex.Tests
                 // The window points the web API client at this machine's address from its settings; here the stand-in
                 // listens on a port of the test's own.
                 WebApiDataBase.serwerAddr = webApiUrl;
-                // The user and password go in as the login form hands them over, once the form shows.
-                FieldInfo loginView = typeof(VippieMainForm).GetField("_loginView", BindingFlags.Instance | BindingFlags.NonPublic);
+                return form;
+            }
+
+            /// <summary>
+            /// Hands the user and password over as the login form does, once a login form other than the one given
+            /// shows, and waits until the window is signed in and shown or the sign-in failed.
+            /// </summary>
+            internal static LoginViewState LogIn(VippieMainForm form, string user, string password, object formerLogin)
+            {
                 DateTime end = DateTime.Now.AddSeconds(60);
                 JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO login = null;
-                while (DateTime.Now < end && (login == null || !login.IsHandleCreated))
+                while (DateTime.Now < end && (login == null || login == formerLogin || !login.IsHandleCreated))
                 {
                     Thread.Sleep(100);
-                    login = (JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO)loginView.GetValue(form);
+                    login = (JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO)LoginView.GetValue(form);
                 }
                 login.Invoke(new Action(() => login.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL(user, password, false, false)));
 
                 LoginViewState state = (LoginViewState)typeof(VippieMainForm).GetProperty("loginState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form, null);
                 while (DateTime.Now < end && !(AppCenter.Instance.IsLoggedIn && form.Visible) && state.View != ELoginViews.elvLoginFailed)
                     Thread.Sleep(100);
-                bool visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
-                if (state.View == ELoginViews.elvLoginFailed)
-                    return "elvLoginFailed, " + (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden");
-                string result = (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden") + ", SIP " + AppCenter.Instance.getUsername(0);
-                result += ", chat: " + ChatToOwnNumber(form);
-
-                // Signing out hides the window and brings a new login form, which stays open.
-                form.DoLogout();
-                end = DateTime.Now.AddSeconds(30);
-                JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO next = null;
-                while (DateTime.Now < end && (next == null || !next.IsHandleCreated))
-                {
-                    Thread.Sleep(100);
-                    next = (JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO)loginView.GetValue(form);
-                }
-                Thread.Sleep(2000);
-                bool loginShown = next != null && next == loginView.GetValue(form) && !next.IsDisposed && (bool)next.Invoke(new Func<bool>(() => next.Visible));
-                visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
-                return result + "; signed out: " + (loginShown ? "login form" : "no login form") + ", " + (visible ? "shown" : "hidden");
+                return state;
             }
 
             /// <summary>
@@ -146,7 +168,7 @@ namespace DorveNex.Tests
                 return string.Join(" | ", lines.Select(l => l.Substring(l.IndexOf("  ") + 2)).OrderBy(l => l));
             }
 
-            private static IEnumerable<Control> Controls(Control parent)
+            public static IEnumerable<Control> Controls(Control parent)
             {
                 return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
             }

@@ -173,6 +173,16 @@ namespace SipPhone.Common.History
             {
                 return IsRecorded(callType);
             }
+
+            /// <summary>
+            /// A voicemail deleted from the list is deleted from the voicemail box too.
+            /// </summary>
+            public override void ActionDelete(HistoryDataItem item)
+            {
+                base.ActionDelete(item);
+                if (item.CallType != CallTypeE.CtRecording)
+                    AppCenter.Instance.SendDeleteVoicemail(item.Id);
+            }
         }
 
         /// <summary>
@@ -322,7 +332,7 @@ namespace SipPhone.Common.History
             }
             DateTime date = item.DateAdded;
             string day = date.Date == DateTime.Today ? Resources.TodayText() : date.Date == DateTime.Today.AddDays(-1) ? Resources.YesterdayText() : date.ToShortDateString();
-            TimeSpan length = IsRecorded(item.CallType) ? item.RecDuration : item.Duration;
+            TimeSpan length = item.CallType == CallTypeE.CtRecording ? item.RecDuration : item.Duration;
             return kind + "  " + day + " " + date.ToShortTimeString() + (length > TimeSpan.Zero ? "  " + length.ToString(@"h\:mm\:ss") : "");
         }
 

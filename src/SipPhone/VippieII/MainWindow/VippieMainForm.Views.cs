@@ -542,7 +542,7 @@ namespace SipPhone.VippieII.MainWindow
         private void historyEngine_ItemSelected(HistoryDataItem item)
         {
             if (item != null)
-                currentViewPage = EnumAppViewPage.eavpHistoryView;
+                currentViewPage = EnumAppViewPage.eavpHistoryEdit;
             if (item != null && item.CallType == CallTypeE.CtCallMissed)
                 pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 1);
         }
@@ -550,7 +550,7 @@ namespace SipPhone.VippieII.MainWindow
         private void voicemailEngine_ItemSelected(HistoryDataItem item)
         {
             if (item != null)
-                currentViewPage = EnumAppViewPage.eavpVoicemailView;
+                currentViewPage = EnumAppViewPage.eavpVoicemailEdit;
             if (item != null && item.CallType == CallTypeE.CtVoicemailNew)
                 pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 2);
         }
