@@ -34,7 +34,7 @@ namespace DorveNex.Tests
 
         private string Run(string job)
         {
-            return MainWindowSignInTests.RunWindow("contacts " + job + " " + server.Url + " \"" + dataFolder + "\"");
+            return MainWindowSignInTests.RunOwnProcess("contacts " + job + " " + server.Url + " \"" + dataFolder + "\"");
         }
 
         [Fact]
@@ -60,7 +60,8 @@ namespace DorveNex.Tests
         {
             public static string Run(string job, string webApiUrl, string dataFolder)
             {
-                VippieMainForm form = Controls.Open(webApiUrl, "alice", "alice-pass", dataFolder);
+                VippieMainForm form = Controls.Open(webApiUrl, dataFolder);
+                Controls.LogIn(form, "alice", "alice-pass", null);
                 var contacts = (GroupsSubControl.ContactsListDisplay<GroupsSubControl.ViewModes, GroupsSubControl.EditModes, GroupsSubControl.TopButtons, SipPhone.Common.UI.GenericListDisplay<GroupsSubControl.TopButtons, Contact>>)Field(form, "contactsDisplay");
                 Contact bob = null, carol = null;
                 WaitFor(form, () => (bob = contacts.Items.Values.FirstOrDefault(c => c.DisplayName == "Bob Green")) != null
