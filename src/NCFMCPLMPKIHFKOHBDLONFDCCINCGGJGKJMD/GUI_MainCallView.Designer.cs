@@ -268,8 +268,7 @@ namespace SipPhone.VippieII.Common
             btnHangUp.Visible = lines.Count > 0;
             btnHold.Visible = JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Count > 0;
             btnCallContact.Visible = lines.Count == 0 && DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB != null && DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB.contact != null;
-            if (JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Count == 0)
-                pnlTransfer.Visible = false;
+            showTransferTab();
         }
 
         /// <summary>Ends every call shown.</summary>

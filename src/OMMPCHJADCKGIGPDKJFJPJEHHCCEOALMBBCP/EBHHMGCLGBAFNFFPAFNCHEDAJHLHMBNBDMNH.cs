@@ -626,6 +626,7 @@ namespace SipPhone.VippieII.MainWindow
             this.lblFilterHistoryClear.Name = "lblFilterHistoryClear";
             this.lblFilterHistoryClear.Size = new Size(20, 20);
             this.lblFilterHistoryClear.TabIndex = 9;
+            this.lblFilterHistoryClear.Click += new EventHandler(this.btnClearFilterHistory_Click);
             // 
             // txtFilterHistory
             // 

@@ -145,6 +145,20 @@ namespace DorveNex.Tests
         }
 
         [Fact]
+        public void AnIncomingCallEndedUnansweredIsMissedAndLastsNothing()
+        {
+            EnsureLoggedIn();
+            int before = view.NewCalls.Count;
+            app.MakeCall("1001", false);
+            string incoming = view.WaitFor(() => view.NewCalls.Skip(before).FirstOrDefault(c => c.EndsWith("incoming"))).Split(' ')[0];
+            app.EndAllCalls();
+            view.WaitFor(() => app.CiTable.Count == 0);
+            HistoryDataItem item = view.WaitFor(() => app.historyEngine.itemFindById(incoming));
+            Assert.Equal(CallTypeE.CtCallMissed, item.CallType);
+            Assert.Equal(TimeSpan.Zero, item.Duration);
+        }
+
+        [Fact]
         public void AMessageSentIsSentAndOneToTheOwnNumberComesBackAsNew()
         {
             EnsureLoggedIn();

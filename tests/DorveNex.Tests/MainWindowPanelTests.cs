@@ -8,6 +8,7 @@ using SipPhone.VippieII.Chat;
 using SipPhone.VippieII.Common;
 using SipPhone.VippieII.Menus;
 using Vippie.MainWindow.Dialpad;
+using Vippie.MainWindow.Panels;
 using Xunit;
 
 namespace DorveNex.Tests
@@ -65,6 +66,24 @@ namespace DorveNex.Tests
                 dialpad.resetDialpad();
                 Click(Find(dialpad, "btnChat"));
                 Assert.Equal("", pressed[4].StrNumber);
+            }
+        }
+
+        [Fact]
+        public void SettingsSectionsOpenAfterThePageIsResetAgain()
+        {
+            using (var form = new Form())
+            {
+                var settings = new SettingsPanel();
+                form.Controls.Add(settings);
+                form.Show();
+                // The window resets the page again when it leaves it, with every section closed.
+                settings.DJIOAEDJBLCMCOMAJDMDEGLHJNPCOLLDLIFK();
+                Control sections = settings.Controls[0].Controls[0];
+                Control first = sections.Controls[sections.Controls.Count - 1];
+                Click(first.Controls[0]);
+                // 140: the first section's full height as the page lays it out.
+                Assert.True(WaitFor(() => first.Height == 140));
             }
         }
 

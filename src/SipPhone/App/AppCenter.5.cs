@@ -173,7 +173,7 @@ namespace SipPhone.App
             // of one; other conference legs store "False".
             bool bFirstCIC = (!newACI.currState.WasInConference) || (newACI.currState.WasInConference && newACI.currState.FirstInConference);
             currHI.Custom1 = bFirstCIC.ToString();
-            currHI.Duration = DateTime.Now - newACI.Connect_time;
+            currHI.Duration = newACI.Connect_time.Year > 1000 ? DateTime.Now - newACI.Connect_time : TimeSpan.Zero;
 
             if (newACI.rec != null)
             {
