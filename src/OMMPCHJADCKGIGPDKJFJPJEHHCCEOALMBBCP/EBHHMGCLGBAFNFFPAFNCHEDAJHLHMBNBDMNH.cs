@@ -806,6 +806,9 @@ namespace SipPhone.VippieII.MainWindow
             this.pnlPersonalData.NumberClicked += new EventHandler(this.pnlPersonalData_NumberClicked);
             this.pnlPersonalData.BuyCreditClicked += new EventHandler(this.pnlPersonalData_BuyCreditClicked);
             this.pnlPersonalData.NameEdited += new EventHandler<LabelEditEventArgs>(this.pnlPersonalData_NameEdited);
+            this.pnlPersonalData.AvatarChanged += new EventHandler<LabelEditEventArgs>(this.pnlPersonalData_AvatarChanged);
+            this.pnlPersonalData.UpdatesFinished += delegate { this.webApiGetProfile(); };
+            this.pnlPersonalData.RemoveAccountClicked += delegate { this.removeWebApi(); };
             // 
             // tabPageInvite
             // 

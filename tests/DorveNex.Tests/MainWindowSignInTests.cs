@@ -25,7 +25,7 @@ namespace DorveNex.Tests
     /// program starts.
     /// </summary>
     [Collection("User stores")]
-    public class MainWindowSignInTests : IDisposable
+    public partial class MainWindowSignInTests : IDisposable
     {
         private readonly WebApiServerProcess server = new WebApiServerProcess();
         private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "DorveNexWin" + Guid.NewGuid().ToString("N"));
@@ -39,9 +39,14 @@ namespace DorveNex.Tests
         /// <summary>Signs in as alice with this password in a process of its own, so the window and AppCenter start afresh.</summary>
         private string SignIn(string password)
         {
+            return Run("sign-in " + server.Url + " alice " + password + " \"" + dataFolder + "\"");
+        }
+
+        /// <summary>Runs this test program with these arguments in a process of its own; gives the last line it printed.</summary>
+        private static string Run(string args)
+        {
             string exe = new Uri(typeof(MainWindowSignInTests).Assembly.CodeBase).LocalPath;
             bool mono = Type.GetType("Mono.Runtime") != null;
-            string args = "sign-in " + server.Url + " alice " + password + " \"" + dataFolder + "\"";
             using (Process process = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
             {
                 string errors = "";
@@ -69,7 +74,11 @@ namespace DorveNex.Tests
         /// <summary>The program's window, made and signed in within the domain it is created in.</summary>
         public static class WindowSignIn
         {
-            public static string SignIn(string webApiUrl, string user, string password, string dataFolder)
+            private static readonly FieldInfo loginView = typeof(VippieMainForm).GetField("_loginView", BindingFlags.Instance | BindingFlags.NonPublic);
+            private static readonly PropertyInfo loginState = typeof(VippieMainForm).GetProperty("loginState", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            /// <summary>Makes the window and signs in through its login form; returns once it is signed in and shown, or failed.</summary>
+            internal static VippieMainForm Open(string webApiUrl, string user, string password, string dataFolder)
             {
                 // AppCenter keeps the user's data under the configuration folder it finds when the window makes it.
                 string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
@@ -87,7 +96,6 @@ namespace DorveNex.Tests
                 // listens on a port of the test's own.
                 WebApiDataBase.serwerAddr = webApiUrl;
                 // The user and password go in as the login form hands them over, once the form shows.
-                FieldInfo loginView = typeof(VippieMainForm).GetField("_loginView", BindingFlags.Instance | BindingFlags.NonPublic);
                 DateTime end = DateTime.Now.AddSeconds(60);
                 JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO login = null;
                 while (DateTime.Now < end && (login == null || !login.IsHandleCreated))
@@ -97,9 +105,16 @@ namespace DorveNex.Tests
                 }
                 login.Invoke(new Action(() => login.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL(user, password, false, false)));
 
-                LoginViewState state = (LoginViewState)typeof(VippieMainForm).GetProperty("loginState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form, null);
+                LoginViewState state = (LoginViewState)loginState.GetValue(form, null);
                 while (DateTime.Now < end && !(AppCenter.Instance.IsLoggedIn && form.Visible) && state.View != ELoginViews.elvLoginFailed)
                     Thread.Sleep(100);
+                return form;
+            }
+
+            public static string SignIn(string webApiUrl, string user, string password, string dataFolder)
+            {
+                VippieMainForm form = Open(webApiUrl, user, password, dataFolder);
+                LoginViewState state = (LoginViewState)loginState.GetValue(form, null);
                 bool visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
                 if (state.View == ELoginViews.elvLoginFailed)
                     return "elvLoginFailed, " + (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden");
@@ -108,7 +123,7 @@ namespace DorveNex.Tests
 
                 // Signing out hides the window and brings a new login form, which stays open.
                 form.DoLogout();
-                end = DateTime.Now.AddSeconds(30);
+                DateTime end = DateTime.Now.AddSeconds(30);
                 JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO next = null;
                 while (DateTime.Now < end && (next == null || !next.IsHandleCreated))
                 {

@@ -33,7 +33,7 @@ namespace DorveNex.Tests
             server.Dispose();
         }
 
-        private static T Send<T>(T request) where T : WebApiDataBaseString<T>
+        internal static T Send<T>(T request) where T : WebApiDataBaseString<T>
         {
             using (ManualResetEventSlim done = new ManualResetEventSlim())
             {

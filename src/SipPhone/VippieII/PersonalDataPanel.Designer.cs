@@ -229,7 +229,8 @@ namespace SipPhone.VippieII
             cancelButton = Button("cancelButton", Resources.ConfirmCancelText(), 80, 415, new EventHandler(btnCancel_Click));
             btnAccount = Button("btnAccount", Resources.PersonalDataAccount(), 10, 440, new EventHandler(btnAccount_Click));
             btnTopUp = Button("btnTopUp", Resources.PersonalDataTopUp(), 80, 440, new EventHandler(btnTopUp_Click));
-            btnTopUp.Click += delegate(object sender, EventArgs e) { if (BuyCreditClicked != null) BuyCreditClicked(this, e); };
+            // OK, My account and Top up end where the button beside them starts.
+            saveButton.Width = btnAccount.Width = btnTopUp.Width = 70;
             btnLinkAccount = Button("btnLinkAccount", Resources.PersonalDataLinkAccount(), 150, 440, new EventHandler(btnLinkAccount_Click));
             btnRemoveAccount = Button("btnRemoveAccount", Resources.PersonalDataRemoveAccount(), 10, 465, new EventHandler(btnRemoveAccount_Click));
 

@@ -364,6 +364,14 @@ namespace SipPhone.VippieII.MainWindow
             pnlPersonalData.OpenTopUpPage();
         }
 
+        /// <summary>A picture chosen on the profile page shows on the strip at the top; an empty path takes it away.</summary>
+        private void pnlPersonalData_AvatarChanged(object sender, LabelEditEventArgs e)
+        {
+            AppHelpers.AppHelper chosen = new AppHelpers.AppHelper();
+            chosen.SetAvatarPath(e.Label);
+            pnlTopMenuUser.setTempAvatar(chosen.GetThumb());
+        }
+
         private void pnlPersonalData_NameEdited(object sender, LabelEditEventArgs e)
         {
             pnlTopMenuUser_NameEditing(sender, e);

@@ -1,0 +1,58 @@
+using System;
+using System.Threading;
+using System.Windows.Forms;
+using SipPhone.App;
+using SipPhone.CommApp.WebApiClient;
+using SipPhone.VippieII.MainWindow;
+using Xunit;
+
+namespace DorveNex.Tests
+{
+    /// <summary>
+    /// The profile page of the signed-in window: a saved change is what the page shows when opened again, and removing
+    /// the account drops it at the service and on this machine.
+    /// </summary>
+    public partial class MainWindowSignInTests
+    {
+        [Fact]
+        public void ASavedProfileIsShownAgainAndRemovingTheAccountDropsTheUser()
+        {
+            Assert.Equal("city: Krakow; users: 0; sign-in: 401", Run("profile " + server.Url + " \"" + dataFolder + "\""));
+        }
+
+        /// <summary>Signs in as alice, saves a city on the profile page, opens the page again from another, then removes the account.</summary>
+        public static string SaveAndRemoveProfile(string webApiUrl, string dataFolder)
+        {
+            VippieMainForm form = WindowSignIn.Open(webApiUrl, "alice", "alice-pass", dataFolder);
+            Control page = null;
+            Func<string> reopen = () =>
+            {
+                MainWindowPanelTests.Click(MainWindowPanelTests.Find(MainWindowPanelTests.Find(form, "subContacts"), "itemMain"));
+                MainWindowPanelTests.Click(MainWindowPanelTests.Find(MainWindowPanelTests.Find(form, "subMore"), "itemSub1"));
+                page = MainWindowPanelTests.Find(form, "pnlPersonalData");
+                return MainWindowPanelTests.Find(page, "cityEdit").Text;
+            };
+            form.Invoke(new Action(() =>
+            {
+                reopen();
+                MainWindowPanelTests.Click(MainWindowPanelTests.Find(page, "btnEditProfile"));
+                MainWindowPanelTests.Find(page, "cityEdit").Text = "Krakow";
+                MainWindowPanelTests.Click(MainWindowPanelTests.Find(page, "saveButton"));
+            }));
+            string city = "";
+            DateTime end = DateTime.Now.AddSeconds(15);
+            while (DateTime.Now < end && city != "Krakow")
+            {
+                Thread.Sleep(200);
+                city = (string)form.Invoke(reopen);
+            }
+
+            form.Invoke(new Action(() => MainWindowPanelTests.Click(MainWindowPanelTests.Find(page, "btnRemoveAccount"))));
+            end = DateTime.Now.AddSeconds(15);
+            while (DateTime.Now < end && AppCenter.Instance.getDbUsersList().Count > 0)
+                Thread.Sleep(100);
+            WebAuthorize signIn = WebApiTests.Send(new WebAuthorize("device", "alice", "alice-pass"));
+            return "city: " + city + "; users: " + AppCenter.Instance.getDbUsersList().Count + "; sign-in: " + signIn.ResCode;
+        }
+    }
+}
