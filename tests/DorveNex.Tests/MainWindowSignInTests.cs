@@ -25,7 +25,7 @@ namespace DorveNex.Tests
     /// program starts.
     /// </summary>
     [Collection("User stores")]
-    public class MainWindowSignInTests : IDisposable
+    public partial class MainWindowSignInTests : IDisposable
     {
         private readonly WebApiServerProcess server = new WebApiServerProcess();
         private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "DorveNexWin" + Guid.NewGuid().ToString("N"));
