@@ -22,6 +22,7 @@ namespace DorveNex.Tests
                 // The window's own threads (splash, login form, web requests) would keep the process alive.
                 Environment.Exit(0);
             }
+            if (args.Length > 0 && args[0] == "chat") { Console.WriteLine(MainWindowChatTests.Job(args)); Environment.Exit(0); }
         }
 
         /// <summary>A new domain whose entry assembly is this test program.</summary>

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using SipPhone.Common.Chat;
 using SipPhone.Common.Contacts;
 using SipPhone.Common.Contacts.ContactList;
 using SipPhone.Common.Enumerations;
@@ -131,6 +132,21 @@ namespace DorveNex.Tests
             history.itemAddOrUpdate(new HistoryDataItem { Address = "700", CallType = CallTypeE.CtCallDialed });
             Assert.Equal(new[] { "600", "500", "100" }, shown());
             Assert.True(history.IsMissedCallPresent());
+        }
+
+        [Fact]
+        public void AConversationWithAnUnknownNumberReadAtSignInHasTheContactItsWindowIsOpenedFor()
+        {
+            SQLite3Chat.getInstance().setFile(Path.Combine(folder, "UserData.db"));
+            SQLite3Chat.getInstance().Initialize();
+            SQLite3Chat.getInstance().initializeTables();
+            SQLite3Chat.getInstance().updateChatItem(new ChatMessage { MessageText = "hi", Incoming = true, Address = "2002", AddressInt = true, ContactID = "unknown2002", Status = "New" });
+            var chat = new AppChatListSubControl.ChatListDisplay<AppChatListSubControl.ViewModes, MessageItemDisplayBase, AppChatListSubControl.ChatTopButtons, AppChatListSubControl.ChatItemsDisplay>(ListPanel(), rightedPanel, this);
+            chat.ContactFinder = Contacts();
+            chat.SetGlobalAccess(this);
+            form.Show();
+            chat.readFromDataBase();
+            Assert.Equal(new[] { "unknown2002 2002" }, Shown(chat.Li, m => m.Contact.Id + " " + m.Contact.Phones.Single().Number));
         }
     }
 }

@@ -39,9 +39,14 @@ namespace DorveNex.Tests
         /// <summary>Signs in as alice with this password in a process of its own, so the window and AppCenter start afresh.</summary>
         private string SignIn(string password)
         {
+            return Run("sign-in " + server.Url + " alice " + password + " \"" + dataFolder + "\"");
+        }
+
+        /// <summary>Runs this test program in a process of its own with these arguments (see AppConfigDomain.Main).</summary>
+        internal static string Run(string args)
+        {
             string exe = new Uri(typeof(MainWindowSignInTests).Assembly.CodeBase).LocalPath;
             bool mono = Type.GetType("Mono.Runtime") != null;
-            string args = "sign-in " + server.Url + " alice " + password + " \"" + dataFolder + "\"";
             using (Process process = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
             {
                 string errors = "";
@@ -69,7 +74,10 @@ namespace DorveNex.Tests
         /// <summary>The program's window, made and signed in within the domain it is created in.</summary>
         public static class WindowSignIn
         {
-            public static string SignIn(string webApiUrl, string user, string password, string dataFolder)
+            private static readonly FieldInfo loginView = typeof(VippieMainForm).GetField("_loginView", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            /// <summary>The program's window, made in this process, signed in or refused through its own login form.</summary>
+            internal static VippieMainForm Start(string webApiUrl, string user, string password, string dataFolder, out LoginViewState state)
             {
                 // AppCenter keeps the user's data under the configuration folder it finds when the window makes it.
                 string configHome = Environment.GetEnvironmentVariable("XDG_CONFIG_HOME");
@@ -87,7 +95,6 @@ namespace DorveNex.Tests
                 // listens on a port of the test's own.
                 WebApiDataBase.serwerAddr = webApiUrl;
                 // The user and password go in as the login form hands them over, once the form shows.
-                FieldInfo loginView = typeof(VippieMainForm).GetField("_loginView", BindingFlags.Instance | BindingFlags.NonPublic);
                 DateTime end = DateTime.Now.AddSeconds(60);
                 JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO login = null;
                 while (DateTime.Now < end && (login == null || !login.IsHandleCreated))
@@ -97,9 +104,16 @@ namespace DorveNex.Tests
                 }
                 login.Invoke(new Action(() => login.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL(user, password, false, false)));
 
-                LoginViewState state = (LoginViewState)typeof(VippieMainForm).GetProperty("loginState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form, null);
+                state = (LoginViewState)typeof(VippieMainForm).GetProperty("loginState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form, null);
                 while (DateTime.Now < end && !(AppCenter.Instance.IsLoggedIn && form.Visible) && state.View != ELoginViews.elvLoginFailed)
                     Thread.Sleep(100);
+                return form;
+            }
+
+            public static string SignIn(string webApiUrl, string user, string password, string dataFolder)
+            {
+                LoginViewState state;
+                VippieMainForm form = Start(webApiUrl, user, password, dataFolder, out state);
                 bool visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
                 if (state.View == ELoginViews.elvLoginFailed)
                     return "elvLoginFailed, " + (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden");
@@ -108,7 +122,7 @@ namespace DorveNex.Tests
 
                 // Signing out hides the window and brings a new login form, which stays open.
                 form.DoLogout();
-                end = DateTime.Now.AddSeconds(30);
+                DateTime end = DateTime.Now.AddSeconds(30);
                 JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO next = null;
                 while (DateTime.Now < end && (next == null || !next.IsHandleCreated))
                 {
@@ -127,26 +141,38 @@ namespace DorveNex.Tests
             /// </summary>
             private static string ChatToOwnNumber(VippieMainForm form)
             {
-                TextBox conversation = null;
+                return string.Join(" | ", Lines(form, SendToOwnNumber(form, "hi"), 2));
+            }
+
+            /// <summary>Opens the conversation with the own number from the keypad and sends the text from its pane.</summary>
+            internal static AppChatListSubControl.ViewModes SendToOwnNumber(VippieMainForm form, string text)
+            {
+                AppChatListSubControl.ViewModes pane = null;
                 form.Invoke(new Action(() =>
                 {
                     form.dialpadMain_Clicked(null, new DialpadEventArgs((int)enumDialpadButton.eDBchat, "100100"));
-                    Control pane = Controls(form).First(c => c is AppChatListSubControl.ViewModes && c.Visible);
-                    conversation = Controls(pane).OfType<TextBox>().First(t => t.ReadOnly);
-                    Controls(pane).OfType<TextBox>().First(t => !t.ReadOnly).Text = "hi";
+                    pane = Controls(form).OfType<AppChatListSubControl.ViewModes>().First(c => c.Visible);
+                    Controls(pane).OfType<TextBox>().First().Text = text;
                     Controls(pane).OfType<Button>().First().PerformClick();
                 }));
-                DateTime end = DateTime.Now.AddSeconds(20);
-                string[] lines = new string[0];
-                while (DateTime.Now < end && lines.Length < 2)
-                {
-                    Thread.Sleep(100);
-                    lines = (string[])form.Invoke(new Func<string[]>(() => conversation.Lines));
-                }
-                return string.Join(" | ", lines.Select(l => l.Substring(l.IndexOf("  ") + 2)).OrderBy(l => l));
+                return pane;
             }
 
-            private static IEnumerable<Control> Controls(Control parent)
+            /// <summary>The pane's lines without their times, sorted, once it shows at least this many.</summary>
+            internal static string[] Lines(VippieMainForm form, Control pane, int count)
+            {
+                ListBox conversation = Controls(pane).OfType<ListBox>().First();
+                DateTime end = DateTime.Now.AddSeconds(20);
+                string[] lines = new string[0];
+                while (DateTime.Now < end && lines.Length < count)
+                {
+                    Thread.Sleep(100);
+                    lines = (string[])form.Invoke(new Func<string[]>(() => conversation.Items.Cast<string>().ToArray()));
+                }
+                return lines.Select(l => l.Substring(l.IndexOf("  ") + 2)).OrderBy(l => l).ToArray();
+            }
+
+            internal static IEnumerable<Control> Controls(Control parent)
             {
                 return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Controls(c)));
             }

@@ -32,6 +32,8 @@ namespace DorveNex.Tests
             public void vgaShowGlobalConfirmation(string text, string caption, EventHandler ok, EventHandler cancel = null) { Confirmations.Add(text); }
             public void vgaHideGlobalConfirmation() { }
             public void sendMessage(Contact recipient, string messageText) { }
+            public void vgaForwardMessage(SipPhone.Common.Chat.ChatMessage message) { }
+            public void vgaShowChatForm(Contact contact) { }
         }
 
         [Fact]

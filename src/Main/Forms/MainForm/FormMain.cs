@@ -55,6 +55,7 @@ namespace SipPhone.VippieII.MainWindow
             selectContacts.Size = new Size(250, 300);
             selectContacts.MakeCallClick += new EventHandler(selectContacts_MakeCallClick);
             selectContacts.ContactSelected += new EventHandler(selectContacts_ContactSelected);
+            selectContacts.CancelClick += new EventHandler(btnSelectCancel_Click);
             if (selContactsDisplay != null)
             {
                 selContactsDisplay.EditsParent = null;

@@ -4,11 +4,13 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using AppShared;
+using SipPhone.App;
 using SipPhone.Common.Contacts;
 using SipPhone.Common.Interfaces;
 using SipPhone.Common.UI;
 using SipPhone.VippieII.Chat;
 using SipPhone.VippieII.Common;
+using SipPhone.VippieII.WebApi;
 
 namespace SipPhone.Common.Chat
 {
@@ -73,16 +75,29 @@ namespace SipPhone.Common.Chat
             }
 
             /// <summary>
-            /// Reads the stored messages as the base does and finds the contacts of their addresses.
+            /// Reads the stored messages as the base does and finds the contacts of their addresses, an unknown one
+            /// for an address of no contact, as for a message that comes in. A file still stored as uploading or
+            /// downloading that the window no longer transfers is first marked failed.
             /// </summary>
             public override void readFromDataBase()
             {
+                IVippieIIGlobalAccess window = AppGA as IVippieIIGlobalAccess;
+                if (window != null)
+                {
+                    foreach (ChatMessage message in SQLite3Chat.getInstance().getMessages())
+                    {
+                        if (message.Status == "Uploading")
+                            window.checkFileUploading(message.Id);
+                        else if (message.Status == "Downloading")
+                            window.checkFileDownloading(message.Id);
+                    }
+                }
                 base.readFromDataBase();
                 if (contactFinder != null)
                 {
                     foreach (ChatMessage message in ItemsWhere(m => m.Contact == null))
                     {
-                        message.Contact = ContactItemDisplayBase.FindByAddress(contactFinder, message.Address, message.AddressInt, false, "");
+                        message.Contact = ContactItemDisplayBase.FindByAddress(contactFinder, message.Address, message.AddressInt, true, "unknown" + message.Address);
                     }
                 }
                 RefreshFilter();
@@ -229,8 +244,8 @@ namespace SipPhone.Common.Chat
 
         /// <summary>
         /// A row of the chat list: the other side's name (bold while its last message is unread), the last
-        /// message, or that the other side types, and the time. A click opens the conversation; the row can be
-        /// dragged to the chat bin.
+        /// message, or that the other side types, and the time. A click opens the conversation, a double-click
+        /// opens it in a window of its own; the row can be dragged to the chat bin.
         /// </summary>
         public class ChatTopButtons : MessageItemDisplayBase
         {
@@ -251,8 +266,17 @@ namespace SipPhone.Common.Chat
                 foreach (Control part in Controls.Cast<Control>().Concat(new Control[] { this }).ToList())
                 {
                     part.Click += (s, e) => ((IItemDisplayEngine<ChatMessage>)engine).showItemEdit(item);
+                    part.DoubleClick += (s, e) => openWindow();
                     ContactItemDisplayBase.DragOnMove(part, () => new AppDragData(EnumAppDragData.eaddMessage, item.ContactID, NameOf(item), item.Address));
                 }
+            }
+
+            /// <summary>The conversation opens in a window of its own.</summary>
+            internal void openWindow()
+            {
+                IVippieIIGlobalAccess window = ((IItemDisplayEngine<ChatMessage>)engine).AppGA as IVippieIIGlobalAccess;
+                if (window != null && item != null && item.Contact != null)
+                    window.vgaShowChatForm(item.Contact);
             }
 
             public override void updateThisView()
@@ -261,38 +285,49 @@ namespace SipPhone.Common.Chat
                     return;
                 lblName.Text = ContactItemDisplayBase.WithStatus(NameOf(item), item.ContactID);
                 lblName.Font = item.Incoming && item.Status == "New" ? unreadFont : Font;
-                lblText.Text = IsTyping ? "typing..." : ChatConfirmation.Parse(item.MessageText).Text;
+                lblText.Text = IsTyping ? "typing..." : TextOf(item);
                 lblTime.Text = item.DateAdded.ToShortTimeString();
             }
         }
 
         /// <summary>
         /// The conversation pane: every stored message of the conversation, oldest first, whether the other
-        /// side types, and a box whose text the main window sends to the conversation's contact.
+        /// side types, and a box whose text the main window sends to the conversation's contact. Attach sends a
+        /// file, a click on a received file downloads and opens it, and Forward on a message sends it on to the
+        /// contacts picked.
         /// </summary>
         public class ViewModes : MessageItemDisplayBase
         {
             private readonly Label lblName = ContactItemDisplayBase.TitleLabel();
-            private readonly TextBox txtConversation = new TextBox();
+            private readonly ListBox lstConversation = new ListBox();
             private readonly Label lblTyping = new Label();
             private readonly TextBox txtMessage = new TextBox();
             private readonly Button btnSend = new Button();
+            private readonly Button btnAttach = new Button();
+            private List<ChatMessage> shown = new List<ChatMessage>();
 
             public ViewModes()
             {
                 lblTyping.Dock = DockStyle.Bottom;
-                txtConversation.Dock = DockStyle.Fill;
-                txtConversation.Multiline = true;
-                txtConversation.ReadOnly = true;
-                txtConversation.ScrollBars = ScrollBars.Vertical;
+                lstConversation.Dock = DockStyle.Fill;
+                lstConversation.IntegralHeight = false;
+                lstConversation.HorizontalScrollbar = true;
+                // The message under the pointer is the one a click opens and Forward sends on.
+                lstConversation.MouseDown += (s, e) => lstConversation.SelectedIndex = lstConversation.IndexFromPoint(e.Location);
+                lstConversation.MouseClick += (s, e) => { if (e.Button == MouseButtons.Left) openFile(SelectedMessage()); };
+                lstConversation.ContextMenuStrip = new ContextMenuStrip();
+                lstConversation.ContextMenuStrip.Items.Add("Forward", null, (s, e) => forward(SelectedMessage()));
                 Panel pnlSend = new Panel { Dock = DockStyle.Bottom, Height = 26 };
                 txtMessage.Dock = DockStyle.Fill;
                 txtMessage.KeyDown += (s, e) => { if (e.KeyCode == Keys.Enter) { e.SuppressKeyPress = true; send(); } };
                 btnSend.Text = "Send";
                 btnSend.Dock = DockStyle.Right;
                 btnSend.Click += (s, e) => send();
-                pnlSend.Controls.AddRange(new Control[] { txtMessage, btnSend });
-                Controls.AddRange(new Control[] { txtConversation, lblTyping, pnlSend, lblName });
+                btnAttach.Text = "Attach";
+                btnAttach.Dock = DockStyle.Right;
+                btnAttach.Click += btnAttach_Click;
+                pnlSend.Controls.AddRange(new Control[] { txtMessage, btnSend, btnAttach });
+                Controls.AddRange(new Control[] { lstConversation, lblTyping, pnlSend, lblName });
             }
 
             private void send()
@@ -304,6 +339,55 @@ namespace SipPhone.Common.Chat
                 txtMessage.Clear();
             }
 
+            private void btnAttach_Click(object sender, EventArgs e)
+            {
+                using (OpenFileDialog dialog = new OpenFileDialog())
+                {
+                    if (dialog.ShowDialog(this) == DialogResult.OK)
+                        sendFile(dialog.FileName);
+                }
+            }
+
+            /// <summary>
+            /// Sends the file to the conversation's address: the window uploads it and then sends the message that
+            /// names it, tagged with the message's id.
+            /// </summary>
+            internal void sendFile(string path)
+            {
+                IVippieIIWebApi webApi = ((IItemDisplayEngine<ChatMessage>)engine).AppGA as IVippieIIWebApi;
+                if (webApi == null || item == null)
+                    return;
+                ChatMessage file = new ChatMessage
+                {
+                    Incoming = false, Address = item.Address, AddressInt = item.AddressInt, Contact = item.Contact, ContactID = item.ContactID,
+                    DisplayName = item.DisplayName, LocalContact = AppCenter.Instance.getDisplayName(0), PathFull = path, Status = "Uploading",
+                    MessID = Guid.NewGuid().ToString("N").Substring(3, 6),
+                };
+                webApi.sendFileWebApi(AppCenter.Instance.getUsername(0), "", file, null, null);
+            }
+
+            /// <summary>A received file is downloaded into the user's folder and opened.</summary>
+            internal void openFile(ChatMessage message)
+            {
+                IVippieIIWebApi webApi = ((IItemDisplayEngine<ChatMessage>)engine).AppGA as IVippieIIWebApi;
+                if (webApi != null && message != null && message.Incoming && !string.IsNullOrEmpty(message.AttID))
+                    webApi.downloadFileWebApi("", message, true);
+            }
+
+            /// <summary>The message, as the pane shows it, is handed to the window's contact picker to be sent on.</summary>
+            internal void forward(ChatMessage message)
+            {
+                IVippieIIGlobalAccess window = ((IItemDisplayEngine<ChatMessage>)engine).AppGA as IVippieIIGlobalAccess;
+                if (window != null && message != null)
+                    window.vgaForwardMessage(new ChatMessage(message) { MessageText = ChatConfirmation.Parse(message.MessageText).Text });
+            }
+
+            internal ChatMessage SelectedMessage()
+            {
+                int index = lstConversation.SelectedIndex;
+                return index >= 0 && index < shown.Count ? shown[index] : null;
+            }
+
             public override void updateThisView()
             {
                 if (item == null)
@@ -311,11 +395,10 @@ namespace SipPhone.Common.Chat
                 string conversation = ConversationOf(item);
                 lblName.Text = ContactItemDisplayBase.WithStatus(NameOf(item), item.ContactID);
                 lblTyping.Text = IsTyping ? NameOf(item) + " is typing..." : "";
-                txtConversation.Lines = SQLite3Chat.getInstance().getMessages().Where(m => ConversationOf(m) == conversation)
-                    .Select(m => m.DateAdded.ToString("g") + "  " + (m.Incoming ? NameOf(item) : "Me") + ": " + ChatConfirmation.Parse(m.MessageText).Text + (m.Incoming ? "" : "  (" + m.Status + ")"))
-                    .ToArray();
-                txtConversation.SelectionStart = txtConversation.TextLength;
-                txtConversation.ScrollToCaret();
+                shown = SQLite3Chat.getInstance().getMessages().Where(m => ConversationOf(m) == conversation).ToList();
+                lstConversation.Items.Clear();
+                lstConversation.Items.AddRange(shown.Select(m => m.DateAdded.ToString("g") + "  " + (m.Incoming ? NameOf(item) : "Me") + ": " + TextOf(m) + (m.Incoming ? "" : "  (" + m.Status + ")")).ToArray());
+                lstConversation.TopIndex = Math.Max(0, shown.Count - 1);
             }
         }
     }

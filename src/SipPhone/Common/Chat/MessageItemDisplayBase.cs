@@ -1,5 +1,7 @@
+using System.IO;
 using SipPhone.Common.Contacts;
 using SipPhone.Common.UI;
+using SipPhone.VippieII.Chat;
 
 namespace SipPhone.Common.Chat
 {
@@ -35,6 +37,17 @@ namespace SipPhone.Common.Chat
         public static string NameOf(ChatMessage message)
         {
             return ContactItemDisplayBase.NameOf(message.Contact, message.DisplayName, message.Address);
+        }
+
+        /// <summary>
+        /// What a message shows: a file message the name of its file (the id the service gave it while it is not
+        /// downloaded), any other message its text after the marker.
+        /// </summary>
+        public static string TextOf(ChatMessage message)
+        {
+            if (!string.IsNullOrEmpty(message.PathFull))
+                return Path.GetFileName(message.PathFull);
+            return !string.IsNullOrEmpty(message.AttID) ? message.AttID : ChatConfirmation.Parse(message.MessageText).Text;
         }
     }
 }

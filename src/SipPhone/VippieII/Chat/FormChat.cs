@@ -253,7 +253,7 @@ namespace SipPhone.VippieII.Chat
                     string name = message.Incoming ? message.DisplayName : message.LocalContact;
                     string status = message.Incoming ? "" : "  " + message.Status;
                     appendLine(name + "  " + message.DateAdded.ToString("HH:mm") + status, message.Incoming ? CC.Default.CHAT_NAME_INC_COLOR : CC.Default.CHAT_NAME_OUT_COLOR, HorizontalAlignment.Left);
-                    appendLine(message.MessageText, CC.Default.CHAT_TEXT_COLOR, HorizontalAlignment.Left);
+                    appendLine(MessageItemDisplayBase.TextOf(message), CC.Default.CHAT_TEXT_COLOR, HorizontalAlignment.Left);
                 }
             }
             txtConversation.SelectionStart = txtConversation.TextLength;

@@ -1,5 +1,6 @@
 using System;
 
+using SipPhone.Common.Chat;
 using SipPhone.Common.Contacts;
 using SipPhone.VippieII.Contacts;
 
@@ -37,6 +38,12 @@ namespace SipPhone.VippieII.Common
 
         /// <summary>Sends the text to the contact as a chat message.</summary>
         void sendMessage(Contact recipient, string messageText);
+
+        /// <summary>Opens the contact picker, whose OK sends the message to each contact picked.</summary>
+        void vgaForwardMessage(ChatMessage message);
+
+        /// <summary>Opens the conversation with the contact in a window of its own, or brings its window forward.</summary>
+        void vgaShowChatForm(Contact contact);
 
         /// <summary>Shows the text over the window with an OK and, when cancel is given, a cancel button.</summary>
         void vgaShowGlobalConfirmation(string text, string caption, EventHandler ok, EventHandler cancel = null);

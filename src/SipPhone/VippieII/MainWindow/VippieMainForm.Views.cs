@@ -461,6 +461,31 @@ namespace SipPhone.VippieII.MainWindow
             selectContacts.Visible = true;
         }
 
+        /// <summary>The message is kept for the picker's OK, which sends it to each contact picked.</summary>
+        public void vgaForwardMessage(ChatMessage message)
+        {
+            currentSelectMessage = message;
+            vgaShowNewChatDialog(true);
+        }
+
+        /// <summary>
+        /// Opens the conversation with the contact in a window of its own, which the window then tells of messages,
+        /// typing and presence; a conversation already in a window brings that window forward.
+        /// </summary>
+        public void vgaShowChatForm(Contact contact)
+        {
+            FormChat form = chatForms.Find(f => f.getContact().Id == contact.Id);
+            if (form == null)
+            {
+                form = new FormChat(contact, SQLite3Chat.getInstance().getMessages());
+                form.CloseChatForm = CloseChatForm;
+                presenceEngine.ContactStatusChanged += form.onContactStatusChanged;
+                chatForms.Add(form);
+            }
+            form.Show();
+            form.Activate();
+        }
+
         public void vgaSetAddContactName(string name)
         {
             if (frmAddContact == null)

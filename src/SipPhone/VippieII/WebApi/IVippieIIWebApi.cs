@@ -1,6 +1,7 @@
 using System;
 using System.Windows.Forms;
 using SipPhone.CommApp.WebApiClient;
+using SipPhone.Common.Chat;
 using SipPhone.Common.Contacts;
 
 namespace SipPhone.VippieII.WebApi
@@ -14,5 +15,11 @@ namespace SipPhone.VippieII.WebApi
         bool addContactWebApi(CTcontactAdd contact);
 
         void updateContactWebApi(Contact contact);
+
+        /// <summary>Uploads the message's file, then sends the message that names it.</summary>
+        void sendFileWebApi(string username, string password, ChatMessage message, Action<WebApiDataUpload> outerDelegate, Control outerControl);
+
+        /// <summary>Downloads the message's file into the user's folder, and opens it when open is set.</summary>
+        void downloadFileWebApi(string password, ChatMessage message, bool open);
     }
 }

@@ -199,7 +199,7 @@ namespace SipPhone.Common.Contacts.ContactList
         }
 
         /// <summary>
-        /// The contact picker: the picker's list is placed in its top panel; under it, Call and OK buttons.
+        /// The contact picker: the picker's list is placed in its top panel; under it, Call, OK and Cancel buttons.
         /// </summary>
         public class SelectContactSubControl : XtraUserControl
         {
@@ -209,14 +209,18 @@ namespace SipPhone.Common.Contacts.ContactList
 
             public event EventHandler ContactSelected;
 
+            public event EventHandler CancelClick;
+
             public SelectContactSubControl()
             {
                 Button btnCall = new Button { Text = "Call", Dock = DockStyle.Left };
                 Button btnOK = new Button { Text = "OK", Dock = DockStyle.Right };
+                Button btnCancel = new Button { Text = "Cancel", Dock = DockStyle.Right };
                 btnCall.Click += (s, e) => { if (MakeCallClick != null) MakeCallClick(this, e); };
                 btnOK.Click += (s, e) => { if (ContactSelected != null) ContactSelected(this, e); };
+                btnCancel.Click += (s, e) => { if (CancelClick != null) CancelClick(this, e); };
                 Panel buttons = new Panel { Dock = DockStyle.Bottom, Height = 30 };
-                buttons.Controls.AddRange(new Control[] { btnOK, btnCall });
+                buttons.Controls.AddRange(new Control[] { btnOK, btnCancel, btnCall });
                 pnlTop.Dock = DockStyle.Fill;
                 Controls.AddRange(new Control[] { pnlTop, buttons });
             }
