@@ -21,6 +21,7 @@ namespace DorveNex.Tests
                 Console.WriteLine(args[0] == "sign-in" ? MainWindowSignInTests.WindowSignIn.SignIn(args[1], args[2], args[3], args[4])
                     : args[0] == "voicemail" ? VoicemailTests.WindowVoicemail.Run(args[1], args[2], args[3])
                     : args[0] == "profile" ? MainWindowSignInTests.SaveAndRemoveProfile(args[1], args[2])
+                    : args[0] == "chat" ? MainWindowChatTests.Job(args)
                     : ContactsWindowTests.Jobs.Run(args[1], args[2], args[3]));
                 // The window's own threads (splash, login form, web requests) would keep the process alive.
                 Environment.Exit(0);

@@ -149,23 +149,35 @@ namespace DorveNex.Tests
             /// </summary>
             private static string ChatToOwnNumber(VippieMainForm form)
             {
-                TextBox conversation = null;
+                return string.Join(" | ", Lines(form, SendToOwnNumber(form, "hi"), 2));
+            }
+
+            /// <summary>Opens the conversation with the own number from the keypad and sends the text from its pane.</summary>
+            internal static AppChatListSubControl.ViewModes SendToOwnNumber(VippieMainForm form, string text)
+            {
+                AppChatListSubControl.ViewModes pane = null;
                 form.Invoke(new Action(() =>
                 {
                     form.dialpadMain_Clicked(null, new DialpadEventArgs((int)enumDialpadButton.eDBchat, "100100"));
-                    Control pane = Controls(form).First(c => c is AppChatListSubControl.ViewModes && c.Visible);
-                    conversation = Controls(pane).OfType<TextBox>().First(t => t.ReadOnly);
-                    Controls(pane).OfType<TextBox>().First(t => !t.ReadOnly).Text = "hi";
+                    pane = Controls(form).OfType<AppChatListSubControl.ViewModes>().First(c => c.Visible);
+                    Controls(pane).OfType<TextBox>().First().Text = text;
                     Controls(pane).OfType<Button>().First().PerformClick();
                 }));
+                return pane;
+            }
+
+            /// <summary>The pane's lines without their times, sorted, once it shows at least this many.</summary>
+            internal static string[] Lines(VippieMainForm form, Control pane, int count)
+            {
+                ListBox conversation = Controls(pane).OfType<ListBox>().First();
                 DateTime end = DateTime.Now.AddSeconds(20);
                 string[] lines = new string[0];
-                while (DateTime.Now < end && lines.Length < 2)
+                while (DateTime.Now < end && lines.Length < count)
                 {
                     Thread.Sleep(100);
-                    lines = (string[])form.Invoke(new Func<string[]>(() => conversation.Lines));
+                    lines = (string[])form.Invoke(new Func<string[]>(() => conversation.Items.Cast<string>().ToArray()));
                 }
-                return string.Join(" | ", lines.Select(l => l.Substring(l.IndexOf("  ") + 2)).OrderBy(l => l));
+                return lines.Select(l => l.Substring(l.IndexOf("  ") + 2)).OrderBy(l => l).ToArray();
             }
 
             public static IEnumerable<Control> Controls(Control parent)
