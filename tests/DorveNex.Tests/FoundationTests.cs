@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Reflection;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DorveNex_Application.Controls;
@@ -53,28 +54,24 @@ namespace DorveNex.Tests
             using (var panel = new PanelProgress())
             {
                 var label = (LabelControl)panel.Controls[0];
-                var frames = (List<Bitmap>)typeof(PanelProgress).GetField("frames", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(panel);
-                Image before = label.Appearance.Image;
+                var frames = (List<Bitmap>)Field(panel, "frames");
+                var timer = (Timer)Field(panel, "animationTimer");
                 panel.StartAnimation();
-                // Each tick shows the next frame; a busy machine may run two ticks before the label is looked at again.
-                Image first = WaitForImageChange(label, before);
-                int firstIndex = frames.IndexOf((Bitmap)first);
-                Assert.True(firstIndex >= 1, "the first tick shows a later frame");
-                int nextIndex = frames.IndexOf((Bitmap)WaitForImageChange(label, first));
-                Assert.True(nextIndex > firstIndex, "the next tick moves on through the frames");
+                Assert.True(timer.Enabled);
                 panel.StopAnimation();
+                Assert.False(timer.Enabled);
+                // Each tick shows the next frame, the first one frame 1; the ticks are raised here, as the timer does.
+                MethodInfo tick = typeof(Timer).GetMethod("OnTick", BindingFlags.Instance | BindingFlags.NonPublic);
+                tick.Invoke(timer, new object[] { EventArgs.Empty });
+                Assert.Same(frames[1], label.Appearance.Image);
+                tick.Invoke(timer, new object[] { EventArgs.Empty });
+                Assert.Same(frames[2], label.Appearance.Image);
             }
         }
 
-        private static Image WaitForImageChange(LabelControl label, Image current)
+        private static object Field(object owner, string name)
         {
-            DateTime end = DateTime.Now.AddSeconds(5);
-            while (ReferenceEquals(label.Appearance.Image, current) && DateTime.Now < end)
-            {
-                Application.DoEvents();
-                System.Threading.Thread.Sleep(10);
-            }
-            return label.Appearance.Image;
+            return owner.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(owner);
         }
     }
 }

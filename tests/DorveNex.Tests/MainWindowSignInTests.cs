@@ -49,13 +49,18 @@ namespace DorveNex.Tests
             bool mono = Type.GetType("Mono.Runtime") != null;
             using (Process process = Process.Start(new ProcessStartInfo(mono ? "mono" : exe, (mono ? "\"" + exe + "\" " : "") + args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true }))
             {
-                string errors = "";
+                string errors = "", output = "";
                 process.ErrorDataReceived += (sender, e) => errors += e.Data + "\n";
+                process.OutputDataReceived += (sender, e) => { if (!string.IsNullOrWhiteSpace(e.Data)) output = e.Data.Trim(); };
                 process.BeginErrorReadLine();
-                string output = process.StandardOutput.ReadToEnd().Trim();
-                Assert.True(process.WaitForExit(120000), "the window did not finish");
+                process.BeginOutputReadLine();
+                bool finished = process.WaitForExit(120000);
+                if (!finished)
+                    process.Kill();
+                Assert.True(finished, "the window did not finish");
+                process.WaitForExit();
                 // The result is the last line the program printed; without one, what it wrote as errors tells why.
-                return output.Length > 0 ? output.Substring(output.LastIndexOf('\n') + 1).Trim() : errors;
+                return output.Length > 0 ? output : errors;
             }
         }
 

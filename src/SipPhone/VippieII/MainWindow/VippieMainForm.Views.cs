@@ -139,7 +139,7 @@ namespace SipPhone.VippieII.MainWindow
             ShowSkinnedMessageBox(text, caption, buttons, icon);
         }
 
-        /// <summary>The signed-in window is shown (the login form closes on its own); signed out, it hides.</summary>
+        /// <summary>The signed-in window is shown once the login form has closed; signed out, it hides.</summary>
         private void SetLoggedInView(bool loggedIn)
         {
             if (InvokeRequired)
@@ -150,6 +150,15 @@ namespace SipPhone.VippieII.MainWindow
             appState.IsLoggedIn = loggedIn;
             if (loggedIn)
             {
+                // The login form, on its own thread, sees the sign-in and closes before the window shows, so the
+                // two threads never set the focus at once.
+                var login = _loginView;
+                if (login != null && login.IsHandleCreated && !login.IsDisposed)
+                {
+                    login.getDataFromMainForm();
+                    for (int i = 0; i < 40 && !login.IsDisposed; i++)
+                        Thread.Sleep(50);
+                }
                 showMainForm(true);
                 Activate();
             }
