@@ -21,17 +21,8 @@ namespace DorveNex.Tests
     /// Carol White has the number 48600100200.
     /// </summary>
     [Collection("User stores")]
-    public class ContactsWindowTests : IDisposable
+    public class ContactsWindowTests : WindowProcessTest
     {
-        private readonly WebApiServerProcess server = new WebApiServerProcess();
-        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "DorveNexWin" + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
-        {
-            server.Dispose();
-            try { Directory.Delete(dataFolder, true); } catch (IOException) { }
-        }
-
         private string Run(string job)
         {
             return MainWindowSignInTests.RunOwnProcess("contacts " + job + " " + server.Url + " \"" + dataFolder + "\"");

@@ -19,17 +19,8 @@ namespace DorveNex.Tests
     /// the own number, a message forwarded to several contacts, a conversation in a window of its own.
     /// </summary>
     [Collection("User stores")]
-    public class MainWindowChatTests : IDisposable
+    public class MainWindowChatTests : WindowProcessTest
     {
-        private readonly WebApiServerProcess server = new WebApiServerProcess();
-        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "DorveNexChat" + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
-        {
-            server.Dispose();
-            try { Directory.Delete(dataFolder, true); } catch (IOException) { }
-        }
-
         private string Run(string job)
         {
             return MainWindowSignInTests.RunOwnProcess("chat " + job + " " + server.Url + " alice alice-pass \"" + dataFolder + "\"");

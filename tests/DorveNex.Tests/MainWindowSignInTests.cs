@@ -25,17 +25,8 @@ namespace DorveNex.Tests
     /// program starts.
     /// </summary>
     [Collection("User stores")]
-    public partial class MainWindowSignInTests : IDisposable
+    public partial class MainWindowSignInTests : WindowProcessTest
     {
-        private readonly WebApiServerProcess server = new WebApiServerProcess();
-        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "DorveNexWin" + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
-        {
-            server.Dispose();
-            try { Directory.Delete(dataFolder, true); } catch (IOException) { }
-        }
-
         /// <summary>Signs in as alice with this password in a process of its own, so the window and AppCenter start afresh.</summary>
         private string SignIn(string password)
         {

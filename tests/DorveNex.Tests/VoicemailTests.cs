@@ -22,17 +22,8 @@ namespace DorveNex.Tests
     /// in a process of its own.
     /// </summary>
     [Collection("User stores")]
-    public class VoicemailTests : IDisposable
+    public class VoicemailTests : WindowProcessTest
     {
-        private readonly WebApiServerProcess server = new WebApiServerProcess();
-        private readonly string dataFolder = Path.Combine(Path.GetTempPath(), "DorveNexVm" + Guid.NewGuid().ToString("N"));
-
-        public void Dispose()
-        {
-            server.Dispose();
-            try { Directory.Delete(dataFolder, true); } catch (IOException) { }
-        }
-
         private string Run(string job)
         {
             return MainWindowSignInTests.RunOwnProcess("voicemail " + job + " " + server.Url + " \"" + dataFolder + "\"");

@@ -56,4 +56,20 @@ namespace DorveNex.Tests
             Directory.Delete(Folder, true);
         }
     }
+
+    /// <summary>
+    /// A test whose window runs in a process of its own (see MainWindowSignInTests.RunOwnProcess), against a web API
+    /// stand-in of its own, with the user's data in a folder of its own.
+    /// </summary>
+    public abstract class WindowProcessTest : IDisposable
+    {
+        protected readonly WebApiServerProcess server = new WebApiServerProcess();
+        protected readonly string dataFolder = Path.Combine(Path.GetTempPath(), "DorveNexWin" + Guid.NewGuid().ToString("N"));
+
+        public void Dispose()
+        {
+            server.Dispose();
+            try { Directory.Delete(dataFolder, true); } catch (IOException) { }
+        }
+    }
 }
