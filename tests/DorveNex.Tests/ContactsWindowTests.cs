@@ -31,7 +31,7 @@ namespace DorveNex.Tests
         [Fact]
         public void TheContactPanesMessageOpensATaggedConversationUnderTheContactsName()
         {
-            Assert.Equal("Bob Green, tagged", Run("message"));
+            Assert.Equal("Bob Green  (offline), tagged", Run("message"));
         }
 
         [Fact]
@@ -72,7 +72,10 @@ namespace DorveNex.Tests
                         var chat = (AppChatListSubControl.ChatListDisplay<AppChatListSubControl.ViewModes, MessageItemDisplayBase, AppChatListSubControl.ChatTopButtons, AppChatListSubControl.ChatItemsDisplay>)Field(form, "chatDisplay");
                         ChatMessage sent = null;
                         WaitFor(form, () => (sent = chat.Items.Values.FirstOrDefault(m => !m.Incoming)) != null);
-                        string shown = (string)form.Invoke(new Func<string>(() => Visible<AppChatListSubControl.ViewModes>(form).item.DisplayName));
+                        // The pane's title: the contact's name and the presence kept for the contact's login.
+                        Label title = (Label)form.Invoke(new Func<Label>(() => Controls.Controls(Visible<AppChatListSubControl.ViewModes>(form)).OfType<Label>().First(l => l.Text.StartsWith(bob.DisplayName))));
+                        WaitFor(form, () => title.Text.Contains("("));
+                        string shown = (string)form.Invoke(new Func<string>(() => title.Text));
                         return shown + (sent.ContactID == bob.Id && !string.IsNullOrEmpty(sent.MessID) ? ", tagged" : ", not tagged: " + sent.MessageText);
                     case "number":
                         form.Invoke(new Action(() =>

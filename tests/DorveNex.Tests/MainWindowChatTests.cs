@@ -29,7 +29,7 @@ namespace DorveNex.Tests
         [Fact]
         public void AFileSentToTheOwnNumberArrivesAsAFileMessageThatDownloadsTheSameBytes()
         {
-            Assert.Equal("sent notes.txt, received a .txt file, downloaded the same bytes", Run("file"));
+            Assert.Equal("sent notes.txt to 100100, received a .txt file, downloaded the same bytes", Run("file"));
         }
 
         [Fact]
@@ -60,7 +60,7 @@ namespace DorveNex.Tests
                 ChatMessage sent = WaitFor(form, () => SQLite3Chat.getInstance().getMessages().FirstOrDefault(m => !m.Incoming && m.AttID != ""));
                 form.Invoke(new Action(() => pane.openFile(received)));
                 WaitFor(form, () => received.Status == "Read" ? received : null);
-                return "sent " + MessageItemDisplayBase.TextOf(sent) + ", received a " + Path.GetExtension(received.AttID) + " file, downloaded " +
+                return "sent " + MessageItemDisplayBase.TextOf(sent) + " to " + sent.Address + ", received a " + Path.GetExtension(received.AttID) + " file, downloaded " +
                     (File.ReadAllBytes(received.PathFull).SequenceEqual(File.ReadAllBytes(path)) ? "the same bytes" : "other bytes");
             }
             if (args[1] == "forward")

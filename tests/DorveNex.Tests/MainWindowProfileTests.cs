@@ -1,8 +1,12 @@
 using System;
+using System.Drawing;
+using System.IO;
+using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using SipPhone.App;
 using SipPhone.CommApp.WebApiClient;
+using SipPhone.VippieII;
 using SipPhone.VippieII.MainWindow;
 using Xunit;
 
@@ -17,18 +21,23 @@ namespace DorveNex.Tests
         [Fact]
         public void ASavedProfileIsShownAgainAndRemovingTheAccountDropsTheUser()
         {
-            Assert.Equal("city: Krakow; users: 0; sign-in: 401", RunOwnProcess("profile " + server.Url + " \"" + dataFolder + "\""));
+            Assert.Equal("city: Krakow; avatar on the strip; users: 0; sign-in: 401", RunOwnProcess("profile " + server.Url + " \"" + dataFolder + "\""));
         }
 
-        /// <summary>Signs in as alice, saves a city on the profile page, opens the page again from another, then removes the account.</summary>
+        /// <summary>
+        /// Signs in as alice, saves a city and a picture on the profile page, opens the page again from another (the
+        /// strip keeps the saved picture), then removes the account.
+        /// </summary>
         public static string SaveAndRemoveProfile(string webApiUrl, string dataFolder)
         {
             VippieMainForm form = WindowSignIn.Open(webApiUrl, dataFolder);
             WindowSignIn.LogIn(form, "alice", "alice-pass", null);
             Control page = null;
+            bool avatarShown = false;
             Func<string> reopen = () =>
             {
                 MainWindowPanelTests.Click(MainWindowPanelTests.Find(MainWindowPanelTests.Find(form, "subContacts"), "itemMain"));
+                avatarShown = ((PictureBox)MainWindowPanelTests.Find(MainWindowPanelTests.Find(form, "pnlTopMenuUser"), "picAvatar")).Image != null;
                 MainWindowPanelTests.Click(MainWindowPanelTests.Find(MainWindowPanelTests.Find(form, "subMore"), "itemSub1"));
                 page = MainWindowPanelTests.Find(form, "pnlPersonalData");
                 return MainWindowPanelTests.Find(page, "cityEdit").Text;
@@ -38,6 +47,10 @@ namespace DorveNex.Tests
                 reopen();
                 MainWindowPanelTests.Click(MainWindowPanelTests.Find(page, "btnEditProfile"));
                 MainWindowPanelTests.Find(page, "cityEdit").Text = "Krakow";
+                string picture = Path.Combine(dataFolder, "face.png");
+                new Bitmap(8, 8).Save(picture);
+                ((OpenFileDialog)typeof(PersonalDataPanel).GetField("openFileAvatar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page)).FileName = picture;
+                typeof(PersonalDataPanel).GetMethod("openFileAvatar_FileOk", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { null, null });
                 MainWindowPanelTests.Click(MainWindowPanelTests.Find(page, "saveButton"));
             }));
             string city = "";
@@ -53,7 +66,7 @@ namespace DorveNex.Tests
             while (DateTime.Now < end && AppCenter.Instance.getDbUsersList().Count > 0)
                 Thread.Sleep(100);
             WebAuthorize signIn = WebApiTests.Send(new WebAuthorize("device", "alice", "alice-pass"));
-            return "city: " + city + "; users: " + AppCenter.Instance.getDbUsersList().Count + "; sign-in: " + signIn.ResCode;
+            return "city: " + city + (avatarShown ? "; avatar on the strip" : "; no avatar on the strip") + "; users: " + AppCenter.Instance.getDbUsersList().Count + "; sign-in: " + signIn.ResCode;
         }
     }
 }

@@ -38,7 +38,7 @@ namespace DorveNex.Tests
         [Fact]
         public void AMessageDroppedOnTheBinLeavesTheListAndTheBox()
         {
-            Assert.Equal("after the drop: none; signed in again: the second message, VoicemailUnheard", Run("delete"));
+            Assert.Equal("after the drop: none, its pane closed, the window as wide as before; signed in again: the second message, VoicemailUnheard", Run("delete"));
         }
 
         public static class WindowVoicemail
@@ -47,15 +47,20 @@ namespace DorveNex.Tests
             {
                 VippieMainForm form = Window.Open(webApiUrl, dataFolder);
                 Window.LogIn(form, "alice", "alice-pass", null);
+                Func<int> width = () => (int)form.Invoke(new Func<int>(() => form.Width));
+                int widthBefore = width();
                 ShowRecordings(form);
                 HistoryDataItem first = LeaveMessage(form);
                 if (job == "leave")
                     return string.Join(" | ", Rows(form).Select(r => string.Join(": ", Window.Controls(r).Select(c => c.Text).Reverse())));
 
-                // The row is dragged to the Recordings page's bin with the data it gives a drag.
+                // The row's pane is open when the row is dragged to the Recordings page's bin with the data it gives a drag.
+                form.Invoke(new Action(() => MainWindowPanelTests.Click(Rows(form)[0])));
                 form.Invoke(new Action(() => typeof(VippieMainForm).GetMethod("lblMenuRecordingsBin_DragDrop", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { null,
                     new DragEventArgs(new DataObject(new AppDragData(EnumAppDragData.eaddCall, first.ContactID, first.DisplayName, first.Address)), 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy) })));
-                string result = "after the drop: " + (Rows(form).Length == 0 ? "none" : "still listed");
+                Control pane = (Control)typeof(VippieMainForm).GetField("pnlRight", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+                string result = "after the drop: " + (Rows(form).Length == 0 ? "none" : "still listed") + ((bool)form.Invoke(new Func<bool>(() => pane.Visible)) ? ", its pane open" : ", its pane closed") +
+                    (width() == widthBefore ? ", the window as wide as before" : ", the window's width changed by " + (width() - widthBefore));
 
                 HistoryDataItem second = LeaveMessage(form);
                 object login = typeof(VippieMainForm).GetField("_loginView", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using AppShared;
+using DorveNex.Helpers;
 using SipPhone.App;
 using SipPhone.Common.Contacts;
 using SipPhone.Common.Interfaces;
@@ -194,7 +195,7 @@ namespace SipPhone.Common.Chat
                 ContactItemDisplayBase.KeepStatus(args.ContactStatus);
                 ContactItemDisplayBase.OnControlThread(itemListView, () =>
                 {
-                    foreach (MessageItemDisplayBase pane in Panes(m => m.ContactID == args.ContactID))
+                    foreach (MessageItemDisplayBase pane in Panes(m => ContactItemDisplayBase.LoginOf(m.Contact) == args.ContactID))
                     {
                         pane.updateThisView();
                     }
@@ -283,7 +284,7 @@ namespace SipPhone.Common.Chat
             {
                 if (item == null)
                     return;
-                lblName.Text = ContactItemDisplayBase.WithStatus(NameOf(item), item.ContactID);
+                lblName.Text = ContactItemDisplayBase.WithStatus(NameOf(item), ContactItemDisplayBase.LoginOf(item.Contact));
                 lblName.Font = item.Incoming && item.Status == "New" ? unreadFont : Font;
                 lblText.Text = IsTyping ? "typing..." : TextOf(item);
                 lblTime.Text = item.DateAdded.ToShortTimeString();
@@ -349,17 +350,18 @@ namespace SipPhone.Common.Chat
             }
 
             /// <summary>
-            /// Sends the file to the conversation's address: the window uploads it and then sends the message that
-            /// names it, tagged with the message's id.
+            /// Sends the file to the address the conversation's contact is reached at, as a typed message goes: the
+            /// window uploads it and then sends the message that names it, tagged with the message's id.
             /// </summary>
             internal void sendFile(string path)
             {
                 IVippieIIWebApi webApi = ((IItemDisplayEngine<ChatMessage>)engine).AppGA as IVippieIIWebApi;
-                if (webApi == null || item == null)
+                if (webApi == null || item == null || item.Contact == null)
                     return;
+                AddressSeperator aseps = new AddressSeperator(item.Contact, AddressSeperator.SeperatorMode.schatmode);
                 ChatMessage file = new ChatMessage
                 {
-                    Incoming = false, Address = item.Address, AddressInt = item.AddressInt, Contact = item.Contact, ContactID = item.ContactID,
+                    Incoming = false, Address = aseps.getAddress(), AddressInt = aseps.getAddressInt(), Contact = item.Contact, ContactID = item.ContactID,
                     DisplayName = item.DisplayName, LocalContact = AppCenter.Instance.getDisplayName(0), PathFull = path, Status = "Uploading",
                     MessID = Guid.NewGuid().ToString("N").Substring(3, 6),
                 };
@@ -393,7 +395,7 @@ namespace SipPhone.Common.Chat
                 if (item == null)
                     return;
                 string conversation = ConversationOf(item);
-                lblName.Text = ContactItemDisplayBase.WithStatus(NameOf(item), item.ContactID);
+                lblName.Text = ContactItemDisplayBase.WithStatus(NameOf(item), ContactItemDisplayBase.LoginOf(item.Contact));
                 lblTyping.Text = IsTyping ? NameOf(item) + " is typing..." : "";
                 shown = SQLite3Chat.getInstance().getMessages().Where(m => ConversationOf(m) == conversation).ToList();
                 lstConversation.Items.Clear();

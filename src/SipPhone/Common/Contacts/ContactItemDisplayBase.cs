@@ -70,11 +70,11 @@ namespace SipPhone.Common.Contacts
 
         /// <summary>
         /// The login of the contact's first profile, by which presence notices and avatars name the contact; null
-        /// when it has no profile.
+        /// when there is no contact or it has no profile.
         /// </summary>
         public static string LoginOf(Contact contact)
         {
-            ContactItemProfile profile = contact.Profiles.FirstOrDefault();
+            ContactItemProfile profile = contact != null ? contact.Profiles.FirstOrDefault() : null;
             return profile != null ? profile.Login : null;
         }
 

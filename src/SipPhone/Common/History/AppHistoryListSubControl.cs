@@ -114,7 +114,7 @@ namespace SipPhone.Common.History
                 ContactItemDisplayBase.KeepStatus(args.ContactStatus);
                 ContactItemDisplayBase.OnControlThread(itemListView, () =>
                 {
-                    foreach (HistoryDataItem item in ListedWhere(i => i.ContactID == args.ContactID))
+                    foreach (HistoryDataItem item in ListedWhere(i => ContactItemDisplayBase.LoginOf(i.Contact) == args.ContactID))
                     {
                         itemService.updateView(item.Id);
                     }
@@ -224,7 +224,7 @@ namespace SipPhone.Common.History
             {
                 if (item == null)
                     return;
-                lblName.Text = ContactItemDisplayBase.WithStatus(NameOf(item), item.ContactID);
+                lblName.Text = ContactItemDisplayBase.WithStatus(NameOf(item), ContactItemDisplayBase.LoginOf(item.Contact));
                 lblName.ForeColor = item.CallType == CallTypeE.CtCallMissed ? Color.Red : ForeColor;
                 lblInfo.Text = InfoText(item);
             }

@@ -45,7 +45,7 @@ namespace SipPhone.VippieII.MainWindow
             appCe.setContactListener(this);
         }
 
-        /// <summary>Lays the window out as it first shows: only the left panel, the caption to fit.</summary>
+        /// <summary>Lays the window out as it first shows: only the left panel, the caption to fit, the frame's width kept.</summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void MainViewAndSizeInitialization()
         {
@@ -54,6 +54,7 @@ namespace SipPhone.VippieII.MainWindow
             // The window, and the login form over it, open in the middle of the screen.
             Rectangle screen = Screen.PrimaryScreen.WorkingArea;
             layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO = new Point(screen.Left + screen.Width / 2, screen.Top + screen.Height / 2);
+            layoutSizes.BorderWidth = Width - ClientSize.Width;
             ShowHideRightPanel(false, false);
             updateCaptionLayout();
         }
@@ -373,7 +374,7 @@ namespace SipPhone.VippieII.MainWindow
             pnlPersonalData.OpenTopUpPage();
         }
 
-        /// <summary>A picture chosen on the profile page shows on the strip at the top; an empty path takes it away.</summary>
+        /// <summary>A picture chosen on the profile page shows on the strip at the top; an empty path shows the saved one.</summary>
         private void pnlPersonalData_AvatarChanged(object sender, LabelEditEventArgs e)
         {
             AppHelpers.AppHelper chosen = new AppHelpers.AppHelper();
@@ -535,18 +536,43 @@ namespace SipPhone.VippieII.MainWindow
                 deleteContactWebApi(contact);
         }
 
+        /// <summary>
+        /// The contact's conversation was dropped on the chat bin: a pane showing it closes, then it is deleted.
+        /// The recents and recordings bins below do the same with their lists.
+        /// </summary>
         private void vgaDeleteChatWithContact(string contactId)
         {
+            if ((activeViewPage == EnumAppViewPage.eavpChatEdit || activeViewPage == EnumAppViewPage.eavpChatView) &&
+                chatDisplay.SelectedItem != null && chatDisplay.SelectedItem.ContactID == contactId)
+            {
+                ShowHideRightPanel(false, false);
+                chatDisplay.selectItem(null);
+                chatDisplay.showEdit(false, null);
+            }
             chatDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(contactId);
         }
 
         private void vgaDeleteHistoryWithContact(string contactId)
         {
+            if ((activeViewPage == EnumAppViewPage.eavpHistoryEdit || activeViewPage == EnumAppViewPage.eavpHistoryView) &&
+                historyDisplay.SelectedItem != null && historyDisplay.SelectedItem.ContactID == contactId)
+            {
+                ShowHideRightPanel(false, false);
+                historyDisplay.selectItem(null);
+                historyDisplay.showEdit(false, null);
+            }
             historyDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(contactId);
         }
 
         private void vgaDeleteVoicemailsWithContact(string contactId)
         {
+            if ((activeViewPage == EnumAppViewPage.eavpVoicemailEdit || activeViewPage == EnumAppViewPage.eavpVoicemailView) &&
+                voicemailDisplay.SelectedItem != null && voicemailDisplay.SelectedItem.ContactID == contactId)
+            {
+                ShowHideRightPanel(false, false);
+                voicemailDisplay.selectItem(null);
+                voicemailDisplay.showEdit(false, null);
+            }
             voicemailDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(contactId);
         }
 

@@ -112,10 +112,10 @@ namespace Vippie.MainWindow.Panels
             }
         }
 
-        /// <summary>Shows a picture chosen but not saved yet as the avatar; null takes it away.</summary>
+        /// <summary>Shows a picture chosen but not saved yet as the avatar; null shows the user's saved avatar again.</summary>
         public void setTempAvatar(Image image)
         {
-            picAvatar.Image = image;
+            picAvatar.Image = image ?? (AppCenter.Instance != null ? AppCenter.Instance.getUserThumb() : null);
         }
 
         /// <summary>Opens or closes the name for editing and marks the panel while it is open.</summary>
