@@ -128,6 +128,51 @@ namespace DorveNex.Tests
         }
 
         [Fact]
+        public void ADialedCallWithNoIdYetIsEndedByItsCallInfo()
+        {
+            EnsureLoggedIn();
+            app.MakeCall("2004", false);
+            string callId = view.WaitFor(() => view.Changes.FirstOrDefault(c => c.Contains(" 2004 "))).Split(' ')[0];
+
+            app.EndCall(null, app.GetCallInfo(callId));
+            view.WaitFor(() => !app.CallExists(callId));
+        }
+
+        [Fact]
+        public void AConferenceMemberLeavesAndTheLastOneIsTakenOutWithIt()
+        {
+            EnsureLoggedIn();
+            app.MakeCall("2005", false);
+            app.MakeCall("2006", false);
+            string first = view.WaitFor(() => view.Changes.FirstOrDefault(c => c.EndsWith("2005 CONFIRMED"))).Split(' ')[0];
+            string second = view.WaitFor(() => view.Changes.FirstOrDefault(c => c.EndsWith("2006 CONFIRMED"))).Split(' ')[0];
+            app.ConfAddCall(first, true);
+            app.ConfAddCall(second, true);
+            Assert.True(app.GetCallInfo(first).currState.IsInConference && app.GetCallInfo(second).currState.IsInConference);
+
+            // A call that has gone takes none of the members out of the conference.
+            app.ConfRemCall("gone");
+            app.ConfRemCall(first);
+            Assert.False(app.GetCallInfo(first).currState.IsInConference);
+            Assert.False(app.GetCallInfo(second).currState.IsInConference);
+            app.EndAllCalls();
+            view.WaitFor(() => app.CiTable.Count == 0);
+        }
+
+        [Fact]
+        public void AMessageWithinACallComesFromTheOtherParty()
+        {
+            EnsureLoggedIn();
+            app.MakeCall("2007", false);
+            string callId = view.WaitFor(() => view.Changes.FirstOrDefault(c => c.EndsWith("2007 CONFIRMED"))).Split(' ')[0];
+
+            app.NewChatMessageDelegate2("m3", app.GetCallInfo(callId).id, "in the call", "1001");
+            view.WaitFor(() => view.Senders.FirstOrDefault(m => m == "2007 in the call"));
+            app.EndAllCalls();
+            view.WaitFor(() => app.CiTable.Count == 0);
+        }
+
+        [Fact]
         public void ACallToTheOwnNumberArrivesAsIncomingAndAnsweringConnectsIt()
         {
             EnsureLoggedIn();
@@ -199,6 +244,7 @@ namespace DorveNex.Tests
             public readonly List<string> Changes = new List<string>();
             public readonly List<string> Ended = new List<string>();
             public readonly List<string> Messages = new List<string>();
+            public readonly List<string> Senders = new List<string>();
             public readonly List<IAppAccInfo> Statuses = new List<IAppAccInfo>();
 
             public TestView(AppCenter app)
@@ -254,7 +300,7 @@ namespace DorveNex.Tests
             public void CallStateEndCall(AppCallInfo newACI) { Add(Ended, newACI.call_id); }
             public void CallStateFinalizeLogCall(AppCallInfo newACI) { }
             public void CallsViewUpdate() { }
-            public void NewChatMessage(ChatMessage m) { Add(Messages, m.Id + (m.Incoming ? " in " : " out ") + m.Status + " " + m.MessageText); }
+            public void NewChatMessage(ChatMessage m) { Add(Messages, m.Id + (m.Incoming ? " in " : " out ") + m.Status + " " + m.MessageText); Add(Senders, m.Address + " " + m.MessageText); }
             public void ConfigChanged() { }
             public void AppStatusChanged(IAppAccInfo ai) { Add(Statuses, ai); }
             public void UpdateHistory(HistoryDataItem item) { app.historyEngine.itemAddOrUpdate(item); }

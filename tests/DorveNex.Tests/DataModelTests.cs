@@ -47,6 +47,24 @@ namespace DorveNex.Tests
             }
         }
 
+        [Fact]
+        public void TheCallersDisplayNameIsReadWhereverItsQuotesStand()
+        {
+            AppCallInfo aci = new AppCallInfo();
+            AppCallInfo.copyAppCallInfo(new PjsuaCallInfo { remote_info = "x" }, ref aci);
+            Assert.Equal("", aci.remote_display_name);
+            AppCallInfo.copyAppCallInfo(new PjsuaCallInfo { remote_info = "Bob \"B\" <sip:2002@host>" }, ref aci);
+            Assert.Equal("B", aci.remote_display_name);
+        }
+
+        [Fact]
+        public void AccountIdsThatDifferInCaseAreOneKey()
+        {
+            var accounts = new Dictionary<string, int>(new AppAccInfo());
+            accounts["Alice@Host"] = 1;
+            Assert.True(accounts.ContainsKey("ALICE@host"));
+        }
+
         private static PjsuaCallInfo WaitFor(List<PjsuaCallInfo> reports, Predicate<PjsuaCallInfo> match)
         {
             DateTime end = DateTime.Now.AddSeconds(10);

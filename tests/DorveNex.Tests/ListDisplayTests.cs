@@ -137,6 +137,22 @@ namespace DorveNex.Tests
         }
 
         [Fact]
+        public void TheListsItemsStayOpenToOtherThreadsAfterARefusedInsertAndASecondSaveForHistory()
+        {
+            var contacts = Contacts();
+            var ann = new Contact("1") { DisplayName = "Ann Lee" };
+            contacts.itemInsert(ann, true);
+            Assert.ThrowsAny<ArgumentException>(() => contacts.itemInsert(ann, true));
+            Assert.True(System.Threading.Tasks.Task.Run(() => contacts.itemFindById("1")).Wait(5000));
+
+            contacts.RemoveAllButSaveForHistory();
+            contacts.itemInsert(ann, true);
+            contacts.RemoveAllButSaveForHistory();
+            Assert.Equal(0, contacts.getCount());
+            Assert.True(System.Threading.Tasks.Task.Run(() => contacts.itemFindById("1")).Wait(5000));
+        }
+
+        [Fact]
         public void TheCallListUnderTheMissedFilterShowsOnlyMissedCallsNewestFirst()
         {
             DateTime start = DateTime.Now.AddHours(-1);

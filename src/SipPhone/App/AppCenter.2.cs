@@ -259,13 +259,13 @@ namespace SipPhone.App
         public void NewChatMessageDelegate2(string messageId, int call_id, string message, string to)
         {
             CommonLogger.Debug("AppCente.Chat, NewChatMessageDelegate2(String messageId, int call_id, String message, String to): called", null);
-            // The call's local_info is passed as the sender address. A call_id that matches no
-            // entry drops the message without notice.
+            // The call's remote_info, the other party, is passed as the sender address. A call_id
+            // that matches no entry drops the message without notice.
             foreach (KeyValuePair<string, AppCallInfo> callInfo in mdict_CallTable)
             {
                 if (call_id == callInfo.Value.id)
                 {
-                    NewChatMessageDelegate(messageId, callInfo.Value.local_info, message, to, "");
+                    NewChatMessageDelegate(messageId, callInfo.Value.remote_info, message, to, "");
                     CommonLogger.Debug("AppCente.Chat, NewChatMessageDelegate2(String messageId, int call_id, String message, String to): messagge processed, exiting", null);
                     return;
                 }
@@ -326,8 +326,9 @@ namespace SipPhone.App
                     NewChatMessageNotify(ref newMess);
                 }
             }
-            catch (Exception)
+            catch (Exception e)
             {
+                CommonLogger.Error("AppCente.Chat, NewChatMessageRtDelegate(String messageId, String fromWhom, String message): failed", e);
             }
         }
 

@@ -35,8 +35,8 @@ namespace SipPhone.App
             DataTypes.AppCallInfo tempAci = null;
 
             // TryGetValue already leaves tempAci null on a miss; the explicit reset keeps the
-            // fallback below independent of that.
-            if (!CiTable.TryGetValue(call_id, out tempAci))
+            // fallback below independent of that. A call with no id yet is not looked up.
+            if (call_id == null || !CiTable.TryGetValue(call_id, out tempAci))
                 tempAci = null;
 
             if (tempAci == null)

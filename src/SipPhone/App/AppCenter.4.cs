@@ -546,8 +546,9 @@ namespace SipPhone.App
                 }
                 this.DoLogin(ref pjsuaAccConfig);
             }
-            catch
+            catch (Exception e)
             {
+                CommonLogger.Error("AppCenter, AddAccount(UserDef, int): account not added", e);
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]

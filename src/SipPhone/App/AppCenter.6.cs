@@ -397,7 +397,7 @@ namespace SipPhone.App
                 if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StopVideo(newACI.id, newACI.call_id, newACI.currState.IsEnded) != BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
                 {
                     // if something goes wrong, let's try again
-                    newACI.needAction.connectVideo = true;
+                    newACI.needAction.disconnectVideo = true;
                 }
             }
         }

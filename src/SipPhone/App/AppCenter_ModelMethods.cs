@@ -107,9 +107,9 @@ namespace SipPhone.App
             List<int> call_res_ids = new List<int>();
 
             for (int i = this.conf_call_ids.Count - 1; i >= 0; i--)
-                if (this.compl_cr2sCallId.ContainsKey(call_id))
+                if (this.compl_cr2sCallId.ContainsKey(this.conf_call_ids[i]))
                 {
-                    call_res_ids.Add(this.compl_cr2sCallId[call_id].id);
+                    call_res_ids.Add(this.compl_cr2sCallId[this.conf_call_ids[i]].id);
                 }
                 else
                 {

@@ -184,7 +184,7 @@ namespace SipPhone.App.DataTypes
 
             //   Parse out the remote id
             int startPos = newACI.remote_info.IndexOf("\"");
-            int endPos = newACI.remote_info.IndexOf("\"", 2);
+            int endPos = newACI.remote_info.IndexOf("\"", startPos + 1);
             if ((startPos < 0) || (endPos < 0))
             {
                 newACI.remote_display_name = "";
@@ -193,8 +193,7 @@ namespace SipPhone.App.DataTypes
             {
                 // Quoted display name: with remote_info = "\"Bob\" <sip:bob@host>", startPos is 0
                 // and endPos is 4, so the substring starts at 1 with length 3 and gives Bob. The
-                // second quote is searched from index 2, not from startPos + 1, so this is only
-                // correct when the opening quote is at index 0 or 1.
+                // second quote is searched from startPos + 1, wherever the opening quote stands.
                 newACI.remote_display_name = newACI.remote_info.Substring(startPos + 1, endPos - startPos - 1);
             }
 
@@ -589,9 +588,9 @@ namespace SipPhone.App.DataTypes
                 // exists endPos is -1, the display name becomes empty, and the Substring below
                 // takes the whole string from index 0.
                 endPos = tempUrl.IndexOf('"', startPos + 1);
-                // A gap of 2 or less means at most one character between the quotes, so display
-                // names of zero or one character come out empty.
-                if ((endPos - startPos) > 2)
+                // A gap of 1 or less means no character between the quotes, so an empty display
+                // name comes out empty.
+                if ((endPos - startPos) > 1)
                 {
                     this.dispName = tempUrl.Substring(startPos + 1, endPos - startPos - 1);
                 }

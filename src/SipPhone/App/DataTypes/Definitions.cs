@@ -105,9 +105,9 @@ using Newtonsoft.Json;
         [MethodImpl(MethodImplOptions.NoInlining)]
         public int GetHashCode(string obj)
         {
-            // This hash uses the string as given, so two strings that Equals treats as equal can
-            // hash differently, and a null argument throws here.
-            return obj.GetHashCode();
+            // Hashing uses the same upper-casing as Equals, so strings that differ only by case
+            // hash alike. A null argument throws here.
+            return obj.ToUpperInvariant().GetHashCode();
         }
 
         #region IAppAccInfo Members

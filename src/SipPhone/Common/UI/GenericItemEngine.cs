@@ -314,11 +314,16 @@ namespace SipPhone.Common.UI
                 return; // if no instance, return
             }
 
-			// Dictionary.Add throws on a duplicate Id. That exception leaves the mutex held,
-			// because no finally releases it.
+			// Dictionary.Add throws on a duplicate Id; the finally still releases the mutex.
 			itemsMut.WaitOne();
-			items.Add(item.Id, item);
-			itemsMut.ReleaseMutex();
+			try
+			{
+				items.Add(item.Id, item);
+			}
+			finally
+			{
+				itemsMut.ReleaseMutex();
+			}
 
 			// create a new instance of the list view instance
             // Link it.
@@ -428,7 +433,11 @@ namespace SipPhone.Common.UI
             
             //Add or update the given item and make sure its within the specified filter
 
-            if (items.ContainsKey(newItem.Id) == true)
+            itemsMut.WaitOne();
+            bool exists = items.ContainsKey(newItem.Id);
+            itemsMut.ReleaseMutex();
+
+            if (exists == true)
             {
                 //the contact exists update it..
 
@@ -551,9 +560,9 @@ namespace SipPhone.Common.UI
 				Dictionary<string, U>.Enumerator enumerator = items.GetEnumerator();
 				if (enumerator.MoveNext())
 				{
-					// historyItems.Add throws if an Id is already in history, for example when
-					// this runs twice with the same items.
-					historyItems.Add(enumerator.Current.Key, enumerator.Current.Value); //add the item to the history before we remove it
+					// An Id already in history, for example when this runs twice with the same
+					// items, gets the current item.
+					historyItems[enumerator.Current.Key] = enumerator.Current.Value; //add the item to the history before we remove it
 					this.Li.removeItem(enumerator.Current.Value); //remove from the listview
 					items.Remove(enumerator.Current.Key); //and remove for the current filtered list
 				}
@@ -602,12 +611,13 @@ namespace SipPhone.Common.UI
 		{
 			itemsMut.WaitOne();
 
-			// The lock is released before the return, so the item returned can change or be
-			// removed at once. It is only a snapshot of the lookup.
+			// The item is read under the lock; once it is released the item returned can change
+			// or be removed at once. It is only a snapshot of the lookup.
 			if (items.ContainsKey(id))
 			{
+				U found = items[id];
 				itemsMut.ReleaseMutex();
-				return items[id];
+				return found;
 			}
 			itemsMut.ReleaseMutex();
 			return null;
@@ -847,12 +857,12 @@ namespace SipPhone.Common.UI
 			if (ItemSelected != null)
 			{
 				ItemSelected(this);
+			}
 
-				if (this.itemSelectedCallback != null)
-				{
-					if (this.selectedItem != null)
-						this.itemSelectedCallback(this.selectedItem);
-				}
+			if (this.itemSelectedCallback != null)
+			{
+				if (this.selectedItem != null)
+					this.itemSelectedCallback(this.selectedItem);
 			}
 		}
 
