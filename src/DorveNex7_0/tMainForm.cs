@@ -135,10 +135,10 @@ namespace SipPhone.VippieII.MainWindow
                 Logger.CommonLogger.Debug("MainForm.ICallState, CallStateChangedAction(AppCallInfo): call info empty, exiting");
                 return;
             }
-            // IndexOf equal to zero means the name starts with the voicemail prefix. Such events
-            // go to voicemail handling before localCiTable is consulted, in all three call-state
-            // actions.
-            if (newACI.name.IndexOf(VippieII.Properties.ConfigurationSettings.Default.VOICEMAIL_PREFIX) == 0)
+            // IndexOf equal to zero means the name starts with the voicemail prefix. Such events,
+            // and any event for a call the voicemail table tracks, go to voicemail handling before
+            // localCiTable is consulted, in all three call-state actions.
+            if (newACI.name.IndexOf(VippieII.Properties.ConfigurationSettings.Default.VOICEMAIL_PREFIX) == 0 || localVoicemailCiTable.ContainsKey(newACI.call_id))
             {
                 Logger.CommonLogger.Debug("MainForm.ICallState, CallStateChangedAction(AppCallInfo): Voicemail state detected");
                 VoicemailStateNotify(newACI);
@@ -229,7 +229,7 @@ namespace SipPhone.VippieII.MainWindow
                 Logger.CommonLogger.Debug("MainForm.ICallState, CallStateNewCallAction(AppCallInfo newACI): call info empty, exiting");
                 return;
             }
-            if (newACI.name.IndexOf(VippieII.Properties.ConfigurationSettings.Default.VOICEMAIL_PREFIX) == 0)
+            if (newACI.name.IndexOf(VippieII.Properties.ConfigurationSettings.Default.VOICEMAIL_PREFIX) == 0 || localVoicemailCiTable.ContainsKey(newACI.call_id))
             {
                 Logger.CommonLogger.Debug("MainForm.ICallState, CallStateNewCallAction(AppCallInfo): Voicemail state detected");
                 VoicemailStateNotify(newACI);
@@ -303,7 +303,7 @@ namespace SipPhone.VippieII.MainWindow
                 Logger.CommonLogger.Warn("MainForm.ICallState, CallStateEndCallAction(AppCallInfo newACI): call info empty, exiting");
                 return;
             }
-            if (newACI.name.IndexOf(VippieII.Properties.ConfigurationSettings.Default.VOICEMAIL_PREFIX) == 0)
+            if (newACI.name.IndexOf(VippieII.Properties.ConfigurationSettings.Default.VOICEMAIL_PREFIX) == 0 || localVoicemailCiTable.ContainsKey(newACI.call_id))
             {
                 Logger.CommonLogger.Debug("MainForm.ICallState, CallStateEndCallAction(AppCallInfo): Voicemail state detected");
                 VoicemailStateNotify(newACI);

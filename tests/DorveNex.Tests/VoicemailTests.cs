@@ -7,6 +7,7 @@ using System.Windows.Forms;
 using AppShared;
 using SipPhone.App;
 using SipPhone.App.DataTypes;
+using SipPhone.App.Interfaces;
 using SipPhone.Common.Delegates;
 using SipPhone.Common.History;
 using SipPhone.VippieII.Common;
@@ -41,12 +42,20 @@ namespace DorveNex.Tests
             Assert.Equal("after the drop: none, its pane closed, the window as wide as before; signed in again: the second message, VoicemailUnheard", Run("delete"));
         }
 
+        [Fact]
+        public void AStateOfAVoicemailCallNamingTheNumberAloneIsHandledAsTheVoicemailCall()
+        {
+            Assert.Equal("handled, processing cleared", Run("state"));
+        }
+
         public static class WindowVoicemail
         {
             public static string Run(string job, string webApiUrl, string dataFolder)
             {
                 VippieMainForm form = Window.Open(webApiUrl, dataFolder);
                 Window.LogIn(form, "alice", "alice-pass", null);
+                if (job == "state")
+                    return VoicemailCallStates(form);
                 Func<int> width = () => (int)form.Invoke(new Func<int>(() => form.Width));
                 int widthBefore = width();
                 ShowRecordings(form);
@@ -69,6 +78,20 @@ namespace DorveNex.Tests
                 ShowRecordings(form);
                 Thread.Sleep(2000);
                 return result + "; signed in again: " + string.Join(", ", Rows(form).Select(r => r.item.Id == second.Id ? "the second message, " + r.item.CallType.ToString().Substring(2) : "another message"));
+            }
+
+            /// <summary>
+            /// A call to the voicemail box as the engine reports it to the window: the new call under the box's number,
+            /// a later state of the same call under the own number alone.
+            /// </summary>
+            private static string VoicemailCallStates(VippieMainForm form)
+            {
+                IViewCallState view = form;
+                string box = SipPhone.VippieII.Properties.ConfigurationSettings.Default.VOICEMAIL_PREFIX + "100100";
+                form.Invoke(new Action(() => view.CallStateNewCall(new AppCallInfo { call_id = "90", name = box, IsNew = true })));
+                AppCenter.Instance.threadedProcessing = true;
+                form.Invoke(new Action(() => view.CallStateChanged(new AppCallInfo { call_id = "90", name = "100100" })));
+                return "handled, " + (AppCenter.Instance.threadedProcessing ? "still processing" : "processing cleared");
             }
 
             /// <summary>Opens Recents → Recordings as its menu entry does.</summary>
