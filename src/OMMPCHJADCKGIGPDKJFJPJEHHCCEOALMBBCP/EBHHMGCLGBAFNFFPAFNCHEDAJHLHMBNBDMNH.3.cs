@@ -296,9 +296,8 @@ namespace SipPhone.VippieII.MainWindow
                     }
                 }
             }
-            // If no profile is primary and CurrentProfile is still negative, the first profile
-            // becomes both current and primary.
-            if (contact.CurrentProfile < 0 && contact.Profiles.Count() > 0)
+            // If no profile is primary, the first profile becomes both current and primary.
+            if (currentFound < 0 && contact.Profiles.Count() > 0)
             {
                 contact.CurrentProfile = 0;
                 contact.Profiles.itemAt(0).Primary = true;

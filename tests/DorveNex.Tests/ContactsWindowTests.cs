@@ -41,6 +41,18 @@ namespace DorveNex.Tests
         }
 
         [Fact]
+        public void AContactSyncedAgainKeepsItsProfileCurrentAndPrimary()
+        {
+            Assert.Equal("100200: current, primary", Run("sync"));
+        }
+
+        [Fact]
+        public void AContactsPaneOpenedBesideTheLargeTutorialLeavesTheWindowFreeToWiden()
+        {
+            Assert.Equal("free to widen to 10000", Run("tutorial"));
+        }
+
+        [Fact]
         public void TheAddPageSearchesTheServiceAndFillsItselfFromThePickedUser()
         {
             Assert.Equal("Enter a name, number or e-mail to search for. | Bob Green | 100200", Run("search"));
@@ -87,6 +99,22 @@ namespace DorveNex.Tests
                         string stored = "";
                         WaitFor(form, () => (stored = ServerContacts(webApiUrl)).Contains("48600100299"));
                         return stored;
+                    case "sync":
+                        // The window reads the contacts from the web API again, as its delayed read does.
+                        Contact synced = null;
+                        form.Invoke(new Action(() => typeof(VippieMainForm).GetMethod("ReadContactFromWebAPI", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { "0" })));
+                        WaitFor(form, () => (synced = contacts.Items.Values.FirstOrDefault(c => c.DisplayName == "Bob Green")) != bob);
+                        ContactItemProfile profile = synced.Profiles.itemAt(0);
+                        return profile.Login + ": " + (synced.CurrentProfile == 0 ? "current" : "current " + synced.CurrentProfile) + ", " + (profile.Primary ? "primary" : "not primary");
+                    case "tutorial":
+                        // The tutorial's large page shows beside the lists; then Bob's row is clicked.
+                        return (string)form.Invoke(new Func<string>(() =>
+                        {
+                            form.showTutor(4);
+                            contacts.showItemEdit(bob);
+                            // The size limits are what the user's resizing meets; the window manager keeps to them.
+                            return form.MaximumSize.Width > form.Width ? "free to widen to " + form.MaximumSize.Width : "held at " + form.MaximumSize.Width;
+                        }));
                     default:
                         // The add-contact button opens the page; an empty search is refused, a name is looked up.
                         GroupsSubControl.AddContactSubControl page = null;
