@@ -16,8 +16,8 @@ namespace SipPhone.VippieII.MainWindow
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resDeleteContactWebApi(WebProgressData): called");
 
-            // Only status 200 or 428 deletes the contact from the SQLite store. The in-memory
-            // removals below run for any status whenever the response carries a contact.
+            // Only status 200 or 428 deletes the contact from the SQLite store, and only then do
+            // the in-memory removals below run.
             if (progressData.ResCode == 200 || progressData.ResCode == 428)
             {
                 if (progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE() != null)
@@ -26,7 +26,7 @@ namespace SipPhone.VippieII.MainWindow
                 }
             }
 
-            if (progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE() != null)
+            if ((progressData.ResCode == 200 || progressData.ResCode == 428) && progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE() != null)
             {
                 PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
                 FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());

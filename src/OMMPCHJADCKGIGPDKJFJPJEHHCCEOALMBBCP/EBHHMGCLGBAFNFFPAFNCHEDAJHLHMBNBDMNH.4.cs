@@ -253,6 +253,7 @@ namespace SipPhone.VippieII.MainWindow {
 					newimage = new Bitmap(image, Settings.Default.getThumbSize().Width, Settings.Default.getThumbSize().Height);
 				}
 				newimage.Save(thumbName, System.Drawing.Imaging.ImageFormat.Jpeg);
+				newimage.Dispose();
 				data.Message.PathThumb = thumbName;
 			}
 

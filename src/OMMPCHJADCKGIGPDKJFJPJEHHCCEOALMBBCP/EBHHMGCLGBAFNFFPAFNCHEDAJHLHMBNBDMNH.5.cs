@@ -112,7 +112,7 @@ namespace SipPhone.VippieII.MainWindow
             // A phone-number search needs at least 3 characters, all digits, not starting with 0;
             // e.g. "48123" qualifies, "012345" and "12" do not and fall through to the later
             // checks.
-            if (p_textfromUI.Length > 2 && Regex.IsMatch(p_textfromUI, "^([1-9][0-9]*)+$"))
+            if (p_textfromUI.Length > 2 && Regex.IsMatch(p_textfromUI, "^[1-9][0-9]*$"))
             {
                 need_rqst = true;
                 t = "pn";

@@ -231,8 +231,8 @@ namespace SipPhone.VippieII.MainWindow
 
 
         /// <summary>
-        /// Fields are taken by the first occurrence of each tag, not by XML parsing. The "@" must
-        /// come after "sip:", so "sip:1001@host" yields "1001". A missing basic, alc, text or
+        /// Fields are taken by the first occurrence of each tag, not by XML parsing. The "@" is the
+        /// first one after "sip:", so "sip:1001@host" yields "1001". A missing basic, alc, text or
         /// timestamp falls back to an empty string or the 1900 default.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -240,7 +240,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             string line = presenceLine;
             int startIndex = line.IndexOf("sip:");
-            int endIndex = line.IndexOf("@");
+            int endIndex = line.IndexOf("@", startIndex + 1);
             if (startIndex < 0 || endIndex < 0)
             {
                 return;

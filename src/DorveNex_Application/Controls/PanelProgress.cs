@@ -72,11 +72,12 @@ namespace DorveNex_Application.Controls
 			// A copy is drawn on, so the caller's bitmap stays unchanged.
 			Bitmap bitmap = new Bitmap(foregroundImage);
 			Graphics graphics = Graphics.FromImage(bitmap);
-			graphics.FillEllipse(new SolidBrush(Color.White), new Rectangle(10, 10, base.Width - 20, base.Height - 20));
+			graphics.FillEllipse(Brushes.White, new Rectangle(10, 10, base.Width - 20, base.Height - 20));
 			Bitmap image = OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP.NHFMOEIGABPCADBOJPHLHCKGPNKGHMANDFDB.AIICNGKHKBKHILCODHICCFMKOHHLLGLDGEMB();
 			Rectangle rectangle = new Rectangle((base.Width - image.Width) / 2, (base.Height - image.Height) / 2, image.Width, image.Height);
 			Rectangle srcRect = new Rectangle(0, 0, image.Width, image.Height);
 			graphics.DrawImage(image, rectangle, srcRect, GraphicsUnit.Pixel);
+			graphics.Dispose();
 			this.BackgroundImage = bitmap;
 		}
 

@@ -26,10 +26,11 @@ namespace SipPhone.VippieII.MainWindow
         protected void InitializeContacts()
         {
             CommonLogger.Debug("MainForm, InitializeContacts(): started");
-            // On a repeat call the old display is detached from its panels before a new one takes
-            // them. On the first call the field is null and this is skipped.
+            // On a repeat call the old display is detached from its panels and from the count
+            // before a new one takes them. On the first call the field is null and this is skipped.
             if (contactsDisplay != null)
             {
+                contactsDisplay.ItemsCountChanged -= contactsEngine_ItemsCountChanged;
                 contactsDisplay.EditsParent = null;
                 contactsDisplay.ListParent = null;
             }
