@@ -41,6 +41,12 @@ namespace DorveNex.Tests
         }
 
         [Fact]
+        public void AContactWithoutACallChannelIsCalledOnItsProfile()
+        {
+            Assert.Equal("placed, 100200 called, its profile kept", Run("call"));
+        }
+
+        [Fact]
         public void TheAddPageSearchesTheServiceAndFillsItselfFromThePickedUser()
         {
             Assert.Equal("Enter a name, number or e-mail to search for. | Bob Green | 100200", Run("search"));
@@ -87,6 +93,15 @@ namespace DorveNex.Tests
                         string stored = "";
                         WaitFor(form, () => (stored = ServerContacts(webApiUrl)).Contains("48600100299"));
                         return stored;
+                    case "call":
+                        // A contact read without a call channel (as an imported file may give it) is called on its profile.
+                        Contact imported = new Contact("imported") { DisplayName = "Bob Green", CallChannel = null };
+                        imported.Profiles.itemAdd(new ContactItemProfile { Login = "100200" });
+                        bool placed = (bool)form.Invoke(new Func<bool>(() => form.vgaCallContactAudio(imported, false)));
+                        Func<bool> calling = () => SipPhone.App.AppCenter.Instance.CiTable.Values.Any(c => (c.remote_info ?? "").Contains("100200"));
+                        WaitFor(form, calling);
+                        bool called = (bool)form.Invoke(calling);
+                        return (placed ? "placed" : "not placed") + (called ? ", 100200 called" : ", nothing called") + (imported.CallChannel.UseProfile ? ", its profile kept" : ", no channel kept");
                     default:
                         // The add-contact button opens the page; an empty search is refused, a name is looked up.
                         GroupsSubControl.AddContactSubControl page = null;

@@ -27,10 +27,13 @@ namespace DorveNex.Tests
     [Collection("User stores")]
     public partial class MainWindowSignInTests : WindowProcessTest
     {
-        /// <summary>Signs in as alice with this password in a process of its own, so the window and AppCenter start afresh.</summary>
+        /// <summary>
+        /// Signs in as alice with this password in a process of its own, so the window and AppCenter start afresh; the
+        /// command line gives a relay, its realm and credentials after its host and port.
+        /// </summary>
         private string SignIn(string password)
         {
-            return RunOwnProcess("sign-in " + server.Url + " alice " + password + " \"" + dataFolder + "\"");
+            return RunOwnProcess("sign-in " + server.Url + " alice " + password + " \"" + dataFolder + "\" --T_SER:relay.example --T_PORT:3478 --T_REALM:relays --T_USER:ruth --T_PASS:ruth-pass");
         }
 
         /// <summary>Runs this test program with the arguments (see AppConfigDomain.Main) and gives what it printed last.</summary>
@@ -58,7 +61,7 @@ namespace DorveNex.Tests
         [Fact]
         public void TheWindowSignsInChatsFromTheKeypadAndSignsOut()
         {
-            Assert.Equal("signed in, shown, SIP 100100, chat: 100100: hi | Me: hi  (Sent); signed out: login form, hidden", SignIn("alice-pass"));
+            Assert.Equal("signed in, shown, SIP 100100, authorized, relays: relay.example:3478 relays ruth, chat: 100100: hi | Me: hi  (Sent); signed out: login form, hidden", SignIn("alice-pass"));
         }
 
         [Fact]
@@ -78,6 +81,7 @@ namespace DorveNex.Tests
                 if (state.View == ELoginViews.elvLoginFailed)
                     return "elvLoginFailed, " + (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden");
                 string result = (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden") + ", SIP " + AppCenter.Instance.getUsername(0);
+                result += (state.IsAuthorized ? ", authorized" : ", not authorized") + ", relays: " + Relays();
                 result += ", chat: " + ChatToOwnNumber(form);
 
                 // Signing out hides the window and brings a new login form, which stays open.
@@ -93,6 +97,13 @@ namespace DorveNex.Tests
                 bool loginShown = next != null && next == LoginView.GetValue(form) && !next.IsDisposed && (bool)next.Invoke(new Func<bool>(() => next.Visible));
                 visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
                 return result + "; signed out: " + (loginShown ? "login form" : "no login form") + ", " + (visible ? "shown" : "hidden");
+            }
+
+            /// <summary>The relays of the signed-in account, each as host:port realm user.</summary>
+            private static string Relays()
+            {
+                var account = (SipEngine.PjsuaAccConfig)typeof(AppCenter).GetField("account", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppCenter.Instance);
+                return string.Join(" | ", account.turn_srv.Take(account.turn_srv_cnt).Select(t => t.server + ":" + t.port + " " + t.realm + " " + t.user));
             }
 
             private static readonly FieldInfo LoginView = typeof(VippieMainForm).GetField("_loginView", BindingFlags.Instance | BindingFlags.NonPublic);

@@ -74,15 +74,14 @@ namespace SipPhone.VippieII.MainWindow
         {
           turnPassword = param.Substring(turnServerParamCut.Length);
         }
-
-        // This check runs inside the loop, so a relay is added as soon as both host and port have
-        // been seen, which can be before the realm, user or password arguments are parsed.
-        if ((!String.IsNullOrEmpty(turnServer)) && (!String.IsNullOrEmpty(turnServerPort)))
-        {
-          _sipApp.addTURN(turnServer, turnServerPort, turnRealm, turnUsername, turnPassword);
-        }
       }
 
+      // The relay is added once, after every argument has been read, so it carries the realm, user
+      // and password wherever they stand among the arguments.
+      if ((!String.IsNullOrEmpty(turnServer)) && (!String.IsNullOrEmpty(turnServerPort)))
+      {
+        _sipApp.addTURN(turnServer, turnServerPort, turnRealm, turnUsername, turnPassword);
+      }
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]
@@ -584,7 +583,8 @@ namespace SipPhone.VippieII.MainWindow
         }
       }
 
-      // No valid channel, call primary profile
+      // No valid channel, call primary profile; a contact without a channel gets one to keep the choice
+      if (contact.CallChannel == null) contact.CallChannel = new CallChannel();
       profile = contact.Profiles.Primary;
       if (profile == null && contact.Profiles.Count() > 0) profile = contact.Profiles.itemAt(0);
       if (profile != null)
@@ -603,7 +603,7 @@ namespace SipPhone.VippieII.MainWindow
       if (phone == null && contact.Phones.Count() > 0) phone = contact.Phones.itemAt(0);
       if (phone != null)
       {
-        contact.CallChannel.UseProfile = true;
+        contact.CallChannel.UsePhone = true;
         contact.CallChannel.UseInt = (phone.PhoneType != EnumPhoneType.Sip);
         contact.CallChannel.ChanellIndex = phone.Rank;
 
