@@ -218,9 +218,14 @@ namespace SipPhone.VippieII.MainWindow
 					StringFormat stringFormat = new StringFormat();
 					stringFormat.Alignment = StringAlignment.Center;
 					stringFormat.LineAlignment = StringAlignment.Center;
-					graphics.DrawString(contactCount.ToString(), SipPhone.VippieII.Properties.ConfigurationSettings.Default.ICON_BADGE_FONT, new SolidBrush(SipPhone.VippieII.Properties.ConfigurationSettings.Default.ICON_BADGE_FONT_COLOR), destF, stringFormat);
+					using (SolidBrush brush = new SolidBrush(SipPhone.VippieII.Properties.ConfigurationSettings.Default.ICON_BADGE_FONT_COLOR))
+						graphics.DrawString(contactCount.ToString(), SipPhone.VippieII.Properties.ConfigurationSettings.Default.ICON_BADGE_FONT, brush, destF, stringFormat);
 					graphics.Flush();
+					graphics.Dispose();
+					stringFormat.Dispose();
+					badgeImage.Dispose();
 					Icon icon = System.Drawing.Icon.FromHandle(baseImage.GetHicon());
+					baseImage.Dispose();
 					if (icon != null)
 					{
 						base.Icon = icon;
@@ -230,7 +235,10 @@ namespace SipPhone.VippieII.MainWindow
 						base.Icon = AppIcons.GetAppIcon();
 					}
 				}
+				// Either icon above is made from a new handle; the form keeps a copy, so the handle is released.
+				IntPtr iconHandle = this.Icon.Handle;
 				base.Icon = new Icon(this.Icon, new System.Drawing.Size(128, 128));
+				DestroyIcon(iconHandle);
 				lastContactCount = contactCount;
 			}
 		}
@@ -498,6 +506,10 @@ namespace SipPhone.VippieII.MainWindow
 		[DllImport("user32.dll")]
 		[return: MarshalAs(UnmanagedType.Bool)]
 		private static extern bool FlashWindowEx(ref FLASHWINFO pwfi);
+
+		[DllImport("user32.dll")]
+		[return: MarshalAs(UnmanagedType.Bool)]
+		private static extern bool DestroyIcon(IntPtr hIcon);
 
 		/// <summary>A contact change pushed by the server: the phone numbers it concerns.</summary>
 		public class ContactPhonesMessage
