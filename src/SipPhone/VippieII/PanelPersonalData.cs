@@ -138,7 +138,7 @@ namespace SipPhone.VippieII
             // A white background fills any area the flag does not cover.
             Bitmap newImg = new Bitmap(btnCountryFlag.Width, btnCountryFlag.Height);
             Graphics g = Graphics.FromImage(newImg);
-            g.FillRectangle(new SolidBrush(Color.White), new Rectangle(0, 0, newImg.Width, newImg.Height));
+            g.FillRectangle(Brushes.White, new Rectangle(0, 0, newImg.Width, newImg.Height));
 
             // With no image, the flag button is hidden.
             if (img != null)
@@ -159,6 +159,7 @@ namespace SipPhone.VippieII
             }
             else
                 btnCountryFlag.Visible = false;
+            g.Dispose();
         }
         #endregion
 

@@ -32,6 +32,7 @@ namespace SipPhone.VippieII
                 // background out of the snapshot and to place the overlay, so the two line up.
                 Point p = new Point((base.Width - busyOverlay.Width) / 2, (base.Height - busyOverlay.Height) / 2);
                 Bitmap bitmap2 = b.Clone(new Rectangle(p, busyOverlay.Size), b.PixelFormat);
+                b.Dispose();
                 busyOverlay.Location = p;
                 busyOverlay.SetForegroundImage(bitmap2);
                 busyOverlay.Show();
@@ -478,6 +479,8 @@ namespace SipPhone.VippieII
                 // scaled by 200/480.
                 graphics.DrawImage(bitmap2, new Rectangle(0, 0, 200, 200), new Rectangle(0, 0, bitmap2.Width, bitmap2.Height), GraphicsUnit.Pixel);
                 graphics.Flush();
+                graphics.Dispose();
+                bitmap2.Dispose();
                 return bitmap3;
             }
             return bitmap2;
