@@ -71,7 +71,6 @@ namespace SipPhone.VippieII.MainWindow
             WebApiInitialize();
             CommonLogger.Debug("MainForm, VippieMainForm(): InitializePowerListener starting");
             InitializePowerListener();
-            InitializeNetworkListener();
             CommonLogger.Debug("MainForm, VippieMainForm(): createNotifyIcon starting");
             createTrayIcon();
             Random r = new Random();
@@ -81,6 +80,8 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Info("MainForm, VippieMainForm(): instanceID: " + instanceID.ToString());
             CommonLogger.Debug("MainForm, VippieMainForm(): MainFormReinitialize starting");
             MainFormReinitialize();
+            // The network listener checks the connection through AppCenter, so it starts once AppCenter is set.
+            InitializeNetworkListener();
             CommonLogger.Debug("MainForm, VippieMainForm(): Finished");
         }
 
@@ -340,18 +341,22 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, CheckConnection: appCe.checkInterface() finished");
 
             // A failed check counts the same as no connection: NoInternet becomes true and the
-            // active interface is reset to 0.
-            if (!Data.Success || !Data.HasConnection)
+            // active interface is reset to 0. Both are written under the lock UpdateInternetState
+            // reads them under, so checks on other threads do not mix their results.
+            lock (this)
             {
-                CommonLogger.Debug("MainForm, CheckConnection: no connection section: data.Success:" + Data.Success + " data.HasConnection:" + Data.HasConnection);
-                appState.NoInternet = true;
-                appState.ActiveInterface = 0;
-            }
-            else
-            {
-                CommonLogger.Debug("MainForm, CheckConnection: connection section: data.Interface:" + Data.Interface);
-                appState.NoInternet = false;
-                appState.ActiveInterface = Data.Interface;
+                if (!Data.Success || !Data.HasConnection)
+                {
+                    CommonLogger.Debug("MainForm, CheckConnection: no connection section: data.Success:" + Data.Success + " data.HasConnection:" + Data.HasConnection);
+                    appState.NoInternet = true;
+                    appState.ActiveInterface = 0;
+                }
+                else
+                {
+                    CommonLogger.Debug("MainForm, CheckConnection: connection section: data.Interface:" + Data.Interface);
+                    appState.NoInternet = false;
+                    appState.ActiveInterface = Data.Interface;
+                }
             }
 
             CommonLogger.Debug("MainForm, CheckConnection: calling UpdateNoInternet()");
