@@ -53,6 +53,12 @@ namespace DorveNex.Tests
         }
 
         [Fact]
+        public void AContactWithoutACallChannelIsCalledOnItsProfile()
+        {
+            Assert.Equal("placed, 100200 called, its profile kept", Run("call"));
+        }
+
+        [Fact]
         public void TheAddPageSearchesTheServiceAndFillsItselfFromThePickedUser()
         {
             Assert.Equal("Enter a name, number or e-mail to search for. | Bob Green | 100200", Run("search"));
@@ -102,8 +108,10 @@ namespace DorveNex.Tests
                     case "sync":
                         // The window reads the contacts from the web API again, as its delayed read does.
                         Contact synced = null;
+                        // The sign-in's own read is let finish first: a read started inside it would see its contacts dropped by it.
+                        WaitFor(form, () => !contacts.IsSortSuspended);
                         form.Invoke(new Action(() => typeof(VippieMainForm).GetMethod("ReadContactFromWebAPI", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, new object[] { "0" })));
-                        WaitFor(form, () => (synced = contacts.Items.Values.FirstOrDefault(c => c.DisplayName == "Bob Green")) != bob);
+                        WaitFor(form, () => (synced = contacts.Items.Values.FirstOrDefault(c => c.DisplayName == "Bob Green")) != null && synced != bob);
                         ContactItemProfile profile = synced.Profiles.itemAt(0);
                         return profile.Login + ": " + (synced.CurrentProfile == 0 ? "current" : "current " + synced.CurrentProfile) + ", " + (profile.Primary ? "primary" : "not primary");
                     case "tutorial":
@@ -115,6 +123,15 @@ namespace DorveNex.Tests
                             // The size limits are what the user's resizing meets; the window manager keeps to them.
                             return form.MaximumSize.Width > form.Width ? "free to widen to " + form.MaximumSize.Width : "held at " + form.MaximumSize.Width;
                         }));
+                    case "call":
+                        // A contact read without a call channel (as an imported file may give it) is called on its profile.
+                        Contact imported = new Contact("imported") { DisplayName = "Bob Green", CallChannel = null };
+                        imported.Profiles.itemAdd(new ContactItemProfile { Login = "100200" });
+                        bool placed = (bool)form.Invoke(new Func<bool>(() => form.vgaCallContactAudio(imported, false)));
+                        Func<bool> calling = () => SipPhone.App.AppCenter.Instance.CiTable.Values.Any(c => (c.remote_info ?? "").Contains("100200"));
+                        WaitFor(form, calling);
+                        bool called = (bool)form.Invoke(calling);
+                        return (placed ? "placed" : "not placed") + (called ? ", 100200 called" : ", nothing called") + (imported.CallChannel.UseProfile ? ", its profile kept" : ", no channel kept");
                     default:
                         // The add-contact button opens the page; an empty search is refused, a name is looked up.
                         GroupsSubControl.AddContactSubControl page = null;
