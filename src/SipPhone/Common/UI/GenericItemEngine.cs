@@ -433,11 +433,7 @@ namespace SipPhone.Common.UI
             
             //Add or update the given item and make sure its within the specified filter
 
-            itemsMut.WaitOne();
-            bool exists = items.ContainsKey(newItem.Id);
-            itemsMut.ReleaseMutex();
-
-            if (exists == true)
+            if (itemFindById(newItem.Id) != null)
             {
                 //the contact exists update it..
 
