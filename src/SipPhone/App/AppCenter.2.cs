@@ -55,7 +55,7 @@ namespace SipPhone.App
         {
             if (toWhom.IndexOf("@") >= 0)
             {
-                mobj_Phone.sendSMS(message, toWhom, -1, myChatMessageToken, acc_id);
+                sipEngine.sendSMS(message, toWhom, -1, myChatMessageToken, acc_id);
                 return;
             }
             int d = destIndex;
@@ -63,7 +63,7 @@ namespace SipPhone.App
             {
                 d = getDestIndex(acc_id, toWhom);
             }
-            mobj_Phone.sendSMS(message, toWhom, d, myChatMessageToken, acc_id);
+            sipEngine.sendSMS(message, toWhom, d, myChatMessageToken, acc_id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -78,7 +78,7 @@ namespace SipPhone.App
             myChatMessageToken++;
             if (toWhom.IndexOf("@") >= 0)
             {
-                mobj_Phone.sendINFO(message, toWhom, -1, myChatMessageToken, acc_id);
+                sipEngine.sendINFO(message, toWhom, -1, myChatMessageToken, acc_id);
                 return;
             }
             int d = destIndex;
@@ -86,7 +86,7 @@ namespace SipPhone.App
             {
                 d = getDestIndex(acc_id, toWhom);
             }
-            mobj_Phone.sendINFO(message, toWhom, d, myChatMessageToken, acc_id);
+            sipEngine.sendINFO(message, toWhom, d, myChatMessageToken, acc_id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -391,12 +391,6 @@ namespace SipPhone.App
             CommonLogger.Debug("AppCente.Chat, ChatConfigChangedTHREAD(): finished", null);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal ClassPhone getMobj_Phone()
-        {
-            return mobj_Phone;
-        }
-
         public AppConfObj AppConf
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -411,32 +405,32 @@ namespace SipPhone.App
         {
             // A new engine object is created on every call and every engine callback is attached
             // to it. An earlier instance is not disposed here.
-            mobj_Phone = new ClassPhone(app_inst_id);
-            mobj_Phone.regStateDelegate = new DRegStateDelegate(regStateNotify);
-            mobj_Phone.callStateDelegate = new DCallStateDelegate(CallStateDelegateQueue);
-            mobj_Phone.connectVideoDelegate = new DConnectVideoDelegate(ConnectVideoDelegate);
-            mobj_Phone.stopVideoDelegate = new DStopVideoDelegate(StopVideoDelegate);
-            mobj_Phone.localCameraPreviewConfigChangedDelegate = new DLocalCameraPreviewConfigChangedDelegate(LocalCameraPreviewConfigChanged);
-            mobj_Phone.localCameraPreviewInActiveCallChangedDelegate = new DLocalCameraPreviewInActiveCallChangedDelegate(LocalCameraPreviewInActiveCallChanged);
+            sipEngine = new ClassPhone(app_inst_id);
+            sipEngine.regStateDelegate = new DRegStateDelegate(regStateNotify);
+            sipEngine.callStateDelegate = new DCallStateDelegate(CallStateDelegateQueue);
+            sipEngine.connectVideoDelegate = new DConnectVideoDelegate(ConnectVideoDelegate);
+            sipEngine.stopVideoDelegate = new DStopVideoDelegate(StopVideoDelegate);
+            sipEngine.localCameraPreviewConfigChangedDelegate = new DLocalCameraPreviewConfigChangedDelegate(LocalCameraPreviewConfigChanged);
+            sipEngine.localCameraPreviewInActiveCallChangedDelegate = new DLocalCameraPreviewInActiveCallChangedDelegate(LocalCameraPreviewInActiveCallChanged);
 
-            mobj_Phone.callExistsDelegate = new DcallExistsDelegate(callExistsDelegate);
-            mobj_Phone.callIsInConference = new DcallExistsDelegate(callIsInConference);
-            mobj_Phone.onRxStateDelegate = new DonRxStateDelegate(onRxStateDelegate);
-            mobj_Phone.chatMessageFinished = new DChatMessegeFinished(ChatMessegeFinishedDelegate);
-            mobj_Phone.newChatMessage = new DNewChatMessage(NewChatMessageDelegate);
-            mobj_Phone.newChatMessage2 = new DNewChatMessage2(NewChatMessageDelegate2);
-            mobj_Phone.newVoicemail = new DNewVoicemail(updateHistoryVoicemail);
-            mobj_Phone.newAccountBalance = new DNewAccoountBalance(NewAccountBalanceDelegate);
-            mobj_Phone.newContactEventAdd = new DNewContactEvent(NewContactEventAddDelegate);
-            mobj_Phone.newContactEventDel = new DNewContactEvent(NewContactEventDelDelegate);
-            mobj_Phone.chatConfigChangedDelegate = new DChatConfigChanged(ChatConfigChangedTHREAD);
-            mobj_Phone.alertNotification = new DAlertNotification(AlertNotification);
-            mobj_Phone.WavPlayEnded = new DWavPlayEnded(WavPlayEndedD);
-            mobj_Phone.aviAnswerEnded = new DAviAnswerEnded(AviAnswerEndedTHREAD);
-            mobj_Phone.closeApplication = new DCloseApplication(CloseAppDelegateTHREAD);
-            mobj_Phone.mwiDelegate = new DmwiDelegate(MWIDelegateTHREAD);
-            mobj_Phone.alertDelegate = new DAlertDeviceListChangedDelegate(AlertDelegateTHREAD);
-            mobj_Phone.onDTMFCallbackDelegate = new DOnDTMFCallbackDelegate(OnDTMFDelegateTHREAD);
+            sipEngine.callExistsDelegate = new DcallExistsDelegate(callExistsDelegate);
+            sipEngine.callIsInConference = new DcallExistsDelegate(callIsInConference);
+            sipEngine.onRxStateDelegate = new DonRxStateDelegate(onRxStateDelegate);
+            sipEngine.chatMessageFinished = new DChatMessegeFinished(ChatMessegeFinishedDelegate);
+            sipEngine.newChatMessage = new DNewChatMessage(NewChatMessageDelegate);
+            sipEngine.newChatMessage2 = new DNewChatMessage2(NewChatMessageDelegate2);
+            sipEngine.newVoicemail = new DNewVoicemail(updateHistoryVoicemail);
+            sipEngine.newAccountBalance = new DNewAccoountBalance(NewAccountBalanceDelegate);
+            sipEngine.newContactEventAdd = new DNewContactEvent(NewContactEventAddDelegate);
+            sipEngine.newContactEventDel = new DNewContactEvent(NewContactEventDelDelegate);
+            sipEngine.chatConfigChangedDelegate = new DChatConfigChanged(ChatConfigChangedTHREAD);
+            sipEngine.alertNotification = new DAlertNotification(AlertNotification);
+            sipEngine.WavPlayEnded = new DWavPlayEnded(WavPlayEndedD);
+            sipEngine.aviAnswerEnded = new DAviAnswerEnded(AviAnswerEndedTHREAD);
+            sipEngine.closeApplication = new DCloseApplication(CloseAppDelegateTHREAD);
+            sipEngine.mwiDelegate = new DmwiDelegate(MWIDelegateTHREAD);
+            sipEngine.alertDelegate = new DAlertDeviceListChangedDelegate(AlertDelegateTHREAD);
+            sipEngine.onDTMFCallbackDelegate = new DOnDTMFCallbackDelegate(OnDTMFDelegateTHREAD);
             loadAndApplyLogConfig();
         }
 
@@ -471,7 +465,7 @@ namespace SipPhone.App
             setAccConfig(ref account);
             // A non-zero result from InitStack means the stack failed to start. Every existing
             // slot is then marked unauthorized and notified, and no account is added.
-            if (getMobj_Phone().InitStack() != 0)
+            if (sipEngine.InitStack() != 0)
             {
                 for (int i = 0; i < 8; i++)
                 {
@@ -491,7 +485,7 @@ namespace SipPhone.App
         {
             // The id returned by the engine is used directly as an index into appAccInfo, so it
             // must be below the eight slots created in Reinitialize.
-            int aId = getMobj_Phone().AddAccount(account);
+            int aId = sipEngine.AddAccount(account);
             mdict_AccConfigTable[aId] = account;
             appAccInfo[aId].status = pjsip_status_code.PJSIP_SC_TRYING;
             appStateNotify(aId);
@@ -500,7 +494,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateTmId(ref AppCallInfo newACI)
         {
-            newACI.tmId = mobj_Phone.GetTmId(newACI.id);
+            newACI.tmId = sipEngine.GetTmId(newACI.id);
         }
 
         public pjsip_status_code LoginStatus
@@ -567,12 +561,12 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PhoneDeinitialize()
         {
-            if (mobj_Phone != null)
+            if (sipEngine != null)
             {
-                // The field is set to null so a second call does nothing, but getMobj_Phone
-                // returns null afterwards.
-                mobj_Phone.Dispose();
-                mobj_Phone = null;
+                // The field is set to null so a second call does nothing, but sipEngine is
+                // null afterwards.
+                sipEngine.Dispose();
+                sipEngine = null;
             }
         }
 
@@ -603,7 +597,7 @@ namespace SipPhone.App
                 }
                 // Matching is by substring in both directions, so "100" matches a call to "1001".
                 // The method returns true only when the engine also confirms the call.
-                if ((call_key.Contains(address) || address.Contains(call_key)) && getMobj_Phone().VerifyCallExistence(address))
+                if ((call_key.Contains(address) || address.Contains(call_key)) && sipEngine.VerifyCallExistence(address))
                 {
                     return true;
                 }
@@ -658,12 +652,12 @@ namespace SipPhone.App
             if (!isCall)
             {
                 AppConf.SetLastCallAddress(callNumber);
-                getMobj_Phone().suspendRing = suspendRing;
+                sipEngine.suspendRing = suspendRing;
                 if (callNumber.IndexOf("@") >= 0)
                 {
                     // Addresses containing "@" are dialled with -1 and no destination lookup. The
                     // final flag is true only for account 1 while account monitor mode is on.
-                    getMobj_Phone().MakeCall(callNumber, withVideo, addToConference, -1, acc_id, acc_id == 1 && is_account_monitor_mode);
+                    sipEngine.MakeCall(callNumber, withVideo, addToConference, -1, acc_id, acc_id == 1 && is_account_monitor_mode);
                     return;
                 }
                 int d = destInd;
@@ -671,14 +665,14 @@ namespace SipPhone.App
                 {
                     d = getDestIndex(acc_id, callNumber);
                 }
-                getMobj_Phone().MakeCall(callNumber, withVideo, addToConference, d, acc_id, acc_id == 1 && is_account_monitor_mode);
+                sipEngine.MakeCall(callNumber, withVideo, addToConference, d, acc_id, acc_id == 1 && is_account_monitor_mode);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetDoNotDisturb(bool flag)
         {
-            getMobj_Phone().SetDoNotDisturb(flag);
+            sipEngine.SetDoNotDisturb(flag);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -65,7 +65,7 @@ namespace SipPhone.App
                     // The disconnected state is queued before the engine is told to end the call,
                     // so the GUI sees this entry first.
                     CallStateDelegateQueued(temp);
-                    PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.EndCall(tempAci.id);
+                    sipEngine.EndCall(tempAci.id);
                 }
                 else
                 {
@@ -78,7 +78,7 @@ namespace SipPhone.App
                     temp.last_status = 200;
                     temp.last_status_text = "Call ended";
                     CallStateDelegateQueued(temp);
-                    PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.EndCall(tempAci.id);
+                    sipEngine.EndCall(tempAci.id);
                 }
                 // When this flag is set, the Red and H263P codec priorities are changed again each
                 // time a call ends.
@@ -93,7 +93,7 @@ namespace SipPhone.App
                 // Suppose that if the program wants to end a call that is not currently registered in our table - dictionary CiTable
                 // We are currently ringing, so we are trying to end the current call - There can be only one ringing call at one moment, and the ringing call at the same time to be a current call
                 // So this is only for an active ringing call and it should stop it
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.RingStop();
+                sipEngine.RingStop();
             }
         }
 
@@ -103,7 +103,7 @@ namespace SipPhone.App
         {
             DataTypes.AppCallInfo aci;
             if (CiTable.TryGetValue(call_id, out aci) == true)
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.Hold(aci.id);
+                sipEngine.Hold(aci.id);
         }
 
         // This can mute a call SIP UnHold
@@ -112,7 +112,7 @@ namespace SipPhone.App
         {
             DataTypes.AppCallInfo aci;
             if (CiTable.TryGetValue(call_id, out aci) == true)
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.UnHold(aci.id);
+                sipEngine.UnHold(aci.id);
         }
 
         // This answers an incoming call, typically involved in ringing and waiting for ansewer - with Call Info object
@@ -126,10 +126,10 @@ namespace SipPhone.App
                 // IsVideoAllowed is stored before answering so later video decisions for this call
                 // follow the answer choice.
                 aci.currState.IsVideoAllowed = withVideo;
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.AnswerCall(aci.id, withVideo, aci.currState.IsAutoAnswered);
+                sipEngine.AnswerCall(aci.id, withVideo, aci.currState.IsAutoAnswered);
             }
             else
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.RingStop();
+                sipEngine.RingStop();
         }
 
         // This answers an incoming call, typically involved in ringing and waiting for ansewer - with Call ID
@@ -142,7 +142,7 @@ namespace SipPhone.App
             if (call_id != null && CiTable.TryGetValue(call_id, out aci) == true)
                 answerCall(aci, withVideo);
             else
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.RingStop();
+                sipEngine.RingStop();
         }
 
         /// <summary>
@@ -174,7 +174,7 @@ namespace SipPhone.App
         {
             // Nothing is forwarded without a table, an engine or a target number; an unknown call
             // id also does nothing.
-            if (CiTable == null || PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null || string.IsNullOrEmpty(callNumber))
+            if (CiTable == null || sipEngine == null || string.IsNullOrEmpty(callNumber))
                 return;
             DataTypes.AppCallInfo aci;
             if (CiTable.TryGetValue(call_id, out aci))
@@ -184,7 +184,7 @@ namespace SipPhone.App
                 if (callNumber.IndexOf("@") >= 0)
                 {
                     // Combined forms allowed here, i.e. account_xxx@host/user
-                    PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.ForwardCall(aci.id, callNumber, acc_id, -1);// Forward in different account.
+                    sipEngine.ForwardCall(aci.id, callNumber, acc_id, -1);// Forward in different account.
                 }
                 else
                 {
@@ -193,7 +193,7 @@ namespace SipPhone.App
                     // account and number.
                     if (destIndex == -1)
                         finalDestIndex = getDestIndex(acc_id, callNumber);
-                    PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.ForwardCall(aci.id, callNumber, acc_id, finalDestIndex);
+                    sipEngine.ForwardCall(aci.id, callNumber, acc_id, finalDestIndex);
                 }
             }
         }
@@ -204,11 +204,11 @@ namespace SipPhone.App
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void sendDTMF(string call_id, char symbol)
         {
-            if (CiTable == null || PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null)
+            if (CiTable == null || sipEngine == null)
                 return;
             DataTypes.AppCallInfo aci;
             if (CiTable.TryGetValue(call_id, out aci))
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.SendDTMF((sbyte)symbol, aci.id);
+                sipEngine.SendDTMF((sbyte)symbol, aci.id);
         }
 
         #region START VIDEO
@@ -226,7 +226,7 @@ namespace SipPhone.App
             if (CiTable.TryGetValue(call_id, out aci) == true)
             {
                 aci.currState.IsVideoAllowed = true;
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StartVideoTransmition(aci.id);
+                sipEngine.StartVideoTransmition(aci.id);
             }
         }
         #endregion
@@ -243,7 +243,7 @@ namespace SipPhone.App
             if (CiTable.TryGetValue(call_id, out aci) == true)
             {
                 aci.currState.IsVideoAllowed = false;
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StopVideo(aci.id, aci.call_id, false);
+                sipEngine.StopVideo(aci.id, aci.call_id, false);
             }
         }
         #endregion
@@ -254,7 +254,7 @@ namespace SipPhone.App
         public void SendDeleteVoicemail(string mess_id)
         {
             // The id is passed to the engine unchecked.
-            PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.sendVoicemailDelete(mess_id);
+            sipEngine.sendVoicemailDelete(mess_id);
         }
         #endregion
 
@@ -264,15 +264,15 @@ namespace SipPhone.App
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void PauseOrResumeLocalVideo(string call_id, bool paused)
         {
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null)
+            if (sipEngine == null)
                 return;
             DataTypes.AppCallInfo aci;
             // An empty or unknown id still pauses or resumes transmission, with the incoming flag
             // taken as false.
             if (!string.IsNullOrEmpty(call_id) && CiTable.TryGetValue(call_id, out aci))
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.PauseOrResumeLocalVideoTransmit(paused, aci.currState.IsIncoming);
+                sipEngine.PauseOrResumeLocalVideoTransmit(paused, aci.currState.IsIncoming);
             else
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.PauseOrResumeLocalVideoTransmit(paused, false);
+                sipEngine.PauseOrResumeLocalVideoTransmit(paused, false);
         }
         #endregion
 
@@ -321,9 +321,9 @@ namespace SipPhone.App
         {
         	// When video is busy, the engine is asked to close once video is released, so every
         	// true result also queues that close.
-        	bool result = PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.IsVideoBusy();
+        	bool result = sipEngine.IsVideoBusy();
             if (result)
-            	PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.CloseWhenVideoReleased();
+            	sipEngine.CloseWhenVideoReleased();
             return result;            	
         }
         #endregion
@@ -336,14 +336,14 @@ namespace SipPhone.App
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string GetVideoQuality()
         {
-            return PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.getVidQuality();
+            return sipEngine.getVidQuality();
         }
 
         // Same for frames per second
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public int GetVideoFPS()
         {
-            return PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.getVidFPS();
+            return sipEngine.getVidFPS();
         }
 
         // Same for Bandwidth
@@ -352,7 +352,7 @@ namespace SipPhone.App
         {
             // The engine value is formatted as a string with a " Kbps" suffix, for example 512
             // becomes "512 Kbps".
-            return PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.getVidBandwidthInKbps().ToString() + " Kbps";
+            return sipEngine.getVidBandwidthInKbps().ToString() + " Kbps";
         }
 
         #endregion
@@ -365,7 +365,7 @@ namespace SipPhone.App
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool AllCallsMuted()
         {
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null)
+            if (sipEngine == null)
                 return false;
             // Counting and comparing with Count means one unmuted call makes the result false.
             int allmutedc = 0;
@@ -383,7 +383,7 @@ namespace SipPhone.App
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public bool NoneCallMuted()
         {
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null)
+            if (sipEngine == null)
                 return true;
             int noneMutedC = 0;
             foreach (KeyValuePair<string, DataTypes.AppCallInfo> kvp in CiTable)
@@ -400,9 +400,9 @@ namespace SipPhone.App
         {
             // Muting is done through the call volume: 0 when muted, 100 otherwise. A Count below
             // zero never happens, so only the key check filters calls.
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null || CiTable.Count < 0 || !CiTable.ContainsKey(call_id))
+            if (sipEngine == null || CiTable.Count < 0 || !CiTable.ContainsKey(call_id))
                 return;
-            bool callActive = PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.SetNewCallVolLevel(CiTable[call_id].id, muted ? 0 : 100) == 0;
+            bool callActive = sipEngine.SetNewCallVolLevel(CiTable[call_id].id, muted ? 0 : 100) == 0;
             // A return value of 0 from the engine is taken as success; only then is IsMute
             // changed, so the flag never disagrees with a failed volume change.
             if (callActive)
@@ -421,14 +421,14 @@ namespace SipPhone.App
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void setMuteCaller(bool muted)
         {
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null)
+            if (sipEngine == null)
                 return;
             foreach (KeyValuePair<string, DataTypes.AppCallInfo> kvp in CiTable)
             {
                 DataTypes.AppCallInfo aci = kvp.Value;
                 if (aci.currState.IsMute != muted)
                 {
-                    bool callActive = PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.SetNewCallVolLevel(aci.id, muted ? 0 : 100) == 0;
+                    bool callActive = sipEngine.SetNewCallVolLevel(aci.id, muted ? 0 : 100) == 0;
                     if (callActive)
                     {
                         aci.currState.IsMute = muted;
@@ -449,9 +449,9 @@ namespace SipPhone.App
             // An audio codec is read only if some audio stream is active in both directions;
             // otherwise the previous value stays.
             if (IsActiveAudio(newACI))
-                newACI.SelectedAudioCodec = PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.GetActiveAudioCodec(newACI.id);
+                newACI.SelectedAudioCodec = sipEngine.GetActiveAudioCodec(newACI.id);
             // The selected video codec is shown only while video is active
-            newACI.SelectedVideoCodec = newACI.currState.IsActiveVideo ? PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.GetActiveVideoCodec(newACI.id) : "NONE";
+            newACI.SelectedVideoCodec = newACI.currState.IsActiveVideo ? sipEngine.GetActiveVideoCodec(newACI.id) : "NONE";
         }
 
         /// <summary>
@@ -475,9 +475,9 @@ namespace SipPhone.App
         {
             // The microphone is changed only while at least one call exists; unmuting restores the
             // configured level instead of a fixed value.
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null || CiTable.Count < 1)
+            if (sipEngine == null || CiTable.Count < 1)
                 return;
-            PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.SetMicLevel(muted ? 0f : AppConf.GetMicLevel());
+            sipEngine.SetMicLevel(muted ? 0f : AppConf.GetMicLevel());
         }
         /// <summary>
         /// The value is passed to the engine as is; its meaning is set by the engine.
@@ -485,9 +485,9 @@ namespace SipPhone.App
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void setDtmfType(int newType)
         {
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null)
+            if (sipEngine == null)
                 return;
-            PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.SetDtmfType(newType);
+            sipEngine.SetDtmfType(newType);
         }
         // Change the volume of a single call
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -495,9 +495,9 @@ namespace SipPhone.App
         {
             // As with muting, the stored volume and GUI notify change only when the engine returns
             // 0.
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null || CiTable.Count < 0 || !CiTable.ContainsKey(call_id))
+            if (sipEngine == null || CiTable.Count < 0 || !CiTable.ContainsKey(call_id))
                 return;
-            bool callActive = PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.SetNewCallVolLevel(CiTable[call_id].id, newVol) == 0;
+            bool callActive = sipEngine.SetNewCallVolLevel(CiTable[call_id].id, newVol) == 0;
             if (callActive)
             {
                 DataTypes.AppCallInfo aci = CiTable[call_id];
@@ -511,12 +511,12 @@ namespace SipPhone.App
         public void setCallVol(int newVol)
         {
             // Sets every call's volume; unlike the single-call form, this never notifies the GUI.
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null)
+            if (sipEngine == null)
                 return;
             foreach (KeyValuePair<string, DataTypes.AppCallInfo> kvp in CiTable)
             {
                 DataTypes.AppCallInfo aci = kvp.Value;
-                bool callActive = PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.SetNewCallVolLevel(aci.id, newVol) == 0;
+                bool callActive = sipEngine.SetNewCallVolLevel(aci.id, newVol) == 0;
                 if (callActive)
                     aci.currState.Volume = newVol;
             }
@@ -527,9 +527,9 @@ namespace SipPhone.App
         {
             // The stored mic volume changes only after the engine accepts the level with a return
             // of 0.
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null || CiTable.Count < 0 || !CiTable.ContainsKey(call_id))
+            if (sipEngine == null || CiTable.Count < 0 || !CiTable.ContainsKey(call_id))
                 return;
-            bool callActive = PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.SetNewCallMicLevel(CiTable[call_id].id, newVol) == 0;
+            bool callActive = sipEngine.SetNewCallMicLevel(CiTable[call_id].id, newVol) == 0;
             if (callActive)
             {
                 CiTable[call_id].currState.MicVolume = newVol;
@@ -541,12 +541,12 @@ namespace SipPhone.App
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void PlayResource(int res_ind)
         {
-            PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.PlayResource(res_ind);
+            sipEngine.PlayResource(res_ind);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void PlayResourceLevel(int newLevel)
         {
-            PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.PlayResourceLevel(newLevel);
+            sipEngine.PlayResourceLevel(newLevel);
         }
         #endregion
 
@@ -559,11 +559,11 @@ namespace SipPhone.App
         void SetAppPredefinedConferenceOption()
         {
             // Leaves without a change when the object checked here or its engine is missing.
-            if (DGLBIDPBJGPBNCPBELEKHLMMKHLLJEBEHBJP == null || DGLBIDPBJGPBNCPBELEKHLMMKHLLJEBEHBJP.PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null) return;
+            if (instance == null || instance.sipEngine == null) return;
             if (FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF)
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.AppPredefConf |= SipEngine.EnumAppPredefConf.JUST_ONE_AUTO_ANSWER;
+                sipEngine.AppPredefConf |= SipEngine.EnumAppPredefConf.JUST_ONE_AUTO_ANSWER;
             else
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.AppPredefConf &= ~SipEngine.EnumAppPredefConf.JUST_ONE_AUTO_ANSWER;
+                sipEngine.AppPredefConf &= ~SipEngine.EnumAppPredefConf.JUST_ONE_AUTO_ANSWER;
         }
         #endregion
 
@@ -571,22 +571,22 @@ namespace SipPhone.App
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void StartUSBAlert()
         {
-            PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.AlertDeviceOnRing();
+            sipEngine.AlertDeviceOnRing();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void StopUSBAlert()
         {
-            PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.AlertDeviceOnRingStop();
+            sipEngine.AlertDeviceOnRingStop();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void TestAlertDevice()
         {
-            PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.TestAlertDevice();
+            sipEngine.TestAlertDevice();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void ChangeSelectedAlertDevice(string description)
         {
-            PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.ChangeSelectedAlertDevice(description);
+            sipEngine.ChangeSelectedAlertDevice(description);
         }
         #endregion
 
@@ -801,13 +801,13 @@ namespace SipPhone.App
             // Welcome videos apply only when the flag is set and the engine is present.
             if (!FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF)
                 return;
-            if (DGLBIDPBJGPBNCPBELEKHLMMKHLLJEBEHBJP == null || DGLBIDPBJGPBNCPBELEKHLMMKHLLJEBEHBJP.PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null)
+            if (instance == null || instance.sipEngine == null)
                 return;
             // An empty name removes the AVI player instead of adding a file.
             if (!string.IsNullOrEmpty(recName))
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.AviAnswerAddFile(GetWelcomeRecFileName(recName));
+                sipEngine.AviAnswerAddFile(GetWelcomeRecFileName(recName));
             else
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.DestroyAviPlayerDev();
+                sipEngine.DestroyAviPlayerDev();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void WelcomeRecAutoAnswerSetActive(bool active)
@@ -816,9 +816,9 @@ namespace SipPhone.App
             // otherwise the call does nothing.
             if (!FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF)
                 return;
-            if (DGLBIDPBJGPBNCPBELEKHLMMKHLLJEBEHBJP == null || DGLBIDPBJGPBNCPBELEKHLMMKHLLJEBEHBJP.PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null)
+            if (instance == null || instance.sipEngine == null)
                 return;
-            PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.AviAnswerSetActive(active);
+            sipEngine.AviAnswerSetActive(active);
         }
         #endregion
     }

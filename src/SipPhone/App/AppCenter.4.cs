@@ -155,7 +155,7 @@ namespace SipPhone.App
 		public void NoCallRecordVideoStart(string newFileName)
 		{
 			this.noCallRecordFileName = newFileName;
-			this.getMobj_Phone().RecordStartNoCall(newFileName, true);
+			this.sipEngine.RecordStartNoCall(newFileName, true);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string RecordNewWelcomeVideoStart()
@@ -170,7 +170,7 @@ namespace SipPhone.App
 			{
 				this.noCallRecordFileName = this.GetWelcomeRecDefName();
 			}
-			this.getMobj_Phone().RecordStartNoCall(this.GetWelcomeRecFileName(this.noCallRecordFileName), true);
+			this.sipEngine.RecordStartNoCall(this.GetWelcomeRecFileName(this.noCallRecordFileName), true);
 			return this.noCallRecordFileName;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -195,7 +195,7 @@ namespace SipPhone.App
 			if (string.IsNullOrEmpty(this.noCallRecordFileName))
 			{
 				this.noCallRecordFileName = newFileName;
-				this.getMobj_Phone().RecordStartNoCall(this.noCallRecordFileName, false);
+				this.sipEngine.RecordStartNoCall(this.noCallRecordFileName, false);
 				return true;
 			}
 			return false;
@@ -208,7 +208,7 @@ namespace SipPhone.App
 			if (!string.IsNullOrEmpty(this.noCallRecordFileName))
 			{
 				this.noCallRecordFileName = "";
-				this.getMobj_Phone().RecordStopNoCall();
+				this.sipEngine.RecordStopNoCall();
 				return true;
 			}
 			return false;

@@ -47,7 +47,7 @@ namespace SipPhone.App
             setAccConfig(ref JJFCGEGCILFBCHGMMLGIKJEFDENKJNMLIDPK);
             setAccConfig(ref EJLCCECJJOEDOJCMJAOFDABAJCDPNNJOKJCP);
 
-            int ret = PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.InitStack();
+            int ret = sipEngine.InitStack();
             WriteUserCommentToPhone();
 
             // A nonzero ret means the stack failed to start, so no accounts are registered. The
@@ -412,7 +412,7 @@ namespace SipPhone.App
             {
                 case "0":
                     currHI.CallType = CallTypeE.CtVoicemailNew;
-                    PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.sendVoicemailSetAsUnheard(currHI.Id);
+                    sipEngine.sendVoicemailSetAsUnheard(currHI.Id);
                     break;
                 case "1":
                     currHI.CallType = CallTypeE.CtVoicemailUnheard;
@@ -538,7 +538,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void sendSubscribe(int acc_id)
         {
-            PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.sendSubscribe(acc_id);
+            sipEngine.sendSubscribe(acc_id);
         }
         #endregion
         #region ConnectVideo Listener
@@ -560,11 +560,11 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartLocalCameraPreview()
         {
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI != null)
+            if (sipEngine != null)
             {
                 // Preview start and stop run on their own threads so the caller does not block on
                 // camera work.
-                Thread thr = new Thread(PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StartVideoPreview);
+                Thread thr = new Thread(sipEngine.StartVideoPreview);
                 thr.Name = "START_LOCAL_CAMERA_PREVIEW";
                 thr.Start();
             }
@@ -572,9 +572,9 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StopLocalCameraPreview()
         {
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI != null)
+            if (sipEngine != null)
             {
-                Thread thr = new Thread(PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StopVideoPreview);
+                Thread thr = new Thread(sipEngine.StopVideoPreview);
                 thr.Name = "STOP_LOCAL_CAMERA_PREVIEW";
                 thr.Start();
             }
@@ -584,7 +584,7 @@ namespace SipPhone.App
         {
             // Nothing happens when the requested webcam is already the current one. Use the
             // overload with no argument to force a restart.
-            if (newWebcamID == PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.GetWebcamID())
+            if (newWebcamID == sipEngine.GetWebcamID())
             {
                 return;
             }
@@ -594,7 +594,7 @@ namespace SipPhone.App
         public void ChangeLocalCameraPreview()
         {
             int currWebcamID;
-            currWebcamID = PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.GetWebcamID();
+            currWebcamID = sipEngine.GetWebcamID();
             ChangeLocalCameraPreviewCallThread(currWebcamID);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -609,7 +609,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ChangeLocalCameraPreviewTHREAD(Object arg)
         {
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null)
+            if (sipEngine == null)
                 return;
 
             // A thread argument that is null or not an int is ignored.
@@ -621,9 +621,9 @@ namespace SipPhone.App
             // restarted on the new camera. When logged out, only the id is saved.
             if (IsLoggedIn)
             {
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StopVideoPreview();
+                sipEngine.StopVideoPreview();
                 MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB.SetWebcamID(newWebcamID);
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StartVideoPreview(newWebcamID, false);
+                sipEngine.StartVideoPreview(newWebcamID, false);
             }
             else
                 MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB.SetWebcamID(newWebcamID);
@@ -773,7 +773,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<IntPtr> GetVidWinList()
         {
-           return VidWinRefresh().GetVidWinList();
+           return sipEngine.GetVidWinList();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ConnectVideoNotify(ConnectVideoData cvd)

@@ -337,7 +337,7 @@ namespace SipPhone.App
                 // answerRinging is cleared only when the result equals
                 // BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ, so any other result leaves the answer to
                 // be tried again on the next event.
-                if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.AnswerRinging(newACI.id) == BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
+                if (sipEngine.AnswerRinging(newACI.id) == BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
                 {
                     newACI.needAction.answerRinging = false;
                 }
@@ -350,7 +350,7 @@ namespace SipPhone.App
                 // set until the call leaves the table.
                 if(!newACI.currState.IsEndingNow && !newACI.currState.IsEnded)
                 {
-                if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.ConnectCall(newACI.id, 0, newACI.currState.IsIncoming) == BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
+                if (sipEngine.ConnectCall(newACI.id, 0, newACI.currState.IsIncoming) == BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
                     newACI.needAction.connectAudio = false;
                 }
             }
@@ -376,7 +376,7 @@ namespace SipPhone.App
                     newACI.needAction.connectVideo = false;
 
                     // we call into the SIP code to setup the video ...
-                    if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.InitVideoWindow(newACI.id, newACI.currState.IsIncoming) != BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
+                    if (sipEngine.InitVideoWindow(newACI.id, newACI.currState.IsIncoming) != BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
                     {
                         // if something goes wrong, let's try again
                         newACI.needAction.connectVideo = true;
@@ -394,7 +394,7 @@ namespace SipPhone.App
                 // In any case, we set this variable to false
                 newACI.needAction.disconnectVideo = false;
                 // we call into the SIP code to stop the video ...
-                if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StopVideo(newACI.id, newACI.call_id, newACI.currState.IsEnded) != BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
+                if (sipEngine.StopVideo(newACI.id, newACI.call_id, newACI.currState.IsEnded) != BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
                 {
                     // if something goes wrong, let's try again
                     newACI.needAction.disconnectVideo = true;

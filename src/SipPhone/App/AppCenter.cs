@@ -49,7 +49,7 @@ namespace SipPhone.App
         private Timer BOMTimer = null;
         private bool RTIsPrimary = false;
 
-        ClassPhone phone = null;
+        ClassPhone sipEngine = null;
         private AppConfObj _appConfObj;
         PjsuaAccConfig[] acc_config = new PjsuaAccConfig[(int)Enums.MaxAccountsE.MAX_CONF_AP_PER_TIME];
         private PjsuaAccConfig account = null;
@@ -291,12 +291,12 @@ namespace SipPhone.App
             if (call_id < 0)
                 return;
 
-            phone.sendMessageT140(call_id, ch);
+            sipEngine.sendMessageT140(call_id, ch);
         }
 
         public void sendT140BOM()
         {
-            if (!phone.IsRtRtpChatSupported())
+            if (!sipEngine.IsRtRtpChatSupported())
                 return;
             // These are the UTF-8 byte order mark bytes (EF BB BF). Decoded, they give the single
             // character U+FEFF, sent through T.140 every 5 s by BOMTimer. It only goes out when
@@ -306,7 +306,7 @@ namespace SipPhone.App
         }
         public bool IsRtRtpChatSupported()
         {
-            return phone.IsRtRtpChatSupported();
+            return sipEngine.IsRtRtpChatSupported();
         }
         public void RTStartTimer()
         {
@@ -364,7 +364,7 @@ namespace SipPhone.App
             if (PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN != -1 && call_id >= 0)
                 return;
 
-            phone.SetActiveChatCallId(call_id);
+            sipEngine.SetActiveChatCallId(call_id);
             PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN = call_id;
             if (call_id < 0)
             {
@@ -381,7 +381,7 @@ namespace SipPhone.App
             // An alert is sent to every call in the table, not only the active chat call.
             foreach (KeyValuePair<string, AppCallInfo> ci in m_callTable)
             {
-                phone.sendAlert(ci.Value.id);
+                sipEngine.sendAlert(ci.Value.id);
             }
         }
 
@@ -421,22 +421,22 @@ namespace SipPhone.App
             switch (_appConfObj.ChatRtMode)
             {
                 case ChatRealTimeModeE.rtcSIP:
-                    if (phone.IsRtSipChatSupported())
+                    if (sipEngine.IsRtSipChatSupported())
                     {
                         addSipIM(chs);
                     }
-                    else if (phone.IsRtRtpChatSupported())
+                    else if (sipEngine.IsRtRtpChatSupported())
                     {
                         sendT140IM(chs);
                     }
                     break;
 
                 case ChatRealTimeModeE.rtcRTP:
-                    if (phone.IsRtRtpChatSupported())
+                    if (sipEngine.IsRtRtpChatSupported())
                     {
                         sendT140IM(chs);
                     }
-                    else if (phone.IsRtSipChatSupported())
+                    else if (sipEngine.IsRtSipChatSupported())
                     {
                         // SIP characters are only buffered by addSipIM. The 500 ms timer is what
                         // flushes them, so it has to be running in this fallback path. The rtcSIP
@@ -473,16 +473,16 @@ namespace SipPhone.App
             switch (_appConfObj.ChatRtMode)
             {
                 case ChatRealTimeModeE.rtcSIP:
-                    if (phone.IsRtSipChatSupported())
+                    if (sipEngine.IsRtSipChatSupported())
                         return ChatRealTimeModeE.rtcSIP;
-                    else if (phone.IsRtRtpChatSupported())
+                    else if (sipEngine.IsRtRtpChatSupported())
                         return ChatRealTimeModeE.rtcRTP;
                     break;
 
                 case ChatRealTimeModeE.rtcRTP:
-                    if (phone.IsRtRtpChatSupported())
+                    if (sipEngine.IsRtRtpChatSupported())
                         return ChatRealTimeModeE.rtcRTP;
-                    else if (phone.IsRtSipChatSupported())
+                    else if (sipEngine.IsRtSipChatSupported())
                         return ChatRealTimeModeE.rtcSIP;
                     break;
             }
@@ -494,13 +494,13 @@ namespace SipPhone.App
         {
             get
             {
-                // phone can be null before the engine is set up. Report real-time chat as
+                // sipEngine can be null before the engine is set up. Report real-time chat as
                 // unavailable rather than failing.
-                if (phone == null)
+                if (sipEngine == null)
                     return false;
 
-                return phone.IsRtSipChatSupported() 
-                    || phone.IsRtRtpChatSupported();
+                return sipEngine.IsRtSipChatSupported() 
+                    || sipEngine.IsRtRtpChatSupported();
             }
         }
 
@@ -635,7 +635,7 @@ namespace SipPhone.App
 
         public void sendSipIM(string message, int callID)
         {
-            phone.sendSipIM(message, callID);
+            sipEngine.sendSipIM(message, callID);
             ChatMessage msg = new ChatMessage();
             msg.Status = "Sent";
             msg.MessageText = message;

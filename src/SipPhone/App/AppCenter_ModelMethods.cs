@@ -55,7 +55,7 @@ namespace SipPhone.App
                 (this.compl_cr2sCallId[call_id].currState.HasLocalVideo &&
                 this.compl_cr2sCallId[call_id].currState.HasRemoteVideo));
 
-            if (this.model.ConnectToConf(call_res_ids, call_res_id, is_video))
+            if (this.sipEngine.ConnectToConf(call_res_ids, call_res_id, is_video))
             {
                 this.conf_call_ids.Add(call_id);
                 this.CallRecordAdd(call_id);
@@ -126,7 +126,7 @@ namespace SipPhone.App
             }
             else return;
 
-            if (this.model.DisconnectFromConf(call_res_ids, call_res_id))
+            if (this.sipEngine.DisconnectFromConf(call_res_ids, call_res_id))
             {
                 this.conf_call_ids.Remove(call_id);
 
@@ -155,7 +155,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool WasCallTransferred(int call_id)
         {
-            return this.model.WasCallTransferred(call_id);
+            return this.sipEngine.WasCallTransferred(call_id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -167,7 +167,7 @@ namespace SipPhone.App
                 // Check whether a remote URI. If yes call ignoring WhiteList
                 if (callNumber.IndexOf("@") >= 0)
                 {
-                    this.model.TransferCall(callNumber, call_info.id, -1, acc_id);
+                    this.sipEngine.TransferCall(callNumber, call_info.id, -1, acc_id);
                     return;
                 }
 
@@ -178,7 +178,7 @@ namespace SipPhone.App
                     destIndexToTransfer = this.getDestIndex(acc_id, callNumber);
                 }
 
-                this.model.TransferCall(callNumber, call_info.id, destIndexToTransfer, acc_id);
+                this.sipEngine.TransferCall(callNumber, call_info.id, destIndexToTransfer, acc_id);
             }
         }
 
@@ -189,7 +189,7 @@ namespace SipPhone.App
             if (this.compl_cr2sCallId.TryGetValue(call_id, out call_info))
                 if (this.compl_cr2sCallId.TryGetValue(destination_call_id, out dst_call_info))
                 {
-                    this.model.TransferCallReplaces(call_info.id, dst_call_info.id);
+                    this.sipEngine.TransferCallReplaces(call_info.id, dst_call_info.id);
                 }                       
         }
 
@@ -241,7 +241,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void sendUpdateAccountBalance()
         {
-            this.model.sendUpdateAccountBalance();
+            this.sipEngine.sendUpdateAccountBalance();
         }
 
         #endregion Model methods
@@ -687,25 +687,25 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteUserCommentToPhone()
         {
-            this.model.CurrentStatus = MyAbonentsDataSingleton.UserStatusLine;
-            this.model.CurrentStatusTime = MyAbonentsDataSingleton.UserStatusLineTime;
-            this.model.CurrentALC = MyAbonentsDataSingleton.UserALC;
+            this.sipEngine.CurrentStatus = MyAbonentsDataSingleton.UserStatusLine;
+            this.sipEngine.CurrentStatusTime = MyAbonentsDataSingleton.UserStatusLineTime;
+            this.sipEngine.CurrentALC = MyAbonentsDataSingleton.UserALC;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PublishUserComment(int acc_id = 0)
         {
-            // The status must be copied into the model before the publish, or the previous text is
+            // The status must be copied into the engine before the publish, or the previous text is
             // sent.
             this.WriteUserCommentToPhone();
-            this.model.sendPublish(0, acc_id);
+            this.sipEngine.sendPublish(0, acc_id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setUserOffline(int acc_id = 0)
         {
-            // Unlike PublishUserComment, this does not copy the status line into the model first.
-            this.model.sendPublish(3, acc_id);
+            // Unlike PublishUserComment, this does not copy the status line into the engine first.
+            this.sipEngine.sendPublish(3, acc_id);
         }
 
         #endregion Project methods

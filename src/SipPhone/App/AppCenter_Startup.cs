@@ -98,7 +98,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DoReloadAudioDevices()
         {
-            getMobj_Phone().SetMicLevel(AppConf.GetMicLevel());
+            sipEngine.SetMicLevel(AppConf.GetMicLevel());
         }
 
         /// <summary>
@@ -159,15 +159,6 @@ namespace SipPhone.App
             SetAppPredefinedConferenceOption();
             AppConf.ChangeRedCodecPriority(FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF);
             AppConf.ChangeH263PCodecPriority(FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF);
-        }
-
-        /// <summary>
-        /// The engine, which holds the video windows of the calls.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private ClassPhone VidWinRefresh()
-        {
-            return getMobj_Phone();
         }
     }
 }

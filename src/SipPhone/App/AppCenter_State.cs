@@ -19,14 +19,6 @@ namespace SipPhone.App
         // The engine's return code for success.
         private const int BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ = 0;
 
-        private static AppCenter DGLBIDPBJGPBNCPBELEKHLMMKHLLJEBEHBJP { get { return instance; } set { instance = value; } }
-
-        // The SIP engine
-        private ClassPhone mobj_Phone { get { return phone; } set { phone = value; } }
-        private ClassPhone PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI { get { return phone; } set { phone = value; } }
-        private ClassPhone sipEngine { get { return phone; } set { phone = value; } }
-        private ClassPhone model { get { return phone; } set { phone = value; } }
-
         // The call table and the calls in the conference
         private List<string> conf_call_ids = new List<string>();
         private Dictionary<string, AppCallInfo> mdict_CallTable { get { return m_callTable; } set { m_callTable = value; } }
