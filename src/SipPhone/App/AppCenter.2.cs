@@ -261,7 +261,7 @@ namespace SipPhone.App
             CommonLogger.Debug("AppCente.Chat, NewChatMessageDelegate2(String messageId, int call_id, String message, String to): called", null);
             // The call's remote_info, the other party, is passed as the sender address. A call_id
             // that matches no entry drops the message without notice.
-            foreach (KeyValuePair<string, AppCallInfo> callInfo in mdict_CallTable)
+            foreach (KeyValuePair<string, AppCallInfo> callInfo in callInfoTable)
             {
                 if (call_id == callInfo.Value.id)
                 {
@@ -446,8 +446,8 @@ namespace SipPhone.App
             }
             // Pending SMS entries are cleared but the token is not reset, so finished callbacks
             // for earlier sends find nothing and are ignored.
-            mdict_CallTable.Clear();
-            mlst_Conf_CallId.Clear();
+            callInfoTable.Clear();
+            conf_call_ids.Clear();
             tempSmsList.Clear();
         }
 
@@ -531,7 +531,7 @@ namespace SipPhone.App
             {
                 // A call id that is missing, or a failure reading its state, is treated as not on
                 // hold.
-                return mdict_CallTable[call_id].currState.IsLocalHold || mdict_CallTable[call_id].currState.IsRemoteHold;
+                return callInfoTable[call_id].currState.IsLocalHold || callInfoTable[call_id].currState.IsRemoteHold;
             }
             catch
             {
@@ -542,12 +542,12 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void EndAllCalls()
         {
-            if (mdict_CallTable.Count > 0)
+            if (callInfoTable.Count > 0)
             {
-                // The keys are copied first because EndCall may change mdict_CallTable, and
+                // The keys are copied first because EndCall may change callInfoTable, and
                 // changing a dictionary inside its own foreach would throw.
                 List<string> list = new List<string>();
-                foreach (KeyValuePair<string, AppCallInfo> value in mdict_CallTable)
+                foreach (KeyValuePair<string, AppCallInfo> value in callInfoTable)
                 {
                     list.Add(value.Key);
                 }
@@ -573,7 +573,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool checkCallExists(string address)
         {
-            if (mdict_CallTable == null)
+            if (callInfoTable == null)
             {
                 return false;
             }
@@ -586,7 +586,7 @@ namespace SipPhone.App
                 address = address.Substring(num + 1, num2 - num - 1);
             }
             string text = "";
-            foreach (KeyValuePair<string, AppCallInfo> item in mdict_CallTable)
+            foreach (KeyValuePair<string, AppCallInfo> item in callInfoTable)
             {
                 string call_key = item.Value.remote_info;
                 int num3 = call_key.IndexOf(":");
@@ -610,7 +610,7 @@ namespace SipPhone.App
             }
             if (!string.IsNullOrEmpty(text))
             {
-                mdict_CallTable.Remove(text);
+                callInfoTable.Remove(text);
             }
             return false;
         }
@@ -678,7 +678,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void EndConfCall()
         {
-            foreach (string call_key in mlst_Conf_CallId)
+            foreach (string call_key in conf_call_ids)
             {
                 EndCall(call_key, null);
             }

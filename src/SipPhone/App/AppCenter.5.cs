@@ -722,12 +722,12 @@ namespace SipPhone.App
                 CommonLogger.Debug(integer.ToString(), null);
 
             // Video events for an unknown call id are dropped.
-            if (!OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(call_id))
+            if (!callInfoTable.ContainsKey(call_id))
             {
                 return;
             }
 
-            AppCallInfo currACI = OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[call_id];
+            AppCallInfo currACI = callInfoTable[call_id];
             ConnectVideoData connVD = new ConnectVideoData();
             connVD.callInfo = currACI;
             connVD.vidPtr = vidHandle;
@@ -747,12 +747,12 @@ namespace SipPhone.App
             foreach (IntPtr integer in vidList)
                 CommonLogger.Debug(integer.ToString(), null);
 
-            if (!OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(call_id))
+            if (!callInfoTable.ContainsKey(call_id))
             {
                 return;
             }
 
-            AppCallInfo currACI = OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[call_id];
+            AppCallInfo currACI = callInfoTable[call_id];
             ConnectVideoData connVD = new ConnectVideoData();
             connVD.callInfo = currACI;
             connVD.vidPtr = vidHandle;

@@ -68,7 +68,7 @@ namespace SipPhone.App
             }
 
             // If we have no call data, exit
-            if (!this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(dcvd.call_id))
+            if (!this.callInfoTable.ContainsKey(dcvd.call_id))
             {
                 CommonLogger.Debug("AppCente.ConnectVideo, StopVideoDelegate(String call_id, List<IntPtr> vidList): no call datga, exiting");
                 return;
@@ -76,9 +76,9 @@ namespace SipPhone.App
 
             // Get call data
             AppCallInfo call_data;
-            if(this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(dcvd.call_id)) 
+            if(this.callInfoTable.ContainsKey(dcvd.call_id)) 
             { 
-                call_data = this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[dcvd.call_id];
+                call_data = this.callInfoTable[dcvd.call_id];
                 DisconnectingVideo(ref call_data); 
             }
         }
@@ -90,22 +90,7 @@ namespace SipPhone.App
             {
                 // Returns the live dictionary, not a copy, so callers' changes affect call
                 // tracking directly.
-                return this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO;
-            }
-        }
-
-        public List<string> ConfTable
-        {
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                return this.KNJHKGFLGNPBKNCOKNEKHBICBFFALGHCKIKB;
-            }
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-                // Replaces the list read by callIsInConference and removeEndedCall.
-                this.KNJHKGFLGNPBKNCOKNEKHBICBFFALGHCKIKB = value;
+                return this.callInfoTable;
             }
         }
 
@@ -231,7 +216,7 @@ namespace SipPhone.App
                 try
                 {
                     // Work on the table entry from now on
-                    newACI = this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[newACI.call_id];
+                    newACI = this.callInfoTable[newACI.call_id];
 
                     respondToState(ref newACI);
 
@@ -270,7 +255,7 @@ namespace SipPhone.App
         protected bool callExistsDelegate(string CallID)
         {
             CommonLogger.Debug("AppCente.CallState, callExistsDelegate(String CallID): called & finished");
-            return this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(CallID);
+            return this.callInfoTable.ContainsKey(CallID);
         }
 
         /**
@@ -281,7 +266,7 @@ namespace SipPhone.App
         protected bool callIsInConference(string CallID)
         {
             CommonLogger.Debug("AppCente.CallState, callIsInConference(String CallID): called & finished");
-            return this.KNJHKGFLGNPBKNCOKNEKHBICBFFALGHCKIKB.Contains(CallID);
+            return this.conf_call_ids.Contains(CallID);
         }
 
         /// <summary>
@@ -502,7 +487,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CallExists(string call_id)
         {
-            return this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(call_id);
+            return this.callInfoTable.ContainsKey(call_id);
         }
 
         /**
@@ -512,8 +497,8 @@ namespace SipPhone.App
         public AppCallInfo GetCallInfo(string call_id)
         {
             // Returns null for an unknown call_id.
-            if (this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(call_id))
-                return this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[call_id];
+            if (this.callInfoTable.ContainsKey(call_id))
+                return this.callInfoTable[call_id];
             else
                 return null;
         }
@@ -522,7 +507,7 @@ namespace SipPhone.App
         public AppCallInfo GetFirstCallInfo()
         {
             // Throws InvalidOperationException when the table is empty.
-            return this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.First().Value;
+            return this.callInfoTable.First().Value;
         }
 
 #region Call State Management Functions
@@ -538,7 +523,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool updateCallTable(ref AppCallInfo newACI)
         {
-            if (!this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(newACI.call_id))
+            if (!this.callInfoTable.ContainsKey(newACI.call_id))
             {
                 // Only an event flagged IsNew creates a table entry. Any other event for an
                 // unknown call_id is dropped, except a disconnect, which is only finalized in the
@@ -550,7 +535,7 @@ namespace SipPhone.App
 
                     // I-3 Attach to dictionary
                     newACI.contact = theOtherGuy;
-                    this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.Add(newACI.call_id, newACI);
+                    this.callInfoTable.Add(newACI.call_id, newACI);
                 }
                 else if(newACI.state == pjsip_inv_state.PJSIP_INV_STATE_DISCONNECTED)
                 {
@@ -559,7 +544,7 @@ namespace SipPhone.App
             }
 
             AppCallInfo theTableACI;
-            if (this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.TryGetValue(newACI.call_id, out theTableACI))
+            if (this.callInfoTable.TryGetValue(newACI.call_id, out theTableACI))
             {
                 // The stored state is copied into the incoming record first, so flags kept in the
                 // table carry over and calculateFromConn then updates them from this event's
@@ -598,11 +583,11 @@ namespace SipPhone.App
                 // Pending actions are cleared so none is left on the record once it leaves the
                 // table.
                 newACI.needAction.ClearActions();
-                this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.Remove(newACI.call_id);
+                this.callInfoTable.Remove(newACI.call_id);
 
                 // Remove from conference dictionary if needed
                 if (callIsInConference(newACI.call_id))
-                    this.KNJHKGFLGNPBKNCOKNEKHBICBFFALGHCKIKB.Remove(newACI.call_id);
+                    this.conf_call_ids.Remove(newACI.call_id);
 
                 // HANDLE DIALOG TO ANSWER CAPS SCREEN
                 AppCallInfo remaining_call = this.GetLastACI();
@@ -745,7 +730,7 @@ namespace SipPhone.App
         {
             AppCallInfo aci;
 
-            foreach(var a in OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO)
+            foreach(var a in callInfoTable)
             {
                 aci = a.Value;
                 // Counts only a confirmed call held on neither side that has local video. A call
@@ -775,7 +760,7 @@ namespace SipPhone.App
         {
 
             // Unconfirmed calls and calls already on local hold are left as they are.
-            foreach (var k in this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO)
+            foreach (var k in this.callInfoTable)
             {
                 // Si el actual no es el omitido y el actual está confirmado y NO está en hold ...
                 if (!k.Key.Equals(ommitedID) && k.Value.currState.IsConfirmed && !k.Value.currState.IsLocalHold)
@@ -804,7 +789,7 @@ namespace SipPhone.App
             {
                 // With no current call named, every call not on local hold is held, confirmed or
                 // not, before the switch.
-                foreach (var k in this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO)
+                foreach (var k in this.callInfoTable)
                     if (!k.Value.currState.IsLocalHold)
                         this.CallHold(k.Value.call_id);
             }
@@ -815,19 +800,19 @@ namespace SipPhone.App
         public void SwitchToNextCall(string currentCall)
         {
             // With fewer than two calls, or no current call named, nothing is switched.
-            if (this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.Count < 2 || string.IsNullOrEmpty(currentCall))
+            if (this.callInfoTable.Count < 2 || string.IsNullOrEmpty(currentCall))
                 return;
 
             bool useNext = true;
             // currentCall must be a key in the table. Otherwise the indexer throws
             // KeyNotFoundException.
-            var call_data = this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[currentCall];
+            var call_data = this.callInfoTable[currentCall];
 
             if (call_data.currState.IsConfirmed && !this.IsCallOnHold(currentCall))
             {
                 this.CallHold(currentCall);
                 // select next valid call
-                foreach (var k in this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO)
+                foreach (var k in this.callInfoTable)
                 {
                     // The call chosen is the entry that follows currentCall in the table's
                     // enumeration order, whatever its state.
@@ -842,7 +827,7 @@ namespace SipPhone.App
             }
             // This is reached when currentCall is not confirmed, is already on hold, or is the
             // last entry. It switches to the first entry, which can be currentCall itself.
-            SwitchToCall(this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.First().Key);
+            SwitchToCall(this.callInfoTable.First().Key);
         }
 
         /// <summary>
@@ -853,14 +838,14 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CanSwitchCalls(string currentCall)
         {
-            if (this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.Count < 2 || string.IsNullOrEmpty(currentCall))
+            if (this.callInfoTable.Count < 2 || string.IsNullOrEmpty(currentCall))
                 return false;
 
-            var call_data = this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[currentCall];
+            var call_data = this.callInfoTable[currentCall];
             if (call_data.currState.IsConfirmed && !this.IsCallOnHold(currentCall))
             {
                 // find successfull alternative call for switch
-                foreach (var k in this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO)
+                foreach (var k in this.callInfoTable)
                 {
                     if (k.Key != currentCall && k.Value.currState.IsConfirmed && this.IsCallOnHold(k.Key))
                     {

@@ -109,7 +109,7 @@ namespace SipPhone.App
 
         private List<IViewConnectVideo> m_viewConnectVideos = new List<IViewConnectVideo>();
 
-        private Dictionary<string, AppCallInfo> m_callTable = new Dictionary<string, AppCallInfo>();
+        private Dictionary<string, AppCallInfo> callInfoTable = new Dictionary<string, AppCallInfo>();
 
         private List<string> dtmfStrList = new List<string>();
         private Dictionary<string, Contact> contactsByInt = new Dictionary<string,Contact>();
@@ -379,7 +379,7 @@ namespace SipPhone.App
         public void SendAlert()
         {
             // An alert is sent to every call in the table, not only the active chat call.
-            foreach (KeyValuePair<string, AppCallInfo> ci in m_callTable)
+            foreach (KeyValuePair<string, AppCallInfo> ci in callInfoTable)
             {
                 sipEngine.sendAlert(ci.Value.id);
             }
@@ -404,7 +404,7 @@ namespace SipPhone.App
             // RTT chat statistics
             if (allowSIPRTTForCSN && PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN >= 0)
             {
-                foreach (KeyValuePair<string, AppCallInfo> ci in m_callTable)
+                foreach (KeyValuePair<string, AppCallInfo> ci in callInfoTable)
                 {
                     if (ci.Value.id == PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN)
                     {
@@ -553,7 +553,7 @@ namespace SipPhone.App
         public void sendSMS(string message, int acc_id = 0)
         {
             string activeCall = "";
-            foreach (KeyValuePair<string, AppCallInfo> ci in m_callTable)
+            foreach (KeyValuePair<string, AppCallInfo> ci in callInfoTable)
             {
                 activeCall = ci.Key;
             }
@@ -561,7 +561,7 @@ namespace SipPhone.App
             if (string.IsNullOrEmpty(activeCall))
                 return;
 
-            string toWhom = m_callTable[activeCall].name;
+            string toWhom = callInfoTable[activeCall].name;
 
             ChatMessage msg = new ChatMessage();
             msg.MessageText = message;

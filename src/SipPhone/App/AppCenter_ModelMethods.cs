@@ -24,12 +24,12 @@ namespace SipPhone.App
             List<int> call_res_ids = new List<int>();
 
             // The loop runs backwards so RemoveAt does not shift entries still to be visited; ids
-            // of calls no longer in compl_cr2sCallId are dropped, and the rest are collected as
+            // of calls no longer in callInfoTable are dropped, and the rest are collected as
             // the current conference members.
             for (int i = this.conf_call_ids.Count - 1; i >= 0; i--)
-                if (this.compl_cr2sCallId.ContainsKey(this.conf_call_ids[i]))
+                if (this.callInfoTable.ContainsKey(this.conf_call_ids[i]))
                 {
-                    call_res_ids.Add(this.compl_cr2sCallId[this.conf_call_ids[i]].id);
+                    call_res_ids.Add(this.callInfoTable[this.conf_call_ids[i]].id);
                 }
                 else
                 {
@@ -42,25 +42,25 @@ namespace SipPhone.App
 
             int call_res_id = 0;
 
-            if (this.compl_cr2sCallId.ContainsKey(call_id))
+            if (this.callInfoTable.ContainsKey(call_id))
             {
-                call_res_id = this.compl_cr2sCallId[call_id].id;
+                call_res_id = this.callInfoTable[call_id].id;
             }
             else return;
 
             // Video is used only when not forced to audio and the call has active video or video
             // in both directions.
             bool is_video = !audio_only &&
-                (this.compl_cr2sCallId[call_id].currState.IsActiveVideo ||
-                (this.compl_cr2sCallId[call_id].currState.HasLocalVideo &&
-                this.compl_cr2sCallId[call_id].currState.HasRemoteVideo));
+                (this.callInfoTable[call_id].currState.IsActiveVideo ||
+                (this.callInfoTable[call_id].currState.HasLocalVideo &&
+                this.callInfoTable[call_id].currState.HasRemoteVideo));
 
             if (this.sipEngine.ConnectToConf(call_res_ids, call_res_id, is_video))
             {
                 this.conf_call_ids.Add(call_id);
                 this.CallRecordAdd(call_id);
 
-                AppCallInfo call_info = this.compl_cr2sCallId[call_id];
+                AppCallInfo call_info = this.callInfoTable[call_id];
                 call_info.currState.IsInConference = true;
 
                 // Listeners are notified before the flags below are set, so they still see the
@@ -82,7 +82,7 @@ namespace SipPhone.App
         public void ConfAddAll(bool audio_only)
         {
             // Calls already in the conference are skipped by ConfAddCall.
-            foreach (KeyValuePair<string, AppCallInfo> aci in this.compl_cr2sCallId)
+            foreach (KeyValuePair<string, AppCallInfo> aci in this.callInfoTable)
             {
                 this.ConfAddCall(aci.Key, audio_only);
             }
@@ -92,7 +92,7 @@ namespace SipPhone.App
         public void ConfAddAllActive(bool audio_only)
         {
             // Held calls are left out of the conference.
-            foreach (KeyValuePair<string, AppCallInfo> aci in this.compl_cr2sCallId)
+            foreach (KeyValuePair<string, AppCallInfo> aci in this.callInfoTable)
             {
                 if (!this.IsCallOnHold(aci.Key))
                 {
@@ -107,9 +107,9 @@ namespace SipPhone.App
             List<int> call_res_ids = new List<int>();
 
             for (int i = this.conf_call_ids.Count - 1; i >= 0; i--)
-                if (this.compl_cr2sCallId.ContainsKey(this.conf_call_ids[i]))
+                if (this.callInfoTable.ContainsKey(this.conf_call_ids[i]))
                 {
-                    call_res_ids.Add(this.compl_cr2sCallId[this.conf_call_ids[i]].id);
+                    call_res_ids.Add(this.callInfoTable[this.conf_call_ids[i]].id);
                 }
                 else
                 {
@@ -120,9 +120,9 @@ namespace SipPhone.App
 
             int call_res_id = 0;
 
-            if (this.compl_cr2sCallId.ContainsKey(call_id))
+            if (this.callInfoTable.ContainsKey(call_id))
             {
-                call_res_id = this.compl_cr2sCallId[call_id].id;
+                call_res_id = this.callInfoTable[call_id].id;
             }
             else return;
 
@@ -130,7 +130,7 @@ namespace SipPhone.App
             {
                 this.conf_call_ids.Remove(call_id);
 
-                AppCallInfo call_info = this.compl_cr2sCallId[call_id];
+                AppCallInfo call_info = this.callInfoTable[call_id];
                 call_info.currState.IsInConference = false;
 
                 this.CallNotify_State(ref call_info);
@@ -146,7 +146,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ConfRemAll()
         {
-            foreach (KeyValuePair<string, AppCallInfo> aci in this.compl_cr2sCallId)
+            foreach (KeyValuePair<string, AppCallInfo> aci in this.callInfoTable)
             {
                 this.ConfRemCall(aci.Key);
             }
@@ -162,7 +162,7 @@ namespace SipPhone.App
         public void TransferCall(string callNumber, string call_id, int destIndex = -1, int acc_id=0)
         {
             AppCallInfo call_info;
-            if (this.compl_cr2sCallId.TryGetValue(call_id, out call_info))
+            if (this.callInfoTable.TryGetValue(call_id, out call_info))
             {
                 // Check whether a remote URI. If yes call ignoring WhiteList
                 if (callNumber.IndexOf("@") >= 0)
@@ -186,8 +186,8 @@ namespace SipPhone.App
         public void TransferCallReplaces(string call_id, string destination_call_id)
         {
             AppCallInfo call_info, dst_call_info;
-            if (this.compl_cr2sCallId.TryGetValue(call_id, out call_info))
-                if (this.compl_cr2sCallId.TryGetValue(destination_call_id, out dst_call_info))
+            if (this.callInfoTable.TryGetValue(call_id, out call_info))
+                if (this.callInfoTable.TryGetValue(destination_call_id, out dst_call_info))
                 {
                     this.sipEngine.TransferCallReplaces(call_info.id, dst_call_info.id);
                 }                       
@@ -197,10 +197,10 @@ namespace SipPhone.App
         public int CountActiveACI()
         {
             int count_aci = 0;
-            if (compl_cr2sCallId != null)
+            if (callInfoTable != null)
             {
-                count_aci = compl_cr2sCallId.Count;
-                foreach (KeyValuePair<string, AppCallInfo> aci in this.compl_cr2sCallId)
+                count_aci = callInfoTable.Count;
+                foreach (KeyValuePair<string, AppCallInfo> aci in this.callInfoTable)
                 {
                     if (aci.Value.currState.IsEnded)
                     {
@@ -218,7 +218,7 @@ namespace SipPhone.App
             // i = 1 reads index 2 and i = 3 reads index 0. The first call not ended is returned,
             // or null when every call has ended or there are none.
             Dictionary<string, AppCallInfo> sorted_dict = new Dictionary<string, AppCallInfo>();
-            foreach (KeyValuePair<string, AppCallInfo> aci in this.compl_cr2sCallId)
+            foreach (KeyValuePair<string, AppCallInfo> aci in this.callInfoTable)
             {
                 sorted_dict.Add(aci.Key, aci.Value);
             }

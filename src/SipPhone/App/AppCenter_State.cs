@@ -21,12 +21,6 @@ namespace SipPhone.App
 
         // The call table and the calls in the conference
         private List<string> conf_call_ids = new List<string>();
-        private Dictionary<string, AppCallInfo> mdict_CallTable { get { return m_callTable; } set { m_callTable = value; } }
-        private Dictionary<string, AppCallInfo> OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO { get { return m_callTable; } set { m_callTable = value; } }
-        private Dictionary<string, AppCallInfo> callInfoTable { get { return m_callTable; } set { m_callTable = value; } }
-        private Dictionary<string, AppCallInfo> compl_cr2sCallId { get { return m_callTable; } set { m_callTable = value; } }
-        private List<string> mlst_Conf_CallId { get { return conf_call_ids; } set { conf_call_ids = value; } }
-        private List<string> KNJHKGFLGNPBKNCOKNEKHBICBFFALGHCKIKB { get { return conf_call_ids; } set { conf_call_ids = value; } }
 
         // The contact a call to an address is placed for, kept until the call is reported
         private Dictionary<string, Contact> mdict_CallContactTable = new Dictionary<string, Contact>();
