@@ -102,7 +102,7 @@ namespace DorveNex.Tests
             /// <summary>The relays of the signed-in account, each as host:port realm user.</summary>
             private static string Relays()
             {
-                var account = (SipEngine.PjsuaAccConfig)typeof(AppCenter).GetField("account", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppCenter.Instance);
+                var account = (SipEngine.PjsuaAccConfig)typeof(AppCenter).GetField("m_AppUserAccount_Onnet", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(AppCenter.Instance);
                 return string.Join(" | ", account.turn_srv.Take(account.turn_srv_cnt).Select(t => t.server + ":" + t.port + " " + t.realm + " " + t.user));
             }
 

@@ -139,13 +139,13 @@ namespace SipPhone.App
                 contact = getMessageInitiationContact(contactExtractor);
             }
             // The display name is used if set; otherwise the account's user name is used.
-            if (!string.IsNullOrEmpty(mdict_AccConfigTable[acc_id].displayName))
+            if (!string.IsNullOrEmpty(accountConfigs[acc_id].displayName))
             {
-                chatMessage.LocalContact = mdict_AccConfigTable[acc_id].displayName;
+                chatMessage.LocalContact = accountConfigs[acc_id].displayName;
             }
             else
             {
-                chatMessage.LocalContact = mdict_AccConfigTable[acc_id].userName;
+                chatMessage.LocalContact = accountConfigs[acc_id].userName;
             }
             chatMessage.Contact = contact;
             chatMessage.Address = contactExtractor.Ident;
@@ -454,7 +454,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DoLogin()
         {
-            DoLogin(ref mobj_CurrAccInfo);
+            DoLogin(ref m_AppUserAccount_Onnet);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -486,7 +486,7 @@ namespace SipPhone.App
             // The id returned by the engine is used directly as an index into appAccInfo, so it
             // must be below the eight slots created in Reinitialize.
             int aId = sipEngine.AddAccount(account);
-            mdict_AccConfigTable[aId] = account;
+            accountConfigs[aId] = account;
             appAccInfo[aId].status = pjsip_status_code.PJSIP_SC_TRYING;
             appStateNotify(aId);
         }

@@ -44,8 +44,8 @@ namespace SipPhone.App
 
             // Both account configs are filled in before the stack is initialised, so InitStack and
             // the account registration below use the current settings.
-            setAccConfig(ref JJFCGEGCILFBCHGMMLGIKJEFDENKJNMLIDPK);
-            setAccConfig(ref EJLCCECJJOEDOJCMJAOFDABAJCDPNNJOKJCP);
+            setAccConfig(ref m_AppUserAccount_Onnet);
+            setAccConfig(ref m_AppUserAccount_Offnet);
 
             int ret = sipEngine.InitStack();
             WriteUserCommentToPhone();
@@ -61,8 +61,8 @@ namespace SipPhone.App
                 // Old accounts are removed before the two configs are added again, so calling
                 // login again does not register them twice.
                 RemoveAllAccounts();
-                AddAccount(ref JJFCGEGCILFBCHGMMLGIKJEFDENKJNMLIDPK);
-                AddAccount(ref EJLCCECJJOEDOJCMJAOFDABAJCDPNNJOKJCP);
+                AddAccount(ref m_AppUserAccount_Onnet);
+                AddAccount(ref m_AppUserAccount_Offnet);
                 SaveUserData(0);
                 testData();
             }

@@ -51,14 +51,14 @@ namespace SipPhone.App
 
         ClassPhone sipEngine = null;
         private AppConfObj _appConfObj;
-        PjsuaAccConfig[] acc_config = new PjsuaAccConfig[(int)Enums.MaxAccountsE.MAX_CONF_AP_PER_TIME];
-        private PjsuaAccConfig account = null;
-        private PjsipCredInfo _ciLocalCredInfo;
+        PjsuaAccConfig[] accountConfigs = new PjsuaAccConfig[(int)Enums.MaxAccountsE.MAX_CONF_AP_PER_TIME];
+        private PjsuaAccConfig m_AppUserAccount_Onnet = null;
+        private PjsipCredInfo m_CredentialsOnnet;
         /// <summary>
         /// AAC restricted account
         /// </summary>
-        private PjsuaAccConfig aac_account = null;
-        private PjsipCredInfo _aacCredInfo;
+        private PjsuaAccConfig m_AppUserAccount_Offnet = null;
+        private PjsipCredInfo m_CredentialsOffnet;
 
         private string prflNm = "";
 
@@ -534,13 +534,13 @@ namespace SipPhone.App
             msg.AddressInt = false;
             msg.DisplayName = toWhom;
 
-            // acc_id indexes acc_config directly, so it must be below MAX_CONF_AP_PER_TIME and
+            // acc_id indexes accountConfigs directly, so it must be below MAX_CONF_AP_PER_TIME and
             // refer to a filled slot. The display name is preferred and the user name is the
             // fallback.
-            if (!string.IsNullOrEmpty(acc_config[acc_id].displayName))
-                msg.LocalContact = acc_config[acc_id].displayName;
+            if (!string.IsNullOrEmpty(accountConfigs[acc_id].displayName))
+                msg.LocalContact = accountConfigs[acc_id].displayName;
             else
-                msg.LocalContact = acc_config[acc_id].userName;
+                msg.LocalContact = accountConfigs[acc_id].userName;
             msg.Status = "Pending";
 
             sendSMS(msg, acc_id);
@@ -569,10 +569,10 @@ namespace SipPhone.App
             msg.Address = toWhom;
             msg.AddressInt = false;
             msg.DisplayName = toWhom;
-            if (!string.IsNullOrEmpty(acc_config[acc_id].displayName))
-                msg.LocalContact = acc_config[acc_id].displayName;
+            if (!string.IsNullOrEmpty(accountConfigs[acc_id].displayName))
+                msg.LocalContact = accountConfigs[acc_id].displayName;
             else
-                msg.LocalContact = acc_config[acc_id].userName;
+                msg.LocalContact = accountConfigs[acc_id].userName;
             msg.Status = "Pending";
 
             sendSMS(msg, acc_id);

@@ -84,10 +84,10 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string getAppUser(int acc_id = 0)
         {
-            // Getters read from m_AccountPool by index, while the setters in this region write to
+            // Getters read from accountConfigs by index, while the setters in this region write to
             // the on-net and off-net account fields. A value set here is only seen through a
-            // getter if the pool slot refers to that same account.
-            return m_AccountPool[acc_id].AppUser;
+            // getter if the account slot refers to that same account.
+            return accountConfigs[acc_id].AppUser;
         }
         /// <summary>
         /// Save app password to configuration file.
@@ -120,7 +120,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string getAppPassword(int acc_id = 0)
         {
-            return m_AccountPool[acc_id].AppPassword;
+            return accountConfigs[acc_id].AppPassword;
         }
         /// <summary>
         /// Save app instance to configuration file.
@@ -177,7 +177,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool getDoRegistration(int acc_id = 0)
         {
-            return m_AccountPool[acc_id].doRegistation;
+            return accountConfigs[acc_id].doRegistation;
         }
         /// <summary>
         /// Save app Password Remain to configuration file.
@@ -210,7 +210,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool getAppPasswordRem(int acc_id = 0)
         {
-            return m_AccountPool[acc_id].AppPasswordRem;
+            return accountConfigs[acc_id].AppPasswordRem;
         }
 
         /// <summary>
@@ -244,7 +244,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string getAppEmail(int acc_id = 0)
         {
-            return m_AccountPool[acc_id].AppEmail;
+            return accountConfigs[acc_id].AppEmail;
         }
         /// <summary>
         /// Save app Code to configuration file.
@@ -311,11 +311,11 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string getUsername(int acc_id = 0)
         {
-            // The pool slot may be empty, so this falls back to the on-net account and then to an
+            // The account slot may be empty, so this falls back to the on-net account and then to an
             // empty string rather than returning null. The index itself is not range checked, and
-            // an out-of-range acc_id fails in the pool access.
-            if(m_AccountPool[acc_id] != null)
-                return m_AccountPool[acc_id].userName;
+            // an out-of-range acc_id fails in the slot access.
+            if(accountConfigs[acc_id] != null)
+                return accountConfigs[acc_id].userName;
             if (m_AppUserAccount_Onnet != null)
                 return m_AppUserAccount_Onnet.userName;
             return "";
@@ -416,8 +416,8 @@ namespace SipPhone.App
         {
             // Same fallback order as getUsername. Only the first credential entry is read, so
             // cred_info must hold at least one entry on whichever account is used.
-            if (m_AccountPool[acc_id] != null)
-                return m_AccountPool[acc_id].cred_info[0].data;
+            if (accountConfigs[acc_id] != null)
+                return accountConfigs[acc_id].cred_info[0].data;
             if (m_AppUserAccount_Onnet != null)
                 return m_AppUserAccount_Onnet.cred_info[0].data;
             return "";
@@ -472,7 +472,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string getDomain(int acc_id = 0)
         {
-            return m_AccountPool[acc_id].domain;
+            return accountConfigs[acc_id].domain;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -674,11 +674,11 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string  getRfc5626InstanceId(int acc_id = 0)
         {
-            // Unlike getUsername, there is no null check on the pool slot itself; an empty slot
+            // Unlike getUsername, there is no null check on the account slot itself; an empty slot
             // fails here instead of falling back to the on-net account. A null instance id is
             // returned as an empty string.
-            if(m_AccountPool[acc_id].rfc5626_instance_id != null)
-                return m_AccountPool[acc_id].rfc5626_instance_id;
+            if(accountConfigs[acc_id].rfc5626_instance_id != null)
+                return accountConfigs[acc_id].rfc5626_instance_id;
             return "";
         }
      
@@ -710,10 +710,10 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string getDisplayName(int acc_id = 0)
         {
-            // A null display name becomes an empty string, but the pool slot must already be
+            // A null display name becomes an empty string, but the account slot must already be
             // filled for this to work.
-            if (m_AccountPool[acc_id].displayName != null )
-                return m_AccountPool[acc_id].displayName;
+            if (accountConfigs[acc_id].displayName != null )
+                return accountConfigs[acc_id].displayName;
             return "";
         }
 
@@ -723,11 +723,11 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void clearDest(int acc_id = 0)
         {
-            // With an empty pool slot this clears the on-net account regardless of acc_id, so
+            // With an empty account slot this clears the on-net account regardless of acc_id, so
             // clearDest(1) on an empty slot wipes the on-net destinations.
-            if (m_AccountPool[acc_id] != null)
+            if (accountConfigs[acc_id] != null)
             {
-                m_AccountPool[acc_id].ClearDest();
+                accountConfigs[acc_id].ClearDest();
             }
             else
             {
@@ -775,7 +775,7 @@ namespace SipPhone.App
 
         /// <summary>
         /// Unlike clearDest, the overloads below call ClearProxy on the on-net or off-net field
-        /// directly, with no null check and no pool lookup.
+        /// directly, with no null check and no slot lookup.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void clearProxy(ref PjsuaAccConfig account)

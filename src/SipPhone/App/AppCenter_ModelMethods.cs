@@ -349,7 +349,7 @@ namespace SipPhone.App
         {
             // Falls back to the temporary account when the slot is not yet configured; cred_info
             // must hold at least one entry or the indexing below throws.
-            PjsuaAccConfig acc = this.account_config[acc_id] == null ? this.temp_account_config : this.account_config[acc_id];
+            PjsuaAccConfig acc = this.accountConfigs[acc_id] == null ? this.m_AppUserAccount_Onnet : this.accountConfigs[acc_id];
             userData = new Common.DataTypes.UserDef();
 
             userData.UserID = acc.UserID;
@@ -627,19 +627,19 @@ namespace SipPhone.App
         {
             // The account gets exactly one credential entry, and cred_count is raised to keep it
             // in step with the list.
-            this.temp_account_config = new PjsuaAccConfig();
-            this.cred_info = new PjsipCredInfo();
-            this.temp_account_config.cred_info.Add(this.cred_info);
-            this.temp_account_config.cred_count++;
+            this.m_AppUserAccount_Onnet = new PjsuaAccConfig();
+            this.m_CredentialsOnnet = new PjsipCredInfo();
+            this.m_AppUserAccount_Onnet.cred_info.Add(this.m_CredentialsOnnet);
+            this.m_AppUserAccount_Onnet.cred_count++;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AllocateTempOffnetAccount()
         {
-            this.temp_offnet_account_config = new PjsuaAccConfig();
-            this.offnet_cred_info = new PjsipCredInfo();
-            this.temp_offnet_account_config.cred_info.Add(this.offnet_cred_info);
-            this.temp_offnet_account_config.cred_count++;
+            this.m_AppUserAccount_Offnet = new PjsuaAccConfig();
+            this.m_CredentialsOffnet = new PjsipCredInfo();
+            this.m_AppUserAccount_Offnet.cred_info.Add(this.m_CredentialsOffnet);
+            this.m_AppUserAccount_Offnet.cred_count++;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -652,20 +652,20 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setUserID(string newUserID)
         {
-            this.setUserID(newUserID, ref this.temp_account_config);
+            this.setUserID(newUserID, ref this.m_AppUserAccount_Onnet);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setUserIDOffnet(string newUserID)
         {
-            this.setUserID(newUserID, ref this.temp_offnet_account_config);
+            this.setUserID(newUserID, ref this.m_AppUserAccount_Offnet);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string getUserID(int acc_id = 0)
         {
-            // acc_id indexes account_config directly, so the slot must already exist.
-            return this.account_config[acc_id].UserID;
+            // acc_id indexes accountConfigs directly, so the slot must already exist.
+            return this.accountConfigs[acc_id].UserID;
         }
 
 

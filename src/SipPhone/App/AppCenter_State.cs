@@ -29,23 +29,6 @@ namespace SipPhone.App
         // The call-state queue, filled from the engine's and the window's threads and drained by the processing thread
         private ConcurrentQueue<CallStateQueueDef> MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP { get { return callStateQueue; } set { callStateQueue = value; } }
 
-        // The account slots, the on-net and off-net accounts and their credentials
-        private PjsuaAccConfig[] mdict_AccConfigTable { get { return acc_config; } set { acc_config = value; } }
-        private PjsuaAccConfig[] accountConfigs { get { return acc_config; } set { acc_config = value; } }
-        private PjsuaAccConfig[] m_AccountPool { get { return acc_config; } set { acc_config = value; } }
-        private PjsuaAccConfig[] account_config { get { return acc_config; } set { acc_config = value; } }
-        private ref PjsuaAccConfig mobj_CurrAccInfo { get { return ref account; } }
-        private ref PjsuaAccConfig JJFCGEGCILFBCHGMMLGIKJEFDENKJNMLIDPK { get { return ref account; } }
-        private ref PjsuaAccConfig m_AppUserAccount_Onnet { get { return ref account; } }
-        private ref PjsuaAccConfig temp_account_config { get { return ref account; } }
-        private ref PjsuaAccConfig EJLCCECJJOEDOJCMJAOFDABAJCDPNNJOKJCP { get { return ref aac_account; } }
-        private ref PjsuaAccConfig m_AppUserAccount_Offnet { get { return ref aac_account; } }
-        private ref PjsuaAccConfig temp_offnet_account_config { get { return ref aac_account; } }
-        private ref PjsipCredInfo m_CredentialsOnnet { get { return ref _ciLocalCredInfo; } }
-        private ref PjsipCredInfo cred_info { get { return ref _ciLocalCredInfo; } }
-        private ref PjsipCredInfo m_CredentialsOffnet { get { return ref _aacCredInfo; } }
-        private ref PjsipCredInfo offnet_cred_info { get { return ref _aacCredInfo; } }
-
         // The settings, the avatar store and the program's state
         private AppConfObj mobjAppConf { get { return _appConfObj; } set { _appConfObj = value; } }
         private AppConfObj appConfObj { get { return _appConfObj; } set { _appConfObj = value; } }
