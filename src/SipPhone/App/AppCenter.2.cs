@@ -396,7 +396,7 @@ namespace SipPhone.App
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return mobjAppConf;
+                return appConfObj;
             }
         }
 

@@ -434,7 +434,7 @@ namespace SipPhone.App
 		{
 			int debugPort = this.GetDebugPort();
 			this.InitializeDebugging(debugPort);
-			this.appHelper = new AppHelper();
+			this.m_AppStorage = new AppHelper();
 			// Both accAppInfo and accountConfigs have a fixed size of 8. Account ids are indexes
 			// into accountConfigs, so at most 8 accounts exist.
 			this.appAccInfo = new AppAccInfo[8];

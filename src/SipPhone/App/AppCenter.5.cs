@@ -35,7 +35,7 @@ namespace SipPhone.App
             // Setup Database Processes:
             InitializeDBs();
 
-            MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB.ReadAppData();
+            appConfObj.ReadAppData();
 
             // Both accounts register as this program instance, which the registrar reports back to every
             // client of the account.
@@ -249,7 +249,7 @@ namespace SipPhone.App
 
             if (currHI.CallType == CallTypeE.CtCallMissed)
             {
-                MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB.SetHistoryMissedCall(true);
+                appConfObj.SetHistoryMissedCall(true);
             }
             // The listener may be called from a SIP engine thread, so the update is marshalled to
             // the status form's UI thread when needed.
@@ -622,11 +622,11 @@ namespace SipPhone.App
             if (IsLoggedIn)
             {
                 sipEngine.StopVideoPreview();
-                MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB.SetWebcamID(newWebcamID);
+                appConfObj.SetWebcamID(newWebcamID);
                 sipEngine.StartVideoPreview(newWebcamID, false);
             }
             else
-                MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB.SetWebcamID(newWebcamID);
+                appConfObj.SetWebcamID(newWebcamID);
 
         }
 

@@ -50,7 +50,7 @@ namespace SipPhone.App
         private bool RTIsPrimary = false;
 
         ClassPhone sipEngine = null;
-        private AppConfObj _appConfObj;
+        private AppConfObj appConfObj;
         PjsuaAccConfig[] accountConfigs = new PjsuaAccConfig[(int)Enums.MaxAccountsE.MAX_CONF_AP_PER_TIME];
         private PjsuaAccConfig m_AppUserAccount_Onnet = null;
         private PjsipCredInfo m_CredentialsOnnet;
@@ -69,23 +69,23 @@ namespace SipPhone.App
         #endregion
 
         #region Authentication Variables
-        private SQLite3Users _sqlite3Users;
+        private SQLite3Users usersDb;
         #endregion
 
         #region Contacts Variables
-        private SQLite3Contacts _sqlite3Contacts;
+        private SQLite3Contacts contactsDb;
         #endregion
 
         #region History Variables
-        private SQLite3History _sqlite3History;
+        private SQLite3History historyDb;
         #endregion
 
         #region Chat Variables
-        private SQLite3Chat _sqlite3Chat;
+        private SQLite3Chat chatDb;
         #endregion
 
         #region UserAppData Variables
-        internal SQLite3UserAppData _sqlite3UserAppData;
+        internal SQLite3UserAppData userAppDataDb;
         #endregion
 
  //       General variables
@@ -418,7 +418,7 @@ namespace SipPhone.App
             // The configured mode is tried first, and the other transport is the fallback. If
             // neither is supported, nothing is sent, but the buffer and the counter above have
             // already been updated.
-            switch (_appConfObj.ChatRtMode)
+            switch (appConfObj.ChatRtMode)
             {
                 case ChatRealTimeModeE.rtcSIP:
                     if (sipEngine.IsRtSipChatSupported())
@@ -470,7 +470,7 @@ namespace SipPhone.App
         /// </summary>
         public ChatRealTimeModeE GetActiveChat()
         {
-            switch (_appConfObj.ChatRtMode)
+            switch (appConfObj.ChatRtMode)
             {
                 case ChatRealTimeModeE.rtcSIP:
                     if (sipEngine.IsRtSipChatSupported())

@@ -259,10 +259,10 @@ namespace SipPhone.App
             string users_fpath = System.IO.Path.Combine(this.mainDataFolder, "users.db");
 
             this.userData = new Common.DataTypes.UserDef();
-            this.myUsersDB = SQLite3Users.getInstance();
-            this.myUsersDB.setFile(users_fpath);
-            this.myUsersDB.Initialize();
-            this.myUsersDB.initializeTables();
+            this.usersDb = SQLite3Users.getInstance();
+            this.usersDb.setFile(users_fpath);
+            this.usersDb.Initialize();
+            this.usersDb.initializeTables();
 
             //Initialize AppData DB
             this.InitializeAppDataDB();
@@ -272,16 +272,16 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateUserDbData(Common.DataTypes.UserDef userData)
         {
-            this.myUsersDB.writeUserDbData(userData);
+            this.usersDb.writeUserDbData(userData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Common.DataTypes.UserDef getUserDataFromFile(string newUserID)
         {
-            // readUserDbData loads into myUsersDB.UserData; the profile is also stored in the
+            // readUserDbData loads into usersDb.UserData; the profile is also stored in the
             // userData field.
-            this.myUsersDB.readUserDbData(newUserID);
-            userData = this.myUsersDB.UserData;
+            this.usersDb.readUserDbData(newUserID);
+            userData = this.usersDb.UserData;
             return userData;
         }
 
@@ -293,7 +293,7 @@ namespace SipPhone.App
             PjsipCredInfo cred_info = account.cred_info.First();
             this.setRealm("*", ref cred_info);
             this.setScheme("digest", ref cred_info);
-            userData = this.myUsersDB.UserData;
+            userData = this.usersDb.UserData;
             this.setAppUser(userData.AppUser, ref account);
             this.setAppPassword(userData.AppPassword, ref account);
             this.setAppEmail(userData.AppEmail, ref account);
@@ -393,7 +393,7 @@ namespace SipPhone.App
             }
 
             // This already persists the profile, so callers need no separate write.
-            this.myUsersDB.writeUserDbData(userData);
+            this.usersDb.writeUserDbData(userData);
         }
 
         /// <summary>
@@ -404,22 +404,22 @@ namespace SipPhone.App
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                if (this.myUsersDB == null) return true;
-                return this.myUsersDB.IsNewDB;
+                if (this.usersDb == null) return true;
+                return this.usersDb.IsNewDB;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> getDbUsersList()
         {
-            this.myUsersDB.getDbUsersList();
+            this.usersDb.getDbUsersList();
             // The same list instance is cleared and refilled on every call, so a list returned
             // earlier changes too.
             if (dbUsersList == null) dbUsersList = new List<string>();
             dbUsersList.Clear();
-            for (int i = 0; i < this.myUsersDB.getDbUsersListCount(); i++)
+            for (int i = 0; i < this.usersDb.getDbUsersListCount(); i++)
             {
-                dbUsersList.Add(this.myUsersDB.getDbUserNameAtInd(i));
+                dbUsersList.Add(this.usersDb.getDbUserNameAtInd(i));
             }
 
             return dbUsersList;
@@ -429,13 +429,13 @@ namespace SipPhone.App
         public void deleteUserFromList(int acc_id = 0)
         {
             string newUserID = this.getUserID(acc_id);
-            this.myUsersDB.deleteUserFromList(newUserID);
+            this.usersDb.deleteUserFromList(newUserID);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void deleteUserFromList(string newUserID)
         {
-            this.myUsersDB.deleteUserFromList(newUserID);
+            this.usersDb.deleteUserFromList(newUserID);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -495,7 +495,7 @@ namespace SipPhone.App
         {
             // Safe to run at every start because the table is created only when missing.
             string cmd_query = "create table if not exists appData (Ind INTEGER PRIMARY KEY AUTOINCREMENT, UserID TEXT, Key TEXT, Value TEXT);";
-            this.myUsersDB.executeCommand(cmd_query);
+            this.usersDb.executeCommand(cmd_query);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -509,7 +509,7 @@ namespace SipPhone.App
             // The table has no unique constraint on UserID and Key; one row per pair is kept only
             // by this select-then-insert-or-update.
             String cmd_query = "select * from appData where UserID = @par_UserID and Key = @par_Key;";
-            var data = this.myUsersDB.executeDataQuery(cmd_query, parameters);
+            var data = this.usersDb.executeDataQuery(cmd_query, parameters);
 
             // A null result is treated like an empty one and leads to an insert.
             if (data == null || data.Rows.Count == 0)
@@ -521,7 +521,7 @@ namespace SipPhone.App
                 cmd_query = "UPDATE appData SET Value = @par_Value WHERE UserID = @par_UserID AND Key = @par_Key;";
             }
 
-            this.myUsersDB.executeCommand(cmd_query, parameters);
+            this.usersDb.executeCommand(cmd_query, parameters);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -539,7 +539,7 @@ namespace SipPhone.App
             parameters.Add("@par_Key", Key);
 
             String cmd_query = "Select Value from appData where UserID = @par_UserID and Key = @par_Key;";
-            var data = this.myUsersDB.executeDataQuery(cmd_query, parameters);
+            var data = this.usersDb.executeDataQuery(cmd_query, parameters);
             // Only the first matching row is read. A missing key and a stored empty value both
             // come back as an empty string.
             if (data.Rows.Count > 0)
@@ -564,7 +564,7 @@ namespace SipPhone.App
 
             // Removes every key stored for the user.
             String cmd_query = "delete from appData where UserID = @par_UserID;";
-            this.myUsersDB.executeCommand(cmd_query, parameters);
+            this.usersDb.executeCommand(cmd_query, parameters);
         }       
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -575,13 +575,13 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SaveAppData()
         {
-            MyAbonentsDataSingleton.SaveAppData();
+            appConfObj.SaveAppData();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ReadAppData()
         {
-            MyAbonentsDataSingleton.ReadAppData();
+            appConfObj.ReadAppData();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -678,18 +678,18 @@ namespace SipPhone.App
         {
             // The status line is stamped in UTC and saved; it reaches the phone only through
             // WriteUserCommentToPhone or PublishUserComment.
-            MyAbonentsDataSingleton.UserStatusLine = newUserComment;
-            MyAbonentsDataSingleton.UserStatusLineTime = DateTime.UtcNow;
-            MyAbonentsDataSingleton.SaveUserStatusLine();
+            appConfObj.UserStatusLine = newUserComment;
+            appConfObj.UserStatusLineTime = DateTime.UtcNow;
+            appConfObj.SaveUserStatusLine();
         }
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteUserCommentToPhone()
         {
-            this.sipEngine.CurrentStatus = MyAbonentsDataSingleton.UserStatusLine;
-            this.sipEngine.CurrentStatusTime = MyAbonentsDataSingleton.UserStatusLineTime;
-            this.sipEngine.CurrentALC = MyAbonentsDataSingleton.UserALC;
+            this.sipEngine.CurrentStatus = appConfObj.UserStatusLine;
+            this.sipEngine.CurrentStatusTime = appConfObj.UserStatusLineTime;
+            this.sipEngine.CurrentALC = appConfObj.UserALC;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -29,22 +29,9 @@ namespace SipPhone.App
         // The call-state queue, filled from the engine's and the window's threads and drained by the processing thread
         private ConcurrentQueue<CallStateQueueDef> MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP { get { return callStateQueue; } set { callStateQueue = value; } }
 
-        // The settings, the avatar store and the program's state
-        private AppConfObj mobjAppConf { get { return _appConfObj; } set { _appConfObj = value; } }
-        private AppConfObj appConfObj { get { return _appConfObj; } set { _appConfObj = value; } }
-        private AppConfObj MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB { get { return _appConfObj; } set { _appConfObj = value; } }
-        private AppConfObj MyAbonentsDataSingleton { get { return _appConfObj; } set { _appConfObj = value; } }
+        // The avatar store and the program's state
         private AppHelper m_AppStorage;
-        private AppHelper appHelper { get { return m_AppStorage; } set { m_AppStorage = value; } }
         private AppState mobjAppState;
-
-        // The stores
-        private SQLite3Users usersDb { get { return _sqlite3Users; } set { _sqlite3Users = value; } }
-        private SQLite3Users myUsersDB { get { return _sqlite3Users; } set { _sqlite3Users = value; } }
-        private SQLite3Contacts contactsDb { get { return _sqlite3Contacts; } set { _sqlite3Contacts = value; } }
-        private SQLite3History historyDb { get { return _sqlite3History; } set { _sqlite3History = value; } }
-        private SQLite3Chat chatDb { get { return _sqlite3Chat; } set { _sqlite3Chat = value; } }
-        private SQLite3UserAppData userAppDataDb { get { return _sqlite3UserAppData; } set { _sqlite3UserAppData = value; } }
 
         // The views
         private List<IViewChatMessage> mlstViewChatMessageConnectors { get { return viewChatMessages; } set { viewChatMessages = value; } }

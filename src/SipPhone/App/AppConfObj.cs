@@ -65,7 +65,7 @@ namespace SipPhone.App
         {
             foreach (string key in values.Keys.ToList())
             {
-                string stored = IsLoginKey(key) ? appCenter.getAppDataField(key) : appCenter._sqlite3UserAppData.getAppDataField(key);
+                string stored = IsLoginKey(key) ? appCenter.getAppDataField(key) : appCenter.userAppDataDb.getAppDataField(key);
                 if (!string.IsNullOrEmpty(stored))
                 {
                     values[key] = stored;
@@ -269,9 +269,9 @@ namespace SipPhone.App
             {
                 appCenter.UpdateAppDataField(key, values[key]);
             }
-            else if (appCenter._sqlite3UserAppData != null)
+            else if (appCenter.userAppDataDb != null)
             {
-                appCenter._sqlite3UserAppData.UpdateAppDataField(key, values[key]);
+                appCenter.userAppDataDb.UpdateAppDataField(key, values[key]);
             }
         }
 
