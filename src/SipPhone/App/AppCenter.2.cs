@@ -349,11 +349,11 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void NewChatMessageNotify(ref ChatMessage newCMI)
         {
-            if (mlstViewChatMessageConnectors == null || mlstViewChatMessageConnectors.Count <= 0)
+            if (chatMessageViews == null || chatMessageViews.Count <= 0)
             {
                 return;
             }
-            foreach (IViewChatMessage connector in mlstViewChatMessageConnectors)
+            foreach (IViewChatMessage connector in chatMessageViews)
             {
                 // Invoke runs the handler on the form's UI thread and blocks the calling thread
                 // until it returns. The message object is never replaced, so ref does not change
@@ -371,12 +371,12 @@ namespace SipPhone.App
         public void ChatConfigChangedTHREAD()
         {
             CommonLogger.Debug("AppCente.Chat, ChatConfigChangedTHREAD(): called", null);
-            if (mlstViewChatMessageConnectors == null)
+            if (chatMessageViews == null)
             {
                 CommonLogger.Debug("AppCente.Chat, ChatConfigChangedTHREAD(): no connector, exiting", null);
                 return;
             }
-            foreach (IViewChatMessage connector in mlstViewChatMessageConnectors)
+            foreach (IViewChatMessage connector in chatMessageViews)
             {
                 if (connector.TheChatForm.InvokeRequired)
                 {

@@ -146,7 +146,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setConnectHistory(IViewHistory newHistory)
         {
-            PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC = newHistory;
+            m_viewCtHistory = newHistory;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void updateHistoryCallState(ref AppCallInfo newACI)
@@ -253,16 +253,16 @@ namespace SipPhone.App
             }
             // The listener may be called from a SIP engine thread, so the update is marshalled to
             // the status form's UI thread when needed.
-            if (PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.TheStatusForm.InvokeRequired)
+            if (m_viewCtHistory.TheStatusForm.InvokeRequired)
             {
-                PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.TheStatusForm.Invoke(
+                m_viewCtHistory.TheStatusForm.Invoke(
                    ((Action<HistoryDataItem>)
-                    (PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.UpdateHistory)),
+                    (m_viewCtHistory.UpdateHistory)),
                     currHI);
             }
             else
             {
-                PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.UpdateHistory(currHI);
+                m_viewCtHistory.UpdateHistory(currHI);
             }
 
         }
@@ -428,16 +428,16 @@ namespace SipPhone.App
             // __ __ __ __ __ __ __ __ __ __ __
             // send changes to the listener ...
 
-            if (PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.TheStatusForm.InvokeRequired)
+            if (m_viewCtHistory.TheStatusForm.InvokeRequired)
             {
-                PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.TheStatusForm.Invoke(
+                m_viewCtHistory.TheStatusForm.Invoke(
                    ((Action<HistoryDataItem>)
-                    (PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.UpdateHistory)),
+                    (m_viewCtHistory.UpdateHistory)),
                     currHI);
             }
             else
             {
-                PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.UpdateHistory(currHI);
+                m_viewCtHistory.UpdateHistory(currHI);
             }
             // __ __ __ __ __ __ __ __ __ __ __
             CommonLogger.Debug("AppCente.History, updateHistoryVoicemail(String id, String caller_ani, String display_name, String message_type, String message_start, String duration): finished", null);
@@ -494,7 +494,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setPresenceListener(IViewPresence newPresence)
         {
-            NIMMHKKECHGDBNHAHHKDBNNCBLILDOEEDCMN = newPresence;
+            m_viewCtPresence = newPresence;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void onRxStateDelegate(string msgBuf)
@@ -505,11 +505,11 @@ namespace SipPhone.App
             if (String.IsNullOrEmpty(msgBuf))
                 return;
 
-            if (NIMMHKKECHGDBNHAHHKDBNNCBLILDOEEDCMN != null)
+            if (m_viewCtPresence != null)
             {
                 // The listener field is copied to a local so it stays the same object for the
                 // checks and the invoke, even if the field is replaced during the call.
-                IViewPresence connectPresenceLocal = NIMMHKKECHGDBNHAHHKDBNNCBLILDOEEDCMN;
+                IViewPresence connectPresenceLocal = m_viewCtPresence;
                 if (connectPresenceLocal.ThePresenceForm != null)
                 {
                     if (connectPresenceLocal.ThePresenceForm.InvokeRequired)
@@ -548,14 +548,14 @@ namespace SipPhone.App
         {
             // Each listener is kept at most once, so a view registered twice is notified only
             // once.
-            if (!FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM.Contains(newConnectVideo))
-                FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM.Add(newConnectVideo);
+            if (!connectVideoViews.Contains(newConnectVideo))
+                connectVideoViews.Add(newConnectVideo);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void removeConnectVideoListener(IViewConnectVideo newConnectVideo)
         {
-            if (FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM.Contains(newConnectVideo))
-                FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM.Remove(newConnectVideo);
+            if (connectVideoViews.Contains(newConnectVideo))
+                connectVideoViews.Remove(newConnectVideo);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartLocalCameraPreview()
@@ -643,7 +643,7 @@ namespace SipPhone.App
 
             EnumVidInterfaceType ivType;
 
-            foreach (IViewConnectVideo viofm in FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM)
+            foreach (IViewConnectVideo viofm in connectVideoViews)
             {
                 ivType = viofm.InterfaceType;
                 // Preview changes go only to listeners of type None or Preview. Call listeners are
@@ -686,7 +686,7 @@ namespace SipPhone.App
             EnumVidInterfaceType ivType;
 
 
-            foreach (IViewConnectVideo viofm in FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM)
+            foreach (IViewConnectVideo viofm in connectVideoViews)
             {
                 ivType = viofm.InterfaceType;
                 if (ivType == EnumVidInterfaceType.vitNone ||
@@ -780,7 +780,7 @@ namespace SipPhone.App
         {
             EnumVidInterfaceType ivType;
 
-            foreach (IViewConnectVideo viofm in FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM)
+            foreach (IViewConnectVideo viofm in connectVideoViews)
             {
                 ivType = viofm.InterfaceType;
                 // Call video goes only to listeners of type None or Call.

@@ -45,7 +45,7 @@ namespace SipPhone.App
         public void StopVideoNotify(DisconnectVideoData dcvd)
         {
             // Ask forms to stop the video window
-            foreach (IViewConnectVideo FormView in FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM)
+            foreach (IViewConnectVideo FormView in connectVideoViews)
             {
                 EnumVidInterfaceType vidType = FormView.InterfaceType;
                 // Only views for any interface or for calls are told to disconnect video. Views
@@ -102,8 +102,8 @@ namespace SipPhone.App
         {
             // A listener already registered is not added again, so one listener is not notified
             // twice.
-            if (!this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO.Contains(newCallState))
-                this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO.Add(newCallState);
+            if (!this.callStateViews.Contains(newCallState))
+                this.callStateViews.Add(newCallState);
         }
 
         /// <summary>
@@ -604,7 +604,7 @@ namespace SipPhone.App
         {
             if (newACI.needAction.showPad == true)
             {
-                foreach (IViewCallState FormView in this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO)
+                foreach (IViewCallState FormView in this.callStateViews)
                 {
                     if (FormView != null)
                     {
@@ -627,7 +627,7 @@ namespace SipPhone.App
         {
             if (newACI.needAction.hidePad == true)
             {
-                foreach (IViewCallState FormView in this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO)
+                foreach (IViewCallState FormView in this.callStateViews)
                 {
                     if (FormView != null)
                     {
@@ -648,7 +648,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CallNotify_FinalizeLogCall(ref AppCallInfo newACI)
         {
-            foreach (IViewCallState FormView in this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO)
+            foreach (IViewCallState FormView in this.callStateViews)
             {
                 if (FormView != null)
                 {
@@ -663,7 +663,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CallNotify_State(ref AppCallInfo newACI)
         {
-            foreach (IViewCallState FormView in this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO)
+            foreach (IViewCallState FormView in this.callStateViews)
             {
                 if (FormView != null)
                 {
@@ -678,7 +678,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CallNotifyUpdateAll()
         {
-            foreach (IViewCallState FormView in this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO)
+            foreach (IViewCallState FormView in this.callStateViews)
             {
                 if (!FormView.ForceNoInvoke && FormView.TheStatusForm.InvokeRequired)
                     FormView.TheStatusForm.Invoke(new Action(FormView.CallsViewUpdate));

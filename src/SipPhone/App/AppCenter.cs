@@ -38,7 +38,7 @@ namespace SipPhone.App
     // layer engines.
     public partial class AppCenter : IDisposable
     {
-        private List<IViewChatMessage> viewChatMessages;	
+        private List<IViewChatMessage> chatMessageViews;	
 
         #region Conference Call Variables
         protected Dictionary<int, ChatMessage> tempSmsList = new Dictionary<int,ChatMessage>();
@@ -107,7 +107,7 @@ namespace SipPhone.App
 
         private IViewPresence m_viewCtPresence;
 
-        private List<IViewConnectVideo> m_viewConnectVideos = new List<IViewConnectVideo>();
+        private List<IViewConnectVideo> connectVideoViews = new List<IViewConnectVideo>();
 
         private Dictionary<string, AppCallInfo> callInfoTable = new Dictionary<string, AppCallInfo>();
 
@@ -116,7 +116,7 @@ namespace SipPhone.App
 
         private Dictionary<string, Contact> contactsBySip = new Dictionary<string,Contact>();
 
-        private List<IViewCallState> m_viewCallStatus = new List<IViewCallState>();
+        private List<IViewCallState> callStateViews = new List<IViewCallState>();
 
         public UserDef userData;
 
@@ -186,9 +186,9 @@ namespace SipPhone.App
         public void addConnectChatMessageListener(IViewChatMessage newChatMessage)
         {
             // The Contains check keeps each listener registered at most once.
-            if (!viewChatMessages.Contains(newChatMessage))
+            if (!chatMessageViews.Contains(newChatMessage))
             {
-                viewChatMessages.Add(newChatMessage);
+                chatMessageViews.Add(newChatMessage);
             }
         }
 
@@ -197,9 +197,9 @@ namespace SipPhone.App
         /// </summary>
         public void removeConnectChatMessageListener(IViewChatMessage newChatMessage)
         {
-            if (viewChatMessages.Contains(newChatMessage))
+            if (chatMessageViews.Contains(newChatMessage))
             {
-                viewChatMessages.Remove((newChatMessage));
+                chatMessageViews.Remove((newChatMessage));
             }
         }
 

@@ -33,16 +33,6 @@ namespace SipPhone.App
         private AppHelper m_AppStorage;
         private AppState mobjAppState;
 
-        // The views
-        private List<IViewChatMessage> mlstViewChatMessageConnectors { get { return viewChatMessages; } set { viewChatMessages = value; } }
-        private List<IViewChatMessage> chatMessageViews { get { return viewChatMessages; } set { viewChatMessages = value; } }
-        private List<IViewCallState> callStateViews { get { return m_viewCallStatus; } set { m_viewCallStatus = value; } }
-        private List<IViewCallState> LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO { get { return m_viewCallStatus; } set { m_viewCallStatus = value; } }
-        private List<IViewConnectVideo> connectVideoViews { get { return m_viewConnectVideos; } set { m_viewConnectVideos = value; } }
-        private List<IViewConnectVideo> FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM { get { return m_viewConnectVideos; } set { m_viewConnectVideos = value; } }
-        private IViewHistory PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC { get { return m_viewCtHistory; } set { m_viewCtHistory = value; } }
-        private IViewPresence NIMMHKKECHGDBNHAHHKDBNNCBLILDOEEDCMN { get { return m_viewCtPresence; } set { m_viewCtPresence = value; } }
-
         // Recording and the WAV players
         private RecordingDataItem recorder { get { return _activeRecordingDataItem; } set { _activeRecordingDataItem = value; } }
         private List<WavPlayerData> wavPlayers { get { return _idsWavPlayersData; } set { _idsWavPlayersData = value; } }
