@@ -335,11 +335,11 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void wibChatReceived()
         {
-            // Every entry whose id equals _wib_CurrentCallId has its counter raised, not only the
+            // Every entry whose id equals RTChatCallId has its counter raised, not only the
             // first one.
             foreach (KeyValuePair<string, AppCallInfo> callInfo in CiTable)
             {
-                if (callInfo.Value.id == _wib_CurrentCallId)
+                if (callInfo.Value.id == RTChatCallId)
                 {
                     callInfo.Value.ChatCharactersReceived++;
                 }

@@ -725,7 +725,7 @@ namespace SipPhone.App
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetWelcomeRecDefNameTemplatePrefix(string name)
         {
-            JFMAONGPJDBADJLIDBMGOIBEJIEHGHCIFELB = name;
+            welcomeVideoName = name;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -739,7 +739,7 @@ namespace SipPhone.App
                 // are tried, and at most 3 of them can be taken.
                 for (int i = 1; i < dict.Count + 2 ; i++)
                 {
-                    var tsted = JFMAONGPJDBADJLIDBMGOIBEJIEHGHCIFELB + i.ToString();
+                    var tsted = welcomeVideoName + i.ToString();
                     if (!dict.ContainsKey(tsted))
                         return tsted;
                 }

@@ -59,42 +59,42 @@ namespace SipPhone.App
 			AppCallInfo appCallInfo;
 			if (callInfoTable.TryGetValue(call_id, out appCallInfo))
 			{
-				// A call with no contact is not recorded, and no Recorder is created for it.
+				// A call with no contact is not recorded, and no recorder is created for it.
 				if (appCallInfo.contact == null)
 				{
 					return;
 				}
-				// Only one Recorder exists at a time. Conference legs get copies of it through
+				// Only one recorder exists at a time. Conference legs get copies of it through
 				// CallRecordAdd, and later starts resume it instead of creating another.
-				if (Recorder == null)
+				if (recorder == null)
 				{
-					Recorder = new RecordingDataItem();
-					Recorder.Duration = default(TimeSpan);
+					recorder = new RecordingDataItem();
+					recorder.Duration = default(TimeSpan);
 					if (string.IsNullOrEmpty(forceFilename))
 					{
-                        Recorder.FileName = getRecordingFileName(call_id, isVideo);
+                        recorder.FileName = getRecordingFileName(call_id, isVideo);
 					}
 					else
 					{
-						Recorder.FileName = forceFilename;
+						recorder.FileName = forceFilename;
 					}
-					sipEngine.InternalLog(5, "Recorder created - filename = " + Recorder.FileName);
+					sipEngine.InternalLog(5, "Recorder created - filename = " + recorder.FileName);
 					// -1 marks "no engine recording yet" for the RecordStart call below.
-					Recorder.Rec_id = -1;
-					Recorder.IsVideo = isVideo;
-					Recorder.Contact = appCallInfo.contact;
+					recorder.Rec_id = -1;
+					recorder.IsVideo = isVideo;
+					recorder.Contact = appCallInfo.contact;
 					ContactExtractor contactExtractor = new ContactExtractor(appCallInfo.remote_info);
-					Recorder.Address = contactExtractor.Ident;
-					Recorder.AddressInt = contactExtractor.IsInt;
-					Recorder.Username = contactExtractor.Username;
-					appCallInfo.rec = Recorder;
+					recorder.Address = contactExtractor.Ident;
+					recorder.AddressInt = contactExtractor.IsInt;
+					recorder.Username = contactExtractor.Username;
+					appCallInfo.rec = recorder;
 				}
-				Recorder.DateEdited = DateTime.Now;
+				recorder.DateEdited = DateTime.Now;
 				// Passes the current Rec_id back to the engine. It is -1 for a new recorder, and
-				// the engine's id for a restart, so repeated calls reuse the same Recorder and
+				// the engine's id for a restart, so repeated calls reuse the same recorder and
 				// file name instead of making new ones.
-				Recorder.Rec_id = sipEngine.RecordStart(appCallInfo.id, Recorder.Rec_id, Recorder.FileName, isVideo, recordPreview);
-				Recorder.Is_on = true;
+				recorder.Rec_id = sipEngine.RecordStart(appCallInfo.id, recorder.Rec_id, recorder.FileName, isVideo, recordPreview);
+				recorder.Is_on = true;
 				// The call-state view is not notified when IsTMeeting is set.
 				if (!this.IsTMeeting)
 				{
@@ -108,7 +108,7 @@ namespace SipPhone.App
 			foreach (KeyValuePair<string, AppCallInfo> current in CiTable)
 			{
 				// Skips the call that started the recording, because it already holds the
-				// Recorder.
+				// recorder.
 				if (!(current.Key == current_call_id) && current.Value.currState.IsInConference)
 				{
 					this.CallRecordAdd(current.Key);
@@ -124,18 +124,18 @@ namespace SipPhone.App
 			{
 				sipEngine.InternalLog(5, "Call with id " + call_id_new + "found");
 				RecordingDataItem recordingDataItem = appCallInfo.rec;
-				if (this.Recorder == null)
+				if (this.recorder == null)
 				{
 					return;
 				}
-				// Only a call with no recording of its own gets a copy of the shared Recorder. A
+				// Only a call with no recording of its own gets a copy of the shared recorder. A
 				// call that already has one keeps it unchanged.
 				if (recordingDataItem == null)
 				{
-					// The copy keeps the Recorder's engine Rec_id, which CallRecordStop uses to
+					// The copy keeps the recorder's engine Rec_id, which CallRecordStop uses to
 					// count the calls that share one recording. Duration and the remote party
 					// fields are then reset for this call.
-					recordingDataItem = new RecordingDataItem(this.Recorder);
+					recordingDataItem = new RecordingDataItem(this.recorder);
 					sipEngine.InternalLog(5, " Copy Recorder!");
 				}
 				else
@@ -393,19 +393,6 @@ namespace SipPhone.App
 			get
 			{
 				return AppCenter.instance;
-			}
-		}
-		public RecordingDataItem Recorder
-		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return this.recorder;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-				this.recorder = value;
 			}
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -227,7 +227,7 @@ namespace SipPhone.App
 
             if (newACI.rec != null && newACI.rec.Destroy)
             {
-                Recorder = null;
+                recorder = null;
                 if (FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF && currHI.CallType != CallTypeE.CtCallMissed)
                 {
                     currHI.CallType = CallTypeE.CtRecording;
@@ -761,7 +761,7 @@ namespace SipPhone.App
 
             // Unlike the direct delegate, this one queues the connect so it is handled in order
             // with call-state events, then starts the queue drain.
-            MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP.Enqueue(new CallStateQueueDef(CallStateQueueReq.vidConnect, connVD));
+            callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.vidConnect, connVD));
             EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
         }
 

@@ -32,7 +32,7 @@ namespace SipPhone.App
             dcvd.call_id = call_id;
             dcvd.vidList = vidList;
             // Video stop requests go through the same queue as call changes, tagged vidDisconnect.
-            this.MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP.Enqueue(new CallStateQueueDef(CallStateQueueReq.vidDisconnect, dcvd));
+            this.callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.vidDisconnect, dcvd));
             EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
             CommonLogger.Debug("AppCente.ConnectVideo, StopVideoDelegate(String call_id, List<IntPtr> vidList): finished");
         }
@@ -150,7 +150,7 @@ namespace SipPhone.App
             AppCallInfo newACI = createAppCallInfo(newPjsuaCallInfo);
 
             // The event is only queued here. The table is not touched on this thread.
-            this.MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP.Enqueue(new CallStateQueueDef(CallStateQueueReq.callChange, newACI));
+            this.callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.callChange, newACI));
             this.EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
         }
 
@@ -199,7 +199,7 @@ namespace SipPhone.App
 
             // Anything other than an AppCallInfo is rejected above, so only call changes reach the
             // queue.
-            this.MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP.Enqueue(new CallStateQueueDef(CallStateQueueReq.callChange, newACI));
+            this.callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.callChange, newACI));
             this.EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
         }
 
@@ -429,10 +429,10 @@ namespace SipPhone.App
             // contacts, then a contact whose id equals Ident, then a new placeholder. A stored
             // contact is used once and removed, so later calls from the same Ident go through the
             // normal lookup.
-            if (this.EFAPHBCPKOBPPOPGJEIBGDGAILKGBNLMJPLB.ContainsKey(ce.Ident))
+            if (this.mdict_CallContactTable.ContainsKey(ce.Ident))
             {
-                contactFound = this.EFAPHBCPKOBPPOPGJEIBGDGAILKGBNLMJPLB[ce.Ident];
-                this.EFAPHBCPKOBPPOPGJEIBGDGAILKGBNLMJPLB.Remove(ce.Ident);
+                contactFound = this.mdict_CallContactTable[ce.Ident];
+                this.mdict_CallContactTable.Remove(ce.Ident);
             }
 
             // 1 - Get first in HISTORY any matching for interlocutor MSISDN or SIP
@@ -691,7 +691,7 @@ namespace SipPhone.App
         public void CallNotifyUpdateAllQueued()
         {
             // A callUpdate request carries no call data.
-            this.MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP.Enqueue(new CallStateQueueDef(CallStateQueueReq.callUpdate));
+            this.callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.callUpdate));
             this.EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
         }
 

@@ -62,10 +62,10 @@ namespace SipPhone.App
 
         private string prflNm = "";
 
-        private List<WavPlayerData> _idsWavPlayersData;
+        private List<WavPlayerData> wavPlayers;
 
         private static AppCenter instance = null;
-        private RecordingDataItem _activeRecordingDataItem;
+        private RecordingDataItem recorder;
         #endregion
 
         #region Authentication Variables
@@ -282,7 +282,7 @@ namespace SipPhone.App
         }
         public int GetActiveChatCallId()
         {
-            return PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN;
+            return RTChatCallId;
         }
         protected void sendT140IM(String ch)
         {
@@ -361,11 +361,11 @@ namespace SipPhone.App
         /// </summary>
         public void SetActiveChatCallId(int call_id)
         {
-            if (PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN != -1 && call_id >= 0)
+            if (RTChatCallId != -1 && call_id >= 0)
                 return;
 
             sipEngine.SetActiveChatCallId(call_id);
-            PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN = call_id;
+            RTChatCallId = call_id;
             if (call_id < 0)
             {
                 DMNBDKPGHEFMGIPAKADDNGBEKJNDAFPFKKCJ = true;
@@ -373,7 +373,7 @@ namespace SipPhone.App
         }
         public bool IsRTTActive()
         {
-            return PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN >= 0;
+            return RTChatCallId >= 0;
         }
 
         public void SendAlert()
@@ -402,11 +402,11 @@ namespace SipPhone.App
                 chs = ch.ToString();
 
             // RTT chat statistics
-            if (allowSIPRTTForCSN && PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN >= 0)
+            if (allowSIPRTTForCSN && RTChatCallId >= 0)
             {
                 foreach (KeyValuePair<string, AppCallInfo> ci in callInfoTable)
                 {
-                    if (ci.Value.id == PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN)
+                    if (ci.Value.id == RTChatCallId)
                     {
                         ci.Value.ChatCharactersSent++;
                     }

@@ -19,23 +19,17 @@ namespace SipPhone.App
         // The engine's return code for success.
         private const int BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ = 0;
 
-        // The call table and the calls in the conference
+        // The calls in the conference
         private List<string> conf_call_ids = new List<string>();
 
         // The contact a call to an address is placed for, kept until the call is reported
         private Dictionary<string, Contact> mdict_CallContactTable = new Dictionary<string, Contact>();
-        private Dictionary<string, Contact> EFAPHBCPKOBPPOPGJEIBGDGAILKGBNLMJPLB { get { return mdict_CallContactTable; } set { mdict_CallContactTable = value; } }
-
-        // The call-state queue, filled from the engine's and the window's threads and drained by the processing thread
-        private ConcurrentQueue<CallStateQueueDef> MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP { get { return callStateQueue; } set { callStateQueue = value; } }
 
         // The avatar store and the program's state
         private AppHelper m_AppStorage;
         private AppState mobjAppState;
 
-        // Recording and the WAV players
-        private RecordingDataItem recorder { get { return _activeRecordingDataItem; } set { _activeRecordingDataItem = value; } }
-        private List<WavPlayerData> wavPlayers { get { return _idsWavPlayersData; } set { _idsWavPlayersData = value; } }
+        // A recording made without a call: its file, and whether it goes to the temporary file
         private string noCallRecordFileName = "";
         private bool recordToTempFile;
 
@@ -51,13 +45,10 @@ namespace SipPhone.App
         private bool EPBALBFKPFNNLPGGBGLJKJOADJKMAMGCBKGE;
         private string _wib_PreviousMessageText { get { return FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN; } set { FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN = value; } }
         private string _wib_fromwhom { get { return HPCMBDOADLEAAEKBKPLKGMJIANEDNJFKENPN; } set { HPCMBDOADLEAAEKBKPLKGMJIANEDNJFKENPN = value; } }
-        private int PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN { get { return RTChatCallId; } set { RTChatCallId = value; } }
-        private int _wib_CurrentCallId { get { return RTChatCallId; } set { RTChatCallId = value; } }
         private readonly object NewChatRtLock = new object();
         private int myChatMessageToken;
 
-        // Welcome videos and the meeting mode
-        private string JFMAONGPJDBADJLIDBMGOIBEJIEHGHCIFELB { get { return welcomeVideoName; } set { welcomeVideoName = value; } }
+        // The meeting mode, and whether an incoming call is answered only once the other calls are held
         private bool FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF;
         private bool ONHLIEBECILPMFIJKGFKMDNLJCLLLICHCJFF;
 
