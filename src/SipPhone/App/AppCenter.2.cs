@@ -204,10 +204,10 @@ namespace SipPhone.App
         public void NewChatMessageDelegate(string messageId, string fromWhomFull, string message, string to, string timeInfo)
         {
             CommonLogger.Debug("AppCente.Chat, NewChatMessageDelegate(String messageId, String fromWhomFull, String message, String to, String timeInfo): called", null);
-            // An empty message is dropped, and it also clears WaitWithRTP.
+            // An empty message is dropped, and it also clears waitWithRTP.
             if (string.IsNullOrEmpty(message))
             {
-                WaitWithRTP = false;
+                waitWithRTP = false;
                 CommonLogger.Debug("AppCente.Chat, NewChatMessageDelegate(String messageId, String fromWhomFull, String message, String to, String timeInfo): message is empty, exiting", null);
                 return;
             }
@@ -282,7 +282,7 @@ namespace SipPhone.App
                 // the shared text and sender fields.
                 lock (NewChatRtLock)
                 {
-                    _wib_fromwhom = fromWhom;
+                    rtPeer = fromWhom;
                     message = message.Replace("\r\n", "\n");
                     for (int i = 0; i < message.Length; i++)
                     {
@@ -298,29 +298,29 @@ namespace SipPhone.App
                             // there is one, and still counts as a received character. Example:
                             // "abc" followed by "\b\b" leaves "a" after five counted characters.
                             case "\b":
-                                if (_wib_PreviousMessageText.Length > 0)
+                                if (rtReceivedText.Length > 0)
                                 {
-                                    _wib_PreviousMessageText = _wib_PreviousMessageText.Remove(_wib_PreviousMessageText.Length - 1);
+                                    rtReceivedText = rtReceivedText.Remove(rtReceivedText.Length - 1);
                                 }
-                                wibChatReceived();
+                                countRtCharacterReceived();
                                 break;
                             case "\t":
                             case "\n":
                             case "\v":
                             case "\r\n":
-                                _wib_PreviousMessageText += c;
-                                wibChatReceived();
+                                rtReceivedText += c;
+                                countRtCharacterReceived();
                                 break;
                             default:
-                                _wib_PreviousMessageText += c;
-                                wibChatReceived();
+                                rtReceivedText += c;
+                                countRtCharacterReceived();
                                 break;
                         }
                     }
                     // The text is accumulated across calls, so each notification carries the whole
                     // text received so far, not only the characters in this message.
                     ChatMessage newMess = new ChatMessage();
-                    newMess.MessageText = _wib_PreviousMessageText.Replace("\n", "\r\n");
+                    newMess.MessageText = rtReceivedText.Replace("\n", "\r\n");
                     newMess.Incoming = true;
                     newMess.Status = "New";
                     NewChatMessageNotify(ref newMess);
@@ -333,7 +333,7 @@ namespace SipPhone.App
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void wibChatReceived()
+        private void countRtCharacterReceived()
         {
             // Every entry whose id equals RTChatCallId has its counter raised, not only the
             // first one.

@@ -20,25 +20,7 @@ namespace SipPhone.App
 {
 	public partial class AppCenter : IDisposable
 	{
-		private string storedText1 = "";
-
-		private string storedText2 = "";
-
-		private string storedText3 = "";
-
-		private string storedText4 = "";
-
-		private string storedText5 = "";
-
-		private string storedText6 = "";
-
-		private bool optionFlag1 = true;
-
-		private int currentIndex = -1;
-
 		private bool optionFlag2 = true;
-
-		private object syncLock = new object();
 
 		private string welcomeVideoName = "WelcomeVideo";
 

@@ -203,18 +203,6 @@ namespace SipPhone.App
             }
         }
 
-        public bool WaitWithRTP
-        {
-            get { return DMNBDKPGHEFMGIPAKADDNGBEKJNDAFPFKKCJ; }
-            set { DMNBDKPGHEFMGIPAKADDNGBEKJNDAFPFKKCJ = value; }
-        }
-
-        public bool ChatSaveAfterCall
-        {
-            get { return EPBALBFKPFNNLPGGBGLJKJOADJKMAMGCBKGE; }
-            set { EPBALBFKPFNNLPGGBGLJKJOADJKMAMGCBKGE = value; }
-        }
-
         /// <summary>
         /// Clears the current chat buffers, moving them to storage
         /// unless a full clear is requested.
@@ -225,16 +213,16 @@ namespace SipPhone.App
             // text is appended to them first. In both cases the current buffers end up empty.
             if (chatFullClear)
             {
-                LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA = "";
-                HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC = "";
+                rtStoredReceivedText = "";
+                rtStoredSentText = "";
             }
             else
             {
-                LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA += FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN;
-                HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC += DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK;
+                rtStoredReceivedText += rtReceivedText;
+                rtStoredSentText += rtSentText;
             }
-            FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN = "";
-            DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK = "";
+            rtReceivedText = "";
+            rtSentText = "";
         }
 
         /// <summary>
@@ -246,47 +234,43 @@ namespace SipPhone.App
             String RTTMessageText = "";  // Building the string
 						
             // Nothing to format when all four buffers, received and sent, stored and current, are empty
-            if (string.IsNullOrEmpty(LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA)
-                && string.IsNullOrEmpty(FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN)
-                && string.IsNullOrEmpty(HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC)
-                && string.IsNullOrEmpty(DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK))
+            if (string.IsNullOrEmpty(rtStoredReceivedText)
+                && string.IsNullOrEmpty(rtReceivedText)
+                && string.IsNullOrEmpty(rtStoredSentText)
+                && string.IsNullOrEmpty(rtSentText))
             {
                 return "";
             }
 
             // The peer section is only written when a peer name is set. Without one, received text
             // is left out of the result even if present.
-            if (!string.IsNullOrEmpty(HPCMBDOADLEAAEKBKPLKGMJIANEDNJFKENPN))
+            if (!string.IsNullOrEmpty(rtPeer))
             {
                 RTTMessageText =
-                    "<" + HPCMBDOADLEAAEKBKPLKGMJIANEDNJFKENPN + ">"
-                    + LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA.Replace("\n", "\r\n")
-                    + FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN.Replace("\n", "\r\n")
+                    "<" + rtPeer + ">"
+                    + rtStoredReceivedText.Replace("\n", "\r\n")
+                    + rtReceivedText.Replace("\n", "\r\n")
                     + "\r\n\r\n";
             }
 
             // The "<Me> " prefix is always added. If nothing was sent, the result equals exactly
             // "<Me> " and is turned into "" below.
-            RTTMessageText += "<Me> " + HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC
-                + DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK;
+            RTTMessageText += "<Me> " + rtStoredSentText
+                + rtSentText;
 
             // Only the stored transcripts are emptied here. The current buffers are kept, so a
             // later call still includes them.
-            LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA = "";
-            HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC = "";
+            rtStoredReceivedText = "";
+            rtStoredSentText = "";
 
             if (String.Compare(RTTMessageText, "<Me> ") == 0)
                 return "";
 
             return RTTMessageText;
         }
-        public int GetActiveChatCallId()
-        {
-            return RTChatCallId;
-        }
         protected void sendT140IM(String ch)
         {
-            int call_id = GetActiveChatCallId();
+            int call_id = RTChatCallId;
             // With no active chat call (id -1), T.140 text is silently discarded.
             if (call_id < 0)
                 return;
@@ -357,7 +341,7 @@ namespace SipPhone.App
         /// <summary>
         /// A negative id clears the active chat. A non-negative id is ignored while another chat is
         /// active, so the first call to take the chat keeps it until it is cleared. Clearing also
-        /// sets the WaitWithRTP flag back to true.
+        /// sets the waitWithRTP flag back to true.
         /// </summary>
         public void SetActiveChatCallId(int call_id)
         {
@@ -368,7 +352,7 @@ namespace SipPhone.App
             RTChatCallId = call_id;
             if (call_id < 0)
             {
-                DMNBDKPGHEFMGIPAKADDNGBEKJNDAFPFKKCJ = true;
+                waitWithRTP = true;
             }
         }
         public bool IsRTTActive()
@@ -413,7 +397,7 @@ namespace SipPhone.App
                 }
             }
 
-            DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK = accumulated;
+            rtSentText = accumulated;
 
             // The configured mode is tried first, and the other transport is the fallback. If
             // neither is supported, nothing is sent, but the buffer and the counter above have
@@ -457,9 +441,9 @@ namespace SipPhone.App
                 // example, 12 stored and 3 current received characters give ChatCharactersReceived
                 // = 15. These assignments overwrite the per-character counting done in
                 // ChatRtSendMessage.
-                newACI.ChatCharactersReceived = (LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA.Length + FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN.Length);
+                newACI.ChatCharactersReceived = (rtStoredReceivedText.Length + rtReceivedText.Length);
 
-                newACI.ChatCharactersSent = (HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC.Length + DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK.Length);
+                newACI.ChatCharactersSent = (rtStoredSentText.Length + rtSentText.Length);
             }
         }
 
@@ -506,7 +490,7 @@ namespace SipPhone.App
 
         public void addSipIM(string message)
         {
-            LMIHHDFGHNBGLIPFJADGHCOLDOFAIMODOPMA += message;
+            pendingSipIMText += message;
         }
 
         /// <summary>
@@ -516,13 +500,13 @@ namespace SipPhone.App
         /// </summary>
         public void sendSipIM(string message)
         {
-            LMIHHDFGHNBGLIPFJADGHCOLDOFAIMODOPMA += message;
-            int call_id = GetActiveChatCallId();
-            if (!string.IsNullOrEmpty(LMIHHDFGHNBGLIPFJADGHCOLDOFAIMODOPMA) && call_id >= 0)
+            pendingSipIMText += message;
+            int call_id = RTChatCallId;
+            if (!string.IsNullOrEmpty(pendingSipIMText) && call_id >= 0)
             {
-                sendSipIM(LMIHHDFGHNBGLIPFJADGHCOLDOFAIMODOPMA, call_id);
+                sendSipIM(pendingSipIMText, call_id);
             }
-            LMIHHDFGHNBGLIPFJADGHCOLDOFAIMODOPMA = "";
+            pendingSipIMText = "";
         }
 
         public void SendSMSOutOfCall(string message, string toWhom, int acc_id = 0)

@@ -35,16 +35,14 @@ namespace SipPhone.App
 
         // Real-time text: the text received and sent before the last clear (stored) and since (current), the peer,
         // the SIP text waiting for the timer and the call the chat runs on
-        private string LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA = "";
-        private string FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN = "";
-        private string HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC = "";
-        private string DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK = "";
-        private string HPCMBDOADLEAAEKBKPLKGMJIANEDNJFKENPN = "";
-        private string LMIHHDFGHNBGLIPFJADGHCOLDOFAIMODOPMA = "";
-        private bool DMNBDKPGHEFMGIPAKADDNGBEKJNDAFPFKKCJ = true;
-        private bool EPBALBFKPFNNLPGGBGLJKJOADJKMAMGCBKGE;
-        private string _wib_PreviousMessageText { get { return FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN; } set { FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN = value; } }
-        private string _wib_fromwhom { get { return HPCMBDOADLEAAEKBKPLKGMJIANEDNJFKENPN; } set { HPCMBDOADLEAAEKBKPLKGMJIANEDNJFKENPN = value; } }
+        private string rtStoredReceivedText = "";
+        private string rtReceivedText = "";
+        private string rtStoredSentText = "";
+        private string rtSentText = "";
+        private string rtPeer = "";
+        private string pendingSipIMText = "";
+        private bool waitWithRTP = true;
+        private bool chatSaveAfterCall;
         private readonly object NewChatRtLock = new object();
         private int myChatMessageToken;
 
