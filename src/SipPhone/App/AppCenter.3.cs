@@ -82,7 +82,7 @@ namespace SipPhone.App
                 }
                 // When this flag is set, the Red and H263P codec priorities are changed again each
                 // time a call ends.
-                if (FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF == true)
+                if (isTMeeting == true)
                 {
                     AppConf.ChangeRedCodecPriority(true);
                     AppConf.ChangeH263PCodecPriority(true);
@@ -156,7 +156,7 @@ namespace SipPhone.App
         {
             // With this flag set, the answer is deferred: all other calls are held, and a
             // condition is registered that answers once all are on hold.
-            if (ONHLIEBECILPMFIJKGFKMDNLJCLLLICHCJFF == true)
+            if (holdOthersBeforeAnswer == true)
             {
                 Console.WriteLine("Ading conditional request for answerCall");
                 // Holding must be requested before the condition is added, so the condition waits
@@ -560,7 +560,7 @@ namespace SipPhone.App
         {
             // Leaves without a change when the object checked here or its engine is missing.
             if (instance == null || instance.sipEngine == null) return;
-            if (FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF)
+            if (isTMeeting)
                 sipEngine.AppPredefConf |= SipEngine.EnumAppPredefConf.JUST_ONE_AUTO_ANSWER;
             else
                 sipEngine.AppPredefConf &= ~SipEngine.EnumAppPredefConf.JUST_ONE_AUTO_ANSWER;
@@ -680,7 +680,7 @@ namespace SipPhone.App
 
             // Video calls, and all calls when the flag is set, are recorded as .mp4; others as
             // .wav. For example id "abc" audio gives Recordings\abc.wav.
-            string ext = isVideo || FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF ? ".mp4" : ".wav";
+            string ext = isVideo || isTMeeting ? ".mp4" : ".wav";
 
             return Path.Combine(robot, call_id + ext);
         }
@@ -799,7 +799,7 @@ namespace SipPhone.App
         public void ApplyWelcomeRec(string recName)
         {
             // Welcome videos apply only when the flag is set and the engine is present.
-            if (!FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF)
+            if (!isTMeeting)
                 return;
             if (instance == null || instance.sipEngine == null)
                 return;
@@ -814,7 +814,7 @@ namespace SipPhone.App
         {
             // Passes the active state only when the flag is set and the engine is present;
             // otherwise the call does nothing.
-            if (!FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF)
+            if (!isTMeeting)
                 return;
             if (instance == null || instance.sipEngine == null)
                 return;

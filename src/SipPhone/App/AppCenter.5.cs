@@ -117,14 +117,14 @@ namespace SipPhone.App
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF;
+                return isTMeeting;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 // Changing this flag also re-runs the video message setup, so assign it only when
                 // that side effect is wanted.
-                FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF = value;
+                isTMeeting = value;
                 UseVideoMessage();
             }
         }
@@ -182,7 +182,7 @@ namespace SipPhone.App
                 currHI.RecFilename = newACI.rec.FileName;
                 // While IsTMeeting is on, a recorded call is logged as a recording unless it is
                 // missed; this check runs again once the call ends and the recorder is destroyed.
-                if (FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF && currHI.CallType != CallTypeE.CtCallMissed)
+                if (isTMeeting && currHI.CallType != CallTypeE.CtCallMissed)
                 {
                     currHI.CallType = CallTypeE.CtRecording;
                 }
@@ -228,7 +228,7 @@ namespace SipPhone.App
             if (newACI.rec != null && newACI.rec.Destroy)
             {
                 recorder = null;
-                if (FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF && currHI.CallType != CallTypeE.CtCallMissed)
+                if (isTMeeting && currHI.CallType != CallTypeE.CtCallMissed)
                 {
                     currHI.CallType = CallTypeE.CtRecording;
                 }
@@ -762,7 +762,7 @@ namespace SipPhone.App
             // Unlike the direct delegate, this one queues the connect so it is handled in order
             // with call-state events, then starts the queue drain.
             callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.vidConnect, connVD));
-            EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
+            dequeueCallStates(true);
         }
 
 

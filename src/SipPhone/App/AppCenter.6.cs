@@ -33,7 +33,7 @@ namespace SipPhone.App
             dcvd.vidList = vidList;
             // Video stop requests go through the same queue as call changes, tagged vidDisconnect.
             this.callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.vidDisconnect, dcvd));
-            EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
+            dequeueCallStates(true);
             CommonLogger.Debug("AppCente.ConnectVideo, StopVideoDelegate(String call_id, List<IntPtr> vidList): finished");
         }
 
@@ -151,7 +151,7 @@ namespace SipPhone.App
 
             // The event is only queued here. The table is not touched on this thread.
             this.callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.callChange, newACI));
-            this.EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
+            this.dequeueCallStates(true);
         }
 
         /**
@@ -200,7 +200,7 @@ namespace SipPhone.App
             // Anything other than an AppCallInfo is rejected above, so only call changes reach the
             // queue.
             this.callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.callChange, newACI));
-            this.EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
+            this.dequeueCallStates(true);
         }
 
         /// <summary>
@@ -319,10 +319,9 @@ namespace SipPhone.App
             // AUDIO: answer
             if (newACI.needAction.answerRinging == true)
             {
-                // answerRinging is cleared only when the result equals
-                // BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ, so any other result leaves the answer to
-                // be tried again on the next event.
-                if (sipEngine.AnswerRinging(newACI.id) == BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
+                // answerRinging is cleared only when the result equals PJ_SUCCESS, so any other
+                // result leaves the answer to be tried again on the next event.
+                if (sipEngine.AnswerRinging(newACI.id) == PJ_SUCCESS)
                 {
                     newACI.needAction.answerRinging = false;
                 }
@@ -335,7 +334,7 @@ namespace SipPhone.App
                 // set until the call leaves the table.
                 if(!newACI.currState.IsEndingNow && !newACI.currState.IsEnded)
                 {
-                if (sipEngine.ConnectCall(newACI.id, 0, newACI.currState.IsIncoming) == BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
+                if (sipEngine.ConnectCall(newACI.id, 0, newACI.currState.IsIncoming) == PJ_SUCCESS)
                     newACI.needAction.connectAudio = false;
                 }
             }
@@ -361,7 +360,7 @@ namespace SipPhone.App
                     newACI.needAction.connectVideo = false;
 
                     // we call into the SIP code to setup the video ...
-                    if (sipEngine.InitVideoWindow(newACI.id, newACI.currState.IsIncoming) != BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
+                    if (sipEngine.InitVideoWindow(newACI.id, newACI.currState.IsIncoming) != PJ_SUCCESS)
                     {
                         // if something goes wrong, let's try again
                         newACI.needAction.connectVideo = true;
@@ -379,7 +378,7 @@ namespace SipPhone.App
                 // In any case, we set this variable to false
                 newACI.needAction.disconnectVideo = false;
                 // we call into the SIP code to stop the video ...
-                if (sipEngine.StopVideo(newACI.id, newACI.call_id, newACI.currState.IsEnded) != BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
+                if (sipEngine.StopVideo(newACI.id, newACI.call_id, newACI.currState.IsEnded) != PJ_SUCCESS)
                 {
                     // if something goes wrong, let's try again
                     newACI.needAction.disconnectVideo = true;
@@ -692,7 +691,7 @@ namespace SipPhone.App
         {
             // A callUpdate request carries no call data.
             this.callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.callUpdate));
-            this.EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
+            this.dequeueCallStates(true);
         }
 
         /**

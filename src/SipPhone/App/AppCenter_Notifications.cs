@@ -189,15 +189,15 @@ namespace SipPhone.App
         /// the pending call conditions are tested. The thread ends when nothing is left.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(bool onProcessingThread)
+        private void dequeueCallStates(bool startProcessingThread)
         {
-            if (onProcessingThread)
+            if (startProcessingThread)
             {
                 lock (callStateQueue)
                 {
                     if (processingThread == null)
                     {
-                        processingThread = new Thread(() => EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(false));
+                        processingThread = new Thread(() => dequeueCallStates(false));
                         processingThread.Name = "CALL_STATE_PROCESSING";
                         processingThread.IsBackground = true;
                         processingThread.Start();
@@ -269,7 +269,7 @@ namespace SipPhone.App
             {
                 _callCondQueue.Enqueue(condition);
             }
-            EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
+            dequeueCallStates(true);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

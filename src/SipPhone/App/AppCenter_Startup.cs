@@ -157,8 +157,8 @@ namespace SipPhone.App
         private void UseVideoMessage()
         {
             SetAppPredefinedConferenceOption();
-            AppConf.ChangeRedCodecPriority(FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF);
-            AppConf.ChangeH263PCodecPriority(FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF);
+            AppConf.ChangeRedCodecPriority(isTMeeting);
+            AppConf.ChangeH263PCodecPriority(isTMeeting);
         }
     }
 }

@@ -17,7 +17,7 @@ namespace SipPhone.App
     public partial class AppCenter : IDisposable, IAppController
     {
         // The engine's return code for success.
-        private const int BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ = 0;
+        private const int PJ_SUCCESS = 0;
 
         // The calls in the conference
         private List<string> conf_call_ids = new List<string>();
@@ -47,8 +47,8 @@ namespace SipPhone.App
         private int myChatMessageToken;
 
         // The meeting mode, and whether an incoming call is answered only once the other calls are held
-        private bool FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF;
-        private bool ONHLIEBECILPMFIJKGFKMDNLJCLLLICHCJFF;
+        private bool isTMeeting;
+        private bool holdOthersBeforeAnswer;
 
         // Contacts and groups of the profile
         private Dictionary<string, Contact> contactsTable;
