@@ -645,14 +645,14 @@ namespace SipPhone.App
             var result = false;
 
             // This builds the same path as GetShortcutFullname, so both must keep the same name.
-            var shurball = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Startup),
+            var shortcutPath = System.IO.Path.Combine(System.Environment.GetFolderPath(System.Environment.SpecialFolder.Startup),
                 System.Windows.Forms.Application.ProductName) + ".lnk";
 
-            if (System.IO.File.Exists(shurball))
+            if (System.IO.File.Exists(shortcutPath))
             {
                 try
                 {
-                    System.IO.File.Delete(shurball);
+                    System.IO.File.Delete(shortcutPath);
                     result = true;
                 }
                 catch (Exception efi__ex)
@@ -673,16 +673,16 @@ namespace SipPhone.App
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public string getRecordingFileName(string call_id, bool isVideo)
         {
-            var robot = Path.Combine(dataFolder, "Recordings");
+            var recordingsFolder = Path.Combine(dataFolder, "Recordings");
 
-            if (!Directory.Exists(robot))
-                Directory.CreateDirectory(robot);
+            if (!Directory.Exists(recordingsFolder))
+                Directory.CreateDirectory(recordingsFolder);
 
             // Video calls, and all calls when the flag is set, are recorded as .mp4; others as
             // .wav. For example id "abc" audio gives Recordings\abc.wav.
             string ext = isVideo || isTMeeting ? ".mp4" : ".wav";
 
-            return Path.Combine(robot, call_id + ext);
+            return Path.Combine(recordingsFolder, call_id + ext);
         }
         /// <summary>
         /// Returns the welcome folder, creating it if needed; any failure gives an empty string.
@@ -692,11 +692,11 @@ namespace SipPhone.App
         {
             try
             {
-                var shmiled = Path.Combine(dataFolder, "Recordings", "Welcome");
+                var welcomeFolder = Path.Combine(dataFolder, "Recordings", "Welcome");
 
-                if (!Directory.Exists(shmiled))
-                    Directory.CreateDirectory(shmiled);
-                return shmiled;
+                if (!Directory.Exists(welcomeFolder))
+                    Directory.CreateDirectory(welcomeFolder);
+                return welcomeFolder;
             }
             catch (Exception)
             {
@@ -739,9 +739,9 @@ namespace SipPhone.App
                 // are tried, and at most 3 of them can be taken.
                 for (int i = 1; i < dict.Count + 2 ; i++)
                 {
-                    var tsted = welcomeVideoName + i.ToString();
-                    if (!dict.ContainsKey(tsted))
-                        return tsted;
+                    var candidateName = welcomeVideoName + i.ToString();
+                    if (!dict.ContainsKey(candidateName))
+                        return candidateName;
                 }
                 return "";
             }

@@ -437,21 +437,21 @@ namespace SipPhone.App
             // 1 - Get first in HISTORY any matching for interlocutor MSISDN or SIP
             if (contactFound == null && historyEngine != null && (historyEngine as IContactFinder) != null)
             {
-                IContactFinder ementaAnChaureKontakta = historyEngine as IContactFinder;
+                IContactFinder contactFinder = historyEngine as IContactFinder;
                 if (ce.IsInt)
-                    contactFound = ementaAnChaureKontakta.getContactByInt(ce.Ident, false, "");
+                    contactFound = contactFinder.getContactByInt(ce.Ident, false, "");
                 else
-                    contactFound = ementaAnChaureKontakta.getContactBySip(ce.Ident, false, "");
+                    contactFound = contactFinder.getContactBySip(ce.Ident, false, "");
             }
 
             // 2 - Get first in CONTACtS any matching for interlocutor MSISDN or SIP
             if (contactFound == null && contactsEngine != null && (contactsEngine as IContactFinder) != null)
             {
-                IContactFinder ementaAnChaureKontakta = contactsEngine as IContactFinder;
+                IContactFinder contactFinder = contactsEngine as IContactFinder;
                 if (ce.IsInt)
-                    contactFound = ementaAnChaureKontakta.getContactByInt(ce.Ident, false, "");
+                    contactFound = contactFinder.getContactByInt(ce.Ident, false, "");
                 else
-                    contactFound = ementaAnChaureKontakta.getContactBySip(ce.Ident, false, "");
+                    contactFound = contactFinder.getContactBySip(ce.Ident, false, "");
             }
 
             // 3 - Look for contact with the SAME ID in contacts
