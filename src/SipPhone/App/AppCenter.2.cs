@@ -287,8 +287,7 @@ namespace SipPhone.App
                     for (int i = 0; i < message.Length; i++)
                     {
                         string c = message[i].ToString();
-                        string a = c;
-                        switch (a)
+                        switch (c)
                         {
                             // A lone "\r" left after that normalisation is dropped and is not
                             // counted as a received character.
@@ -440,7 +439,7 @@ namespace SipPhone.App
             iniAppCenter(getAppInstanceId());
             mobjAppState = new AppState();
             // Eight account slots, matching the loops in DoLogin and IsLoggedIn.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < (int)MaxAccountsE.MAX_CONF_AP_PER_TIME; i++)
             {
                 appAccInfo[i] = new AppAccInfo();
             }
@@ -465,9 +464,9 @@ namespace SipPhone.App
             setAccConfig(ref account);
             // A non-zero result from InitStack means the stack failed to start. Every existing
             // slot is then marked unauthorized and notified, and no account is added.
-            if (sipEngine.InitStack() != 0)
+            if (sipEngine.InitStack() != PJ_SUCCESS)
             {
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < (int)MaxAccountsE.MAX_CONF_AP_PER_TIME; i++)
                 {
                     if (appAccInfo[i] != null)
                     {
@@ -512,7 +511,7 @@ namespace SipPhone.App
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < (int)MaxAccountsE.MAX_CONF_AP_PER_TIME; i++)
                 {
                     // Any single slot with status 200 OK counts as logged in.
                     if (appAccInfo != null && appAccInfo[i] != null && appAccInfo[i].status == pjsip_status_code.PJSIP_SC_OK)

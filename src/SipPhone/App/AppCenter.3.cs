@@ -402,7 +402,7 @@ namespace SipPhone.App
             // zero never happens, so only the key check filters calls.
             if (sipEngine == null || CiTable.Count < 0 || !CiTable.ContainsKey(call_id))
                 return;
-            bool callActive = sipEngine.SetNewCallVolLevel(CiTable[call_id].id, muted ? 0 : 100) == 0;
+            bool callActive = sipEngine.SetNewCallVolLevel(CiTable[call_id].id, muted ? 0 : 100) == PJ_SUCCESS;
             // A return value of 0 from the engine is taken as success; only then is IsMute
             // changed, so the flag never disagrees with a failed volume change.
             if (callActive)
@@ -428,7 +428,7 @@ namespace SipPhone.App
                 DataTypes.AppCallInfo aci = kvp.Value;
                 if (aci.currState.IsMute != muted)
                 {
-                    bool callActive = sipEngine.SetNewCallVolLevel(aci.id, muted ? 0 : 100) == 0;
+                    bool callActive = sipEngine.SetNewCallVolLevel(aci.id, muted ? 0 : 100) == PJ_SUCCESS;
                     if (callActive)
                     {
                         aci.currState.IsMute = muted;
@@ -497,7 +497,7 @@ namespace SipPhone.App
             // 0.
             if (sipEngine == null || CiTable.Count < 0 || !CiTable.ContainsKey(call_id))
                 return;
-            bool callActive = sipEngine.SetNewCallVolLevel(CiTable[call_id].id, newVol) == 0;
+            bool callActive = sipEngine.SetNewCallVolLevel(CiTable[call_id].id, newVol) == PJ_SUCCESS;
             if (callActive)
             {
                 DataTypes.AppCallInfo aci = CiTable[call_id];
@@ -516,7 +516,7 @@ namespace SipPhone.App
             foreach (KeyValuePair<string, DataTypes.AppCallInfo> kvp in CiTable)
             {
                 DataTypes.AppCallInfo aci = kvp.Value;
-                bool callActive = sipEngine.SetNewCallVolLevel(aci.id, newVol) == 0;
+                bool callActive = sipEngine.SetNewCallVolLevel(aci.id, newVol) == PJ_SUCCESS;
                 if (callActive)
                     aci.currState.Volume = newVol;
             }
@@ -529,7 +529,7 @@ namespace SipPhone.App
             // of 0.
             if (sipEngine == null || CiTable.Count < 0 || !CiTable.ContainsKey(call_id))
                 return;
-            bool callActive = sipEngine.SetNewCallMicLevel(CiTable[call_id].id, newVol) == 0;
+            bool callActive = sipEngine.SetNewCallMicLevel(CiTable[call_id].id, newVol) == PJ_SUCCESS;
             if (callActive)
             {
                 CiTable[call_id].currState.MicVolume = newVol;
@@ -713,8 +713,7 @@ namespace SipPhone.App
             try
             {
                 var welRecs = Directory.EnumerateFiles(GetWelcomeRecFolder(), "*.avi");
-                var dict = welRecs.ToDictionary(x => Path.GetFileNameWithoutExtension(x));
-                return dict;
+                return welRecs.ToDictionary(x => Path.GetFileNameWithoutExtension(x));
             }
             catch (Exception)
             {

@@ -406,8 +406,8 @@ namespace SipPhone.App
 			this.m_AppStorage = new AppHelper();
 			// Both accAppInfo and accountConfigs have a fixed size of 8. Account ids are indexes
 			// into accountConfigs, so at most 8 accounts exist.
-			this.appAccInfo = new AppAccInfo[8];
-			for (int i = 0; i < 8; i++)
+			this.appAccInfo = new AppAccInfo[(int)Enums.MaxAccountsE.MAX_CONF_AP_PER_TIME];
+			for (int i = 0; i < (int)Enums.MaxAccountsE.MAX_CONF_AP_PER_TIME; i++)
 			{
 				this.appAccInfo[i] = new AppAccInfo();
 			}
@@ -415,7 +415,7 @@ namespace SipPhone.App
 			this.setMainDataFolder(text);
 			this.setLogDataFolder(Path.Combine(text, "logs"));
 			this.InitializeUsersDB();
-			this.accountConfigs = new PjsuaAccConfig[8];
+			this.accountConfigs = new PjsuaAccConfig[(int)Enums.MaxAccountsE.MAX_CONF_AP_PER_TIME];
 			this.appConfObj = new AppConfObj(this);
 			this.appStatusViews = new List<IViewAppStatus>();
 			this.callStateViews = new List<IViewCallState>();

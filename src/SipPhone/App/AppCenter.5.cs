@@ -52,7 +52,7 @@ namespace SipPhone.App
 
             // A nonzero ret means the stack failed to start, so no accounts are registered. The
             // same code goes back to the caller.
-            if (ret != 0)
+            if (ret != PJ_SUCCESS)
             {
                 appAccInfo[loginAcc].status = pjsip_status_code.PJSIP_SC_UNAUTHORIZED;
             }
@@ -593,9 +593,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ChangeLocalCameraPreview()
         {
-            int currWebcamID;
-            currWebcamID = sipEngine.GetWebcamID();
-            ChangeLocalCameraPreviewCallThread(currWebcamID);
+            ChangeLocalCameraPreviewCallThread(sipEngine.GetWebcamID());
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ChangeLocalCameraPreviewCallThread(int newWebcamID)
@@ -604,7 +602,7 @@ namespace SipPhone.App
 
             Thread thr = new Thread(thrd);
             thr.Name = "CHANGE_LOCAL_CAMERA_PREVIEW";
-            thr.Start((Object)newWebcamID);
+            thr.Start(newWebcamID);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ChangeLocalCameraPreviewTHREAD(Object arg)

@@ -132,7 +132,7 @@ namespace SipPhone.App
             AppCallInfo newACI = createAppCallInfo(newPjsuaCallInfo);
 
             // The event is processed on the calling thread, not through the queue.
-            CallStateDelegate((object)newACI);
+            CallStateDelegate(newACI);
         }
 
         /**

@@ -241,7 +241,7 @@ namespace SipPhone.App
             switch (request.ReqType)
             {
                 case CallStateQueueReq.callChange:
-                    CallStateDelegate((object)request.CallData);
+                    CallStateDelegate(request.CallData);
                     break;
                 case CallStateQueueReq.callUpdate:
                     CallNotifyUpdateAll();

@@ -23,7 +23,7 @@ using Newtonsoft.Json;
         /// <summary>
         /// Starts as unauthorized until a copy from the engine supplies a translated status.
         /// </summary>
-        public pjsip_status_code status = (pjsip_status_code)Enums.pjsip_status_code.PJSIP_SC_UNAUTHORIZED;
+        public pjsip_status_code status = Enums.pjsip_status_code.PJSIP_SC_UNAUTHORIZED;
         public int reg_last_err;
         public string status_text;
         public bool online_status;
