@@ -1,19 +1,14 @@
 using System;
-using System.Collections.Concurrent;
 using System.Collections.Generic;
 using AppHelpers;
-using SipEngine;
-using SipPhone.App.DataTypes;
 using SipPhone.App.Interfaces;
-using SipPhone.Common.Chat;
 using SipPhone.Common.Contacts;
-using SipPhone.Common.History;
 
 namespace SipPhone.App
 {
-    // The state AppCenter keeps that no other part declares, and the other names its parts read state under: each
-    // such name is a property over the one field (the accounts and credentials, passed by reference, return a
-    // reference to it).
+    // More of AppCenter's state: the engine's success code, the calls in the conference, the contacts calls are placed
+    // for, the avatar store, a recording made without a call, the real-time text, the meeting mode, the profile's
+    // contacts and groups and the monitor modes.
     public partial class AppCenter : IDisposable, IAppController
     {
         // The engine's return code for success.
@@ -34,7 +29,8 @@ namespace SipPhone.App
         private bool recordToTempFile;
 
         // Real-time text: the text received and sent before the last clear (stored) and since (current), the peer,
-        // the SIP text waiting for the timer and the call the chat runs on
+        // the SIP text waiting for the timer, its flags and the lock received text is taken under; then the token of
+        // the chat message sent last
         private string rtStoredReceivedText = "";
         private string rtReceivedText = "";
         private string rtStoredSentText = "";
