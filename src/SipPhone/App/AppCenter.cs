@@ -38,7 +38,7 @@ namespace SipPhone.App
     // layer engines.
     public partial class AppCenter : IDisposable
     {
-        private List<IViewChatMessage> viewChatMessages;	
+        private List<IViewChatMessage> chatMessageViews;	
 
         #region Conference Call Variables
         protected Dictionary<int, ChatMessage> tempSmsList = new Dictionary<int,ChatMessage>();
@@ -49,43 +49,43 @@ namespace SipPhone.App
         private Timer BOMTimer = null;
         private bool RTIsPrimary = false;
 
-        ClassPhone phone = null;
-        private AppConfObj _appConfObj;
-        PjsuaAccConfig[] acc_config = new PjsuaAccConfig[(int)Enums.MaxAccountsE.MAX_CONF_AP_PER_TIME];
-        private PjsuaAccConfig account = null;
-        private PjsipCredInfo _ciLocalCredInfo;
+        ClassPhone sipEngine = null;
+        private AppConfObj appConfObj;
+        PjsuaAccConfig[] accountConfigs = new PjsuaAccConfig[(int)Enums.MaxAccountsE.MAX_CONF_AP_PER_TIME];
+        private PjsuaAccConfig m_AppUserAccount_Onnet = null;
+        private PjsipCredInfo m_CredentialsOnnet;
         /// <summary>
         /// AAC restricted account
         /// </summary>
-        private PjsuaAccConfig aac_account = null;
-        private PjsipCredInfo _aacCredInfo;
+        private PjsuaAccConfig m_AppUserAccount_Offnet = null;
+        private PjsipCredInfo m_CredentialsOffnet;
 
         private string prflNm = "";
 
-        private List<WavPlayerData> _idsWavPlayersData;
+        private List<WavPlayerData> wavPlayers;
 
         private static AppCenter instance = null;
-        private RecordingDataItem _activeRecordingDataItem;
+        private RecordingDataItem recorder;
         #endregion
 
         #region Authentication Variables
-        private SQLite3Users _sqlite3Users;
+        private SQLite3Users usersDb;
         #endregion
 
         #region Contacts Variables
-        private SQLite3Contacts _sqlite3Contacts;
+        private SQLite3Contacts contactsDb;
         #endregion
 
         #region History Variables
-        private SQLite3History _sqlite3History;
+        private SQLite3History historyDb;
         #endregion
 
         #region Chat Variables
-        private SQLite3Chat _sqlite3Chat;
+        private SQLite3Chat chatDb;
         #endregion
 
         #region UserAppData Variables
-        internal SQLite3UserAppData _sqlite3UserAppData;
+        internal SQLite3UserAppData userAppDataDb;
         #endregion
 
  //       General variables
@@ -107,16 +107,16 @@ namespace SipPhone.App
 
         private IViewPresence m_viewCtPresence;
 
-        private List<IViewConnectVideo> m_viewConnectVideos = new List<IViewConnectVideo>();
+        private List<IViewConnectVideo> connectVideoViews = new List<IViewConnectVideo>();
 
-        private Dictionary<string, AppCallInfo> m_callTable = new Dictionary<string, AppCallInfo>();
+        private Dictionary<string, AppCallInfo> callInfoTable = new Dictionary<string, AppCallInfo>();
 
         private List<string> dtmfStrList = new List<string>();
         private Dictionary<string, Contact> contactsByInt = new Dictionary<string,Contact>();
 
         private Dictionary<string, Contact> contactsBySip = new Dictionary<string,Contact>();
 
-        private List<IViewCallState> m_viewCallStatus = new List<IViewCallState>();
+        private List<IViewCallState> callStateViews = new List<IViewCallState>();
 
         public UserDef userData;
 
@@ -186,9 +186,9 @@ namespace SipPhone.App
         public void addConnectChatMessageListener(IViewChatMessage newChatMessage)
         {
             // The Contains check keeps each listener registered at most once.
-            if (!viewChatMessages.Contains(newChatMessage))
+            if (!chatMessageViews.Contains(newChatMessage))
             {
-                viewChatMessages.Add(newChatMessage);
+                chatMessageViews.Add(newChatMessage);
             }
         }
 
@@ -197,22 +197,10 @@ namespace SipPhone.App
         /// </summary>
         public void removeConnectChatMessageListener(IViewChatMessage newChatMessage)
         {
-            if (viewChatMessages.Contains(newChatMessage))
+            if (chatMessageViews.Contains(newChatMessage))
             {
-                viewChatMessages.Remove((newChatMessage));
+                chatMessageViews.Remove((newChatMessage));
             }
-        }
-
-        public bool WaitWithRTP
-        {
-            get { return DMNBDKPGHEFMGIPAKADDNGBEKJNDAFPFKKCJ; }
-            set { DMNBDKPGHEFMGIPAKADDNGBEKJNDAFPFKKCJ = value; }
-        }
-
-        public bool ChatSaveAfterCall
-        {
-            get { return EPBALBFKPFNNLPGGBGLJKJOADJKMAMGCBKGE; }
-            set { EPBALBFKPFNNLPGGBGLJKJOADJKMAMGCBKGE = value; }
         }
 
         /// <summary>
@@ -225,16 +213,16 @@ namespace SipPhone.App
             // text is appended to them first. In both cases the current buffers end up empty.
             if (chatFullClear)
             {
-                LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA = "";
-                HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC = "";
+                rtStoredReceivedText = "";
+                rtStoredSentText = "";
             }
             else
             {
-                LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA += FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN;
-                HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC += DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK;
+                rtStoredReceivedText += rtReceivedText;
+                rtStoredSentText += rtSentText;
             }
-            FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN = "";
-            DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK = "";
+            rtReceivedText = "";
+            rtSentText = "";
         }
 
         /// <summary>
@@ -246,57 +234,53 @@ namespace SipPhone.App
             String RTTMessageText = "";  // Building the string
 						
             // Nothing to format when all four buffers, received and sent, stored and current, are empty
-            if (string.IsNullOrEmpty(LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA)
-                && string.IsNullOrEmpty(FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN)
-                && string.IsNullOrEmpty(HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC)
-                && string.IsNullOrEmpty(DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK))
+            if (string.IsNullOrEmpty(rtStoredReceivedText)
+                && string.IsNullOrEmpty(rtReceivedText)
+                && string.IsNullOrEmpty(rtStoredSentText)
+                && string.IsNullOrEmpty(rtSentText))
             {
                 return "";
             }
 
             // The peer section is only written when a peer name is set. Without one, received text
             // is left out of the result even if present.
-            if (!string.IsNullOrEmpty(HPCMBDOADLEAAEKBKPLKGMJIANEDNJFKENPN))
+            if (!string.IsNullOrEmpty(rtPeer))
             {
                 RTTMessageText =
-                    "<" + HPCMBDOADLEAAEKBKPLKGMJIANEDNJFKENPN + ">"
-                    + LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA.Replace("\n", "\r\n")
-                    + FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN.Replace("\n", "\r\n")
+                    "<" + rtPeer + ">"
+                    + rtStoredReceivedText.Replace("\n", "\r\n")
+                    + rtReceivedText.Replace("\n", "\r\n")
                     + "\r\n\r\n";
             }
 
             // The "<Me> " prefix is always added. If nothing was sent, the result equals exactly
             // "<Me> " and is turned into "" below.
-            RTTMessageText += "<Me> " + HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC
-                + DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK;
+            RTTMessageText += "<Me> " + rtStoredSentText
+                + rtSentText;
 
             // Only the stored transcripts are emptied here. The current buffers are kept, so a
             // later call still includes them.
-            LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA = "";
-            HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC = "";
+            rtStoredReceivedText = "";
+            rtStoredSentText = "";
 
             if (String.Compare(RTTMessageText, "<Me> ") == 0)
                 return "";
 
             return RTTMessageText;
         }
-        public int GetActiveChatCallId()
-        {
-            return PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN;
-        }
         protected void sendT140IM(String ch)
         {
-            int call_id = GetActiveChatCallId();
+            int call_id = RTChatCallId;
             // With no active chat call (id -1), T.140 text is silently discarded.
             if (call_id < 0)
                 return;
 
-            phone.sendMessageT140(call_id, ch);
+            sipEngine.sendMessageT140(call_id, ch);
         }
 
         public void sendT140BOM()
         {
-            if (!phone.IsRtRtpChatSupported())
+            if (!sipEngine.IsRtRtpChatSupported())
                 return;
             // These are the UTF-8 byte order mark bytes (EF BB BF). Decoded, they give the single
             // character U+FEFF, sent through T.140 every 5 s by BOMTimer. It only goes out when
@@ -306,7 +290,7 @@ namespace SipPhone.App
         }
         public bool IsRtRtpChatSupported()
         {
-            return phone.IsRtRtpChatSupported();
+            return sipEngine.IsRtRtpChatSupported();
         }
         public void RTStartTimer()
         {
@@ -357,31 +341,31 @@ namespace SipPhone.App
         /// <summary>
         /// A negative id clears the active chat. A non-negative id is ignored while another chat is
         /// active, so the first call to take the chat keeps it until it is cleared. Clearing also
-        /// sets the WaitWithRTP flag back to true.
+        /// sets the waitWithRTP flag back to true.
         /// </summary>
         public void SetActiveChatCallId(int call_id)
         {
-            if (PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN != -1 && call_id >= 0)
+            if (RTChatCallId != -1 && call_id >= 0)
                 return;
 
-            phone.SetActiveChatCallId(call_id);
-            PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN = call_id;
+            sipEngine.SetActiveChatCallId(call_id);
+            RTChatCallId = call_id;
             if (call_id < 0)
             {
-                DMNBDKPGHEFMGIPAKADDNGBEKJNDAFPFKKCJ = true;
+                waitWithRTP = true;
             }
         }
         public bool IsRTTActive()
         {
-            return PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN >= 0;
+            return RTChatCallId >= 0;
         }
 
         public void SendAlert()
         {
             // An alert is sent to every call in the table, not only the active chat call.
-            foreach (KeyValuePair<string, AppCallInfo> ci in m_callTable)
+            foreach (KeyValuePair<string, AppCallInfo> ci in callInfoTable)
             {
-                phone.sendAlert(ci.Value.id);
+                sipEngine.sendAlert(ci.Value.id);
             }
         }
 
@@ -402,41 +386,41 @@ namespace SipPhone.App
                 chs = ch.ToString();
 
             // RTT chat statistics
-            if (allowSIPRTTForCSN && PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN >= 0)
+            if (allowSIPRTTForCSN && RTChatCallId >= 0)
             {
-                foreach (KeyValuePair<string, AppCallInfo> ci in m_callTable)
+                foreach (KeyValuePair<string, AppCallInfo> ci in callInfoTable)
                 {
-                    if (ci.Value.id == PINNEAJKHHCCFFEJBMKELIKJGAHHHOFLMPLN)
+                    if (ci.Value.id == RTChatCallId)
                     {
                         ci.Value.ChatCharactersSent++;
                     }
                 }
             }
 
-            DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK = accumulated;
+            rtSentText = accumulated;
 
             // The configured mode is tried first, and the other transport is the fallback. If
             // neither is supported, nothing is sent, but the buffer and the counter above have
             // already been updated.
-            switch (_appConfObj.ChatRtMode)
+            switch (appConfObj.ChatRtMode)
             {
                 case ChatRealTimeModeE.rtcSIP:
-                    if (phone.IsRtSipChatSupported())
+                    if (sipEngine.IsRtSipChatSupported())
                     {
                         addSipIM(chs);
                     }
-                    else if (phone.IsRtRtpChatSupported())
+                    else if (sipEngine.IsRtRtpChatSupported())
                     {
                         sendT140IM(chs);
                     }
                     break;
 
                 case ChatRealTimeModeE.rtcRTP:
-                    if (phone.IsRtRtpChatSupported())
+                    if (sipEngine.IsRtRtpChatSupported())
                     {
                         sendT140IM(chs);
                     }
-                    else if (phone.IsRtSipChatSupported())
+                    else if (sipEngine.IsRtSipChatSupported())
                     {
                         // SIP characters are only buffered by addSipIM. The 500 ms timer is what
                         // flushes them, so it has to be running in this fallback path. The rtcSIP
@@ -457,9 +441,9 @@ namespace SipPhone.App
                 // example, 12 stored and 3 current received characters give ChatCharactersReceived
                 // = 15. These assignments overwrite the per-character counting done in
                 // ChatRtSendMessage.
-                newACI.ChatCharactersReceived = (LJEFPACNANPADGNGODCAGIIDABEGGFGMLHJA.Length + FEEGOAIDBCBGGJJBFPADEBJFOKHJNGNFCLMN.Length);
+                newACI.ChatCharactersReceived = (rtStoredReceivedText.Length + rtReceivedText.Length);
 
-                newACI.ChatCharactersSent = (HGFDPELABPNBHMHOCDGCBEABJNGPBHBOLNCC.Length + DEIGKALBMLMGLEOHNGOMBLKGCIMPDLFPLCOK.Length);
+                newACI.ChatCharactersSent = (rtStoredSentText.Length + rtSentText.Length);
             }
         }
 
@@ -470,19 +454,19 @@ namespace SipPhone.App
         /// </summary>
         public ChatRealTimeModeE GetActiveChat()
         {
-            switch (_appConfObj.ChatRtMode)
+            switch (appConfObj.ChatRtMode)
             {
                 case ChatRealTimeModeE.rtcSIP:
-                    if (phone.IsRtSipChatSupported())
+                    if (sipEngine.IsRtSipChatSupported())
                         return ChatRealTimeModeE.rtcSIP;
-                    else if (phone.IsRtRtpChatSupported())
+                    else if (sipEngine.IsRtRtpChatSupported())
                         return ChatRealTimeModeE.rtcRTP;
                     break;
 
                 case ChatRealTimeModeE.rtcRTP:
-                    if (phone.IsRtRtpChatSupported())
+                    if (sipEngine.IsRtRtpChatSupported())
                         return ChatRealTimeModeE.rtcRTP;
-                    else if (phone.IsRtSipChatSupported())
+                    else if (sipEngine.IsRtSipChatSupported())
                         return ChatRealTimeModeE.rtcSIP;
                     break;
             }
@@ -494,19 +478,19 @@ namespace SipPhone.App
         {
             get
             {
-                // phone can be null before the engine is set up. Report real-time chat as
+                // sipEngine can be null before the engine is set up. Report real-time chat as
                 // unavailable rather than failing.
-                if (phone == null)
+                if (sipEngine == null)
                     return false;
 
-                return phone.IsRtSipChatSupported() 
-                    || phone.IsRtRtpChatSupported();
+                return sipEngine.IsRtSipChatSupported() 
+                    || sipEngine.IsRtRtpChatSupported();
             }
         }
 
         public void addSipIM(string message)
         {
-            LMIHHDFGHNBGLIPFJADGHCOLDOFAIMODOPMA += message;
+            pendingSipIMText += message;
         }
 
         /// <summary>
@@ -516,13 +500,13 @@ namespace SipPhone.App
         /// </summary>
         public void sendSipIM(string message)
         {
-            LMIHHDFGHNBGLIPFJADGHCOLDOFAIMODOPMA += message;
-            int call_id = GetActiveChatCallId();
-            if (!string.IsNullOrEmpty(LMIHHDFGHNBGLIPFJADGHCOLDOFAIMODOPMA) && call_id >= 0)
+            pendingSipIMText += message;
+            int call_id = RTChatCallId;
+            if (!string.IsNullOrEmpty(pendingSipIMText) && call_id >= 0)
             {
-                sendSipIM(LMIHHDFGHNBGLIPFJADGHCOLDOFAIMODOPMA, call_id);
+                sendSipIM(pendingSipIMText, call_id);
             }
-            LMIHHDFGHNBGLIPFJADGHCOLDOFAIMODOPMA = "";
+            pendingSipIMText = "";
         }
 
         public void SendSMSOutOfCall(string message, string toWhom, int acc_id = 0)
@@ -534,13 +518,13 @@ namespace SipPhone.App
             msg.AddressInt = false;
             msg.DisplayName = toWhom;
 
-            // acc_id indexes acc_config directly, so it must be below MAX_CONF_AP_PER_TIME and
+            // acc_id indexes accountConfigs directly, so it must be below MAX_CONF_AP_PER_TIME and
             // refer to a filled slot. The display name is preferred and the user name is the
             // fallback.
-            if (!string.IsNullOrEmpty(acc_config[acc_id].displayName))
-                msg.LocalContact = acc_config[acc_id].displayName;
+            if (!string.IsNullOrEmpty(accountConfigs[acc_id].displayName))
+                msg.LocalContact = accountConfigs[acc_id].displayName;
             else
-                msg.LocalContact = acc_config[acc_id].userName;
+                msg.LocalContact = accountConfigs[acc_id].userName;
             msg.Status = "Pending";
 
             sendSMS(msg, acc_id);
@@ -553,7 +537,7 @@ namespace SipPhone.App
         public void sendSMS(string message, int acc_id = 0)
         {
             string activeCall = "";
-            foreach (KeyValuePair<string, AppCallInfo> ci in m_callTable)
+            foreach (KeyValuePair<string, AppCallInfo> ci in callInfoTable)
             {
                 activeCall = ci.Key;
             }
@@ -561,7 +545,7 @@ namespace SipPhone.App
             if (string.IsNullOrEmpty(activeCall))
                 return;
 
-            string toWhom = m_callTable[activeCall].name;
+            string toWhom = callInfoTable[activeCall].name;
 
             ChatMessage msg = new ChatMessage();
             msg.MessageText = message;
@@ -569,10 +553,10 @@ namespace SipPhone.App
             msg.Address = toWhom;
             msg.AddressInt = false;
             msg.DisplayName = toWhom;
-            if (!string.IsNullOrEmpty(acc_config[acc_id].displayName))
-                msg.LocalContact = acc_config[acc_id].displayName;
+            if (!string.IsNullOrEmpty(accountConfigs[acc_id].displayName))
+                msg.LocalContact = accountConfigs[acc_id].displayName;
             else
-                msg.LocalContact = acc_config[acc_id].userName;
+                msg.LocalContact = accountConfigs[acc_id].userName;
             msg.Status = "Pending";
 
             sendSMS(msg, acc_id);
@@ -635,7 +619,7 @@ namespace SipPhone.App
 
         public void sendSipIM(string message, int callID)
         {
-            phone.sendSipIM(message, callID);
+            sipEngine.sendSipIM(message, callID);
             ChatMessage msg = new ChatMessage();
             msg.Status = "Sent";
             msg.MessageText = message;

@@ -24,12 +24,12 @@ namespace SipPhone.App
             List<int> call_res_ids = new List<int>();
 
             // The loop runs backwards so RemoveAt does not shift entries still to be visited; ids
-            // of calls no longer in compl_cr2sCallId are dropped, and the rest are collected as
+            // of calls no longer in callInfoTable are dropped, and the rest are collected as
             // the current conference members.
             for (int i = this.conf_call_ids.Count - 1; i >= 0; i--)
-                if (this.compl_cr2sCallId.ContainsKey(this.conf_call_ids[i]))
+                if (this.callInfoTable.ContainsKey(this.conf_call_ids[i]))
                 {
-                    call_res_ids.Add(this.compl_cr2sCallId[this.conf_call_ids[i]].id);
+                    call_res_ids.Add(this.callInfoTable[this.conf_call_ids[i]].id);
                 }
                 else
                 {
@@ -42,25 +42,25 @@ namespace SipPhone.App
 
             int call_res_id = 0;
 
-            if (this.compl_cr2sCallId.ContainsKey(call_id))
+            if (this.callInfoTable.ContainsKey(call_id))
             {
-                call_res_id = this.compl_cr2sCallId[call_id].id;
+                call_res_id = this.callInfoTable[call_id].id;
             }
             else return;
 
             // Video is used only when not forced to audio and the call has active video or video
             // in both directions.
             bool is_video = !audio_only &&
-                (this.compl_cr2sCallId[call_id].currState.IsActiveVideo ||
-                (this.compl_cr2sCallId[call_id].currState.HasLocalVideo &&
-                this.compl_cr2sCallId[call_id].currState.HasRemoteVideo));
+                (this.callInfoTable[call_id].currState.IsActiveVideo ||
+                (this.callInfoTable[call_id].currState.HasLocalVideo &&
+                this.callInfoTable[call_id].currState.HasRemoteVideo));
 
-            if (this.model.ConnectToConf(call_res_ids, call_res_id, is_video))
+            if (this.sipEngine.ConnectToConf(call_res_ids, call_res_id, is_video))
             {
                 this.conf_call_ids.Add(call_id);
                 this.CallRecordAdd(call_id);
 
-                AppCallInfo call_info = this.compl_cr2sCallId[call_id];
+                AppCallInfo call_info = this.callInfoTable[call_id];
                 call_info.currState.IsInConference = true;
 
                 // Listeners are notified before the flags below are set, so they still see the
@@ -82,7 +82,7 @@ namespace SipPhone.App
         public void ConfAddAll(bool audio_only)
         {
             // Calls already in the conference are skipped by ConfAddCall.
-            foreach (KeyValuePair<string, AppCallInfo> aci in this.compl_cr2sCallId)
+            foreach (KeyValuePair<string, AppCallInfo> aci in this.callInfoTable)
             {
                 this.ConfAddCall(aci.Key, audio_only);
             }
@@ -92,7 +92,7 @@ namespace SipPhone.App
         public void ConfAddAllActive(bool audio_only)
         {
             // Held calls are left out of the conference.
-            foreach (KeyValuePair<string, AppCallInfo> aci in this.compl_cr2sCallId)
+            foreach (KeyValuePair<string, AppCallInfo> aci in this.callInfoTable)
             {
                 if (!this.IsCallOnHold(aci.Key))
                 {
@@ -107,9 +107,9 @@ namespace SipPhone.App
             List<int> call_res_ids = new List<int>();
 
             for (int i = this.conf_call_ids.Count - 1; i >= 0; i--)
-                if (this.compl_cr2sCallId.ContainsKey(this.conf_call_ids[i]))
+                if (this.callInfoTable.ContainsKey(this.conf_call_ids[i]))
                 {
-                    call_res_ids.Add(this.compl_cr2sCallId[this.conf_call_ids[i]].id);
+                    call_res_ids.Add(this.callInfoTable[this.conf_call_ids[i]].id);
                 }
                 else
                 {
@@ -120,17 +120,17 @@ namespace SipPhone.App
 
             int call_res_id = 0;
 
-            if (this.compl_cr2sCallId.ContainsKey(call_id))
+            if (this.callInfoTable.ContainsKey(call_id))
             {
-                call_res_id = this.compl_cr2sCallId[call_id].id;
+                call_res_id = this.callInfoTable[call_id].id;
             }
             else return;
 
-            if (this.model.DisconnectFromConf(call_res_ids, call_res_id))
+            if (this.sipEngine.DisconnectFromConf(call_res_ids, call_res_id))
             {
                 this.conf_call_ids.Remove(call_id);
 
-                AppCallInfo call_info = this.compl_cr2sCallId[call_id];
+                AppCallInfo call_info = this.callInfoTable[call_id];
                 call_info.currState.IsInConference = false;
 
                 this.CallNotify_State(ref call_info);
@@ -146,7 +146,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ConfRemAll()
         {
-            foreach (KeyValuePair<string, AppCallInfo> aci in this.compl_cr2sCallId)
+            foreach (KeyValuePair<string, AppCallInfo> aci in this.callInfoTable)
             {
                 this.ConfRemCall(aci.Key);
             }
@@ -155,19 +155,19 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool WasCallTransferred(int call_id)
         {
-            return this.model.WasCallTransferred(call_id);
+            return this.sipEngine.WasCallTransferred(call_id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void TransferCall(string callNumber, string call_id, int destIndex = -1, int acc_id=0)
         {
             AppCallInfo call_info;
-            if (this.compl_cr2sCallId.TryGetValue(call_id, out call_info))
+            if (this.callInfoTable.TryGetValue(call_id, out call_info))
             {
                 // Check whether a remote URI. If yes call ignoring WhiteList
                 if (callNumber.IndexOf("@") >= 0)
                 {
-                    this.model.TransferCall(callNumber, call_info.id, -1, acc_id);
+                    this.sipEngine.TransferCall(callNumber, call_info.id, -1, acc_id);
                     return;
                 }
 
@@ -178,7 +178,7 @@ namespace SipPhone.App
                     destIndexToTransfer = this.getDestIndex(acc_id, callNumber);
                 }
 
-                this.model.TransferCall(callNumber, call_info.id, destIndexToTransfer, acc_id);
+                this.sipEngine.TransferCall(callNumber, call_info.id, destIndexToTransfer, acc_id);
             }
         }
 
@@ -186,10 +186,10 @@ namespace SipPhone.App
         public void TransferCallReplaces(string call_id, string destination_call_id)
         {
             AppCallInfo call_info, dst_call_info;
-            if (this.compl_cr2sCallId.TryGetValue(call_id, out call_info))
-                if (this.compl_cr2sCallId.TryGetValue(destination_call_id, out dst_call_info))
+            if (this.callInfoTable.TryGetValue(call_id, out call_info))
+                if (this.callInfoTable.TryGetValue(destination_call_id, out dst_call_info))
                 {
-                    this.model.TransferCallReplaces(call_info.id, dst_call_info.id);
+                    this.sipEngine.TransferCallReplaces(call_info.id, dst_call_info.id);
                 }                       
         }
 
@@ -197,10 +197,10 @@ namespace SipPhone.App
         public int CountActiveACI()
         {
             int count_aci = 0;
-            if (compl_cr2sCallId != null)
+            if (callInfoTable != null)
             {
-                count_aci = compl_cr2sCallId.Count;
-                foreach (KeyValuePair<string, AppCallInfo> aci in this.compl_cr2sCallId)
+                count_aci = callInfoTable.Count;
+                foreach (KeyValuePair<string, AppCallInfo> aci in this.callInfoTable)
                 {
                     if (aci.Value.currState.IsEnded)
                     {
@@ -218,7 +218,7 @@ namespace SipPhone.App
             // i = 1 reads index 2 and i = 3 reads index 0. The first call not ended is returned,
             // or null when every call has ended or there are none.
             Dictionary<string, AppCallInfo> sorted_dict = new Dictionary<string, AppCallInfo>();
-            foreach (KeyValuePair<string, AppCallInfo> aci in this.compl_cr2sCallId)
+            foreach (KeyValuePair<string, AppCallInfo> aci in this.callInfoTable)
             {
                 sorted_dict.Add(aci.Key, aci.Value);
             }
@@ -241,7 +241,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void sendUpdateAccountBalance()
         {
-            this.model.sendUpdateAccountBalance();
+            this.sipEngine.sendUpdateAccountBalance();
         }
 
         #endregion Model methods
@@ -259,10 +259,10 @@ namespace SipPhone.App
             string users_fpath = System.IO.Path.Combine(this.mainDataFolder, "users.db");
 
             this.userData = new Common.DataTypes.UserDef();
-            this.myUsersDB = SQLite3Users.getInstance();
-            this.myUsersDB.setFile(users_fpath);
-            this.myUsersDB.Initialize();
-            this.myUsersDB.initializeTables();
+            this.usersDb = SQLite3Users.getInstance();
+            this.usersDb.setFile(users_fpath);
+            this.usersDb.Initialize();
+            this.usersDb.initializeTables();
 
             //Initialize AppData DB
             this.InitializeAppDataDB();
@@ -272,16 +272,16 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateUserDbData(Common.DataTypes.UserDef userData)
         {
-            this.myUsersDB.writeUserDbData(userData);
+            this.usersDb.writeUserDbData(userData);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public Common.DataTypes.UserDef getUserDataFromFile(string newUserID)
         {
-            // readUserDbData loads into myUsersDB.UserData; the profile is also stored in the
+            // readUserDbData loads into usersDb.UserData; the profile is also stored in the
             // userData field.
-            this.myUsersDB.readUserDbData(newUserID);
-            userData = this.myUsersDB.UserData;
+            this.usersDb.readUserDbData(newUserID);
+            userData = this.usersDb.UserData;
             return userData;
         }
 
@@ -293,7 +293,7 @@ namespace SipPhone.App
             PjsipCredInfo cred_info = account.cred_info.First();
             this.setRealm("*", ref cred_info);
             this.setScheme("digest", ref cred_info);
-            userData = this.myUsersDB.UserData;
+            userData = this.usersDb.UserData;
             this.setAppUser(userData.AppUser, ref account);
             this.setAppPassword(userData.AppPassword, ref account);
             this.setAppEmail(userData.AppEmail, ref account);
@@ -349,7 +349,7 @@ namespace SipPhone.App
         {
             // Falls back to the temporary account when the slot is not yet configured; cred_info
             // must hold at least one entry or the indexing below throws.
-            PjsuaAccConfig acc = this.account_config[acc_id] == null ? this.temp_account_config : this.account_config[acc_id];
+            PjsuaAccConfig acc = this.accountConfigs[acc_id] == null ? this.m_AppUserAccount_Onnet : this.accountConfigs[acc_id];
             userData = new Common.DataTypes.UserDef();
 
             userData.UserID = acc.UserID;
@@ -393,7 +393,7 @@ namespace SipPhone.App
             }
 
             // This already persists the profile, so callers need no separate write.
-            this.myUsersDB.writeUserDbData(userData);
+            this.usersDb.writeUserDbData(userData);
         }
 
         /// <summary>
@@ -404,22 +404,22 @@ namespace SipPhone.App
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                if (this.myUsersDB == null) return true;
-                return this.myUsersDB.IsNewDB;
+                if (this.usersDb == null) return true;
+                return this.usersDb.IsNewDB;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<string> getDbUsersList()
         {
-            this.myUsersDB.getDbUsersList();
+            this.usersDb.getDbUsersList();
             // The same list instance is cleared and refilled on every call, so a list returned
             // earlier changes too.
             if (dbUsersList == null) dbUsersList = new List<string>();
             dbUsersList.Clear();
-            for (int i = 0; i < this.myUsersDB.getDbUsersListCount(); i++)
+            for (int i = 0; i < this.usersDb.getDbUsersListCount(); i++)
             {
-                dbUsersList.Add(this.myUsersDB.getDbUserNameAtInd(i));
+                dbUsersList.Add(this.usersDb.getDbUserNameAtInd(i));
             }
 
             return dbUsersList;
@@ -429,13 +429,13 @@ namespace SipPhone.App
         public void deleteUserFromList(int acc_id = 0)
         {
             string newUserID = this.getUserID(acc_id);
-            this.myUsersDB.deleteUserFromList(newUserID);
+            this.usersDb.deleteUserFromList(newUserID);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void deleteUserFromList(string newUserID)
         {
-            this.myUsersDB.deleteUserFromList(newUserID);
+            this.usersDb.deleteUserFromList(newUserID);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -495,7 +495,7 @@ namespace SipPhone.App
         {
             // Safe to run at every start because the table is created only when missing.
             string cmd_query = "create table if not exists appData (Ind INTEGER PRIMARY KEY AUTOINCREMENT, UserID TEXT, Key TEXT, Value TEXT);";
-            this.myUsersDB.executeCommand(cmd_query);
+            this.usersDb.executeCommand(cmd_query);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -509,7 +509,7 @@ namespace SipPhone.App
             // The table has no unique constraint on UserID and Key; one row per pair is kept only
             // by this select-then-insert-or-update.
             String cmd_query = "select * from appData where UserID = @par_UserID and Key = @par_Key;";
-            var data = this.myUsersDB.executeDataQuery(cmd_query, parameters);
+            var data = this.usersDb.executeDataQuery(cmd_query, parameters);
 
             // A null result is treated like an empty one and leads to an insert.
             if (data == null || data.Rows.Count == 0)
@@ -521,7 +521,7 @@ namespace SipPhone.App
                 cmd_query = "UPDATE appData SET Value = @par_Value WHERE UserID = @par_UserID AND Key = @par_Key;";
             }
 
-            this.myUsersDB.executeCommand(cmd_query, parameters);
+            this.usersDb.executeCommand(cmd_query, parameters);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -539,7 +539,7 @@ namespace SipPhone.App
             parameters.Add("@par_Key", Key);
 
             String cmd_query = "Select Value from appData where UserID = @par_UserID and Key = @par_Key;";
-            var data = this.myUsersDB.executeDataQuery(cmd_query, parameters);
+            var data = this.usersDb.executeDataQuery(cmd_query, parameters);
             // Only the first matching row is read. A missing key and a stored empty value both
             // come back as an empty string.
             if (data.Rows.Count > 0)
@@ -564,7 +564,7 @@ namespace SipPhone.App
 
             // Removes every key stored for the user.
             String cmd_query = "delete from appData where UserID = @par_UserID;";
-            this.myUsersDB.executeCommand(cmd_query, parameters);
+            this.usersDb.executeCommand(cmd_query, parameters);
         }       
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -575,13 +575,13 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SaveAppData()
         {
-            MyAbonentsDataSingleton.SaveAppData();
+            appConfObj.SaveAppData();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ReadAppData()
         {
-            MyAbonentsDataSingleton.ReadAppData();
+            appConfObj.ReadAppData();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -627,19 +627,19 @@ namespace SipPhone.App
         {
             // The account gets exactly one credential entry, and cred_count is raised to keep it
             // in step with the list.
-            this.temp_account_config = new PjsuaAccConfig();
-            this.cred_info = new PjsipCredInfo();
-            this.temp_account_config.cred_info.Add(this.cred_info);
-            this.temp_account_config.cred_count++;
+            this.m_AppUserAccount_Onnet = new PjsuaAccConfig();
+            this.m_CredentialsOnnet = new PjsipCredInfo();
+            this.m_AppUserAccount_Onnet.cred_info.Add(this.m_CredentialsOnnet);
+            this.m_AppUserAccount_Onnet.cred_count++;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void AllocateTempOffnetAccount()
         {
-            this.temp_offnet_account_config = new PjsuaAccConfig();
-            this.offnet_cred_info = new PjsipCredInfo();
-            this.temp_offnet_account_config.cred_info.Add(this.offnet_cred_info);
-            this.temp_offnet_account_config.cred_count++;
+            this.m_AppUserAccount_Offnet = new PjsuaAccConfig();
+            this.m_CredentialsOffnet = new PjsipCredInfo();
+            this.m_AppUserAccount_Offnet.cred_info.Add(this.m_CredentialsOffnet);
+            this.m_AppUserAccount_Offnet.cred_count++;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -652,20 +652,20 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setUserID(string newUserID)
         {
-            this.setUserID(newUserID, ref this.temp_account_config);
+            this.setUserID(newUserID, ref this.m_AppUserAccount_Onnet);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setUserIDOffnet(string newUserID)
         {
-            this.setUserID(newUserID, ref this.temp_offnet_account_config);
+            this.setUserID(newUserID, ref this.m_AppUserAccount_Offnet);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public string getUserID(int acc_id = 0)
         {
-            // acc_id indexes account_config directly, so the slot must already exist.
-            return this.account_config[acc_id].UserID;
+            // acc_id indexes accountConfigs directly, so the slot must already exist.
+            return this.accountConfigs[acc_id].UserID;
         }
 
 
@@ -678,34 +678,34 @@ namespace SipPhone.App
         {
             // The status line is stamped in UTC and saved; it reaches the phone only through
             // WriteUserCommentToPhone or PublishUserComment.
-            MyAbonentsDataSingleton.UserStatusLine = newUserComment;
-            MyAbonentsDataSingleton.UserStatusLineTime = DateTime.UtcNow;
-            MyAbonentsDataSingleton.SaveUserStatusLine();
+            appConfObj.UserStatusLine = newUserComment;
+            appConfObj.UserStatusLineTime = DateTime.UtcNow;
+            appConfObj.SaveUserStatusLine();
         }
 
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void WriteUserCommentToPhone()
         {
-            this.model.CurrentStatus = MyAbonentsDataSingleton.UserStatusLine;
-            this.model.CurrentStatusTime = MyAbonentsDataSingleton.UserStatusLineTime;
-            this.model.CurrentALC = MyAbonentsDataSingleton.UserALC;
+            this.sipEngine.CurrentStatus = appConfObj.UserStatusLine;
+            this.sipEngine.CurrentStatusTime = appConfObj.UserStatusLineTime;
+            this.sipEngine.CurrentALC = appConfObj.UserALC;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PublishUserComment(int acc_id = 0)
         {
-            // The status must be copied into the model before the publish, or the previous text is
+            // The status must be copied into the engine before the publish, or the previous text is
             // sent.
             this.WriteUserCommentToPhone();
-            this.model.sendPublish(0, acc_id);
+            this.sipEngine.sendPublish(0, acc_id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setUserOffline(int acc_id = 0)
         {
-            // Unlike PublishUserComment, this does not copy the status line into the model first.
-            this.model.sendPublish(3, acc_id);
+            // Unlike PublishUserComment, this does not copy the status line into the engine first.
+            this.sipEngine.sendPublish(3, acc_id);
         }
 
         #endregion Project methods

@@ -98,7 +98,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void DoReloadAudioDevices()
         {
-            getMobj_Phone().SetMicLevel(AppConf.GetMicLevel());
+            sipEngine.SetMicLevel(AppConf.GetMicLevel());
         }
 
         /// <summary>
@@ -157,17 +157,8 @@ namespace SipPhone.App
         private void UseVideoMessage()
         {
             SetAppPredefinedConferenceOption();
-            AppConf.ChangeRedCodecPriority(FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF);
-            AppConf.ChangeH263PCodecPriority(FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF);
-        }
-
-        /// <summary>
-        /// The engine, which holds the video windows of the calls.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private ClassPhone VidWinRefresh()
-        {
-            return getMobj_Phone();
+            AppConf.ChangeRedCodecPriority(isTMeeting);
+            AppConf.ChangeH263PCodecPriority(isTMeeting);
         }
     }
 }

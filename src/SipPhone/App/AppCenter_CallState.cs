@@ -32,8 +32,8 @@ namespace SipPhone.App
             dcvd.call_id = call_id;
             dcvd.vidList = vidList;
             // Video stop requests go through the same queue as call changes, tagged vidDisconnect.
-            this.MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP.Enqueue(new CallStateQueueDef(CallStateQueueReq.vidDisconnect, dcvd));
-            EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
+            this.callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.vidDisconnect, dcvd));
+            dequeueCallStates(true);
             CommonLogger.Debug("AppCente.ConnectVideo, StopVideoDelegate(String call_id, List<IntPtr> vidList): finished");
         }
 
@@ -45,7 +45,7 @@ namespace SipPhone.App
         public void StopVideoNotify(DisconnectVideoData dcvd)
         {
             // Ask forms to stop the video window
-            foreach (IViewConnectVideo FormView in FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM)
+            foreach (IViewConnectVideo FormView in connectVideoViews)
             {
                 EnumVidInterfaceType vidType = FormView.InterfaceType;
                 // Only views for any interface or for calls are told to disconnect video. Views
@@ -68,7 +68,7 @@ namespace SipPhone.App
             }
 
             // If we have no call data, exit
-            if (!this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(dcvd.call_id))
+            if (!this.callInfoTable.ContainsKey(dcvd.call_id))
             {
                 CommonLogger.Debug("AppCente.ConnectVideo, StopVideoDelegate(String call_id, List<IntPtr> vidList): no call datga, exiting");
                 return;
@@ -76,9 +76,9 @@ namespace SipPhone.App
 
             // Get call data
             AppCallInfo call_data;
-            if(this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(dcvd.call_id)) 
+            if(this.callInfoTable.ContainsKey(dcvd.call_id)) 
             { 
-                call_data = this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[dcvd.call_id];
+                call_data = this.callInfoTable[dcvd.call_id];
                 DisconnectingVideo(ref call_data); 
             }
         }
@@ -90,22 +90,7 @@ namespace SipPhone.App
             {
                 // Returns the live dictionary, not a copy, so callers' changes affect call
                 // tracking directly.
-                return this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO;
-            }
-        }
-
-        public List<string> ConfTable
-        {
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            get
-            {
-                return this.KNJHKGFLGNPBKNCOKNEKHBICBFFALGHCKIKB;
-            }
-            [MethodImpl(MethodImplOptions.NoInlining)]
-            set
-            {
-                // Replaces the list read by callIsInConference and removeEndedCall.
-                this.KNJHKGFLGNPBKNCOKNEKHBICBFFALGHCKIKB = value;
+                return this.callInfoTable;
             }
         }
 
@@ -117,8 +102,8 @@ namespace SipPhone.App
         {
             // A listener already registered is not added again, so one listener is not notified
             // twice.
-            if (!this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO.Contains(newCallState))
-                this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO.Add(newCallState);
+            if (!this.callStateViews.Contains(newCallState))
+                this.callStateViews.Add(newCallState);
         }
 
         /// <summary>
@@ -147,7 +132,7 @@ namespace SipPhone.App
             AppCallInfo newACI = createAppCallInfo(newPjsuaCallInfo);
 
             // The event is processed on the calling thread, not through the queue.
-            CallStateDelegate((object)newACI);
+            CallStateDelegate(newACI);
         }
 
         /**
@@ -165,8 +150,8 @@ namespace SipPhone.App
             AppCallInfo newACI = createAppCallInfo(newPjsuaCallInfo);
 
             // The event is only queued here. The table is not touched on this thread.
-            this.MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP.Enqueue(new CallStateQueueDef(CallStateQueueReq.callChange, newACI));
-            this.EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
+            this.callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.callChange, newACI));
+            this.dequeueCallStates(true);
         }
 
         /**
@@ -214,8 +199,8 @@ namespace SipPhone.App
 
             // Anything other than an AppCallInfo is rejected above, so only call changes reach the
             // queue.
-            this.MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP.Enqueue(new CallStateQueueDef(CallStateQueueReq.callChange, newACI));
-            this.EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
+            this.callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.callChange, newACI));
+            this.dequeueCallStates(true);
         }
 
         /// <summary>
@@ -231,7 +216,7 @@ namespace SipPhone.App
                 try
                 {
                     // Work on the table entry from now on
-                    newACI = this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[newACI.call_id];
+                    newACI = this.callInfoTable[newACI.call_id];
 
                     respondToState(ref newACI);
 
@@ -270,7 +255,7 @@ namespace SipPhone.App
         protected bool callExistsDelegate(string CallID)
         {
             CommonLogger.Debug("AppCente.CallState, callExistsDelegate(String CallID): called & finished");
-            return this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(CallID);
+            return this.callInfoTable.ContainsKey(CallID);
         }
 
         /**
@@ -281,7 +266,7 @@ namespace SipPhone.App
         protected bool callIsInConference(string CallID)
         {
             CommonLogger.Debug("AppCente.CallState, callIsInConference(String CallID): called & finished");
-            return this.KNJHKGFLGNPBKNCOKNEKHBICBFFALGHCKIKB.Contains(CallID);
+            return this.conf_call_ids.Contains(CallID);
         }
 
         /// <summary>
@@ -334,10 +319,9 @@ namespace SipPhone.App
             // AUDIO: answer
             if (newACI.needAction.answerRinging == true)
             {
-                // answerRinging is cleared only when the result equals
-                // BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ, so any other result leaves the answer to
-                // be tried again on the next event.
-                if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.AnswerRinging(newACI.id) == BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
+                // answerRinging is cleared only when the result equals PJ_SUCCESS, so any other
+                // result leaves the answer to be tried again on the next event.
+                if (sipEngine.AnswerRinging(newACI.id) == PJ_SUCCESS)
                 {
                     newACI.needAction.answerRinging = false;
                 }
@@ -350,7 +334,7 @@ namespace SipPhone.App
                 // set until the call leaves the table.
                 if(!newACI.currState.IsEndingNow && !newACI.currState.IsEnded)
                 {
-                if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.ConnectCall(newACI.id, 0, newACI.currState.IsIncoming) == BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
+                if (sipEngine.ConnectCall(newACI.id, 0, newACI.currState.IsIncoming) == PJ_SUCCESS)
                     newACI.needAction.connectAudio = false;
                 }
             }
@@ -376,7 +360,7 @@ namespace SipPhone.App
                     newACI.needAction.connectVideo = false;
 
                     // we call into the SIP code to setup the video ...
-                    if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.InitVideoWindow(newACI.id, newACI.currState.IsIncoming) != BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
+                    if (sipEngine.InitVideoWindow(newACI.id, newACI.currState.IsIncoming) != PJ_SUCCESS)
                     {
                         // if something goes wrong, let's try again
                         newACI.needAction.connectVideo = true;
@@ -394,7 +378,7 @@ namespace SipPhone.App
                 // In any case, we set this variable to false
                 newACI.needAction.disconnectVideo = false;
                 // we call into the SIP code to stop the video ...
-                if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StopVideo(newACI.id, newACI.call_id, newACI.currState.IsEnded) != BEGEAHECNJPJOBCAOFLIIEAJNLKLFGIPDNOJ)
+                if (sipEngine.StopVideo(newACI.id, newACI.call_id, newACI.currState.IsEnded) != PJ_SUCCESS)
                 {
                     // if something goes wrong, let's try again
                     newACI.needAction.disconnectVideo = true;
@@ -444,30 +428,30 @@ namespace SipPhone.App
             // contacts, then a contact whose id equals Ident, then a new placeholder. A stored
             // contact is used once and removed, so later calls from the same Ident go through the
             // normal lookup.
-            if (this.EFAPHBCPKOBPPOPGJEIBGDGAILKGBNLMJPLB.ContainsKey(ce.Ident))
+            if (this.mdict_CallContactTable.ContainsKey(ce.Ident))
             {
-                contactFound = this.EFAPHBCPKOBPPOPGJEIBGDGAILKGBNLMJPLB[ce.Ident];
-                this.EFAPHBCPKOBPPOPGJEIBGDGAILKGBNLMJPLB.Remove(ce.Ident);
+                contactFound = this.mdict_CallContactTable[ce.Ident];
+                this.mdict_CallContactTable.Remove(ce.Ident);
             }
 
             // 1 - Get first in HISTORY any matching for interlocutor MSISDN or SIP
             if (contactFound == null && historyEngine != null && (historyEngine as IContactFinder) != null)
             {
-                IContactFinder ementaAnChaureKontakta = historyEngine as IContactFinder;
+                IContactFinder contactFinder = historyEngine as IContactFinder;
                 if (ce.IsInt)
-                    contactFound = ementaAnChaureKontakta.getContactByInt(ce.Ident, false, "");
+                    contactFound = contactFinder.getContactByInt(ce.Ident, false, "");
                 else
-                    contactFound = ementaAnChaureKontakta.getContactBySip(ce.Ident, false, "");
+                    contactFound = contactFinder.getContactBySip(ce.Ident, false, "");
             }
 
             // 2 - Get first in CONTACtS any matching for interlocutor MSISDN or SIP
             if (contactFound == null && contactsEngine != null && (contactsEngine as IContactFinder) != null)
             {
-                IContactFinder ementaAnChaureKontakta = contactsEngine as IContactFinder;
+                IContactFinder contactFinder = contactsEngine as IContactFinder;
                 if (ce.IsInt)
-                    contactFound = ementaAnChaureKontakta.getContactByInt(ce.Ident, false, "");
+                    contactFound = contactFinder.getContactByInt(ce.Ident, false, "");
                 else
-                    contactFound = ementaAnChaureKontakta.getContactBySip(ce.Ident, false, "");
+                    contactFound = contactFinder.getContactBySip(ce.Ident, false, "");
             }
 
             // 3 - Look for contact with the SAME ID in contacts
@@ -502,7 +486,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CallExists(string call_id)
         {
-            return this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(call_id);
+            return this.callInfoTable.ContainsKey(call_id);
         }
 
         /**
@@ -512,8 +496,8 @@ namespace SipPhone.App
         public AppCallInfo GetCallInfo(string call_id)
         {
             // Returns null for an unknown call_id.
-            if (this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(call_id))
-                return this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[call_id];
+            if (this.callInfoTable.ContainsKey(call_id))
+                return this.callInfoTable[call_id];
             else
                 return null;
         }
@@ -522,7 +506,7 @@ namespace SipPhone.App
         public AppCallInfo GetFirstCallInfo()
         {
             // Throws InvalidOperationException when the table is empty.
-            return this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.First().Value;
+            return this.callInfoTable.First().Value;
         }
 
 #region Call State Management Functions
@@ -538,7 +522,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool updateCallTable(ref AppCallInfo newACI)
         {
-            if (!this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(newACI.call_id))
+            if (!this.callInfoTable.ContainsKey(newACI.call_id))
             {
                 // Only an event flagged IsNew creates a table entry. Any other event for an
                 // unknown call_id is dropped, except a disconnect, which is only finalized in the
@@ -550,7 +534,7 @@ namespace SipPhone.App
 
                     // I-3 Attach to dictionary
                     newACI.contact = theOtherGuy;
-                    this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.Add(newACI.call_id, newACI);
+                    this.callInfoTable.Add(newACI.call_id, newACI);
                 }
                 else if(newACI.state == pjsip_inv_state.PJSIP_INV_STATE_DISCONNECTED)
                 {
@@ -559,7 +543,7 @@ namespace SipPhone.App
             }
 
             AppCallInfo theTableACI;
-            if (this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.TryGetValue(newACI.call_id, out theTableACI))
+            if (this.callInfoTable.TryGetValue(newACI.call_id, out theTableACI))
             {
                 // The stored state is copied into the incoming record first, so flags kept in the
                 // table carry over and calculateFromConn then updates them from this event's
@@ -598,11 +582,11 @@ namespace SipPhone.App
                 // Pending actions are cleared so none is left on the record once it leaves the
                 // table.
                 newACI.needAction.ClearActions();
-                this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.Remove(newACI.call_id);
+                this.callInfoTable.Remove(newACI.call_id);
 
                 // Remove from conference dictionary if needed
                 if (callIsInConference(newACI.call_id))
-                    this.KNJHKGFLGNPBKNCOKNEKHBICBFFALGHCKIKB.Remove(newACI.call_id);
+                    this.conf_call_ids.Remove(newACI.call_id);
 
                 // HANDLE DIALOG TO ANSWER CAPS SCREEN
                 AppCallInfo remaining_call = this.GetLastACI();
@@ -619,7 +603,7 @@ namespace SipPhone.App
         {
             if (newACI.needAction.showPad == true)
             {
-                foreach (IViewCallState FormView in this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO)
+                foreach (IViewCallState FormView in this.callStateViews)
                 {
                     if (FormView != null)
                     {
@@ -642,7 +626,7 @@ namespace SipPhone.App
         {
             if (newACI.needAction.hidePad == true)
             {
-                foreach (IViewCallState FormView in this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO)
+                foreach (IViewCallState FormView in this.callStateViews)
                 {
                     if (FormView != null)
                     {
@@ -663,7 +647,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CallNotify_FinalizeLogCall(ref AppCallInfo newACI)
         {
-            foreach (IViewCallState FormView in this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO)
+            foreach (IViewCallState FormView in this.callStateViews)
             {
                 if (FormView != null)
                 {
@@ -678,7 +662,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CallNotify_State(ref AppCallInfo newACI)
         {
-            foreach (IViewCallState FormView in this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO)
+            foreach (IViewCallState FormView in this.callStateViews)
             {
                 if (FormView != null)
                 {
@@ -693,7 +677,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void CallNotifyUpdateAll()
         {
-            foreach (IViewCallState FormView in this.LFBEFIFCIPHDDDEOEAMMCKEKJJCLELNPALAO)
+            foreach (IViewCallState FormView in this.callStateViews)
             {
                 if (!FormView.ForceNoInvoke && FormView.TheStatusForm.InvokeRequired)
                     FormView.TheStatusForm.Invoke(new Action(FormView.CallsViewUpdate));
@@ -706,8 +690,8 @@ namespace SipPhone.App
         public void CallNotifyUpdateAllQueued()
         {
             // A callUpdate request carries no call data.
-            this.MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP.Enqueue(new CallStateQueueDef(CallStateQueueReq.callUpdate));
-            this.EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
+            this.callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.callUpdate));
+            this.dequeueCallStates(true);
         }
 
         /**
@@ -745,7 +729,7 @@ namespace SipPhone.App
         {
             AppCallInfo aci;
 
-            foreach(var a in OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO)
+            foreach(var a in callInfoTable)
             {
                 aci = a.Value;
                 // Counts only a confirmed call held on neither side that has local video. A call
@@ -775,7 +759,7 @@ namespace SipPhone.App
         {
 
             // Unconfirmed calls and calls already on local hold are left as they are.
-            foreach (var k in this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO)
+            foreach (var k in this.callInfoTable)
             {
                 // Si el actual no es el omitido y el actual está confirmado y NO está en hold ...
                 if (!k.Key.Equals(ommitedID) && k.Value.currState.IsConfirmed && !k.Value.currState.IsLocalHold)
@@ -804,7 +788,7 @@ namespace SipPhone.App
             {
                 // With no current call named, every call not on local hold is held, confirmed or
                 // not, before the switch.
-                foreach (var k in this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO)
+                foreach (var k in this.callInfoTable)
                     if (!k.Value.currState.IsLocalHold)
                         this.CallHold(k.Value.call_id);
             }
@@ -815,19 +799,19 @@ namespace SipPhone.App
         public void SwitchToNextCall(string currentCall)
         {
             // With fewer than two calls, or no current call named, nothing is switched.
-            if (this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.Count < 2 || string.IsNullOrEmpty(currentCall))
+            if (this.callInfoTable.Count < 2 || string.IsNullOrEmpty(currentCall))
                 return;
 
             bool useNext = true;
             // currentCall must be a key in the table. Otherwise the indexer throws
             // KeyNotFoundException.
-            var call_data = this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[currentCall];
+            var call_data = this.callInfoTable[currentCall];
 
             if (call_data.currState.IsConfirmed && !this.IsCallOnHold(currentCall))
             {
                 this.CallHold(currentCall);
                 // select next valid call
-                foreach (var k in this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO)
+                foreach (var k in this.callInfoTable)
                 {
                     // The call chosen is the entry that follows currentCall in the table's
                     // enumeration order, whatever its state.
@@ -842,7 +826,7 @@ namespace SipPhone.App
             }
             // This is reached when currentCall is not confirmed, is already on hold, or is the
             // last entry. It switches to the first entry, which can be currentCall itself.
-            SwitchToCall(this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.First().Key);
+            SwitchToCall(this.callInfoTable.First().Key);
         }
 
         /// <summary>
@@ -853,14 +837,14 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool CanSwitchCalls(string currentCall)
         {
-            if (this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.Count < 2 || string.IsNullOrEmpty(currentCall))
+            if (this.callInfoTable.Count < 2 || string.IsNullOrEmpty(currentCall))
                 return false;
 
-            var call_data = this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[currentCall];
+            var call_data = this.callInfoTable[currentCall];
             if (call_data.currState.IsConfirmed && !this.IsCallOnHold(currentCall))
             {
                 // find successfull alternative call for switch
-                foreach (var k in this.OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO)
+                foreach (var k in this.callInfoTable)
                 {
                     if (k.Key != currentCall && k.Value.currState.IsConfirmed && this.IsCallOnHold(k.Key))
                     {

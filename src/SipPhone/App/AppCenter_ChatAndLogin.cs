@@ -55,7 +55,7 @@ namespace SipPhone.App
         {
             if (toWhom.IndexOf("@") >= 0)
             {
-                mobj_Phone.sendSMS(message, toWhom, -1, myChatMessageToken, acc_id);
+                sipEngine.sendSMS(message, toWhom, -1, myChatMessageToken, acc_id);
                 return;
             }
             int d = destIndex;
@@ -63,7 +63,7 @@ namespace SipPhone.App
             {
                 d = getDestIndex(acc_id, toWhom);
             }
-            mobj_Phone.sendSMS(message, toWhom, d, myChatMessageToken, acc_id);
+            sipEngine.sendSMS(message, toWhom, d, myChatMessageToken, acc_id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -78,7 +78,7 @@ namespace SipPhone.App
             myChatMessageToken++;
             if (toWhom.IndexOf("@") >= 0)
             {
-                mobj_Phone.sendINFO(message, toWhom, -1, myChatMessageToken, acc_id);
+                sipEngine.sendINFO(message, toWhom, -1, myChatMessageToken, acc_id);
                 return;
             }
             int d = destIndex;
@@ -86,7 +86,7 @@ namespace SipPhone.App
             {
                 d = getDestIndex(acc_id, toWhom);
             }
-            mobj_Phone.sendINFO(message, toWhom, d, myChatMessageToken, acc_id);
+            sipEngine.sendINFO(message, toWhom, d, myChatMessageToken, acc_id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -139,13 +139,13 @@ namespace SipPhone.App
                 contact = getMessageInitiationContact(contactExtractor);
             }
             // The display name is used if set; otherwise the account's user name is used.
-            if (!string.IsNullOrEmpty(mdict_AccConfigTable[acc_id].displayName))
+            if (!string.IsNullOrEmpty(accountConfigs[acc_id].displayName))
             {
-                chatMessage.LocalContact = mdict_AccConfigTable[acc_id].displayName;
+                chatMessage.LocalContact = accountConfigs[acc_id].displayName;
             }
             else
             {
-                chatMessage.LocalContact = mdict_AccConfigTable[acc_id].userName;
+                chatMessage.LocalContact = accountConfigs[acc_id].userName;
             }
             chatMessage.Contact = contact;
             chatMessage.Address = contactExtractor.Ident;
@@ -204,10 +204,10 @@ namespace SipPhone.App
         public void NewChatMessageDelegate(string messageId, string fromWhomFull, string message, string to, string timeInfo)
         {
             CommonLogger.Debug("AppCente.Chat, NewChatMessageDelegate(String messageId, String fromWhomFull, String message, String to, String timeInfo): called", null);
-            // An empty message is dropped, and it also clears WaitWithRTP.
+            // An empty message is dropped, and it also clears waitWithRTP.
             if (string.IsNullOrEmpty(message))
             {
-                WaitWithRTP = false;
+                waitWithRTP = false;
                 CommonLogger.Debug("AppCente.Chat, NewChatMessageDelegate(String messageId, String fromWhomFull, String message, String to, String timeInfo): message is empty, exiting", null);
                 return;
             }
@@ -261,7 +261,7 @@ namespace SipPhone.App
             CommonLogger.Debug("AppCente.Chat, NewChatMessageDelegate2(String messageId, int call_id, String message, String to): called", null);
             // The call's remote_info, the other party, is passed as the sender address. A call_id
             // that matches no entry drops the message without notice.
-            foreach (KeyValuePair<string, AppCallInfo> callInfo in mdict_CallTable)
+            foreach (KeyValuePair<string, AppCallInfo> callInfo in callInfoTable)
             {
                 if (call_id == callInfo.Value.id)
                 {
@@ -282,13 +282,12 @@ namespace SipPhone.App
                 // the shared text and sender fields.
                 lock (NewChatRtLock)
                 {
-                    _wib_fromwhom = fromWhom;
+                    rtPeer = fromWhom;
                     message = message.Replace("\r\n", "\n");
                     for (int i = 0; i < message.Length; i++)
                     {
                         string c = message[i].ToString();
-                        string a = c;
-                        switch (a)
+                        switch (c)
                         {
                             // A lone "\r" left after that normalisation is dropped and is not
                             // counted as a received character.
@@ -298,29 +297,29 @@ namespace SipPhone.App
                             // there is one, and still counts as a received character. Example:
                             // "abc" followed by "\b\b" leaves "a" after five counted characters.
                             case "\b":
-                                if (_wib_PreviousMessageText.Length > 0)
+                                if (rtReceivedText.Length > 0)
                                 {
-                                    _wib_PreviousMessageText = _wib_PreviousMessageText.Remove(_wib_PreviousMessageText.Length - 1);
+                                    rtReceivedText = rtReceivedText.Remove(rtReceivedText.Length - 1);
                                 }
-                                wibChatReceived();
+                                countRtCharacterReceived();
                                 break;
                             case "\t":
                             case "\n":
                             case "\v":
                             case "\r\n":
-                                _wib_PreviousMessageText += c;
-                                wibChatReceived();
+                                rtReceivedText += c;
+                                countRtCharacterReceived();
                                 break;
                             default:
-                                _wib_PreviousMessageText += c;
-                                wibChatReceived();
+                                rtReceivedText += c;
+                                countRtCharacterReceived();
                                 break;
                         }
                     }
                     // The text is accumulated across calls, so each notification carries the whole
                     // text received so far, not only the characters in this message.
                     ChatMessage newMess = new ChatMessage();
-                    newMess.MessageText = _wib_PreviousMessageText.Replace("\n", "\r\n");
+                    newMess.MessageText = rtReceivedText.Replace("\n", "\r\n");
                     newMess.Incoming = true;
                     newMess.Status = "New";
                     NewChatMessageNotify(ref newMess);
@@ -333,13 +332,13 @@ namespace SipPhone.App
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void wibChatReceived()
+        private void countRtCharacterReceived()
         {
-            // Every entry whose id equals _wib_CurrentCallId has its counter raised, not only the
+            // Every entry whose id equals RTChatCallId has its counter raised, not only the
             // first one.
             foreach (KeyValuePair<string, AppCallInfo> callInfo in CiTable)
             {
-                if (callInfo.Value.id == _wib_CurrentCallId)
+                if (callInfo.Value.id == RTChatCallId)
                 {
                     callInfo.Value.ChatCharactersReceived++;
                 }
@@ -349,11 +348,11 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void NewChatMessageNotify(ref ChatMessage newCMI)
         {
-            if (mlstViewChatMessageConnectors == null || mlstViewChatMessageConnectors.Count <= 0)
+            if (chatMessageViews == null || chatMessageViews.Count <= 0)
             {
                 return;
             }
-            foreach (IViewChatMessage connector in mlstViewChatMessageConnectors)
+            foreach (IViewChatMessage connector in chatMessageViews)
             {
                 // Invoke runs the handler on the form's UI thread and blocks the calling thread
                 // until it returns. The message object is never replaced, so ref does not change
@@ -371,12 +370,12 @@ namespace SipPhone.App
         public void ChatConfigChangedTHREAD()
         {
             CommonLogger.Debug("AppCente.Chat, ChatConfigChangedTHREAD(): called", null);
-            if (mlstViewChatMessageConnectors == null)
+            if (chatMessageViews == null)
             {
                 CommonLogger.Debug("AppCente.Chat, ChatConfigChangedTHREAD(): no connector, exiting", null);
                 return;
             }
-            foreach (IViewChatMessage connector in mlstViewChatMessageConnectors)
+            foreach (IViewChatMessage connector in chatMessageViews)
             {
                 if (connector.TheChatForm.InvokeRequired)
                 {
@@ -391,18 +390,12 @@ namespace SipPhone.App
             CommonLogger.Debug("AppCente.Chat, ChatConfigChangedTHREAD(): finished", null);
         }
 
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        internal ClassPhone getMobj_Phone()
-        {
-            return mobj_Phone;
-        }
-
         public AppConfObj AppConf
         {
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return mobjAppConf;
+                return appConfObj;
             }
         }
 
@@ -411,32 +404,32 @@ namespace SipPhone.App
         {
             // A new engine object is created on every call and every engine callback is attached
             // to it. An earlier instance is not disposed here.
-            mobj_Phone = new ClassPhone(app_inst_id);
-            mobj_Phone.regStateDelegate = new DRegStateDelegate(regStateNotify);
-            mobj_Phone.callStateDelegate = new DCallStateDelegate(CallStateDelegateQueue);
-            mobj_Phone.connectVideoDelegate = new DConnectVideoDelegate(ConnectVideoDelegate);
-            mobj_Phone.stopVideoDelegate = new DStopVideoDelegate(StopVideoDelegate);
-            mobj_Phone.localCameraPreviewConfigChangedDelegate = new DLocalCameraPreviewConfigChangedDelegate(LocalCameraPreviewConfigChanged);
-            mobj_Phone.localCameraPreviewInActiveCallChangedDelegate = new DLocalCameraPreviewInActiveCallChangedDelegate(LocalCameraPreviewInActiveCallChanged);
+            sipEngine = new ClassPhone(app_inst_id);
+            sipEngine.regStateDelegate = new DRegStateDelegate(regStateNotify);
+            sipEngine.callStateDelegate = new DCallStateDelegate(CallStateDelegateQueue);
+            sipEngine.connectVideoDelegate = new DConnectVideoDelegate(ConnectVideoDelegate);
+            sipEngine.stopVideoDelegate = new DStopVideoDelegate(StopVideoDelegate);
+            sipEngine.localCameraPreviewConfigChangedDelegate = new DLocalCameraPreviewConfigChangedDelegate(LocalCameraPreviewConfigChanged);
+            sipEngine.localCameraPreviewInActiveCallChangedDelegate = new DLocalCameraPreviewInActiveCallChangedDelegate(LocalCameraPreviewInActiveCallChanged);
 
-            mobj_Phone.callExistsDelegate = new DcallExistsDelegate(callExistsDelegate);
-            mobj_Phone.callIsInConference = new DcallExistsDelegate(callIsInConference);
-            mobj_Phone.onRxStateDelegate = new DonRxStateDelegate(onRxStateDelegate);
-            mobj_Phone.chatMessageFinished = new DChatMessegeFinished(ChatMessegeFinishedDelegate);
-            mobj_Phone.newChatMessage = new DNewChatMessage(NewChatMessageDelegate);
-            mobj_Phone.newChatMessage2 = new DNewChatMessage2(NewChatMessageDelegate2);
-            mobj_Phone.newVoicemail = new DNewVoicemail(updateHistoryVoicemail);
-            mobj_Phone.newAccountBalance = new DNewAccoountBalance(NewAccountBalanceDelegate);
-            mobj_Phone.newContactEventAdd = new DNewContactEvent(NewContactEventAddDelegate);
-            mobj_Phone.newContactEventDel = new DNewContactEvent(NewContactEventDelDelegate);
-            mobj_Phone.chatConfigChangedDelegate = new DChatConfigChanged(ChatConfigChangedTHREAD);
-            mobj_Phone.alertNotification = new DAlertNotification(AlertNotification);
-            mobj_Phone.WavPlayEnded = new DWavPlayEnded(WavPlayEndedD);
-            mobj_Phone.aviAnswerEnded = new DAviAnswerEnded(AviAnswerEndedTHREAD);
-            mobj_Phone.closeApplication = new DCloseApplication(CloseAppDelegateTHREAD);
-            mobj_Phone.mwiDelegate = new DmwiDelegate(MWIDelegateTHREAD);
-            mobj_Phone.alertDelegate = new DAlertDeviceListChangedDelegate(AlertDelegateTHREAD);
-            mobj_Phone.onDTMFCallbackDelegate = new DOnDTMFCallbackDelegate(OnDTMFDelegateTHREAD);
+            sipEngine.callExistsDelegate = new DcallExistsDelegate(callExistsDelegate);
+            sipEngine.callIsInConference = new DcallExistsDelegate(callIsInConference);
+            sipEngine.onRxStateDelegate = new DonRxStateDelegate(onRxStateDelegate);
+            sipEngine.chatMessageFinished = new DChatMessegeFinished(ChatMessegeFinishedDelegate);
+            sipEngine.newChatMessage = new DNewChatMessage(NewChatMessageDelegate);
+            sipEngine.newChatMessage2 = new DNewChatMessage2(NewChatMessageDelegate2);
+            sipEngine.newVoicemail = new DNewVoicemail(updateHistoryVoicemail);
+            sipEngine.newAccountBalance = new DNewAccoountBalance(NewAccountBalanceDelegate);
+            sipEngine.newContactEventAdd = new DNewContactEvent(NewContactEventAddDelegate);
+            sipEngine.newContactEventDel = new DNewContactEvent(NewContactEventDelDelegate);
+            sipEngine.chatConfigChangedDelegate = new DChatConfigChanged(ChatConfigChangedTHREAD);
+            sipEngine.alertNotification = new DAlertNotification(AlertNotification);
+            sipEngine.WavPlayEnded = new DWavPlayEnded(WavPlayEndedD);
+            sipEngine.aviAnswerEnded = new DAviAnswerEnded(AviAnswerEndedTHREAD);
+            sipEngine.closeApplication = new DCloseApplication(CloseAppDelegateTHREAD);
+            sipEngine.mwiDelegate = new DmwiDelegate(MWIDelegateTHREAD);
+            sipEngine.alertDelegate = new DAlertDeviceListChangedDelegate(AlertDelegateTHREAD);
+            sipEngine.onDTMFCallbackDelegate = new DOnDTMFCallbackDelegate(OnDTMFDelegateTHREAD);
             loadAndApplyLogConfig();
         }
 
@@ -446,21 +439,21 @@ namespace SipPhone.App
             iniAppCenter(getAppInstanceId());
             mobjAppState = new AppState();
             // Eight account slots, matching the loops in DoLogin and IsLoggedIn.
-            for (int i = 0; i < 8; i++)
+            for (int i = 0; i < (int)MaxAccountsE.MAX_CONF_AP_PER_TIME; i++)
             {
                 appAccInfo[i] = new AppAccInfo();
             }
             // Pending SMS entries are cleared but the token is not reset, so finished callbacks
             // for earlier sends find nothing and are ignored.
-            mdict_CallTable.Clear();
-            mlst_Conf_CallId.Clear();
+            callInfoTable.Clear();
+            conf_call_ids.Clear();
             tempSmsList.Clear();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void DoLogin()
         {
-            DoLogin(ref mobj_CurrAccInfo);
+            DoLogin(ref m_AppUserAccount_Onnet);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -471,9 +464,9 @@ namespace SipPhone.App
             setAccConfig(ref account);
             // A non-zero result from InitStack means the stack failed to start. Every existing
             // slot is then marked unauthorized and notified, and no account is added.
-            if (getMobj_Phone().InitStack() != 0)
+            if (sipEngine.InitStack() != PJ_SUCCESS)
             {
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < (int)MaxAccountsE.MAX_CONF_AP_PER_TIME; i++)
                 {
                     if (appAccInfo[i] != null)
                     {
@@ -491,8 +484,8 @@ namespace SipPhone.App
         {
             // The id returned by the engine is used directly as an index into appAccInfo, so it
             // must be below the eight slots created in Reinitialize.
-            int aId = getMobj_Phone().AddAccount(account);
-            mdict_AccConfigTable[aId] = account;
+            int aId = sipEngine.AddAccount(account);
+            accountConfigs[aId] = account;
             appAccInfo[aId].status = pjsip_status_code.PJSIP_SC_TRYING;
             appStateNotify(aId);
         }
@@ -500,7 +493,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void UpdateTmId(ref AppCallInfo newACI)
         {
-            newACI.tmId = mobj_Phone.GetTmId(newACI.id);
+            newACI.tmId = sipEngine.GetTmId(newACI.id);
         }
 
         public pjsip_status_code LoginStatus
@@ -518,7 +511,7 @@ namespace SipPhone.App
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                for (int i = 0; i < 8; i++)
+                for (int i = 0; i < (int)MaxAccountsE.MAX_CONF_AP_PER_TIME; i++)
                 {
                     // Any single slot with status 200 OK counts as logged in.
                     if (appAccInfo != null && appAccInfo[i] != null && appAccInfo[i].status == pjsip_status_code.PJSIP_SC_OK)
@@ -537,7 +530,7 @@ namespace SipPhone.App
             {
                 // A call id that is missing, or a failure reading its state, is treated as not on
                 // hold.
-                return mdict_CallTable[call_id].currState.IsLocalHold || mdict_CallTable[call_id].currState.IsRemoteHold;
+                return callInfoTable[call_id].currState.IsLocalHold || callInfoTable[call_id].currState.IsRemoteHold;
             }
             catch
             {
@@ -548,12 +541,12 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void EndAllCalls()
         {
-            if (mdict_CallTable.Count > 0)
+            if (callInfoTable.Count > 0)
             {
-                // The keys are copied first because EndCall may change mdict_CallTable, and
+                // The keys are copied first because EndCall may change callInfoTable, and
                 // changing a dictionary inside its own foreach would throw.
                 List<string> list = new List<string>();
-                foreach (KeyValuePair<string, AppCallInfo> value in mdict_CallTable)
+                foreach (KeyValuePair<string, AppCallInfo> value in callInfoTable)
                 {
                     list.Add(value.Key);
                 }
@@ -567,19 +560,19 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void PhoneDeinitialize()
         {
-            if (mobj_Phone != null)
+            if (sipEngine != null)
             {
-                // The field is set to null so a second call does nothing, but getMobj_Phone
-                // returns null afterwards.
-                mobj_Phone.Dispose();
-                mobj_Phone = null;
+                // The field is set to null so a second call does nothing, but sipEngine is
+                // null afterwards.
+                sipEngine.Dispose();
+                sipEngine = null;
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool checkCallExists(string address)
         {
-            if (mdict_CallTable == null)
+            if (callInfoTable == null)
             {
                 return false;
             }
@@ -592,7 +585,7 @@ namespace SipPhone.App
                 address = address.Substring(num + 1, num2 - num - 1);
             }
             string text = "";
-            foreach (KeyValuePair<string, AppCallInfo> item in mdict_CallTable)
+            foreach (KeyValuePair<string, AppCallInfo> item in callInfoTable)
             {
                 string call_key = item.Value.remote_info;
                 int num3 = call_key.IndexOf(":");
@@ -603,7 +596,7 @@ namespace SipPhone.App
                 }
                 // Matching is by substring in both directions, so "100" matches a call to "1001".
                 // The method returns true only when the engine also confirms the call.
-                if ((call_key.Contains(address) || address.Contains(call_key)) && getMobj_Phone().VerifyCallExistence(address))
+                if ((call_key.Contains(address) || address.Contains(call_key)) && sipEngine.VerifyCallExistence(address))
                 {
                     return true;
                 }
@@ -616,7 +609,7 @@ namespace SipPhone.App
             }
             if (!string.IsNullOrEmpty(text))
             {
-                mdict_CallTable.Remove(text);
+                callInfoTable.Remove(text);
             }
             return false;
         }
@@ -658,12 +651,12 @@ namespace SipPhone.App
             if (!isCall)
             {
                 AppConf.SetLastCallAddress(callNumber);
-                getMobj_Phone().suspendRing = suspendRing;
+                sipEngine.suspendRing = suspendRing;
                 if (callNumber.IndexOf("@") >= 0)
                 {
                     // Addresses containing "@" are dialled with -1 and no destination lookup. The
                     // final flag is true only for account 1 while account monitor mode is on.
-                    getMobj_Phone().MakeCall(callNumber, withVideo, addToConference, -1, acc_id, acc_id == 1 && is_account_monitor_mode);
+                    sipEngine.MakeCall(callNumber, withVideo, addToConference, -1, acc_id, acc_id == 1 && is_account_monitor_mode);
                     return;
                 }
                 int d = destInd;
@@ -671,20 +664,20 @@ namespace SipPhone.App
                 {
                     d = getDestIndex(acc_id, callNumber);
                 }
-                getMobj_Phone().MakeCall(callNumber, withVideo, addToConference, d, acc_id, acc_id == 1 && is_account_monitor_mode);
+                sipEngine.MakeCall(callNumber, withVideo, addToConference, d, acc_id, acc_id == 1 && is_account_monitor_mode);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void SetDoNotDisturb(bool flag)
         {
-            getMobj_Phone().SetDoNotDisturb(flag);
+            sipEngine.SetDoNotDisturb(flag);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void EndConfCall()
         {
-            foreach (string call_key in mlst_Conf_CallId)
+            foreach (string call_key in conf_call_ids)
             {
                 EndCall(call_key, null);
             }

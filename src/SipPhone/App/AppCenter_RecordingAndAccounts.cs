@@ -20,25 +20,7 @@ namespace SipPhone.App
 {
 	public partial class AppCenter : IDisposable
 	{
-		private string storedText1 = "";
-
-		private string storedText2 = "";
-
-		private string storedText3 = "";
-
-		private string storedText4 = "";
-
-		private string storedText5 = "";
-
-		private string storedText6 = "";
-
-		private bool optionFlag1 = true;
-
-		private int currentIndex = -1;
-
 		private bool optionFlag2 = true;
-
-		private object syncLock = new object();
 
 		private string welcomeVideoName = "WelcomeVideo";
 
@@ -59,42 +41,42 @@ namespace SipPhone.App
 			AppCallInfo appCallInfo;
 			if (callInfoTable.TryGetValue(call_id, out appCallInfo))
 			{
-				// A call with no contact is not recorded, and no Recorder is created for it.
+				// A call with no contact is not recorded, and no recorder is created for it.
 				if (appCallInfo.contact == null)
 				{
 					return;
 				}
-				// Only one Recorder exists at a time. Conference legs get copies of it through
+				// Only one recorder exists at a time. Conference legs get copies of it through
 				// CallRecordAdd, and later starts resume it instead of creating another.
-				if (Recorder == null)
+				if (recorder == null)
 				{
-					Recorder = new RecordingDataItem();
-					Recorder.Duration = default(TimeSpan);
+					recorder = new RecordingDataItem();
+					recorder.Duration = default(TimeSpan);
 					if (string.IsNullOrEmpty(forceFilename))
 					{
-                        Recorder.FileName = getRecordingFileName(call_id, isVideo);
+                        recorder.FileName = getRecordingFileName(call_id, isVideo);
 					}
 					else
 					{
-						Recorder.FileName = forceFilename;
+						recorder.FileName = forceFilename;
 					}
-					sipEngine.InternalLog(5, "Recorder created - filename = " + Recorder.FileName);
+					sipEngine.InternalLog(5, "Recorder created - filename = " + recorder.FileName);
 					// -1 marks "no engine recording yet" for the RecordStart call below.
-					Recorder.Rec_id = -1;
-					Recorder.IsVideo = isVideo;
-					Recorder.Contact = appCallInfo.contact;
+					recorder.Rec_id = -1;
+					recorder.IsVideo = isVideo;
+					recorder.Contact = appCallInfo.contact;
 					ContactExtractor contactExtractor = new ContactExtractor(appCallInfo.remote_info);
-					Recorder.Address = contactExtractor.Ident;
-					Recorder.AddressInt = contactExtractor.IsInt;
-					Recorder.Username = contactExtractor.Username;
-					appCallInfo.rec = Recorder;
+					recorder.Address = contactExtractor.Ident;
+					recorder.AddressInt = contactExtractor.IsInt;
+					recorder.Username = contactExtractor.Username;
+					appCallInfo.rec = recorder;
 				}
-				Recorder.DateEdited = DateTime.Now;
+				recorder.DateEdited = DateTime.Now;
 				// Passes the current Rec_id back to the engine. It is -1 for a new recorder, and
-				// the engine's id for a restart, so repeated calls reuse the same Recorder and
+				// the engine's id for a restart, so repeated calls reuse the same recorder and
 				// file name instead of making new ones.
-				Recorder.Rec_id = sipEngine.RecordStart(appCallInfo.id, Recorder.Rec_id, Recorder.FileName, isVideo, recordPreview);
-				Recorder.Is_on = true;
+				recorder.Rec_id = sipEngine.RecordStart(appCallInfo.id, recorder.Rec_id, recorder.FileName, isVideo, recordPreview);
+				recorder.Is_on = true;
 				// The call-state view is not notified when IsTMeeting is set.
 				if (!this.IsTMeeting)
 				{
@@ -108,7 +90,7 @@ namespace SipPhone.App
 			foreach (KeyValuePair<string, AppCallInfo> current in CiTable)
 			{
 				// Skips the call that started the recording, because it already holds the
-				// Recorder.
+				// recorder.
 				if (!(current.Key == current_call_id) && current.Value.currState.IsInConference)
 				{
 					this.CallRecordAdd(current.Key);
@@ -124,18 +106,18 @@ namespace SipPhone.App
 			{
 				sipEngine.InternalLog(5, "Call with id " + call_id_new + "found");
 				RecordingDataItem recordingDataItem = appCallInfo.rec;
-				if (this.Recorder == null)
+				if (this.recorder == null)
 				{
 					return;
 				}
-				// Only a call with no recording of its own gets a copy of the shared Recorder. A
+				// Only a call with no recording of its own gets a copy of the shared recorder. A
 				// call that already has one keeps it unchanged.
 				if (recordingDataItem == null)
 				{
-					// The copy keeps the Recorder's engine Rec_id, which CallRecordStop uses to
+					// The copy keeps the recorder's engine Rec_id, which CallRecordStop uses to
 					// count the calls that share one recording. Duration and the remote party
 					// fields are then reset for this call.
-					recordingDataItem = new RecordingDataItem(this.Recorder);
+					recordingDataItem = new RecordingDataItem(this.recorder);
 					sipEngine.InternalLog(5, " Copy Recorder!");
 				}
 				else
@@ -155,7 +137,7 @@ namespace SipPhone.App
 		public void NoCallRecordVideoStart(string newFileName)
 		{
 			this.noCallRecordFileName = newFileName;
-			this.getMobj_Phone().RecordStartNoCall(newFileName, true);
+			this.sipEngine.RecordStartNoCall(newFileName, true);
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public string RecordNewWelcomeVideoStart()
@@ -170,7 +152,7 @@ namespace SipPhone.App
 			{
 				this.noCallRecordFileName = this.GetWelcomeRecDefName();
 			}
-			this.getMobj_Phone().RecordStartNoCall(this.GetWelcomeRecFileName(this.noCallRecordFileName), true);
+			this.sipEngine.RecordStartNoCall(this.GetWelcomeRecFileName(this.noCallRecordFileName), true);
 			return this.noCallRecordFileName;
 		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -195,7 +177,7 @@ namespace SipPhone.App
 			if (string.IsNullOrEmpty(this.noCallRecordFileName))
 			{
 				this.noCallRecordFileName = newFileName;
-				this.getMobj_Phone().RecordStartNoCall(this.noCallRecordFileName, false);
+				this.sipEngine.RecordStartNoCall(this.noCallRecordFileName, false);
 				return true;
 			}
 			return false;
@@ -208,7 +190,7 @@ namespace SipPhone.App
 			if (!string.IsNullOrEmpty(this.noCallRecordFileName))
 			{
 				this.noCallRecordFileName = "";
-				this.getMobj_Phone().RecordStopNoCall();
+				this.sipEngine.RecordStopNoCall();
 				return true;
 			}
 			return false;
@@ -395,19 +377,6 @@ namespace SipPhone.App
 				return AppCenter.instance;
 			}
 		}
-		public RecordingDataItem Recorder
-		{
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			get
-			{
-				return this.recorder;
-			}
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			set
-			{
-				this.recorder = value;
-			}
-		}
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void SetMainWindowPtr(IntPtr mainWindow)
 		{
@@ -434,11 +403,11 @@ namespace SipPhone.App
 		{
 			int debugPort = this.GetDebugPort();
 			this.InitializeDebugging(debugPort);
-			this.appHelper = new AppHelper();
+			this.m_AppStorage = new AppHelper();
 			// Both accAppInfo and accountConfigs have a fixed size of 8. Account ids are indexes
 			// into accountConfigs, so at most 8 accounts exist.
-			this.appAccInfo = new AppAccInfo[8];
-			for (int i = 0; i < 8; i++)
+			this.appAccInfo = new AppAccInfo[(int)Enums.MaxAccountsE.MAX_CONF_AP_PER_TIME];
+			for (int i = 0; i < (int)Enums.MaxAccountsE.MAX_CONF_AP_PER_TIME; i++)
 			{
 				this.appAccInfo[i] = new AppAccInfo();
 			}
@@ -446,7 +415,7 @@ namespace SipPhone.App
 			this.setMainDataFolder(text);
 			this.setLogDataFolder(Path.Combine(text, "logs"));
 			this.InitializeUsersDB();
-			this.accountConfigs = new PjsuaAccConfig[8];
+			this.accountConfigs = new PjsuaAccConfig[(int)Enums.MaxAccountsE.MAX_CONF_AP_PER_TIME];
 			this.appConfObj = new AppConfObj(this);
 			this.appStatusViews = new List<IViewAppStatus>();
 			this.callStateViews = new List<IViewCallState>();

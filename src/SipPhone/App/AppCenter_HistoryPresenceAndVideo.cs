@@ -35,7 +35,7 @@ namespace SipPhone.App
             // Setup Database Processes:
             InitializeDBs();
 
-            MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB.ReadAppData();
+            appConfObj.ReadAppData();
 
             // Both accounts register as this program instance, which the registrar reports back to every
             // client of the account.
@@ -44,15 +44,15 @@ namespace SipPhone.App
 
             // Both account configs are filled in before the stack is initialised, so InitStack and
             // the account registration below use the current settings.
-            setAccConfig(ref JJFCGEGCILFBCHGMMLGIKJEFDENKJNMLIDPK);
-            setAccConfig(ref EJLCCECJJOEDOJCMJAOFDABAJCDPNNJOKJCP);
+            setAccConfig(ref m_AppUserAccount_Onnet);
+            setAccConfig(ref m_AppUserAccount_Offnet);
 
-            int ret = PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.InitStack();
+            int ret = sipEngine.InitStack();
             WriteUserCommentToPhone();
 
             // A nonzero ret means the stack failed to start, so no accounts are registered. The
             // same code goes back to the caller.
-            if (ret != 0)
+            if (ret != PJ_SUCCESS)
             {
                 appAccInfo[loginAcc].status = pjsip_status_code.PJSIP_SC_UNAUTHORIZED;
             }
@@ -61,8 +61,8 @@ namespace SipPhone.App
                 // Old accounts are removed before the two configs are added again, so calling
                 // login again does not register them twice.
                 RemoveAllAccounts();
-                AddAccount(ref JJFCGEGCILFBCHGMMLGIKJEFDENKJNMLIDPK);
-                AddAccount(ref EJLCCECJJOEDOJCMJAOFDABAJCDPNNJOKJCP);
+                AddAccount(ref m_AppUserAccount_Onnet);
+                AddAccount(ref m_AppUserAccount_Offnet);
                 SaveUserData(0);
                 testData();
             }
@@ -117,14 +117,14 @@ namespace SipPhone.App
             [MethodImpl(MethodImplOptions.NoInlining)]
             get
             {
-                return FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF;
+                return isTMeeting;
             }
             [MethodImpl(MethodImplOptions.NoInlining)]
             set
             {
                 // Changing this flag also re-runs the video message setup, so assign it only when
                 // that side effect is wanted.
-                FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF = value;
+                isTMeeting = value;
                 UseVideoMessage();
             }
         }
@@ -146,7 +146,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setConnectHistory(IViewHistory newHistory)
         {
-            PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC = newHistory;
+            m_viewCtHistory = newHistory;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void updateHistoryCallState(ref AppCallInfo newACI)
@@ -182,7 +182,7 @@ namespace SipPhone.App
                 currHI.RecFilename = newACI.rec.FileName;
                 // While IsTMeeting is on, a recorded call is logged as a recording unless it is
                 // missed; this check runs again once the call ends and the recorder is destroyed.
-                if (FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF && currHI.CallType != CallTypeE.CtCallMissed)
+                if (isTMeeting && currHI.CallType != CallTypeE.CtCallMissed)
                 {
                     currHI.CallType = CallTypeE.CtRecording;
                 }
@@ -227,8 +227,8 @@ namespace SipPhone.App
 
             if (newACI.rec != null && newACI.rec.Destroy)
             {
-                Recorder = null;
-                if (FNDOKBACMANOKGHFKMLKCFAMLHMBBFNPNMHF && currHI.CallType != CallTypeE.CtCallMissed)
+                recorder = null;
+                if (isTMeeting && currHI.CallType != CallTypeE.CtCallMissed)
                 {
                     currHI.CallType = CallTypeE.CtRecording;
                 }
@@ -249,20 +249,20 @@ namespace SipPhone.App
 
             if (currHI.CallType == CallTypeE.CtCallMissed)
             {
-                MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB.SetHistoryMissedCall(true);
+                appConfObj.SetHistoryMissedCall(true);
             }
             // The listener may be called from a SIP engine thread, so the update is marshalled to
             // the status form's UI thread when needed.
-            if (PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.TheStatusForm.InvokeRequired)
+            if (m_viewCtHistory.TheStatusForm.InvokeRequired)
             {
-                PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.TheStatusForm.Invoke(
+                m_viewCtHistory.TheStatusForm.Invoke(
                    ((Action<HistoryDataItem>)
-                    (PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.UpdateHistory)),
+                    (m_viewCtHistory.UpdateHistory)),
                     currHI);
             }
             else
             {
-                PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.UpdateHistory(currHI);
+                m_viewCtHistory.UpdateHistory(currHI);
             }
 
         }
@@ -412,7 +412,7 @@ namespace SipPhone.App
             {
                 case "0":
                     currHI.CallType = CallTypeE.CtVoicemailNew;
-                    PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.sendVoicemailSetAsUnheard(currHI.Id);
+                    sipEngine.sendVoicemailSetAsUnheard(currHI.Id);
                     break;
                 case "1":
                     currHI.CallType = CallTypeE.CtVoicemailUnheard;
@@ -428,16 +428,16 @@ namespace SipPhone.App
             // __ __ __ __ __ __ __ __ __ __ __
             // send changes to the listener ...
 
-            if (PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.TheStatusForm.InvokeRequired)
+            if (m_viewCtHistory.TheStatusForm.InvokeRequired)
             {
-                PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.TheStatusForm.Invoke(
+                m_viewCtHistory.TheStatusForm.Invoke(
                    ((Action<HistoryDataItem>)
-                    (PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.UpdateHistory)),
+                    (m_viewCtHistory.UpdateHistory)),
                     currHI);
             }
             else
             {
-                PNDFOHCLPKECPNNAEKNFDNEODFLJCAPDJKLC.UpdateHistory(currHI);
+                m_viewCtHistory.UpdateHistory(currHI);
             }
             // __ __ __ __ __ __ __ __ __ __ __
             CommonLogger.Debug("AppCente.History, updateHistoryVoicemail(String id, String caller_ani, String display_name, String message_type, String message_start, String duration): finished", null);
@@ -494,7 +494,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void setPresenceListener(IViewPresence newPresence)
         {
-            NIMMHKKECHGDBNHAHHKDBNNCBLILDOEEDCMN = newPresence;
+            m_viewCtPresence = newPresence;
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void onRxStateDelegate(string msgBuf)
@@ -505,11 +505,11 @@ namespace SipPhone.App
             if (String.IsNullOrEmpty(msgBuf))
                 return;
 
-            if (NIMMHKKECHGDBNHAHHKDBNNCBLILDOEEDCMN != null)
+            if (m_viewCtPresence != null)
             {
                 // The listener field is copied to a local so it stays the same object for the
                 // checks and the invoke, even if the field is replaced during the call.
-                IViewPresence connectPresenceLocal = NIMMHKKECHGDBNHAHHKDBNNCBLILDOEEDCMN;
+                IViewPresence connectPresenceLocal = m_viewCtPresence;
                 if (connectPresenceLocal.ThePresenceForm != null)
                 {
                     if (connectPresenceLocal.ThePresenceForm.InvokeRequired)
@@ -538,7 +538,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void sendSubscribe(int acc_id)
         {
-            PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.sendSubscribe(acc_id);
+            sipEngine.sendSubscribe(acc_id);
         }
         #endregion
         #region ConnectVideo Listener
@@ -548,23 +548,23 @@ namespace SipPhone.App
         {
             // Each listener is kept at most once, so a view registered twice is notified only
             // once.
-            if (!FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM.Contains(newConnectVideo))
-                FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM.Add(newConnectVideo);
+            if (!connectVideoViews.Contains(newConnectVideo))
+                connectVideoViews.Add(newConnectVideo);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void removeConnectVideoListener(IViewConnectVideo newConnectVideo)
         {
-            if (FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM.Contains(newConnectVideo))
-                FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM.Remove(newConnectVideo);
+            if (connectVideoViews.Contains(newConnectVideo))
+                connectVideoViews.Remove(newConnectVideo);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StartLocalCameraPreview()
         {
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI != null)
+            if (sipEngine != null)
             {
                 // Preview start and stop run on their own threads so the caller does not block on
                 // camera work.
-                Thread thr = new Thread(PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StartVideoPreview);
+                Thread thr = new Thread(sipEngine.StartVideoPreview);
                 thr.Name = "START_LOCAL_CAMERA_PREVIEW";
                 thr.Start();
             }
@@ -572,9 +572,9 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void StopLocalCameraPreview()
         {
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI != null)
+            if (sipEngine != null)
             {
-                Thread thr = new Thread(PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StopVideoPreview);
+                Thread thr = new Thread(sipEngine.StopVideoPreview);
                 thr.Name = "STOP_LOCAL_CAMERA_PREVIEW";
                 thr.Start();
             }
@@ -584,7 +584,7 @@ namespace SipPhone.App
         {
             // Nothing happens when the requested webcam is already the current one. Use the
             // overload with no argument to force a restart.
-            if (newWebcamID == PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.GetWebcamID())
+            if (newWebcamID == sipEngine.GetWebcamID())
             {
                 return;
             }
@@ -593,9 +593,7 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ChangeLocalCameraPreview()
         {
-            int currWebcamID;
-            currWebcamID = PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.GetWebcamID();
-            ChangeLocalCameraPreviewCallThread(currWebcamID);
+            ChangeLocalCameraPreviewCallThread(sipEngine.GetWebcamID());
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ChangeLocalCameraPreviewCallThread(int newWebcamID)
@@ -604,12 +602,12 @@ namespace SipPhone.App
 
             Thread thr = new Thread(thrd);
             thr.Name = "CHANGE_LOCAL_CAMERA_PREVIEW";
-            thr.Start((Object)newWebcamID);
+            thr.Start(newWebcamID);
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         protected void ChangeLocalCameraPreviewTHREAD(Object arg)
         {
-            if (PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI == null)
+            if (sipEngine == null)
                 return;
 
             // A thread argument that is null or not an int is ignored.
@@ -621,12 +619,12 @@ namespace SipPhone.App
             // restarted on the new camera. When logged out, only the id is saved.
             if (IsLoggedIn)
             {
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StopVideoPreview();
-                MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB.SetWebcamID(newWebcamID);
-                PGGOJJEIPGLFBJAGOGAHLDBDIAHFLCBHJGDI.StartVideoPreview(newWebcamID, false);
+                sipEngine.StopVideoPreview();
+                appConfObj.SetWebcamID(newWebcamID);
+                sipEngine.StartVideoPreview(newWebcamID, false);
             }
             else
-                MMMAKIOHIKEHJGGMFKOPOFLNLMALJEEHPAMB.SetWebcamID(newWebcamID);
+                appConfObj.SetWebcamID(newWebcamID);
 
         }
 
@@ -643,7 +641,7 @@ namespace SipPhone.App
 
             EnumVidInterfaceType ivType;
 
-            foreach (IViewConnectVideo viofm in FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM)
+            foreach (IViewConnectVideo viofm in connectVideoViews)
             {
                 ivType = viofm.InterfaceType;
                 // Preview changes go only to listeners of type None or Preview. Call listeners are
@@ -686,7 +684,7 @@ namespace SipPhone.App
             EnumVidInterfaceType ivType;
 
 
-            foreach (IViewConnectVideo viofm in FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM)
+            foreach (IViewConnectVideo viofm in connectVideoViews)
             {
                 ivType = viofm.InterfaceType;
                 if (ivType == EnumVidInterfaceType.vitNone ||
@@ -722,12 +720,12 @@ namespace SipPhone.App
                 CommonLogger.Debug(integer.ToString(), null);
 
             // Video events for an unknown call id are dropped.
-            if (!OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(call_id))
+            if (!callInfoTable.ContainsKey(call_id))
             {
                 return;
             }
 
-            AppCallInfo currACI = OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[call_id];
+            AppCallInfo currACI = callInfoTable[call_id];
             ConnectVideoData connVD = new ConnectVideoData();
             connVD.callInfo = currACI;
             connVD.vidPtr = vidHandle;
@@ -747,12 +745,12 @@ namespace SipPhone.App
             foreach (IntPtr integer in vidList)
                 CommonLogger.Debug(integer.ToString(), null);
 
-            if (!OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO.ContainsKey(call_id))
+            if (!callInfoTable.ContainsKey(call_id))
             {
                 return;
             }
 
-            AppCallInfo currACI = OCKCJDJMFANOKAAPPLHENCKEHHLIIAHIDBIO[call_id];
+            AppCallInfo currACI = callInfoTable[call_id];
             ConnectVideoData connVD = new ConnectVideoData();
             connVD.callInfo = currACI;
             connVD.vidPtr = vidHandle;
@@ -761,8 +759,8 @@ namespace SipPhone.App
 
             // Unlike the direct delegate, this one queues the connect so it is handled in order
             // with call-state events, then starts the queue drain.
-            MPIJNMLPHBPLPPPCDPEGFOPFHKJDMMIEHBPP.Enqueue(new CallStateQueueDef(CallStateQueueReq.vidConnect, connVD));
-            EJEPNPGONFLMDPEDKFEOGAPAIALOGPFJPGPA(true);
+            callStateQueue.Enqueue(new CallStateQueueDef(CallStateQueueReq.vidConnect, connVD));
+            dequeueCallStates(true);
         }
 
 
@@ -773,14 +771,14 @@ namespace SipPhone.App
         [MethodImpl(MethodImplOptions.NoInlining)]
         public List<IntPtr> GetVidWinList()
         {
-           return VidWinRefresh().GetVidWinList();
+           return sipEngine.GetVidWinList();
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void ConnectVideoNotify(ConnectVideoData cvd)
         {
             EnumVidInterfaceType ivType;
 
-            foreach (IViewConnectVideo viofm in FBKFOLHGCLJIOLFPKMFKHJGNMPLEJEECODCM)
+            foreach (IViewConnectVideo viofm in connectVideoViews)
             {
                 ivType = viofm.InterfaceType;
                 // Call video goes only to listeners of type None or Call.
