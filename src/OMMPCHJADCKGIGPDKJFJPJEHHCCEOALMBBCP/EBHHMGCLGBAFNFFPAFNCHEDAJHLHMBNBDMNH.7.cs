@@ -48,7 +48,7 @@ namespace SipPhone.VippieII.MainWindow
                                 if (mem == null) mem = EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.getContactByInt(addr, false);
                                 if (mem == null) mem = ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.getContactByInt(addr, false);
                                 if (mem == null) mem = PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.getContactByInt(addr, true); // forces blank contact to be returned
-                                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.FNBPIFBDFGAFMAKOOMGMIHLBDMMLEHLFHKBB(mem, addr, true);
+                                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.SetCallChannel(mem, addr, true);
                                 //make audio call, using any user selected options
                                 CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): appCe.addNewCallInitEntry(\"int\" + addr, null): starting");
                                 // The same prefixed string is used for the call entry and for the

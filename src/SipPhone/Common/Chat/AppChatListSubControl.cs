@@ -144,7 +144,7 @@ namespace SipPhone.Common.Chat
             /// <summary>
             /// Deletes the conversation with the contact: its messages, stored and shown.
             /// </summary>
-            public void GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(string contactId)
+            public void DeleteContactItems(string contactId)
             {
                 foreach (ChatMessage message in ItemsWhere(m => m.ContactID == contactId))
                 {
@@ -158,7 +158,7 @@ namespace SipPhone.Common.Chat
             /// Gives the contact its messages and those of its addresses (an unknown caller's that became the
             /// contact, say), which join its conversation.
             /// </summary>
-            public void LIDHGKJCNKHDHDNGJFLDGNJNLPBPFIDCININ(Contact contact)
+            public void AssignItemsToContact(Contact contact)
             {
                 UpdateItems(m => m.ContactID == contact.Id || ContactItemDisplayBase.IsAddressOf(contactFinder, contact, m.Address, m.AddressInt), m =>
                 {
@@ -171,7 +171,7 @@ namespace SipPhone.Common.Chat
             /// <summary>
             /// Gives the contact's messages the contact's display name.
             /// </summary>
-            public void AKPLBFAHKLMIGLKCCBKHBFKNOLIDOCOALKIM(Contact contact)
+            public void UpdateContactDisplayName(Contact contact)
             {
                 UpdateItems(m => m.ContactID == contact.Id, m => m.DisplayName = ContactItemDisplayBase.NameOf(contact));
             }

@@ -77,7 +77,7 @@ namespace SipPhone.Common.History
             /// <summary>
             /// Deletes the contact's entries of this list from the list and the history table.
             /// </summary>
-            public void GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(string contactId)
+            public void DeleteContactItems(string contactId)
             {
                 foreach (HistoryDataItem item in ListedWhere(i => i.ContactID == contactId))
                 {
@@ -89,7 +89,7 @@ namespace SipPhone.Common.History
             /// Gives the contact its entries and those of its addresses (an unknown caller's that became the
             /// contact, say).
             /// </summary>
-            public void LIDHGKJCNKHDHDNGJFLDGNJNLPBPFIDCININ(Contact contact)
+            public void AssignItemsToContact(Contact contact)
             {
                 UpdateItems(i => i.ContactID == contact.Id || ContactItemDisplayBase.IsAddressOf(contactFinder, contact, i.Address, i.AddressInt), i =>
                 {

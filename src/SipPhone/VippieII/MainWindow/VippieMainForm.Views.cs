@@ -549,7 +549,7 @@ namespace SipPhone.VippieII.MainWindow
                 chatDisplay.selectItem(null);
                 chatDisplay.showEdit(false, null);
             }
-            chatDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(contactId);
+            chatDisplay.DeleteContactItems(contactId);
         }
 
         private void vgaDeleteHistoryWithContact(string contactId)
@@ -561,7 +561,7 @@ namespace SipPhone.VippieII.MainWindow
                 historyDisplay.selectItem(null);
                 historyDisplay.showEdit(false, null);
             }
-            historyDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(contactId);
+            historyDisplay.DeleteContactItems(contactId);
         }
 
         private void vgaDeleteVoicemailsWithContact(string contactId)
@@ -573,7 +573,7 @@ namespace SipPhone.VippieII.MainWindow
                 voicemailDisplay.selectItem(null);
                 voicemailDisplay.showEdit(false, null);
             }
-            voicemailDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(contactId);
+            voicemailDisplay.DeleteContactItems(contactId);
         }
 
         /// <summary>The selected contact is called.</summary>

@@ -157,7 +157,7 @@ namespace SipPhone.Common.Contacts.ContactList
             /// Points the contact's call channel at its phone, else its profile, with this address, so that calls
             /// to the contact go there, through the number path when isInt is set.
             /// </summary>
-            public void FNBPIFBDFGAFMAKOOMGMIHLBDMMLEHLFHKBB(Contact contact, string address, bool isInt)
+            public void SetCallChannel(Contact contact, string address, bool isInt)
             {
                 if (contact == null)
                     return;
