@@ -25,13 +25,13 @@ namespace SipPhone.VippieII.MainWindow
             {
                 // Controls are compared by reference, so only the exact instance the page holds
                 // matches.
-                if (tmpctrl == this.npcContacts.Ed)
+                if (tmpctrl == this.npcContacts.itemEditDetails)
                 {
                     activeViewPage = EnumAppViewPage.eavpContactsEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.npcContacts.Vi)
+                    if (tmpctrl == this.npcContacts.itemViewDetails)
                     {
                         activeViewPage = EnumAppViewPage.eavpContactsView;
                     }
@@ -43,13 +43,13 @@ namespace SipPhone.VippieII.MainWindow
             // chat page
             if (this.theChatPage != null)
             {
-                if (tmpctrl == this.theChatPage.Ed)
+                if (tmpctrl == this.theChatPage.itemEditDetails)
                 {
                     activeViewPage = EnumAppViewPage.eavpChatEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.theChatPage.Vi)
+                    if (tmpctrl == this.theChatPage.itemViewDetails)
                     {
                         activeViewPage = EnumAppViewPage.eavpChatView;
                     }
@@ -59,13 +59,13 @@ namespace SipPhone.VippieII.MainWindow
             // ========== PAGE HISTORY ==========
             if (this.myHistoryEngine != null)
             {
-                if (tmpctrl == this.myHistoryEngine.Ed)
+                if (tmpctrl == this.myHistoryEngine.itemEditDetails)
                 {
                     activeViewPage = EnumAppViewPage.eavpHistoryEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.myHistoryEngine.Vi)
+                    if (tmpctrl == this.myHistoryEngine.itemViewDetails)
                     {
                         activeViewPage = EnumAppViewPage.eavpHistoryView;
                     }
@@ -75,13 +75,13 @@ namespace SipPhone.VippieII.MainWindow
             // ================ PAGE VOICEMAIL ==========
             if (this.myVoicemailEngine != null)
             {
-                if (tmpctrl == this.myVoicemailEngine.Ed)
+                if (tmpctrl == this.myVoicemailEngine.itemEditDetails)
                 {
                     activeViewPage = EnumAppViewPage.eavpVoicemailEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.myVoicemailEngine.Vi)
+                    if (tmpctrl == this.myVoicemailEngine.itemViewDetails)
                     {
                         activeViewPage = EnumAppViewPage.eavpVoicemailView;
                     }

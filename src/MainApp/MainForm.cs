@@ -343,10 +343,10 @@ namespace SipPhone.VippieII.MainWindow
             // The add-contact panel moves into the list only when it is not already there, so
             // further count changes do not re-parent it. Giving it a new Parent also removes it
             // from the empty-state panel.
-            if (c.Count > 0 && this.connectButtonNotify.Parent != this.contactsDisplay.Li)
+            if (c.Count > 0 && this.connectButtonNotify.Parent != this.contactsDisplay.itemListView)
             {
                 this.lblNoContacts.Hide();
-                this.connectButtonNotify.Parent = this.contactsDisplay.Li;
+                this.connectButtonNotify.Parent = this.contactsDisplay.itemListView;
             }
             // With no contacts, the add-contact panel returns to the empty-state panel next to the
             // "no contacts" label. A negative count matches neither branch and changes nothing.

@@ -48,7 +48,7 @@ namespace SipPhone.VippieII.MainWindow
                 // The item is stored and the view refreshed after PathThumb is set, so the list
                 // shows the new thumbnail.
                 ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.itemAddOrUpdate(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
-                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.Ed.updateThisView();
+                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.itemEditDetails.updateThisView();
                 updateChatMessagesList(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
             }
         }

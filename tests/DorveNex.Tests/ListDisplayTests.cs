@@ -60,7 +60,7 @@ namespace DorveNex.Tests
             contacts.SetGlobalAccess(this);
             contacts.SetPlaceholder(this);
             contacts.MyGroupsEngine = null;
-            contacts.Li.BackColor = Color.Transparent;
+            contacts.itemListView.BackColor = Color.Transparent;
             return contacts;
         }
 
@@ -79,7 +79,7 @@ namespace DorveNex.Tests
             var contacts = Contacts();
             form.Show();
             contacts.readFromDataBase();
-            Func<string[]> shown = () => Shown(contacts.Li, c => c.DisplayName);
+            Func<string[]> shown = () => Shown(contacts.itemListView, c => c.DisplayName);
             Assert.Equal(new[] { "Ann Lee", "Anna Smith", "Bob Brown" }, shown());
 
             contacts.ApplyFilter(new Contact { DisplayName = "ANN" });
@@ -119,9 +119,9 @@ namespace DorveNex.Tests
         {
             var contacts = BobAndCarol();
             contacts.ApplyFilter(new Contact { DisplayName = "1002" });
-            Assert.Equal(new[] { "Bob Green" }, Shown(contacts.Li, c => c.DisplayName));
+            Assert.Equal(new[] { "Bob Green" }, Shown(contacts.itemListView, c => c.DisplayName));
             contacts.ApplyFilter(new Contact { DisplayName = "0600" });
-            Assert.Equal(new[] { "Carol White" }, Shown(contacts.Li, c => c.DisplayName));
+            Assert.Equal(new[] { "Carol White" }, Shown(contacts.itemListView, c => c.DisplayName));
         }
 
         [Fact]
@@ -131,7 +131,7 @@ namespace DorveNex.Tests
             ContactStatusManager presence = new ContactStatusManager();
             presence.ContactStatusChanged += contacts.OnContactStatusChanged;
             presence.updateCurrentStatus("100200", EnumContactState.ecsOnline, DateTime.MinValue, "at work", DateTime.Now);
-            Func<string, string[]> names = id => contacts.Li.views[id].Controls.OfType<Label>().Select(l => l.Text).ToArray();
+            Func<string, string[]> names = id => contacts.itemListView.views[id].Controls.OfType<Label>().Select(l => l.Text).ToArray();
             Assert.Contains("Bob Green  (online: at work)", names("1"));
             Assert.Contains("Carol White", names("2"));
         }
@@ -175,7 +175,7 @@ namespace DorveNex.Tests
             history.SetPlaceholder(this);
             form.Show();
             history.readFromDataBase();
-            Func<string[]> shown = () => Shown(history.Li, entry => entry.Address);
+            Func<string[]> shown = () => Shown(history.itemListView, entry => entry.Address);
             Assert.Equal(new[] { "500", "300", "200", "100" }, shown());
 
             history.ApplyFilterByCallType(CallTypeE.CtCallMissed);
@@ -200,7 +200,7 @@ namespace DorveNex.Tests
             chat.SetGlobalAccess(this);
             form.Show();
             chat.readFromDataBase();
-            Assert.Equal(new[] { "unknown2002 2002" }, Shown(chat.Li, m => m.Contact.Id + " " + m.Contact.Phones.Single().Number));
+            Assert.Equal(new[] { "unknown2002 2002" }, Shown(chat.itemListView, m => m.Contact.Id + " " + m.Contact.Phones.Single().Number));
         }
     }
 }

@@ -43,11 +43,11 @@ namespace SipPhone.VippieII.MainWindow
             // Groups are turned off for both the display and the tab commands together.
             contactsDisplay.MyGroupsEngine = null;
             historyTabCommands.groupsEngine = null;
-            contactsDisplay.Li.BackColor = Color.Transparent;
+            contactsDisplay.itemListView.BackColor = Color.Transparent;
             connectButtonNotify.BringToFront();
             contactsDisplay.ItemsCountChanged += new EventHandler<EventArgsCountChanged>(contactsEngine_ItemsCountChanged);
-            contactsDisplay.Ed.DefaultActionClick += defaultAction_Click;
-            contactsDisplay.Ed.AlternateActionClick += alternateAction_Click;
+            contactsDisplay.itemEditDetails.DefaultActionClick += defaultAction_Click;
+            contactsDisplay.itemEditDetails.AlternateActionClick += alternateAction_Click;
             CommonLogger.Debug("MainForm, InitializeContacts(): finished");
         }
 

@@ -35,13 +35,13 @@ namespace SipPhone.Common.UI
 		protected ItemsService<U> itemService;
 
 		// This is the view  in the middle with all the detailes - edit beaver.
-		protected P itemEditDetails;
+		public P itemEditDetails;
 
 		// This is the view with all the details.
-		protected R itemViewDetails;
+		public R itemViewDetails;
 
 		// This is the view  of the list.
-		protected T itemListView;
+		public T itemListView;
 
 		// This is the destiniation control that will show the list.
 		Control listParent;
@@ -84,23 +84,6 @@ namespace SipPhone.Common.UI
 		public void ItemsMutRelease()
 		{
 			itemsMut.ReleaseMutex();
-		}
-		// This is the object shows the right  - the detailes of the item with the edits.
-		public P Ed
-		{
-			get { return itemEditDetails; }
-		}
-
-		// This is the object shows the right  -  the detailes of the item with out edits.
-		public R Vi
-		{
-			get { return itemViewDetails; }
-		}
-
-		// This is the object shows the left  - the list of items.
-		public T Li
-		{
-			get { return itemListView; }
 		}
 
 		// This is the control that will show the list.
@@ -559,7 +542,7 @@ namespace SipPhone.Common.UI
 					// An Id already in history, for example when this runs twice with the same
 					// items, gets the current item.
 					historyItems[enumerator.Current.Key] = enumerator.Current.Value; //add the item to the history before we remove it
-					this.Li.removeItem(enumerator.Current.Value); //remove from the listview
+					this.itemListView.removeItem(enumerator.Current.Value); //remove from the listview
 					items.Remove(enumerator.Current.Key); //and remove for the current filtered list
 				}
 
@@ -580,7 +563,7 @@ namespace SipPhone.Common.UI
 				Dictionary<string, U>.Enumerator enumerator = items.GetEnumerator();
 				if (enumerator.MoveNext())
 				{
-					this.Li.removeItem(enumerator.Current.Value); //remove from the listview
+					this.itemListView.removeItem(enumerator.Current.Value); //remove from the listview
 					items.Remove(enumerator.Current.Key); //and remove for the current filtered list
 				}
 

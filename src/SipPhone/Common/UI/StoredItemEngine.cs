@@ -79,7 +79,7 @@ namespace SipPhone.Common.UI
             items[newItem.Id] = newItem;
             itemsMut.ReleaseMutex();
             currItem = newItem;
-            S row = Li.getItem(newItem);
+            S row = itemListView.getItem(newItem);
             if (known && row != null)
             {
                 row.item = newItem;
@@ -87,7 +87,7 @@ namespace SipPhone.Common.UI
             }
             else
             {
-                itemService.AddListener(Li.addItem(newItem, visible));
+                itemService.AddListener(itemListView.addItem(newItem, visible));
             }
             DBUpdateItem(newItem);
             itemUpdateView(newItem);

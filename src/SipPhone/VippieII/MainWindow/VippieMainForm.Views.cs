@@ -524,7 +524,7 @@ namespace SipPhone.VippieII.MainWindow
         private void UnselectAllContacts()
         {
             selContactsDisplay.selectItem(null);
-            foreach (KeyValuePair<string, SipPhone.Common.Contacts.ContactList.GroupsSubControl.SelectTopButtons> view in selContactsDisplay.Li.views)
+            foreach (KeyValuePair<string, SipPhone.Common.Contacts.ContactList.GroupsSubControl.SelectTopButtons> view in selContactsDisplay.itemListView.views)
                 view.Value.Checked = false;
         }
 
