@@ -36,8 +36,7 @@ namespace SipPhone.LanmeniaII
 
         private void setAllLanguages()
         {
-            WindowsLanguageTextSearch ws = new WindowsLanguageTextSearch(this);
-            ws.runSearch();
+            new WindowsLanguageTextSearch(this).runSearch();
         }
 
         #endregion SetLanguages

@@ -55,8 +55,7 @@ namespace SipPhone.Common.History
         {
             if (null != currItem)
             {
-                SQLite3History historyHelper = SQLite3History.getInstance();
-                historyHelper.updateHistoryItem(currItem, true);
+                SQLite3History.getInstance().updateHistoryItem(currItem, true);
             }
         }
 
@@ -64,15 +63,13 @@ namespace SipPhone.Common.History
         {
             if (null != item)
             {
-                SQLite3History historyHelper = SQLite3History.getInstance();
-                historyHelper.deleteHistoryItem(item);
+                SQLite3History.getInstance().deleteHistoryItem(item);
             }
         }
 
         protected virtual void DBDeleteCallTypeHistoryItems(CallTypeE callType)
         {
-            SQLite3History historyHelper = SQLite3History.getInstance();
-            historyHelper.deleteFilteredHistoryItems(callType);
+            SQLite3History.getInstance().deleteFilteredHistoryItems(callType);
         }
 
         private void itemUpdateOrAdd(HistoryDataItem newItem, bool visible)
@@ -94,10 +91,9 @@ namespace SipPhone.Common.History
             {
                 currItem = newItem;
                 items.Add(currItem.Id, currItem);
-                GenericListDisplay<S, HistoryDataItem> uilist = (GenericListDisplay<S, HistoryDataItem>) itemListView;
                 // Only new entries get a list row and a listener; updated ones reuse the row added
                 // earlier.
-                itemService.AddListener((SipPhone.Common.Interfaces.IItemListener<HistoryDataItem>) uilist.addItem(currItem, true, false, false));
+                itemService.AddListener(itemListView.addItem(currItem, true, false, false));
             }
             itemsMut.ReleaseMutex();
         }
@@ -157,10 +153,9 @@ namespace SipPhone.Common.History
         // from database directly
         protected override void DeleteDBItemsByFilter(HistoryDataItem filter)
         {
-            SQLite3History historyHelper = SQLite3History.getInstance();
             // Only the call type is used; other filter fields are ignored here, unlike in
             // CalcItemVisiblityByFilter.
-            historyHelper.deleteFilteredHistoryItems(filter.CallType);
+            SQLite3History.getInstance().deleteFilteredHistoryItems(filter.CallType);
         }
 
         public virtual void ApplyFilterByCallType(CallTypeE callType)

@@ -210,17 +210,17 @@ namespace SipPhone.Common.UI
 
 		//Required to allow the listview to be changed when in display mode
 
-		EnumEngineListViewType voicemailView = EnumEngineListViewType.elvtBase;
+		EnumEngineListViewType listViewType = EnumEngineListViewType.elvtBase;
 		public EnumEngineListViewType ListViewType
 		{
-			get { return voicemailView; }
+			get { return listViewType; }
 			set
 			{
 				// The views are refreshed only on a real change, so setting the same value again
 				// costs nothing.
-				if (voicemailView != value)
+				if (listViewType != value)
 				{
-					voicemailView = value;
+					listViewType = value;
 
 					//call the update to force a new status to be displayed
 					this.itemService.updateViews();
@@ -375,7 +375,6 @@ namespace SipPhone.Common.UI
 			// First we se if this item is in the directory.
 			if (currItem != null && items.ContainsKey(currItem.Id))
 			{
-                U tuItem = items[currItem.Id];
             }
             else if (currItem != null)
 			{
@@ -434,9 +433,7 @@ namespace SipPhone.Common.UI
         {
             // Visibility comes from the current categoryFilter. The base filter check returns
             // false, so without an override the item is treated as hidden.
-            bool itemVisible = CalcItemVisiblityByFilter(newItem);
-
-            itemAddOrUpdate(newItem, itemVisible);
+            itemAddOrUpdate(newItem, CalcItemVisiblityByFilter(newItem));
         }
 
         //Contacts and extension have an additional visible paramater.
