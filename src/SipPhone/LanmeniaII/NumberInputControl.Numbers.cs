@@ -3,7 +3,6 @@ namespace SipPhone.LanmeniaII
     using System.Collections.Generic;
     using System.Drawing;
 
-    using SipPhone.App;
     using SipPhone.Common.Contacts;
     using SipPhone.LanmeniaII.Classes;
     using SipPhone.LanmeniaII.Properties;
@@ -17,11 +16,6 @@ namespace SipPhone.LanmeniaII
         private readonly List<CustomListItems> numberList = new List<CustomListItems>();
 
         private readonly T9Search t9Search = new T9Search();
-
-        private AppCenter appContext
-        {
-            get { return AppCenter.Instance; }
-        }
 
         public NumberInputControl()
         {

@@ -25,7 +25,7 @@ namespace SipPhone.LanmeniaII
             // the full text instead of being filtered locally.
             if (SipPhone.LanmeniaII.Classes.SearchTime.TimeBetweenKeys(SipPhone.LanmeniaII.Classes.SearchTime.ListType.VoiceMail))
             {
-                LoadNumberList(t9Search.entireText, appContext.getUsernameOnnet());
+                LoadNumberList(t9Search.entireText, SipPhone.App.AppCenter.Instance.getUsernameOnnet());
             }
             else
             {
