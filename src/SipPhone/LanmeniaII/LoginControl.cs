@@ -7,8 +7,7 @@ namespace SipPhone.LanmeniaII
     using Newtonsoft.Json;
 
     /// <summary>
-    /// Sign-in screen on XtraUserControl; its file imports System.Security.Cryptography and the
-    /// settings namespace.
+    /// Sign-in screen on XtraUserControl.
     /// </summary>
     public class LoginControl : XtraUserControl
     {

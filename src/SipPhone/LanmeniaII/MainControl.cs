@@ -11,8 +11,7 @@ namespace SipPhone.LanmeniaII
     using log4net;
 
     /// <summary>
-    /// Main screen control on XtraUserControl; its file imports log4net, the registry and SIP
-    /// engine namespaces.
+    /// Main screen control on XtraUserControl.
     /// </summary>
     public class MainControl : XtraUserControl
     {

@@ -6,7 +6,7 @@ namespace SipPhone.LanmeniaII
     using DevExpress.XtraEditors;
 
     /// <summary>
-    /// Tab strip control on XtraUserControl; its file imports the picture-button namespace.
+    /// Tab strip control on XtraUserControl.
     /// </summary>
     public class MainTabsControl : XtraUserControl
     {

@@ -7,8 +7,7 @@ namespace SipPhone.LanmeniaII
     using SipPhone.LanmeniaII.Properties;
 
     /// <summary>
-    /// Mobile callback screen on XtraUserControl; its file imports Lanmenia.Contacts, Imports and
-    /// Populate.Contacts.
+    /// Mobile callback screen on XtraUserControl.
     /// </summary>
     public class MobileCallbackControl : XtraUserControl
     {

@@ -10,8 +10,7 @@ namespace SipPhone.LanmeniaII
     using Newtonsoft.Json;
 
     /// <summary>
-    /// New-contact screen on XtraUserControl; some of its using directives sit outside the
-    /// namespace block.
+    /// New-contact screen on XtraUserControl.
     /// </summary>
     public class NewContactControl : XtraUserControl
     {

@@ -9,8 +9,7 @@ namespace SipPhone.LanmeniaII
     using DevExpress.XtraEditors;
 
     /// <summary>
-    /// Places view on XtraUserControl; its file imports the Drawing2D and DevExpress ViewInfo
-    /// namespaces.
+    /// Places view on XtraUserControl.
     /// </summary>
     public class Places : XtraUserControl
     {

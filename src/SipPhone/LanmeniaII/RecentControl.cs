@@ -8,8 +8,7 @@ namespace SipPhone.LanmeniaII
     using System.Collections.Concurrent;
 
     /// <summary>
-    /// Recent-calls screen on XtraUserControl; its file imports RecentClasses and
-    /// System.Collections.Concurrent.
+    /// Recent-calls screen on XtraUserControl.
     /// </summary>
     public class RecentControl : XtraUserControl
     {

@@ -9,7 +9,7 @@ namespace SipPhone.LanmeniaII
     using System.Collections.Concurrent;
 
     /// <summary>
-    /// Voicemail screen on XtraUserControl; its file imports System.Collections.Concurrent.
+    /// Voicemail screen on XtraUserControl.
     /// </summary>
     public class VoicemailControl : XtraUserControl
     {
