@@ -36,14 +36,14 @@ namespace SipPhone.LanmeniaII
                 {
                     if (phone.Number != ownNumber)
                     {
-                        numberBaseList.Add(new CustomListItems { text1 = contact.DisplayName, text2 = phone.Number });
+                        numberBaseList.Add(new CustomListItems { name = contact.DisplayName, number = phone.Number });
                     }
                 }
             }
-            foreach (CustomListItems listItem in numberBaseList.FindAll(item => item.text1.Contains(text) || item.text2.Contains(text)))
+            foreach (CustomListItems listItem in numberBaseList.FindAll(item => item.name.Contains(text) || item.number.Contains(text)))
             {
                 numberList.Add(listItem);
-                foreach (string value in new[] { listItem.text2, listItem.text1 })
+                foreach (string value in new[] { listItem.number, listItem.name })
                 {
                     if (!listSearch.Items.Contains(value))
                     {

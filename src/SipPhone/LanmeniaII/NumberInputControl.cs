@@ -33,23 +33,23 @@ namespace SipPhone.LanmeniaII
                 {
                     // string.Contains is ordinal and case-sensitive, and an item matches on either
                     // text field.
-                    if (listItem.text2.Contains(t9Search.variantsText) || listItem.text1.Contains(t9Search.variantsText))
+                    if (listItem.number.Contains(t9Search.variantsText) || listItem.name.Contains(t9Search.variantsText))
                     {
 
                         numberList.Add(listItem);
                         // Removing before re-adding keeps each value once in listSearch when two
                         // items share it.
-                        if (listSearch.Items.Contains(listItem.text2))
+                        if (listSearch.Items.Contains(listItem.number))
                         {
-                            listSearch.Items.Remove(listItem.text2);
+                            listSearch.Items.Remove(listItem.number);
                         }
-                        if (listSearch.Items.Contains(listItem.text1))
+                        if (listSearch.Items.Contains(listItem.name))
                         {
-                            listSearch.Items.Remove(listItem.text1);
+                            listSearch.Items.Remove(listItem.name);
                         }
 
-                        listSearch.Items.Add(listItem.text2);
-                        listSearch.Items.Add(listItem.text1);
+                        listSearch.Items.Add(listItem.number);
+                        listSearch.Items.Add(listItem.name);
                     }
                 }
                 ListButtonsDefaultColor();

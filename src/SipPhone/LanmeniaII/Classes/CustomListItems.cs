@@ -1,9 +1,9 @@
 namespace SipPhone.LanmeniaII.Classes
 {
-    /// <summary>An entry of a number list: a name (text1) and its number (text2).</summary>
+    /// <summary>An entry of a number list: a name and its number.</summary>
     public class CustomListItems
     {
-        public string text1 = "";
-        public string text2 = "";
+        public string name = "";
+        public string number = "";
     }
 }
