@@ -46,7 +46,7 @@ namespace SipPhone.Common.Chat
 
             public void SetPlaceholder(IPlaceholder placeholder)
             {
-                Placeholder = placeholder;
+                editsPlaceholder = placeholder;
             }
 
             /// <summary>

@@ -41,7 +41,7 @@ namespace SipPhone.Common.History
 
             public void SetPlaceholder(IPlaceholder placeholder)
             {
-                Placeholder = placeholder;
+                editsPlaceholder = placeholder;
             }
 
             /// <summary>

@@ -50,7 +50,7 @@ namespace SipPhone.Common.UI
 		Control editsParent;
 
 		// This is the object shows the right of left - the list.
-		IPlaceholder editsPlaceholder;
+		protected IPlaceholder editsPlaceholder;
 
 		// The cuurent item we are handling.
 		protected U currItem;
@@ -104,12 +104,6 @@ namespace SipPhone.Common.UI
 		{
 			get { return editsParent; }
 			set { editsParent = value;  }
-		}
-
-		public IPlaceholder Placeholder
-		{
-			get { return editsPlaceholder; }
-			set { editsPlaceholder = value; }
 		}
 
 		// The dictionary of the items.

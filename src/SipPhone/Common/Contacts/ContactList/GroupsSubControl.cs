@@ -55,7 +55,7 @@ namespace SipPhone.Common.Contacts.ContactList
 
             public void SetPlaceholder(IPlaceholder placeholder)
             {
-                Placeholder = placeholder;
+                editsPlaceholder = placeholder;
             }
 
             /// <summary>
