@@ -3,7 +3,6 @@ namespace SipPhone.LanmeniaII
     using System.Collections.Generic;
     using System.Drawing;
 
-    using SipPhone.App;
     using SipPhone.Common.Contacts;
     using SipPhone.LanmeniaII.Classes;
     using SipPhone.LanmeniaII.Properties;
@@ -17,11 +16,6 @@ namespace SipPhone.LanmeniaII
         private readonly List<CustomListItems> numberList = new List<CustomListItems>();
 
         private readonly T9Search t9Search = new T9Search();
-
-        private AppCenter appContext
-        {
-            get { return AppCenter.Instance; }
-        }
 
         public NumberInputControl()
         {
@@ -42,14 +36,14 @@ namespace SipPhone.LanmeniaII
                 {
                     if (phone.Number != ownNumber)
                     {
-                        numberBaseList.Add(new CustomListItems { text1 = contact.DisplayName, text2 = phone.Number });
+                        numberBaseList.Add(new CustomListItems { name = contact.DisplayName, number = phone.Number });
                     }
                 }
             }
-            foreach (CustomListItems listItem in numberBaseList.FindAll(item => item.text1.Contains(text) || item.text2.Contains(text)))
+            foreach (CustomListItems listItem in numberBaseList.FindAll(item => item.name.Contains(text) || item.number.Contains(text)))
             {
                 numberList.Add(listItem);
-                foreach (string value in new[] { listItem.text2, listItem.text1 })
+                foreach (string value in new[] { listItem.number, listItem.name })
                 {
                     if (!listSearch.Items.Contains(value))
                     {

@@ -35,13 +35,13 @@ namespace SipPhone.Common.UI
 		protected ItemsService<U> itemService;
 
 		// This is the view  in the middle with all the detailes - edit beaver.
-		protected P itemEditDetails;
+		public P itemEditDetails;
 
 		// This is the view with all the details.
-		protected R itemViewDetails;
+		public R itemViewDetails;
 
 		// This is the view  of the list.
-		protected T itemListView;
+		public T itemListView;
 
 		// This is the destiniation control that will show the list.
 		Control listParent;
@@ -50,7 +50,7 @@ namespace SipPhone.Common.UI
 		Control editsParent;
 
 		// This is the object shows the right of left - the list.
-		IPlaceholder editsPlaceholder;
+		protected IPlaceholder editsPlaceholder;
 
 		// The cuurent item we are handling.
 		protected U currItem;
@@ -85,23 +85,6 @@ namespace SipPhone.Common.UI
 		{
 			itemsMut.ReleaseMutex();
 		}
-		// This is the object shows the right  - the detailes of the item with the edits.
-		public P Ed
-		{
-			get { return itemEditDetails; }
-		}
-
-		// This is the object shows the right  -  the detailes of the item with out edits.
-		public R Vi
-		{
-			get { return itemViewDetails; }
-		}
-
-		// This is the object shows the left  - the list of items.
-		public T Li
-		{
-			get { return itemListView; }
-		}
 
 		// This is the control that will show the list.
 		public System.Windows.Forms.Control ListParent
@@ -121,12 +104,6 @@ namespace SipPhone.Common.UI
 		{
 			get { return editsParent; }
 			set { editsParent = value;  }
-		}
-
-		public IPlaceholder Placeholder
-		{
-			get { return editsPlaceholder; }
-			set { editsPlaceholder = value; }
 		}
 
 		// The dictionary of the items.
@@ -227,17 +204,17 @@ namespace SipPhone.Common.UI
 
 		//Required to allow the listview to be changed when in display mode
 
-		EnumEngineListViewType voicemailView = EnumEngineListViewType.elvtBase;
+		EnumEngineListViewType listViewType = EnumEngineListViewType.elvtBase;
 		public EnumEngineListViewType ListViewType
 		{
-			get { return voicemailView; }
+			get { return listViewType; }
 			set
 			{
 				// The views are refreshed only on a real change, so setting the same value again
 				// costs nothing.
-				if (voicemailView != value)
+				if (listViewType != value)
 				{
-					voicemailView = value;
+					listViewType = value;
 
 					//call the update to force a new status to be displayed
 					this.itemService.updateViews();
@@ -392,7 +369,6 @@ namespace SipPhone.Common.UI
 			// First we se if this item is in the directory.
 			if (currItem != null && items.ContainsKey(currItem.Id))
 			{
-                U tuItem = items[currItem.Id];
             }
             else if (currItem != null)
 			{
@@ -451,9 +427,7 @@ namespace SipPhone.Common.UI
         {
             // Visibility comes from the current categoryFilter. The base filter check returns
             // false, so without an override the item is treated as hidden.
-            bool itemVisible = CalcItemVisiblityByFilter(newItem);
-
-            itemAddOrUpdate(newItem, itemVisible);
+            itemAddOrUpdate(newItem, CalcItemVisiblityByFilter(newItem));
         }
 
         //Contacts and extension have an additional visible paramater.
@@ -559,7 +533,7 @@ namespace SipPhone.Common.UI
 					// An Id already in history, for example when this runs twice with the same
 					// items, gets the current item.
 					historyItems[enumerator.Current.Key] = enumerator.Current.Value; //add the item to the history before we remove it
-					this.Li.removeItem(enumerator.Current.Value); //remove from the listview
+					this.itemListView.removeItem(enumerator.Current.Value); //remove from the listview
 					items.Remove(enumerator.Current.Key); //and remove for the current filtered list
 				}
 
@@ -580,7 +554,7 @@ namespace SipPhone.Common.UI
 				Dictionary<string, U>.Enumerator enumerator = items.GetEnumerator();
 				if (enumerator.MoveNext())
 				{
-					this.Li.removeItem(enumerator.Current.Value); //remove from the listview
+					this.itemListView.removeItem(enumerator.Current.Value); //remove from the listview
 					items.Remove(enumerator.Current.Key); //and remove for the current filtered list
 				}
 
