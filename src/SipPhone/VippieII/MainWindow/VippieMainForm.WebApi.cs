@@ -33,6 +33,9 @@ namespace SipPhone.VippieII.MainWindow {
 	using SipPhone.App.Interfaces;
 	using SipPhone.VippieII.Contacts;
 
+	/// <summary>
+	/// methods for webapi issues in winforms 
+	/// </summary>
 	partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage, IVippieIIWebApi {
 
 		#region IVippieIIWebApi
