@@ -82,17 +82,17 @@ namespace SipPhone.VippieII.MainWindow
         void IViewCallState.CallStateChanged(App.DataTypes.AppCallInfo newACI)
         {
             CallStateChangedAction(newACI);
-            appController.threadedProcessing = false;
+            appCenter.threadedProcessing = false;
         }
         void IViewCallState.CallStateNewCall(App.DataTypes.AppCallInfo newACI)
         {
             CallStateNewCallAction(newACI);
-            appController.threadedProcessing = false;
+            appCenter.threadedProcessing = false;
         }
         void IViewCallState.CallStateEndCall(App.DataTypes.AppCallInfo newACI)
         {
             CallStateEndCallAction(newACI);
-            appController.threadedProcessing = false;
+            appCenter.threadedProcessing = false;
         }
         /// <summary>
         /// This does nothing and, unlike the other call-state callbacks, leaves threadedProcessing
@@ -104,7 +104,7 @@ namespace SipPhone.VippieII.MainWindow
         void IViewCallState.CallsViewUpdate()
         {
             CallsViewUpdateAction();
-            appController.threadedProcessing = false;
+            appCenter.threadedProcessing = false;
         }
         /// <summary>
         /// Always false for this form.
@@ -374,7 +374,7 @@ namespace SipPhone.VippieII.MainWindow
             #endregion
             // The account balance is refreshed only after a tracked, non-voicemail call has ended.
             sendAccountBalance_isDirty_Threaded(false);
-            appController.sendUpdateAccountBalance();
+            appCenter.sendUpdateAccountBalance();
             getBalance();
             Logger.CommonLogger.Debug("MainForm.ICallState, CallStateEndCallAction(AppCallInfo newACI): finished");
         }
@@ -472,13 +472,13 @@ namespace SipPhone.VippieII.MainWindow
         private void CallStateChangedMainView(App.DataTypes.AppCallInfo newACI)
         {
             Logger.CommonLogger.Debug("MainForm.ICallState, CallStateChangedMainView(AppCallInfo newACI): called");
-            // Until the call view has a window handle, the event is requeued through appController
+            // Until the call view has a window handle, the event is requeued through appCenter
             // instead of touching the control. The caller still runs its remaining steps for this
             // event.
             if (!this.tempMainViewCall.IsHandleCreated())
             {
                 Logger.CommonLogger.Debug("MainForm.ICallState, CallStateChangedMainView(AppCallInfo newACI): rescheduling");
-                appController.CallStateDelegateQueued(newACI);
+                appCenter.CallStateDelegateQueued(newACI);
                 return;
             }
 
@@ -533,7 +533,7 @@ namespace SipPhone.VippieII.MainWindow
             if (!this.tempMainViewCall.IsHandleCreated())
             {
                 Logger.CommonLogger.Debug("MainForm.ICallState, CallEndedMainView(): rescheduling");
-                appController.CallStateDelegateQueued(newACI);
+                appCenter.CallStateDelegateQueued(newACI);
                 return;
             }
             if (tempMainViewCall.contains(newACI))

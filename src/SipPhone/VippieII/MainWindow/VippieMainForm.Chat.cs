@@ -116,13 +116,13 @@ namespace SipPhone.VippieII.MainWindow
                 chatMessage2.Address = chatMessage.Address;
                 chatMessage2.AddressInt = false;
                 chatMessage2.Contact = chatMessage.Contact;
-                chatMessage2.LocalContact = this.sipEngine.getDisplayName(0);
+                chatMessage2.LocalContact = this.appCenter.getDisplayName(0);
                 chatMessage2.DisplayName = chatMessage.DisplayName;
                 chatMessage2.ContactID = chatMessage.ContactID;
                 // A delivery receipt goes back to the sender on account 0. For a message id of 42
                 // the text is "~[CONF:42]".
                 chatMessage2.MessageText = "~[CONF:" + chatConfirmation.MessageId + "]";
-                this.sipEngine.sendSMS(chatMessage2, 0);
+                this.appCenter.sendSMS(chatMessage2, 0);
                 act = true;
                 if (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT || (chatConfirmation2 != null && chatConfirmation2.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT))
                 {
@@ -443,7 +443,7 @@ namespace SipPhone.VippieII.MainWindow
 
             SipPhone.CommApp.WebApiClient.WebSynch webSynch = new SipPhone.CommApp.WebApiClient.WebSynch();
 
-            SipPhone.VippieII.WebApi.WebApiDataGetCRnumber getCRnumber = new SipPhone.VippieII.WebApi.WebApiDataGetCRnumber(this.sipEngine.getUsername(0), this.sipEngine.getUsername(0), this.sipEngine.getData(0), number);
+            SipPhone.VippieII.WebApi.WebApiDataGetCRnumber getCRnumber = new SipPhone.VippieII.WebApi.WebApiDataGetCRnumber(this.appCenter.getUsername(0), this.appCenter.getUsername(0), this.appCenter.getData(0), number);
 
             // The result comes back through getRatesNumberRes, which also holds the caller's
             // delegate.
@@ -466,7 +466,7 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IVippieIIWebApi, setVoicemailSettings(int, string, WebProgressDelegate): called", null);
             SipPhone.CommApp.WebApiClient.WebSynch webSynch = new SipPhone.CommApp.WebApiClient.WebSynch();
             // Uses the same account-0 details as the rates request. The result handler only logs.
-            SipPhone.VippieII.WebApi.WebApiDataSetVoicemail getCRnumber = new SipPhone.VippieII.WebApi.WebApiDataSetVoicemail(this.sipEngine.getUsername(0), this.sipEngine.getUsername(0), this.sipEngine.getData(0), setting, value);
+            SipPhone.VippieII.WebApi.WebApiDataSetVoicemail getCRnumber = new SipPhone.VippieII.WebApi.WebApiDataSetVoicemail(this.appCenter.getUsername(0), this.appCenter.getUsername(0), this.appCenter.getData(0), setting, value);
 
             getCRnumber.setResultHandlers(new Action<SipPhone.VippieII.WebApi.WebApiDataSetVoicemail>(this.getSetVoicemailSettingsRes), this, outerDelegate, caller);
             webSynch.addRequest(getCRnumber);

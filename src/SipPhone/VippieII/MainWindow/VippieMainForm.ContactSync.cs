@@ -49,7 +49,7 @@ namespace SipPhone.VippieII.MainWindow
 			// The first argument is passed twice, as both of the first two parameters. The ids 0,
 			// 0 and the changeTime parameter go unused, so every call requests the avatar
 			// regardless of the time given.
-			CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI avatarRequest = new CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), contactId, 0, 0);
+			CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI avatarRequest = new CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI(this.appCenter.getUsername(0), this.appCenter.getUsername(0), this.appCenter.getData(0), contactId, 0, 0);
 			avatarRequest.setResultHandlers(new Action<CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI>(this.resAddContactAvatar), this, null, null);
 			webSynch.addRequest(avatarRequest);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getContactAvatar(String, DateTime): finished");
@@ -60,7 +60,7 @@ namespace SipPhone.VippieII.MainWindow
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): called");
 			// Index 0 selects the voice destination table. getVideoRegDomain uses 1 for video. A
 			// negative index means no match and yields the fixed default domain.
-			int destIndexCall = this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getDestIndex(0, destination);
+			int destIndexCall = this.appCenter.getDestIndex(0, destination);
 			if (destIndexCall >= 0)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with found value");
@@ -73,7 +73,7 @@ namespace SipPhone.VippieII.MainWindow
 		public string getVideoRegDomain(string destination)
 		{
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): called");
-			int destIndexVideoCall = this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getDestIndex(1, destination);
+			int destIndexVideoCall = this.appCenter.getDestIndex(1, destination);
 			if (destIndexVideoCall >= 0)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with found value");
@@ -93,7 +93,7 @@ namespace SipPhone.VippieII.MainWindow
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): new avatar section entered");
 				Bitmap bitmap1 = webProgressData.KEGJJKMCMCHKIEANNFOACMPJPNHNBLEDHNLO();
-				string text1 = Path.Combine(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.dataFolder, "Avatars");
+				string text1 = Path.Combine(this.appCenter.dataFolder, "Avatars");
 				// File.Exists is false for a directory. CreateDirectory is therefore called every
 				// time, which does nothing when the folder already exists.
 				if (!File.Exists(text1))
@@ -127,7 +127,7 @@ namespace SipPhone.VippieII.MainWindow
 			else if (webProgressData.ResCode == 404)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): no avatar section entered");
-				string text4 = Path.Combine(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.dataFolder, "Avatars");
+				string text4 = Path.Combine(this.appCenter.dataFolder, "Avatars");
 				if (!File.Exists(text4))
 				{
 					Directory.CreateDirectory(text4);
@@ -212,7 +212,7 @@ namespace SipPhone.VippieII.MainWindow
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): appCe.sendSubscribe(0) calling");
 					// The subscription is sent before avatars are requested, once for each profile
 					// login of the new contact.
-					this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.sendSubscribe(0);
+					this.appCenter.sendSubscribe(0);
 					foreach (ContactItemProfile contactItemProfile in contact.Profiles)
 					{
 						string login = contactItemProfile.Login;
@@ -273,7 +273,7 @@ namespace SipPhone.VippieII.MainWindow
 				this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.IsSortSuspended = false;
 				this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.SortItems();
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): updateOneContactFromWebApi(con) calling");
-				this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.sendSubscribe(0);
+				this.appCenter.sendSubscribe(0);
 			}
 			else
 			{
@@ -432,7 +432,7 @@ namespace SipPhone.VippieII.MainWindow
 				ctcontactDelete.id = 0;
 			}
 			WebSynch webSynch = new WebSynch();
-			CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH deleteRequest = new CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), ctcontactDelete, contact);
+			CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH deleteRequest = new CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH(this.appCenter.getUsername(0), this.appCenter.getUsername(0), this.appCenter.getData(0), ctcontactDelete, contact);
 			deleteRequest.setResultHandlers(new Action<CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH>(this.resDeleteContactWebApi), this, null, null);
 			webSynch.addRequest(deleteRequest);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, deleteContactWebApi(Contact): finished");

@@ -310,9 +310,9 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.CommApp.WebApiClient.WebSynch webSync = new SipPhone.CommApp.WebApiClient.WebSynch();
             ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.KIMIHKPPHFPAEIDHPHDJKOLACNDEKDEAMIOB webGetPersProgress =
                 new ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.KIMIHKPPHFPAEIDHPHDJKOLACNDEKDEAMIOB(
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0),
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0),
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0));
+                appCenter.getUsername(0),
+                appCenter.getUsername(0),
+                appCenter.getData(0));
             // The response is handled by showResUserData once the request added to webSync
             // completes.
             webGetPersProgress.setResultHandlers(showResUserData, this, null, null);

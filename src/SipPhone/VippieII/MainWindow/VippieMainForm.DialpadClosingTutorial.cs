@@ -53,9 +53,9 @@ namespace SipPhone.VippieII.MainWindow
                                 CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): appCe.addNewCallInitEntry(\"int\" + addr, null): starting");
                                 // The same prefixed string is used for the call entry and for the
                                 // call itself, so the two can be matched up.
-                                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.addNewCallInitEntry(ConfigurationSettings.Default.INT_PREFIX + addr, mem);
+                                appCenter.addNewCallInitEntry(ConfigurationSettings.Default.INT_PREFIX + addr, mem);
                                 CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): appCe.MakeCall(\"int\" + addr, false, 1): starting");
-                                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.MakeCall(ConfigurationSettings.Default.INT_PREFIX + addr, false, 1, false, -1, true);
+                                appCenter.MakeCall(ConfigurationSettings.Default.INT_PREFIX + addr, false, 1, false, -1, true);
                             }
                         }
                     }
@@ -89,42 +89,42 @@ namespace SipPhone.VippieII.MainWindow
                     CommonLogger.Warn("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): video section entered");
                     break;
                 case enumDialpadButton.eDBnum0: //From 0 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(0);
+                    appCenter.PlayResource(0);
                     break;
                 case enumDialpadButton.eDBnum1: //From 1 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(1);
+                    appCenter.PlayResource(1);
                     break;
                 case enumDialpadButton.eDBnum2: //From 2 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(2);
+                    appCenter.PlayResource(2);
                     break;
                 case enumDialpadButton.eDBnum3: //From 3 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(3);
+                    appCenter.PlayResource(3);
                     break;
                 case enumDialpadButton.eDBnum4: //From 4 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(4);
+                    appCenter.PlayResource(4);
                     break;
                 case enumDialpadButton.eDBnum5: //From 5 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(5);
+                    appCenter.PlayResource(5);
                     break;
                 case enumDialpadButton.eDBnum6: //From 6 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(6);
+                    appCenter.PlayResource(6);
                     break;
                 case enumDialpadButton.eDBnum7: //From 7 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(7);
+                    appCenter.PlayResource(7);
                     break;
                 case enumDialpadButton.eDBnum8: //From 8 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(8);
+                    appCenter.PlayResource(8);
                     break;
                 case enumDialpadButton.eDBnum9: //From 9 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(9);
+                    appCenter.PlayResource(9);
                     break;
                 // The star key and the hash key follow the digits as tone indexes 10 and 11, after
                 // 0 to 9.
                 case enumDialpadButton.eDBast: //From * key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(10);
+                    appCenter.PlayResource(10);
                     break;
                 case enumDialpadButton.eDBhas: //From # key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(11);
+                    appCenter.PlayResource(11);
                     break;
                 default:
                     break;
@@ -189,7 +189,7 @@ namespace SipPhone.VippieII.MainWindow
             if (DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL)
             {
                 CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): appCe.setUserOffline() calling");
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.setUserOffline(0);//Dispose phone first...
+                appCenter.setUserOffline(0);//Dispose phone first...
             }
             CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): destroyNotifyIcon() calling");
             DisposeTrayIcon();//Destroy notify icon
@@ -204,7 +204,7 @@ namespace SipPhone.VippieII.MainWindow
             if (LogoutAndDestroyPhone())//returns false if not allowed to LogoutAndDestroyPhone() for some reason, not shut down
             {
                 CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): appCe.Dispose() calling");
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.Dispose();
+                appCenter.Dispose();
                 DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.OKOAEOAHMINCCEAJBODPGMPMBGDGFBPLAAFC = false;
             }
             else //We cant shut down, abort the close and leave
@@ -227,7 +227,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 // While video is busy, teardown is refused. The form is hidden instead, so the
                 // in-call window can finish its own cleanup first.
-                if (LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.IsVideoBusy())//Should be safe to hide VippieMainForm first to allow InCall form to finish shutdown/cleanup
+                if (appCenter.IsVideoBusy())//Should be safe to hide VippieMainForm first to allow InCall form to finish shutdown/cleanup
                 {
                     Hide();
                     ShowInTaskbar = false;
@@ -238,8 +238,8 @@ namespace SipPhone.VippieII.MainWindow
                 {
                     // Accounts are removed before the phone is deinitialised. The flag is cleared
                     // only after both steps, so a later call will not repeat them.
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.RemoveAllAccounts();
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PhoneDeinitialize();
+                    appCenter.RemoveAllAccounts();
+                    appCenter.PhoneDeinitialize();
                     DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL = false;
                 }
             }
@@ -253,7 +253,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, showHideReturnToCall(): called");
             // This can be called before the phone engine exists or after it has gone; in that case
             // the bar is left unchanged.
-            if (LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB == null)
+            if (appCenter == null)
             {
                 CommonLogger.Warn("MainForm, showHideReturnToCall(): appCe=null, exiting");
                 return;

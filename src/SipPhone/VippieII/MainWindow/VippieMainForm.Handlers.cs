@@ -104,9 +104,9 @@ namespace SipPhone.VippieII.MainWindow
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void userComment_AfterLabelEdit(object b, LabelEditEventArgs c)
         {
-            this.appCe.setUserComment(c.Label, 0);
-            this.appCe.PublishUserComment(0);
-            this.appCe.AppConf.SaveUserStatusLine();
+            this.appCenter.setUserComment(c.Label, 0);
+            this.appCenter.PublishUserComment(0);
+            this.appCenter.AppConf.SaveUserStatusLine();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void enableDebugging_Click(object b, EventArgs c)
@@ -142,7 +142,7 @@ namespace SipPhone.VippieII.MainWindow
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void endCall_Requested(object b, LabelEditEventArgs c)
         {
-            this.appCe.EndCall(c.Label, null);
+            this.appCenter.EndCall(c.Label, null);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnAddContact_Click(object b, EventArgs c)

@@ -35,14 +35,14 @@ namespace SipPhone.VippieII.MainWindow
                 contactsDisplay.ListParent = null;
             }
             contactsDisplay = new GroupsSubControl.ContactsListDisplay<GroupsSubControl.ViewModes, GroupsSubControl.EditModes, GroupsSubControl.TopButtons, GenericListDisplay<GroupsSubControl.TopButtons, Contact>>(flowLayoutPanel, rightedPanel, this);
-            // historyTabCommands keeps its own reference, so it is updated each time the display
+            // appCenter keeps its own reference, so it is updated each time the display
             // is rebuilt.
-            historyTabCommands.contactsEngine = contactsDisplay;
+            appCenter.contactsEngine = contactsDisplay;
             contactsDisplay.SetGlobalAccess(this);
             contactsDisplay.SetPlaceholder(this);
             // Groups are turned off for both the display and the tab commands together.
             contactsDisplay.MyGroupsEngine = null;
-            historyTabCommands.groupsEngine = null;
+            appCenter.groupsEngine = null;
             contactsDisplay.Li.BackColor = Color.Transparent;
             connectButtonNotify.BringToFront();
             contactsDisplay.ItemsCountChanged += new EventHandler<EventArgsCountChanged>(contactsEngine_ItemsCountChanged);
@@ -86,9 +86,9 @@ namespace SipPhone.VippieII.MainWindow
                 // subscription.
                 historyDisplay.itemSelectedCallback -= new ItemSelectedCallback<HistoryDataItem>(historyEngine_ItemSelected);
             }
-            // The chained assignment gives historyTabCommands and the field the same new instance,
+            // The chained assignment gives appCenter and the field the same new instance,
             // so the two cannot drift apart.
-            historyTabCommands.historyEngine = historyDisplay = new AppHistoryListSubControl.HistoryListDisplay<AppHistoryListSubControl.ViewModes, HistoryItemDisplayBase, AppHistoryListSubControl.HistoryTopButtons, AppHistoryListSubControl.HistoryItemsDisplay>(historyListPanel, rightedPanel, this);
+            appCenter.historyEngine = historyDisplay = new AppHistoryListSubControl.HistoryListDisplay<AppHistoryListSubControl.ViewModes, HistoryItemDisplayBase, AppHistoryListSubControl.HistoryTopButtons, AppHistoryListSubControl.HistoryItemsDisplay>(historyListPanel, rightedPanel, this);
             // New history display starts unfiltered, showing every call type.
             historyDisplay.ApplyFilterByCallType(CallTypeE.CtAll);
             // InitializeContacts must run first. Otherwise the finder is null, or is a contacts
@@ -105,7 +105,7 @@ namespace SipPhone.VippieII.MainWindow
                 // this form.
                 voicemailDisplay.itemSelectedCallback -= new ItemSelectedCallback<HistoryDataItem>(this.voicemailEngine_ItemSelected);
             }
-            historyTabCommands.voicemailEngine = voicemailDisplay = new AppHistoryListSubControl.VoicemailListDisplay<AppHistoryListSubControl.VoicemailViewModes, HistoryItemDisplayBase, AppHistoryListSubControl.HistoryTopButtons, AppHistoryListSubControl.HistoryItemsDisplay>(voicemailPanel, rightedPanel, this);
+            appCenter.voicemailEngine = voicemailDisplay = new AppHistoryListSubControl.VoicemailListDisplay<AppHistoryListSubControl.VoicemailViewModes, HistoryItemDisplayBase, AppHistoryListSubControl.HistoryTopButtons, AppHistoryListSubControl.HistoryItemsDisplay>(voicemailPanel, rightedPanel, this);
             voicemailDisplay.ContactFinder = contactsDisplay;
             voicemailDisplay.SetGlobalAccess(this);
             voicemailDisplay.SetPlaceholder(this);
@@ -125,7 +125,7 @@ namespace SipPhone.VippieII.MainWindow
                 chatDisplay.setCountChangedListener(null);
                 chatDisplay.itemSelectedCallback -= new ItemSelectedCallback<ChatMessage>(chatEngine_ItemSelected);
             }
-            historyTabCommands.chatEngine = chatDisplay = new AppChatListSubControl.ChatListDisplay<AppChatListSubControl.ViewModes, MessageItemDisplayBase, AppChatListSubControl.ChatTopButtons, AppChatListSubControl.ChatItemsDisplay>(chatListPanel, rightedPanel, this);
+            appCenter.chatEngine = chatDisplay = new AppChatListSubControl.ChatListDisplay<AppChatListSubControl.ViewModes, MessageItemDisplayBase, AppChatListSubControl.ChatTopButtons, AppChatListSubControl.ChatItemsDisplay>(chatListPanel, rightedPanel, this);
             // Depends on contactsDisplay already being built, as for history and voicemail.
             chatDisplay.ContactFinder = contactsDisplay;
             chatDisplay.SetGlobalAccess(this);

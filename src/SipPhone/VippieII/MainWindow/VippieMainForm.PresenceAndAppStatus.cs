@@ -91,7 +91,7 @@ namespace SipPhone.VippieII.MainWindow
         public void UserStatusChanged(object sender, ContactStatusEventArgs args)
         {
             CommonLogger.Debug("MainForm, UserStatusChanged(Object, ContactStatusEventArgs): ID: " + args.ContactID.ToString());
-            string userName = sipApp.getUsername(0);
+            string userName = appCenter.getUsername(0);
             if (args.ContactStatus.ContactID != userName)
             {
                 CommonLogger.Debug("MainForm, UserStatusChanged(Object, ContactStatusEventArgs): not user id, exiting");
@@ -101,19 +101,19 @@ namespace SipPhone.VippieII.MainWindow
             {
                 bool changed = false;
 
-                if (sipApp.AppConf.UserStatusLineTime < args.ContactStatus.StatusLineTime.ToUniversalTime())
+                if (appCenter.AppConf.UserStatusLineTime < args.ContactStatus.StatusLineTime.ToUniversalTime())
                 {
                     CommonLogger.Debug("MainForm, UserStatusChanged(Object, ContactStatusEventArgs): User status line updating");
-                    sipApp.AppConf.UserStatusLine = args.ContactStatus.StatusLine;
-                    sipApp.AppConf.UserStatusLineTime = args.ContactStatus.StatusLineTime.ToUniversalTime();
-                    sipApp.AppConf.SaveUserStatusLine();
+                    appCenter.AppConf.UserStatusLine = args.ContactStatus.StatusLine;
+                    appCenter.AppConf.UserStatusLineTime = args.ContactStatus.StatusLineTime.ToUniversalTime();
+                    appCenter.AppConf.SaveUserStatusLine();
                     userProfileControl.Comment = args.ContactStatus.StatusLine;
                     changed = true;
                 }
-                if (sipApp.AppConf.UserALC < args.ContactStatus.AvatarLC.ToUniversalTime())
+                if (appCenter.AppConf.UserALC < args.ContactStatus.AvatarLC.ToUniversalTime())
                 {
-                    sipApp.AppConf.UserALC = args.ContactStatus.AvatarLC.ToUniversalTime();
-                    sipApp.AppConf.SaveUserALC();
+                    appCenter.AppConf.UserALC = args.ContactStatus.AvatarLC.ToUniversalTime();
+                    appCenter.AppConf.SaveUserALC();
                     CommonLogger.Debug("MainForm, UserStatusChanged(Object, ContactStatusEventArgs): getUserAvatar(null) calling");
                     getUserAvatar();
                     CommonLogger.Debug("MainForm, UserStatusChanged(Object, ContactStatusEventArgs): getUserAvatar(null) finished");
@@ -122,14 +122,14 @@ namespace SipPhone.VippieII.MainWindow
 
                 // Remove Avatar statement
                 if (args.ContactStatus.AvatarLC.ToUniversalTime().Year <= 1900)
-                    if (sipApp.AppConf.UserALC.Year > 1900)
+                    if (appCenter.AppConf.UserALC.Year > 1900)
                     {
                         // An incoming avatar time at or before 1900 is the no-avatar mark, since
                         // ProcessOnePresenceLine maps year 0001 and missing values to 1900.
                         // Resetting the stored time to 1900-01-01 UTC makes PrepareMyAvatar skip
                         // the file, and the Year > 1900 guard above stops repeated saves.
-                        sipApp.AppConf.UserALC = new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc);
-                        sipApp.AppConf.SaveUserALC();
+                        appCenter.AppConf.UserALC = new DateTime(1900, 1, 1, 0, 0, 0, DateTimeKind.Utc);
+                        appCenter.AppConf.SaveUserALC();
                         CommonLogger.Debug("MainForm, UserStatusChanged(Object, ContactStatusEventArgs): Avatar removed");
                         changed = true;
                     }
@@ -138,7 +138,7 @@ namespace SipPhone.VippieII.MainWindow
                 // the avatar update.
                 if (changed)
                 {
-                    sipApp.PublishUserComment(0);
+                    appCenter.PublishUserComment(0);
                 }
             }
             catch (Exception ex)
@@ -398,10 +398,10 @@ namespace SipPhone.VippieII.MainWindow
         public void PrepareMyAvatar()
         {
             CommonLogger.Debug("MainForm, prepareMyAvatar(): called");
-            if (sipApp.AppConf.UserALC.Year > 1900)
+            if (appCenter.AppConf.UserALC.Year > 1900)
             {
-                var avatarPath = Path.Combine(sipApp.dataFolder, "Avatar.jpg");
-                sipApp.setUserAvatarPath(avatarPath);
+                var avatarPath = Path.Combine(appCenter.dataFolder, "Avatar.jpg");
+                appCenter.setUserAvatarPath(avatarPath);
                 userProfileControl.RefreshAvatar();
             }
             CommonLogger.Debug("MainForm, prepareMyAvatar(): finished");
@@ -436,8 +436,8 @@ namespace SipPhone.VippieII.MainWindow
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void AppStatusAction(IAppAccInfo accInfo)
         {
-            CommonLogger.Debug("MainForm.IAppStatus, AppStatusAction(IAppAccInfo): current login status: " + sipApp.LoginStatus.ToString());
-            switch (sipApp.LoginStatus)
+            CommonLogger.Debug("MainForm.IAppStatus, AppStatusAction(IAppAccInfo): current login status: " + appCenter.LoginStatus.ToString());
+            switch (appCenter.LoginStatus)
             {
 
                 case pjsip_status_code.PJSIP_SC_OK:
@@ -517,9 +517,9 @@ namespace SipPhone.VippieII.MainWindow
         public void PostLogin()
         {
             CommonLogger.Debug("MainForm.IAppStatus, postLogin(): called");
-            sipApp.setDtmfType(1);
+            appCenter.setDtmfType(1);
             loginState.PostLoginDone = true;
-            List<IntStrData> codecs = sipApp.AppConf.GetAudioCodecs();
+            List<IntStrData> codecs = appCenter.AppConf.GetAudioCodecs();
             // Audio priorities are Opus 128, PCMU 64, PCMA 32, names containing "729" 16, and
             // everything else 0. The match is by substring of the upper-cased name, and the first
             // match wins.
@@ -527,40 +527,40 @@ namespace SipPhone.VippieII.MainWindow
             {
                 if (codecs[i].Name.ToUpper().Contains("OPUS"))
                 {
-                    sipApp.AppConf.SetAudioCodecPriority(codecs[i].Name, 128);
+                    appCenter.AppConf.SetAudioCodecPriority(codecs[i].Name, 128);
                 }
                 else if (codecs[i].Name.ToUpper().Contains("PCMU"))
                 {
-                    sipApp.AppConf.SetAudioCodecPriority(codecs[i].Name, 64);
+                    appCenter.AppConf.SetAudioCodecPriority(codecs[i].Name, 64);
                 }
                 else if (codecs[i].Name.ToUpper().Contains("PCMA"))
                 {
-                    sipApp.AppConf.SetAudioCodecPriority(codecs[i].Name, 32);
+                    appCenter.AppConf.SetAudioCodecPriority(codecs[i].Name, 32);
                 }
                 else if (codecs[i].Name.ToUpper().Contains("729"))
                 {
-                    sipApp.AppConf.SetAudioCodecPriority(codecs[i].Name, 16);
+                    appCenter.AppConf.SetAudioCodecPriority(codecs[i].Name, 16);
                 }
                 else
                 {
-                    sipApp.AppConf.SetAudioCodecPriority(codecs[i].Name, 0);
+                    appCenter.AppConf.SetAudioCodecPriority(codecs[i].Name, 0);
                 }
             }
-            codecs = sipApp.AppConf.GetVideoCodecs();
+            codecs = appCenter.AppConf.GetVideoCodecs();
             // Only VP8 gets a nonzero priority; H264 and all other video codecs get 0.
             for (int i = 0; i < codecs.Count; i++)
             {
                 if (codecs[i].Name.ToUpper().Contains("VP8"))
                 {
-                    sipApp.AppConf.SetVidCodecPriority(codecs[i].Name, 128);
+                    appCenter.AppConf.SetVidCodecPriority(codecs[i].Name, 128);
                 }
                 else if (codecs[i].Name.ToUpper().Contains("H264"))
                 {
-                    sipApp.AppConf.SetVidCodecPriority(codecs[i].Name, 0);
+                    appCenter.AppConf.SetVidCodecPriority(codecs[i].Name, 0);
                 }
                 else
                 {
-                    sipApp.AppConf.SetVidCodecPriority(codecs[i].Name, 0);
+                    appCenter.AppConf.SetVidCodecPriority(codecs[i].Name, 0);
                 }
             }
 

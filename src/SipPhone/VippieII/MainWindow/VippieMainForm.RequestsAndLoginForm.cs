@@ -57,7 +57,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             WebSynch rqst = new WebSynch();
             // The username is passed twice, once in each of the first two request arguments.
-            WebApiClientGetImageRequest request = new WebApiClientGetImageRequest(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(), p_MessageItem, p_MessageItem.AttID, p_name, false, p_X, p_Y);
+            WebApiClientGetImageRequest request = new WebApiClientGetImageRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), p_MessageItem, p_MessageItem.AttID, p_name, false, p_X, p_Y);
             request.setResultHandlers(onImageDownloaded, this, null, null);
             rqst.addRequest(request);
         }
@@ -71,8 +71,8 @@ namespace SipPhone.VippieII.MainWindow
             // old password in the config and user database.
             if (p_response.ResCode == 200)
             {
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.userData.AppPassword = p_response.ENNGLDJJPKJJPLEBGFNAHKCDOKJEEFINKFCD();
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.UpdateUserDbData(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.userData);
+                appCenter.userData.AppPassword = p_response.ENNGLDJJPKJJPLEBGFNAHKCDOKJEEFINKFCD();
+                appCenter.UpdateUserDbData(appCenter.userData);
             }
         }
 
@@ -82,7 +82,7 @@ namespace SipPhone.VippieII.MainWindow
             WebSynch rqst = new WebSynch();
             // The currently stored password is sent along with the new one; it is read at request
             // time, before onPasswordUpdated can overwrite it.
-            WebApiClientUpdatePasswordRequest request = new WebApiClientUpdatePasswordRequest(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.userData.AppPassword, p_newPassword);
+            WebApiClientUpdatePasswordRequest request = new WebApiClientUpdatePasswordRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), appCenter.userData.AppPassword, p_newPassword);
             request.setResultHandlers(onPasswordUpdated, this, outerDelegate, c);
             rqst.addRequest(request);
         }
@@ -90,7 +90,7 @@ namespace SipPhone.VippieII.MainWindow
         public void sendFeedback(string feedback, Action<WebApiClientSendReportRequest> outerDelegate, Control c)
         {
             WebSynch rqst = new WebSynch();
-            WebApiClientSendReportRequest request = new WebApiClientSendReportRequest(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(), feedback);
+            WebApiClientSendReportRequest request = new WebApiClientSendReportRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), feedback);
             // There is no local result handler for feedback; only the caller's delegate is
             // notified.
             request.setResultHandlers(null, this, outerDelegate, c);
@@ -132,7 +132,7 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             WebSynch rqst = new WebSynch();
-            WebApiClientSearchRequest request = new WebApiClientSearchRequest(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(), t, p_textfromUI);
+            WebApiClientSearchRequest request = new WebApiClientSearchRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), t, p_textfromUI);
             // No local result handler and no view are passed here, so only the caller's delegate
             // sees the search result.
             request.setResultHandlers(null, null, outerDelegate, c);
@@ -162,7 +162,7 @@ namespace SipPhone.VippieII.MainWindow
         public void getBalance()
         {
             WebSynch rqst = new WebSynch();
-            WebApiClientGetBalanceRequest request = new WebApiClientGetBalanceRequest(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData());
+            WebApiClientGetBalanceRequest request = new WebApiClientGetBalanceRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData());
             request.setResultHandlers(onBalanceReceived, this);
             rqst.addRequest(request);
         }

@@ -27,7 +27,7 @@ namespace SipPhone.VippieII.MainWindow
             chmsg.Address = aseps.getAddress();
             chmsg.AddressInt = aseps.getAddressInt();
             chmsg.Contact = recipient;
-            chmsg.LocalContact = this.appCe.getDisplayName(0);
+            chmsg.LocalContact = this.appCenter.getDisplayName(0);
             chmsg.DisplayName = recipient.DisplayName;
             chmsg.ContactID = recipient.Id;
 
@@ -52,13 +52,13 @@ namespace SipPhone.VippieII.MainWindow
                 msgGuid += tmpStr;
                 chmsg.MessageText = msgGuid;
                  SipPhone.Common.Logger.CommonLogger.Debug("MainForm, sendMessage(Contact, String): appCe.sendSMS(chm) (int section) calling");
-                this.appCe.sendSMS(chmsg, 0);
+                this.appCenter.sendSMS(chmsg, 0);
             }
             else
             {
                 chmsg.MessageText = messageText;
                 SipPhone.Common.Logger.CommonLogger.Debug("MainForm, sendMessage(Contact, String): appCe.sendSMS(chm) calling");
-                this.appCe.sendSMS(chmsg, 0);
+                this.appCenter.sendSMS(chmsg, 0);
             }
 
         }

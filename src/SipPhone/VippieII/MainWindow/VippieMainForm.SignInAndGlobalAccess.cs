@@ -80,7 +80,7 @@ namespace SipPhone.VippieII.MainWindow
       // and password wherever they stand among the arguments.
       if ((!String.IsNullOrEmpty(turnServer)) && (!String.IsNullOrEmpty(turnServerPort)))
       {
-        _sipApp.addTURN(turnServer, turnServerPort, turnRealm, turnUsername, turnPassword);
+        appCenter.addTURN(turnServer, turnServerPort, turnRealm, turnUsername, turnPassword);
       }
     }
 
@@ -167,120 +167,120 @@ namespace SipPhone.VippieII.MainWindow
         {
           // Temporary accounts are allocated before any setter runs, because every set call below
           // writes into them.
-          _sipApp.AllocateTempAccount();
-          _sipApp.AllocateTempOffnetAccount();
+          appCenter.AllocateTempAccount();
+          appCenter.AllocateTempOffnetAccount();
 
           PrepareLoginAccounts();
 
           // Common
-          _sipApp.setAppUser(_loginUsername);
-          _sipApp.setAppPassword(_loginPassword);
-          _sipApp.setDisplayName(_loginUsername);
+          appCenter.setAppUser(_loginUsername);
+          appCenter.setAppPassword(_loginPassword);
+          appCenter.setDisplayName(_loginUsername);
 
           // Offnet
-          _sipApp.setAppCodeOffnet(_loginUsername);
-          _sipApp.setAppPasswordOffnet(_loginPassword);
-          _sipApp.setDisplayNameOffnet(_loginUsername);
+          appCenter.setAppCodeOffnet(_loginUsername);
+          appCenter.setAppPasswordOffnet(_loginPassword);
+          appCenter.setDisplayNameOffnet(_loginUsername);
 
 
           // Onnet
-          _sipApp.setRealm("*");
-          _sipApp.setScheme("digest");
-          _sipApp.setUsername(appCfg.l);
+          appCenter.setRealm("*");
+          appCenter.setScheme("digest");
+          appCenter.setUsername(appCfg.l);
 
           // Offnet
-          _sipApp.setRealmOffnet("*");
-          _sipApp.setSchemeOffnet("digest");
-          _sipApp.setUsernameOffnet(appCfg.l);
+          appCenter.setRealmOffnet("*");
+          appCenter.setSchemeOffnet("digest");
+          appCenter.setUsernameOffnet(appCfg.l);
 
           // Common
-          _sipApp.setDoRegistration(true);
+          appCenter.setDoRegistration(true);
           // Only the onnet account registers; the offnet account is configured but left
           // unregistered.
-          _sipApp.setDoRegistrationOffnet(false);
+          appCenter.setDoRegistrationOffnet(false);
 
           if (!String.IsNullOrEmpty(_offnetTurnServer))
           {
             // The offnet account gets its relay only when a relay host was configured; its port,
             // realm and credentials are fixed here rather than read from settings.
-            _sipApp.addTURNOffnet(_offnetTurnServer, "3479", "VoipTurn", "<turn-username>", "<turn-password>");
+            appCenter.addTURNOffnet(_offnetTurnServer, "3479", "VoipTurn", "<turn-username>", "<turn-password>");
           }
 
-          _sipApp.setAppFolder(Application.StartupPath);
+          appCenter.setAppFolder(Application.StartupPath);
           // Onnet
 
-          _sipApp.setDomain(GetDomain(appCfg.l));
+          appCenter.setDomain(GetDomain(appCfg.l));
 
           // Offnet
-          _sipApp.setDomainOffnet(GetOffnetDomain(SipPhone.VippieII.Properties.ConfigurationSettings.Default.INT_PREFIX + appCfg.l));
+          appCenter.setDomainOffnet(GetOffnetDomain(SipPhone.VippieII.Properties.ConfigurationSettings.Default.INT_PREFIX + appCfg.l));
 
           // The same derived ID names the per-user data folder, is stored as the auto-login value
           // and is used as the user ID of both accounts, so all of them must come from this one
           // value.
           String app_id_from_cfg = StringCipher.EncryptPath(_loginUsername, Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT);
-          _sipApp.setUserID(app_id_from_cfg);
+          appCenter.setUserID(app_id_from_cfg);
           // Each login gets its own subfolder under the main data folder, keyed by the derived ID
           // rather than the raw user name.
-          _sipApp.setDataFolder(Path.Combine(_sipApp.mainDataFolder, app_id_from_cfg));
-          _sipApp.setDomainPort("0");
+          appCenter.setDataFolder(Path.Combine(appCenter.mainDataFolder, app_id_from_cfg));
+          appCenter.setDomainPort("0");
 
           // Offnet
-          _sipApp.setUserIDOffnet(app_id_from_cfg);
-          _sipApp.setDomainPortOffnet("0");
+          appCenter.setUserIDOffnet(app_id_from_cfg);
+          appCenter.setDomainPortOffnet("0");
 
           // The instance ID hashes the login name together with the client user agent, so it stays
           // the same across restarts of the same client and differs between client builds or user
           // agents.
           String instance_id = appCfg.l + ":" + WebApiDataBase.headerUserAgent;
           String md5 = WebApiDataBase.getMd5HashFormated(instance_id);
-          _sipApp.setRfc5626InstanceId(md5);
+          appCenter.setRfc5626InstanceId(md5);
 
           // Common
-          _sipApp.setAuthorization(appCfg.l);
-          _sipApp.setData(appCfg.p);
+          appCenter.setAuthorization(appCfg.l);
+          appCenter.setData(appCfg.p);
 
-          _sipApp.AppConf.SetVideoFPS(15);
+          appCenter.AppConf.SetVideoFPS(15);
 
           // Offnet
-          _sipApp.setAuthorizationOffnet(appCfg.l);
-          _sipApp.setDataOffnet(appCfg.p);
+          appCenter.setAuthorizationOffnet(appCfg.l);
+          appCenter.setDataOffnet(appCfg.p);
 
           // Common
-          _sipApp.setSipTransport(SipPhone.Common.Enumerations.EnumTransportType.TLS);
-          _sipApp.setSipTransportOffnet(SipPhone.Common.Enumerations.EnumTransportType.TLS);
+          appCenter.setSipTransport(SipPhone.Common.Enumerations.EnumTransportType.TLS);
+          appCenter.setSipTransportOffnet(SipPhone.Common.Enumerations.EnumTransportType.TLS);
 
-          _sipApp.addSTUN(GetDomain(appCfg.l), "");
+          appCenter.addSTUN(GetDomain(appCfg.l), "");
 
           // Get TURN parameters from the start parameters
           AddTurnServersFromCommandLine();
 
-          _sipApp.setICE(false);
-          _sipApp.setICEOffnet(false);
+          appCenter.setICE(false);
+          appCenter.setICEOffnet(false);
 
           // Auto-login stores the derived ID; an empty string turns auto-login off for the next
           // start.
           if (_autoLogin)
           { // Autologin saving
-            _sipApp.AppConf.AutoLogin = app_id_from_cfg;
+            appCenter.AppConf.AutoLogin = app_id_from_cfg;
           }
           else
           {
-            _sipApp.AppConf.AutoLogin = "";
+            appCenter.AppConf.AutoLogin = "";
           }
 
           if (_rememberPassword)
           { // Remember password
-            _sipApp.setAppPasswordRem(true);
-            _sipApp.setAppPasswordRemOffnet(true);
+            appCenter.setAppPasswordRem(true);
+            appCenter.setAppPasswordRemOffnet(true);
           }
           else
           {
-            _sipApp.setAppPasswordRem(false);
-            _sipApp.setAppPasswordRemOffnet(false);
+            appCenter.setAppPasswordRem(false);
+            appCenter.setAppPasswordRemOffnet(false);
           }
           // Saving runs after both the auto-login and remember-password choices are set, so the
           // saved data holds the current choices.
-          _sipApp.AppConf.SaveAppDataLogin();
+          appCenter.AppConf.SaveAppDataLogin();
 
 
 
@@ -323,12 +323,12 @@ namespace SipPhone.VippieII.MainWindow
         return;
       }
 
-      _sipApp.setAppInstanceDelegate(OnAppInstance);
-      _sipApp.setTypingStateDelegate(OnTypingState);
+      appCenter.setAppInstanceDelegate(OnAppInstance);
+      appCenter.setTypingStateDelegate(OnTypingState);
 
       // A nonzero result means failure; the error is shown and the login animation stopped so the
       // view can be used again.
-      int login_result = _sipApp.LoginWebAPI(_loginSessionId.ToString());
+      int login_result = appCenter.LoginWebAPI(_loginSessionId.ToString());
       if (login_result != 0)
       {
         ShowMessage(SipPhone.VippieII.Properties.Resources.GetLoginFailedText(), SipPhone.VippieII.Properties.Resources.GetLoginFailedCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -548,13 +548,13 @@ namespace SipPhone.VippieII.MainWindow
           // set; direct SIP calls use the plain login, type 0 and the flag cleared.
           if (contact.CallChannel.UseInt)
           {
-            _sipApp.addNewCallInitEntry(Properties.ConfigurationSettings.Default.INT_PREFIX + profile.Value, contact);
-            _sipApp.MakeCall(Properties.ConfigurationSettings.Default.INT_PREFIX + profile.Value, false, 1, isConference, -1, true);
+            appCenter.addNewCallInitEntry(Properties.ConfigurationSettings.Default.INT_PREFIX + profile.Value, contact);
+            appCenter.MakeCall(Properties.ConfigurationSettings.Default.INT_PREFIX + profile.Value, false, 1, isConference, -1, true);
           }
           else
           {
-            _sipApp.addNewCallInitEntry(profile.Login, contact);
-            _sipApp.MakeCall(profile.Login, false, 0, isConference, -1, false);
+            appCenter.addNewCallInitEntry(profile.Login, contact);
+            appCenter.MakeCall(profile.Login, false, 0, isConference, -1, false);
           }
           return true;
         }
@@ -571,13 +571,13 @@ namespace SipPhone.VippieII.MainWindow
           // prefixed international path.
           if (phone.PhoneType == EnumPhoneType.Sip)
           {
-            _sipApp.addNewCallInitEntry(phone.Number, contact);
-            _sipApp.MakeCall(phone.Number, false, 0, isConference, -1, false);
+            appCenter.addNewCallInitEntry(phone.Number, contact);
+            appCenter.MakeCall(phone.Number, false, 0, isConference, -1, false);
           }
           else
           {
-            _sipApp.addNewCallInitEntry(Properties.ConfigurationSettings.Default.INT_PREFIX + phone.Number, contact);
-            _sipApp.MakeCall(Properties.ConfigurationSettings.Default.INT_PREFIX + phone.Number, false, 1, isConference, -1, true);
+            appCenter.addNewCallInitEntry(Properties.ConfigurationSettings.Default.INT_PREFIX + phone.Number, contact);
+            appCenter.MakeCall(Properties.ConfigurationSettings.Default.INT_PREFIX + phone.Number, false, 1, isConference, -1, true);
           }
           return true;
         }
@@ -593,8 +593,8 @@ namespace SipPhone.VippieII.MainWindow
         contact.CallChannel.UseInt = false;
         contact.CallChannel.ChanellIndex = profile.Rank;
 
-        _sipApp.addNewCallInitEntry(profile.Login, contact);
-        _sipApp.MakeCall(profile.Login, false, 0, isConference, -1, false);
+        appCenter.addNewCallInitEntry(profile.Login, contact);
+        appCenter.MakeCall(profile.Login, false, 0, isConference, -1, false);
         return true;
       }
 
@@ -609,13 +609,13 @@ namespace SipPhone.VippieII.MainWindow
 
         if (contact.CallChannel.UseInt)
         {
-          _sipApp.addNewCallInitEntry(Properties.ConfigurationSettings.Default.INT_PREFIX + phone.Number, contact);
-          _sipApp.MakeCall(Properties.ConfigurationSettings.Default.INT_PREFIX + phone.Number, false, 1, isConference, -1, true);
+          appCenter.addNewCallInitEntry(Properties.ConfigurationSettings.Default.INT_PREFIX + phone.Number, contact);
+          appCenter.MakeCall(Properties.ConfigurationSettings.Default.INT_PREFIX + phone.Number, false, 1, isConference, -1, true);
         }
         else
         {
-          _sipApp.addNewCallInitEntry(phone.Number, contact);
-          _sipApp.MakeCall(phone.Number, false, 0, isConference, -1, false);
+          appCenter.addNewCallInitEntry(phone.Number, contact);
+          appCenter.MakeCall(phone.Number, false, 0, isConference, -1, false);
         }
         return true;
       }

@@ -33,14 +33,7 @@ namespace SipPhone.VippieII.MainWindow
     partial class VippieMainForm
     {
         // The application core.
-        private AppCenter appCe;
-        private AppCenter _sipApp { get { return appCe; } }
-        private AppCenter sipApp { get { return appCe; } }
-        private AppCenter sipEngine { get { return appCe; } }
-        private AppCenter appController { get { return appCe; } }
-        private AppCenter destinationDialpad { get { return appCe; } }
-        private AppCenter historyTabCommands { get { return appCe; } }
-        private AppCenter LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB { get { return appCe; } }
+        private AppCenter appCenter;
 
         // Sign-in: the conditions shared with the splash and login forms (part of the window's state), and those forms.
         private LoginViewState loginState { get { return appState; } }

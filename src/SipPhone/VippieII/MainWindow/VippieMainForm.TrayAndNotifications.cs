@@ -432,7 +432,7 @@ namespace SipPhone.VippieII.MainWindow
 				}));
 				return;
 			}
-			this.destinationDialpad.clearDest(0);
+			this.appCenter.clearDest(0);
 			if (this.bOneServers != null)
 			{
 				List<BOneServer> list;
@@ -444,7 +444,7 @@ namespace SipPhone.VippieII.MainWindow
 						while (enumerator.MoveNext())
 						{
 							BOneServer current = enumerator.Current;
-							this.destinationDialpad.addDest(current.dns, "");
+							this.appCenter.addDest(current.dns, "");
 						}
 					}
 				}
@@ -457,7 +457,7 @@ namespace SipPhone.VippieII.MainWindow
 						while (enumerator2.MoveNext())
 						{
 							BOneServer current2 = enumerator2.Current;
-							this.destinationDialpad.addDestOffnet(current2.dns, "");
+							this.appCenter.addDestOffnet(current2.dns, "");
 						}
 					}
 				}

@@ -33,16 +33,16 @@ namespace SipPhone.VippieII.MainWindow
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ConnectListenersToAppCenter()
         {
-            appCe.addAppStatusListener(this);
-            appCe.addCallStateListener(this);
-            appCe.addConnectChatMessageListener(this);
-            appCe.addConnectVideoListener(this);
-            appCe.setConnectHistory(this);
-            appCe.setPresenceListener(this);
-            appCe.setOtherNotificationsListener(this);
-            appCe.setCloseAppNotifyListener(this);
-            appCe.setAccountBalanceListener(this);
-            appCe.setContactListener(this);
+            appCenter.addAppStatusListener(this);
+            appCenter.addCallStateListener(this);
+            appCenter.addConnectChatMessageListener(this);
+            appCenter.addConnectVideoListener(this);
+            appCenter.setConnectHistory(this);
+            appCenter.setPresenceListener(this);
+            appCenter.setOtherNotificationsListener(this);
+            appCenter.setCloseAppNotifyListener(this);
+            appCenter.setAccountBalanceListener(this);
+            appCenter.setContactListener(this);
         }
 
         /// <summary>Lays the window out as it first shows: only the left panel, the caption to fit, the frame's width kept.</summary>
@@ -180,8 +180,8 @@ namespace SipPhone.VippieII.MainWindow
         private void UpdateTopMenuItems()
         {
             pnlTopMenuUser.UpdateAccountStatus();
-            pnlTopMenuUser.Comment = appCe.AppConf.UserStatusLine;
-            Bitmap avatar = appCe.getUserThumb();
+            pnlTopMenuUser.Comment = appCenter.AppConf.UserStatusLine;
+            Bitmap avatar = appCenter.getUserThumb();
             if (avatar != null)
                 pnlTopMenuUser.setTempAvatar(avatar);
             pnlTopMenuUser.setAccountBalance(accountBalance);
@@ -191,7 +191,7 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>The registration was lost: the on-net account registers again.</summary>
         private void Reconnect()
         {
-            appCe.AccountReInitialize(appCe.getUserID(0));
+            appCenter.AccountReInitialize(appCenter.getUserID(0));
         }
 
         private void UpdateAppStatusInfoQueued(IAppAccInfo accountInfo)
@@ -206,7 +206,7 @@ namespace SipPhone.VippieII.MainWindow
 
         private void removeAccounts()
         {
-            appCe.RemoveAllAccounts();
+            appCenter.RemoveAllAccounts();
         }
 
         /// <summary>The user gave up a sign-in in progress: the accounts it registered are removed.</summary>
@@ -215,12 +215,12 @@ namespace SipPhone.VippieII.MainWindow
             loginState.IsLoggingIn = false;
             loginState.IsLoginPending = false;
             if (!loginState.IsLoggedIn)
-                appCe.RemoveAllAccounts();
+                appCenter.RemoveAllAccounts();
         }
 
         private void sendAccountBalance_isDirty_Threaded(bool wait)
         {
-            Thread thread = new Thread(delegate() { appCe.sendUpdateAccountBalance(); });
+            Thread thread = new Thread(delegate() { appCenter.sendUpdateAccountBalance(); });
             thread.IsBackground = true;
             thread.Start();
             if (wait)
@@ -333,9 +333,9 @@ namespace SipPhone.VippieII.MainWindow
             EntryList entries = new EntryList();
             for (int i = 0; i < 2; i++)
             {
-                string user = appCe.getUsername(i);
+                string user = appCenter.getUsername(i);
                 if (!string.IsNullOrEmpty(user))
-                    entries.Items.Add(new Entry { Id = i, Name = user, Address = appCe.getDisplayName(i), Info = i == 0 ? appCe.LoginStatus.ToString() : "" });
+                    entries.Items.Add(new Entry { Id = i, Name = user, Address = appCenter.getDisplayName(i), Info = i == 0 ? appCenter.LoginStatus.ToString() : "" });
             }
             ListBox list = new ListBox { Dock = DockStyle.Fill };
             foreach (Entry entry in entries.Items)
@@ -366,7 +366,7 @@ namespace SipPhone.VippieII.MainWindow
 
         private void pnlPersonalData_NumberClicked(object sender, EventArgs e)
         {
-            Clipboard.SetText(appCe.getUsername(0));
+            Clipboard.SetText(appCenter.getUsername(0));
         }
 
         private void pnlPersonalData_BuyCreditClicked(object sender, EventArgs e)
@@ -393,8 +393,8 @@ namespace SipPhone.VippieII.MainWindow
         {
             if (string.IsNullOrEmpty(e.Label))
                 return;
-            appCe.setDisplayName(e.Label);
-            appCe.SaveUserData(0);
+            appCenter.setDisplayName(e.Label);
+            appCenter.SaveUserData(0);
         }
 
         private void pnlTopMenuUser_AvatarClicked(object sender, EventArgs e)
@@ -665,7 +665,7 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>Where a file of this kind and extension is kept: a new name in the user's folder for it.</summary>
         private string getFileName(FolderType folder, string extension)
         {
-            string directory = Path.Combine(appCe.dataFolder, folder == FolderType.ftThumb ? "Thumbs" : "Files");
+            string directory = Path.Combine(appCenter.dataFolder, folder == FolderType.ftThumb ? "Thumbs" : "Files");
             Directory.CreateDirectory(directory);
             return Path.Combine(directory, Guid.NewGuid().ToString("N") + extension);
         }
@@ -689,12 +689,12 @@ namespace SipPhone.VippieII.MainWindow
         {
             if (voicemailCall.currState.IsEnded)
             {
-                appCe.WAVFileStop(voicemailCall.call_id);
+                appCenter.WAVFileStop(voicemailCall.call_id);
                 return;
             }
-            string file = appCe.getRecordingFileName(voicemailCall.call_id, false);
-            if (voicemailCall.currState.IsConfirmed && File.Exists(file) && !appCe.WavFilePlaying(voicemailCall.call_id, null))
-                appCe.WAVfilePlay(voicemailCall.call_id, null, null, file);
+            string file = appCenter.getRecordingFileName(voicemailCall.call_id, false);
+            if (voicemailCall.currState.IsConfirmed && File.Exists(file) && !appCenter.WavFilePlaying(voicemailCall.call_id, null))
+                appCenter.WAVfilePlay(voicemailCall.call_id, null, null, file);
         }
 
         private VippieMainForm tempVoicemailObj
@@ -705,7 +705,7 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>The calls watchdog found a call the engine no longer has: it ends as if the engine ended it.</summary>
         private void HandleCallState(AppCallInfo call)
         {
-            appCe.CallStateDelegateQueued(call);
+            appCenter.CallStateDelegateQueued(call);
         }
 
         #endregion

@@ -48,7 +48,7 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm.IConnectVideo: ConnectVideo() Finished");
                 // Cleared only after the forward returns. An exception from the forward leaves the
                 // flag set.
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.threadedProcessing = false;
+                appCenter.threadedProcessing = false;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -57,7 +57,7 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm.IConnectVideo: DisconnectVideo() Called");
                 NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.DisconnectVideo(data);
                 CommonLogger.Debug("MainForm.IConnectVideo: DisconnectVideo() Finished");
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.threadedProcessing = false;
+                appCenter.threadedProcessing = false;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -66,7 +66,7 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm.IConnectVideo: LocalCameraPreviewConfigChanged() Called");
                 NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.LocalCameraPreviewConfigChanged(handle);
                 CommonLogger.Debug("MainForm.IConnectVideo: LocalCameraPreviewConfigChanged() Finished");
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.threadedProcessing = false;
+                appCenter.threadedProcessing = false;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -75,7 +75,7 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm.IConnectVideo: LocalCameraPreviewInActiveCallChanged() Called");
                 NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.LocalCameraPreviewInActiveCallChanged(handle);
                 CommonLogger.Debug("MainForm.IConnectVideo: LocalCameraPreviewInActiveCallChanged() Finished");
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.threadedProcessing = false;
+                appCenter.threadedProcessing = false;
             }
 
             EnumVidInterfaceType IViewConnectVideo.InterfaceType
@@ -180,7 +180,7 @@ namespace SipPhone.VippieII.MainWindow
                     foreach (KeyValuePair<string, AppCallInfo> acpi in el_ac)
                     {
                         // Calls the phone engine no longer reports have their lock reset.
-                        if (LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.checkCallExists(acpi.Value.remote_info) == false)
+                        if (appCenter.checkCallExists(acpi.Value.remote_info) == false)
                         {
                             BOHKEJOCBCCJIKGNPKEICMAKKNLOGCONHBPM[acpi.Key].reset();
                             Console.WriteLine("Not existing call found in ciTable");
@@ -248,7 +248,7 @@ namespace SipPhone.VippieII.MainWindow
             private void WebApiAutorize()
             {
                 // Sign-in uses account 0 as the unique id and hands the result to resAutorize.
-                WebApiAuthorize(HCIKCDMADLHEGPMKEPCOIIDDDJMFGPJLFJID, FDMJKLGDKFKMNLBHMENHNAPIDKLLPJGMNHNA, LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), resAutorize);
+                WebApiAuthorize(HCIKCDMADLHEGPMKEPCOIIDDDJMFGPJLFJID, FDMJKLGDKFKMNLBHMENHNAPIDKLLPJGMNHNA, appCenter.getUsername(0), resAutorize);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -256,7 +256,7 @@ namespace SipPhone.VippieII.MainWindow
             {           
                 CommonLogger.Debug("MainForm.WeApi, WebApiHello: Called");
                 WebSynch ws = new WebSynch();
-                WebHello WD = new WebHello(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0));
+                WebHello WD = new WebHello(appCenter.getUsername(0));
                 WD.setResultHandlers(resHello, this, null, null);
                 ws.addRequest(WD);
                 CommonLogger.Debug("MainForm.WeApi, WebApiHello: Finished");
@@ -343,7 +343,7 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm.WeApi, WebApiBalancing(): Called");
                 WebSynch ws = new WebSynch();
                 // Account 0's username is passed twice, together with its data entry.
-                WebApiDataBalancing wb = new WebApiDataBalancing(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0));
+                WebApiDataBalancing wb = new WebApiDataBalancing(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0));
                 wb.setResultHandlers(resBalancing, this, null, null);
                 ws.addRequest(wb);
                 CommonLogger.Debug("MainForm.WeApi, WebApiBalancing(): Finished");
@@ -457,7 +457,7 @@ namespace SipPhone.VippieII.MainWindow
                 WebSynch ws = new WebSynch();
                 // tgid is inserted unquoted, so the body is valid JSON only when it is a JSON
                 // literal. For example, "42" gives {"id":42}.
-                WebGetGroupContact gc = new WebGetGroupContact(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), "{\"id\":" + tgid + "}");
+                WebGetGroupContact gc = new WebGetGroupContact(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), "{\"id\":" + tgid + "}");
                 gc.setResultHandlers(UpdateAllContactsFromWebAPI, this, null, null);
                 ws.addRequest(gc);
                 CommonLogger.Debug("MainForm.WeApi, ReadContactFromWebAPI(String): finished");
@@ -472,7 +472,7 @@ namespace SipPhone.VippieII.MainWindow
                 // The avatar request is filtered by this date.
                 DateTime filterDate = findGlobalALC();
                 WebSynch ws = new WebSynch();
-                WebGetAvatars ga = new WebGetAvatars(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), filterDate);
+                WebGetAvatars ga = new WebGetAvatars(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), filterDate);
                 ga.setResultHandlers(processAvatars, this, null, null);
                 ws.addRequest(ga);
                 CommonLogger.Debug("MainForm.WeApi, CheckAvatars(): finished");

@@ -45,7 +45,7 @@ namespace SipPhone.VippieII.MainWindow {
 		{
 			CommonLogger.Debug("MainForm.IVippieIIWebApi, getVoicemailSettings(WebProgressDelegate): called");
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
-			SipPhone.CommApp.WebApiClient.WebApiDataVoicemail webApi = new SipPhone.CommApp.WebApiClient.WebApiDataVoicemail(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0));
+			SipPhone.CommApp.WebApiClient.WebApiDataVoicemail webApi = new SipPhone.CommApp.WebApiClient.WebApiDataVoicemail(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0));
 			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataVoicemail>(this.getGetVoicemailSettingsRes), this, outerDelegate, outerControl);
 			webApiSender.addRequest(webApi);
 			CommonLogger.Debug("MainForm.IVippieIIWebApi, getVoicemailSettings(WebProgressDelegate): finished");
@@ -82,14 +82,14 @@ namespace SipPhone.VippieII.MainWindow {
 				return;
 			}
 
-			string fpath = System.IO.Path.Combine(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.dataFolder, "Avatar.jpg");
+			string fpath = System.IO.Path.Combine(appCenter.dataFolder, "Avatar.jpg");
 			if (File.Exists(fpath)) File.Delete(fpath);
 			data.getAvatarImage().Save(fpath);
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.setUserAvatarPath(fpath);
+			appCenter.setUserAvatarPath(fpath);
 			OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK.fillFavoritesList();
 
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.AppConf.UserALC = DateTime.Now.ToUniversalTime();
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.AppConf.SaveUserALC();
+			appCenter.AppConf.UserALC = DateTime.Now.ToUniversalTime();
+			appCenter.AppConf.SaveUserALC();
 
 			CommonLogger.Debug("MainForm.IVippieIIWebApi, getUserAvatarRes(WebProgressData): finished");
 		}
@@ -98,7 +98,7 @@ namespace SipPhone.VippieII.MainWindow {
 		{
 			CommonLogger.Debug("MainForm.IVippieIIWebApi, getUserAvatar(WebProgressDelegate): called");
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
-			SipPhone.CommApp.WebApiClient.WebApiDataAvatar webApi = new SipPhone.CommApp.WebApiClient.WebApiDataAvatar(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), 0, 0);
+			SipPhone.CommApp.WebApiClient.WebApiDataAvatar webApi = new SipPhone.CommApp.WebApiClient.WebApiDataAvatar(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), appCenter.getUsername(0), 0, 0);
 
 			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataAvatar>(this.getUserAvatarRes), this, null, null);
 			webApiSender.addRequest(webApi);
@@ -196,7 +196,7 @@ namespace SipPhone.VippieII.MainWindow {
 				CommonLogger.Debug("MainForm.IVippieIIWebApi, updateContactWebApi(Contact, WebProgressDelegate): finished");
 			}
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
-			SipPhone.CommApp.WebApiClient.WebApiDataContactUpdate webApi = new SipPhone.CommApp.WebApiClient.WebApiDataContactUpdate(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), ctContactChange);
+			SipPhone.CommApp.WebApiClient.WebApiDataContactUpdate webApi = new SipPhone.CommApp.WebApiClient.WebApiDataContactUpdate(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), ctContactChange);
 
 			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataContactUpdate>(this.resUpdateContactWebApi), this, null, null);
 			webApiSender.addRequest(webApi);
@@ -217,7 +217,7 @@ namespace SipPhone.VippieII.MainWindow {
 			argsDictionary.Add("name", contact.firstName);
 
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
-            SipPhone.CommApp.WebApiClient.WebApiDataContactAdd webApi = new SipPhone.CommApp.WebApiClient.WebApiDataContactAdd(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), contact);
+            SipPhone.CommApp.WebApiClient.WebApiDataContactAdd webApi = new SipPhone.CommApp.WebApiClient.WebApiDataContactAdd(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), contact);
             webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataContactAdd>(this.resAddContact), this, null, null);
             CommonLogger.Debug("MainForm.IVippieIIWebApi, addContactWebApi(CTcontactAdd): adding request");
             webApiSender.addRequest(webApi);
@@ -279,7 +279,7 @@ namespace SipPhone.VippieII.MainWindow {
 			if (data.ResCode != 200)
 			{
 				message.Status = "Error";
-				LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.ChatMessageShowSending(message);
+				appCenter.ChatMessageShowSending(message);
 				return;
 			}
 
@@ -295,7 +295,7 @@ namespace SipPhone.VippieII.MainWindow {
 			message.MessageText = xMLmessageAttach;
 			message.AttID = data.ResLine;
 
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.sendSMS(message, 0);
+			appCenter.sendSMS(message, 0);
 		}
 
 
@@ -305,10 +305,10 @@ namespace SipPhone.VippieII.MainWindow {
 				System.Windows.Forms.Control outerControl)
 		{
 			if (!ABNDODFKNPBCNFJKKCLCPNGNOHLADCNIAHNM.Contains(message.Id)) ABNDODFKNPBCNFJKKCLCPNGNOHLADCNIAHNM.Add(message.Id);
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.ChatMessageShowSending(message);
+			appCenter.ChatMessageShowSending(message);
 
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
-			SipPhone.VippieII.WebApi.WebApiDataUpload webApi = new SipPhone.VippieII.WebApi.WebApiDataUpload(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), message, password, username);
+			SipPhone.VippieII.WebApi.WebApiDataUpload webApi = new SipPhone.VippieII.WebApi.WebApiDataUpload(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), message, password, username);
 
 			webApi.setResultHandlers(new Action<SipPhone.VippieII.WebApi.WebApiDataUpload>(this.sendFileWebApiEnd), this, outerDelegate, outerControl);
 
@@ -331,7 +331,7 @@ namespace SipPhone.VippieII.MainWindow {
 				return;
 			}
 
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.deleteUserFromList(0);
+			appCenter.deleteUserFromList(0);
 
 			if (DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.AllowMultiple && !DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.IsLoadProfile)
 			{
@@ -344,7 +344,7 @@ namespace SipPhone.VippieII.MainWindow {
 		public void removeWebApi()
 		{
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
-			SipPhone.CommApp.WebApiClient.WebApiDataRemove webApi = new SipPhone.CommApp.WebApiClient.WebApiDataRemove(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0));
+			SipPhone.CommApp.WebApiClient.WebApiDataRemove webApi = new SipPhone.CommApp.WebApiClient.WebApiDataRemove(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0));
 
 			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataRemove>(this.removeWebApiRes), this, null, null);
 			webApiSender.addRequest(webApi);
@@ -361,7 +361,7 @@ namespace SipPhone.VippieII.MainWindow {
 				if (data.getChatMessage() != null)
 				{
 					data.getChatMessage().Status = "Error";
-					LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.ChatMessageShowSending(data.getChatMessage());
+					appCenter.ChatMessageShowSending(data.getChatMessage());
 				}
 
 				return;
@@ -369,7 +369,7 @@ namespace SipPhone.VippieII.MainWindow {
 
 			data.getChatMessage().PathFull = data.DownloadedFileFullPath();
 			data.getChatMessage().Status = "Read";
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.ChatMessageShowSending(data.getChatMessage());
+			appCenter.ChatMessageShowSending(data.getChatMessage());
 
 			if (data.AttachOpen())
 			{
@@ -387,8 +387,8 @@ namespace SipPhone.VippieII.MainWindow {
 
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
 			message.Status = "Downloading";
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.ChatMessageShowSending(message);
-			SipPhone.CommApp.WebApiClient.WebApiDataDownload webApi = new SipPhone.CommApp.WebApiClient.WebApiDataDownload(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), message, message.AttID, password, open, 0, 0);
+			appCenter.ChatMessageShowSending(message);
+			SipPhone.CommApp.WebApiClient.WebApiDataDownload webApi = new SipPhone.CommApp.WebApiClient.WebApiDataDownload(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), message, message.AttID, password, open, 0, 0);
 
 			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataDownload>(this.downloadFileWebApiRes), this, null, null);
 			webApiSender.addRequest(webApi);

@@ -136,9 +136,9 @@ namespace SipPhone.VippieII.MainWindow
 
             CommonLogger.Debug("MainForm, MainFormReinitialize(): AppCenter.Initialize() starting");
             AppCenter.Initialize();
-            appCe = AppCenter.Instance;
+            appCenter = AppCenter.Instance;
             // Reading Handle here forces the window handle to exist before AppCenter receives it.
-            appCe.SetMainWindowPtr(Handle);
+            appCenter.SetMainWindowPtr(Handle);
             // AppCenterReady is set before the listeners and views are initialized, and
             // MainFormReady only after all of them, so MainFormReady also implies AppCenterReady.
             appState.AppCenterReady = true;
@@ -189,7 +189,7 @@ namespace SipPhone.VippieII.MainWindow
             if (appState.IsLoggedIn)
             {
                 CommonLogger.Debug("MainForm, MainFormDeinitialize(): appCe.setUserOffline() starting");
-                appCe.setUserOffline(0);
+                appCenter.setUserOffline(0);
                 appState.IsLoggedIn = false;
             }
 
@@ -256,7 +256,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): appCe.Reinitialize() starting");
             // AppCenter is reinitialized only after every view, engine and chat form has been
             // cleared, then a fresh login form is shown.
-            appCe.Reinitialize();
+            appCenter.Reinitialize();
 
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): ShowLoginForm thread starting");
             appState.IsLoggingOut = false;
@@ -337,7 +337,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm, CheckConnection: starting with: " + lockProtected.ToString());
             // The interface query runs on the calling thread, before any switch to the UI thread.
-            SipPhone.Common.DataTypes.ConnectionCheckData Data = appCe.checkInterface(0);
+            SipPhone.Common.DataTypes.ConnectionCheckData Data = appCenter.checkInterface(0);
             CommonLogger.Debug("MainForm, CheckConnection: appCe.checkInterface() finished");
 
             // A failed check counts the same as no connection: NoInternet becomes true and the
