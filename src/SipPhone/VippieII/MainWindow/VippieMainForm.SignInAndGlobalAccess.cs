@@ -111,8 +111,8 @@ namespace SipPhone.VippieII.MainWindow
         || (response.GetAuthorize() == null))
       {
 
-        _loginConditions.IsAuthorized = false;
-        _loginConditions.AuthorizeState = LoginCnditionsStates.lcsError;
+        loginState.IsAuthorized = false;
+        loginState.AuthorizeState = LoginCnditionsStates.lcsError;
         if ((_loginView != null)) _loginView.StopLoginAnimation();
         if (_loginView != null) _loginView.ShowLoginError(response.ResCode);
       }
@@ -123,15 +123,15 @@ namespace SipPhone.VippieII.MainWindow
         // as code 406.
         if (String.IsNullOrEmpty(appCfg.l)) // Login name
         {
-          _loginConditions.IsAuthorized = false;
-          _loginConditions.AuthorizeState = LoginCnditionsStates.lcsError;
+          loginState.IsAuthorized = false;
+          loginState.AuthorizeState = LoginCnditionsStates.lcsError;
           if (_loginView != null) _loginView.StopLoginAnimation();
           if (_loginView != null) _loginView.ShowLoginError(406);
         }
         else
         {
-          _loginConditions.IsAuthorized = true;
-          _loginConditions.AuthorizeState = LoginCnditionsStates.lcsOK;
+          loginState.IsAuthorized = true;
+          loginState.AuthorizeState = LoginCnditionsStates.lcsOK;
           ProceedAfterAuthorize();
         }
       }
@@ -148,8 +148,8 @@ namespace SipPhone.VippieII.MainWindow
         || (response.GetAuthorize() == null))
       {
 
-        _loginConditions.IsLoggedIn = false;
-        _loginConditions.LoginState = LoginCnditionsStates.lcsError;
+        loginState.IsLoggedIn = false;
+        loginState.LoginState = LoginCnditionsStates.lcsError;
         if ((_loginView != null)) _loginView.StopLoginAnimation();
         if (_loginView != null) _loginView.ShowLoginError(response.ResCode);
       }
@@ -158,8 +158,8 @@ namespace SipPhone.VippieII.MainWindow
         CTauthorize appCfg = response.GetAuthorize();
         if (String.IsNullOrEmpty(appCfg.l)) // Login name
         {
-          _loginConditions.IsLoggedIn = false;
-          _loginConditions.LoginState = LoginCnditionsStates.lcsError;
+          loginState.IsLoggedIn = false;
+          loginState.LoginState = LoginCnditionsStates.lcsError;
           if (_loginView != null) _loginView.StopLoginAnimation();
           if (_loginView != null) _loginView.ShowLoginError(406);
         }
@@ -284,7 +284,7 @@ namespace SipPhone.VippieII.MainWindow
 
 
 
-          _loginConditions.LoginState = LoginCnditionsStates.lcsOK;
+          loginState.LoginState = LoginCnditionsStates.lcsOK;
         }
       }
 
@@ -328,7 +328,7 @@ namespace SipPhone.VippieII.MainWindow
 
       // A nonzero result means failure; the error is shown and the login animation stopped so the
       // view can be used again.
-      int login_result = appCenter.LoginWebAPI(_loginSessionId.ToString());
+      int login_result = appCenter.LoginWebAPI(appInstanceId.ToString());
       if (login_result != 0)
       {
         ShowMessage(SipPhone.VippieII.Properties.Resources.GetLoginFailedText(), SipPhone.VippieII.Properties.Resources.GetLoginFailedCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -337,7 +337,7 @@ namespace SipPhone.VippieII.MainWindow
         return;
       }
       // The phone is up: signing out or closing takes it down again.
-      _loginConditions.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL = true;
+      loginState.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL = true;
     }
 
     #region IVippieIIGlobalAccess

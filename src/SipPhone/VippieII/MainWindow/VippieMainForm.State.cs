@@ -37,21 +37,13 @@ namespace SipPhone.VippieII.MainWindow
 
         // Sign-in: the conditions shared with the splash and login forms (part of the window's state), and those forms.
         private LoginViewState loginState { get { return appState; } }
-        private LoginViewState _loginConditions { get { return loginState; } }
-        private LoginViewState DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO { get { return loginState; } }
         private LoginForm _loginView;
-        private LoginForm FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI { get { return _loginView; } set { _loginView = value; } }
-        private LoginForm A1RegionControl { get { return _loginView; } }
-        private SplashForm JNMLBFJPDCOPNDJHBPDGICHNOIGFNNHDDALA;
+        private SplashForm splashForm;
         private string _loginUsername;
         private string _loginPassword;
-        private string HCIKCDMADLHEGPMKEPCOIIDDDJMFGPJLFJID { get { return _loginUsername; } }
-        private string FDMJKLGDKFKMNLBHMENHNAPIDKLLPJGMNHNA { get { return _loginPassword; } }
         private bool _rememberPassword;
         private bool _autoLogin;
-        private int instanceID;
-        private int appInstanceId { get { return instanceID; } }
-        private int _loginSessionId { get { return instanceID; } }
+        private int appInstanceId;
 
         // The lists the engines show.
         private ContactsDisplay contactsDisplay;
@@ -173,7 +165,6 @@ namespace SipPhone.VippieII.MainWindow
         private Dictionary<string, AppCallInfo> CallsAttached { get { return ciTable; } }
         private PopUpFormsManager _callForms { get { return popUpFormsManager; } }
         private PopUpFormsManager _notifications { get { return popUpFormsManager; } }
-        private SipPhone.VippieII.MainState.MainFormState currentWS { get { return appState; } }
         private List<FormChat> GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC { get { return chatForms; } }
 
         // The profile shown on the profile page, the contacts last read from the web API, the balance.

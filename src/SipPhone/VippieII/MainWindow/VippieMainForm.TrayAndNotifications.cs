@@ -468,7 +468,7 @@ namespace SipPhone.VippieII.MainWindow
 		protected void onRegisterUserResponse(RegisterUserResponse response)
 		{
 			AppState.RegistrationInProgress = false;
-			if (this.A1RegionControl == null)
+			if (this._loginView == null)
 			{
 				return;
 			}
@@ -476,13 +476,13 @@ namespace SipPhone.VippieII.MainWindow
 			{
 				if (AppState.ShowRegistrationSuccess)
 				{
-					this.A1RegionControl.showRegisterSuccess();
+					this._loginView.showRegisterSuccess();
 					return;
 				}
 			}
 			else
 			{
-				this.A1RegionControl.showRegisterError(response.ResCode);
+				this._loginView.showRegisterError(response.ResCode);
 			}
 		}
 

@@ -248,7 +248,7 @@ namespace SipPhone.VippieII.MainWindow
             private void WebApiAutorize()
             {
                 // Sign-in uses account 0 as the unique id and hands the result to resAutorize.
-                WebApiAuthorize(HCIKCDMADLHEGPMKEPCOIIDDDJMFGPJLFJID, FDMJKLGDKFKMNLBHMENHNAPIDKLLPJGMNHNA, appCenter.getUsername(0), resAutorize);
+                WebApiAuthorize(_loginUsername, _loginPassword, appCenter.getUsername(0), resAutorize);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -268,14 +268,14 @@ namespace SipPhone.VippieII.MainWindow
             private void loginFormSwitchView(ELoginViews el)
             {
                 CommonLogger.Debug("MainForm.WeApi, lognFormSwitchView(UI.ELoginViews): Called");
-                if (FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.InvokeRequired)
+                if (_loginView.InvokeRequired)
                 {
                     // switchView must run on the login form's UI thread.
-                    FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.Invoke(new Action<ELoginViews>(FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.switchView), new object[] { el });
+                    _loginView.Invoke(new Action<ELoginViews>(_loginView.switchView), new object[] { el });
                 }
                 else
                 {
-                    FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.switchView(el);
+                    _loginView.switchView(el);
                 }
                 CommonLogger.Debug("MainForm.WeApi, lognFormSwitchView(UI.ELoginViews): finished");
             }
@@ -286,7 +286,7 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm.WeApi, resHello(WebProgressData): Called");
                 // Blocks the calling thread in 100 ms steps until the login form exists. If it is
                 // never created, this never returns.
-                while (FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI == null)
+                while (_loginView == null)
                 {
                     System.Threading.Thread.Sleep(100);
                 }
@@ -304,7 +304,7 @@ namespace SipPhone.VippieII.MainWindow
                 {
                     // A 200 reply marks the settings condition OK even when the body yields no
                     // HData.
-                    DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.okSettings = LoginCnditionsStates.lcsOK;
+                    loginState.okSettings = LoginCnditionsStates.lcsOK;
                     HData jObj = WP.getHdata();
                     if (jObj != null)
                     {
@@ -312,19 +312,19 @@ namespace SipPhone.VippieII.MainWindow
                         // error state. Either way the login form is told to re-read its data.
                         if (WP.verCheck(jObj.mv) == true)
                         {
-                            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.updateRequestDone = true;
-                            if (FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI != null)
+                            loginState.updateRequestDone = true;
+                            if (_loginView != null)
                             {
-                                FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.getDataFromMainForm();
+                                _loginView.getDataFromMainForm();
                             }
                             CommonLogger.Debug("MainForm.WeApi, resHello(WebProgressData): Update needed");
                         }
                         else
                         {
-                            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.updateErrorRequestDone = true;
-                            if (FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI != null)
+                            loginState.updateErrorRequestDone = true;
+                            if (_loginView != null)
                             {
-                                FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.getDataFromMainForm();
+                                _loginView.getDataFromMainForm();
                             }
                             CommonLogger.Error("MainForm.WeApi, resHello(WebProgressData): Update must");
                         }
@@ -391,7 +391,7 @@ namespace SipPhone.VippieII.MainWindow
                 if (ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI != null)
                 {
                     CommonLogger.Debug("MainForm.WebApi, resBalancing(WebProgressData): setting loginCond.Balancing to true");
-                    DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.ballancingRequestDone = true;
+                    loginState.ballancingRequestDone = true;
                     WebApiAutorize();
                 }
                 else

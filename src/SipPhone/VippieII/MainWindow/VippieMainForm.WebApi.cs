@@ -333,9 +333,9 @@ namespace SipPhone.VippieII.MainWindow {
 
 			appCenter.deleteUserFromList(0);
 
-			if (DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.AllowMultiple && !DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.IsLoadProfile)
+			if (loginState.AllowMultiple && !loginState.IsLoadProfile)
 			{
-				DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.ShowOtherAccounts = true;
+				loginState.ShowOtherAccounts = true;
 				removeAccounts();
 			}
 		}

@@ -76,8 +76,8 @@ namespace SipPhone.VippieII.MainWindow
             Random r = new Random();
             // Next(Int32.MaxValue) gives a value from 0 to 2147483646, logged to tell separate
             // runs apart in the log.
-            instanceID = r.Next(Int32.MaxValue);
-            CommonLogger.Info("MainForm, VippieMainForm(): instanceID: " + instanceID.ToString());
+            appInstanceId = r.Next(Int32.MaxValue);
+            CommonLogger.Info("MainForm, VippieMainForm(): instanceID: " + appInstanceId.ToString());
             CommonLogger.Debug("MainForm, VippieMainForm(): MainFormReinitialize starting");
             MainFormReinitialize();
             // The network listener checks the connection through AppCenter, so it starts once AppCenter is set.
