@@ -19,15 +19,15 @@ namespace SipPhone.VippieII.MainWindow
                 SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, onNewMessageAction(ChatMessage newMessage): searching for contact in chatEngine", null);
                 // First lookup in the chat engine, which passes false and an empty id. The
                 // contacts engine below is tried only if this finds nothing.
-                if (this.chatEngine != null)
+                if (this.chatDisplay != null)
                 {
                     if (chatMessage.AddressInt)
                     {
-                        chatMessage.Contact = this.chatEngine.getContactByInt(chatMessage.Address, false, "");
+                        chatMessage.Contact = this.chatDisplay.getContactByInt(chatMessage.Address, false, "");
                     }
                     else
                     {
-                        chatMessage.Contact = this.chatEngine.getContactBySip(chatMessage.Address, false, "");
+                        chatMessage.Contact = this.chatDisplay.getContactBySip(chatMessage.Address, false, "");
                     }
                 }
             }
@@ -40,15 +40,15 @@ namespace SipPhone.VippieII.MainWindow
                 // lookup above passes false.
                 string unknownId = "unknown" + chatMessage.Address;
 
-                if (this.contactsEngine != null)
+                if (this.contactsDisplay != null)
                 {
                     if (chatMessage.AddressInt)
                     {
-                        chatMessage.Contact = this.contactsEngine.getContactByInt(chatMessage.Address, true, unknownId);
+                        chatMessage.Contact = this.contactsDisplay.getContactByInt(chatMessage.Address, true, unknownId);
                     }
                     else
                     {
-                        chatMessage.Contact = this.contactsEngine.getContactBySip(chatMessage.Address, true, unknownId);
+                        chatMessage.Contact = this.contactsDisplay.getContactBySip(chatMessage.Address, true, unknownId);
                     }
                 }
             }
@@ -188,15 +188,15 @@ namespace SipPhone.VippieII.MainWindow
                 // True when no conversation is selected, a different contact's is selected, or the
                 // chat edit and view pages are not showing, so the user is not looking at this
                 // message.
-                bool showMessageInDashBord = this.chatEngine.SelectedItem == null || this.chatEngine.SelectedItem.ContactID != chatMessage.ContactID || (this.currentViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit && this.currentViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView);
+                bool showMessageInDashBord = this.chatDisplay.SelectedItem == null || this.chatDisplay.SelectedItem.ContactID != chatMessage.ContactID || (this.currentViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit && this.currentViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView);
 
-                this.chatEngine.itemAddOrUpdate(chatMessage);
+                this.chatDisplay.itemAddOrUpdate(chatMessage);
 
                 // Runs before updateViews. A true result means an open chat window, or the call
                 // panel on the call page, showed the message.
                 bool handledByObserver = this.notifyAppChatObservers(chatMessage, isNewIncoming);
 
-                this.chatEngine.updateViews();
+                this.chatDisplay.updateViews();
 
 
                 // The chat menu item is marked only for incoming messages that no observer showed,
@@ -249,7 +249,7 @@ namespace SipPhone.VippieII.MainWindow
                 return;
             }
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, typingStateChanged(): starting", null);
-            this.chatEngine.typingStateChanged(address, isTyping);
+            this.chatDisplay.typingStateChanged(address, isTyping);
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, typingStateChanged(): pnlActiveCall notyfing", null);
             this.pnlActiveCall.typingStateChanged(address, isTyping);
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, typingStateChanged(): chatForms notyfing", null);
@@ -288,7 +288,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 // All of this contact's messages still marked New become Read.
                 SipPhone.Common.Chat.SQLite3Chat.getInstance().changeStatusForMessage(item.Contact, "New", "Read");
-                this.chatEngine.updateViews();
+                this.chatDisplay.updateViews();
             }
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, chatEngineItemSelectedCallback(ChatMessage item): finished", null);
         }
@@ -330,7 +330,7 @@ namespace SipPhone.VippieII.MainWindow
                 }
 
                 // Unsubscribed before Close so the closed form gets no further presence events.
-                this.presenceEngine.ContactStatusChanged -= oldForm.onContactStatusChanged;
+                this.statusManager.ContactStatusChanged -= oldForm.onContactStatusChanged;
 
                 oldForm.Close();
 

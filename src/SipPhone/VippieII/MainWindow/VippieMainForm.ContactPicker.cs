@@ -19,7 +19,7 @@ namespace SipPhone.VippieII.MainWindow
         private void btnSelectOK_Click(object b, EventArgs c)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectOK_Click(object, EventArgs): called");
-            List<Contact> myContactList = myContactsSelectEngine.getSelectedList();
+            List<Contact> myContactList = selContactsDisplay.getSelectedList();
             // With no pending message, or with null or empty text, nothing is sent, but the list
             // is still hidden below.
             if (currentSelectMessage != null && !string.IsNullOrEmpty(currentSelectMessage.MessageText) )
@@ -44,7 +44,7 @@ namespace SipPhone.VippieII.MainWindow
             // Cancel sends nothing; it only queries the selection and hides the list.
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectCancel_Click(object, EventArgs): called");
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectCancel_Click(object, EventArgs): myContactsSelectEngine.getSelectedList() calling");
-            this.myContactsSelectEngine.getSelectedList();
+            this.selContactsDisplay.getSelectedList();
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectCancel_Click(object, EventArgs): vgaHideSelectContactList() calling");
             vgaHideSelectContactList();
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectCancel_Click(object, EventArgs): finished");

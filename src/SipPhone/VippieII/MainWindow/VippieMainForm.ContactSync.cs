@@ -116,7 +116,7 @@ namespace SipPhone.VippieII.MainWindow
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): saving new file");
 					bitmap1.Save(text3);
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): dstatusManager.updateAvatar() calling");
-					this.JBGEIGANJOOEPOFGDEDBKBBPEEBCOMMDCOFG.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), text3, DateTime.UtcNow);
+					this.statusManager.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), text3, DateTime.UtcNow);
 				}
 				catch (Exception ex)
 				{
@@ -143,7 +143,7 @@ namespace SipPhone.VippieII.MainWindow
 					}
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): dstatusManager.updateAvatar() calling");
 					// An empty path records that the contact has no avatar.
-					this.JBGEIGANJOOEPOFGDEDBKBBPEEBCOMMDCOFG.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "", DateTime.UtcNow);
+					this.statusManager.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "", DateTime.UtcNow);
 				}
 				catch (Exception ex2)
 				{
@@ -235,8 +235,8 @@ namespace SipPhone.VippieII.MainWindow
 			{
 				// Sorting is suspended on both lists while contacts are merged one at a time, and
 				// it is restored with a single SortItems call each at the end.
-				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.IsSortSuspended = true;
-				this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.IsSortSuspended = true;
+				this.contactsDisplay.IsSortSuspended = true;
+				this.selContactsDisplay.IsSortSuspended = true;
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): parsing contact list");
 				this.JMHEEECNEFAPBHIIEHOBEPBAPPOKAHLJNAHD = webProgressData.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH();
 				int num = 0;
@@ -268,10 +268,10 @@ namespace SipPhone.VippieII.MainWindow
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): CheckAvatars() calling");
 				this.CheckAvatars();
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): processing engines");
-				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.IsSortSuspended = false;
-				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.SortItems();
-				this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.IsSortSuspended = false;
-				this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.SortItems();
+				this.contactsDisplay.IsSortSuspended = false;
+				this.contactsDisplay.SortItems();
+				this.selContactsDisplay.IsSortSuspended = false;
+				this.selContactsDisplay.SortItems();
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): updateOneContactFromWebApi(con) calling");
 				this.appCenter.sendSubscribe(0);
 			}
@@ -311,7 +311,7 @@ namespace SipPhone.VippieII.MainWindow
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(contactId): contactId empty, exiting");
 				return;
 			}
-			Contact contact = this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemFindById(contactId);
+			Contact contact = this.contactsDisplay.itemFindById(contactId);
 			if (contact != null)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(contactId): removing contact");
@@ -329,8 +329,8 @@ namespace SipPhone.VippieII.MainWindow
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(oldContact): called");
 			// The contact is removed from both in-memory lists and then from the SQLite contacts
 			// table. The web service is not contacted here.
-			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemRemove(oldContact);
-			this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.itemRemove(oldContact);
+			this.contactsDisplay.itemRemove(oldContact);
+			this.selContactsDisplay.itemRemove(oldContact);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(oldContact): removing from database, contacts table");
 			SQLite3Contacts.getInstance().deleteContact(oldContact);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(oldContact): finished");
@@ -342,8 +342,8 @@ namespace SipPhone.VippieII.MainWindow
 			List<Contact> list = new List<Contact>();
 			// Contacts are collected under the list mutex and removed only after releasing it.
 			// removeContact calls itemRemove, which would modify the dictionary being enumerated.
-			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.ItemsMutWait();
-			using (Dictionary<string, Contact>.Enumerator enumerator = this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.Items.GetEnumerator())
+			this.contactsDisplay.ItemsMutWait();
+			using (Dictionary<string, Contact>.Enumerator enumerator = this.contactsDisplay.Items.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -354,7 +354,7 @@ namespace SipPhone.VippieII.MainWindow
 					}
 				}
 			}
-			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.ItemsMutRelease();
+			this.contactsDisplay.ItemsMutRelease();
 			for (int i = 0; i < list.Count; i++)
 			{
 				this.removeContact(list[i]);
@@ -366,8 +366,8 @@ namespace SipPhone.VippieII.MainWindow
 		{
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, markContactNotSynchronized(): called");
 			SQLite3Contacts.getInstance().markAllNotSynchronized();
-			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.ItemsMutWait();
-			using (Dictionary<string, Contact>.Enumerator enumerator = this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.Items.GetEnumerator())
+			this.contactsDisplay.ItemsMutWait();
+			using (Dictionary<string, Contact>.Enumerator enumerator = this.contactsDisplay.Items.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -375,9 +375,9 @@ namespace SipPhone.VippieII.MainWindow
 					keyValuePair.Value.Synchronized = false;
 				}
 			}
-			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.ItemsMutRelease();
-			this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.ItemsMutWait();
-			using (Dictionary<string, Contact>.Enumerator enumerator2 = this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.Items.GetEnumerator())
+			this.contactsDisplay.ItemsMutRelease();
+			this.selContactsDisplay.ItemsMutWait();
+			using (Dictionary<string, Contact>.Enumerator enumerator2 = this.selContactsDisplay.Items.GetEnumerator())
 			{
 				while (enumerator2.MoveNext())
 				{
@@ -385,7 +385,7 @@ namespace SipPhone.VippieII.MainWindow
 					keyValuePair2.Value.Synchronized = false;
 				}
 			}
-			this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.ItemsMutRelease();
+			this.selContactsDisplay.ItemsMutRelease();
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, markContactNotSynchronized(): finished");
 		}
 

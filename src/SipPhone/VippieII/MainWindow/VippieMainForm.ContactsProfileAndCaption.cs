@@ -28,8 +28,8 @@ namespace SipPhone.VippieII.MainWindow
 
             if ((progressData.ResCode == 200 || progressData.ResCode == 428) && progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE() != null)
             {
-                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
-                FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+                contactsDisplay.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+                selContactsDisplay.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
                 if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit ||
                     BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView)
                 {
@@ -38,47 +38,47 @@ namespace SipPhone.VippieII.MainWindow
                     // panel are cleared before the item is removed. Otherwise the view would stay
                     // on a contact that no longer exists. Each of the three lists repeats this
                     // check only when its own page is active.
-                    if (ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.SelectedItem != null &&
-                        ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
+                    if (chatDisplay.SelectedItem != null &&
+                        chatDisplay.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
                     {
                         ShowHideRightPanel(false, false);
-                        ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.selectItem(null);
-                        ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.showEdit(false, null);
+                        chatDisplay.selectItem(null);
+                        chatDisplay.showEdit(false, null);
                     }
                 }
-                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
-                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.readFromDataBase();
+                chatDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
+                chatDisplay.readFromDataBase();
 
                 if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryEdit ||
                                BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryView)
                 {
-                    if (POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.SelectedItem != null &&
-                        POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
+                    if (historyDisplay.SelectedItem != null &&
+                        historyDisplay.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
                     {
                         ShowHideRightPanel(false, false);
-                        POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.selectItem(null);
-                        POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.showEdit(false, null);
+                        historyDisplay.selectItem(null);
+                        historyDisplay.showEdit(false, null);
                     }
 
                 }
-                POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
-                POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.readFromDataBase();
+                historyDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
+                historyDisplay.readFromDataBase();
 
                 if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpVoicemailEdit ||
                                BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpVoicemailView)
                 {
 
-                    if (EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.SelectedItem != null &&
-                        EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
+                    if (voicemailDisplay.SelectedItem != null &&
+                        voicemailDisplay.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
                     {
                         ShowHideRightPanel(false, false);
-                        EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.selectItem(null);
-                        EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.showEdit(false, null);
+                        voicemailDisplay.selectItem(null);
+                        voicemailDisplay.showEdit(false, null);
                     }
 
                 }
-                EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
-                EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.readFromDataBase();
+                voicemailDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
+                voicemailDisplay.readFromDataBase();
 
 
             }
@@ -158,7 +158,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, updateOneContactFromWebApi(CTcontact): called");
 
-            SipPhone.Common.Contacts.Contact existingContact = PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemFindById(contact.id.ToString());
+            SipPhone.Common.Contacts.Contact existingContact = contactsDisplay.itemFindById(contact.id.ToString());
             SipPhone.Common.Contacts.Contact newContact;
             if (existingContact == null)
             {
@@ -248,21 +248,21 @@ namespace SipPhone.VippieII.MainWindow
 
             // A contact that is not yet known to this list goes through the add path, and a known
             // one is updated in place. Every other list and view then gets the same new object.
-            if (PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.getContactByID(newContact.Id, false) == null)
+            if (contactsDisplay.getContactByID(newContact.Id, false) == null)
             {
-                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemAddOrUpdate(newContact);
+                contactsDisplay.itemAddOrUpdate(newContact);
             }
             else
             {
-                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemAddOrUpdate(newContact);
+                contactsDisplay.itemAddOrUpdate(newContact);
             }
-            FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.itemAddOrUpdate(newContact);
-            ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.LIDHGKJCNKHDHDNGJFLDGNJNLPBPFIDCININ(newContact);
-            ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.AKPLBFAHKLMIGLKCCBKHBFKNOLIDOCOALKIM(newContact);
-            POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.LIDHGKJCNKHDHDNGJFLDGNJNLPBPFIDCININ(newContact);
-            POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.UpdateContactDisplayName(newContact);
-            EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.LIDHGKJCNKHDHDNGJFLDGNJNLPBPFIDCININ(newContact);
-            EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.UpdateContactDisplayName(newContact);
+            selContactsDisplay.itemAddOrUpdate(newContact);
+            chatDisplay.LIDHGKJCNKHDHDNGJFLDGNJNLPBPFIDCININ(newContact);
+            chatDisplay.AKPLBFAHKLMIGLKCCBKHBFKNOLIDOCOALKIM(newContact);
+            historyDisplay.LIDHGKJCNKHDHDNGJFLDGNJNLPBPFIDCININ(newContact);
+            historyDisplay.UpdateContactDisplayName(newContact);
+            voicemailDisplay.LIDHGKJCNKHDHDNGJFLDGNJNLPBPFIDCININ(newContact);
+            voicemailDisplay.UpdateContactDisplayName(newContact);
 
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, updateOneContactFromWebApi(CTcontact):finished");
             return newContact;

@@ -43,12 +43,12 @@ namespace SipPhone.VippieII.MainWindow
                                 // Contact sources are searched in a fixed order and the first
                                 // match wins. The final lookup passes true so that a blank contact
                                 // comes back, which means mem is not null from here on.
-                                Contact mem = PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.getContactByInt(addr, false);
-                                if (mem == null) mem = POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.getContactByInt(addr, false);
-                                if (mem == null) mem = EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.getContactByInt(addr, false);
-                                if (mem == null) mem = ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.getContactByInt(addr, false);
-                                if (mem == null) mem = PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.getContactByInt(addr, true); // forces blank contact to be returned
-                                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.FNBPIFBDFGAFMAKOOMGMIHLBDMMLEHLFHKBB(mem, addr, true);
+                                Contact mem = contactsDisplay.getContactByInt(addr, false);
+                                if (mem == null) mem = historyDisplay.getContactByInt(addr, false);
+                                if (mem == null) mem = voicemailDisplay.getContactByInt(addr, false);
+                                if (mem == null) mem = chatDisplay.getContactByInt(addr, false);
+                                if (mem == null) mem = contactsDisplay.getContactByInt(addr, true); // forces blank contact to be returned
+                                contactsDisplay.FNBPIFBDFGAFMAKOOMGMIHLBDMMLEHLFHKBB(mem, addr, true);
                                 //make audio call, using any user selected options
                                 CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): appCe.addNewCallInitEntry(\"int\" + addr, null): starting");
                                 // The same prefixed string is used for the call entry and for the
@@ -70,12 +70,12 @@ namespace SipPhone.VippieII.MainWindow
                             addrChat = NGPOEOIGBBOCEPGCONEFJPFCFPGJEMCPDMCA.ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG(addrChat);
                             if (addrChat.Length > 0)
                             {
-                                Contact mem = PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.getContactByInt(addrChat, false);
-                                if (mem == null) mem = POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.getContactByInt(addrChat, false);
-                                if (mem == null) mem = EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.getContactByInt(addrChat, false);
+                                Contact mem = contactsDisplay.getContactByInt(addrChat, false);
+                                if (mem == null) mem = historyDisplay.getContactByInt(addrChat, false);
+                                if (mem == null) mem = voicemailDisplay.getContactByInt(addrChat, false);
                                 // Unlike audio, chat makes only four lookups. The fourth source
                                 // itself is asked for the blank contact.
-                                if (mem == null) mem = ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.getContactByInt(addrChat, true); // forces blank contact to be returned;
+                                if (mem == null) mem = chatDisplay.getContactByInt(addrChat, true); // forces blank contact to be returned;
                                 CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): vgaShowSendMessage(null, \"int\" + addrChat) starting");
                                 // The message view receives the prefixed address, not the bare
                                 // cleaned number.
@@ -330,7 +330,7 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm, showTutor(int): showing small tutorial view");
                 ShowHideRightPanel(false, true);
 
-                if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
+                if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
                 {
                     this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = true;
                 }
@@ -345,7 +345,7 @@ namespace SipPhone.VippieII.MainWindow
             else // > 3
             {
                 CommonLogger.Debug("MainForm, showTutor(int): showing large tutorial view");
-                if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
+                if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
                 {
                     ShowHideRightPanel(true, true);
                     this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = true;

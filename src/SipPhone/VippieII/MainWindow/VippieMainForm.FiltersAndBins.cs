@@ -404,7 +404,7 @@ namespace SipPhone.VippieII.MainWindow
             filtercontact.DisplayName = this.txtFilterChat.Text;
             filtermessage.Contact = filtercontact;
             CommonLogger.Debug("MainForm, txtFilterChat_TextChanged(object, EventArgs): myChatEngine.ApplyFilter(tempMess) calling", null);
-            this.myChatEngine.ApplyFilter(filtermessage);
+            this.chatDisplay.ApplyFilter(filtermessage);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
@@ -417,7 +417,7 @@ namespace SipPhone.VippieII.MainWindow
             filterContact.DisplayName = this.txtFilterRecents.Text;
             filtermessage.Contact = filterContact;
             CommonLogger.Debug("MainForm, txtFilterRecents_TextChanged(object, EventArgs): myHistoryEngine.ApplyFilter(tempHis) calling", null);
-            this.myHistoryEngine.ApplyFilter(filtermessage);
+            this.historyDisplay.ApplyFilter(filtermessage);
         }
     }
 }

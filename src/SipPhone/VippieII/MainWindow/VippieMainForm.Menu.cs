@@ -231,20 +231,20 @@ namespace SipPhone.VippieII.MainWindow
             Contact contact = new Contact();
             contact.DisplayName = tbFilterName.Text;
             CommonLogger.Debug("MainForm, MainMenuContactsAll_Clicked(): myContactsEngine.ApplyFilter(tempCon) calling", null);
-            myContactsEngine.ApplyFilter(contact);
+            contactsDisplay.ApplyFilter(contact);
             // CurrentSortStyle is set on the type, so it is shared by all contacts. The list is
             // re-sorted only when the style actually changes.
             if (Contact.CurrentSortStyle != EnumContactSortStyle.ecssDisplayName)
             {
                 Contact.CurrentSortStyle = EnumContactSortStyle.ecssDisplayName;
                 CommonLogger.Debug("MainForm, MainMenuContactsAll_Clicked(): myContactsEngine.SortItems() calling", null);
-                myContactsEngine.SortItems();
+                contactsDisplay.SortItems();
             }
 
             pnlContactFilterStatus.Visible = false;
             // With the status panel hidden, the list extends up to the filter label.
             lvContacts.Width = lblFilterName.Left;
-            myContactsEngine.ListViewType = EnumEngineListViewType.elvtBase;
+            contactsDisplay.ListViewType = EnumEngineListViewType.elvtBase;
             CommonLogger.Debug("MainForm, MainMenuContactsAll_Clicked(): finished", null);
         }
 
@@ -259,17 +259,17 @@ namespace SipPhone.VippieII.MainWindow
             contact.DisplayName = tbFilterName.Text;
             contact.Profiles.itemAdd(new ContactItemProfile());
             CommonLogger.Debug("MainForm, MainMenuContactsVippie_Clicked(): myContactsEngine.ApplyFilter(tempCon) calling", null);
-            myContactsEngine.ApplyFilter(contact);
+            contactsDisplay.ApplyFilter(contact);
             if (Contact.CurrentSortStyle != EnumContactSortStyle.ecssDisplayName)
             {
                 Contact.CurrentSortStyle = EnumContactSortStyle.ecssDisplayName;
                 CommonLogger.Debug("MainForm, MainMenuContactsVippie_Clicked(): myContactsEngine.SortItems() calling", null);
-                myContactsEngine.SortItems();
+                contactsDisplay.SortItems();
             }
 
             pnlContactFilterStatus.Visible = false;
             lvContacts.Width = lblFilterName.Left;
-            myContactsEngine.ListViewType = EnumEngineListViewType.elvtBase;
+            contactsDisplay.ListViewType = EnumEngineListViewType.elvtBase;
             CommonLogger.Debug("MainForm, MainMenuContactsVippie_Clicked(): finished", null);
         }
 
@@ -284,19 +284,19 @@ namespace SipPhone.VippieII.MainWindow
             Contact contact = new Contact();
             contact.DisplayName = tbFilterName.Text;
             CommonLogger.Debug("MainForm, MainMenuContactsFav_Clicked(): myContactsEngine.ApplyFilter(tempCon) starting", null);
-            myContactsEngine.ApplyFilter(contact);
+            contactsDisplay.ApplyFilter(contact);
             if (Contact.CurrentSortStyle != EnumContactSortStyle.ecssRankDisplayName)
             {
                 Contact.CurrentSortStyle = EnumContactSortStyle.ecssRankDisplayName;
                 CommonLogger.Debug("MainForm, MainMenuContactsFav_Clicked(): myContactsEngine.SortItems() starting", null);
-                myContactsEngine.SortItems();
+                contactsDisplay.SortItems();
             }
 
             // The list is narrowed to end at the status panel before the panel is shown, so the
             // two never overlap.
             lvContacts.Width = pnlContactFilterStatus.Left;
             pnlContactFilterStatus.Visible = true;
-            myContactsEngine.ListViewType = EnumEngineListViewType.elvtFav;
+            contactsDisplay.ListViewType = EnumEngineListViewType.elvtFav;
             CommonLogger.Debug("MainForm, MainMenuContactsFav_Clicked(): finished", null);
         }
 

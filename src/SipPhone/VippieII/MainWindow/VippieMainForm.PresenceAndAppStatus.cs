@@ -65,18 +65,18 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, InitializePresenceModule(): statring");
             statusManager = new ContactStatusManager();
             statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(UserStatusChanged);
-            statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(contactsEngine.OnContactStatusChanged);
-            statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(chatEngine.OnContactStatusChanged);
-            statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(historyEngine.OnContactStatusChanged);
-            statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(messagesEngine.OnContactStatusChanged);
-            statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(callsEngine.OnContactStatusChanged);
+            statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(contactsDisplay.OnContactStatusChanged);
+            statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(chatDisplay.OnContactStatusChanged);
+            statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(historyDisplay.OnContactStatusChanged);
+            statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(chatDisplay.OnContactStatusChanged);
+            statusManager.ContactStatusChanged += new EventHandler<ContactStatusEventArgs>(selContactsDisplay.OnContactStatusChanged);
             // The status manager asks the form for a contact's avatar through this callback,
             // passing the ID and the change time.
             statusManager.getAvatarD = new Action<string, DateTime>(getContactAvatar);
             // Both engines share the one manager, so their status reads match what the events
             // report.
-            contactsEngine.statusManager = statusManager;
-            chatEngine.statusManager = statusManager;
+            contactsDisplay.statusManager = statusManager;
+            chatDisplay.statusManager = statusManager;
             CommonLogger.Debug("MainForm, InitializePresenceModule(): finished");
         }
 
@@ -580,9 +580,9 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm.IAppStatus, postLogin(): reading engines data");
             // Stored contacts, messages and history load first; the web sync below starts only
             // after them.
-            contactsEngine.readFromDataBase();
-            messagesEngine.readFromDataBase();
-            historyEngine.readFromDataBase();
+            contactsDisplay.readFromDataBase();
+            chatDisplay.readFromDataBase();
+            historyDisplay.readFromDataBase();
             CommonLogger.Debug("MainForm.IAppStatus, postLogin(): ReadContactFromWebAPI(\"0\") calling");
             // The counter is reset before each sync that begins from "0".
             contactSyncCounter = 0;

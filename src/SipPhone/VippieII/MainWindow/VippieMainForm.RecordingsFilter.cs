@@ -16,7 +16,7 @@ namespace SipPhone.VippieII.MainWindow
             tempHis.Contact = new SipPhone.Common.Contacts.Contact();
             tempHis.Contact.DisplayName = txtFilterRecordings.Text;
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, txtFilterRecordings_TextChanged(object, EventArgs): myVoicemailEngine.ApplyFilter(tempHis) calling");
-            this.myVoicemailEngine.ApplyFilter(tempHis);
+            this.voicemailDisplay.ApplyFilter(tempHis);
         }
     }
 }

@@ -47,8 +47,8 @@ namespace SipPhone.VippieII.MainWindow
                 p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI().PathThumb = p_response.FGALCFBCAKPDOEKNKOFPNHCMBANOCKEKEIPA();
                 // The item is stored and the view refreshed after PathThumb is set, so the list
                 // shows the new thumbnail.
-                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.itemAddOrUpdate(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
-                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.Ed.updateThisView();
+                chatDisplay.itemAddOrUpdate(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
+                chatDisplay.Ed.updateThisView();
                 updateChatMessagesList(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
             }
         }
@@ -177,7 +177,7 @@ namespace SipPhone.VippieII.MainWindow
                 p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtCallNotAnswered ||
                 p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtCallRecieved)
             {
-                POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.itemAddOrUpdate(p_hidata);
+                historyDisplay.itemAddOrUpdate(p_hidata);
                 // A missed call marks the recents menu: when recents is not the current selection,
                 // indicator 0 and 1 are both set, otherwise only 1 is set, and only if 1 is not
                 // already the value held.
@@ -201,7 +201,7 @@ namespace SipPhone.VippieII.MainWindow
                 p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtVoicemailOld ||
                 p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtVoicemailUnheard)
             {
-                EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.itemAddOrUpdate(p_hidata);
+                voicemailDisplay.itemAddOrUpdate(p_hidata);
                 // A new voicemail follows the same rule as a missed call, using indicator 2
                 // instead of 1.
                 if (p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtVoicemailNew)

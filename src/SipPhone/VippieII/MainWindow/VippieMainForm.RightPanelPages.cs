@@ -21,17 +21,17 @@ namespace SipPhone.VippieII.MainWindow
             Control tmpctrl = c.Control;
 
             // ========== PAGE CONTACTS ==========
-            if (this.npcContacts != null)
+            if (this.contactsDisplay != null)
             {
                 // Controls are compared by reference, so only the exact instance the page holds
                 // matches.
-                if (tmpctrl == this.npcContacts.Ed)
+                if (tmpctrl == this.contactsDisplay.Ed)
                 {
                     activeViewPage = EnumAppViewPage.eavpContactsEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.npcContacts.Vi)
+                    if (tmpctrl == this.contactsDisplay.Vi)
                     {
                         activeViewPage = EnumAppViewPage.eavpContactsView;
                     }
@@ -41,15 +41,15 @@ namespace SipPhone.VippieII.MainWindow
 
             // ========== PAGE CHAT ==========
             // chat page
-            if (this.theChatPage != null)
+            if (this.chatDisplay != null)
             {
-                if (tmpctrl == this.theChatPage.Ed)
+                if (tmpctrl == this.chatDisplay.Ed)
                 {
                     activeViewPage = EnumAppViewPage.eavpChatEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.theChatPage.Vi)
+                    if (tmpctrl == this.chatDisplay.Vi)
                     {
                         activeViewPage = EnumAppViewPage.eavpChatView;
                     }
@@ -57,15 +57,15 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             // ========== PAGE HISTORY ==========
-            if (this.myHistoryEngine != null)
+            if (this.historyDisplay != null)
             {
-                if (tmpctrl == this.myHistoryEngine.Ed)
+                if (tmpctrl == this.historyDisplay.Ed)
                 {
                     activeViewPage = EnumAppViewPage.eavpHistoryEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.myHistoryEngine.Vi)
+                    if (tmpctrl == this.historyDisplay.Vi)
                     {
                         activeViewPage = EnumAppViewPage.eavpHistoryView;
                     }
@@ -73,15 +73,15 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             // ================ PAGE VOICEMAIL ==========
-            if (this.myVoicemailEngine != null)
+            if (this.voicemailDisplay != null)
             {
-                if (tmpctrl == this.myVoicemailEngine.Ed)
+                if (tmpctrl == this.voicemailDisplay.Ed)
                 {
                     activeViewPage = EnumAppViewPage.eavpVoicemailEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.myVoicemailEngine.Vi)
+                    if (tmpctrl == this.voicemailDisplay.Vi)
                     {
                         activeViewPage = EnumAppViewPage.eavpVoicemailView;
                     }
@@ -96,7 +96,7 @@ namespace SipPhone.VippieII.MainWindow
                 // above.
                 activeViewPage = EnumAppViewPage.eavpCall;
             }
-            if (tmpctrl == this.pnlAddContact)
+            if (tmpctrl == this.frmAddContact)
             {
                 activeViewPage = EnumAppViewPage.eavpAddContact;
             }

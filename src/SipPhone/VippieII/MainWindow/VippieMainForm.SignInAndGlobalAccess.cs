@@ -529,7 +529,7 @@ namespace SipPhone.VippieII.MainWindow
     public Boolean vgaCheckContactExists(String sipId)
     {
       // A contact exists when the store returns a non-empty ID for the SIP ID.
-      return !String.IsNullOrEmpty(_contacts.getIDbySipID(sipId));
+      return !String.IsNullOrEmpty(contactsDisplay.getIDbySipID(sipId));
     }
 
     [MethodImpl(MethodImplOptions.NoInlining)]

@@ -47,36 +47,13 @@ namespace SipPhone.VippieII.MainWindow
 
         // The lists the engines show.
         private ContactsDisplay contactsDisplay;
-        private ContactsDisplay myContactsEngine { get { return contactsDisplay; } }
-        private ContactsDisplay contactsEngine { get { return contactsDisplay; } }
-        private ContactsDisplay _contacts { get { return contactsDisplay; } }
-        private ContactsDisplay npcContacts { get { return contactsDisplay; } }
-        private ContactsDisplay PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM { get { return contactsDisplay; } }
-        private ContactsDisplay ContactStore { get { return contactsDisplay; } }
-        private ContactsDisplay OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK { get { return contactsDisplay; } }
         private SelectContactsDisplay selContactsDisplay;
-        private SelectContactsDisplay myContactsSelectEngine { get { return selContactsDisplay; } }
-        private SelectContactsDisplay callsEngine { get { return selContactsDisplay; } }
-        private SelectContactsDisplay FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK { get { return selContactsDisplay; } }
         private HistoryDisplay historyDisplay;
-        private HistoryDisplay myHistoryEngine { get { return historyDisplay; } }
-        private HistoryDisplay historyEngine { get { return historyDisplay; } }
-        private HistoryDisplay POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD { get { return historyDisplay; } }
         private VoicemailDisplay voicemailDisplay;
-        private VoicemailDisplay myVoicemailEngine { get { return voicemailDisplay; } }
-        private VoicemailDisplay EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF { get { return voicemailDisplay; } }
         private ChatDisplay chatDisplay;
-        private ChatDisplay myChatEngine { get { return chatDisplay; } }
-        private ChatDisplay chatEngine { get { return chatDisplay; } }
-        private ChatDisplay theChatPage { get { return chatDisplay; } }
-        private ChatDisplay ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM { get { return chatDisplay; } }
-        private ChatDisplay messagesEngine { get { return chatDisplay; } }
         private GroupsSubControl.SelectContactSubControl selectContacts;
         private GroupsSubControl.AddContactSubControl frmAddContact;
-        private GroupsSubControl.AddContactSubControl pnlAddContact { get { return frmAddContact; } }
         private ContactStatusManager statusManager;
-        private ContactStatusManager presenceEngine { get { return statusManager; } }
-        private ContactStatusManager JBGEIGANJOOEPOFGDEDBKBBPEEBCOMMDCOFG { get { return statusManager; } }
 
         // Where the designer's panels are reached under other names.
         private XtraTabControl MainTabControl { get { return tabControlSections; } }

@@ -387,7 +387,7 @@ namespace SipPhone.VippieII.MainWindow
 				VippieMainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<VippieMainForm.ContactPhonesMessage>(line);
 				for (int i = 0; i < phonesMessage.phones.Count; i++)
 				{
-					List<Contact> list = ContactStore.FindByPhone(phonesMessage.phones[i].number);
+					List<Contact> list = contactsDisplay.FindByPhone(phonesMessage.phones[i].number);
 					for (int j = 0; j < list.Count; j++)
 					{
 						this.updateContactWebApi(list[j]);
@@ -410,7 +410,7 @@ namespace SipPhone.VippieII.MainWindow
 				VippieMainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<VippieMainForm.ContactPhonesMessage>(line);
 				for (int i = 0; i < phonesMessage.phones.Count; i++)
 				{
-					List<Contact> list = ContactStore.FindByPhone(phonesMessage.phones[i].number);
+					List<Contact> list = contactsDisplay.FindByPhone(phonesMessage.phones[i].number);
 					for (int j = 0; j < list.Count; j++)
 					{
 						this.updateContactWebApi(list[j]);

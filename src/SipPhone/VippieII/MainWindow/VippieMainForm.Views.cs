@@ -497,7 +497,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 form = new FormChat(contact, SQLite3Chat.getInstance().getMessages());
                 form.CloseChatForm = CloseChatForm;
-                presenceEngine.ContactStatusChanged += form.onContactStatusChanged;
+                statusManager.ContactStatusChanged += form.onContactStatusChanged;
                 chatForms.Add(form);
             }
             form.Show();

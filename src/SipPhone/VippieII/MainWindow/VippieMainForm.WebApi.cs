@@ -86,7 +86,7 @@ namespace SipPhone.VippieII.MainWindow {
 			if (File.Exists(fpath)) File.Delete(fpath);
 			data.getAvatarImage().Save(fpath);
 			appCenter.setUserAvatarPath(fpath);
-			OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK.fillFavoritesList();
+			contactsDisplay.fillFavoritesList();
 
 			appCenter.AppConf.UserALC = DateTime.Now.ToUniversalTime();
 			appCenter.AppConf.SaveUserALC();
@@ -261,7 +261,7 @@ namespace SipPhone.VippieII.MainWindow {
 			}
 
 			data.Message.AttType = type + ":" + ext;
-			ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.itemAddOrUpdate(data.Message);
+			chatDisplay.itemAddOrUpdate(data.Message);
 			updateChatMessagesList(data.Message);
 		}
 
@@ -401,7 +401,7 @@ namespace SipPhone.VippieII.MainWindow {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void updateChatMessagesList(ChatMessage messageToAdd)
 		{
-			ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.updateChatMessagesList(messageToAdd);
+			chatDisplay.updateChatMessagesList(messageToAdd);
 			NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.updateChatMessagesList(messageToAdd);
 			for (int i = 0; i < GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC.Count; i++)
 				GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC[i].notifyNewMessage(messageToAdd);

@@ -223,21 +223,21 @@ namespace SipPhone.VippieII.MainWindow
             showMainForm(false);
 
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): myContactsEngine.RemoveAll() starting");
-            myContactsEngine.RemoveAll();
+            contactsDisplay.RemoveAll();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): myContactsSelectEngine.RemoveAll() starting");
-            myContactsSelectEngine.RemoveAll();
+            selContactsDisplay.RemoveAll();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): myChatEngine.RemoveAll() starting");
-            myChatEngine.RemoveAll();
+            chatDisplay.RemoveAll();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): myHistoryEngine.RemoveAll() starting");
-            myHistoryEngine.RemoveAll();
+            historyDisplay.RemoveAll();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): myVoicemailEngine.RemoveAll() starting");
-            myVoicemailEngine.RemoveAll();
+            voicemailDisplay.RemoveAll();
 
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): pnlAddContact.resetData() starting");
-            // pnlAddContact and popUpFormsManager can be null here, unlike the other panels and
+            // frmAddContact and popUpFormsManager can be null here, unlike the other panels and
             // engines, which are used without a check.
-            if (pnlAddContact != null)
-                pnlAddContact.cleanup();
+            if (frmAddContact != null)
+                frmAddContact.cleanup();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): pnlReturnToCall.resetData() starting");
             pnlReturnToCall.resetData();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): popUpFormsManager.resetData() starting");
