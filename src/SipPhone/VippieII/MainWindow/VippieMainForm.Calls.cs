@@ -423,7 +423,7 @@ namespace SipPhone.VippieII.MainWindow
         }
         /// <summary>
         /// Any earlier call view is detached from its parent before it is disposed. The new view
-        /// starts hidden and without a parent. showCallPanel later attaches it to pnlCall.
+        /// starts hidden and without a parent. showCallPanel later attaches it to pnlRight.
         /// </summary>
         private void initializeMainCallView()
         {
@@ -509,7 +509,7 @@ namespace SipPhone.VippieII.MainWindow
             Logger.CommonLogger.Debug("MainForm.ICallState, showCallPanel(): called");
             lnkNavCall_clicked(true);
             tempMainViewCall.Visible = true;
-            tempMainViewCall.Parent = pnlCall;
+            tempMainViewCall.Parent = pnlRight;
             tempMainViewCall.showTransferTab();
             currentViewPage = EnumAppViewPage.eavpCall;
             showHideReturnToCall();

@@ -360,7 +360,7 @@ namespace SipPhone.VippieII.MainWindow
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Icon = NHFMOEIGABPCADBOJPHLHCKGPNKGHMANDFDB.LLAIONOOBDAGDHGJPABIBHDDPKJEBFNKGEHB();
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Text = Application.ProductName;
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.MouseClick += new MouseEventHandler(trayIcon_MouseClick);
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.ContextMenuStrip = KMOLEAGNPNOAMDMJJCHDJENIEPJDLFHBMIGP;
+            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.ContextMenuStrip = contextMenuStripNotify;
             // The icon is shown only after its image, text, click handler and menu are attached.
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Visible = true;
         }
@@ -408,26 +408,26 @@ namespace SipPhone.VippieII.MainWindow
         {
             if (EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK == FormWindowState.Maximized)
             {
-                MBBJDDILONMGEHFNEFDPEHMDBPDPBEOLPNOB.Height = 28;
-                ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top = 5;
+                formTitleBar.Height = 28;
+                btnFormHideRight.Top = 5;
             }
             else
             {
-                MBBJDDILONMGEHFNEFDPEHMDBPDPBEOLPNOB.Height = 23;
-                ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top = 0;
+                formTitleBar.Height = 23;
+                btnFormHideRight.Top = 0;
             }
-            JBHAAFFAEADKAHNBEOKNFMMFCPHAFEHFKMGJ.Top = ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top;
-            MNCMEBHLFPBMNPMHEGAANMCIGEMMDEOJAGND.Top = ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top;
-            GDNCBINEKBILLCEKKEFCPLLDBCMMODIMADAE.Top = ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top;
-            KJAHMOCPGDLBIHLGJFCFCAFPFJJCMPNFCJFO.Top = ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top;
-            CKJGPCJCBAGBBCICLOPHHOLDOLCBCHNAENAD.Top = GDNCBINEKBILLCEKKEFCPLLDBCMMODIMADAE.Top;
-            ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Visible = DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO;
+            btnFormMinimize.Top = btnFormHideRight.Top;
+            btnFormClose.Top = btnFormHideRight.Top;
+            btnFormMaximize.Top = btnFormHideRight.Top;
+            lblFormCaption.Top = btnFormHideRight.Top;
+            btnFormRestore.Top = btnFormMaximize.Top;
+            btnFormHideRight.Visible = DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO;
             // This control sits one pixel below the shared button top.
-            IFIMPIEJKJEGGNMIHJMBINBFLODJCKBLHKEO.Top = ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top + 1;
+            btnFormIcon.Top = btnFormHideRight.Top + 1;
             // These two buttons share one position and swap: exactly one of them is visible,
             // chosen by whether the window is maximized.
-            GDNCBINEKBILLCEKKEFCPLLDBCMMODIMADAE.Visible = EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK != FormWindowState.Maximized;
-            CKJGPCJCBAGBBCICLOPHHOLDOLCBCHNAENAD.Visible = EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK == FormWindowState.Maximized;
+            btnFormMaximize.Visible = EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK != FormWindowState.Maximized;
+            btnFormRestore.Visible = EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK == FormWindowState.Maximized;
         }
 
 
@@ -435,7 +435,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             // The probe point is 10,10 in client coordinates. Disabled children are skipped, so
             // only an enabled child there counts.
-            Control child = LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.GetChildAtPoint(new Point(10, 10), GetChildAtPointSkip.Disabled);
+            Control child = pnlRight.GetChildAtPoint(new Point(10, 10), GetChildAtPointSkip.Disabled);
             return (child != null) ? true : false;
         }
         public void restoreWindow()

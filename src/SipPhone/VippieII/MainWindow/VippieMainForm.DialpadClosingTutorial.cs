@@ -138,7 +138,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, emptyPlaceholder(Control): called");
             // Only this one control triggers the right panel to empty and the call bar to be
             // re-evaluated; other controls are ignored.
-            if (b == LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD)
+            if (b == pnlRight)
             {
                 CommonLogger.Debug("MainForm, emptyPlaceholder(Control): hideAllOnPanelRight(true) calling");
                 hideAllOnPanelRight(true);
@@ -261,19 +261,19 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, showHideReturnToCall(): pnlReturnToCall.setCalls(tempTable) calling");
             // The call list is handed to the bar before the count check below, so the check and
             // the bar see the same list.
-            OKBLGPDEHIOBGDIOHAAIPMHHJHICAJKNGEJO.MGFOBFOLKMGICHDIONMHBCPKKLLIBJCNAOME(OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA);
+            pnlReturnToCall.MGFOBFOLKMGICHDIONMHBCPKKLLIBJCNAOME(OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA);
 
             // The bar shows, at 40 pixels high, only when this other control is not visible and at
             // least one call exists. In every other case its height collapses to 0.
             if (!NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.Visible && OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA.Count > 0)
             {
                 CommonLogger.Debug("MainForm, showHideReturnToCall(): pnlReturnToCall showing");
-                this.OKBLGPDEHIOBGDIOHAAIPMHHJHICAJKNGEJO.Height = 40;
+                this.pnlReturnToCall.Height = 40;
             }
             else
             {
                 CommonLogger.Debug("MainForm, showHideReturnToCall(): pnlReturnToCall hiding");
-                this.OKBLGPDEHIOBGDIOHAAIPMHHJHICAJKNGEJO.Height = 0;
+                this.pnlReturnToCall.Height = 0;
             }
 
             // This pumps pending window messages so the height change is painted at once. Other
@@ -302,15 +302,15 @@ namespace SipPhone.VippieII.MainWindow
             {
                 case 0:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
-                    BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.SetSelection(new MainMenuEventArgs(BLNJMKKAJPNHGCBCAKPKLNPGCKLAEDHOKALI, EIKILBPLOIEGODKFHLIGHHGNELKKHGIPKMIO));
+                    pnlMainMenu.SetSelection(new MainMenuEventArgs(BLNJMKKAJPNHGCBCAKPKLNPGCKLAEDHOKALI, EIKILBPLOIEGODKFHLIGHHGNELKKHGIPKMIO));
                     break;
                 case 1:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
-                    BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.SetSelection(new MainMenuEventArgs(MainMenuSelectionEnum.mmsContacts, 1));
+                    pnlMainMenu.SetSelection(new MainMenuEventArgs(MainMenuSelectionEnum.mmsContacts, 1));
                     break;
                 case 3:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
-                    BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.SetSelection(new MainMenuEventArgs(MainMenuSelectionEnum.mmsContacts, 3));
+                    pnlMainMenu.SetSelection(new MainMenuEventArgs(MainMenuSelectionEnum.mmsContacts, 3));
                     break;
                 default:
                     break;
@@ -320,7 +320,7 @@ namespace SipPhone.VippieII.MainWindow
             if (b <= 0)
             {
                 CommonLogger.Debug("MainForm, showTutor(int):hidinh tutorial");
-                ((Control)this.ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN).Hide();
+                ((Control)this.pnlTutorial).Hide();
                 ShowHideRightPanel(false, false);
 
                 this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = false;
@@ -330,7 +330,7 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm, showTutor(int): showing small tutorial view");
                 ShowHideRightPanel(false, true);
 
-                if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
+                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.pnlMainMenu).Width, ((Control)this.pnlLeft).Top), b))
                 {
                     this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = true;
                 }
@@ -345,7 +345,7 @@ namespace SipPhone.VippieII.MainWindow
             else // > 3
             {
                 CommonLogger.Debug("MainForm, showTutor(int): showing large tutorial view");
-                if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
+                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.pnlMainMenu).Width, ((Control)this.pnlLeft).Top), b))
                 {
                     ShowHideRightPanel(true, true);
                     this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = true;
@@ -363,7 +363,7 @@ namespace SipPhone.VippieII.MainWindow
         private void pnlTutorial_BtnNextClicked(object b, EventArgs c)
         {
             CommonLogger.Debug("MainForm, pnlTutorial_BtnNextClicked(object, EventArgs): called");
-            int tempSelected = ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.GDBAMIIBAIEKEOEHCFNEJDPFJECCEHHFEGOK();
+            int tempSelected = pnlTutorial.GDBAMIIBAIEKEOEHCFNEJDPFJECCEHHFEGOK();
             // A current page of 0 means no tutorial is showing, so Next does nothing.
             if (tempSelected == 0) return;
             // Page 5 is the last page, so Next closes the tutorial. Any other page moves on by

@@ -93,7 +93,7 @@ namespace SipPhone.VippieII.MainWindow
             AppShared.AppDragData dragdat = new AppShared.AppDragData(EnumAppDragData.eaddStar, "", "", "");
             // The drag only allows Copy. A bin's DragEnter must choose Copy, not Move, or the drop
             // is refused. DoDragDrop blocks this handler until the drag ends.
-            this.lblFavorites.DoDragDrop(dragdat, DragDropEffects.Copy);
+            this.lblMenuContactsFavorites.DoDragDrop(dragdat, DragDropEffects.Copy);
             CommonLogger.Debug("MainForm, lblFavorites_MouseDown(object, MouseEventArgs): finished", null);
         }
 
@@ -343,17 +343,17 @@ namespace SipPhone.VippieII.MainWindow
             // The add-contact panel moves into the list only when it is not already there, so
             // further count changes do not re-parent it. Giving it a new Parent also removes it
             // from the empty-state panel.
-            if (c.Count > 0 && this.connectButtonNotify.Parent != this.contactsDisplay.Li)
+            if (c.Count > 0 && this.pnlAddcontactBck.Parent != this.contactsDisplay.Li)
             {
-                this.lblNoContacts.Hide();
-                this.connectButtonNotify.Parent = this.contactsDisplay.Li;
+                this.pnlContactsEmpty.Hide();
+                this.pnlAddcontactBck.Parent = this.contactsDisplay.Li;
             }
             // With no contacts, the add-contact panel returns to the empty-state panel next to the
             // "no contacts" label. A negative count matches neither branch and changes nothing.
             if (c.Count == 0)
             {
-                this.connectButtonNotify.Parent = this.pnlContactsEmpty;
-                this.lblNoContacts.Show();
+                this.pnlAddcontactBck.Parent = this.pnlContactsEmpty;
+                this.pnlContactsEmpty.Show();
             }
             CommonLogger.Debug("MainForm, pnlContacts_ConuntChange(object, EventArgsCountChanged): finished", null);
         }
@@ -414,7 +414,7 @@ namespace SipPhone.VippieII.MainWindow
             // box.
             HistoryDataItem filtermessage = new HistoryDataItem();
             Contact filterContact = new Contact();
-            filterContact.DisplayName = this.txtFilterRecents.Text;
+            filterContact.DisplayName = this.txtFilterHistory.Text;
             filtermessage.Contact = filterContact;
             CommonLogger.Debug("MainForm, txtFilterRecents_TextChanged(object, EventArgs): myHistoryEngine.ApplyFilter(tempHis) calling", null);
             this.historyDisplay.ApplyFilter(filtermessage);

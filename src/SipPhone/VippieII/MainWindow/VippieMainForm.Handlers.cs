@@ -26,11 +26,11 @@ namespace SipPhone.VippieII.MainWindow
             fbackCnt++;
             if (fbackCnt % 2 == 0)
             {
-                session_label_.BackColor = System.Drawing.Color.FromArgb(77, 77, 77);
+                lblFormCaption.BackColor = System.Drawing.Color.FromArgb(77, 77, 77);
             }
             else
             {
-                session_label_.BackColor = System.Drawing.Color.FromArgb(177, 77, 77);
+                lblFormCaption.BackColor = System.Drawing.Color.FromArgb(177, 77, 77);
             }
             if (fbackCnt == fbackMyLoopToWork)
             {

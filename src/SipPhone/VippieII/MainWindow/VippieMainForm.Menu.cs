@@ -108,7 +108,7 @@ namespace SipPhone.VippieII.MainWindow
               case MainMenuSelectionEnum.mmsContacts:
                  {
                     CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering contacts section", null);
-                    MainTabControl.SelectedTabPageIndex = 0;
+                    tabControlSections.SelectedTabPageIndex = 0;
 
                     // Sub-selections 0 and 1 both mean all contacts. Any other value shows tab 0
                     // with the filter and sort left unchanged.
@@ -135,7 +135,7 @@ namespace SipPhone.VippieII.MainWindow
 
               case MainMenuSelectionEnum.mmsChat:
                  CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering chat section", null);
-                 MainTabControl.SelectedTabPageIndex = 1;
+                 tabControlSections.SelectedTabPageIndex = 1;
                  pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsChat, 0);
                  break;
 
@@ -143,8 +143,8 @@ namespace SipPhone.VippieII.MainWindow
                  CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering dialpad section", null);
                  // The dialpad is reset before its tab is shown, so it never opens with earlier
                  // input.
-                 pnlDialPad.resetDialpad();
-                 MainTabControl.SelectedTabPageIndex = 2;
+                 dialpadMain.resetDialpad();
+                 tabControlSections.SelectedTabPageIndex = 2;
                  break;
 
               case MainMenuSelectionEnum.mmsRecents:
@@ -155,13 +155,13 @@ namespace SipPhone.VippieII.MainWindow
                  {
                     case 0:
                     case 1:
-                       MainTabControl.SelectedTabPageIndex = 3;
+                       tabControlSections.SelectedTabPageIndex = 3;
                        pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 0);
                        pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 1);
                        break;
 
                     case 2:
-                       MainTabControl.SelectedTabPageIndex = 4;
+                       tabControlSections.SelectedTabPageIndex = 4;
                        pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 0);
                        pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 2);
                        break;
@@ -170,7 +170,7 @@ namespace SipPhone.VippieII.MainWindow
 
               case MainMenuSelectionEnum.mmsMore:
                  CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering more section", null);
-                 MainTabControl.SelectedTabPageIndex = 5;
+                 tabControlSections.SelectedTabPageIndex = 5;
                  switch (e.SubSelection)
                  {
                     case 0:
@@ -193,7 +193,7 @@ namespace SipPhone.VippieII.MainWindow
 
               case MainMenuSelectionEnum.mmsInvite:
                  CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering invite section", null);
-                 MainTabControl.SelectedTabPageIndex = 6;
+                 tabControlSections.SelectedTabPageIndex = 6;
                  break;
            }
 
@@ -229,7 +229,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm, MainMenuContactsAll_Clicked(): called", null);
             Contact contact = new Contact();
-            contact.DisplayName = tbFilterName.Text;
+            contact.DisplayName = txtFilterContacts.Text;
             CommonLogger.Debug("MainForm, MainMenuContactsAll_Clicked(): myContactsEngine.ApplyFilter(tempCon) calling", null);
             contactsDisplay.ApplyFilter(contact);
             // CurrentSortStyle is set on the type, so it is shared by all contacts. The list is
@@ -241,9 +241,9 @@ namespace SipPhone.VippieII.MainWindow
                 contactsDisplay.SortItems();
             }
 
-            pnlContactFilterStatus.Visible = false;
+            lblMenuContactsFavorites.Visible = false;
             // With the status panel hidden, the list extends up to the filter label.
-            lvContacts.Width = lblFilterName.Left;
+            pnlContacts.Width = txtFilterContactsBck.Left;
             contactsDisplay.ListViewType = EnumEngineListViewType.elvtBase;
             CommonLogger.Debug("MainForm, MainMenuContactsAll_Clicked(): finished", null);
         }
@@ -256,7 +256,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm, MainMenuContactsVippie_Clicked(): called", null);
             Contact contact = new Contact();
-            contact.DisplayName = tbFilterName.Text;
+            contact.DisplayName = txtFilterContacts.Text;
             contact.Profiles.itemAdd(new ContactItemProfile());
             CommonLogger.Debug("MainForm, MainMenuContactsVippie_Clicked(): myContactsEngine.ApplyFilter(tempCon) calling", null);
             contactsDisplay.ApplyFilter(contact);
@@ -267,8 +267,8 @@ namespace SipPhone.VippieII.MainWindow
                 contactsDisplay.SortItems();
             }
 
-            pnlContactFilterStatus.Visible = false;
-            lvContacts.Width = lblFilterName.Left;
+            lblMenuContactsFavorites.Visible = false;
+            pnlContacts.Width = txtFilterContactsBck.Left;
             contactsDisplay.ListViewType = EnumEngineListViewType.elvtBase;
             CommonLogger.Debug("MainForm, MainMenuContactsVippie_Clicked(): finished", null);
         }
@@ -282,7 +282,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm, MainMenuContactsFav_Clicked(): called", null);
             Contact contact = new Contact();
-            contact.DisplayName = tbFilterName.Text;
+            contact.DisplayName = txtFilterContacts.Text;
             CommonLogger.Debug("MainForm, MainMenuContactsFav_Clicked(): myContactsEngine.ApplyFilter(tempCon) starting", null);
             contactsDisplay.ApplyFilter(contact);
             if (Contact.CurrentSortStyle != EnumContactSortStyle.ecssRankDisplayName)
@@ -294,8 +294,8 @@ namespace SipPhone.VippieII.MainWindow
 
             // The list is narrowed to end at the status panel before the panel is shown, so the
             // two never overlap.
-            lvContacts.Width = pnlContactFilterStatus.Left;
-            pnlContactFilterStatus.Visible = true;
+            pnlContacts.Width = lblMenuContactsFavorites.Left;
+            lblMenuContactsFavorites.Visible = true;
             contactsDisplay.ListViewType = EnumEngineListViewType.elvtFav;
             CommonLogger.Debug("MainForm, MainMenuContactsFav_Clicked(): finished", null);
         }
@@ -325,7 +325,7 @@ namespace SipPhone.VippieII.MainWindow
                 pnlSettings.DJIOAEDJBLCMCOMAJDMDEGLHJNPCOLLDLIFK();
             }
 
-            pnlHTMLHelp.Visible = false;
+            pnlHelp.Visible = false;
             pnlPersonalData.Visible = true;
             pnlPersonalData.Dock = DockStyle.Fill;
             CommonLogger.Debug("MainForm, MainMenuMoreProfile_Clicked(): finished", null);
@@ -340,7 +340,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, MainMenuMoreSettings_Clicked(): called", null);
             pnlSettings.DKDCFMEILKONNPFEKIBAPEKAKKIDNPMDKHIK();
             pnlPersonalData.Visible = false;
-            pnlHTMLHelp.Visible = false;
+            pnlHelp.Visible = false;
             pnlSettings.Dock = DockStyle.Fill;
             pnlSettings.Visible = true;
             CommonLogger.Debug("MainForm, MainMenuMoreSettings_Clicked(): finished", null);
@@ -361,8 +361,8 @@ namespace SipPhone.VippieII.MainWindow
                 pnlSettings.DJIOAEDJBLCMCOMAJDMDEGLHJNPCOLLDLIFK();
             }
 
-            pnlHTMLHelp.Dock = DockStyle.Fill;
-            pnlHTMLHelp.Visible = true;
+            pnlHelp.Dock = DockStyle.Fill;
+            pnlHelp.Visible = true;
             CommonLogger.Debug("MainForm, MainMenuMoreHelp_Clicked(): finished", null);
         }
 

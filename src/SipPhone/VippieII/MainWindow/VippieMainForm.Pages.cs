@@ -34,7 +34,7 @@ namespace SipPhone.VippieII.MainWindow
                 contactsDisplay.EditsParent = null;
                 contactsDisplay.ListParent = null;
             }
-            contactsDisplay = new GroupsSubControl.ContactsListDisplay<GroupsSubControl.ViewModes, GroupsSubControl.EditModes, GroupsSubControl.TopButtons, GenericListDisplay<GroupsSubControl.TopButtons, Contact>>(flowLayoutPanel, rightedPanel, this);
+            contactsDisplay = new GroupsSubControl.ContactsListDisplay<GroupsSubControl.ViewModes, GroupsSubControl.EditModes, GroupsSubControl.TopButtons, GenericListDisplay<GroupsSubControl.TopButtons, Contact>>(pnlContacts, pnlRight, this);
             // appCenter keeps its own reference, so it is updated each time the display
             // is rebuilt.
             appCenter.contactsEngine = contactsDisplay;
@@ -44,7 +44,7 @@ namespace SipPhone.VippieII.MainWindow
             contactsDisplay.MyGroupsEngine = null;
             appCenter.groupsEngine = null;
             contactsDisplay.Li.BackColor = Color.Transparent;
-            connectButtonNotify.BringToFront();
+            pnlAddcontactBck.BringToFront();
             contactsDisplay.ItemsCountChanged += new EventHandler<EventArgsCountChanged>(contactsEngine_ItemsCountChanged);
             contactsDisplay.Ed.DefaultActionClick += defaultAction_Click;
             contactsDisplay.Ed.AlternateActionClick += alternateAction_Click;
@@ -88,7 +88,7 @@ namespace SipPhone.VippieII.MainWindow
             }
             // The chained assignment gives appCenter and the field the same new instance,
             // so the two cannot drift apart.
-            appCenter.historyEngine = historyDisplay = new AppHistoryListSubControl.HistoryListDisplay<AppHistoryListSubControl.ViewModes, HistoryItemDisplayBase, AppHistoryListSubControl.HistoryTopButtons, AppHistoryListSubControl.HistoryItemsDisplay>(historyListPanel, rightedPanel, this);
+            appCenter.historyEngine = historyDisplay = new AppHistoryListSubControl.HistoryListDisplay<AppHistoryListSubControl.ViewModes, HistoryItemDisplayBase, AppHistoryListSubControl.HistoryTopButtons, AppHistoryListSubControl.HistoryItemsDisplay>(pnlHistory, pnlRight, this);
             // New history display starts unfiltered, showing every call type.
             historyDisplay.ApplyFilterByCallType(CallTypeE.CtAll);
             // InitializeContacts must run first. Otherwise the finder is null, or is a contacts
@@ -105,7 +105,7 @@ namespace SipPhone.VippieII.MainWindow
                 // this form.
                 voicemailDisplay.itemSelectedCallback -= new ItemSelectedCallback<HistoryDataItem>(this.voicemailEngine_ItemSelected);
             }
-            appCenter.voicemailEngine = voicemailDisplay = new AppHistoryListSubControl.VoicemailListDisplay<AppHistoryListSubControl.VoicemailViewModes, HistoryItemDisplayBase, AppHistoryListSubControl.HistoryTopButtons, AppHistoryListSubControl.HistoryItemsDisplay>(voicemailPanel, rightedPanel, this);
+            appCenter.voicemailEngine = voicemailDisplay = new AppHistoryListSubControl.VoicemailListDisplay<AppHistoryListSubControl.VoicemailViewModes, HistoryItemDisplayBase, AppHistoryListSubControl.HistoryTopButtons, AppHistoryListSubControl.HistoryItemsDisplay>(pnlVoicemail, pnlRight, this);
             voicemailDisplay.ContactFinder = contactsDisplay;
             voicemailDisplay.SetGlobalAccess(this);
             voicemailDisplay.SetPlaceholder(this);
@@ -125,7 +125,7 @@ namespace SipPhone.VippieII.MainWindow
                 chatDisplay.setCountChangedListener(null);
                 chatDisplay.itemSelectedCallback -= new ItemSelectedCallback<ChatMessage>(chatEngine_ItemSelected);
             }
-            appCenter.chatEngine = chatDisplay = new AppChatListSubControl.ChatListDisplay<AppChatListSubControl.ViewModes, MessageItemDisplayBase, AppChatListSubControl.ChatTopButtons, AppChatListSubControl.ChatItemsDisplay>(chatListPanel, rightedPanel, this);
+            appCenter.chatEngine = chatDisplay = new AppChatListSubControl.ChatListDisplay<AppChatListSubControl.ViewModes, MessageItemDisplayBase, AppChatListSubControl.ChatTopButtons, AppChatListSubControl.ChatItemsDisplay>(pnlMessages, pnlRight, this);
             // Depends on contactsDisplay already being built, as for history and voicemail.
             chatDisplay.ContactFinder = contactsDisplay;
             chatDisplay.SetGlobalAccess(this);
@@ -162,24 +162,24 @@ namespace SipPhone.VippieII.MainWindow
         private void initializeSettings()
         {
             CommonLogger.Debug("MainForm, initializeSettings(): started");
-            barManager.PIDMLEJJJCPPFFLJJBCCDKFJEODHMGHKGGAM(this);
-            barManager.MAAEEPDJFFMKPBBOOCCGHDPBFODHNNGEMBBH(this);
+            pnlSettings.PIDMLEJJJCPPFFLJJBCCDKFJEODHMGHKGGAM(this);
+            pnlSettings.MAAEEPDJFFMKPBBOOCCGHDPBFODHNNGEMBBH(this);
             CommonLogger.Debug("MainForm, initializeSettings(): finished");
         }
 
         private void initializePersonalData()
         {
             CommonLogger.Debug("MainForm, initializePersonalData(): started");
-            _FormPersonalData.SetGlobalAccess(this);
-            _FormPersonalData.SetPlaceholder(this);
+            pnlPersonalData.SetGlobalAccess(this);
+            pnlPersonalData.SetPlaceholder(this);
             CommonLogger.Debug("MainForm, initializePersonalData(): finished");
         }
 
         private void initializeHelp()
         {
             CommonLogger.Debug("MainForm, initializeHelp(): started");
-            formHelpSystem.Presenter = this;
-            formHelpSystem.Model = this;
+            pnlHelp.Presenter = this;
+            pnlHelp.Model = this;
             CommonLogger.Debug("MainForm, initializeHelp(): finished");
         }
 
@@ -215,7 +215,7 @@ namespace SipPhone.VippieII.MainWindow
             // r is null when opened from the add-contact button.
             frmAddContact.initialize(r);
             // Docked and initialized before it is attached to the right panel and shown.
-            frmAddContact.Parent = rightedPanel;
+            frmAddContact.Parent = pnlRight;
             frmAddContact.Visible = true;
             CommonLogger.Debug("MainForm, showAddContact(Contact): finished");
         }

@@ -107,7 +107,7 @@ namespace SipPhone.VippieII.MainWindow
                     appCenter.AppConf.UserStatusLine = args.ContactStatus.StatusLine;
                     appCenter.AppConf.UserStatusLineTime = args.ContactStatus.StatusLineTime.ToUniversalTime();
                     appCenter.AppConf.SaveUserStatusLine();
-                    userProfileControl.Comment = args.ContactStatus.StatusLine;
+                    pnlPersonalData.Comment = args.ContactStatus.StatusLine;
                     changed = true;
                 }
                 if (appCenter.AppConf.UserALC < args.ContactStatus.AvatarLC.ToUniversalTime())
@@ -402,7 +402,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 var avatarPath = Path.Combine(appCenter.dataFolder, "Avatar.jpg");
                 appCenter.setUserAvatarPath(avatarPath);
-                userProfileControl.RefreshAvatar();
+                pnlPersonalData.RefreshAvatar();
             }
             CommonLogger.Debug("MainForm, prepareMyAvatar(): finished");
         }
@@ -448,7 +448,7 @@ namespace SipPhone.VippieII.MainWindow
                         // Must come before the logout item line, which reads IsLoggedIn.
                         loginState.IsLoggedIn = true;
                         loginState.IsLoggingIn = false;
-                        logoutItem.Enabled = loginState.IsLoggedIn;
+                        toolStripMenuSignOut.Enabled = loginState.IsLoggedIn;
                         UpdateLoginControls(true);
                         PostLogin();
 
@@ -478,8 +478,8 @@ namespace SipPhone.VippieII.MainWindow
                             loginState.IsReconnecting = true;
                             Reconnect();
                         }
-                        if (accountForm != null)
-                            accountForm.UpdateAccountStatus();
+                        if (pnlTopMenuUser != null)
+                            pnlTopMenuUser.UpdateAccountStatus();
                         break;
                     }
                 default:
@@ -500,8 +500,8 @@ namespace SipPhone.VippieII.MainWindow
                             loginState.IsReconnecting = true;
                             Reconnect();
                         }
-                        if (accountForm != null)
-                            accountForm.UpdateAccountStatus();
+                        if (pnlTopMenuUser != null)
+                            pnlTopMenuUser.UpdateAccountStatus();
 
                         break;
                     }
@@ -566,9 +566,9 @@ namespace SipPhone.VippieII.MainWindow
 
             PrepareMyAvatar();
 
-            if (accountForm != null)
+            if (pnlTopMenuUser != null)
             {
-                accountForm.UpdateAccountStatus();
+                pnlTopMenuUser.UpdateAccountStatus();
             }
             CommonLogger.Debug("MainForm.IAppStatus, postLogin(): webApiGetProfile() calling");
             webApiGetProfile();

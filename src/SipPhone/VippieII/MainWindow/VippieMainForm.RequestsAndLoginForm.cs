@@ -185,14 +185,14 @@ namespace SipPhone.VippieII.MainWindow
                 {
                     if (NNFFJFPFFLILFMFMBFPHGJPEINKMNOPKFKPI != SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents)
                     {
-                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
-                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
+                        pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
+                        pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
                     }
                     else
                     {
                         if (KHPNCHMABAIOBHJINAPEEMHJBEIHMMNMCCIC != 1)
                         {
-                            BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
+                            pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
                         }
                     }
                 }
@@ -208,14 +208,14 @@ namespace SipPhone.VippieII.MainWindow
                 {
                     if (NNFFJFPFFLILFMFMBFPHGJPEINKMNOPKFKPI != SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents)
                     {
-                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
-                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
+                        pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
+                        pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
                     }
                     else
                     {
                         if (KHPNCHMABAIOBHJINAPEEMHJBEIHMMNMCCIC != 2)
                         {
-                            BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
+                            pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
                         }
                     }
                 }

@@ -34,20 +34,20 @@ namespace SipPhone.VippieII.MainWindow
 					CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): showing right");
 					this.MaximumSize = new Size(10000, 5000);
 					this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO = true;
-					this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN = this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Width;
+					this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN = this.pnlLeft.Width;
 					// The left panel is pinned to its current size and docked left before the
 					// right panel appears. This keeps docking from squeezing it while the form
 					// grows.
-					this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MinimumSize = this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Size;
-					this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MaximumSize = this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Size;
-					this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Dock = DockStyle.Left;
+					this.pnlLeft.MinimumSize = this.pnlLeft.Size;
+					this.pnlLeft.MaximumSize = this.pnlLeft.Size;
+					this.pnlLeft.Dock = DockStyle.Left;
 					// The right panel is fixed to its stored width and the left panel's height. It
 					// is only released to Fill after the form has been resized, so it opens at its
 					// remembered width.
-					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OLOMGIPCCEKDDLDFDABODCNAFFJAECMAENPD, this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Height);
-					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Size = this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MaximumSize;
-					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MinimumSize = this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MaximumSize;
-					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Show();
+					this.pnlRight.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OLOMGIPCCEKDDLDFDABODCNAFFJAECMAENPD, this.pnlLeft.Height);
+					this.pnlRight.Size = this.pnlRight.MaximumSize;
+					this.pnlRight.MinimumSize = this.pnlRight.MaximumSize;
+					this.pnlRight.Show();
 					// Adds the right panel's width to the window so the left panel keeps its
 					// width. For example, a left width of 300, a right width of 500 and extras of
 					// 16 and 8 give a form width of 824.
@@ -67,15 +67,15 @@ namespace SipPhone.VippieII.MainWindow
 						base.WindowState = FormWindowState.Maximized;
 						base.Location = point;
 					}
-					this.HHPLFEHABBAJCLPACOOHGFOLMFDMAPMAAGAK.Show();
-					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Dock = DockStyle.Fill;
+					this.splitterMain.Show();
+					this.pnlRight.Dock = DockStyle.Fill;
 					// The tutorial window height minus the MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK
 					// offset is used here. The same offset is added back for the form limits
 					// below.
-					this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
-					this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK, 5000);
-					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
-					this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MaximumSize = new Size(10000, 5000);
+					this.pnlLeft.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					this.pnlLeft.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK, 5000);
+					this.pnlRight.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					this.pnlRight.MaximumSize = new Size(10000, 5000);
 					if (!tutorView)
 					{
 						// The minimum width is the left width plus both extras plus the minimum
@@ -98,7 +98,7 @@ namespace SipPhone.VippieII.MainWindow
 					{
 						this.MaximumSize = new Size(10000, 5000);
 						this.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
-						this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MaximumSize = new Size(10000, 5000);
+						this.pnlRight.MaximumSize = new Size(10000, 5000);
 					}
 					else
 					{
@@ -121,19 +121,19 @@ namespace SipPhone.VippieII.MainWindow
 					// Both panel widths are remembered only while the window is not maximized, so
 					// the maximized widths never overwrite the normal-mode values. The stored
 					// right width is never less than the minimum right width.
-					this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN = this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Width;
-					this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OLOMGIPCCEKDDLDFDABODCNAFFJAECMAENPD = Math.Max(this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Width, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD);
+					this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN = this.pnlLeft.Width;
+					this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OLOMGIPCCEKDDLDFDABODCNAFFJAECMAENPD = Math.Max(this.pnlRight.Width, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD);
 				}
 				// Both panels are frozen at their current sizes before the right panel is
 				// re-docked and hidden. This stops the left panel from jumping while the right
 				// panel is still visible.
-				this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MinimumSize = this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Size;
-				this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MaximumSize = this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Size;
-				this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MinimumSize = this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Size;
-				this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.MaximumSize = this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Size;
-				this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Dock = DockStyle.Right;
-				this.HHPLFEHABBAJCLPACOOHGFOLMFDMAPMAAGAK.Hide();
-				this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Dock = DockStyle.Left;
+				this.pnlLeft.MinimumSize = this.pnlLeft.Size;
+				this.pnlLeft.MaximumSize = this.pnlLeft.Size;
+				this.pnlRight.MinimumSize = this.pnlRight.Size;
+				this.pnlRight.MaximumSize = this.pnlRight.Size;
+				this.pnlRight.Dock = DockStyle.Right;
+				this.splitterMain.Hide();
+				this.pnlLeft.Dock = DockStyle.Left;
 				if (base.WindowState == FormWindowState.Maximized)
 				{
 					// When maximized, the form is restored, narrowed to the left-only width and
@@ -164,10 +164,10 @@ namespace SipPhone.VippieII.MainWindow
 				}
 				// The left panel only fills the form after the right panel is hidden. Its limits
 				// are then loosened to the usual left-panel range.
-				this.LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.Hide();
-				this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.Dock = DockStyle.Fill;
-				this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
-				this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK, 5000);
+				this.pnlRight.Hide();
+				this.pnlLeft.Dock = DockStyle.Fill;
+				this.pnlLeft.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+				this.pnlLeft.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK, 5000);
 			}
 			else if (tutorView != this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
 			{
@@ -188,7 +188,7 @@ namespace SipPhone.VippieII.MainWindow
 			// This records the requested state even when nothing was changed. The visibility of
 			// the related control instead follows the actual panel flag.
 			this.CLCCEPHMBFIOEBPIHHCPHDLCPMLKPJCABNPO = showRight;
-			this.ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Visible = this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO;
+			this.btnFormHideRight.Visible = this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO;
 			CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): updateFormButtons() calling");
 			// The form buttons are refreshed after each call, including calls that changed
 			// nothing.

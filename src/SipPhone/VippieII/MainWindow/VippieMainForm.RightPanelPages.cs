@@ -90,7 +90,7 @@ namespace SipPhone.VippieII.MainWindow
 
 
             // Ganz andere Pages....
-            if (tmpctrl == this.pnlCall)
+            if (tmpctrl == this.pnlRight)
             {
                 // The call and add-contact panels are tested last, so they override any page match
                 // above.

@@ -55,55 +55,6 @@ namespace SipPhone.VippieII.MainWindow
         private GroupsSubControl.AddContactSubControl frmAddContact;
         private ContactStatusManager statusManager;
 
-        // Where the designer's panels are reached under other names.
-        private XtraTabControl MainTabControl { get { return tabControlSections; } }
-        private XtraTabControl tabControlMain { get { return tabControlSections; } }
-        private PanelControl flowLayoutPanel { get { return pnlContacts; } }
-        private PanelControl rightedPanel { get { return pnlRight; } }
-        private PanelControl LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD { get { return pnlRight; } }
-        private PanelControl pnlCall { get { return pnlRight; } }
-        private PanelControl HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH { get { return pnlLeft; } }
-        private SplitterControl HHPLFEHABBAJCLPACOOHGFOLMFDMAPMAAGAK { get { return splitterMain; } }
-        private PanelControl historyListPanel { get { return pnlHistory; } }
-        private PanelControl voicemailPanel { get { return pnlVoicemail; } }
-        private PanelControl chatListPanel { get { return pnlMessages; } }
-        private PanelControl connectButtonNotify { get { return pnlAddcontactBck; } }
-        private PanelControl lvContacts { get { return pnlContacts; } }
-        private Vippie.MainWindow.Common.PanelTilesFromImageHor lblFilterName { get { return txtFilterContactsBck; } }
-        private LabelControl pnlContactFilterStatus { get { return lblMenuContactsFavorites; } }
-        private TextEdit tbFilterName { get { return txtFilterContacts; } }
-        private Vippie.MainWindow.Contacts.ContactsEmptyPanel lblNoContacts { get { return pnlContactsEmpty; } }
-        private LabelControl lblAppTitle { get { return lblFormCaption; } }
-        private LabelControl session_label_ { get { return lblFormCaption; } }
-        private LabelControl btnAction1 { get { return lblMenuContactsBin; } }
-        private LabelControl btnAction2 { get { return lblMenuContactsFavorites; } }
-        private LabelControl btnAction3 { get { return lblMenuChatBin; } }
-        private LabelControl btnAction4 { get { return lblMenuRecentsBin; } }
-        private LabelControl btnAction5 { get { return lblMenuRecordingsBin; } }
-        private ToolStripMenuItem logoutItem { get { return toolStripMenuSignOut; } }
-        private Vippie.MainWindow.Panels.TopMenuUserPanel accountForm { get { return pnlTopMenuUser; } }
-        private Vippie.MainWindow.Panels.SettingsPanel barManager { get { return pnlSettings; } }
-        private Vippie.MainWindow.Panels.HelpPanel formHelpSystem { get { return pnlHelp; } }
-        private Vippie.MainWindow.Panels.HelpPanel pnlHTMLHelp { get { return pnlHelp; } }
-        private PersonalDataPanel _FormPersonalData { get { return pnlPersonalData; } }
-        private PersonalDataPanel userProfileControl { get { return pnlPersonalData; } }
-        private Vippie.MainWindow.Dialpad.DialpadControl pnlDialPad { get { return dialpadMain; } }
-        private Vippie.MainWindow.Panels.NoInternetPanel noInternetPanel { get { return pnlNoInternet; } }
-        private Vippie.MainWindow.Calls.ReturnToCallPanel OKBLGPDEHIOBGDIOHAAIPMHHJHICAJKNGEJO { get { return pnlReturnToCall; } }
-        private Vippie.MainWindow.Panels.TutorialPanel ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN { get { return pnlTutorial; } }
-        private SipPhone.VippieII.Menus.MainMenuMenu BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI { get { return pnlMainMenu; } }
-        private Vippie.MainWindow.Common.FormBorderPanel MBBJDDILONMGEHFNEFDPEHMDBPDPBEOLPNOB { get { return formTitleBar; } }
-        private LabelControl ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ { get { return btnFormHideRight; } }
-        private LabelControl GDNCBINEKBILLCEKKEFCPLLDBCMMODIMADAE { get { return btnFormMaximize; } }
-        private LabelControl CKJGPCJCBAGBBCICLOPHHOLDOLCBCHNAENAD { get { return btnFormRestore; } }
-        private LabelControl JBHAAFFAEADKAHNBEOKNFMMFCPHAFEHFKMGJ { get { return btnFormMinimize; } }
-        private LabelControl MNCMEBHLFPBMNPMHEGAANMCIGEMMDEOJAGND { get { return btnFormClose; } }
-        private LabelControl KJAHMOCPGDLBIHLGJFCFCAFPFJJCMPNFCJFO { get { return lblFormCaption; } }
-        private LabelControl IFIMPIEJKJEGGNMIHJMBINBFLODJCKBLHKEO { get { return btnFormIcon; } }
-        private LabelControl lblFavorites { get { return lblMenuContactsFavorites; } }
-        private TextEdit txtFilterRecents { get { return txtFilterHistory; } }
-        private ContextMenuStrip KMOLEAGNPNOAMDMJJCHDJENIEPJDLFHBMIGP { get { return contextMenuStripNotify; } }
-
         // The call view, shown on the right while calls are active.
         private GUI_MainCallView tempMainViewCall;
         private GUI_MainCallView NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK { get { return tempMainViewCall; } }

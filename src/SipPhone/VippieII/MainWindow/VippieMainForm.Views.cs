@@ -475,7 +475,7 @@ namespace SipPhone.VippieII.MainWindow
             }
             hideAllOnPanelRight(true);
             selectContacts.Dock = DockStyle.Fill;
-            selectContacts.Parent = rightedPanel;
+            selectContacts.Parent = pnlRight;
             selectContacts.Visible = true;
         }
 

@@ -96,17 +96,17 @@ namespace SipPhone.VippieII.MainWindow
             // Each resource text may contain the $APPLICATION_NAME_SHORT placeholder, which is
             // replaced with the configured short name; for example, a short name "Vp" turns "About
             // $APPLICATION_NAME_SHORT" into "About Vp".
-            lblAppTitle.Text = Resources.AppTitleText().Replace("$APPLICATION_NAME_SHORT", SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT);
+            lblFormCaption.Text = Resources.AppTitleText().Replace("$APPLICATION_NAME_SHORT", SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT);
             btnAppMenu.Text = Resources.AppMenuText().Replace("$APPLICATION_NAME_SHORT", SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT);
             lblAppInfo.Text = Resources.AppInfoText().Replace("$APPLICATION_NAME_SHORT", SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT);
             Text = SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_LONG;
             Icon = AppIconProvider.GetAppIcon();
 
-            btnAction1.ToolTip = Resources.CommonTooltipText();
-            btnAction2.ToolTip = Resources.SecondTooltipText();
-            btnAction3.ToolTip = Resources.CommonTooltipText();
-            btnAction4.ToolTip = Resources.CommonTooltipText();
-            btnAction5.ToolTip = Resources.CommonTooltipText();
+            lblMenuContactsBin.ToolTip = Resources.CommonTooltipText();
+            lblMenuContactsFavorites.ToolTip = Resources.SecondTooltipText();
+            lblMenuChatBin.ToolTip = Resources.CommonTooltipText();
+            lblMenuRecentsBin.ToolTip = Resources.CommonTooltipText();
+            lblMenuRecordingsBin.ToolTip = Resources.CommonTooltipText();
 
             lblStatus.Text = "              " + Resources.StatusText();
         }
@@ -126,13 +126,13 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             CommonLogger.Debug("MainForm, MainFormReinitialize(): starting");
-            tabControlMain.ShowTabHeader = DefaultBoolean.False;
+            tabControlSections.ShowTabHeader = DefaultBoolean.False;
             // Height 0 keeps the return-to-call panel collapsed until a call needs it.
             pnlReturnToCall.Height = 0;
 
             // The no-connection notice starts hidden on every reinitialization, whatever the last
             // network check found.
-            noInternetPanel.HideMessage();
+            pnlNoInternet.HideMessage();
 
             CommonLogger.Debug("MainForm, MainFormReinitialize(): AppCenter.Initialize() starting");
             AppCenter.Initialize();
@@ -315,11 +315,11 @@ namespace SipPhone.VippieII.MainWindow
                 {
                     if (appState.NoInternet)
                     {
-                        noInternetPanel.ShowMessage();
+                        pnlNoInternet.ShowMessage();
                     }
                     else
                     {
-                        noInternetPanel.HideMessage();
+                        pnlNoInternet.HideMessage();
                     }
                 }
 
