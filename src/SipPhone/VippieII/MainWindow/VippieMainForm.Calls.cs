@@ -137,7 +137,7 @@ namespace SipPhone.VippieII.MainWindow
             }
             // IndexOf equal to zero means the name starts with the voicemail prefix. Such events,
             // and any event for a call the voicemail table tracks, go to voicemail handling before
-            // localCiTable is consulted, in all three call-state actions.
+            // ciTable is consulted, in all three call-state actions.
             if (newACI.name.IndexOf(VippieII.Properties.ConfigurationSettings.Default.VOICEMAIL_PREFIX) == 0 || localVoicemailCiTable.ContainsKey(newACI.call_id))
             {
                 Logger.CommonLogger.Debug("MainForm.ICallState, CallStateChangedAction(AppCallInfo): Voicemail state detected");
@@ -147,7 +147,7 @@ namespace SipPhone.VippieII.MainWindow
             // A call that neither table knows is dropped if it has already ended. Otherwise it is
             // treated as a new call, so a state change that arrives first still registers the
             // call.
-            if (!localCiTable.ContainsKey(newACI.call_id) && !(localVoicemailCiTable.ContainsKey(newACI.call_id)))
+            if (!ciTable.ContainsKey(newACI.call_id) && !(localVoicemailCiTable.ContainsKey(newACI.call_id)))
             {
                 Logger.CommonLogger.Debug("MainForm.ICallState, CallStateChangedAction(AppCallInfo): localCiTable has no call data");
                 if (newACI.currState.IsEnded)
@@ -161,7 +161,7 @@ namespace SipPhone.VippieII.MainWindow
             }
             // The merge goes into the stored entry so the table holds the latest state. The UI
             // updates below are still given newACI.
-            App.DataTypes.AppCallInfo localACI = localCiTable[newACI.call_id];
+            App.DataTypes.AppCallInfo localACI = ciTable[newACI.call_id];
             newACI.CopyTo(ref localACI);
             // The video query flag is read from the merged stored copy, not from the incoming
             // event.
@@ -217,7 +217,7 @@ namespace SipPhone.VippieII.MainWindow
 
         /// <summary>
         /// The two methods hand off to each other in one direction each. Changed calls New only
-        /// when the id is absent from localCiTable, and New calls Changed only when it is present,
+        /// when the id is absent from ciTable, and New calls Changed only when it is present,
         /// so a single event makes at most one hop. It also means Add below never meets a duplicate
         /// key.
         /// </summary>
@@ -235,7 +235,7 @@ namespace SipPhone.VippieII.MainWindow
                 VoicemailStateNotify(newACI);
                 return;
             }
-            if (localCiTable.ContainsKey(newACI.call_id))
+            if (ciTable.ContainsKey(newACI.call_id))
             {
                 Logger.CommonLogger.Debug("MainForm.ICallState, CallStateNewCallAction(AppCallInfo newACI): call info already in table, calling CallStatechangedAction");
                 CallStateChangedAction(newACI);
@@ -244,7 +244,7 @@ namespace SipPhone.VippieII.MainWindow
             }
             // The table keeps this same object. Later state events copy into it in place through
             // CopyTo rather than replacing the entry.
-            localCiTable.Add(newACI.call_id, newACI);
+            ciTable.Add(newACI.call_id, newACI);
 
             Logger.CommonLogger.Debug("MainForm.ICallState, CallStateNewCallAction(AppCallInfo): Call state detected");
             #region try-catch DebugLog
@@ -292,7 +292,7 @@ namespace SipPhone.VippieII.MainWindow
 
         /// <summary>
         /// Order matters here. The pop-ups and call view are updated while the call is still in
-        /// localCiTable. The entry is then removed, and only after that is the return-to-call
+        /// ciTable. The entry is then removed, and only after that is the return-to-call
         /// control re-evaluated.
         /// </summary>
         private void CallStateEndCallAction(App.DataTypes.AppCallInfo newACI)
@@ -311,7 +311,7 @@ namespace SipPhone.VippieII.MainWindow
             }
             // An end event for an untracked call changes nothing. It does not refresh pop-ups and
             // does not trigger the balance refresh.
-            if (!localCiTable.ContainsKey(newACI.call_id))
+            if (!ciTable.ContainsKey(newACI.call_id))
             {
                 Logger.CommonLogger.Warn("MainForm.ICallState, CallStateEndCallAction(AppCallInfo newACI): no info in localCiTable, exiting");
                 return;
@@ -360,7 +360,7 @@ namespace SipPhone.VippieII.MainWindow
             #endregion
 
             Logger.CommonLogger.Debug("MainForm.ICallState, CallStateEndCallAction(AppCallInfo newACI): removing localCiTable call entry");
-            localCiTable.Remove(newACI.call_id);
+            ciTable.Remove(newACI.call_id);
 
             #region try-catch DebugLog
             try
@@ -384,7 +384,7 @@ namespace SipPhone.VippieII.MainWindow
             Logger.CommonLogger.Debug("MainForm.ICallState, CallsViewUpdateAction(): called");
             // The panel is shown only when the call view has a pending action and is not already
             // visible.
-            if (tempMainViewCall.HasCallAction() && !tempMainViewCall.Visible)
+            if (mainCallView.HasCallAction() && !mainCallView.Visible)
             {
                 showCallPanel();
             }
@@ -418,8 +418,8 @@ namespace SipPhone.VippieII.MainWindow
         #region CallStateChangedUpdate
         private void initializeMainViewPages()
         {
-            mainViewPages.setParent(this);
-            mainViewPages.setGlobalAccess(this);
+            mainCallView.setParent(this);
+            mainCallView.setGlobalAccess(this);
         }
         /// <summary>
         /// Any earlier call view is detached from its parent before it is disposed. The new view
@@ -428,24 +428,24 @@ namespace SipPhone.VippieII.MainWindow
         private void initializeMainCallView()
         {
             Logger.CommonLogger.Debug("MainForm.ICallState, initializeMainCallView(): called");
-            if (tempMainViewCall != null)
+            if (mainCallView != null)
             {
-                tempMainViewCall.Parent = null;
-                tempMainViewCall.Dispose();
-                tempMainViewCall = null;
+                mainCallView.Parent = null;
+                mainCallView.Dispose();
+                mainCallView = null;
             }
-            tempMainViewCall = new GUI_MainCallView();
-            tempMainViewCall.setParent(this);
-            tempMainViewCall.setGlobalAccess(this);
-            tempMainViewCall.initializeFields();
-            tempMainViewCall.Visible = false;
-            tempMainViewCall.Parent = null;
-            tempMainViewCall.Dock = System.Windows.Forms.DockStyle.Fill;
+            mainCallView = new GUI_MainCallView();
+            mainCallView.setParent(this);
+            mainCallView.setGlobalAccess(this);
+            mainCallView.initializeFields();
+            mainCallView.Visible = false;
+            mainCallView.Parent = null;
+            mainCallView.Dock = System.Windows.Forms.DockStyle.Fill;
             Logger.CommonLogger.Debug("MainForm.ICallState, initializeMainCallView(): finished");
         }
         private void CallStatePreCanVideoQuery(App.DataTypes.AppCallInfo newACI)
         {
-            tempMainViewCall.CallStatePreCanVideoQuery(newACI);
+            mainCallView.CallStatePreCanVideoQuery(newACI);
         }
 
         private void PopUpCallNewUpdate(App.DataTypes.AppCallInfo newACI)
@@ -475,19 +475,19 @@ namespace SipPhone.VippieII.MainWindow
             // Until the call view has a window handle, the event is requeued through appCenter
             // instead of touching the control. The caller still runs its remaining steps for this
             // event.
-            if (!this.tempMainViewCall.IsHandleCreated())
+            if (!this.mainCallView.IsHandleCreated())
             {
                 Logger.CommonLogger.Debug("MainForm.ICallState, CallStateChangedMainView(AppCallInfo newACI): rescheduling");
                 appCenter.CallStateDelegateQueued(newACI);
                 return;
             }
 
-            if (tempMainViewCall.contains(newACI))
+            if (mainCallView.contains(newACI))
             {
-                if (!tempMainViewCall.Visible)
+                if (!mainCallView.Visible)
                 {
                     // The video tutor is hidden before the call panel takes the view.
-                    if (videoTutorVisible)
+                    if (tutorialVisible)
                     {
                         Logger.CommonLogger.Debug("MainForm.ICallState, CallStateChangedMainView(AppCallInfo newACI): hiding tutor");
                         showTutor(0);
@@ -501,17 +501,17 @@ namespace SipPhone.VippieII.MainWindow
 
         /// <summary>
         /// Navigation switches to the call page before the view is made visible and parented.
-        /// currentViewPage is set before showHideReturnToCall so that it sees the call page as
+        /// activeViewPage is set before showHideReturnToCall so that it sees the call page as
         /// current.
         /// </summary>
         private void showCallPanel()
         {
             Logger.CommonLogger.Debug("MainForm.ICallState, showCallPanel(): called");
             lnkNavCall_clicked(true);
-            tempMainViewCall.Visible = true;
-            tempMainViewCall.Parent = pnlRight;
-            tempMainViewCall.showTransferTab();
-            currentViewPage = EnumAppViewPage.eavpCall;
+            mainCallView.Visible = true;
+            mainCallView.Parent = pnlRight;
+            mainCallView.showTransferTab();
+            activeViewPage = EnumAppViewPage.eavpCall;
             showHideReturnToCall();
             Logger.CommonLogger.Debug("MainForm.ICallState, showCallPanel(): finished");
         }
@@ -521,7 +521,7 @@ namespace SipPhone.VippieII.MainWindow
             Logger.CommonLogger.Debug("MainForm.ICallState, hideCallPanel(): called");
             // Navigation leaves the call page only if that page is the current one. Otherwise only
             // the return-to-call control is refreshed.
-            if (currentViewPage == EnumAppViewPage.eavpCall)
+            if (activeViewPage == EnumAppViewPage.eavpCall)
                 lnkNavCall_clicked(false);
             showHideReturnToCall();
             Logger.CommonLogger.Debug("MainForm.ICallState, hideCallPanel(): finished");
@@ -530,13 +530,13 @@ namespace SipPhone.VippieII.MainWindow
         private void CallEndedMainView(App.DataTypes.AppCallInfo newACI)
         {
             Logger.CommonLogger.Debug("MainForm.ICallState, CallEndedMainView(): called");
-            if (!this.tempMainViewCall.IsHandleCreated())
+            if (!this.mainCallView.IsHandleCreated())
             {
                 Logger.CommonLogger.Debug("MainForm.ICallState, CallEndedMainView(): rescheduling");
                 appCenter.CallStateDelegateQueued(newACI);
                 return;
             }
-            if (tempMainViewCall.contains(newACI))
+            if (mainCallView.contains(newACI))
             {
                 showHideReturnToCall();
             }

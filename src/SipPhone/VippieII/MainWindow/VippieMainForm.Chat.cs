@@ -184,11 +184,11 @@ namespace SipPhone.VippieII.MainWindow
                     this.FlashWindowIfInactive();
                 }
 
-                bool applicationInTheRailChat = !(this.mainMenuSelection == SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat);
+                bool applicationInTheRailChat = !(this.currentMenuSelection == SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat);
                 // True when no conversation is selected, a different contact's is selected, or the
                 // chat edit and view pages are not showing, so the user is not looking at this
                 // message.
-                bool showMessageInDashBord = this.chatDisplay.SelectedItem == null || this.chatDisplay.SelectedItem.ContactID != chatMessage.ContactID || (this.currentViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit && this.currentViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView);
+                bool showMessageInDashBord = this.chatDisplay.SelectedItem == null || this.chatDisplay.SelectedItem.ContactID != chatMessage.ContactID || (this.activeViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit && this.activeViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView);
 
                 this.chatDisplay.itemAddOrUpdate(chatMessage);
 
@@ -251,7 +251,7 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, typingStateChanged(): starting", null);
             this.chatDisplay.typingStateChanged(address, isTyping);
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, typingStateChanged(): pnlActiveCall notyfing", null);
-            this.pnlActiveCall.typingStateChanged(address, isTyping);
+            this.mainCallView.typingStateChanged(address, isTyping);
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, typingStateChanged(): chatForms notyfing", null);
             if (this.chatForms != null)
             {
@@ -297,9 +297,9 @@ namespace SipPhone.VippieII.MainWindow
         public bool notifyAppChatObservers(SipPhone.Common.Chat.ChatMessage cmd, bool isNew)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, notifiyAppChatObservers(ChatMessage cmd, bool isNew): called", null);
-            // pnlActiveCall.notifyNewMessage is evaluated first, so the panel always receives the
+            // mainCallView.notifyNewMessage is evaluated first, so the panel always receives the
             // message. It counts as handled only while the call page is current.
-            bool handled = this.pnlActiveCall.notifyNewMessage(cmd, isNew) && this.currentViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpCall;
+            bool handled = this.mainCallView.notifyNewMessage(cmd, isNew) && this.activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpCall;
             // There is no early exit, so every open chat window receives the message.
             foreach (SipPhone.VippieII.Chat.FormChat formChat in this.chatForms)
             {

@@ -238,10 +238,10 @@ namespace SipPhone.VippieII.MainWindow
 				this.contactsDisplay.IsSortSuspended = true;
 				this.selContactsDisplay.IsSortSuspended = true;
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): parsing contact list");
-				this.JMHEEECNEFAPBHIIEHOBEPBAPPOKAHLJNAHD = webProgressData.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH();
+				this.webApiContacts = webProgressData.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH();
 				int num = 0;
 				DateTime now;
-				foreach (CTcontact ct in this.JMHEEECNEFAPBHIIEHOBEPBAPPOKAHLJNAHD)
+				foreach (CTcontact ct in this.webApiContacts)
 				{
 					now = DateTime.Now;
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): updateOneContactFromWebApi(con) calling");
@@ -280,10 +280,10 @@ namespace SipPhone.VippieII.MainWindow
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): error reading contacts");
 				// This counter is only incremented here. Retries stop once it reaches 10, so the
 				// delayed read runs at most 9 times across the object's lifetime.
-				this.PJODEBEJLIBJLNGMFHLDIOMDHJCHMKECABFG++;
-				if (this.PJODEBEJLIBJLNGMFHLDIOMDHJCHMKECABFG < 10)
+				this.contactSyncCounter++;
+				if (this.contactSyncCounter < 10)
 				{
-					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): starting delayed request, i=" + this.PJODEBEJLIBJLNGMFHLDIOMDHJCHMKECABFG);
+					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): starting delayed request, i=" + this.contactSyncCounter);
 					this.startDelayedReadContacts();
 				}
 				else

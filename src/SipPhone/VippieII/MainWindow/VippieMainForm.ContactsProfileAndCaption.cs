@@ -30,8 +30,8 @@ namespace SipPhone.VippieII.MainWindow
             {
                 contactsDisplay.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
                 selContactsDisplay.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
-                if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit ||
-                    BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView)
+                if (activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit ||
+                    activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView)
                 {
 
                     // If the open chat item belongs to the removed contact, the selection and edit
@@ -49,8 +49,8 @@ namespace SipPhone.VippieII.MainWindow
                 chatDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
                 chatDisplay.readFromDataBase();
 
-                if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryEdit ||
-                               BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryView)
+                if (activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryEdit ||
+                               activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryView)
                 {
                     if (historyDisplay.SelectedItem != null &&
                         historyDisplay.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
@@ -64,8 +64,8 @@ namespace SipPhone.VippieII.MainWindow
                 historyDisplay.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
                 historyDisplay.readFromDataBase();
 
-                if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpVoicemailEdit ||
-                               BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpVoicemailView)
+                if (activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpVoicemailEdit ||
+                               activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpVoicemailView)
                 {
 
                     if (voicemailDisplay.SelectedItem != null &&
@@ -338,31 +338,31 @@ namespace SipPhone.VippieII.MainWindow
             }
             if (personalData != null)
             {
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.fn = personalData.fn;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.ln = personalData.ln;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.un = personalData.un;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.em = personalData.em;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.co = personalData.co;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.ci = personalData.ci;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.sx = personalData.sx;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.tz = personalData.tz;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.bd = personalData.bd;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.sp = personalData.sp;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.pn = personalData.pn;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.cc = personalData.cc;
+                accountSettings.fn = personalData.fn;
+                accountSettings.ln = personalData.ln;
+                accountSettings.un = personalData.un;
+                accountSettings.em = personalData.em;
+                accountSettings.co = personalData.co;
+                accountSettings.ci = personalData.ci;
+                accountSettings.sx = personalData.sx;
+                accountSettings.tz = personalData.tz;
+                accountSettings.bd = personalData.bd;
+                accountSettings.sp = personalData.sp;
+                accountSettings.pn = personalData.pn;
+                accountSettings.cc = personalData.cc;
             }
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, showResUserData(WebProgressData): finished");
         }
 
         private void createTrayIcon()
         {
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO = new NotifyIcon();
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Icon = NHFMOEIGABPCADBOJPHLHCKGPNKGHMANDFDB.LLAIONOOBDAGDHGJPABIBHDDPKJEBFNKGEHB();
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Text = Application.ProductName;
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.MouseClick += new MouseEventHandler(trayIcon_MouseClick);
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.ContextMenuStrip = contextMenuStripNotify;
+            trayIcon = new NotifyIcon();
+            trayIcon.Icon = NHFMOEIGABPCADBOJPHLHCKGPNKGHMANDFDB.LLAIONOOBDAGDHGJPABIBHDDPKJEBFNKGEHB();
+            trayIcon.Text = Application.ProductName;
+            trayIcon.MouseClick += new MouseEventHandler(trayIcon_MouseClick);
+            trayIcon.ContextMenuStrip = contextMenuStripNotify;
             // The icon is shown only after its image, text, click handler and menu are attached.
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Visible = true;
+            trayIcon.Visible = true;
         }
 
         /// <summary>
@@ -468,9 +468,8 @@ namespace SipPhone.VippieII.MainWindow
                 OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP.Start();
                 return;
             }
-            // When APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL is set,
-            // JAJGEMPFEGOIKDHDEADIHOMAOJMADCBBAINA(0) runs before the window is maximized.
-            if (APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
+            // When tutorialVisible is set, showTutor(0) runs before the window is maximized.
+            if (tutorialVisible)
             {
                 showTutor(0);
             }
@@ -508,7 +507,7 @@ namespace SipPhone.VippieII.MainWindow
             }
             else
             {
-                if (APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
+                if (tutorialVisible)
                 {
                     showTutor(0);
                 }

@@ -161,9 +161,9 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, UpdateSettingsData(): called");
                 // The settings dialog is created once, lazily; later calls reuse the existing
                 // instance.
-                if (KOBBBOCNFHCLLMNBFLIGDJEGONPMCJPEFBIE == null)
+                if (settingsDialog == null)
                 {
-                    KOBBBOCNFHCLLMNBFLIGDJEGONPMCJPEFBIE = new SettingsDlg();
+                    settingsDialog = new SettingsDlg();
                 }
             CommonLogger.Debug("MainForm, UpdateSettingsData(): finished");
         }
@@ -261,11 +261,11 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, showHideReturnToCall(): pnlReturnToCall.setCalls(tempTable) calling");
             // The call list is handed to the bar before the count check below, so the check and
             // the bar see the same list.
-            pnlReturnToCall.MGFOBFOLKMGICHDIONMHBCPKKLLIBJCNAOME(OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA);
+            pnlReturnToCall.MGFOBFOLKMGICHDIONMHBCPKKLLIBJCNAOME(ciTable);
 
             // The bar shows, at 40 pixels high, only when this other control is not visible and at
             // least one call exists. In every other case its height collapses to 0.
-            if (!NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.Visible && OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA.Count > 0)
+            if (!mainCallView.Visible && ciTable.Count > 0)
             {
                 CommonLogger.Debug("MainForm, showHideReturnToCall(): pnlReturnToCall showing");
                 this.pnlReturnToCall.Height = 40;
@@ -302,7 +302,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 case 0:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
-                    pnlMainMenu.SetSelection(new MainMenuEventArgs(BLNJMKKAJPNHGCBCAKPKLNPGCKLAEDHOKALI, EIKILBPLOIEGODKFHLIGHHGNELKKHGIPKMIO));
+                    pnlMainMenu.SetSelection(new MainMenuEventArgs(menuBeforeHelp, subMenuBeforeHelp));
                     break;
                 case 1:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
@@ -323,7 +323,7 @@ namespace SipPhone.VippieII.MainWindow
                 ((Control)this.pnlTutorial).Hide();
                 ShowHideRightPanel(false, false);
 
-                this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = false;
+                this.tutorialVisible = false;
             }
             else if (b <= 3)
             {
@@ -332,7 +332,7 @@ namespace SipPhone.VippieII.MainWindow
 
                 if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.pnlMainMenu).Width, ((Control)this.pnlLeft).Top), b))
                 {
-                    this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = true;
+                    this.tutorialVisible = true;
                 }
                 else
                 {
@@ -348,7 +348,7 @@ namespace SipPhone.VippieII.MainWindow
                 if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.pnlMainMenu).Width, ((Control)this.pnlLeft).Top), b))
                 {
                     ShowHideRightPanel(true, true);
-                    this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = true;
+                    this.tutorialVisible = true;
                 }
                 else
                 {

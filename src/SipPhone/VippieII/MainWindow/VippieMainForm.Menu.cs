@@ -49,20 +49,20 @@ namespace SipPhone.VippieII.MainWindow
             }
 
            // Help returns before the current menu is overwritten. The page that was open is saved
-           // in helpTemp and helpSubTemp, so it can be returned to.
+           // in menuBeforeHelp and subMenuBeforeHelp, so it can be returned to.
            if (e.Selection == MainMenuSelectionEnum.mmsHelp)
            {
               CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering help section", null);
-              if (infoLocked)
+              if (tutorialVisible)
                  showTutor(0);
               else
               {
                  hideAllOnPanelRight(false);
-                 helpTemp = currentMenuMain;
-                 helpSubTemp = currentMenuSub;
+                 menuBeforeHelp = currentMenuSelection;
+                 subMenuBeforeHelp = currentMenuSub;
                  // The favourites contacts page (contacts, sub-selection 3) is the only one that
                  // passes 3 to restoreLastMenu. Every other page passes 1.
-                 if ((currentMenuMain == MainMenuSelectionEnum.mmsContacts) && (currentMenuSub == 3))
+                 if ((currentMenuSelection == MainMenuSelectionEnum.mmsContacts) && (currentMenuSub == 3))
                     showTutor(3);
                  else
                     showTutor(1);
@@ -71,7 +71,7 @@ namespace SipPhone.VippieII.MainWindow
            }
            // For non-help selections the lock only triggers showTutor(0). Unlike help,
            // navigation then goes on.
-           if (infoLocked)
+           if (tutorialVisible)
               showTutor(0);
 
            CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): showHideReturnToCall() calling", null);
@@ -82,7 +82,7 @@ namespace SipPhone.VippieII.MainWindow
            bool chatPagesActive = false;
            // The chat edit, chat view and call pages keep the right panel open when the menu
            // changes.
-           if ((currentViewPage == EnumAppViewPage.eavpChatEdit) || (currentViewPage == EnumAppViewPage.eavpChatView) || (currentViewPage == EnumAppViewPage.eavpCall))
+           if ((activeViewPage == EnumAppViewPage.eavpChatEdit) || (activeViewPage == EnumAppViewPage.eavpChatView) || (activeViewPage == EnumAppViewPage.eavpCall))
            {
               chatPagesActive = true;
            }
@@ -100,7 +100,7 @@ namespace SipPhone.VippieII.MainWindow
 
            // Stored for any sub-selection, even one the switch below does not handle. Help never
            // gets this far, so the stored value is never mmsHelp.
-           currentMenuMain = e.Selection;
+           currentMenuSelection = e.Selection;
            currentMenuSub = e.SubSelection;
 
            switch (e.Selection)
@@ -421,7 +421,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm, setAttachedCallsList(): called", null);
             List<string> callsAttached = new List<string>();
-            foreach (KeyValuePair<string, AppCallInfo> current in callsManager.CallsAttached)
+            foreach (KeyValuePair<string, AppCallInfo> current in callsManager.ciTable)
             {
                 callsAttached.Add(current.Key);
             }

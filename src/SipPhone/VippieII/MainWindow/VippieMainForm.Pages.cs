@@ -194,7 +194,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, showAddContact(Contact): started");
             // The current right-panel page is torn down only when a different page is recorded.
             // Otherwise the open add-contact form is reused and just re-initialized.
-            if (currentViewPage != EnumAppViewPage.eavpAddContact)
+            if (activeViewPage != EnumAppViewPage.eavpAddContact)
             {
                 CommonLogger.Debug("MainForm, showAddContact(Contact): hideAllOnPanelRight(true) calling");
                 hideAllOnPanelRight(true);
@@ -224,10 +224,10 @@ namespace SipPhone.VippieII.MainWindow
         public void hideAllOnPanelRight(bool keepVisible)
         {
             CommonLogger.Debug("MainForm, hideAllOnPanelRight(bool): starting with " + keepVisible);
-            CommonLogger.Debug("MainForm, hideAllOnPanelRight(bool): currentVirewPage: " + currentViewPage);
-            // Only the page recorded in currentViewPage is hidden. Anything else on the panel is
+            CommonLogger.Debug("MainForm, hideAllOnPanelRight(bool): currentVirewPage: " + activeViewPage);
+            // Only the page recorded in activeViewPage is hidden. Anything else on the panel is
             // left as it is.
-            switch (currentViewPage)
+            switch (activeViewPage)
             {
                 case EnumAppViewPage.eavpAddContact:
                     // The add-contact form is cleaned up before it is detached, so the next
@@ -237,8 +237,8 @@ namespace SipPhone.VippieII.MainWindow
                     frmAddContact.Visible = false;
                     break;
                 case EnumAppViewPage.eavpCall:
-                    frmCall.Parent = null;
-                    frmCall.Visible = false;
+                    mainCallView.Parent = null;
+                    mainCallView.Visible = false;
                     break;
                 case EnumAppViewPage.eavpChatEdit:
                     chatDisplay.showEdit(false, null);
@@ -275,7 +275,7 @@ namespace SipPhone.VippieII.MainWindow
             // keepVisible is true when a new page is about to be placed, as from showAddContact.
             ShowHideRightPanel(keepVisible, false);
             // Reset so a repeat call hides nothing twice.
-            currentViewPage = EnumAppViewPage.eavpNone;
+            activeViewPage = EnumAppViewPage.eavpNone;
             CommonLogger.Debug("MainForm, hideAllOnPanelRight(bool): finished");
         }
     }

@@ -183,14 +183,14 @@ namespace SipPhone.VippieII.MainWindow
                 // already the value held.
                 if (p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtCallMissed)
                 {
-                    if (NNFFJFPFFLILFMFMBFPHGJPEINKMNOPKFKPI != SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents)
+                    if (currentMenuSelection != SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents)
                     {
                         pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
                         pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
                     }
                     else
                     {
-                        if (KHPNCHMABAIOBHJINAPEEMHJBEIHMMNMCCIC != 1)
+                        if (currentMenuSub != 1)
                         {
                             pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
                         }
@@ -206,14 +206,14 @@ namespace SipPhone.VippieII.MainWindow
                 // instead of 1.
                 if (p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtVoicemailNew)
                 {
-                    if (NNFFJFPFFLILFMFMBFPHGJPEINKMNOPKFKPI != SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents)
+                    if (currentMenuSelection != SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents)
                     {
                         pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
                         pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
                     }
                     else
                     {
-                        if (KHPNCHMABAIOBHJINAPEEMHJBEIHMMNMCCIC != 2)
+                        if (currentMenuSub != 2)
                         {
                             pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
                         }
@@ -318,7 +318,7 @@ namespace SipPhone.VippieII.MainWindow
 		// the default look and feel applied.
 		DevExpress.Skins.SkinManager.EnableFormSkins();
         DevExpress.Skins.SkinManager.Default.RegisterAssembly(typeof(ApplicationSkins).Assembly);
-        DevExpress.LookAndFeel.UserLookAndFeel.Default.Assign(ONGJEBAJAAHCCOEFCMFAHHALDJBBMDIJGIJE);
+        DevExpress.LookAndFeel.UserLookAndFeel.Default.Assign(lookAndFeel);
 
             _loginView.PBHEFCCAEPOAFJIIAKBNMCNGPIGHNJEAMAAC(loginState);
 

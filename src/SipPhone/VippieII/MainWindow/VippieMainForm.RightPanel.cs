@@ -20,7 +20,7 @@ namespace SipPhone.VippieII.MainWindow
 		/// <summary>
 		/// Shows or hides the right-hand panel and re-derives the form and panel size limits. The
 		/// call is idempotent: showing an already shown panel only re-applies the limits when the
-		/// tutorial flag differs from APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL, and hiding an already
+		/// tutorial flag differs from tutorialVisible, and hiding an already
 		/// hidden panel behaves the same way.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -92,7 +92,7 @@ namespace SipPhone.VippieII.MainWindow
 						this.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
 					}
 				}
-				else if (tutorView != this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
+				else if (tutorView != this.tutorialVisible)
 				{
 					if (!tutorView)
 					{
@@ -169,7 +169,7 @@ namespace SipPhone.VippieII.MainWindow
 				this.pnlLeft.MinimumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC, this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
 				this.pnlLeft.MaximumSize = new Size(this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK, 5000);
 			}
-			else if (tutorView != this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
+			else if (tutorView != this.tutorialVisible)
 			{
 				if (!tutorView)
 				{
@@ -187,7 +187,7 @@ namespace SipPhone.VippieII.MainWindow
 			}
 			// This records the requested state even when nothing was changed. The visibility of
 			// the related control instead follows the actual panel flag.
-			this.CLCCEPHMBFIOEBPIHHCPHDLCPMLKPJCABNPO = showRight;
+			this.rightPanelRequested = showRight;
 			this.btnFormHideRight.Visible = this.DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO;
 			CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): updateFormButtons() calling");
 			// The form buttons are refreshed after each call, including calls that changed

@@ -363,11 +363,11 @@ namespace SipPhone.VippieII.MainWindow
           int I;
           try
           {
-            for (I = 0; I <= _callForms.Forms.Count - 1; I++)
+            for (I = 0; I <= popUpFormsManager.Forms.Count - 1; I++)
             {
-              if (_callForms.Forms[I].Handle == foregroundHandle)
+              if (popUpFormsManager.Forms[I].Handle == foregroundHandle)
               {
-                return new Common.FormVisibilityConnector(Common.EnumFormType.eftCall, _callForms.Forms[I]);
+                return new Common.FormVisibilityConnector(Common.EnumFormType.eftCall, popUpFormsManager.Forms[I]);
               }
             }
           }
@@ -380,13 +380,13 @@ namespace SipPhone.VippieII.MainWindow
           int I1;
           try
           {
-            for (I1 = 0; I1 <= _chatForms.Count - 1; I1++)
+            for (I1 = 0; I1 <= chatForms.Count - 1; I1++)
             {
-              if (_chatForms[I1].Handle == foregroundHandle)
+              if (chatForms[I1].Handle == foregroundHandle)
               {
                 // Chat windows are reported with the call form type, so callers do not tell chat
                 // and call windows apart.
-                return new Common.FormVisibilityConnector(Common.EnumFormType.eftCall, _chatForms[I1]);
+                return new Common.FormVisibilityConnector(Common.EnumFormType.eftCall, chatForms[I1]);
               }
             }
           }
@@ -518,7 +518,7 @@ namespace SipPhone.VippieII.MainWindow
     public void vgaUpdatePopupsVisibility()
     {
       UpdatePopupsVisibility();
-      _notifications.UpdateVisibility();
+      popUpFormsManager.UpdateVisibility();
     }
 
     // ------------------------------------------------------

@@ -56,17 +56,11 @@ namespace SipPhone.VippieII.MainWindow
         private ContactStatusManager statusManager;
 
         // The call view, shown on the right while calls are active.
-        private GUI_MainCallView tempMainViewCall;
-        private GUI_MainCallView NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK { get { return tempMainViewCall; } }
-        private GUI_MainCallView mainViewPages { get { return tempMainViewCall; } }
-        private GUI_MainCallView pnlActiveCall { get { return tempMainViewCall; } }
-        private GUI_MainCallView frmCall { get { return tempMainViewCall; } }
+        private GUI_MainCallView mainCallView;
 
         // The call tables the window keeps of AppCenter's calls.
-        private Dictionary<string, AppCallInfo> localCiTable { get { return ciTable; } }
-        private Dictionary<string, AppCallInfo> OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA { get { return ciTable; } }
         private Dictionary<string, AppCallInfo> localVoicemailCiTable = new Dictionary<string, AppCallInfo>();
-        private Dictionary<string, ExecutionLock> BOHKEJOCBCCJIKGNPKEICMAKKNLOGCONHBPM = new Dictionary<string, ExecutionLock>();
+        private Dictionary<string, ExecutionLock> callWatchdogLocks = new Dictionary<string, ExecutionLock>();
 
         // The window's own status lines and the sign-in fields: this layout shows them on the login form and in the
         // title bar, so here they hold their texts only.
@@ -81,34 +75,27 @@ namespace SipPhone.VippieII.MainWindow
         // Helpers the window hands work to.
         private MainFormHelper mainFormHelper;
         private DevExpress.LookAndFeel.UserLookAndFeel lookAndFeel;
-        private DevExpress.LookAndFeel.UserLookAndFeel ONGJEBAJAAHCCOEFCMFAHHALDJBBMDIJGIJE { get { return lookAndFeel; } }
         private PopUpFormsManager popUpFormsManager;
-        private SipPhone.CommApp.Settings.SettingsDlg KOBBBOCNFHCLLMNBFLIGDJEGONPMCJPEFBIE;
+        private SipPhone.CommApp.Settings.SettingsDlg settingsDialog;
         private FormCountries formCountries;
         private readonly AppOptions appOptions = new AppOptions();
         private VippieMainForm viewHandler { get { return this; } }
         private VippieMainForm chatNotifier { get { return this; } }
         private VippieMainForm callsManager { get { return this; } }
         private VippieMainForm contactsFilterSelector { get { return this; } }
-        private Dictionary<string, AppCallInfo> CallsAttached { get { return ciTable; } }
-        private PopUpFormsManager _callForms { get { return popUpFormsManager; } }
-        private PopUpFormsManager _notifications { get { return popUpFormsManager; } }
-        private List<FormChat> GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC { get { return chatForms; } }
 
         // The profile shown on the profile page, the contacts last read from the web API, the balance.
         private SipPhone.CommApp.WebApiClient.CTpresonalData accountSettings = new SipPhone.CommApp.WebApiClient.CTpresonalData();
-        private SipPhone.CommApp.WebApiClient.CTpresonalData EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG { get { return accountSettings; } }
-        private List<SipPhone.CommApp.WebApiClient.CTcontact> JMHEEECNEFAPBHIIEHOBEPBAPPOKAHLJNAHD;
+        private List<SipPhone.CommApp.WebApiClient.CTcontact> webApiContacts;
         private int contactSyncCounter;
-        private int PJODEBEJLIBJLNGMFHLDIOMDHJCHMKECABFG { get { return contactSyncCounter; } set { contactSyncCounter = value; } }
         private double accountBalance;
 
         // The chat message being forwarded to picked contacts.
         private ChatMessage currentSelectMessage;
 
         // The calls watchdog and its running flag; the caption blink; connection and badge state.
-        private Timer DOEHHHGLCLBGLKBHMKKKABCJDDOCHLDDFBOE;
-        private bool HECKIMAGBLHPAKOMAOKMFADLGACFKLBLFDMC;
+        private Timer watchdogTimer;
+        private bool callsCheckRunning;
         private Timer session_Timer = new Timer();
         private int fbackCnt;
         private int fbackMyLoopToWork = 6;
@@ -118,27 +105,16 @@ namespace SipPhone.VippieII.MainWindow
 
         // The tray icon.
         private NotifyIcon trayIcon;
-        private NotifyIcon EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO { get { return trayIcon; } set { trayIcon = value; } }
 
         // Which page and menu entry the window shows.
         private EnumAppViewPage activeViewPage;
-        private EnumAppViewPage currentViewPage { get { return activeViewPage; } set { activeViewPage = value; } }
-        private EnumAppViewPage BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH { get { return activeViewPage; } }
-        private SipPhone.VippieII.Menus.MainMenuSelectionEnum currentMenuMain { get { return currentMenuSelection; } set { currentMenuSelection = value; } }
-        private SipPhone.VippieII.Menus.MainMenuSelectionEnum mainMenuSelection { get { return currentMenuSelection; } }
-        private SipPhone.VippieII.Menus.MainMenuSelectionEnum NNFFJFPFFLILFMFMBFPHGJPEINKMNOPKFKPI { get { return currentMenuSelection; } }
         private int currentMenuSub;
-        private int KHPNCHMABAIOBHJINAPEEMHJBEIHMMNMCCIC { get { return currentMenuSub; } }
         // The page shown before the tutorial started, shown again when it ends.
-        private SipPhone.VippieII.Menus.MainMenuSelectionEnum helpTemp;
-        private int helpSubTemp;
-        private SipPhone.VippieII.Menus.MainMenuSelectionEnum BLNJMKKAJPNHGCBCAKPKLNPGCKLAEDHOKALI { get { return helpTemp; } }
-        private int EIKILBPLOIEGODKFHLIGHHGNELKKHGIPKMIO { get { return helpSubTemp; } }
+        private SipPhone.VippieII.Menus.MainMenuSelectionEnum menuBeforeHelp;
+        private int subMenuBeforeHelp;
         // The tutorial is showing; the right panel was asked for.
-        private bool APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL;
-        private bool infoLocked { get { return APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL; } }
-        private bool videoTutorVisible { get { return APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL; } }
-        private bool CLCCEPHMBFIOEBPIHHCPHDLCPMLKPJCABNPO;
+        private bool tutorialVisible;
+        private bool rightPanelRequested;
 
         // The window's own size, focus and modal state.
         private ClientLayout.LayoutState dragState = new ClientLayout.LayoutState();
@@ -170,6 +146,5 @@ namespace SipPhone.VippieII.MainWindow
         private List<string> ODFJIELKFPJJDBNJCIPNONEFMHEJMAFGPHOF { get { return _downloadingMessageIds; } }
         private List<string> _uploadingMessageIds = new List<string>();
         private List<string> ABNDODFKNPBCNFJKKCLCPNGNOHLADCNIAHNM { get { return _uploadingMessageIds; } }
-        private List<FormChat> _chatForms { get { return chatForms; } }
     }
 }

@@ -256,7 +256,7 @@ namespace SipPhone.VippieII.MainWindow
         private void vgaRestoreFromTray()
         {
             RestoreFromTray();
-            if (ciTable.Count > 0 && !tempMainViewCall.Visible)
+            if (ciTable.Count > 0 && !mainCallView.Visible)
                 showCallPanel();
         }
 
@@ -351,7 +351,7 @@ namespace SipPhone.VippieII.MainWindow
         private void pnlSettings_SettingsClicked(object sender, EventArgs e)
         {
             UpdateSettingsData();
-            KOBBBOCNFHCLLMNBFLIGDJEGONPMCJPEFBIE.ShowDialog(this);
+            settingsDialog.ShowDialog(this);
         }
 
         private void pnlPersonalData_PhotoClicked(object sender, EventArgs e)
@@ -425,7 +425,7 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>The contacts sub-page chosen on the menu (1 all, 2 this program's users, 3 favourites).</summary>
         private int GetSelectedFilter()
         {
-            return currentMenuMain == MainMenuSelectionEnum.mmsContacts ? currentMenuSub : 0;
+            return currentMenuSelection == MainMenuSelectionEnum.mmsContacts ? currentMenuSub : 0;
         }
 
         /// <summary>Opens the conversation with the contact on the chat page; an address given is the one written to.</summary>
@@ -443,7 +443,7 @@ namespace SipPhone.VippieII.MainWindow
             conversation.AddressInt = phone != null && phone.PhoneType != EnumPhoneType.Sip;
             hideAllOnPanelRight(true);
             chatDisplay.showItemEdit(conversation);
-            currentViewPage = EnumAppViewPage.eavpChatEdit;
+            activeViewPage = EnumAppViewPage.eavpChatEdit;
         }
 
         /// <summary>Takes the contact picker off the window and forgets the message it was to forward.</summary>
@@ -461,7 +461,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             if (show)
                 showAddContact();
-            else if (currentViewPage == EnumAppViewPage.eavpAddContact)
+            else if (activeViewPage == EnumAppViewPage.eavpAddContact)
                 hideAllOnPanelRight(false);
         }
 
@@ -613,7 +613,7 @@ namespace SipPhone.VippieII.MainWindow
         private void historyEngine_ItemSelected(HistoryDataItem item)
         {
             if (item != null)
-                currentViewPage = EnumAppViewPage.eavpHistoryEdit;
+                activeViewPage = EnumAppViewPage.eavpHistoryEdit;
             if (item != null && item.CallType == CallTypeE.CtCallMissed)
                 pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 1);
         }
@@ -621,7 +621,7 @@ namespace SipPhone.VippieII.MainWindow
         private void voicemailEngine_ItemSelected(HistoryDataItem item)
         {
             if (item != null)
-                currentViewPage = EnumAppViewPage.eavpVoicemailEdit;
+                activeViewPage = EnumAppViewPage.eavpVoicemailEdit;
             if (item != null && item.CallType == CallTypeE.CtVoicemailNew)
                 pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 2);
         }
@@ -629,7 +629,7 @@ namespace SipPhone.VippieII.MainWindow
         private void chatEngine_ItemSelected(ChatMessage item)
         {
             if (item != null)
-                currentViewPage = EnumAppViewPage.eavpChatEdit;
+                activeViewPage = EnumAppViewPage.eavpChatEdit;
             chatEngineItemSelectedCallback(item);
             updateChatCounters();
         }
@@ -643,7 +643,7 @@ namespace SipPhone.VippieII.MainWindow
         private void updateChatCounters()
         {
             int unread = UnreadChatCounter.Count(DateTime.MinValue);
-            if (unread > 0 && currentMenuMain != MainMenuSelectionEnum.mmsChat)
+            if (unread > 0 && currentMenuSelection != MainMenuSelectionEnum.mmsChat)
                 pnlMainMenu.StartIndicator(MainMenuSelectionEnum.mmsChat, 0);
             else
                 pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsChat, 0);
@@ -675,7 +675,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             if (show)
             {
-                if (currentViewPage != EnumAppViewPage.eavpCall)
+                if (activeViewPage != EnumAppViewPage.eavpCall)
                     hideAllOnPanelRight(true);
             }
             else

@@ -44,7 +44,7 @@ namespace SipPhone.VippieII.MainWindow
             void IViewConnectVideo.ConnectVideo(ConnectVideoData data)
             {
                 CommonLogger.Debug("MainForm.IConnectVideo: ConnectVideo() Called");
-                NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.ConnectVideo(data);
+                mainCallView.ConnectVideo(data);
                 CommonLogger.Debug("MainForm.IConnectVideo: ConnectVideo() Finished");
                 // Cleared only after the forward returns. An exception from the forward leaves the
                 // flag set.
@@ -55,7 +55,7 @@ namespace SipPhone.VippieII.MainWindow
             void IViewConnectVideo.DisconnectVideo(DisconnectVideoData data)
             {
                 CommonLogger.Debug("MainForm.IConnectVideo: DisconnectVideo() Called");
-                NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.DisconnectVideo(data);
+                mainCallView.DisconnectVideo(data);
                 CommonLogger.Debug("MainForm.IConnectVideo: DisconnectVideo() Finished");
                 appCenter.threadedProcessing = false;
             }
@@ -64,7 +64,7 @@ namespace SipPhone.VippieII.MainWindow
             void IViewConnectVideo.LocalCameraPreviewConfigChanged(IntPtr handle)
             {
                 CommonLogger.Debug("MainForm.IConnectVideo: LocalCameraPreviewConfigChanged() Called");
-                NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.LocalCameraPreviewConfigChanged(handle);
+                mainCallView.LocalCameraPreviewConfigChanged(handle);
                 CommonLogger.Debug("MainForm.IConnectVideo: LocalCameraPreviewConfigChanged() Finished");
                 appCenter.threadedProcessing = false;
             }
@@ -73,7 +73,7 @@ namespace SipPhone.VippieII.MainWindow
             void IViewConnectVideo.LocalCameraPreviewInActiveCallChanged(IntPtr handle)
             {
                 CommonLogger.Debug("MainForm.IConnectVideo: LocalCameraPreviewInActiveCallChanged() Called");
-                NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.LocalCameraPreviewInActiveCallChanged(handle);
+                mainCallView.LocalCameraPreviewInActiveCallChanged(handle);
                 CommonLogger.Debug("MainForm.IConnectVideo: LocalCameraPreviewInActiveCallChanged() Finished");
                 appCenter.threadedProcessing = false;
             }
@@ -89,13 +89,13 @@ namespace SipPhone.VippieII.MainWindow
             internal void StartWatchdogTimer()
             {
                 CommonLogger.Debug("MainForm.CallsWatchdog: StartWatchdogTimer called");
-                DOEHHHGLCLBGLKBHMKKKABCJDDOCHLDDFBOE = new System.Windows.Forms.Timer();
+                watchdogTimer = new System.Windows.Forms.Timer();
                 // The check runs every 2500 ms.
-                DOEHHHGLCLBGLKBHMKKKABCJDDOCHLDDFBOE.Interval = 2500;
+                watchdogTimer.Interval = 2500;
                 // System.Windows.Forms.Timer raises Tick on the thread that owns the form's
                 // message loop.
-                DOEHHHGLCLBGLKBHMKKKABCJDDOCHLDDFBOE.Tick += new EventHandler(this.m_timer_Tick);
-                DOEHHHGLCLBGLKBHMKKKABCJDDOCHLDDFBOE.Start();
+                watchdogTimer.Tick += new EventHandler(this.m_timer_Tick);
+                watchdogTimer.Start();
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -104,9 +104,9 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm.CallsWatchdog: StopWatchdogTimer called");
                 // The watchdog timer must have been started first. After this call the field is
                 // null, so a second stop without a start throws.
-                DOEHHHGLCLBGLKBHMKKKABCJDDOCHLDDFBOE.Stop();
-                DOEHHHGLCLBGLKBHMKKKABCJDDOCHLDDFBOE.Dispose();
-                DOEHHHGLCLBGLKBHMKKKABCJDDOCHLDDFBOE = null;
+                watchdogTimer.Stop();
+                watchdogTimer.Dispose();
+                watchdogTimer = null;
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
@@ -127,22 +127,22 @@ namespace SipPhone.VippieII.MainWindow
             {
                 // Guards against re-entry: if a previous check is still running when the next tick
                 // arrives, this tick is skipped.
-                if (HECKIMAGBLHPAKOMAOKMFADLGACFKLBLFDMC == true)
+                if (callsCheckRunning == true)
                     return;
                 // With no calls tracked there is nothing to check, and the lock table is left as
                 // it is until a call appears.
-                if (OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA.Count == 0)
+                if (ciTable.Count == 0)
                     return;
                 // The flag is cleared at the end. The catch below swallows every exception, so
                 // that reset is always reached.
-                HECKIMAGBLHPAKOMAOKMFADLGACFKLBLFDMC = true;
+                callsCheckRunning = true;
                 try
                 {
                     // clone the calls collection into a local variable
                     Dictionary<string, AppCallInfo> el_ac = new Dictionary<string, AppCallInfo>();
                     // The loops below work on this copy. HandleCallState can change the live
                     // collection, so iterating it directly could throw.
-                    foreach (KeyValuePair<string, AppCallInfo> kvpi in OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA)
+                    foreach (KeyValuePair<string, AppCallInfo> kvpi in ciTable)
                     {
                         el_ac.Add(kvpi.Key, kvpi.Value);
                     }
@@ -150,17 +150,17 @@ namespace SipPhone.VippieII.MainWindow
                     // already present keep their existing lock and its state across ticks.
                     foreach (KeyValuePair<string, AppCallInfo> acpi in el_ac)
                     {
-                        if (!BOHKEJOCBCCJIKGNPKEICMAKKNLOGCONHBPM.ContainsKey(acpi.Key))
+                        if (!callWatchdogLocks.ContainsKey(acpi.Key))
                         {
-                            BOHKEJOCBCCJIKGNPKEICMAKKNLOGCONHBPM.Add(acpi.Key, new ExecutionLock(acpi.Key));
+                            callWatchdogLocks.Add(acpi.Key, new ExecutionLock(acpi.Key));
                         }
                     }
                     List<string> el_setup_wdog_to_remove = null;
                     // Removal is collected into a list first, because removing from a Dictionary
                     // while enumerating it throws.
-                    foreach (KeyValuePair<string, ExecutionLock> elkvpi in BOHKEJOCBCCJIKGNPKEICMAKKNLOGCONHBPM)
+                    foreach (KeyValuePair<string, ExecutionLock> elkvpi in callWatchdogLocks)
                     {
-                        if (!OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA.ContainsKey(elkvpi.Key))
+                        if (!ciTable.ContainsKey(elkvpi.Key))
                         {
                             if (el_setup_wdog_to_remove == null)
                             {
@@ -173,7 +173,7 @@ namespace SipPhone.VippieII.MainWindow
                     {
                         foreach (string keytoremove in el_setup_wdog_to_remove)
                         {
-                            BOHKEJOCBCCJIKGNPKEICMAKKNLOGCONHBPM.Remove(keytoremove);
+                            callWatchdogLocks.Remove(keytoremove);
                         }
                     }
                     // look for the calls which do not exist in ciTable but which are in the calls list
@@ -182,7 +182,7 @@ namespace SipPhone.VippieII.MainWindow
                         // Calls the phone engine no longer reports have their lock reset.
                         if (appCenter.checkCallExists(acpi.Value.remote_info) == false)
                         {
-                            BOHKEJOCBCCJIKGNPKEICMAKKNLOGCONHBPM[acpi.Key].reset();
+                            callWatchdogLocks[acpi.Key].reset();
                             Console.WriteLine("Not existing call found in ciTable");
                         }
                     }
@@ -190,7 +190,7 @@ namespace SipPhone.VippieII.MainWindow
                     // Every call whose lock reports no timeout is forced to the disconnected,
                     // ended state. That end is then routed through the normal HandleCallState
                     // path, so the UI tears the call down as if the engine had ended it.
-                    foreach (KeyValuePair<string, ExecutionLock> elkvpi in BOHKEJOCBCCJIKGNPKEICMAKKNLOGCONHBPM)
+                    foreach (KeyValuePair<string, ExecutionLock> elkvpi in callWatchdogLocks)
                     {
                         if (!elkvpi.Value.isTimeout())
                         {
@@ -212,7 +212,7 @@ namespace SipPhone.VippieII.MainWindow
                 {
                     CommonLogger.Warn("MainForm.CallsWatchdog: callsCheckAll: error: ", exc);
                 }
-                HECKIMAGBLHPAKOMAOKMFADLGACFKLBLFDMC = false;
+                callsCheckRunning = false;
             }
 
 

@@ -402,9 +402,9 @@ namespace SipPhone.VippieII.MainWindow {
 		public void updateChatMessagesList(ChatMessage messageToAdd)
 		{
 			chatDisplay.updateChatMessagesList(messageToAdd);
-			NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.updateChatMessagesList(messageToAdd);
-			for (int i = 0; i < GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC.Count; i++)
-				GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC[i].notifyNewMessage(messageToAdd);
+			mainCallView.updateChatMessagesList(messageToAdd);
+			for (int i = 0; i < chatForms.Count; i++)
+				chatForms[i].notifyNewMessage(messageToAdd);
 		}
 		#endregion
 }

@@ -206,7 +206,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): hideAllOnPanelRight() starting");
             hideAllOnPanelRight(false);
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): pnlActiveCall.ClearAllViews() starting");
-            pnlActiveCall.ClearAllViews();
+            mainCallView.ClearAllViews();
 
             // Iterates over a snapshot of chatForms, so the loop is unaffected if CloseChatForm
             // changes the list while forms are being closed.
