@@ -64,7 +64,7 @@ namespace SipPhone.VippieII.MainWindow
 			if (destIndexCall >= 0)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with found value");
-				return this.ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI[0][destIndexCall].dns;
+				return this.serversByType[0][destIndexCall].dns;
 			}
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with default value");
 			return "s1.sip-service.example";
@@ -77,7 +77,7 @@ namespace SipPhone.VippieII.MainWindow
 			if (destIndexVideoCall >= 0)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with found value");
-				return this.ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI[1][destIndexVideoCall].dns;
+				return this.serversByType[1][destIndexVideoCall].dns;
 			}
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with default value");
 			return "s1.sip-service.example";

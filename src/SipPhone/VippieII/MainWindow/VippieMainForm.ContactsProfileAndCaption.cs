@@ -381,14 +381,13 @@ namespace SipPhone.VippieII.MainWindow
         }
         void exitMenuItem_Click(object sender, EventArgs e)
         {
-            // While MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC is set, the click only resets
-            // MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK to 0 and starts
-            // OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP, and the exit is not carried out. The restore,
+            // While isModalActive is set, the click only resets modalFlashCount to 0 and starts
+            // timerMove, and the exit is not carried out. The restore,
             // maximize, minimize and toggle handlers follow the same rule.
-            if (MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC)
+            if (isModalActive)
             {
-                MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK = 0;
-                OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP.Start();
+                modalFlashCount = 0;
+                timerMove.Start();
                 return;
             }
             // This flag is set before closeForm, so it is already true when the close runs.
@@ -400,13 +399,13 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         /// <summary>
-        /// Layout follows the tracked EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK, not this.WindowState. A
+        /// Layout follows trackedWindowState, not this.WindowState. A
         /// maximized window gets a 28 high bar with buttons at top 5, and otherwise the bar is 23
         /// high with buttons at top 0.
         /// </summary>
         void updateCaptionLayout()
         {
-            if (EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK == FormWindowState.Maximized)
+            if (trackedWindowState == FormWindowState.Maximized)
             {
                 formTitleBar.Height = 28;
                 btnFormHideRight.Top = 5;
@@ -421,13 +420,13 @@ namespace SipPhone.VippieII.MainWindow
             btnFormMaximize.Top = btnFormHideRight.Top;
             lblFormCaption.Top = btnFormHideRight.Top;
             btnFormRestore.Top = btnFormMaximize.Top;
-            btnFormHideRight.Visible = DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO;
+            btnFormHideRight.Visible = layoutSizes.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO;
             // This control sits one pixel below the shared button top.
             btnFormIcon.Top = btnFormHideRight.Top + 1;
             // These two buttons share one position and swap: exactly one of them is visible,
             // chosen by whether the window is maximized.
-            btnFormMaximize.Visible = EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK != FormWindowState.Maximized;
-            btnFormRestore.Visible = EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK == FormWindowState.Maximized;
+            btnFormMaximize.Visible = trackedWindowState != FormWindowState.Maximized;
+            btnFormRestore.Visible = trackedWindowState == FormWindowState.Maximized;
         }
 
 
@@ -440,15 +439,15 @@ namespace SipPhone.VippieII.MainWindow
         }
         public void restoreWindow()
         {
-            if (MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC)
+            if (isModalActive)
             {
-                MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK = 0;
-                OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP.Start();
+                modalFlashCount = 0;
+                timerMove.Start();
                 return;
             }
             // The tracked state is set together with WindowState on every path, because
             // updateCaptionLayout reads only the tracked value.
-            EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Normal;
+            trackedWindowState = FormWindowState.Normal;
             this.WindowState = FormWindowState.Normal;
             // The first argument is true when an enabled child sits at the top-left probe point
             // after restoring.
@@ -462,10 +461,10 @@ namespace SipPhone.VippieII.MainWindow
 
         void maximizeButton_Click(object sender, EventArgs e)
         {
-            if (MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC)
+            if (isModalActive)
             {
-                MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK = 0;
-                OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP.Start();
+                modalFlashCount = 0;
+                timerMove.Start();
                 return;
             }
             // When tutorialVisible is set, showTutor(0) runs before the window is maximized.
@@ -473,35 +472,35 @@ namespace SipPhone.VippieII.MainWindow
             {
                 showTutor(0);
             }
-            EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Maximized;
+            trackedWindowState = FormWindowState.Maximized;
             this.WindowState = FormWindowState.Maximized;
         }
 
         void minimizeButton_Click(object sender, EventArgs e)
         {
-            if (MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC)
+            if (isModalActive)
             {
-                MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK = 0;
-                OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP.Start();
+                modalFlashCount = 0;
+                timerMove.Start();
                 return;
             }
-            EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Minimized;
+            trackedWindowState = FormWindowState.Minimized;
             this.WindowState = FormWindowState.Minimized;
         }
 
         void maximizeRestoreToggle_Click(object sender, EventArgs e)
         {
-            if (MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC)
+            if (isModalActive)
             {
-                MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK = 0;
-                OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP.Start();
+                modalFlashCount = 0;
+                timerMove.Start();
                 return;
             }
             // The toggle decides from the real WindowState, while the other buttons set the state
             // directly.
             if (this.WindowState == FormWindowState.Maximized)
             {
-                EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Normal;
+                trackedWindowState = FormWindowState.Normal;
                 this.WindowState = FormWindowState.Normal;
                 ShowHideRightPanel(hasChildAtTopLeft(), false);
             }
@@ -511,7 +510,7 @@ namespace SipPhone.VippieII.MainWindow
                 {
                     showTutor(0);
                 }
-                EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Maximized;
+                trackedWindowState = FormWindowState.Maximized;
                 this.WindowState = FormWindowState.Maximized;
             }
         }

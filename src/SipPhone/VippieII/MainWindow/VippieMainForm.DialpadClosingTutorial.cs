@@ -292,7 +292,7 @@ namespace SipPhone.VippieII.MainWindow
             if (WindowState == FormWindowState.Maximized)
             {
                 CommonLogger.Debug("MainForm, showTutor(int): form demaximizing");
-                EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Normal;
+                trackedWindowState = FormWindowState.Normal;
                 this.WindowState = FormWindowState.Normal;
             }
             // Only pages 0, 1 and 3 switch the main menu; other page numbers keep the current menu

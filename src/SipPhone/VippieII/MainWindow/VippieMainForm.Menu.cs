@@ -379,10 +379,10 @@ namespace SipPhone.VippieII.MainWindow
               CommonLogger.Debug("MainForm, VippieMainForm_Activated(object, EventArgs): SuspendActive=true, exiting", null);
               return;
            }
-           // isFocused is set before showActiveStatus, which reads it to log focus gained.
-           if (!isFocused)
+           // isFormActive is set before showActiveStatus, which reads it to log focus gained.
+           if (!isFormActive)
            {
-              isFocused = true;
+              isFormActive = true;
               CommonLogger.Debug("MainForm, VippieMainForm_Activated(object, EventArgs): showActiveStatus() calling", null);
               showActiveStatus();
               CommonLogger.Debug("MainForm, VippieMainForm_Activated(object, EventArgs): setAttachedCallsList() calling", null);
@@ -399,12 +399,12 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         /// <summary>
-        /// Only logs the focus state held in isFocused. Callers must update isFocused first.
+        /// Only logs the focus state held in isFormActive. Callers must update isFormActive first.
         /// </summary>
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void showActiveStatus()
         {
-            if (isFocused)
+            if (isFormActive)
             {
                 CommonLogger.Debug("MainForm, showActiveStatus(): main focus got", null);
                 return;
@@ -452,10 +452,10 @@ namespace SipPhone.VippieII.MainWindow
            // The stamp is updated on every deactivation that passes the checks above, even when
            // the form was already unfocused.
            lastFormVisibleStamp = DateTime.Now;
-           if (isFocused)
+           if (isFormActive)
            {
               // Cleared before showActiveStatus so that it logs focus lost.
-              isFocused = false;
+              isFormActive = false;
               CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): showActiveStatus() calling", null);
               showActiveStatus();
               CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): setAttachedCallsList() calling", null);

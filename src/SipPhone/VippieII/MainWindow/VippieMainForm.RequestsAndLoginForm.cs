@@ -312,7 +312,7 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug(String.Format("MainForm, ShowLoginForm: started"), null);
             // Waits 2.5 seconds before creating the login form.
             System.Threading.Thread.Sleep(2500);
-            _loginView = new NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF.JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO(this, DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.X, DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.Y);
+            _loginView = new NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF.JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO(this, layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.X, layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.Y);
 
 		// Skins are enabled and registered before the login form is shown so that it opens with
 		// the default look and feel applied.

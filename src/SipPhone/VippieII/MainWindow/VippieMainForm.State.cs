@@ -119,32 +119,19 @@ namespace SipPhone.VippieII.MainWindow
         // The window's own size, focus and modal state.
         private ClientLayout.LayoutState dragState = new ClientLayout.LayoutState();
         private ClientLayout.LayoutSizes layoutSizes = new ClientLayout.LayoutSizes();
-        private ClientLayout.LayoutSizes DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI { get { return layoutSizes; } }
-        private FormWindowState EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK;
+        private FormWindowState trackedWindowState;
         private bool isFormActive;
-        private bool isFocused { get { return isFormActive; } set { isFormActive = value; } }
         private bool isModalActive;
-        private bool MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC { get { return isModalActive; } }
         private int modalFlashCount;
-        private int MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK { get { return modalFlashCount; } set { modalFlashCount = value; } }
-        private Timer modalFlashTimer { get { return timerMove; } }
-        private Timer OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP { get { return timerMove; } }
         private bool isClosing;
         private bool isMainFormVisible;
         private DateTime lastFormVisibleStamp = DateTime.Now;
-        private DateTime badgeContext { get { return lastFormVisibleStamp; } }
 
-        // Servers, rates and the TURN server the web API hands out.
-        private Dictionary<int, List<SipPhone.CommApp.WebApiClient.BOneServer>> bOneServers { get { return serversByType; } }
-        private Dictionary<int, List<SipPhone.CommApp.WebApiClient.BOneServer>> ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI { get { return serversByType; } }
-        private Dictionary<string, SipPhone.CommApp.WebApiClient.CRnumber> ratesCache { get { return crNumbers; } }
+        // The TURN server the web API hands out.
         private string _offnetTurnServer;
-        private string EDAKKJLFIIDABFIKEJHNOLJBPKLLJFJLHFDJ { get { return _offnetTurnServer; } set { _offnetTurnServer = value; } }
 
         // The chat files on their way up or down.
         private List<string> _downloadingMessageIds = new List<string>();
-        private List<string> ODFJIELKFPJJDBNJCIPNONEFMHEJMAFGPHOF { get { return _downloadingMessageIds; } }
         private List<string> _uploadingMessageIds = new List<string>();
-        private List<string> ABNDODFKNPBCNFJKKCLCPNGNOHLADCNIAHNM { get { return _uploadingMessageIds; } }
     }
 }

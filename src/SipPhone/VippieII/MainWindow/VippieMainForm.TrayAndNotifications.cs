@@ -61,7 +61,7 @@ namespace SipPhone.VippieII.MainWindow
 			if (isModalActive)
 			{
 				modalFlashCount = 0;
-				modalFlashTimer.Start();
+				timerMove.Start();
 				return;
 			}
 			Visible = false;
@@ -74,7 +74,7 @@ namespace SipPhone.VippieII.MainWindow
 			if (isModalActive)
 			{
 				modalFlashCount = 0;
-				modalFlashTimer.Start();
+				timerMove.Start();
 				return;
 			}
 			if (this.isClosing)
@@ -91,7 +91,7 @@ namespace SipPhone.VippieII.MainWindow
 			if (isModalActive)
 			{
 				modalFlashCount = 0;
-				modalFlashTimer.Start();
+				timerMove.Start();
 				return;
 			}
 			dragState.IsDragging = true;
@@ -123,7 +123,7 @@ namespace SipPhone.VippieII.MainWindow
 			if (isModalActive)
 			{
 				modalFlashCount = 0;
-				modalFlashTimer.Start();
+				timerMove.Start();
 				return;
 			}
 			dragState.IsResizing = true;
@@ -194,7 +194,7 @@ namespace SipPhone.VippieII.MainWindow
 				this.UpdateIconBadge(0);
 				return;
 			}
-			int limit = MissedCallCounter.Count(badgeContext) + UnreadChatCounter.Count(badgeContext);
+			int limit = MissedCallCounter.Count(lastFormVisibleStamp) + UnreadChatCounter.Count(lastFormVisibleStamp);
 			this.UpdateIconBadge(limit);
 		}
 
@@ -355,11 +355,11 @@ namespace SipPhone.VippieII.MainWindow
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		int IViewOtherNotifications.GetDestIndex(int dialplanNo, string prefix)
 		{
-			if (this.bOneServers == null || !this.bOneServers.ContainsKey(dialplanNo) || string.IsNullOrEmpty(prefix))
+			if (this.serversByType == null || !this.serversByType.ContainsKey(dialplanNo) || string.IsNullOrEmpty(prefix))
 			{
 				return -1;
 			}
-			List<BOneServer> list = this.bOneServers[dialplanNo];
+			List<BOneServer> list = this.serversByType[dialplanNo];
 			for (int i = 0; i < list.Count; i++)
 			{
 				if (prefix.IndexOf(list[i].prefix) == 0)
@@ -433,10 +433,10 @@ namespace SipPhone.VippieII.MainWindow
 				return;
 			}
 			this.appCenter.clearDest(0);
-			if (this.bOneServers != null)
+			if (this.serversByType != null)
 			{
 				List<BOneServer> list;
-				this.bOneServers.TryGetValue(0, out list);
+				this.serversByType.TryGetValue(0, out list);
 				if (list != null)
 				{
 					using (List<BOneServer>.Enumerator enumerator = list.GetEnumerator())
@@ -449,7 +449,7 @@ namespace SipPhone.VippieII.MainWindow
 					}
 				}
 				List<BOneServer> list2;
-				this.bOneServers.TryGetValue(1, out list2);
+				this.serversByType.TryGetValue(1, out list2);
 				if (list2 != null)
 				{
 					using (List<BOneServer>.Enumerator enumerator2 = list2.GetEnumerator())

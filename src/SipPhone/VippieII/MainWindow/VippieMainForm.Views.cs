@@ -50,7 +50,7 @@ namespace SipPhone.VippieII.MainWindow
         private void MainViewAndSizeInitialization()
         {
             popUpFormsManager = new PopUpFormsManager(this);
-            EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = WindowState;
+            trackedWindowState = WindowState;
             // The window, and the login form over it, open in the middle of the screen.
             Rectangle screen = Screen.PrimaryScreen.WorkingArea;
             layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO = new Point(screen.Left + screen.Width / 2, screen.Top + screen.Height / 2);
@@ -298,7 +298,7 @@ namespace SipPhone.VippieII.MainWindow
         private void VippieMainForm_SizeChanged(object sender, EventArgs e)
         {
             if (WindowState != FormWindowState.Minimized)
-                EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = WindowState;
+                trackedWindowState = WindowState;
             updateCaptionLayout();
         }
 

@@ -357,14 +357,14 @@ namespace SipPhone.VippieII.MainWindow
                 // The server map is rebuilt only from a 200 reply that contains a server list.
                 if (WP.ResCode == 200 && WP.GetServers() != null && WP.GetServers().servers != null)
                 {
-                    if (ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI != null)
+                    if (serversByType != null)
                     {
                         // Cleared first because Dictionary.Add throws on the existing keys 0 and
                         // 1.
-                        ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI.Clear();
+                        serversByType.Clear();
                     }
 
-                    EDAKKJLFIIDABFIKEJHNOLJBPKLLJFJLHFDJ = WP.GetServers().turn;
+                    _offnetTurnServer = WP.GetServers().turn;
                     CommonLogger.Debug("MainForm.WeApi, resBalancing(WebProgressData): Parsing servers");
                     List<BOneServer> bl1 = new List<BOneServer>();
                     List<BOneServer> bl2 = new List<BOneServer>();
@@ -382,13 +382,13 @@ namespace SipPhone.VippieII.MainWindow
                             bl1.Add(bones);
                         }
                     }
-                    ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI.Add(0, bl1);
-                    ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI.Add(1, bl2);
+                    serversByType.Add(0, bl1);
+                    serversByType.Add(1, bl2);
                 }
 
                 // Success depends only on the map existing, not on this reply. An earlier map lets
                 // sign-in proceed even after a failed reply.
-                if (ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI != null)
+                if (serversByType != null)
                 {
                     CommonLogger.Debug("MainForm.WebApi, resBalancing(WebProgressData): setting loginCond.Balancing to true");
                     loginState.ballancingRequestDone = true;

@@ -269,7 +269,7 @@ namespace SipPhone.VippieII.MainWindow {
 		public void sendFileWebApiEnd(SipPhone.VippieII.WebApi.WebApiDataUpload data)
 		{
 			if (data.Message == null) return;
-			if (ABNDODFKNPBCNFJKKCLCPNGNOHLADCNIAHNM.Contains(data.Message.Id)) ABNDODFKNPBCNFJKKCLCPNGNOHLADCNIAHNM.Remove(data.Message.Id);
+			if (_uploadingMessageIds.Contains(data.Message.Id)) _uploadingMessageIds.Remove(data.Message.Id);
 
 			ChatMessage message = data.Message;
 
@@ -304,7 +304,7 @@ namespace SipPhone.VippieII.MainWindow {
 				System.Action<SipPhone.VippieII.WebApi.WebApiDataUpload> outerDelegate,
 				System.Windows.Forms.Control outerControl)
 		{
-			if (!ABNDODFKNPBCNFJKKCLCPNGNOHLADCNIAHNM.Contains(message.Id)) ABNDODFKNPBCNFJKKCLCPNGNOHLADCNIAHNM.Add(message.Id);
+			if (!_uploadingMessageIds.Contains(message.Id)) _uploadingMessageIds.Add(message.Id);
 			appCenter.ChatMessageShowSending(message);
 
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
@@ -354,7 +354,7 @@ namespace SipPhone.VippieII.MainWindow {
 		public void downloadFileWebApiRes(SipPhone.CommApp.WebApiClient.WebApiDataDownload data)
 		{
 			if (data.getChatMessage() == null) return;
-			if (ODFJIELKFPJJDBNJCIPNONEFMHEJMAFGPHOF.Contains(data.getChatMessage().Id)) ODFJIELKFPJJDBNJCIPNONEFMHEJMAFGPHOF.Remove(data.getChatMessage().Id);
+			if (_downloadingMessageIds.Contains(data.getChatMessage().Id)) _downloadingMessageIds.Remove(data.getChatMessage().Id);
 
 			if (data.ResCode != 200)
 			{
@@ -382,8 +382,8 @@ namespace SipPhone.VippieII.MainWindow {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void downloadFileWebApi(string password, SipPhone.Common.Chat.ChatMessage message, bool open)
 		{
-			if (ODFJIELKFPJJDBNJCIPNONEFMHEJMAFGPHOF.Contains(message.Id)) return;
-			ODFJIELKFPJJDBNJCIPNONEFMHEJMAFGPHOF.Add(message.Id);
+			if (_downloadingMessageIds.Contains(message.Id)) return;
+			_downloadingMessageIds.Add(message.Id);
 
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
 			message.Status = "Downloading";

@@ -31,7 +31,7 @@ namespace SipPhone.VippieII.MainWindow
         private Dictionary<string, CallPanelInfo> callPanels = new Dictionary<string, CallPanelInfo>();
         private int selectedIndex = -1;
         private bool firstRun = true;
-        private Dictionary<string, CRnumber> crNumbers = new Dictionary<string, CRnumber>();
+        private Dictionary<string, CRnumber> ratesCache = new Dictionary<string, CRnumber>();
         private List<FormChat> chatForms = new List<FormChat>();
         private List<string> recentIds = new List<string>();
         private List<string> ignoredIds = new List<string>();
