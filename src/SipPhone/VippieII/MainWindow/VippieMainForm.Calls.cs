@@ -405,7 +405,7 @@ namespace SipPhone.VippieII.MainWindow
             newACI.CopyTo(ref localACI);
             // Playback is requested on every voicemail state event, including the ending one. It
             // runs before the entry is removed.
-            tempVoicemailObj.playDownloadedWAV(localACI);
+            this.playDownloadedWAV(localACI);
             if (localACI.currState.IsEnded)
             {
                 // The removal happens on the ending event, after playback has been requested for

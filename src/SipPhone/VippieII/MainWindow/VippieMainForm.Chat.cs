@@ -180,7 +180,7 @@ namespace SipPhone.VippieII.MainWindow
                 // form.
                 if (isNewIncoming && this.ForeWindowData.FormType == SipPhone.VippieII.Common.EnumFormType.eftMain)
                 {
-                    this.chatNotifier.showNotification(chatMessage);
+                    this.showNotification(chatMessage);
                     this.FlashWindowIfInactive();
                 }
 

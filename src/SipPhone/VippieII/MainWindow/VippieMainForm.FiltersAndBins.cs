@@ -76,7 +76,7 @@ namespace SipPhone.VippieII.MainWindow
             filtercontact.DisplayName = this.txtFilterContacts.Text;
             // Filter index 2 adds one empty profile to the template. How that narrows the list is
             // decided by ApplyFilter.
-            if (this.contactsFilterSelector.GetSelectedFilter() == 2)
+            if (this.GetSelectedFilter() == 2)
             {
                 filtercontact.Profiles.itemAdd(new ContactItemProfile());
             }

@@ -70,7 +70,7 @@ namespace SipPhone.VippieII.MainWindow
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RefreshView()
         {
-            this.viewHandler.vgaRefresh();
+            this.vgaRefresh();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RefreshView_Handler(object b, EventArgs c)
@@ -112,7 +112,7 @@ namespace SipPhone.VippieII.MainWindow
         private void enableDebugging_Click(object b, EventArgs c)
         {
             this.appOptions.enableDebugging(true);
-            this.viewHandler.vgaShowNewChatDialog(true);
+            this.vgaShowNewChatDialog(true);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void goPublicAsRichContent_Click(object b, EventArgs c)
@@ -147,20 +147,20 @@ namespace SipPhone.VippieII.MainWindow
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnAddContact_Click(object b, EventArgs c)
         {
-            this.viewHandler.vgaShowAddContactDialog(true);
-            this.viewHandler.vgaShowNewChatDialog(false);
+            this.vgaShowAddContactDialog(true);
+            this.vgaShowNewChatDialog(false);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnNewContact_Click(object b, EventArgs c)
         {
-            this.viewHandler.vgaShowAddContactDialog(true);
-            this.viewHandler.vgaShowNewChatDialog(false);
-            this.viewHandler.vgaSetAddContactName("");
+            this.vgaShowAddContactDialog(true);
+            this.vgaShowNewChatDialog(false);
+            this.vgaSetAddContactName("");
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void addContactName_Requested(object b, LabelEditEventArgs c)
         {
-            this.viewHandler.vgaSetAddContactName(c.Label);
+            this.vgaSetAddContactName(c.Label);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void DelayedReadContacts()

@@ -421,7 +421,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm, setAttachedCallsList(): called", null);
             List<string> callsAttached = new List<string>();
-            foreach (KeyValuePair<string, AppCallInfo> current in callsManager.ciTable)
+            foreach (KeyValuePair<string, AppCallInfo> current in this.ciTable)
             {
                 callsAttached.Add(current.Key);
             }

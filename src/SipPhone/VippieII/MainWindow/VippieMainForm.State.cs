@@ -79,10 +79,6 @@ namespace SipPhone.VippieII.MainWindow
         private SipPhone.CommApp.Settings.SettingsDlg settingsDialog;
         private FormCountries formCountries;
         private readonly AppOptions appOptions = new AppOptions();
-        private VippieMainForm viewHandler { get { return this; } }
-        private VippieMainForm chatNotifier { get { return this; } }
-        private VippieMainForm callsManager { get { return this; } }
-        private VippieMainForm contactsFilterSelector { get { return this; } }
 
         // The profile shown on the profile page, the contacts last read from the web API, the balance.
         private SipPhone.CommApp.WebApiClient.CTpresonalData accountSettings = new SipPhone.CommApp.WebApiClient.CTpresonalData();

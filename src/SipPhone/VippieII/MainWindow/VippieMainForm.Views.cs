@@ -697,11 +697,6 @@ namespace SipPhone.VippieII.MainWindow
                 appCenter.WAVfilePlay(voicemailCall.call_id, null, null, file);
         }
 
-        private VippieMainForm tempVoicemailObj
-        {
-            get { return this; }
-        }
-
         /// <summary>The calls watchdog found a call the engine no longer has: it ends as if the engine ended it.</summary>
         private void HandleCallState(AppCallInfo call)
         {
