@@ -55,10 +55,11 @@ namespace SipPhone.VippieII.MainWindow
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getContactAvatar(String, DateTime): finished");
 		}
 
+		/// <summary>The SIP domain for a number: that of the on-net destination it matches.</summary>
 		public string getRegDomain(string destination)
 		{
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): called");
-			// Index 0 selects the voice destination table. getVideoRegDomain uses 1 for video. A
+			// Index 0 selects the on-net destination table. getOffnetRegDomain uses 1 for off-net. A
 			// negative index means no match and yields the fixed default domain.
 			int destIndexCall = this.appCenter.getDestIndex(0, destination);
 			if (destIndexCall >= 0)
@@ -70,7 +71,8 @@ namespace SipPhone.VippieII.MainWindow
 			return "s1.sip-service.example";
 		}
 
-		public string getVideoRegDomain(string destination)
+		/// <summary>The SIP domain for a number reached off-net.</summary>
+		public string getOffnetRegDomain(string destination)
 		{
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): called");
 			int destIndexVideoCall = this.appCenter.getDestIndex(1, destination);

@@ -274,6 +274,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, lblMenuRecordingsBin_DragDrop(object, DragEventArgs): finished", null);
         }
 
+        /// <summary>Another copy of the program signed in with this account: this one signs out.</summary>
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void checkAppInstanceID(int b)
         {

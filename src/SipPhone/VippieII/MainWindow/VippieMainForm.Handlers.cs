@@ -66,16 +66,10 @@ namespace SipPhone.VippieII.MainWindow
         {
             ((Control)this.txtFilterRecordings).Text = "";
         }
-
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void RefreshView()
-        {
-            this.vgaRefresh();
-        }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RefreshView_Handler(object b, EventArgs c)
         {
-            RefreshView();
+            vgaRefresh();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         protected void showPhoneStatusForm()
@@ -98,7 +92,7 @@ namespace SipPhone.VippieII.MainWindow
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void showPhoneStatusFormAsync()
         {
-            Thread t = new Thread(new ThreadStart(phoneStatusThreadProc));
+            Thread t = new Thread(new ThreadStart(showPhoneStatusForm));
             t.Start();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -169,17 +163,6 @@ namespace SipPhone.VippieII.MainWindow
             System.Threading.Thread.Sleep(2000);
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, DelayedReadContacts(): resending request");
             ReadContactFromWebAPI("0");
-        }
-
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void unselectAllContactsProc()
-        {
-            UnselectAllContacts();
-        }
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void phoneStatusThreadProc()
-        {
-            showPhoneStatusForm();
         }
 #if(true)
         private class EntryList

@@ -30,7 +30,7 @@ namespace SipPhone.VippieII.MainWindow
             // before a new one takes them. On the first call the field is null and this is skipped.
             if (contactsDisplay != null)
             {
-                contactsDisplay.ItemsCountChanged -= contactsEngine_ItemsCountChanged;
+                contactsDisplay.ItemsCountChanged -= pnlContacts_CountChange;
                 contactsDisplay.EditsParent = null;
                 contactsDisplay.ListParent = null;
             }
@@ -45,7 +45,7 @@ namespace SipPhone.VippieII.MainWindow
             appCenter.groupsEngine = null;
             contactsDisplay.Li.BackColor = Color.Transparent;
             pnlAddcontactBck.BringToFront();
-            contactsDisplay.ItemsCountChanged += new EventHandler<EventArgsCountChanged>(contactsEngine_ItemsCountChanged);
+            contactsDisplay.ItemsCountChanged += new EventHandler<EventArgsCountChanged>(pnlContacts_CountChange);
             contactsDisplay.Ed.DefaultActionClick += defaultAction_Click;
             contactsDisplay.Ed.AlternateActionClick += alternateAction_Click;
             CommonLogger.Debug("MainForm, InitializeContacts(): finished");

@@ -324,13 +324,13 @@ namespace SipPhone.VippieII.MainWindow
 
             // Callbacks are wired before Application.Run, because the login form can raise them as
             // soon as it is shown.
-            _loginView.LDDDLHMLNIHEFHJBCBCOFDPGAJFGMMEIKJBE = new Action(DAHAHMOLLCAMNMNMAPFEJAJNAOBJNPPOONMF);
+            _loginView.LDDDLHMLNIHEFHJBCBCOFDPGAJFGMMEIKJBE = new Action(OnLoginFormShown);
             _loginView.NDKBLPIIAPAOJLBPIJDLNGKJBALKOPMCGEOM = new System.Action(closeForm);
             _loginView.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL = new Action<string, string, bool, bool>(Login);
             _loginView.BMKHNDHFGMGIHABOCOMKPHGAELPCCHBPKNPK = new System.Action(closeForUpdate);
             _loginView.GEJPMBCPHCFBDKFDLJEOEJJNIKHLKLKIFHPO = new Action<string, string, string>(registerNewUser);
             _loginView.MOIOAFMKJLGPOMEJFBBHPINNGHOPGDCCINLJ = new Action<object, int, int>(EAODFIAGPIHGEMDIOPPMKINELCALPAKJPCKG);
-            _loginView.EAOMBOPEAPPJMBCFEDOAEIGLDLOBJKAJOBEJ = new Action(JPJIPPMAEDHIKAAFIFKDKDKJACPOHGHBNBCD);
+            _loginView.EAOMBOPEAPPJMBCFEDOAEIGLDLOBJKAJOBEJ = new Action(OnLoginCancelled);
 
             loginState.EMKCOEKCNAMEMGBIJBICGKNDLELBIMGFAJIO = true;
 

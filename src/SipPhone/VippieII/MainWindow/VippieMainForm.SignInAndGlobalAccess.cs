@@ -170,7 +170,7 @@ namespace SipPhone.VippieII.MainWindow
           appCenter.AllocateTempAccount();
           appCenter.AllocateTempOffnetAccount();
 
-          PrepareLoginAccounts();
+          loadBOneDestinations();
 
           // Common
           appCenter.setAppUser(_loginUsername);
@@ -209,10 +209,10 @@ namespace SipPhone.VippieII.MainWindow
           appCenter.setAppFolder(Application.StartupPath);
           // Onnet
 
-          appCenter.setDomain(GetDomain(appCfg.l));
+          appCenter.setDomain(getRegDomain(appCfg.l));
 
           // Offnet
-          appCenter.setDomainOffnet(GetOffnetDomain(SipPhone.VippieII.Properties.ConfigurationSettings.Default.INT_PREFIX + appCfg.l));
+          appCenter.setDomainOffnet(getOffnetRegDomain(SipPhone.VippieII.Properties.ConfigurationSettings.Default.INT_PREFIX + appCfg.l));
 
           // The same derived ID names the per-user data folder, is stored as the auto-login value
           // and is used as the user ID of both accounts, so all of them must come from this one
@@ -249,7 +249,7 @@ namespace SipPhone.VippieII.MainWindow
           appCenter.setSipTransport(SipPhone.Common.Enumerations.EnumTransportType.TLS);
           appCenter.setSipTransportOffnet(SipPhone.Common.Enumerations.EnumTransportType.TLS);
 
-          appCenter.addSTUN(GetDomain(appCfg.l), "");
+          appCenter.addSTUN(getRegDomain(appCfg.l), "");
 
           // Get TURN parameters from the start parameters
           AddTurnServersFromCommandLine();
@@ -307,7 +307,7 @@ namespace SipPhone.VippieII.MainWindow
     [MethodImpl(MethodImplOptions.NoInlining)]
     protected void StartLoginThread()
     {
-      Thread thread = new Thread(LoginThreadProc);
+      Thread thread = new Thread(LoginToWebApi);
       thread.Name = "THREAD_LOGIN";
       thread.Start();
     }
@@ -323,15 +323,15 @@ namespace SipPhone.VippieII.MainWindow
         return;
       }
 
-      appCenter.setAppInstanceDelegate(OnAppInstance);
-      appCenter.setTypingStateDelegate(OnTypingState);
+      appCenter.setAppInstanceDelegate(checkAppInstanceID);
+      appCenter.setTypingStateDelegate(typingStateChanged);
 
       // A nonzero result means failure; the error is shown and the login animation stopped so the
       // view can be used again.
       int login_result = appCenter.LoginWebAPI(appInstanceId.ToString());
       if (login_result != 0)
       {
-        ShowMessage(SipPhone.VippieII.Properties.Resources.GetLoginFailedText(), SipPhone.VippieII.Properties.Resources.GetLoginFailedCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
+        ShowSkinnedMessageBox(SipPhone.VippieII.Properties.Resources.GetLoginFailedText(), SipPhone.VippieII.Properties.Resources.GetLoginFailedCaption(), MessageBoxButtons.OK, MessageBoxIcon.Error);
 
         if (_loginView != null) _loginView.StopLoginAnimation();        // Cancel the login image
         return;

@@ -421,6 +421,7 @@ namespace SipPhone.VippieII.MainWindow
 			SipPhone.Common.Logger.CommonLogger.Debug("Siplink del", null);
 		}
 
+		/// <summary>The accounts of this sign-in get the destinations the balancing answer gave, and no old servers.</summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void loadBOneDestinations()
 		{

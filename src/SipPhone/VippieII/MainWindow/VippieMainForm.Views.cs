@@ -81,7 +81,7 @@ namespace SipPhone.VippieII.MainWindow
         #region Sign-in
 
         /// <summary>The login form is showing: the connection is checked, so the window knows whether it has one.</summary>
-        private void DAHAHMOLLCAMNMNMAPFEJAJNAOBJNPPOONMF()
+        private void OnLoginFormShown()
         {
             CheckConnection();
         }
@@ -99,45 +99,6 @@ namespace SipPhone.VippieII.MainWindow
             OnLoginAuthorizeResponse(response);
             if (loginState.LoginState == LoginCnditionsStates.lcsOK)
                 StartLoginThread();
-        }
-
-        /// <summary>The accounts of this sign-in get the destinations the balancing answer gave, and no old servers.</summary>
-        private void PrepareLoginAccounts()
-        {
-            loadBOneDestinations();
-        }
-
-        /// <summary>The SIP domain for a number: that of the on-net destination it matches.</summary>
-        private string GetDomain(string number)
-        {
-            return getRegDomain(number);
-        }
-
-        /// <summary>The SIP domain for a number reached off-net.</summary>
-        private string GetOffnetDomain(string number)
-        {
-            return getVideoRegDomain(number);
-        }
-
-        private void LoginThreadProc()
-        {
-            LoginToWebApi();
-        }
-
-        /// <summary>Another copy of the program signed in with this account: this one signs out.</summary>
-        private void OnAppInstance(int otherInstanceId)
-        {
-            checkAppInstanceID(otherInstanceId);
-        }
-
-        private void OnTypingState(string address, bool isTyping)
-        {
-            typingStateChanged(address, isTyping);
-        }
-
-        private void ShowMessage(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            ShowSkinnedMessageBox(text, caption, buttons, icon);
         }
 
         /// <summary>The signed-in window is shown once the login form has closed; signed out, it hides.</summary>
@@ -210,7 +171,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         /// <summary>The user gave up a sign-in in progress: the accounts it registered are removed.</summary>
-        private void JPJIPPMAEDHIKAAFIFKDKDKJACPOHGHBNBCD()
+        private void OnLoginCancelled()
         {
             loginState.IsLoggingIn = false;
             loginState.IsLoginPending = false;
@@ -588,11 +549,6 @@ namespace SipPhone.VippieII.MainWindow
         {
             if (contactsDisplay.SelectedItem != null)
                 vgaShowSendMessage(contactsDisplay.SelectedItem, "");
-        }
-
-        private void contactsEngine_ItemsCountChanged(object sender, EventArgsCountChanged e)
-        {
-            pnlContacts_CountChange(sender, e);
         }
 
         private void selectContacts_MakeCallClick(object sender, EventArgs e)
