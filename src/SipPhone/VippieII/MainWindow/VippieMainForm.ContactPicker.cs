@@ -16,7 +16,7 @@ namespace SipPhone.VippieII.MainWindow
         /// an empty selection sends nothing.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void btnSelectOK_Click(object b, EventArgs c)
+        private void btnSelectOK_Click(object sender, EventArgs e)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectOK_Click(object, EventArgs): called");
             List<Contact> myContactList = selContactsDisplay.getSelectedList();
@@ -39,7 +39,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void btnSelectCancel_Click(object b, EventArgs c)
+        private void btnSelectCancel_Click(object sender, EventArgs e)
         {
             // Cancel sends nothing; it only queries the selection and hides the list.
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectCancel_Click(object, EventArgs): called");

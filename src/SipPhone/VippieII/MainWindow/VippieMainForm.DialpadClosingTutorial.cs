@@ -21,18 +21,18 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>
         /// Handles clicks from the main dialpad.
         /// </summary>
-        /// <param name="b">from</param>
-        /// <param name="c">arguments</param>
+        /// <param name="sender">from</param>
+        /// <param name="e">arguments</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void dialpadMain_Clicked(object b, DialpadEventArgs c)
+        public void dialpadMain_Clicked(object sender, DialpadEventArgs e)
         {
-            CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): starting with e.button: " + c.DpButton.ToString());
-            switch ((enumDialpadButton)c.DpButton)
+            CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): starting with e.button: " + e.DpButton.ToString());
+            switch ((enumDialpadButton)e.DpButton)
             {
                 case enumDialpadButton.eDBaudio: //From audio button
                     {
-                        CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): audio section with e.StrNumber: " + c.StrNumber);
-                        String addr = c.StrNumber;
+                        CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): audio section with e.StrNumber: " + e.StrNumber);
+                        String addr = e.StrNumber;
                         // An empty or null number starts no call. The number is also checked again
                         // after cleaning, because cleaning can leave nothing behind.
                         if (!String.IsNullOrEmpty(addr)) {
@@ -62,8 +62,8 @@ namespace SipPhone.VippieII.MainWindow
                     break;
                 case enumDialpadButton.eDBchat: //From chat button.
                     {
-                        CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): chat section with e.StrNumber: " + c.StrNumber);
-                        String addrChat = c.StrNumber;
+                        CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): chat section with e.StrNumber: " + e.StrNumber);
+                        String addrChat = e.StrNumber;
                         if (!String.IsNullOrEmpty(addrChat))
                         {
                             //remove leading 011, + char and only show numbers and feature codes
@@ -133,12 +133,12 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void emptyPlaceholder(Control b)
+        public void emptyPlaceholder(Control parent)
         {
             CommonLogger.Debug("MainForm, emptyPlaceholder(Control): called");
             // Only this one control triggers the right panel to empty and the call bar to be
             // re-evaluated; other controls are ignored.
-            if (b == pnlRight)
+            if (parent == pnlRight)
             {
                 CommonLogger.Debug("MainForm, emptyPlaceholder(Control): hideAllOnPanelRight(true) calling");
                 hideAllOnPanelRight(true);
@@ -149,7 +149,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void restorePlaceholder(Control b)
+        public void restorePlaceholder(Control parent)
         {
             CommonLogger.Debug("MainForm, restorePlaceholder(Control): called");
             CommonLogger.Debug("MainForm, restorePlaceholder(Control): finished");
@@ -169,7 +169,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void VippieMainForm_ResizeEnd(object b, EventArgs c)
+        private void VippieMainForm_ResizeEnd(object sender, EventArgs e)
         {
             CommonLogger.Debug("MainForm, VippieMainForm_ResizeEnd(object, EventArgs): called");
 
@@ -177,7 +177,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void VippieMainForm_FormClosing(object b, FormClosingEventArgs c)
+        private void VippieMainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // This flag is raised before any shutdown work and lowered again only after the engine
             // has been disposed. If the close is cancelled below, it stays raised.
@@ -211,7 +211,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 // Cancelling keeps the window object alive. LogoutAndDestroyPhone has already
                 // hidden it and removed it from the taskbar, so the user sees it as closed.
-                c.Cancel = true;
+                e.Cancel = true;
             }
             CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): finished");
         }
@@ -283,9 +283,9 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void showTutor(int b)
+        public void showTutor(int page)
         {
-            CommonLogger.Debug("MainForm, showTutor(int): called with pageIndex: " + b.ToString());
+            CommonLogger.Debug("MainForm, showTutor(int): called with pageIndex: " + page.ToString());
             // The saved window state is set to Normal as well as the live one, so the tutorial is
             // placed against a non-maximised layout. That saved value does not later bring back
             // the maximised state.
@@ -298,7 +298,7 @@ namespace SipPhone.VippieII.MainWindow
             // Only pages 0, 1 and 3 switch the main menu; other page numbers keep the current menu
             // page. Page 0 uses the stored selection and sub-index, while pages 1 and 3 force the
             // contacts page.
-            switch (b)
+            switch (page)
             {
                 case 0:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
@@ -317,7 +317,7 @@ namespace SipPhone.VippieII.MainWindow
             }
             // Zero and any negative number both end the tutorial. This branch never calls
             // showTutor again, so the retries below always stop here.
-            if (b <= 0)
+            if (page <= 0)
             {
                 CommonLogger.Debug("MainForm, showTutor(int):hidinh tutorial");
                 ((Control)this.pnlTutorial).Hide();
@@ -325,12 +325,12 @@ namespace SipPhone.VippieII.MainWindow
 
                 this.tutorialVisible = false;
             }
-            else if (b <= 3)
+            else if (page <= 3)
             {
                 CommonLogger.Debug("MainForm, showTutor(int): showing small tutorial view");
                 ShowHideRightPanel(false, true);
 
-                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.pnlMainMenu).Width, ((Control)this.pnlLeft).Top), b))
+                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.pnlMainMenu).Width, ((Control)this.pnlLeft).Top), page))
                 {
                     this.tutorialVisible = true;
                 }
@@ -345,7 +345,7 @@ namespace SipPhone.VippieII.MainWindow
             else // > 3
             {
                 CommonLogger.Debug("MainForm, showTutor(int): showing large tutorial view");
-                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.pnlMainMenu).Width, ((Control)this.pnlLeft).Top), b))
+                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.pnlMainMenu).Width, ((Control)this.pnlLeft).Top), page))
                 {
                     ShowHideRightPanel(true, true);
                     this.tutorialVisible = true;
@@ -360,7 +360,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void pnlTutorial_BtnNextClicked(object b, EventArgs c)
+        private void pnlTutorial_BtnNextClicked(object sender, EventArgs e)
         {
             CommonLogger.Debug("MainForm, pnlTutorial_BtnNextClicked(object, EventArgs): called");
             int tempSelected = pnlTutorial.GDBAMIIBAIEKEOEHCFNEJDPFJECCEHHFEGOK();
@@ -380,7 +380,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void pnlTutorial_BtnSkipClicked(object b, EventArgs c)
+        private void pnlTutorial_BtnSkipClicked(object sender, EventArgs e)
         {
             CommonLogger.Debug("MainForm, pnlTutorial_BtnSkipClicked(object, EventArgs): called");
             showTutor(0);

@@ -35,7 +35,7 @@ namespace SipPhone.VippieII.MainWindow
     internal partial class VippieMainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, AppShared.IMainFormView
     {
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void VippieMainForm_Resize(object b, EventArgs c)
+        private void VippieMainForm_Resize(object sender, EventArgs e)
         {
             CommonLogger.Debug("MainForm, VippieMainForm_Resize(object, EventArgs): called", null);
             // While SuspendActive is set, resizes neither change isFormActive nor refresh the
@@ -67,7 +67,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void txtFilterContacts_TextChanged(object b, EventArgs c)
+        private void txtFilterContacts_TextChanged(object sender, EventArgs e)
         {
             CommonLogger.Debug("MainForm, txtFilterContacts_TextChanged(object, EventArgs): called", null);
             // A fresh template Contact is built on every keystroke. ApplyFilter matches the list
@@ -85,7 +85,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void lblFavorites_MouseDown(object b, MouseEventArgs c)
+        private void lblFavorites_MouseDown(object sender, MouseEventArgs e)
         {
             CommonLogger.Debug("MainForm, lblFavorites_MouseDown(object, MouseEventArgs): called", null);
             // A star drag carries only its type. The id fields are empty, so the bin's drop
@@ -98,55 +98,55 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void lblFavorites_GiveFeedback(object b, GiveFeedbackEventArgs c)
+        private void lblFavorites_GiveFeedback(object sender, GiveFeedbackEventArgs e)
         {
             CommonLogger.Debug("MainForm, lblFavorites_GiveFeedback(object, GiveFeedbackEventArgs): called", null);
             Cursor dragstarcursor = this.StarOnCursor;
             if (dragstarcursor != null)
             {
-                c.UseDefaultCursors = false;
+                e.UseDefaultCursors = false;
                 Cursor.Current = dragstarcursor;
             }
             CommonLogger.Debug("MainForm, lblFavorites_GiveFeedback(object, GiveFeedbackEventArgs): finished", null);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void lblMenuContactsBin_DragEnter(object b, DragEventArgs c)
+        private void lblMenuContactsBin_DragEnter(object sender, DragEventArgs e)
         {
             CommonLogger.Debug("MainForm, lblMenuContactsBin_DragEnter(object, DragEventArgs): called", null);
-            if (!c.Data.GetDataPresent(typeof(AppShared.AppDragData)))
+            if (!e.Data.GetDataPresent(typeof(AppShared.AppDragData)))
             {
                 return;
             }
-            AppShared.AppDragData dragdata = (AppShared.AppDragData)c.Data.GetData(typeof(AppShared.AppDragData));
+            AppShared.AppDragData dragdata = (AppShared.AppDragData)e.Data.GetData(typeof(AppShared.AppDragData));
             // Only star and contact payloads get an effect here. WinForms raises DragDrop only
             // when the last effect was not None, so the drop handler sees just these two types.
             if (dragdata.DataType == EnumAppDragData.eaddStar)
             {
-                c.Effect = DragDropEffects.Copy;
+                e.Effect = DragDropEffects.Copy;
             }
             if (dragdata.DataType == EnumAppDragData.eaddContact)
             {
-                c.Effect = DragDropEffects.Copy;
+                e.Effect = DragDropEffects.Copy;
             }
             CommonLogger.Debug("MainForm, lblMenuContactsBin_DragEnter(object, DragEventArgs): finished", null);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void lblMenuContactsBin_DragDrop(object b, DragEventArgs c)
+        private void lblMenuContactsBin_DragDrop(object sender, DragEventArgs e)
         {
             CommonLogger.Debug("MainForm, lblMenuContactsBin_DragDrop(object, DragEventArgs): called", null);
-            if (!c.Data.GetDataPresent(typeof(AppShared.AppDragData)))
+            if (!e.Data.GetDataPresent(typeof(AppShared.AppDragData)))
             {
                 CommonLogger.Debug("MainForm, lblMenuContactsBin_DragDrop(object, DragEventArgs): unsupported data, quitting", null);
                 return;
             }
-            AppShared.AppDragData dragdata = (AppShared.AppDragData)c.Data.GetData(typeof(AppShared.AppDragData));
+            AppShared.AppDragData dragdata = (AppShared.AppDragData)e.Data.GetData(typeof(AppShared.AppDragData));
             if (dragdata.DataType == EnumAppDragData.eaddStar)
             {
                 // Setting None here is what the source's DoDragDrop receives back, so the source
                 // treats nothing as copied.
-                c.Effect = DragDropEffects.None;
+                e.Effect = DragDropEffects.None;
                 // If no contact matches ItemId, the drop changes nothing and no update is sent.
                 Contact itemToRemove = this.contactsDisplay.itemFindById(dragdata.ItemId);
                 if (itemToRemove != null)
@@ -161,114 +161,114 @@ namespace SipPhone.VippieII.MainWindow
             }
             if (dragdata.DataType == EnumAppDragData.eaddContact)
             {
-                c.Effect = DragDropEffects.None;
+                e.Effect = DragDropEffects.None;
                 vgaDeleteContact(dragdata.ItemId);
             }
             CommonLogger.Debug("MainForm, lblMenuContactsBin_DragDrop(object, DragEventArgs): finished", null);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void lblMenuChatBin_DragEnter(object b, DragEventArgs c)
+        private void lblMenuChatBin_DragEnter(object sender, DragEventArgs e)
         {
             CommonLogger.Debug("MainForm, lblMenuChatBin_DragEnter(object, DragEventArgs): called", null);
-            if (!c.Data.GetDataPresent(typeof(AppShared.AppDragData)))
+            if (!e.Data.GetDataPresent(typeof(AppShared.AppDragData)))
             {
                 CommonLogger.Debug("MainForm, lblMenuChatBin_DragEnter(object, DragEventArgs): unsupported data, quitting", null);
                 return;
             }
-            AppShared.AppDragData dragdata = (AppShared.AppDragData)c.Data.GetData(typeof(AppShared.AppDragData));
+            AppShared.AppDragData dragdata = (AppShared.AppDragData)e.Data.GetData(typeof(AppShared.AppDragData));
             if (dragdata.DataType == EnumAppDragData.eaddMessage)
             {
-                c.Effect = DragDropEffects.Copy;
+                e.Effect = DragDropEffects.Copy;
             }
             CommonLogger.Debug("MainForm, lblMenuChatBin_DragEnter(object, DragEventArgs): finished", null);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void lblMenuChatBin_DragDrop(object b, DragEventArgs c)
+        private void lblMenuChatBin_DragDrop(object sender, DragEventArgs e)
         {
             CommonLogger.Debug("MainForm, lblMenuChatBin_DragDrop(object, DragEventArgs): called", null);
-            if (!c.Data.GetDataPresent(typeof(AppShared.AppDragData)))
+            if (!e.Data.GetDataPresent(typeof(AppShared.AppDragData)))
             {
                 CommonLogger.Debug("MainForm, lblMenuChatBin_DragDrop(object, DragEventArgs): unsupported data, quitting", null);
                 return;
             }
-            AppShared.AppDragData dragdata = (AppShared.AppDragData)c.Data.GetData(typeof(AppShared.AppDragData));
+            AppShared.AppDragData dragdata = (AppShared.AppDragData)e.Data.GetData(typeof(AppShared.AppDragData));
             if (dragdata.DataType == EnumAppDragData.eaddMessage)
             {
-                c.Effect = DragDropEffects.None;
+                e.Effect = DragDropEffects.None;
                 vgaDeleteChatWithContact(dragdata.ItemId);
             }
             CommonLogger.Debug("MainForm, lblMenuChatBin_DragDrop(object, DragEventArgs): finished", null);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void lblMenuRecentsBin_DragEnter(object b, DragEventArgs c)
+        private void lblMenuRecentsBin_DragEnter(object sender, DragEventArgs e)
         {
             CommonLogger.Debug("MainForm, lblMenuRecentsBin_DragEnter(object, DragEventArgs): called", null);
-            if (!c.Data.GetDataPresent(typeof(AppShared.AppDragData)))
+            if (!e.Data.GetDataPresent(typeof(AppShared.AppDragData)))
             {
                 CommonLogger.Debug("MainForm, lblMenuRecentsBin_DragEnter(object, DragEventArgs): unsupported data, quitting", null);
                 return;
             }
-            AppShared.AppDragData dragdata = (AppShared.AppDragData)c.Data.GetData(typeof(AppShared.AppDragData));
+            AppShared.AppDragData dragdata = (AppShared.AppDragData)e.Data.GetData(typeof(AppShared.AppDragData));
             if (dragdata.DataType == EnumAppDragData.eaddCall)
             {
-                c.Effect = DragDropEffects.Copy;
+                e.Effect = DragDropEffects.Copy;
             }
             CommonLogger.Debug("MainForm, lblMenuRecentsBin_DragEnter(object, DragEventArgs): finished", null);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void lblMenuRecentsBin_DragDrop(object b, DragEventArgs c)
+        private void lblMenuRecentsBin_DragDrop(object sender, DragEventArgs e)
         {
             CommonLogger.Debug("MainForm, lblMenuRecentsBin_DragDrop(object, DragEventArgs): called", null);
-            if (!c.Data.GetDataPresent(typeof(AppShared.AppDragData)))
+            if (!e.Data.GetDataPresent(typeof(AppShared.AppDragData)))
             {
                 CommonLogger.Debug("MainForm, lblMenuRecentsBin_DragDrop(object, DragEventArgs): unsupported data, quitting", null);
                 return;
             }
-            AppShared.AppDragData dragdata = (AppShared.AppDragData)c.Data.GetData(typeof(AppShared.AppDragData));
+            AppShared.AppDragData dragdata = (AppShared.AppDragData)e.Data.GetData(typeof(AppShared.AppDragData));
             if (dragdata.DataType == EnumAppDragData.eaddCall)
             {
-                c.Effect = DragDropEffects.None;
+                e.Effect = DragDropEffects.None;
                 vgaDeleteHistoryWithContact(dragdata.ItemId);
             }
             CommonLogger.Debug("MainForm, lblMenuRecentsBin_DragDrop(object, DragEventArgs): finished", null);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void lblMenuRecordingsBin_DragEnter(object b, DragEventArgs c)
+        private void lblMenuRecordingsBin_DragEnter(object sender, DragEventArgs e)
         {
             CommonLogger.Debug("MainForm, lblMenuRecordingsBin_DragEnter(object, DragEventArgs): called", null);
-            if (!c.Data.GetDataPresent(typeof(AppShared.AppDragData)))
+            if (!e.Data.GetDataPresent(typeof(AppShared.AppDragData)))
             {
                 CommonLogger.Debug("MainForm, lblMenuRecordingsBin_DragEnter(object, DragEventArgs): unsupported data, quitting", null);
                 return;
             }
-            AppShared.AppDragData dragdata = (AppShared.AppDragData)c.Data.GetData(typeof(AppShared.AppDragData));
+            AppShared.AppDragData dragdata = (AppShared.AppDragData)e.Data.GetData(typeof(AppShared.AppDragData));
             // This bin accepts the same call drag type as the recents bin. The drop decides what
             // is deleted: here voicemails, there call history.
             if (dragdata.DataType == EnumAppDragData.eaddCall)
             {
-                c.Effect = DragDropEffects.Copy;
+                e.Effect = DragDropEffects.Copy;
             }
             CommonLogger.Debug("MainForm, lblMenuRecordingsBin_DragEnter(object, DragEventArgs): finished", null);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void lblMenuRecordingsBin_DragDrop(object b, DragEventArgs c)
+        private void lblMenuRecordingsBin_DragDrop(object sender, DragEventArgs e)
         {
             CommonLogger.Debug("MainForm, lblMenuRecordingsBin_DragDrop(object, DragEventArgs): called", null);
-            if (!c.Data.GetDataPresent(typeof(AppShared.AppDragData)))
+            if (!e.Data.GetDataPresent(typeof(AppShared.AppDragData)))
             {
                 CommonLogger.Debug("MainForm, lblMenuRecordingsBin_DragDrop(object, DragEventArgs): unsupported data, quitting", null);
                 return;
             }
-            AppShared.AppDragData dragdata = (AppShared.AppDragData)c.Data.GetData(typeof(AppShared.AppDragData));
+            AppShared.AppDragData dragdata = (AppShared.AppDragData)e.Data.GetData(typeof(AppShared.AppDragData));
             if (dragdata.DataType == EnumAppDragData.eaddCall)
             {
-                c.Effect = DragDropEffects.None;
+                e.Effect = DragDropEffects.None;
                 vgaDeleteVoicemailsWithContact(dragdata.ItemId);
             }
             CommonLogger.Debug("MainForm, lblMenuRecordingsBin_DragDrop(object, DragEventArgs): finished", null);
@@ -276,7 +276,7 @@ namespace SipPhone.VippieII.MainWindow
 
         /// <summary>Another copy of the program signed in with this account: this one signs out.</summary>
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void checkAppInstanceID(int b)
+        private void checkAppInstanceID(int instanceId)
         {
             if (base.InvokeRequired)
             {
@@ -285,14 +285,14 @@ namespace SipPhone.VippieII.MainWindow
                 // the UI thread, where InvokeRequired is false and the id comparison takes place.
                 base.Invoke(new Action<int>(this.checkAppInstanceID), new object[]
                 {
-                    b
+                    instanceId
                 });
                 return;
             }
             CommonLogger.Debug("MainForm, checkAppInstanceID(int): called", null);
             // Only an exact match with this instance's own id keeps the session. Any other value
             // starts a logout.
-            if (this.appInstanceId == b)
+            if (this.appInstanceId == instanceId)
             {
                 CommonLogger.Info("App ID check ok", null);
             }
@@ -327,7 +327,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void splitter_SplitterMoved(object b, SplitterEventArgs c)
+        private void splitter_SplitterMoved(object sender, SplitterEventArgs e)
         {
             this.layoutSizes.LeftPanelWidth = this.pnlLeft.Width;
             // The window may not shrink below the left panel at its current width plus the minimum
@@ -338,20 +338,20 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void pnlContacts_CountChange(object b, EventArgsCountChanged c)
+        private void pnlContacts_CountChange(object sender, EventArgsCountChanged e)
         {
             CommonLogger.Debug("MainForm, pnlContacts_ConuntChange(object, EventArgsCountChanged): called", null);
             // The add-contact panel moves into the list only when it is not already there, so
             // further count changes do not re-parent it. Giving it a new Parent also removes it
             // from the empty-state panel.
-            if (c.Count > 0 && this.pnlAddcontactBck.Parent != this.contactsDisplay.Li)
+            if (e.Count > 0 && this.pnlAddcontactBck.Parent != this.contactsDisplay.Li)
             {
                 this.pnlContactsEmpty.Hide();
                 this.pnlAddcontactBck.Parent = this.contactsDisplay.Li;
             }
             // With no contacts, the add-contact panel returns to the empty-state panel next to the
             // "no contacts" label. A negative count matches neither branch and changes nothing.
-            if (c.Count == 0)
+            if (e.Count == 0)
             {
                 this.pnlAddcontactBck.Parent = this.pnlContactsEmpty;
                 this.pnlContactsEmpty.Show();
@@ -360,7 +360,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void VippieMainForm_VisibleChanged(object b, EventArgs c)
+        private void VippieMainForm_VisibleChanged(object sender, EventArgs e)
         {
             CommonLogger.Debug("MainForm, VippieMainForm_VisibleChanged(object, EventArgs): called", null);
             // Unlike Resize, this handler sets the flag from visibility alone and always runs the
@@ -383,19 +383,19 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void defaultAction_Click(object b, EventArgs c)
+        private void defaultAction_Click(object sender, EventArgs e)
         {
             this.executeDefaultAction();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void alternateAction_Click(object b, EventArgs c)
+        private void alternateAction_Click(object sender, EventArgs e)
         {
             this.executeAlternateAction();
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void txtFilterChat_TextChanged(object b, EventArgs c)
+        private void txtFilterChat_TextChanged(object sender, EventArgs e)
         {
             // The chat filter template carries only a Status and a contact DisplayName taken from
             // the box.
@@ -409,7 +409,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
-        private void txtFilterRecents_TextChanged(object b, EventArgs c)
+        private void txtFilterRecents_TextChanged(object sender, EventArgs e)
         {
             // The history filter template carries only the contact's DisplayName, taken from the
             // box.

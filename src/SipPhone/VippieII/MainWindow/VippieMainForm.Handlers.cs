@@ -21,7 +21,7 @@ namespace SipPhone.VippieII.MainWindow
     partial class VippieMainForm
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void session_Timer_Tick(object b, EventArgs c)
+        private void session_Timer_Tick(object sender, EventArgs e)
         {
             fbackCnt++;
             if (fbackCnt % 2 == 0)
@@ -39,35 +39,35 @@ namespace SipPhone.VippieII.MainWindow
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void pnlContactsEmpty_InviteButtonClicked(object b, EventArgs c)
+        private void pnlContactsEmpty_InviteButtonClicked(object sender, EventArgs e)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlContactsEmpty_InviteButtonClicked(object, ControlEventArgs): called");
             selectMenuPage(this, new SipPhone.VippieII.Menus.MainMenuEventArgs(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsInvite, 0));
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlContactsEmpty_InviteButtonClicked(object, ControlEventArgs): finished");
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void btnClearFilterContacts_Click(object b, EventArgs c)
+        private void btnClearFilterContacts_Click(object sender, EventArgs e)
         {
             ((Control)this.txtFilterContacts).Text = "";
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void btnClearFilterHistory_Click(object b, EventArgs c)
+        private void btnClearFilterHistory_Click(object sender, EventArgs e)
         {
             ((Control)this.txtFilterHistory).Text = "";
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void btnClearFilterChat_Click(object b, EventArgs c)
+        private void btnClearFilterChat_Click(object sender, EventArgs e)
         {
             ((Control)this.txtFilterChat).Text = "";
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void btnClearFilterRecordings_Click(object b, EventArgs c)
+        private void btnClearFilterRecordings_Click(object sender, EventArgs e)
         {
             ((Control)this.txtFilterRecordings).Text = "";
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void RefreshView_Handler(object b, EventArgs c)
+        public void RefreshView_Handler(object sender, EventArgs e)
         {
             vgaRefresh();
         }
@@ -96,65 +96,65 @@ namespace SipPhone.VippieII.MainWindow
             t.Start();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void userComment_AfterLabelEdit(object b, LabelEditEventArgs c)
+        private void userComment_AfterLabelEdit(object sender, LabelEditEventArgs e)
         {
-            this.appCenter.setUserComment(c.Label, 0);
+            this.appCenter.setUserComment(e.Label, 0);
             this.appCenter.PublishUserComment(0);
             this.appCenter.AppConf.SaveUserStatusLine();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void enableDebugging_Click(object b, EventArgs c)
+        private void enableDebugging_Click(object sender, EventArgs e)
         {
             this.appOptions.enableDebugging(true);
             this.vgaShowNewChatDialog(true);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void goPublicAsRichContent_Click(object b, EventArgs c)
+        private void goPublicAsRichContent_Click(object sender, EventArgs e)
         {
             this.appOptions.goPublicAsRichContent();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void goPublicAsHomeUser_Click(object b, EventArgs c)
+        private void goPublicAsHomeUser_Click(object sender, EventArgs e)
         {
             this.appOptions.goPublicAsHomeUser();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void goPublicAsEmployee_Click(object b, EventArgs c)
+        private void goPublicAsEmployee_Click(object sender, EventArgs e)
         {
             this.appOptions.goPublicAsEmployee();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void btnMore_Click(object b, EventArgs c)
+        private void btnMore_Click(object sender, EventArgs e)
         {
             selectMenuPage(this, new SipPhone.VippieII.Menus.MainMenuEventArgs(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsMore, 0));
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void returnToCall_Requested(object b, LabelEditEventArgs c)
+        public void returnToCall_Requested(object sender, LabelEditEventArgs e)
         {
             vgaRestoreFromTray();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public void endCall_Requested(object b, LabelEditEventArgs c)
+        public void endCall_Requested(object sender, LabelEditEventArgs e)
         {
-            this.appCenter.EndCall(c.Label, null);
+            this.appCenter.EndCall(e.Label, null);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void btnAddContact_Click(object b, EventArgs c)
+        private void btnAddContact_Click(object sender, EventArgs e)
         {
             this.vgaShowAddContactDialog(true);
             this.vgaShowNewChatDialog(false);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void btnNewContact_Click(object b, EventArgs c)
+        private void btnNewContact_Click(object sender, EventArgs e)
         {
             this.vgaShowAddContactDialog(true);
             this.vgaShowNewChatDialog(false);
             this.vgaSetAddContactName("");
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void addContactName_Requested(object b, LabelEditEventArgs c)
+        private void addContactName_Requested(object sender, LabelEditEventArgs e)
         {
-            this.vgaSetAddContactName(c.Label);
+            this.vgaSetAddContactName(e.Label);
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void DelayedReadContacts()

@@ -37,7 +37,7 @@ namespace SipPhone.VippieII.MainWindow
         /// back to pnlMainMenu so the menu highlight matches.
         /// </summary>
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void selectMenuPage(object f, MainMenuEventArgs e)
+        private void selectMenuPage(object sender, MainMenuEventArgs e)
         {
            CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): started with: " + e.Selection.ToString() + ", " + e.SubSelection.ToString(), null);
 

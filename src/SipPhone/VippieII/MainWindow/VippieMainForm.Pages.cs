@@ -184,12 +184,12 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         #region Add Contact Page
-        void addContactButton_Click(object b, EventArgs c)
+        void addContactButton_Click(object sender, EventArgs e)
         {
             showAddContact();
         }
 
-        public void showAddContact(Contact r = null)
+        public void showAddContact(Contact contact = null)
         {
             CommonLogger.Debug("MainForm, showAddContact(Contact): started");
             // The current right-panel page is torn down only when a different page is recorded.
@@ -212,8 +212,8 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             frmAddContact.Dock = DockStyle.Fill;
-            // r is null when opened from the add-contact button.
-            frmAddContact.initialize(r);
+            // contact is null when opened from the add-contact button.
+            frmAddContact.initialize(contact);
             // Docked and initialized before it is attached to the right panel and shown.
             frmAddContact.Parent = pnlRight;
             frmAddContact.Visible = true;

@@ -8,7 +8,7 @@ namespace SipPhone.VippieII.MainWindow
         /// Wird bei jeder Änderung geprüft
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void txtFilterRecordings_TextChanged(object b, EventArgs c)
+        private void txtFilterRecordings_TextChanged(object sender, EventArgs e)
         {
             // The filter is passed as a history item whose contact holds only the typed text as
             // display name. This runs on every change, including clearing to empty.

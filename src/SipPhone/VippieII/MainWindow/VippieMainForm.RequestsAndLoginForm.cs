@@ -77,27 +77,27 @@ namespace SipPhone.VippieII.MainWindow
         }
 
 
-        public void changePassword(string p_newPassword, Action<WebApiClientUpdatePasswordRequest> outerDelegate, Control c)
+        public void changePassword(string p_newPassword, Action<WebApiClientUpdatePasswordRequest> outerDelegate, Control caller)
         {
             WebSynch rqst = new WebSynch();
             // The currently stored password is sent along with the new one; it is read at request
             // time, before onPasswordUpdated can overwrite it.
             WebApiClientUpdatePasswordRequest request = new WebApiClientUpdatePasswordRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), appCenter.userData.AppPassword, p_newPassword);
-            request.setResultHandlers(onPasswordUpdated, this, outerDelegate, c);
+            request.setResultHandlers(onPasswordUpdated, this, outerDelegate, caller);
             rqst.addRequest(request);
         }
 
-        public void sendFeedback(string feedback, Action<WebApiClientSendReportRequest> outerDelegate, Control c)
+        public void sendFeedback(string feedback, Action<WebApiClientSendReportRequest> outerDelegate, Control caller)
         {
             WebSynch rqst = new WebSynch();
             WebApiClientSendReportRequest request = new WebApiClientSendReportRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), feedback);
             // There is no local result handler for feedback; only the caller's delegate is
             // notified.
-            request.setResultHandlers(null, this, outerDelegate, c);
+            request.setResultHandlers(null, this, outerDelegate, caller);
             rqst.addRequest(request);
         }
 
-        public void searchContacts(string p_textfromUI, Action<WebApiClientSearchRequest> outerDelegate, Control c)
+        public void searchContacts(string p_textfromUI, Action<WebApiClientSearchRequest> outerDelegate, Control caller)
         {
             bool need_rqst = false;
             string t = "";
@@ -135,7 +135,7 @@ namespace SipPhone.VippieII.MainWindow
             WebApiClientSearchRequest request = new WebApiClientSearchRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), t, p_textfromUI);
             // No local result handler and no view are passed here, so only the caller's delegate
             // sees the search result.
-            request.setResultHandlers(null, null, outerDelegate, c);
+            request.setResultHandlers(null, null, outerDelegate, caller);
             rqst.addRequest(request);
         }
         

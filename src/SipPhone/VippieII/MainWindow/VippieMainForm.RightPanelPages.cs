@@ -15,10 +15,10 @@ namespace SipPhone.VippieII.MainWindow
         /// unmatched control leaves it unchanged.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void pnlRight_ControlAdded(object b, ControlEventArgs c)
+        private void pnlRight_ControlAdded(object sender, ControlEventArgs e)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlRight_ControlAdded(object, ControlEventArgs): called");
-            Control tmpctrl = c.Control;
+            Control tmpctrl = e.Control;
 
             // ========== PAGE CONTACTS ==========
             if (this.contactsDisplay != null)
@@ -104,7 +104,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void pnlReturnToCall_ButtonReturnClicked(object b, EventArgs c)
+        private void pnlReturnToCall_ButtonReturnClicked(object sender, EventArgs e)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlReturnToCall_ButtonReturnClicked(object, ControlEventArgs): called");
             vgaRestoreFromTray();

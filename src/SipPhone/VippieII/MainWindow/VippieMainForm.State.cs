@@ -97,7 +97,7 @@ namespace SipPhone.VippieII.MainWindow
         private int fbackMyLoopToWork = 6;
         private bool lastNoInternet;
         private int lastInterface;
-        private int lastContactCount = -1;
+        private int lastBadgeCount = -1;
 
         // The tray icon.
         private NotifyIcon trayIcon;

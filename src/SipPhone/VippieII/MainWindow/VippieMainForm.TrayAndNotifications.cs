@@ -41,22 +41,22 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void trayMenuShow_Click(object b, EventArgs c)
+		private void trayMenuShow_Click(object sender, EventArgs e)
 		{
 			Visible = true;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void trayIcon_MouseClick(object b, MouseEventArgs c)
+		private void trayIcon_MouseClick(object sender, MouseEventArgs e)
 		{
-			if (c.Button != MouseButtons.Left)
+			if (e.Button != MouseButtons.Left)
 			{
 				return;
 			}
 			Visible = true;
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void btnHide_Click(object b, EventArgs c)
+		private void btnHide_Click(object sender, EventArgs e)
 		{
 			if (isModalActive)
 			{
@@ -69,7 +69,7 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void btnClose_Click(object b, EventArgs c)
+		private void btnClose_Click(object sender, EventArgs e)
 		{
 			if (isModalActive)
 			{
@@ -86,7 +86,7 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void titleBar_MouseDown(object b, MouseEventArgs c)
+		private void titleBar_MouseDown(object sender, MouseEventArgs e)
 		{
 			if (isModalActive)
 			{
@@ -100,7 +100,7 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void titleBar_MouseMove(object b, MouseEventArgs c)
+		private void titleBar_MouseMove(object sender, MouseEventArgs e)
 		{
 			if (!dragState.IsDragging)
 			{
@@ -112,13 +112,13 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void titleBar_MouseUp(object b, MouseEventArgs c)
+		private void titleBar_MouseUp(object sender, MouseEventArgs e)
 		{
 			dragState.IsDragging = false;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void resizeGrip_MouseDown(object b, MouseEventArgs c)
+		private void resizeGrip_MouseDown(object sender, MouseEventArgs e)
 		{
 			if (isModalActive)
 			{
@@ -134,7 +134,7 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void resizeGrip_MouseMove(object b, MouseEventArgs c)
+		private void resizeGrip_MouseMove(object sender, MouseEventArgs e)
 		{
 			if (!dragState.IsResizing)
 			{
@@ -153,13 +153,13 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void resizeGrip_MouseUp(object b, MouseEventArgs c)
+		private void resizeGrip_MouseUp(object sender, MouseEventArgs e)
 		{
 			dragState.IsResizing = false;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void updateRestart_Click(object b, EventArgs c)
+		private void updateRestart_Click(object sender, EventArgs e)
 		{
 			if (AppState.UpdateReady)
 			{
@@ -175,35 +175,35 @@ namespace SipPhone.VippieII.MainWindow
 			{
 				return;
 			}
-			VippieMainForm.FLASHWINFO ogf = default(VippieMainForm.FLASHWINFO);
-			ogf.cbSize = System.Convert.ToUInt32(Marshal.SizeOf(ogf));
-			ogf.hwnd = base.Handle;
-			ogf.dwFlags = 3u;
-			ogf.uCount = 3u;
-			ogf.dwTimeout = 0u;
-			FlashWindowEx(ref ogf);
+			VippieMainForm.FLASHWINFO flashInfo = default(VippieMainForm.FLASHWINFO);
+			flashInfo.cbSize = System.Convert.ToUInt32(Marshal.SizeOf(flashInfo));
+			flashInfo.hwnd = base.Handle;
+			flashInfo.dwFlags = 3u;
+			flashInfo.uCount = 3u;
+			flashInfo.dwTimeout = 0u;
+			FlashWindowEx(ref flashInfo);
 		}
 		#endregion
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public void UpdateIconBadge(bool b)
+		public void UpdateIconBadge(bool clear)
 		{
 			SipPhone.VippieII.Common.FormVisibilityConnector forceWindowData = this.ForeWindowData;
-			if (b || forceWindowData.FormType != EnumFormType.eftNone)
+			if (clear || forceWindowData.FormType != EnumFormType.eftNone)
 			{
 				this.UpdateIconBadge(0);
 				return;
 			}
-			int limit = MissedCallCounter.Count(lastFormVisibleStamp) + UnreadChatCounter.Count(lastFormVisibleStamp);
-			this.UpdateIconBadge(limit);
+			int badgeCount = MissedCallCounter.Count(lastFormVisibleStamp) + UnreadChatCounter.Count(lastFormVisibleStamp);
+			this.UpdateIconBadge(badgeCount);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public void UpdateIconBadge(int contactCount)
+		public void UpdateIconBadge(int badgeCount)
 		{
-			if (lastContactCount != contactCount)
+			if (lastBadgeCount != badgeCount)
 			{
-				if (contactCount == 0)
+				if (badgeCount == 0)
 				{
 					base.Icon = AppIcons.GetAppIcon();
 				}
@@ -219,7 +219,7 @@ namespace SipPhone.VippieII.MainWindow
 					stringFormat.Alignment = StringAlignment.Center;
 					stringFormat.LineAlignment = StringAlignment.Center;
 					using (SolidBrush brush = new SolidBrush(SipPhone.VippieII.Properties.ConfigurationSettings.Default.ICON_BADGE_FONT_COLOR))
-						graphics.DrawString(contactCount.ToString(), SipPhone.VippieII.Properties.ConfigurationSettings.Default.ICON_BADGE_FONT, brush, destF, stringFormat);
+						graphics.DrawString(badgeCount.ToString(), SipPhone.VippieII.Properties.ConfigurationSettings.Default.ICON_BADGE_FONT, brush, destF, stringFormat);
 					graphics.Flush();
 					graphics.Dispose();
 					stringFormat.Dispose();
@@ -239,7 +239,7 @@ namespace SipPhone.VippieII.MainWindow
 				IntPtr iconHandle = this.Icon.Handle;
 				base.Icon = new Icon(this.Icon, new System.Drawing.Size(128, 128));
 				DestroyIcon(iconHandle);
-				lastContactCount = contactCount;
+				lastBadgeCount = badgeCount;
 			}
 		}
 
@@ -341,7 +341,7 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		void IViewOtherNotifications.LongProcessInfoStart(int pupil, string text, Control c)
+		void IViewOtherNotifications.LongProcessInfoStart(int pupil, string text, Control caller)
 		{
 			SipPhone.Common.Logger.CommonLogger.Warn("Long process info start called", null);
 		}
