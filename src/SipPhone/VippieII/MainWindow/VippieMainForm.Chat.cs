@@ -102,9 +102,9 @@ namespace SipPhone.VippieII.MainWindow
                 if (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT || (chatConfirmation2 != null && chatConfirmation2.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT))
                 {
                     // The first parse wins when both markers carry an attachment.
-                    SipPhone.VippieII.Chat.ChatConfirmation chatConfirmation3 = (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT) ? chatConfirmation : chatConfirmation2;
-                    chatMessage.AttID = chatConfirmation3.AttachmentId;
-                    chatMessage.AttType = chatConfirmation3.AttachmentType + ":" + chatConfirmation3.AttachmentExtension;
+                    SipPhone.VippieII.Chat.ChatConfirmation attachmentConfirmation = (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT) ? chatConfirmation : chatConfirmation2;
+                    chatMessage.AttID = attachmentConfirmation.AttachmentId;
+                    chatMessage.AttType = attachmentConfirmation.AttachmentType + ":" + attachmentConfirmation.AttachmentExtension;
                 }
             }
 
@@ -126,22 +126,22 @@ namespace SipPhone.VippieII.MainWindow
                 act = true;
                 if (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT || (chatConfirmation2 != null && chatConfirmation2.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT))
                 {
-                    SipPhone.VippieII.Chat.ChatConfirmation chatConfirmation4 = (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT) ? chatConfirmation : chatConfirmation2;
-                    chatMessage.AttID = chatConfirmation4.AttachmentId;
+                    SipPhone.VippieII.Chat.ChatConfirmation attachmentConfirmation = (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT) ? chatConfirmation : chatConfirmation2;
+                    chatMessage.AttID = attachmentConfirmation.AttachmentId;
                     // IndexOf returns -1 when there is no dot, so "jpg" becomes ".jpg" while
                     // ".png" is kept. AttType then reads like "0:.jpg". The outgoing branch above
                     // adds no dot.
-                    if (chatConfirmation4.AttachmentExtension.IndexOf(".") != 0)
+                    if (attachmentConfirmation.AttachmentExtension.IndexOf(".") != 0)
                     {
-                        chatConfirmation4.AttachmentExtension = "." + chatConfirmation4.AttachmentExtension;
+                        attachmentConfirmation.AttachmentExtension = "." + attachmentConfirmation.AttachmentExtension;
                     }
-                    chatMessage.AttType = chatConfirmation4.AttachmentType + ":" + chatConfirmation4.AttachmentExtension;
+                    chatMessage.AttType = attachmentConfirmation.AttachmentType + ":" + attachmentConfirmation.AttachmentExtension;
 
                     // For attachment type "0" a thumbnail is downloaded at the size chatThumbnails
                     // reports.
-                    if (chatConfirmation4.AttachmentType == "0")
+                    if (attachmentConfirmation.AttachmentType == "0")
                     {
-                        string thumbPath = getFileName(SipPhone.VippieII.Common.FolderType.ftThumb, chatConfirmation4.AttachmentExtension);
+                        string thumbPath = getFileName(SipPhone.VippieII.Common.FolderType.ftThumb, attachmentConfirmation.AttachmentExtension);
                         downloadImageWebApi(thumbPath, chatMessage, SipPhone.VippieII.Properties.Settings.Default.getThumbSize().Width, SipPhone.VippieII.Properties.Settings.Default.getThumbSize().Height);
                     }
                 }
@@ -294,16 +294,16 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public bool notifyAppChatObservers(SipPhone.Common.Chat.ChatMessage cmd, bool isNew)
+        public bool notifyAppChatObservers(SipPhone.Common.Chat.ChatMessage message, bool isNew)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, notifiyAppChatObservers(ChatMessage cmd, bool isNew): called", null);
             // mainCallView.notifyNewMessage is evaluated first, so the panel always receives the
             // message. It counts as handled only while the call page is current.
-            bool handled = this.mainCallView.notifyNewMessage(cmd, isNew) && this.activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpCall;
+            bool handled = this.mainCallView.notifyNewMessage(message, isNew) && this.activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpCall;
             // There is no early exit, so every open chat window receives the message.
             foreach (SipPhone.VippieII.Chat.FormChat formChat in this.chatForms)
             {
-                if (formChat.notifyNewMessage(cmd))
+                if (formChat.notifyNewMessage(message))
                 {
                     handled = true;
                 }
@@ -376,28 +376,28 @@ namespace SipPhone.VippieII.MainWindow
                 return;
             }
 
-            SipPhone.CommApp.WebApiClient.CRnumber CRnumber = data.getResult();
+            SipPhone.CommApp.WebApiClient.CRnumber rates = data.getResult();
 
             // Rates below -0.5, such as -1, are stored as 0.
-            if (CRnumber.cr.r < -0.5)
+            if (rates.cr.r < -0.5)
             {
-                CRnumber.cr.r = 0d;
+                rates.cr.r = 0d;
             }
 
-            if (CRnumber.sr.r < -0.5)
+            if (rates.sr.r < -0.5)
             {
-                CRnumber.sr.r = 0d;
+                rates.sr.r = 0d;
             }
 
             // The cache is keyed by data.getNumber(), and a repeat lookup overwrites the older
             // entry.
             if (this.ratesCache.ContainsKey(data.getNumber()))
             {
-                this.ratesCache[data.getNumber()] = CRnumber;
+                this.ratesCache[data.getNumber()] = rates;
             }
             else
             {
-                this.ratesCache.Add(data.getNumber(), CRnumber);
+                this.ratesCache.Add(data.getNumber(), rates);
             }
 
             // getRatesNumber sets SuspendCallingOuterDelegate, so the caller's delegate runs here,
@@ -466,10 +466,10 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IVippieIIWebApi, setVoicemailSettings(int, string, WebProgressDelegate): called", null);
             SipPhone.CommApp.WebApiClient.WebSynch webSynch = new SipPhone.CommApp.WebApiClient.WebSynch();
             // Uses the same account-0 details as the rates request. The result handler only logs.
-            SipPhone.VippieII.WebApi.WebApiDataSetVoicemail getCRnumber = new SipPhone.VippieII.WebApi.WebApiDataSetVoicemail(this.appCenter.getUsername(0), this.appCenter.getUsername(0), this.appCenter.getData(0), setting, value);
+            SipPhone.VippieII.WebApi.WebApiDataSetVoicemail setVoicemailRequest = new SipPhone.VippieII.WebApi.WebApiDataSetVoicemail(this.appCenter.getUsername(0), this.appCenter.getUsername(0), this.appCenter.getData(0), setting, value);
 
-            getCRnumber.setResultHandlers(new Action<SipPhone.VippieII.WebApi.WebApiDataSetVoicemail>(this.getSetVoicemailSettingsRes), this, outerDelegate, caller);
-            webSynch.addRequest(getCRnumber);
+            setVoicemailRequest.setResultHandlers(new Action<SipPhone.VippieII.WebApi.WebApiDataSetVoicemail>(this.getSetVoicemailSettingsRes), this, outerDelegate, caller);
+            webSynch.addRequest(setVoicemailRequest);
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IVippieIIWebApi, setVoicemailSettings(int, string, WebProgressDelegate): finished", null);
         }
 

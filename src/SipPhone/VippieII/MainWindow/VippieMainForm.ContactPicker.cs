@@ -19,17 +19,17 @@ namespace SipPhone.VippieII.MainWindow
         private void btnSelectOK_Click(object sender, EventArgs e)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectOK_Click(object, EventArgs): called");
-            List<Contact> myContactList = selContactsDisplay.getSelectedList();
+            List<Contact> pickedContacts = selContactsDisplay.getSelectedList();
             // With no pending message, or with null or empty text, nothing is sent, but the list
             // is still hidden below.
             if (currentSelectMessage != null && !string.IsNullOrEmpty(currentSelectMessage.MessageText) )
             {
-                foreach (Contact con in myContactList)
+                foreach (Contact contact in pickedContacts)
                 {
                     SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectOK_Click(object, EventArgs): sendMessage(con, currentSelectMessage.MessageText) calling");
                     // Each call builds its own chat message, so every tagged recipient gets a
                     // separately generated ID tag.
-                    this.sendMessage(con, currentSelectMessage.MessageText);
+                    this.sendMessage(contact, currentSelectMessage.MessageText);
 
                 }
             }

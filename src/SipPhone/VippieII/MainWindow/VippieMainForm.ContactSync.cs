@@ -94,31 +94,31 @@ namespace SipPhone.VippieII.MainWindow
 			if (webProgressData.ResCode == 200 && webProgressData.KEGJJKMCMCHKIEANNFOACMPJPNHNBLEDHNLO() != null)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): new avatar section entered");
-				Bitmap bitmap1 = webProgressData.KEGJJKMCMCHKIEANNFOACMPJPNHNBLEDHNLO();
-				string text1 = Path.Combine(this.appCenter.dataFolder, "Avatars");
+				Bitmap avatar = webProgressData.KEGJJKMCMCHKIEANNFOACMPJPNHNBLEDHNLO();
+				string avatarFolder = Path.Combine(this.appCenter.dataFolder, "Avatars");
 				// File.Exists is false for a directory. CreateDirectory is therefore called every
 				// time, which does nothing when the folder already exists.
-				if (!File.Exists(text1))
+				if (!File.Exists(avatarFolder))
 				{
-					Directory.CreateDirectory(text1);
+					Directory.CreateDirectory(avatarFolder);
 				}
 				// The file name comes from the contact id encrypted with a fixed key, so the same
 				// contact always maps to the same cache file.
-				string text2 = StringCipher.EncryptPath(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "<avatar-path-key>");
-				string text3 = Path.Combine(text1, text2 + ".jpg");
+				string avatarFileName = StringCipher.EncryptPath(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "<avatar-path-key>");
+				string avatarPath = Path.Combine(avatarFolder, avatarFileName + ".jpg");
 				try
 				{
-					if (File.Exists(text3))
+					if (File.Exists(avatarPath))
 					{
 						SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): deleting old file");
 						// The old file is deleted first, so if Save then throws, the contact has
 						// no cached avatar and updateAvatar is skipped.
-						File.Delete(text3);
+						File.Delete(avatarPath);
 					}
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): saving new file");
-					bitmap1.Save(text3);
+					avatar.Save(avatarPath);
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): dstatusManager.updateAvatar() calling");
-					this.statusManager.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), text3, DateTime.UtcNow);
+					this.statusManager.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), avatarPath, DateTime.UtcNow);
 				}
 				catch (Exception ex)
 				{
@@ -129,27 +129,27 @@ namespace SipPhone.VippieII.MainWindow
 			else if (webProgressData.ResCode == 404)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): no avatar section entered");
-				string text4 = Path.Combine(this.appCenter.dataFolder, "Avatars");
-				if (!File.Exists(text4))
+				string avatarFolder = Path.Combine(this.appCenter.dataFolder, "Avatars");
+				if (!File.Exists(avatarFolder))
 				{
-					Directory.CreateDirectory(text4);
+					Directory.CreateDirectory(avatarFolder);
 				}
-				string text5 = StringCipher.EncryptPath(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "<avatar-path-key>");
-				string text6 = Path.Combine(text4, text5 + ".jpg");
+				string avatarFileName = StringCipher.EncryptPath(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "<avatar-path-key>");
+				string avatarPath = Path.Combine(avatarFolder, avatarFileName + ".jpg");
 				try
 				{
-					if (File.Exists(text6))
+					if (File.Exists(avatarPath))
 					{
 						SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): deleting old file");
-						File.Delete(text6);
+						File.Delete(avatarPath);
 					}
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): dstatusManager.updateAvatar() calling");
 					// An empty path records that the contact has no avatar.
 					this.statusManager.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "", DateTime.UtcNow);
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					SipPhone.Common.Logger.CommonLogger.Warn("MainForm.WeApi, resAddContactAvatar(WebProgressData): avatar file operiation error", ex2);
+					SipPhone.Common.Logger.CommonLogger.Warn("MainForm.WeApi, resAddContactAvatar(WebProgressData): avatar file operiation error", ex);
 					return;
 				}
 			}
@@ -167,29 +167,29 @@ namespace SipPhone.VippieII.MainWindow
 				// contact is requested only once.
 				List<ATcheck> list = webProgressData.PHPPECFKBBEPJLKCGPMNBGEPIGIJBCGLLMGC();
 				list.Sort();
-				int index1 = 0;
+				int first = 0;
 				DateTime currALC = DateTime.Now;
 				// The new ALC value is saved before any avatar request is sent, so a later
 				// findGlobalALC returns this time even when some downloads then fail.
 				SQLite3UserAppData.getInstance().UpdateAppDataField("ALC", currALC.ToString());
-				// This is an in-place duplicate removal. num only moves forward when nothing was
-				// removed, because RemoveAt shifts the next entry into the slot at num. An empty
+				// This is an in-place duplicate removal. later only moves forward when nothing was
+				// removed, because RemoveAt shifts the next entry into the slot at later. An empty
 				// or single-entry list skips the loop.
-				while (index1 < list.Count - 1)
+				while (first < list.Count - 1)
 				{
-					int num = index1 + 1;
-					while (num < list.Count)
+					int later = first + 1;
+					while (later < list.Count)
 					{
-						if (list[index1].l == list[num].l)
+						if (list[first].l == list[later].l)
 						{
-							list.RemoveAt(num);
+							list.RemoveAt(later);
 						}
 						else
 						{
-							num = num + 1;
+							later = later + 1;
 						}
 					}
-					index1++;
+					first++;
 				}
 				for (int i = 0; i < list.Count; i++)
 				{
@@ -241,20 +241,20 @@ namespace SipPhone.VippieII.MainWindow
 				this.selContactsDisplay.IsSortSuspended = true;
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): parsing contact list");
 				this.webApiContacts = webProgressData.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH();
-				int num = 0;
-				DateTime now;
+				int syncedCount = 0;
+				DateTime started;
 				foreach (CTcontact ct in this.webApiContacts)
 				{
-					now = DateTime.Now;
+					started = DateTime.Now;
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): updateOneContactFromWebApi(con) calling");
 					// Passing false here, where resAddContact passes true, is the only difference
 					// between the bulk sync path and the single-add path.
 					this.updateOneContactFromWebApi(ct, false);
-					DateTime now2 = DateTime.Now;
-					// num2 is elapsed milliseconds, since 10,000 ticks make one millisecond. For
+					DateTime finished = DateTime.Now;
+					// elapsedMs is elapsed milliseconds, since 10,000 ticks make one millisecond. For
 					// example, 25,000 ticks gives 2.
-					long num2 = (now2.Ticks - now.Ticks) / 10000L;
-					num++;
+					long elapsedMs = (finished.Ticks - started.Ticks) / 10000L;
+					syncedCount++;
 					// This keeps the window responsive during a long sync. It also lets other UI
 					// events run in the middle of the merge while sorting is still suspended.
 					Application.DoEvents();

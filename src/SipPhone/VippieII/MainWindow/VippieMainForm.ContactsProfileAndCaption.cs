@@ -174,7 +174,7 @@ namespace SipPhone.VippieII.MainWindow
                 newContact = new SipPhone.Common.Contacts.Contact(existingContact);
                 newContact.Phones.Clear();
                 newContact.Profiles.Clear();
-                string n = newContact.DisplayName;
+                string oldDisplayName = newContact.DisplayName;
             }
 
             newContact.FirstName = contact.firstName;
@@ -187,16 +187,16 @@ namespace SipPhone.VippieII.MainWindow
             }
             newContact.Rank = contact.favorite;
 
-            string s = "";
+            string displayName = "";
             if (!String.IsNullOrEmpty(newContact.FirstName))
             {
-                s += newContact.FirstName;
+                displayName += newContact.FirstName;
             }
             // The space is added only when both parts are present. "Ann" and "Lee" give "Ann Lee",
             // only "Lee" gives "Lee", and neither gives "".
-            s += (!String.IsNullOrEmpty(s) && !String.IsNullOrEmpty(newContact.LastName)) ? " " : "";
-            s += newContact.LastName;
-            newContact.DisplayName = s;
+            displayName += (!String.IsNullOrEmpty(displayName) && !String.IsNullOrEmpty(newContact.LastName)) ? " " : "";
+            displayName += newContact.LastName;
+            newContact.DisplayName = displayName;
             newContact.Custom1 = "";
 
             int rankProfile = 0;
@@ -221,17 +221,17 @@ namespace SipPhone.VippieII.MainWindow
                 {
                     // phone
                     SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, updateOneContactFromWebApi(CTcontact): item recognized as a phone");
-                    SipPhone.Common.Contacts.ContactItemPhone p = new SipPhone.Common.Contacts.ContactItemPhone();
-                    p.PhoneType = decodePhoneType(contact.items[i].label);
-                    p.ContactID = contact.id.ToString();
-                    p.CanSMS = true;
-                    p.CanVideo = false;
-                    p.Pricing = 0.05;
-                    p.Name = contact.items[i].value;
-                    p.Number = contact.items[i].value;
-                    p.Rank = rankPhone++;
+                    SipPhone.Common.Contacts.ContactItemPhone phone = new SipPhone.Common.Contacts.ContactItemPhone();
+                    phone.PhoneType = decodePhoneType(contact.items[i].label);
+                    phone.ContactID = contact.id.ToString();
+                    phone.CanSMS = true;
+                    phone.CanVideo = false;
+                    phone.Pricing = 0.05;
+                    phone.Name = contact.items[i].value;
+                    phone.Number = contact.items[i].value;
+                    phone.Rank = rankPhone++;
 
-                    newContact.Phones.itemAdd(p);
+                    newContact.Phones.itemAdd(phone);
                 }
             }
             newContact.Deleted = false;

@@ -42,18 +42,18 @@ namespace SipPhone.VippieII.MainWindow
                             {
                                 // Contact sources are searched in a fixed order and the first
                                 // match wins. The final lookup passes true so that a blank contact
-                                // comes back, which means mem is not null from here on.
-                                Contact mem = contactsDisplay.getContactByInt(addr, false);
-                                if (mem == null) mem = historyDisplay.getContactByInt(addr, false);
-                                if (mem == null) mem = voicemailDisplay.getContactByInt(addr, false);
-                                if (mem == null) mem = chatDisplay.getContactByInt(addr, false);
-                                if (mem == null) mem = contactsDisplay.getContactByInt(addr, true); // forces blank contact to be returned
-                                contactsDisplay.FNBPIFBDFGAFMAKOOMGMIHLBDMMLEHLFHKBB(mem, addr, true);
+                                // comes back, which means contact is not null from here on.
+                                Contact contact = contactsDisplay.getContactByInt(addr, false);
+                                if (contact == null) contact = historyDisplay.getContactByInt(addr, false);
+                                if (contact == null) contact = voicemailDisplay.getContactByInt(addr, false);
+                                if (contact == null) contact = chatDisplay.getContactByInt(addr, false);
+                                if (contact == null) contact = contactsDisplay.getContactByInt(addr, true); // forces blank contact to be returned
+                                contactsDisplay.FNBPIFBDFGAFMAKOOMGMIHLBDMMLEHLFHKBB(contact, addr, true);
                                 //make audio call, using any user selected options
                                 CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): appCe.addNewCallInitEntry(\"int\" + addr, null): starting");
                                 // The same prefixed string is used for the call entry and for the
                                 // call itself, so the two can be matched up.
-                                appCenter.addNewCallInitEntry(ConfigurationSettings.Default.INT_PREFIX + addr, mem);
+                                appCenter.addNewCallInitEntry(ConfigurationSettings.Default.INT_PREFIX + addr, contact);
                                 CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): appCe.MakeCall(\"int\" + addr, false, 1): starting");
                                 appCenter.MakeCall(ConfigurationSettings.Default.INT_PREFIX + addr, false, 1, false, -1, true);
                             }
@@ -70,16 +70,16 @@ namespace SipPhone.VippieII.MainWindow
                             addrChat = NGPOEOIGBBOCEPGCONEFJPFCFPGJEMCPDMCA.ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG(addrChat);
                             if (addrChat.Length > 0)
                             {
-                                Contact mem = contactsDisplay.getContactByInt(addrChat, false);
-                                if (mem == null) mem = historyDisplay.getContactByInt(addrChat, false);
-                                if (mem == null) mem = voicemailDisplay.getContactByInt(addrChat, false);
+                                Contact contact = contactsDisplay.getContactByInt(addrChat, false);
+                                if (contact == null) contact = historyDisplay.getContactByInt(addrChat, false);
+                                if (contact == null) contact = voicemailDisplay.getContactByInt(addrChat, false);
                                 // Unlike audio, chat makes only four lookups. The fourth source
                                 // itself is asked for the blank contact.
-                                if (mem == null) mem = chatDisplay.getContactByInt(addrChat, true); // forces blank contact to be returned;
+                                if (contact == null) contact = chatDisplay.getContactByInt(addrChat, true); // forces blank contact to be returned;
                                 CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): vgaShowSendMessage(null, \"int\" + addrChat) starting");
                                 // The message view receives the prefixed address, not the bare
                                 // cleaned number.
-                                vgaShowSendMessage(mem, ConfigurationSettings.Default.INT_PREFIX + addrChat);
+                                vgaShowSendMessage(contact, ConfigurationSettings.Default.INT_PREFIX + addrChat);
                             }
                         }
                     }
@@ -363,18 +363,18 @@ namespace SipPhone.VippieII.MainWindow
         private void pnlTutorial_BtnNextClicked(object sender, EventArgs e)
         {
             CommonLogger.Debug("MainForm, pnlTutorial_BtnNextClicked(object, EventArgs): called");
-            int tempSelected = pnlTutorial.GDBAMIIBAIEKEOEHCFNEJDPFJECCEHHFEGOK();
+            int currentPage = pnlTutorial.GDBAMIIBAIEKEOEHCFNEJDPFJECCEHHFEGOK();
             // A current page of 0 means no tutorial is showing, so Next does nothing.
-            if (tempSelected == 0) return;
+            if (currentPage == 0) return;
             // Page 5 is the last page, so Next closes the tutorial. Any other page moves on by
             // one; for example, from page 3 it goes to 4, which switches to the large view.
-            if (tempSelected == 5)
+            if (currentPage == 5)
             {
                 showTutor(0);
             }
             else
             {
-                showTutor(tempSelected + 1);
+                showTutor(currentPage + 1);
             }
             CommonLogger.Debug("MainForm, pnlTutorial_BtnNextClicked(object, EventArgs): finished");
         }

@@ -72,15 +72,15 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, txtFilterContacts_TextChanged(object, EventArgs): called", null);
             // A fresh template Contact is built on every keystroke. ApplyFilter matches the list
             // against it.
-            Contact filtercontact = new Contact();
-            filtercontact.DisplayName = this.txtFilterContacts.Text;
+            Contact filterContact = new Contact();
+            filterContact.DisplayName = this.txtFilterContacts.Text;
             // Filter index 2 adds one empty profile to the template. How that narrows the list is
             // decided by ApplyFilter.
             if (this.GetSelectedFilter() == 2)
             {
-                filtercontact.Profiles.itemAdd(new ContactItemProfile());
+                filterContact.Profiles.itemAdd(new ContactItemProfile());
             }
-            this.contactsDisplay.ApplyFilter(filtercontact);
+            this.contactsDisplay.ApplyFilter(filterContact);
             CommonLogger.Debug("MainForm, txtFilterContacts_TextChanged(object, EventArgs): finished", null);
         }
 
@@ -90,10 +90,10 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, lblFavorites_MouseDown(object, MouseEventArgs): called", null);
             // A star drag carries only its type. The id fields are empty, so the bin's drop
             // handler sees an empty ItemId for drags started here.
-            AppShared.AppDragData dragdat = new AppShared.AppDragData(EnumAppDragData.eaddStar, "", "", "");
+            AppShared.AppDragData dragdata = new AppShared.AppDragData(EnumAppDragData.eaddStar, "", "", "");
             // The drag only allows Copy. A bin's DragEnter must choose Copy, not Move, or the drop
             // is refused. DoDragDrop blocks this handler until the drag ends.
-            this.lblMenuContactsFavorites.DoDragDrop(dragdat, DragDropEffects.Copy);
+            this.lblMenuContactsFavorites.DoDragDrop(dragdata, DragDropEffects.Copy);
             CommonLogger.Debug("MainForm, lblFavorites_MouseDown(object, MouseEventArgs): finished", null);
         }
 
@@ -101,11 +101,11 @@ namespace SipPhone.VippieII.MainWindow
         private void lblFavorites_GiveFeedback(object sender, GiveFeedbackEventArgs e)
         {
             CommonLogger.Debug("MainForm, lblFavorites_GiveFeedback(object, GiveFeedbackEventArgs): called", null);
-            Cursor dragstarcursor = this.StarOnCursor;
-            if (dragstarcursor != null)
+            Cursor starCursor = this.StarOnCursor;
+            if (starCursor != null)
             {
                 e.UseDefaultCursors = false;
-                Cursor.Current = dragstarcursor;
+                Cursor.Current = starCursor;
             }
             CommonLogger.Debug("MainForm, lblFavorites_GiveFeedback(object, GiveFeedbackEventArgs): finished", null);
         }
@@ -148,15 +148,15 @@ namespace SipPhone.VippieII.MainWindow
                 // treats nothing as copied.
                 e.Effect = DragDropEffects.None;
                 // If no contact matches ItemId, the drop changes nothing and no update is sent.
-                Contact itemToRemove = this.contactsDisplay.itemFindById(dragdata.ItemId);
-                if (itemToRemove != null)
+                Contact starredContact = this.contactsDisplay.itemFindById(dragdata.ItemId);
+                if (starredContact != null)
                 {
                     // Each star drop lowers Rank by exactly one. The panel is updated before
                     // SortItems so the sort sees the new rank, and the web update is sent last.
-                    itemToRemove.Rank--;
-                    this.contactsDisplay.itemAddOrUpdate(itemToRemove);
+                    starredContact.Rank--;
+                    this.contactsDisplay.itemAddOrUpdate(starredContact);
                     this.contactsDisplay.SortItems();
-                    this.updateContactWebApi(itemToRemove);
+                    this.updateContactWebApi(starredContact);
                 }
             }
             if (dragdata.DataType == EnumAppDragData.eaddContact)
@@ -401,9 +401,9 @@ namespace SipPhone.VippieII.MainWindow
             // the box.
             ChatMessage filtermessage = new ChatMessage();
             filtermessage.Status = "";
-            Contact filtercontact = new Contact();
-            filtercontact.DisplayName = this.txtFilterChat.Text;
-            filtermessage.Contact = filtercontact;
+            Contact filterContact = new Contact();
+            filterContact.DisplayName = this.txtFilterChat.Text;
+            filtermessage.Contact = filterContact;
             CommonLogger.Debug("MainForm, txtFilterChat_TextChanged(object, EventArgs): myChatEngine.ApplyFilter(tempMess) calling", null);
             this.chatDisplay.ApplyFilter(filtermessage);
         }
@@ -413,12 +413,12 @@ namespace SipPhone.VippieII.MainWindow
         {
             // The history filter template carries only the contact's DisplayName, taken from the
             // box.
-            HistoryDataItem filtermessage = new HistoryDataItem();
+            HistoryDataItem filterItem = new HistoryDataItem();
             Contact filterContact = new Contact();
             filterContact.DisplayName = this.txtFilterHistory.Text;
-            filtermessage.Contact = filterContact;
+            filterItem.Contact = filterContact;
             CommonLogger.Debug("MainForm, txtFilterRecents_TextChanged(object, EventArgs): myHistoryEngine.ApplyFilter(tempHis) calling", null);
-            this.historyDisplay.ApplyFilter(filtermessage);
+            this.historyDisplay.ApplyFilter(filterItem);
         }
     }
 }

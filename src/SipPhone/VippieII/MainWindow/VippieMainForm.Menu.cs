@@ -78,7 +78,7 @@ namespace SipPhone.VippieII.MainWindow
            // This runs on every non-help selection. It runs a second time below, after the right
            // panel has been hidden.
            showHideReturnToCall();
-           bool mailVisible = false;
+           bool topEditable = false;
            bool chatPagesActive = false;
            // The chat edit, chat view and call pages keep the right panel open when the menu
            // changes.
@@ -178,7 +178,7 @@ namespace SipPhone.VippieII.MainWindow
                        MainMenuMoreProfile_Clicked();
                        // Only the profile page sets this. It decides below whether the top user
                        // panel is editable.
-                       mailVisible = true;
+                       topEditable = true;
                        break;
 
                     case 2:
@@ -198,16 +198,16 @@ namespace SipPhone.VippieII.MainWindow
            }
 
            // The temporary avatar is cleared only when the editable state actually changes.
-           if (pnlTopMenuUser.IsEditableState != mailVisible)
+           if (pnlTopMenuUser.IsEditableState != topEditable)
            {
               CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering (pnlTopMenuUser.IsEditableState != topEditable) section", null);
-              pnlTopMenuUser.IsEditableState = mailVisible;
+              pnlTopMenuUser.IsEditableState = topEditable;
               CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): pnlTopMenuUser.setTempAvatar(null) calling", null);
               pnlTopMenuUser.setTempAvatar(null);
            }
            // Leaving the profile page while personal data is being edited ends edit mode. The top
            // panel indicator is cleared first, then the data panel.
-           if ((!mailVisible) && (pnlPersonalData.IsEditState))
+           if ((!topEditable) && (pnlPersonalData.IsEditState))
            {
               CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering ((!topEditable) && (pnlPersonalData.IsEditState)) section", null);
 

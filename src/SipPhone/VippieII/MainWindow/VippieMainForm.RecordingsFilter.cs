@@ -12,11 +12,11 @@ namespace SipPhone.VippieII.MainWindow
         {
             // The filter is passed as a history item whose contact holds only the typed text as
             // display name. This runs on every change, including clearing to empty.
-            SipPhone.Common.History.HistoryDataItem tempHis = new SipPhone.Common.History.HistoryDataItem();
-            tempHis.Contact = new SipPhone.Common.Contacts.Contact();
-            tempHis.Contact.DisplayName = txtFilterRecordings.Text;
+            SipPhone.Common.History.HistoryDataItem filterItem = new SipPhone.Common.History.HistoryDataItem();
+            filterItem.Contact = new SipPhone.Common.Contacts.Contact();
+            filterItem.Contact.DisplayName = txtFilterRecordings.Text;
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, txtFilterRecordings_TextChanged(object, EventArgs): myVoicemailEngine.ApplyFilter(tempHis) calling");
-            this.voicemailDisplay.ApplyFilter(tempHis);
+            this.voicemailDisplay.ApplyFilter(filterItem);
         }
     }
 }

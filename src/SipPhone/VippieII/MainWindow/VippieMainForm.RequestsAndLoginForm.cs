@@ -100,7 +100,7 @@ namespace SipPhone.VippieII.MainWindow
         public void searchContacts(string p_textfromUI, Action<WebApiClientSearchRequest> outerDelegate, Control caller)
         {
             bool need_rqst = false;
-            string t = "";
+            string searchType = "";
 
             // Spaces and dashes are stripped before classification so that input like "481 23-45"
             // is treated as the digit string "4812345" and can match the phone-number pattern.
@@ -115,12 +115,12 @@ namespace SipPhone.VippieII.MainWindow
             if (p_textfromUI.Length > 2 && Regex.IsMatch(p_textfromUI, "^[1-9][0-9]*$"))
             {
                 need_rqst = true;
-                t = "pn";
+                searchType = "pn";
             }
 
             if (!need_rqst && Regex.IsMatch(p_textfromUI, "^[_A-Za-z0-9-\\+]+(\\.[_A-Za-z0-9-]+)*@[A-Za-z0-9-]+(\\.[A-Za-z0-9]+)*(\\.[A-Za-z]{2,})$"))
             {
-                t = "em";
+                searchType = "em";
                 need_rqst = true;
             }
 
@@ -128,11 +128,11 @@ namespace SipPhone.VippieII.MainWindow
             // input, is sent as a free-text query.
             if (!need_rqst)
             {
-                t = "q";
+                searchType = "q";
             }
 
             WebSynch rqst = new WebSynch();
-            WebApiClientSearchRequest request = new WebApiClientSearchRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), t, p_textfromUI);
+            WebApiClientSearchRequest request = new WebApiClientSearchRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), searchType, p_textfromUI);
             // No local result handler and no view are passed here, so only the caller's delegate
             // sees the search result.
             request.setResultHandlers(null, null, outerDelegate, caller);

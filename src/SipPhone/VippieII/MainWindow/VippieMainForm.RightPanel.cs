@@ -61,11 +61,11 @@ namespace SipPhone.VippieII.MainWindow
 						// and then maximized again at the screen origin to lay out the newly shown
 						// panel. The old location is put back afterwards.
 						Screen screen = Screen.FromControl(this);
-						Point point = new Point(base.Left, base.Top);
+						Point location = new Point(base.Left, base.Top);
 						base.Location = screen.Bounds.Location;
 						base.WindowState = FormWindowState.Normal;
 						base.WindowState = FormWindowState.Maximized;
-						base.Location = point;
+						base.Location = location;
 					}
 					this.splitterMain.Show();
 					this.pnlRight.Dock = DockStyle.Fill;
@@ -140,13 +140,13 @@ namespace SipPhone.VippieII.MainWindow
 					// maximized again. This ensures the left-only width applies when the user
 					// later restores the window, and the original location is put back.
 					Screen screen2 = Screen.FromControl(this);
-					Point point2 = new Point(base.Left, base.Top);
+					Point location = new Point(base.Left, base.Top);
 					base.Location = screen2.Bounds.Location;
 					base.WindowState = FormWindowState.Normal;
 					this.MaximumSize = new Size(this.layoutSizes.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, 5000);
 					base.Width = this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL;
 					base.WindowState = FormWindowState.Maximized;
-					base.Location = point2;
+					base.Location = location;
 				}
 				else if (!tutorView)
 				{

@@ -18,20 +18,20 @@ namespace SipPhone.VippieII.MainWindow
         private void pnlRight_ControlAdded(object sender, ControlEventArgs e)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlRight_ControlAdded(object, ControlEventArgs): called");
-            Control tmpctrl = e.Control;
+            Control addedControl = e.Control;
 
             // ========== PAGE CONTACTS ==========
             if (this.contactsDisplay != null)
             {
                 // Controls are compared by reference, so only the exact instance the page holds
                 // matches.
-                if (tmpctrl == this.contactsDisplay.Ed)
+                if (addedControl == this.contactsDisplay.Ed)
                 {
                     activeViewPage = EnumAppViewPage.eavpContactsEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.contactsDisplay.Vi)
+                    if (addedControl == this.contactsDisplay.Vi)
                     {
                         activeViewPage = EnumAppViewPage.eavpContactsView;
                     }
@@ -43,13 +43,13 @@ namespace SipPhone.VippieII.MainWindow
             // chat page
             if (this.chatDisplay != null)
             {
-                if (tmpctrl == this.chatDisplay.Ed)
+                if (addedControl == this.chatDisplay.Ed)
                 {
                     activeViewPage = EnumAppViewPage.eavpChatEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.chatDisplay.Vi)
+                    if (addedControl == this.chatDisplay.Vi)
                     {
                         activeViewPage = EnumAppViewPage.eavpChatView;
                     }
@@ -59,13 +59,13 @@ namespace SipPhone.VippieII.MainWindow
             // ========== PAGE HISTORY ==========
             if (this.historyDisplay != null)
             {
-                if (tmpctrl == this.historyDisplay.Ed)
+                if (addedControl == this.historyDisplay.Ed)
                 {
                     activeViewPage = EnumAppViewPage.eavpHistoryEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.historyDisplay.Vi)
+                    if (addedControl == this.historyDisplay.Vi)
                     {
                         activeViewPage = EnumAppViewPage.eavpHistoryView;
                     }
@@ -75,13 +75,13 @@ namespace SipPhone.VippieII.MainWindow
             // ================ PAGE VOICEMAIL ==========
             if (this.voicemailDisplay != null)
             {
-                if (tmpctrl == this.voicemailDisplay.Ed)
+                if (addedControl == this.voicemailDisplay.Ed)
                 {
                     activeViewPage = EnumAppViewPage.eavpVoicemailEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.voicemailDisplay.Vi)
+                    if (addedControl == this.voicemailDisplay.Vi)
                     {
                         activeViewPage = EnumAppViewPage.eavpVoicemailView;
                     }
@@ -90,13 +90,13 @@ namespace SipPhone.VippieII.MainWindow
 
 
             // Ganz andere Pages....
-            if (tmpctrl == this.pnlRight)
+            if (addedControl == this.pnlRight)
             {
                 // The call and add-contact panels are tested last, so they override any page match
                 // above.
                 activeViewPage = EnumAppViewPage.eavpCall;
             }
-            if (tmpctrl == this.frmAddContact)
+            if (addedControl == this.frmAddContact)
             {
                 activeViewPage = EnumAppViewPage.eavpAddContact;
             }

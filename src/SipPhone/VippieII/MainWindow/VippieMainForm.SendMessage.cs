@@ -16,49 +16,49 @@ namespace SipPhone.VippieII.MainWindow
         public void sendMessage(Contact recipient, String messageText)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, sendMessage(Contact, String): called");
-            AddressSeperator aseps = new AddressSeperator(recipient, AddressSeperator.SeperatorMode.schatmode);
+            AddressSeperator addressSeperator = new AddressSeperator(recipient, AddressSeperator.SeperatorMode.schatmode);
 
 
-            String msgGuid;
+            String taggedText;
 
 
-            ChatMessage chmsg = new ChatMessage();
-            chmsg.Incoming = false;
-            chmsg.Address = aseps.getAddress();
-            chmsg.AddressInt = aseps.getAddressInt();
-            chmsg.Contact = recipient;
-            chmsg.LocalContact = this.appCenter.getDisplayName(0);
-            chmsg.DisplayName = recipient.DisplayName;
-            chmsg.ContactID = recipient.Id;
+            ChatMessage message = new ChatMessage();
+            message.Incoming = false;
+            message.Address = addressSeperator.getAddress();
+            message.AddressInt = addressSeperator.getAddressInt();
+            message.Contact = recipient;
+            message.LocalContact = this.appCenter.getDisplayName(0);
+            message.DisplayName = recipient.DisplayName;
+            message.ContactID = recipient.Id;
 
             // The ID tag is added only when getAddressInt() is false; otherwise the text is sent
             // unchanged.
-            if (!aseps.getAddressInt())
+            if (!addressSeperator.getAddressInt())
             {
                 // Format "N" gives 32 hex digits, and characters 3 to 8 form a six-digit tag, e.g.
                 // "~[ID:4c09ab]".
-                msgGuid = "~[ID:" + System.Guid.NewGuid().ToString("N").Substring(3, 6) + "]";
-                string tmpStr;
+                taggedText = "~[ID:" + System.Guid.NewGuid().ToString("N").Substring(3, 6) + "]";
+                string text;
                 // A leading tilde in the user's text is doubled, so "~hi" is sent as
                 // "~[ID:4c09ab]~~hi".
                 if (messageText.Length > 0 && messageText.IndexOf("~") == 0)
                 {
-                    tmpStr = "~" + messageText;
+                    text = "~" + messageText;
                 }
                 else
                 {
-                    tmpStr = messageText;
+                    text = messageText;
                 }
-                msgGuid += tmpStr;
-                chmsg.MessageText = msgGuid;
+                taggedText += text;
+                message.MessageText = taggedText;
                  SipPhone.Common.Logger.CommonLogger.Debug("MainForm, sendMessage(Contact, String): appCe.sendSMS(chm) (int section) calling");
-                this.appCenter.sendSMS(chmsg, 0);
+                this.appCenter.sendSMS(message, 0);
             }
             else
             {
-                chmsg.MessageText = messageText;
+                message.MessageText = messageText;
                 SipPhone.Common.Logger.CommonLogger.Debug("MainForm, sendMessage(Contact, String): appCe.sendSMS(chm) calling");
-                this.appCenter.sendSMS(chmsg, 0);
+                this.appCenter.sendSMS(message, 0);
             }
 
         }

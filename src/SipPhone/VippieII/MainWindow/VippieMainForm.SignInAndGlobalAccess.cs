@@ -89,11 +89,11 @@ namespace SipPhone.VippieII.MainWindow
     {
       // Any argument that contains this text in any letter case counts, so a longer flag that
       // includes it also matches.
-      String noMulti = "--MULTI";
+      String multiFlag = "--MULTI";
       String[] args = Environment.GetCommandLineArgs();
       foreach (String param in args)
       {
-        if (param.ToUpperInvariant().Contains(noMulti))
+        if (param.ToUpperInvariant().Contains(multiFlag))
         {
           return true;
         }
@@ -360,14 +360,14 @@ namespace SipPhone.VippieII.MainWindow
         else
         {
           // Check call forms
-          int I;
+          int i;
           try
           {
-            for (I = 0; I <= popUpFormsManager.Forms.Count - 1; I++)
+            for (i = 0; i <= popUpFormsManager.Forms.Count - 1; i++)
             {
-              if (popUpFormsManager.Forms[I].Handle == foregroundHandle)
+              if (popUpFormsManager.Forms[i].Handle == foregroundHandle)
               {
-                return new Common.FormVisibilityConnector(Common.EnumFormType.eftCall, popUpFormsManager.Forms[I]);
+                return new Common.FormVisibilityConnector(Common.EnumFormType.eftCall, popUpFormsManager.Forms[i]);
               }
             }
           }
@@ -377,16 +377,16 @@ namespace SipPhone.VippieII.MainWindow
             return new Common.FormVisibilityConnector(Common.EnumFormType.eftNone, null);
           }
 
-          int I1;
+          int j;
           try
           {
-            for (I1 = 0; I1 <= chatForms.Count - 1; I1++)
+            for (j = 0; j <= chatForms.Count - 1; j++)
             {
-              if (chatForms[I1].Handle == foregroundHandle)
+              if (chatForms[j].Handle == foregroundHandle)
               {
                 // Chat windows are reported with the call form type, so callers do not tell chat
                 // and call windows apart.
-                return new Common.FormVisibilityConnector(Common.EnumFormType.eftCall, chatForms[I1]);
+                return new Common.FormVisibilityConnector(Common.EnumFormType.eftCall, chatForms[j]);
               }
             }
           }

@@ -255,7 +255,7 @@ namespace SipPhone.VippieII.MainWindow
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): line empty", null);
 			}
-			double num = 0.0;
+			double balance = 0.0;
 			NumberFormatInfo numberFormatInfo = new NumberFormatInfo();
 			numberFormatInfo.NumberDecimalSeparator = ".";
 			numberFormatInfo.NumberGroupSeparator = " ";
@@ -266,16 +266,16 @@ namespace SipPhone.VippieII.MainWindow
 			try
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): Trying to parse account balance", null);
-				num = Convert.ToDouble(line, numberFormatInfo);
+				balance = Convert.ToDouble(line, numberFormatInfo);
 			}
 			catch (Exception ex)
 			{
 				SipPhone.Common.Logger.CommonLogger.Warn("MainForm, accountBalanceChangedAction(String): balance parsing error", ex);
-				num = 0.0;
+				balance = 0.0;
 			}
-			this.accountBalance = num;
+			this.accountBalance = balance;
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): pnlTopMenuUser.setAccountBalance(newB) calling", null);
-			this.pnlTopMenuUser.setAccountBalance(num);
+			this.pnlTopMenuUser.setAccountBalance(balance);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): dialpadMain.updateCallCost() calling", null);
 			this.dialpadMain.updateCallCost();
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): finished", null);
@@ -436,29 +436,29 @@ namespace SipPhone.VippieII.MainWindow
 			this.appCenter.clearDest(0);
 			if (this.serversByType != null)
 			{
-				List<BOneServer> list;
-				this.serversByType.TryGetValue(0, out list);
-				if (list != null)
+				List<BOneServer> onnetServers;
+				this.serversByType.TryGetValue(0, out onnetServers);
+				if (onnetServers != null)
 				{
-					using (List<BOneServer>.Enumerator enumerator = list.GetEnumerator())
+					using (List<BOneServer>.Enumerator enumerator = onnetServers.GetEnumerator())
 					{
 						while (enumerator.MoveNext())
 						{
-							BOneServer current = enumerator.Current;
-							this.appCenter.addDest(current.dns, "");
+							BOneServer server = enumerator.Current;
+							this.appCenter.addDest(server.dns, "");
 						}
 					}
 				}
-				List<BOneServer> list2;
-				this.serversByType.TryGetValue(1, out list2);
-				if (list2 != null)
+				List<BOneServer> offnetServers;
+				this.serversByType.TryGetValue(1, out offnetServers);
+				if (offnetServers != null)
 				{
-					using (List<BOneServer>.Enumerator enumerator2 = list2.GetEnumerator())
+					using (List<BOneServer>.Enumerator enumerator2 = offnetServers.GetEnumerator())
 					{
 						while (enumerator2.MoveNext())
 						{
-							BOneServer current2 = enumerator2.Current;
-							this.appCenter.addDestOffnet(current2.dns, "");
+							BOneServer server = enumerator2.Current;
+							this.appCenter.addDestOffnet(server.dns, "");
 						}
 					}
 				}

@@ -139,45 +139,45 @@ namespace SipPhone.VippieII.MainWindow
                 try
                 {
                     // clone the calls collection into a local variable
-                    Dictionary<string, AppCallInfo> el_ac = new Dictionary<string, AppCallInfo>();
+                    Dictionary<string, AppCallInfo> callsCopy = new Dictionary<string, AppCallInfo>();
                     // The loops below work on this copy. HandleCallState can change the live
                     // collection, so iterating it directly could throw.
                     foreach (KeyValuePair<string, AppCallInfo> kvpi in ciTable)
                     {
-                        el_ac.Add(kvpi.Key, kvpi.Value);
+                        callsCopy.Add(kvpi.Key, kvpi.Value);
                     }
                     // Gives every tracked call its own ExecutionLock, keyed like the call. Keys
                     // already present keep their existing lock and its state across ticks.
-                    foreach (KeyValuePair<string, AppCallInfo> acpi in el_ac)
+                    foreach (KeyValuePair<string, AppCallInfo> acpi in callsCopy)
                     {
                         if (!callWatchdogLocks.ContainsKey(acpi.Key))
                         {
                             callWatchdogLocks.Add(acpi.Key, new ExecutionLock(acpi.Key));
                         }
                     }
-                    List<string> el_setup_wdog_to_remove = null;
+                    List<string> locksToRemove = null;
                     // Removal is collected into a list first, because removing from a Dictionary
                     // while enumerating it throws.
                     foreach (KeyValuePair<string, ExecutionLock> elkvpi in callWatchdogLocks)
                     {
                         if (!ciTable.ContainsKey(elkvpi.Key))
                         {
-                            if (el_setup_wdog_to_remove == null)
+                            if (locksToRemove == null)
                             {
-                                el_setup_wdog_to_remove = new List<string>();
+                                locksToRemove = new List<string>();
                             }
-                            el_setup_wdog_to_remove.Add(elkvpi.Key);
+                            locksToRemove.Add(elkvpi.Key);
                         }
                     }
-                    if (el_setup_wdog_to_remove != null)
+                    if (locksToRemove != null)
                     {
-                        foreach (string keytoremove in el_setup_wdog_to_remove)
+                        foreach (string keytoremove in locksToRemove)
                         {
                             callWatchdogLocks.Remove(keytoremove);
                         }
                     }
                     // look for the calls which do not exist in ciTable but which are in the calls list
-                    foreach (KeyValuePair<string, AppCallInfo> acpi in el_ac)
+                    foreach (KeyValuePair<string, AppCallInfo> acpi in callsCopy)
                     {
                         // Calls the phone engine no longer reports have their lock reset.
                         if (appCenter.checkCallExists(acpi.Value.remote_info) == false)
@@ -196,7 +196,7 @@ namespace SipPhone.VippieII.MainWindow
                         {
                             // The key must exist in the copy. That holds when the lock table
                             // matches the live collection as it was copied above.
-                            aci = el_ac[elkvpi.Key];
+                            aci = callsCopy[elkvpi.Key];
                             CommonLogger.Warn("MainForm.CallsWatchdog: callsCheckAll: Non existing call found, starting");
                             Console.WriteLine("Not existing call is beeing removed after " + elkvpi.Value.getMaxAttemptsCnt() + " tries");
 
@@ -256,32 +256,32 @@ namespace SipPhone.VippieII.MainWindow
             {           
                 CommonLogger.Debug("MainForm.WeApi, WebApiHello: Called");
                 WebSynch ws = new WebSynch();
-                WebHello WD = new WebHello(appCenter.getUsername(0));
-                WD.setResultHandlers(resHello, this, null, null);
-                ws.addRequest(WD);
+                WebHello hello = new WebHello(appCenter.getUsername(0));
+                hello.setResultHandlers(resHello, this, null, null);
+                ws.addRequest(hello);
                 CommonLogger.Debug("MainForm.WeApi, WebApiHello: Finished");
 
             }
 
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private void loginFormSwitchView(ELoginViews el)
+            private void loginFormSwitchView(ELoginViews view)
             {
                 CommonLogger.Debug("MainForm.WeApi, lognFormSwitchView(UI.ELoginViews): Called");
                 if (_loginView.InvokeRequired)
                 {
                     // switchView must run on the login form's UI thread.
-                    _loginView.Invoke(new Action<ELoginViews>(_loginView.switchView), new object[] { el });
+                    _loginView.Invoke(new Action<ELoginViews>(_loginView.switchView), new object[] { view });
                 }
                 else
                 {
-                    _loginView.switchView(el);
+                    _loginView.switchView(view);
                 }
                 CommonLogger.Debug("MainForm.WeApi, lognFormSwitchView(UI.ELoginViews): finished");
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public void resHello(WebHello WP)
+            public void resHello(WebHello response)
             {
                 CommonLogger.Debug("MainForm.WeApi, resHello(WebProgressData): Called");
                 // Blocks the calling thread in 100 ms steps until the login form exists. If it is
@@ -293,24 +293,24 @@ namespace SipPhone.VippieII.MainWindow
 
                 // Any status other than 200 waits 2 s and sends the hello again. There is no retry
                 // limit.
-                if (WP.ResCode != 200)
+                if (response.ResCode != 200)
                 {
                     Thread.Sleep(2000);
                     CommonLogger.Debug("MainForm.WeApi, resHello(WebProgressData): code error, resending hello");
                     WebApiHello();
                     return;
                 }
-                else if (WP.ResCode == 200)
+                else if (response.ResCode == 200)
                 {
                     // A 200 reply marks the settings condition OK even when the body yields no
                     // HData.
                     loginState.okSettings = LoginCnditionsStates.lcsOK;
-                    HData jObj = WP.getHdata();
+                    HData jObj = response.getHdata();
                     if (jObj != null)
                     {
                         // A true version check records that an update is needed; false records the
                         // error state. Either way the login form is told to re-read its data.
-                        if (WP.verCheck(jObj.mv) == true)
+                        if (response.verCheck(jObj.mv) == true)
                         {
                             loginState.updateRequestDone = true;
                             if (_loginView != null)
@@ -351,11 +351,11 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            public void resBalancing(WebApiDataBalancing WP)
+            public void resBalancing(WebApiDataBalancing response)
             {
                 CommonLogger.Debug("MainForm.WeApi, resBalancing(WebProgressData): Called");
                 // The server map is rebuilt only from a 200 reply that contains a server list.
-                if (WP.ResCode == 200 && WP.GetServers() != null && WP.GetServers().servers != null)
+                if (response.ResCode == 200 && response.GetServers() != null && response.GetServers().servers != null)
                 {
                     if (serversByType != null)
                     {
@@ -364,26 +364,26 @@ namespace SipPhone.VippieII.MainWindow
                         serversByType.Clear();
                     }
 
-                    _offnetTurnServer = WP.GetServers().turn;
+                    _offnetTurnServer = response.GetServers().turn;
                     CommonLogger.Debug("MainForm.WeApi, resBalancing(WebProgressData): Parsing servers");
-                    List<BOneServer> bl1 = new List<BOneServer>();
-                    List<BOneServer> bl2 = new List<BOneServer>();
-                    for (int i = 0; i < WP.GetServers().servers.Count; i++)
+                    List<BOneServer> onnetServers = new List<BOneServer>();
+                    List<BOneServer> offnetServers = new List<BOneServer>();
+                    for (int i = 0; i < response.GetServers().servers.Count; i++)
                     {
-                        BOneServer bones = WP.GetServers().servers[i];
+                        BOneServer server = response.GetServers().servers[i];
                         // Key 1 holds servers whose prefix contains INT_PREFIX; key 0 holds all
                         // the others.
-                        if (bones.prefix.Contains(CC.Default.INT_PREFIX))
+                        if (server.prefix.Contains(CC.Default.INT_PREFIX))
                         {
-                            bl2.Add(bones);
+                            offnetServers.Add(server);
                         }
                         else
                         {
-                            bl1.Add(bones);
+                            onnetServers.Add(server);
                         }
                     }
-                    serversByType.Add(0, bl1);
-                    serversByType.Add(1, bl2);
+                    serversByType.Add(0, onnetServers);
+                    serversByType.Add(1, offnetServers);
                 }
 
                 // Success depends only on the map existing, not on this reply. An earlier map lets
@@ -409,39 +409,39 @@ namespace SipPhone.VippieII.MainWindow
             {
                 CommonLogger.Debug("MainForm.WeApi, generateUniqueID(): Called");
 
-                long lres = 1;
-                long lres2 = -1;
+                long guidProduct = 1;
+                long ticks = -1;
                 Guid guid = Guid.NewGuid();
                 // Multiplies (byte + 1) over the 16 GUID bytes, so every factor lies between 1 and
                 // 256. The product overflows and wraps in the default unchecked context.
                 foreach (byte b in guid.ToByteArray())
                 {
-                    lres *= b + 1;
+                    guidProduct *= b + 1;
                 }
                 do
                 {
                     try
                     {
                         // Repeats until a non-negative tick count is read.
-                        lres2 = DateTime.Now.Ticks;
+                        ticks = DateTime.Now.Ticks;
                     }
                     catch { }
                 }
-                while (lres2 < 0);
+                while (ticks < 0);
                 CommonLogger.Debug("MainForm.WeApi, generateUniqueID(): finished");
 
                 // Formats a long in hex. Negative values print as two's complement, so -1 becomes
                 // "ffffffffffffffff".
-                return String.Format("{0:x}", lres - lres2);
+                return String.Format("{0:x}", guidProduct - ticks);
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private void WebApiAuthorize(String lg, String pw, String uniqueId, Action<WebAuthorize> resDelegate)
+            private void WebApiAuthorize(String login, String password, String uniqueId, Action<WebAuthorize> resDelegate)
             {
                 CommonLogger.Debug("MainForm.WeApi, WebApiAuthorize(String, String, WebProgressDelegate): Called");
 
                 WebSynch ws = new WebSynch();
-                WebAuthorize wa = new WebAuthorize(uniqueId, lg, pw);
+                WebAuthorize wa = new WebAuthorize(uniqueId, login, password);
                 // The result handler and owner go in the third and fourth slots, unlike the other
                 // requests, which use the first two.
                 wa.setResultHandlers(null, null, resDelegate, this);
@@ -450,14 +450,14 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             [MethodImpl(MethodImplOptions.NoInlining)]
-            private void ReadContactFromWebAPI(String tgid)
+            private void ReadContactFromWebAPI(String groupId)
             {
                 CommonLogger.Debug("MainForm.WeApi, ReadContactFromWebAPI(String): Called");
 
                 WebSynch ws = new WebSynch();
-                // tgid is inserted unquoted, so the body is valid JSON only when it is a JSON
+                // groupId is inserted unquoted, so the body is valid JSON only when it is a JSON
                 // literal. For example, "42" gives {"id":42}.
-                WebGetGroupContact gc = new WebGetGroupContact(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), "{\"id\":" + tgid + "}");
+                WebGetGroupContact gc = new WebGetGroupContact(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), "{\"id\":" + groupId + "}");
                 gc.setResultHandlers(UpdateAllContactsFromWebAPI, this, null, null);
                 ws.addRequest(gc);
                 CommonLogger.Debug("MainForm.WeApi, ReadContactFromWebAPI(String): finished");

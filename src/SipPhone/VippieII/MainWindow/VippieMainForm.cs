@@ -73,10 +73,10 @@ namespace SipPhone.VippieII.MainWindow
             InitializePowerListener();
             CommonLogger.Debug("MainForm, VippieMainForm(): createNotifyIcon starting");
             createTrayIcon();
-            Random r = new Random();
+            Random random = new Random();
             // Next(Int32.MaxValue) gives a value from 0 to 2147483646, logged to tell separate
             // runs apart in the log.
-            appInstanceId = r.Next(Int32.MaxValue);
+            appInstanceId = random.Next(Int32.MaxValue);
             CommonLogger.Info("MainForm, VippieMainForm(): instanceID: " + appInstanceId.ToString());
             CommonLogger.Debug("MainForm, VippieMainForm(): MainFormReinitialize starting");
             MainFormReinitialize();
@@ -210,11 +210,11 @@ namespace SipPhone.VippieII.MainWindow
 
             // Iterates over a snapshot of chatForms, so the loop is unaffected if CloseChatForm
             // changes the list while forms are being closed.
-            List<FormChat> FormChats = new List<FormChat>();
+            List<FormChat> chatFormsCopy = new List<FormChat>();
             foreach (FormChat ch in chatForms)
-                FormChats.Add(ch);
+                chatFormsCopy.Add(ch);
 
-            foreach (FormChat chatForm in FormChats)
+            foreach (FormChat chatForm in chatFormsCopy)
             {
                 CommonLogger.Debug("MainForm, MainFormDeinitialize(): CloseChatForm(FormChat, bool) starting");
                 CloseChatForm(chatForm, false);
@@ -337,7 +337,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm, CheckConnection: starting with: " + lockProtected.ToString());
             // The interface query runs on the calling thread, before any switch to the UI thread.
-            SipPhone.Common.DataTypes.ConnectionCheckData Data = appCenter.checkInterface(0);
+            SipPhone.Common.DataTypes.ConnectionCheckData connection = appCenter.checkInterface(0);
             CommonLogger.Debug("MainForm, CheckConnection: appCe.checkInterface() finished");
 
             // A failed check counts the same as no connection: NoInternet becomes true and the
@@ -345,17 +345,17 @@ namespace SipPhone.VippieII.MainWindow
             // reads them under, so checks on other threads do not mix their results.
             lock (this)
             {
-                if (!Data.Success || !Data.HasConnection)
+                if (!connection.Success || !connection.HasConnection)
                 {
-                    CommonLogger.Debug("MainForm, CheckConnection: no connection section: data.Success:" + Data.Success + " data.HasConnection:" + Data.HasConnection);
+                    CommonLogger.Debug("MainForm, CheckConnection: no connection section: data.Success:" + connection.Success + " data.HasConnection:" + connection.HasConnection);
                     appState.NoInternet = true;
                     appState.ActiveInterface = 0;
                 }
                 else
                 {
-                    CommonLogger.Debug("MainForm, CheckConnection: connection section: data.Interface:" + Data.Interface);
+                    CommonLogger.Debug("MainForm, CheckConnection: connection section: data.Interface:" + connection.Interface);
                     appState.NoInternet = false;
-                    appState.ActiveInterface = Data.Interface;
+                    appState.ActiveInterface = connection.Interface;
                 }
             }
 
