@@ -27,8 +27,8 @@ namespace SipPhone.VippieII.MainWindow
     internal delegate void VoidDelegate();
 
     /// <summary>
-    /// The window's state. Its parts name the same objects differently; each object is kept in one
-    /// field here and every other name of it is a property over that field.
+    /// The window's state: the objects it works with, the pages and menu entry it shows, its size, focus and
+    /// sign-in state.
     /// </summary>
     partial class VippieMainForm
     {

@@ -22,8 +22,8 @@ using SipPhone.VippieII.Properties;
 namespace SipPhone.VippieII.MainWindow
 {
     /// <summary>
-    /// The window's members its parts call and no part holds: its start-up, the sign-in steps around the web
-    /// API chain, the handlers the designer wires, and the small views of chat, calls and pages.
+    /// The window's start-up, the sign-in steps around the web API chain, the handlers the designer wires, and
+    /// the small views of chat, calls and pages.
     /// </summary>
     partial class VippieMainForm
     {
