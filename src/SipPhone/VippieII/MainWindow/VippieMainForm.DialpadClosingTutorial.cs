@@ -320,7 +320,7 @@ namespace SipPhone.VippieII.MainWindow
             if (page <= 0)
             {
                 CommonLogger.Debug("MainForm, showTutor(int):hidinh tutorial");
-                ((Control)this.pnlTutorial).Hide();
+                this.pnlTutorial.Hide();
                 ShowHideRightPanel(false, false);
 
                 this.tutorialVisible = false;
@@ -330,7 +330,7 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm, showTutor(int): showing small tutorial view");
                 ShowHideRightPanel(false, true);
 
-                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.pnlMainMenu).Width, ((Control)this.pnlLeft).Top), page))
+                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(this.pnlMainMenu.Width, this.pnlLeft.Top), page))
                 {
                     this.tutorialVisible = true;
                 }
@@ -345,7 +345,7 @@ namespace SipPhone.VippieII.MainWindow
             else // > 3
             {
                 CommonLogger.Debug("MainForm, showTutor(int): showing large tutorial view");
-                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(((Control)this.pnlMainMenu).Width, ((Control)this.pnlLeft).Top), page))
+                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(this.pnlMainMenu.Width, this.pnlLeft.Top), page))
                 {
                     ShowHideRightPanel(true, true);
                     this.tutorialVisible = true;

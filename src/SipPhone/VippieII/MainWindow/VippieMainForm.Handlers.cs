@@ -48,23 +48,23 @@ namespace SipPhone.VippieII.MainWindow
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnClearFilterContacts_Click(object sender, EventArgs e)
         {
-            ((Control)this.txtFilterContacts).Text = "";
+            this.txtFilterContacts.Text = "";
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnClearFilterHistory_Click(object sender, EventArgs e)
         {
-            ((Control)this.txtFilterHistory).Text = "";
+            this.txtFilterHistory.Text = "";
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnClearFilterChat_Click(object sender, EventArgs e)
         {
-            ((Control)this.txtFilterChat).Text = "";
+            this.txtFilterChat.Text = "";
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void btnClearFilterRecordings_Click(object sender, EventArgs e)
         {
-            ((Control)this.txtFilterRecordings).Text = "";
+            this.txtFilterRecordings.Text = "";
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void RefreshView_Handler(object sender, EventArgs e)
@@ -86,7 +86,7 @@ namespace SipPhone.VippieII.MainWindow
             else
             {
                 this.populatePhoneStatusNumbers();
-                ((Form)this.phoneStatusFormMainForm).ShowDialog((IWin32Window)this);
+                this.phoneStatusFormMainForm.ShowDialog(this);
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -188,8 +188,7 @@ namespace SipPhone.VippieII.MainWindow
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void UpdateIconBadge(bool clear)
 		{
-			SipPhone.VippieII.Common.FormVisibilityConnector forceWindowData = this.ForeWindowData;
-			if (clear || forceWindowData.FormType != EnumFormType.eftNone)
+			if (clear || this.ForeWindowData.FormType != EnumFormType.eftNone)
 			{
 				this.UpdateIconBadge(0);
 				return;

@@ -229,8 +229,7 @@ namespace SipPhone.VippieII.MainWindow {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private string GetFileType(string path)
 		{
-			string result = SipPhone.CommApp.WebApiClient.WebApiDataBaseSendFile<SipPhone.VippieII.WebApi.WebApiDataUpload>.GetContentTypeInt(path).ToString();
-			return result;
+			return SipPhone.CommApp.WebApiClient.WebApiDataBaseSendFile<SipPhone.VippieII.WebApi.WebApiDataUpload>.GetContentTypeInt(path).ToString();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
