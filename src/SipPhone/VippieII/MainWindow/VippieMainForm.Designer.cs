@@ -55,7 +55,7 @@ namespace SipPhone.VippieII.MainWindow
             this.tabControlSections = new XtraTabControl();
             this.tabPageContacts = new XtraTabPage();
             this.panelControlContacts = new PanelControl();
-            this.panelControl3 = new PanelControl();
+            this.pnlContactsBck = new PanelControl();
             this.pnlContacts = new PanelControl();
             this.pnlContactsEmpty = new ContactsEmptyPanel();
             this.pnlAddcontactBck = new PanelControl();
@@ -68,7 +68,7 @@ namespace SipPhone.VippieII.MainWindow
             this.lblMenuContactsFavorites = new LabelControl();
             this.tabPageChat = new XtraTabPage();
             this.pnlMessages = new PanelControl();
-            this.menuChatSubnemu = new PanelControl();
+            this.menuChatSubmenu = new PanelControl();
             this.lblMenuChatBin = new LabelControl();
             this.txtFilterChatBck = new PanelTilesFromImageHor();
             this.lblFilterChatClear = new LabelControl();
@@ -125,8 +125,8 @@ namespace SipPhone.VippieII.MainWindow
             this.tabPageContacts.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.panelControlContacts)).BeginInit();
             this.panelControlContacts.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.panelControl3)).BeginInit();
-            this.panelControl3.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.pnlContactsBck)).BeginInit();
+            this.pnlContactsBck.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pnlContacts)).BeginInit();
             this.pnlContacts.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pnlAddcontactBck)).BeginInit();
@@ -138,8 +138,8 @@ namespace SipPhone.VippieII.MainWindow
             ((System.ComponentModel.ISupportInitialize)(this.txtFilterContacts.Properties)).BeginInit();
             this.tabPageChat.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.pnlMessages)).BeginInit();
-            ((System.ComponentModel.ISupportInitialize)(this.menuChatSubnemu)).BeginInit();
-            this.menuChatSubnemu.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.menuChatSubmenu)).BeginInit();
+            this.menuChatSubmenu.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.txtFilterChatBck)).BeginInit();
             this.txtFilterChatBck.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this.txtFilterChat.Properties)).BeginInit();
@@ -211,7 +211,7 @@ namespace SipPhone.VippieII.MainWindow
             // panelControlContacts
             // 
             this.panelControlContacts.BorderStyle = BorderStyles.NoBorder;
-            this.panelControlContacts.Controls.Add(this.panelControl3);
+            this.panelControlContacts.Controls.Add(this.pnlContactsBck);
             this.panelControlContacts.Controls.Add(this.menuContactsSubmenu);
             this.panelControlContacts.Dock = DockStyle.Fill;
             this.panelControlContacts.Location = new Point(0, 0);
@@ -220,19 +220,19 @@ namespace SipPhone.VippieII.MainWindow
             this.panelControlContacts.Size = new Size(300, 328);
             this.panelControlContacts.TabIndex = 0;
             // 
-            // panelControl3
+            // pnlContactsBck
             // 
-            this.panelControl3.Appearance.BackColor = Color.WhiteSmoke;
-            this.panelControl3.Appearance.Options.UseBackColor = true;
-            this.panelControl3.BorderStyle = BorderStyles.NoBorder;
-            this.panelControl3.Controls.Add(this.pnlContacts);
-            this.panelControl3.Dock = DockStyle.Fill;
-            this.panelControl3.Location = new Point(0, 31);
-            this.panelControl3.Margin = new System.Windows.Forms.Padding(0);
-            this.panelControl3.Name = "panelControl3";
-            this.panelControl3.Padding = new System.Windows.Forms.Padding(0, 0, 1, 0);
-            this.panelControl3.Size = new Size(300, 297);
-            this.panelControl3.TabIndex = 5;
+            this.pnlContactsBck.Appearance.BackColor = Color.WhiteSmoke;
+            this.pnlContactsBck.Appearance.Options.UseBackColor = true;
+            this.pnlContactsBck.BorderStyle = BorderStyles.NoBorder;
+            this.pnlContactsBck.Controls.Add(this.pnlContacts);
+            this.pnlContactsBck.Dock = DockStyle.Fill;
+            this.pnlContactsBck.Location = new Point(0, 31);
+            this.pnlContactsBck.Margin = new System.Windows.Forms.Padding(0);
+            this.pnlContactsBck.Name = "panelControl3";
+            this.pnlContactsBck.Padding = new System.Windows.Forms.Padding(0, 0, 1, 0);
+            this.pnlContactsBck.Size = new Size(300, 297);
+            this.pnlContactsBck.TabIndex = 5;
             // 
             // pnlContacts
             // 
@@ -400,7 +400,7 @@ namespace SipPhone.VippieII.MainWindow
             this.tabPageChat.Appearance.PageClient.BackColor = Color.Black;
             this.tabPageChat.Appearance.PageClient.Options.UseBackColor = true;
             this.tabPageChat.Controls.Add(this.pnlMessages);
-            this.tabPageChat.Controls.Add(this.menuChatSubnemu);
+            this.tabPageChat.Controls.Add(this.menuChatSubmenu);
             this.tabPageChat.ImageIndex = 2;
             this.tabPageChat.Name = "tabPageChat";
             this.tabPageChat.Size = new Size(300, 328);
@@ -418,18 +418,18 @@ namespace SipPhone.VippieII.MainWindow
             this.pnlMessages.Size = new Size(300, 297);
             this.pnlMessages.TabIndex = 4;
             // 
-            // menuChatSubnemu
+            // menuChatSubmenu
             // 
-            this.menuChatSubnemu.Appearance.BackColor = Color.FromArgb(96, 96, 96);
-            this.menuChatSubnemu.Appearance.Options.UseBackColor = true;
-            this.menuChatSubnemu.BorderStyle = BorderStyles.NoBorder;
-            this.menuChatSubnemu.Controls.Add(this.lblMenuChatBin);
-            this.menuChatSubnemu.Controls.Add(this.txtFilterChatBck);
-            this.menuChatSubnemu.Dock = DockStyle.Top;
-            this.menuChatSubnemu.Location = new Point(0, 0);
-            this.menuChatSubnemu.Name = "menuChatSubnemu";
-            this.menuChatSubnemu.Size = new Size(300, 31);
-            this.menuChatSubnemu.TabIndex = 7;
+            this.menuChatSubmenu.Appearance.BackColor = Color.FromArgb(96, 96, 96);
+            this.menuChatSubmenu.Appearance.Options.UseBackColor = true;
+            this.menuChatSubmenu.BorderStyle = BorderStyles.NoBorder;
+            this.menuChatSubmenu.Controls.Add(this.lblMenuChatBin);
+            this.menuChatSubmenu.Controls.Add(this.txtFilterChatBck);
+            this.menuChatSubmenu.Dock = DockStyle.Top;
+            this.menuChatSubmenu.Location = new Point(0, 0);
+            this.menuChatSubmenu.Name = "menuChatSubnemu";
+            this.menuChatSubmenu.Size = new Size(300, 31);
+            this.menuChatSubmenu.TabIndex = 7;
             // 
             // lblMenuChatBin
             // 
@@ -1192,8 +1192,8 @@ namespace SipPhone.VippieII.MainWindow
             this.tabPageContacts.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.panelControlContacts)).EndInit();
             this.panelControlContacts.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.panelControl3)).EndInit();
-            this.panelControl3.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.pnlContactsBck)).EndInit();
+            this.pnlContactsBck.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.pnlContacts)).EndInit();
             this.pnlContacts.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.pnlAddcontactBck)).EndInit();
@@ -1205,8 +1205,8 @@ namespace SipPhone.VippieII.MainWindow
             ((System.ComponentModel.ISupportInitialize)(this.txtFilterContacts.Properties)).EndInit();
             this.tabPageChat.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.pnlMessages)).EndInit();
-            ((System.ComponentModel.ISupportInitialize)(this.menuChatSubnemu)).EndInit();
-            this.menuChatSubnemu.ResumeLayout(false);
+            ((System.ComponentModel.ISupportInitialize)(this.menuChatSubmenu)).EndInit();
+            this.menuChatSubmenu.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.txtFilterChatBck)).EndInit();
             this.txtFilterChatBck.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.txtFilterChat.Properties)).EndInit();
@@ -1246,7 +1246,7 @@ namespace SipPhone.VippieII.MainWindow
         private XtraTabControl tabControlSections;
         private XtraTabPage tabPageContacts;
         private PanelControl panelControlContacts;
-        private PanelControl panelControl3;
+        private PanelControl pnlContactsBck;
         private PanelControl pnlContacts;
         private ContactsEmptyPanel pnlContactsEmpty;
         private PanelControl pnlAddcontactBck;
@@ -1259,7 +1259,7 @@ namespace SipPhone.VippieII.MainWindow
         private LabelControl lblMenuContactsFavorites;
         private XtraTabPage tabPageChat;
         private PanelControl pnlMessages;
-        private PanelControl menuChatSubnemu;
+        private PanelControl menuChatSubmenu;
         private LabelControl lblMenuChatBin;
         private PanelTilesFromImageHor txtFilterChatBck;
         private LabelControl lblFilterChatClear;
