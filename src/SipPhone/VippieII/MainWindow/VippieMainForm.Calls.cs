@@ -27,10 +27,10 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>
         /// isMainFormVisible guards both branches, so repeating the same request does nothing.
         /// </summary>
-        public void showMainForm(bool showMine)
+        public void showMainForm(bool show)
         {
-            Logger.CommonLogger.Debug("MainForm.IAppStatus, showMainForm(bool showMine): called with: " + showMine.ToString());
-            if (showMine)
+            Logger.CommonLogger.Debug("MainForm.IAppStatus, showMainForm(bool showMine): called with: " + show.ToString());
+            if (show)
             {
                 if (!isMainFormVisible)
                 {

@@ -12,7 +12,7 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, onNewMessageAction(ChatMessage newMessage): called", null);
             // All changes below go to this new ChatMessage built from newMessage.
             SipPhone.Common.Chat.ChatMessage chatMessage = new SipPhone.Common.Chat.ChatMessage(newMessage);
-            bool act = false;
+            bool needUpdate = false;
 
             if (chatMessage.Contact == null)
             {
@@ -98,7 +98,7 @@ namespace SipPhone.VippieII.MainWindow
                 // MessageId always comes from the first parse, even when ecfID was found by the
                 // second.
                 chatMessage.MessID = chatConfirmation.MessageId;
-                act = true;
+                needUpdate = true;
                 if (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT || (chatConfirmation2 != null && chatConfirmation2.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT))
                 {
                     // The first parse wins when both markers carry an attachment.
@@ -123,7 +123,7 @@ namespace SipPhone.VippieII.MainWindow
                 // the text is "~[CONF:42]".
                 chatMessage2.MessageText = "~[CONF:" + chatConfirmation.MessageId + "]";
                 this.appCenter.sendSMS(chatMessage2, 0);
-                act = true;
+                needUpdate = true;
                 if (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT || (chatConfirmation2 != null && chatConfirmation2.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT))
                 {
                     SipPhone.VippieII.Chat.ChatConfirmation attachmentConfirmation = (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT) ? chatConfirmation : chatConfirmation2;
@@ -148,7 +148,7 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             // A receipt for one of our messages swaps in the stored original from SQLite and marks
-            // it Confirmed. The found row gets the resolved Contact. If no row matches, act stays
+            // it Confirmed. The found row gets the resolved Contact. If no row matches, needUpdate stays
             // false and nothing is shown.
             if (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfCONF && chatMessage.Incoming)
             {
@@ -158,18 +158,18 @@ namespace SipPhone.VippieII.MainWindow
                     messageForConfirmation.Contact = chatMessage.Contact;
                     chatMessage = messageForConfirmation;
                     chatMessage.Status = "Confirmed";
-                    act = true;
+                    needUpdate = true;
                 }
             }
 
-            // Plain text and ecfUNS messages are always listed. The marker branches above set act
+            // Plain text and ecfUNS messages are always listed. The marker branches above set needUpdate
             // themselves.
             if (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfNONE || chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfUNS)
             {
-                act = true;
+                needUpdate = true;
             }
 
-            if (act)
+            if (needUpdate)
             {
                 SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, onNewMessageAction(ChatMessage newMessage): needUpdate section entered", null);
 
@@ -184,11 +184,11 @@ namespace SipPhone.VippieII.MainWindow
                     this.FlashWindowIfInactive();
                 }
 
-                bool applicationInTheRailChat = !(this.currentMenuSelection == SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat);
+                bool chatNotSelected = !(this.currentMenuSelection == SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat);
                 // True when no conversation is selected, a different contact's is selected, or the
                 // chat edit and view pages are not showing, so the user is not looking at this
                 // message.
-                bool showMessageInDashBord = this.chatDisplay.SelectedItem == null || this.chatDisplay.SelectedItem.ContactID != chatMessage.ContactID || (this.activeViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit && this.activeViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView);
+                bool conversationNotInView = this.chatDisplay.SelectedItem == null || this.chatDisplay.SelectedItem.ContactID != chatMessage.ContactID || (this.activeViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit && this.activeViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView);
 
                 this.chatDisplay.itemAddOrUpdate(chatMessage);
 
@@ -203,9 +203,9 @@ namespace SipPhone.VippieII.MainWindow
                 // while chat is not the selected menu and this conversation is not in view.
                 if (!handledByObserver && chatMessage.Incoming)
                 {
-                    if (applicationInTheRailChat)
+                    if (chatNotSelected)
                     {
-                        if (showMessageInDashBord)
+                        if (conversationNotInView)
                         {
                             this.pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat, 0);
                         }

@@ -21,10 +21,10 @@ namespace SipPhone.VippieII.MainWindow
     partial class VippieMainForm
     {
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void session_Timer_Tick(object sender, EventArgs e)
+        private void captionBlinkTimer_Tick(object sender, EventArgs e)
         {
-            fbackCnt++;
-            if (fbackCnt % 2 == 0)
+            captionBlinkCount++;
+            if (captionBlinkCount % 2 == 0)
             {
                 lblFormCaption.BackColor = System.Drawing.Color.FromArgb(77, 77, 77);
             }
@@ -32,10 +32,10 @@ namespace SipPhone.VippieII.MainWindow
             {
                 lblFormCaption.BackColor = System.Drawing.Color.FromArgb(177, 77, 77);
             }
-            if (fbackCnt == fbackMyLoopToWork)
+            if (captionBlinkCount == captionBlinkLimit)
             {
-                fbackCnt = 0;
-                session_Timer.Stop();
+                captionBlinkCount = 0;
+                captionBlinkTimer.Stop();
             }
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

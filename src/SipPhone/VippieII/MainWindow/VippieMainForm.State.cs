@@ -92,9 +92,9 @@ namespace SipPhone.VippieII.MainWindow
         // The calls watchdog and its running flag; the caption blink; connection and badge state.
         private Timer watchdogTimer;
         private bool callsCheckRunning;
-        private Timer session_Timer = new Timer();
-        private int fbackCnt;
-        private int fbackMyLoopToWork = 6;
+        private Timer captionBlinkTimer = new Timer();
+        private int captionBlinkCount;
+        private int captionBlinkLimit = 6;
         private bool lastNoInternet;
         private int lastInterface;
         private int lastBadgeCount = -1;
