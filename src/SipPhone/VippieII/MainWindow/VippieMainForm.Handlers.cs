@@ -79,9 +79,7 @@ namespace SipPhone.VippieII.MainWindow
 
             if (this.InvokeRequired)
             {
-                InvokeDelegate d = new InvokeDelegate(showPhoneStatusForm);
-
-                this.Invoke(d, new object[] { });
+                this.Invoke(new InvokeDelegate(showPhoneStatusForm), new object[] { });
             }
             else
             {
@@ -92,8 +90,7 @@ namespace SipPhone.VippieII.MainWindow
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void showPhoneStatusFormAsync()
         {
-            Thread t = new Thread(new ThreadStart(showPhoneStatusForm));
-            t.Start();
+            new Thread(new ThreadStart(showPhoneStatusForm)).Start();
         }
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void userComment_AfterLabelEdit(object sender, LabelEditEventArgs e)
