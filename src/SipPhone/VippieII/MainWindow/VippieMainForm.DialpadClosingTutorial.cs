@@ -302,7 +302,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 case 0:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
-                    pnlMainMenu.SetSelection(new MainMenuEventArgs(menuBeforeHelp, subMenuBeforeHelp));
+                    pnlMainMenu.SetSelection(new MainMenuEventArgs(menuBeforeTutorial, subMenuBeforeTutorial));
                     break;
                 case 1:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");

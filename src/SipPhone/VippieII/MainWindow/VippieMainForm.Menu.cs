@@ -49,7 +49,7 @@ namespace SipPhone.VippieII.MainWindow
             }
 
            // Help returns before the current menu is overwritten. The page that was open is saved
-           // in menuBeforeHelp and subMenuBeforeHelp, so it can be returned to.
+           // in menuBeforeTutorial and subMenuBeforeTutorial, so it can be returned to.
            if (e.Selection == MainMenuSelectionEnum.mmsHelp)
            {
               CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering help section", null);
@@ -58,8 +58,8 @@ namespace SipPhone.VippieII.MainWindow
               else
               {
                  hideAllOnPanelRight(false);
-                 menuBeforeHelp = currentMenuSelection;
-                 subMenuBeforeHelp = currentMenuSub;
+                 menuBeforeTutorial = currentMenuSelection;
+                 subMenuBeforeTutorial = currentMenuSub;
                  // The favourites contacts page (contacts, sub-selection 3) is the only one that
                  // passes 3 to restoreLastMenu. Every other page passes 1.
                  if ((currentMenuSelection == MainMenuSelectionEnum.mmsContacts) && (currentMenuSub == 3))

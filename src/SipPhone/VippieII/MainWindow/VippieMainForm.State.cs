@@ -106,8 +106,8 @@ namespace SipPhone.VippieII.MainWindow
         private EnumAppViewPage activeViewPage;
         private int currentMenuSub;
         // The page shown before the tutorial started, shown again when it ends.
-        private SipPhone.VippieII.Menus.MainMenuSelectionEnum menuBeforeHelp;
-        private int subMenuBeforeHelp;
+        private SipPhone.VippieII.Menus.MainMenuSelectionEnum menuBeforeTutorial;
+        private int subMenuBeforeTutorial;
         // The tutorial is showing; the right panel was asked for.
         private bool tutorialVisible;
         private bool rightPanelRequested;
