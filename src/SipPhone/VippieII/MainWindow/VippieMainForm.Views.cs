@@ -22,8 +22,8 @@ using SipPhone.VippieII.Properties;
 namespace SipPhone.VippieII.MainWindow
 {
     /// <summary>
-    /// The window's members its parts call and no part holds: its start-up, the sign-in steps around the web
-    /// API chain, the handlers the designer wires, and the small views of chat, calls and pages.
+    /// The window's start-up, the sign-in steps around the web API chain, the handlers the designer wires, and
+    /// the small views of chat, calls and pages.
     /// </summary>
     partial class VippieMainForm
     {
@@ -33,16 +33,16 @@ namespace SipPhone.VippieII.MainWindow
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         private void ConnectListenersToAppCenter()
         {
-            appCe.addAppStatusListener(this);
-            appCe.addCallStateListener(this);
-            appCe.addConnectChatMessageListener(this);
-            appCe.addConnectVideoListener(this);
-            appCe.setConnectHistory(this);
-            appCe.setPresenceListener(this);
-            appCe.setOtherNotificationsListener(this);
-            appCe.setCloseAppNotifyListener(this);
-            appCe.setAccountBalanceListener(this);
-            appCe.setContactListener(this);
+            appCenter.addAppStatusListener(this);
+            appCenter.addCallStateListener(this);
+            appCenter.addConnectChatMessageListener(this);
+            appCenter.addConnectVideoListener(this);
+            appCenter.setConnectHistory(this);
+            appCenter.setPresenceListener(this);
+            appCenter.setOtherNotificationsListener(this);
+            appCenter.setCloseAppNotifyListener(this);
+            appCenter.setAccountBalanceListener(this);
+            appCenter.setContactListener(this);
         }
 
         /// <summary>Lays the window out as it first shows: only the left panel, the caption to fit, the frame's width kept.</summary>
@@ -50,7 +50,7 @@ namespace SipPhone.VippieII.MainWindow
         private void MainViewAndSizeInitialization()
         {
             popUpFormsManager = new PopUpFormsManager(this);
-            EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = WindowState;
+            trackedWindowState = WindowState;
             // The window, and the login form over it, open in the middle of the screen.
             Rectangle screen = Screen.PrimaryScreen.WorkingArea;
             layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO = new Point(screen.Left + screen.Width / 2, screen.Top + screen.Height / 2);
@@ -81,7 +81,7 @@ namespace SipPhone.VippieII.MainWindow
         #region Sign-in
 
         /// <summary>The login form is showing: the connection is checked, so the window knows whether it has one.</summary>
-        private void DAHAHMOLLCAMNMNMAPFEJAJNAOBJNPPOONMF()
+        private void OnLoginFormShown()
         {
             CheckConnection();
         }
@@ -99,45 +99,6 @@ namespace SipPhone.VippieII.MainWindow
             OnLoginAuthorizeResponse(response);
             if (loginState.LoginState == LoginCnditionsStates.lcsOK)
                 StartLoginThread();
-        }
-
-        /// <summary>The accounts of this sign-in get the destinations the balancing answer gave, and no old servers.</summary>
-        private void PrepareLoginAccounts()
-        {
-            loadBOneDestinations();
-        }
-
-        /// <summary>The SIP domain for a number: that of the on-net destination it matches.</summary>
-        private string GetDomain(string number)
-        {
-            return getRegDomain(number);
-        }
-
-        /// <summary>The SIP domain for a number reached off-net.</summary>
-        private string GetOffnetDomain(string number)
-        {
-            return getVideoRegDomain(number);
-        }
-
-        private void LoginThreadProc()
-        {
-            LoginToWebApi();
-        }
-
-        /// <summary>Another copy of the program signed in with this account: this one signs out.</summary>
-        private void OnAppInstance(int otherInstanceId)
-        {
-            checkAppInstanceID(otherInstanceId);
-        }
-
-        private void OnTypingState(string address, bool isTyping)
-        {
-            typingStateChanged(address, isTyping);
-        }
-
-        private void ShowMessage(string text, string caption, MessageBoxButtons buttons, MessageBoxIcon icon)
-        {
-            ShowSkinnedMessageBox(text, caption, buttons, icon);
         }
 
         /// <summary>The signed-in window is shown once the login form has closed; signed out, it hides.</summary>
@@ -180,8 +141,8 @@ namespace SipPhone.VippieII.MainWindow
         private void UpdateTopMenuItems()
         {
             pnlTopMenuUser.UpdateAccountStatus();
-            pnlTopMenuUser.Comment = appCe.AppConf.UserStatusLine;
-            Bitmap avatar = appCe.getUserThumb();
+            pnlTopMenuUser.Comment = appCenter.AppConf.UserStatusLine;
+            Bitmap avatar = appCenter.getUserThumb();
             if (avatar != null)
                 pnlTopMenuUser.setTempAvatar(avatar);
             pnlTopMenuUser.setAccountBalance(accountBalance);
@@ -191,7 +152,7 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>The registration was lost: the on-net account registers again.</summary>
         private void Reconnect()
         {
-            appCe.AccountReInitialize(appCe.getUserID(0));
+            appCenter.AccountReInitialize(appCenter.getUserID(0));
         }
 
         private void UpdateAppStatusInfoQueued(IAppAccInfo accountInfo)
@@ -206,21 +167,21 @@ namespace SipPhone.VippieII.MainWindow
 
         private void removeAccounts()
         {
-            appCe.RemoveAllAccounts();
+            appCenter.RemoveAllAccounts();
         }
 
         /// <summary>The user gave up a sign-in in progress: the accounts it registered are removed.</summary>
-        private void JPJIPPMAEDHIKAAFIFKDKDKJACPOHGHBNBCD()
+        private void OnLoginCancelled()
         {
             loginState.IsLoggingIn = false;
             loginState.IsLoginPending = false;
             if (!loginState.IsLoggedIn)
-                appCe.RemoveAllAccounts();
+                appCenter.RemoveAllAccounts();
         }
 
         private void sendAccountBalance_isDirty_Threaded(bool wait)
         {
-            Thread thread = new Thread(delegate() { appCe.sendUpdateAccountBalance(); });
+            Thread thread = new Thread(delegate() { appCenter.sendUpdateAccountBalance(); });
             thread.IsBackground = true;
             thread.Start();
             if (wait)
@@ -256,7 +217,7 @@ namespace SipPhone.VippieII.MainWindow
         private void vgaRestoreFromTray()
         {
             RestoreFromTray();
-            if (ciTable.Count > 0 && !tempMainViewCall.Visible)
+            if (ciTable.Count > 0 && !mainCallView.Visible)
                 showCallPanel();
         }
 
@@ -276,7 +237,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             isClosing = true;
             AppState.RestartPending = forUpdate;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.AIOOEMHJKIGPACPOLOOOJIDLEOOFGKDKFLDO = true;
+            loginState.AIOOEMHJKIGPACPOLOOOJIDLEOOFGKDKFLDO = true;
         }
 
         private void closeForUpdate()
@@ -298,7 +259,7 @@ namespace SipPhone.VippieII.MainWindow
         private void VippieMainForm_SizeChanged(object sender, EventArgs e)
         {
             if (WindowState != FormWindowState.Minimized)
-                EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = WindowState;
+                trackedWindowState = WindowState;
             updateCaptionLayout();
         }
 
@@ -333,9 +294,9 @@ namespace SipPhone.VippieII.MainWindow
             EntryList entries = new EntryList();
             for (int i = 0; i < 2; i++)
             {
-                string user = appCe.getUsername(i);
+                string user = appCenter.getUsername(i);
                 if (!string.IsNullOrEmpty(user))
-                    entries.Items.Add(new Entry { Id = i, Name = user, Address = appCe.getDisplayName(i), Info = i == 0 ? appCe.LoginStatus.ToString() : "" });
+                    entries.Items.Add(new Entry { Id = i, Name = user, Address = appCenter.getDisplayName(i), Info = i == 0 ? appCenter.LoginStatus.ToString() : "" });
             }
             ListBox list = new ListBox { Dock = DockStyle.Fill };
             foreach (Entry entry in entries.Items)
@@ -351,7 +312,7 @@ namespace SipPhone.VippieII.MainWindow
         private void pnlSettings_SettingsClicked(object sender, EventArgs e)
         {
             UpdateSettingsData();
-            KOBBBOCNFHCLLMNBFLIGDJEGONPMCJPEFBIE.ShowDialog(this);
+            settingsDialog.ShowDialog(this);
         }
 
         private void pnlPersonalData_PhotoClicked(object sender, EventArgs e)
@@ -366,7 +327,7 @@ namespace SipPhone.VippieII.MainWindow
 
         private void pnlPersonalData_NumberClicked(object sender, EventArgs e)
         {
-            Clipboard.SetText(appCe.getUsername(0));
+            Clipboard.SetText(appCenter.getUsername(0));
         }
 
         private void pnlPersonalData_BuyCreditClicked(object sender, EventArgs e)
@@ -393,8 +354,8 @@ namespace SipPhone.VippieII.MainWindow
         {
             if (string.IsNullOrEmpty(e.Label))
                 return;
-            appCe.setDisplayName(e.Label);
-            appCe.SaveUserData(0);
+            appCenter.setDisplayName(e.Label);
+            appCenter.SaveUserData(0);
         }
 
         private void pnlTopMenuUser_AvatarClicked(object sender, EventArgs e)
@@ -425,7 +386,7 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>The contacts sub-page chosen on the menu (1 all, 2 this program's users, 3 favourites).</summary>
         private int GetSelectedFilter()
         {
-            return currentMenuMain == MainMenuSelectionEnum.mmsContacts ? currentMenuSub : 0;
+            return currentMenuSelection == MainMenuSelectionEnum.mmsContacts ? currentMenuSub : 0;
         }
 
         /// <summary>Opens the conversation with the contact on the chat page; an address given is the one written to.</summary>
@@ -443,7 +404,7 @@ namespace SipPhone.VippieII.MainWindow
             conversation.AddressInt = phone != null && phone.PhoneType != EnumPhoneType.Sip;
             hideAllOnPanelRight(true);
             chatDisplay.showItemEdit(conversation);
-            currentViewPage = EnumAppViewPage.eavpChatEdit;
+            activeViewPage = EnumAppViewPage.eavpChatEdit;
         }
 
         /// <summary>Takes the contact picker off the window and forgets the message it was to forward.</summary>
@@ -461,7 +422,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             if (show)
                 showAddContact();
-            else if (currentViewPage == EnumAppViewPage.eavpAddContact)
+            else if (activeViewPage == EnumAppViewPage.eavpAddContact)
                 hideAllOnPanelRight(false);
         }
 
@@ -475,7 +436,7 @@ namespace SipPhone.VippieII.MainWindow
             }
             hideAllOnPanelRight(true);
             selectContacts.Dock = DockStyle.Fill;
-            selectContacts.Parent = rightedPanel;
+            selectContacts.Parent = pnlRight;
             selectContacts.Visible = true;
         }
 
@@ -497,7 +458,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 form = new FormChat(contact, SQLite3Chat.getInstance().getMessages());
                 form.CloseChatForm = CloseChatForm;
-                presenceEngine.ContactStatusChanged += form.onContactStatusChanged;
+                statusManager.ContactStatusChanged += form.onContactStatusChanged;
                 chatForms.Add(form);
             }
             form.Show();
@@ -590,11 +551,6 @@ namespace SipPhone.VippieII.MainWindow
                 vgaShowSendMessage(contactsDisplay.SelectedItem, "");
         }
 
-        private void contactsEngine_ItemsCountChanged(object sender, EventArgsCountChanged e)
-        {
-            pnlContacts_CountChange(sender, e);
-        }
-
         private void selectContacts_MakeCallClick(object sender, EventArgs e)
         {
             List<Contact> picked = selContactsDisplay.getSelectedList();
@@ -613,7 +569,7 @@ namespace SipPhone.VippieII.MainWindow
         private void historyEngine_ItemSelected(HistoryDataItem item)
         {
             if (item != null)
-                currentViewPage = EnumAppViewPage.eavpHistoryEdit;
+                activeViewPage = EnumAppViewPage.eavpHistoryEdit;
             if (item != null && item.CallType == CallTypeE.CtCallMissed)
                 pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 1);
         }
@@ -621,7 +577,7 @@ namespace SipPhone.VippieII.MainWindow
         private void voicemailEngine_ItemSelected(HistoryDataItem item)
         {
             if (item != null)
-                currentViewPage = EnumAppViewPage.eavpVoicemailEdit;
+                activeViewPage = EnumAppViewPage.eavpVoicemailEdit;
             if (item != null && item.CallType == CallTypeE.CtVoicemailNew)
                 pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 2);
         }
@@ -629,7 +585,7 @@ namespace SipPhone.VippieII.MainWindow
         private void chatEngine_ItemSelected(ChatMessage item)
         {
             if (item != null)
-                currentViewPage = EnumAppViewPage.eavpChatEdit;
+                activeViewPage = EnumAppViewPage.eavpChatEdit;
             chatEngineItemSelectedCallback(item);
             updateChatCounters();
         }
@@ -643,7 +599,7 @@ namespace SipPhone.VippieII.MainWindow
         private void updateChatCounters()
         {
             int unread = UnreadChatCounter.Count(DateTime.MinValue);
-            if (unread > 0 && currentMenuMain != MainMenuSelectionEnum.mmsChat)
+            if (unread > 0 && currentMenuSelection != MainMenuSelectionEnum.mmsChat)
                 pnlMainMenu.StartIndicator(MainMenuSelectionEnum.mmsChat, 0);
             else
                 pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsChat, 0);
@@ -665,7 +621,7 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>Where a file of this kind and extension is kept: a new name in the user's folder for it.</summary>
         private string getFileName(FolderType folder, string extension)
         {
-            string directory = Path.Combine(appCe.dataFolder, folder == FolderType.ftThumb ? "Thumbs" : "Files");
+            string directory = Path.Combine(appCenter.dataFolder, folder == FolderType.ftThumb ? "Thumbs" : "Files");
             Directory.CreateDirectory(directory);
             return Path.Combine(directory, Guid.NewGuid().ToString("N") + extension);
         }
@@ -675,7 +631,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             if (show)
             {
-                if (currentViewPage != EnumAppViewPage.eavpCall)
+                if (activeViewPage != EnumAppViewPage.eavpCall)
                     hideAllOnPanelRight(true);
             }
             else
@@ -689,23 +645,18 @@ namespace SipPhone.VippieII.MainWindow
         {
             if (voicemailCall.currState.IsEnded)
             {
-                appCe.WAVFileStop(voicemailCall.call_id);
+                appCenter.WAVFileStop(voicemailCall.call_id);
                 return;
             }
-            string file = appCe.getRecordingFileName(voicemailCall.call_id, false);
-            if (voicemailCall.currState.IsConfirmed && File.Exists(file) && !appCe.WavFilePlaying(voicemailCall.call_id, null))
-                appCe.WAVfilePlay(voicemailCall.call_id, null, null, file);
-        }
-
-        private VippieMainForm tempVoicemailObj
-        {
-            get { return this; }
+            string file = appCenter.getRecordingFileName(voicemailCall.call_id, false);
+            if (voicemailCall.currState.IsConfirmed && File.Exists(file) && !appCenter.WavFilePlaying(voicemailCall.call_id, null))
+                appCenter.WAVfilePlay(voicemailCall.call_id, null, null, file);
         }
 
         /// <summary>The calls watchdog found a call the engine no longer has: it ends as if the engine ended it.</summary>
         private void HandleCallState(AppCallInfo call)
         {
-            appCe.CallStateDelegateQueued(call);
+            appCenter.CallStateDelegateQueued(call);
         }
 
         #endregion

@@ -31,7 +31,7 @@ namespace SipPhone.VippieII.MainWindow
         private Dictionary<string, CallPanelInfo> callPanels = new Dictionary<string, CallPanelInfo>();
         private int selectedIndex = -1;
         private bool firstRun = true;
-        private Dictionary<string, CRnumber> crNumbers = new Dictionary<string, CRnumber>();
+        private Dictionary<string, CRnumber> ratesCache = new Dictionary<string, CRnumber>();
         private List<FormChat> chatForms = new List<FormChat>();
         private List<string> recentIds = new List<string>();
         private List<string> ignoredIds = new List<string>();
@@ -73,11 +73,11 @@ namespace SipPhone.VippieII.MainWindow
             InitializePowerListener();
             CommonLogger.Debug("MainForm, VippieMainForm(): createNotifyIcon starting");
             createTrayIcon();
-            Random r = new Random();
+            Random random = new Random();
             // Next(Int32.MaxValue) gives a value from 0 to 2147483646, logged to tell separate
             // runs apart in the log.
-            instanceID = r.Next(Int32.MaxValue);
-            CommonLogger.Info("MainForm, VippieMainForm(): instanceID: " + instanceID.ToString());
+            appInstanceId = random.Next(Int32.MaxValue);
+            CommonLogger.Info("MainForm, VippieMainForm(): instanceID: " + appInstanceId.ToString());
             CommonLogger.Debug("MainForm, VippieMainForm(): MainFormReinitialize starting");
             MainFormReinitialize();
             // The network listener checks the connection through AppCenter, so it starts once AppCenter is set.
@@ -96,17 +96,17 @@ namespace SipPhone.VippieII.MainWindow
             // Each resource text may contain the $APPLICATION_NAME_SHORT placeholder, which is
             // replaced with the configured short name; for example, a short name "Vp" turns "About
             // $APPLICATION_NAME_SHORT" into "About Vp".
-            lblAppTitle.Text = Resources.AppTitleText().Replace("$APPLICATION_NAME_SHORT", SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT);
+            lblFormCaption.Text = Resources.AppTitleText().Replace("$APPLICATION_NAME_SHORT", SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT);
             btnAppMenu.Text = Resources.AppMenuText().Replace("$APPLICATION_NAME_SHORT", SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT);
             lblAppInfo.Text = Resources.AppInfoText().Replace("$APPLICATION_NAME_SHORT", SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT);
             Text = SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_LONG;
             Icon = AppIconProvider.GetAppIcon();
 
-            btnAction1.ToolTip = Resources.CommonTooltipText();
-            btnAction2.ToolTip = Resources.SecondTooltipText();
-            btnAction3.ToolTip = Resources.CommonTooltipText();
-            btnAction4.ToolTip = Resources.CommonTooltipText();
-            btnAction5.ToolTip = Resources.CommonTooltipText();
+            lblMenuContactsBin.ToolTip = Resources.CommonTooltipText();
+            lblMenuContactsFavorites.ToolTip = Resources.SecondTooltipText();
+            lblMenuChatBin.ToolTip = Resources.CommonTooltipText();
+            lblMenuRecentsBin.ToolTip = Resources.CommonTooltipText();
+            lblMenuRecordingsBin.ToolTip = Resources.CommonTooltipText();
 
             lblStatus.Text = "              " + Resources.StatusText();
         }
@@ -126,19 +126,19 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             CommonLogger.Debug("MainForm, MainFormReinitialize(): starting");
-            tabControlMain.ShowTabHeader = DefaultBoolean.False;
+            tabControlSections.ShowTabHeader = DefaultBoolean.False;
             // Height 0 keeps the return-to-call panel collapsed until a call needs it.
             pnlReturnToCall.Height = 0;
 
             // The no-connection notice starts hidden on every reinitialization, whatever the last
             // network check found.
-            noInternetPanel.HideMessage();
+            pnlNoInternet.HideMessage();
 
             CommonLogger.Debug("MainForm, MainFormReinitialize(): AppCenter.Initialize() starting");
             AppCenter.Initialize();
-            appCe = AppCenter.Instance;
+            appCenter = AppCenter.Instance;
             // Reading Handle here forces the window handle to exist before AppCenter receives it.
-            appCe.SetMainWindowPtr(Handle);
+            appCenter.SetMainWindowPtr(Handle);
             // AppCenterReady is set before the listeners and views are initialized, and
             // MainFormReady only after all of them, so MainFormReady also implies AppCenterReady.
             appState.AppCenterReady = true;
@@ -189,7 +189,7 @@ namespace SipPhone.VippieII.MainWindow
             if (appState.IsLoggedIn)
             {
                 CommonLogger.Debug("MainForm, MainFormDeinitialize(): appCe.setUserOffline() starting");
-                appCe.setUserOffline(0);
+                appCenter.setUserOffline(0);
                 appState.IsLoggedIn = false;
             }
 
@@ -206,15 +206,15 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): hideAllOnPanelRight() starting");
             hideAllOnPanelRight(false);
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): pnlActiveCall.ClearAllViews() starting");
-            pnlActiveCall.ClearAllViews();
+            mainCallView.ClearAllViews();
 
             // Iterates over a snapshot of chatForms, so the loop is unaffected if CloseChatForm
             // changes the list while forms are being closed.
-            List<FormChat> FormChats = new List<FormChat>();
+            List<FormChat> chatFormsCopy = new List<FormChat>();
             foreach (FormChat ch in chatForms)
-                FormChats.Add(ch);
+                chatFormsCopy.Add(ch);
 
-            foreach (FormChat chatForm in FormChats)
+            foreach (FormChat chatForm in chatFormsCopy)
             {
                 CommonLogger.Debug("MainForm, MainFormDeinitialize(): CloseChatForm(FormChat, bool) starting");
                 CloseChatForm(chatForm, false);
@@ -223,21 +223,21 @@ namespace SipPhone.VippieII.MainWindow
             showMainForm(false);
 
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): myContactsEngine.RemoveAll() starting");
-            myContactsEngine.RemoveAll();
+            contactsDisplay.RemoveAll();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): myContactsSelectEngine.RemoveAll() starting");
-            myContactsSelectEngine.RemoveAll();
+            selContactsDisplay.RemoveAll();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): myChatEngine.RemoveAll() starting");
-            myChatEngine.RemoveAll();
+            chatDisplay.RemoveAll();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): myHistoryEngine.RemoveAll() starting");
-            myHistoryEngine.RemoveAll();
+            historyDisplay.RemoveAll();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): myVoicemailEngine.RemoveAll() starting");
-            myVoicemailEngine.RemoveAll();
+            voicemailDisplay.RemoveAll();
 
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): pnlAddContact.resetData() starting");
-            // pnlAddContact and popUpFormsManager can be null here, unlike the other panels and
+            // frmAddContact and popUpFormsManager can be null here, unlike the other panels and
             // engines, which are used without a check.
-            if (pnlAddContact != null)
-                pnlAddContact.cleanup();
+            if (frmAddContact != null)
+                frmAddContact.cleanup();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): pnlReturnToCall.resetData() starting");
             pnlReturnToCall.resetData();
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): popUpFormsManager.resetData() starting");
@@ -256,7 +256,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): appCe.Reinitialize() starting");
             // AppCenter is reinitialized only after every view, engine and chat form has been
             // cleared, then a fresh login form is shown.
-            appCe.Reinitialize();
+            appCenter.Reinitialize();
 
             CommonLogger.Debug("MainForm, MainFormDeinitialize(): ShowLoginForm thread starting");
             appState.IsLoggingOut = false;
@@ -315,11 +315,11 @@ namespace SipPhone.VippieII.MainWindow
                 {
                     if (appState.NoInternet)
                     {
-                        noInternetPanel.ShowMessage();
+                        pnlNoInternet.ShowMessage();
                     }
                     else
                     {
-                        noInternetPanel.HideMessage();
+                        pnlNoInternet.HideMessage();
                     }
                 }
 
@@ -337,7 +337,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm, CheckConnection: starting with: " + lockProtected.ToString());
             // The interface query runs on the calling thread, before any switch to the UI thread.
-            SipPhone.Common.DataTypes.ConnectionCheckData Data = appCe.checkInterface(0);
+            SipPhone.Common.DataTypes.ConnectionCheckData connection = appCenter.checkInterface(0);
             CommonLogger.Debug("MainForm, CheckConnection: appCe.checkInterface() finished");
 
             // A failed check counts the same as no connection: NoInternet becomes true and the
@@ -345,17 +345,17 @@ namespace SipPhone.VippieII.MainWindow
             // reads them under, so checks on other threads do not mix their results.
             lock (this)
             {
-                if (!Data.Success || !Data.HasConnection)
+                if (!connection.Success || !connection.HasConnection)
                 {
-                    CommonLogger.Debug("MainForm, CheckConnection: no connection section: data.Success:" + Data.Success + " data.HasConnection:" + Data.HasConnection);
+                    CommonLogger.Debug("MainForm, CheckConnection: no connection section: data.Success:" + connection.Success + " data.HasConnection:" + connection.HasConnection);
                     appState.NoInternet = true;
                     appState.ActiveInterface = 0;
                 }
                 else
                 {
-                    CommonLogger.Debug("MainForm, CheckConnection: connection section: data.Interface:" + Data.Interface);
+                    CommonLogger.Debug("MainForm, CheckConnection: connection section: data.Interface:" + connection.Interface);
                     appState.NoInternet = false;
-                    appState.ActiveInterface = Data.Interface;
+                    appState.ActiveInterface = connection.Interface;
                 }
             }
 

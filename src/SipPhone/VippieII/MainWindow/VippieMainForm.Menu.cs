@@ -37,32 +37,32 @@ namespace SipPhone.VippieII.MainWindow
         /// back to pnlMainMenu so the menu highlight matches.
         /// </summary>
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void selectMenuPage(object f, MainMenuEventArgs e)
+        private void selectMenuPage(object sender, MainMenuEventArgs e)
         {
            CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): started with: " + e.Selection.ToString() + ", " + e.SubSelection.ToString(), null);
 
            // While a tenant activation is running, every selection is dropped, including help, and
            // the stored current menu stays as it was.
-           if ((currentWS != null) && (currentWS.isDuringTennantActivation))
+           if ((appState != null) && (appState.isDuringTennantActivation))
             {
                 return;
             }
 
            // Help returns before the current menu is overwritten. The page that was open is saved
-           // in helpTemp and helpSubTemp, so it can be returned to.
+           // in menuBeforeTutorial and subMenuBeforeTutorial, so it can be returned to.
            if (e.Selection == MainMenuSelectionEnum.mmsHelp)
            {
               CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering help section", null);
-              if (infoLocked)
+              if (tutorialVisible)
                  showTutor(0);
               else
               {
                  hideAllOnPanelRight(false);
-                 helpTemp = currentMenuMain;
-                 helpSubTemp = currentMenuSub;
+                 menuBeforeTutorial = currentMenuSelection;
+                 subMenuBeforeTutorial = currentMenuSub;
                  // The favourites contacts page (contacts, sub-selection 3) is the only one that
                  // passes 3 to restoreLastMenu. Every other page passes 1.
-                 if ((currentMenuMain == MainMenuSelectionEnum.mmsContacts) && (currentMenuSub == 3))
+                 if ((currentMenuSelection == MainMenuSelectionEnum.mmsContacts) && (currentMenuSub == 3))
                     showTutor(3);
                  else
                     showTutor(1);
@@ -71,18 +71,18 @@ namespace SipPhone.VippieII.MainWindow
            }
            // For non-help selections the lock only triggers showTutor(0). Unlike help,
            // navigation then goes on.
-           if (infoLocked)
+           if (tutorialVisible)
               showTutor(0);
 
            CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): showHideReturnToCall() calling", null);
            // This runs on every non-help selection. It runs a second time below, after the right
            // panel has been hidden.
            showHideReturnToCall();
-           bool mailVisible = false;
+           bool topEditable = false;
            bool chatPagesActive = false;
            // The chat edit, chat view and call pages keep the right panel open when the menu
            // changes.
-           if ((currentViewPage == EnumAppViewPage.eavpChatEdit) || (currentViewPage == EnumAppViewPage.eavpChatView) || (currentViewPage == EnumAppViewPage.eavpCall))
+           if ((activeViewPage == EnumAppViewPage.eavpChatEdit) || (activeViewPage == EnumAppViewPage.eavpChatView) || (activeViewPage == EnumAppViewPage.eavpCall))
            {
               chatPagesActive = true;
            }
@@ -100,7 +100,7 @@ namespace SipPhone.VippieII.MainWindow
 
            // Stored for any sub-selection, even one the switch below does not handle. Help never
            // gets this far, so the stored value is never mmsHelp.
-           currentMenuMain = e.Selection;
+           currentMenuSelection = e.Selection;
            currentMenuSub = e.SubSelection;
 
            switch (e.Selection)
@@ -108,7 +108,7 @@ namespace SipPhone.VippieII.MainWindow
               case MainMenuSelectionEnum.mmsContacts:
                  {
                     CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering contacts section", null);
-                    MainTabControl.SelectedTabPageIndex = 0;
+                    tabControlSections.SelectedTabPageIndex = 0;
 
                     // Sub-selections 0 and 1 both mean all contacts. Any other value shows tab 0
                     // with the filter and sort left unchanged.
@@ -135,7 +135,7 @@ namespace SipPhone.VippieII.MainWindow
 
               case MainMenuSelectionEnum.mmsChat:
                  CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering chat section", null);
-                 MainTabControl.SelectedTabPageIndex = 1;
+                 tabControlSections.SelectedTabPageIndex = 1;
                  pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsChat, 0);
                  break;
 
@@ -143,8 +143,8 @@ namespace SipPhone.VippieII.MainWindow
                  CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering dialpad section", null);
                  // The dialpad is reset before its tab is shown, so it never opens with earlier
                  // input.
-                 pnlDialPad.resetDialpad();
-                 MainTabControl.SelectedTabPageIndex = 2;
+                 dialpadMain.resetDialpad();
+                 tabControlSections.SelectedTabPageIndex = 2;
                  break;
 
               case MainMenuSelectionEnum.mmsRecents:
@@ -155,13 +155,13 @@ namespace SipPhone.VippieII.MainWindow
                  {
                     case 0:
                     case 1:
-                       MainTabControl.SelectedTabPageIndex = 3;
+                       tabControlSections.SelectedTabPageIndex = 3;
                        pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 0);
                        pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 1);
                        break;
 
                     case 2:
-                       MainTabControl.SelectedTabPageIndex = 4;
+                       tabControlSections.SelectedTabPageIndex = 4;
                        pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 0);
                        pnlMainMenu.StopIndicator(MainMenuSelectionEnum.mmsRecents, 2);
                        break;
@@ -170,7 +170,7 @@ namespace SipPhone.VippieII.MainWindow
 
               case MainMenuSelectionEnum.mmsMore:
                  CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering more section", null);
-                 MainTabControl.SelectedTabPageIndex = 5;
+                 tabControlSections.SelectedTabPageIndex = 5;
                  switch (e.SubSelection)
                  {
                     case 0:
@@ -178,7 +178,7 @@ namespace SipPhone.VippieII.MainWindow
                        MainMenuMoreProfile_Clicked();
                        // Only the profile page sets this. It decides below whether the top user
                        // panel is editable.
-                       mailVisible = true;
+                       topEditable = true;
                        break;
 
                     case 2:
@@ -193,21 +193,21 @@ namespace SipPhone.VippieII.MainWindow
 
               case MainMenuSelectionEnum.mmsInvite:
                  CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering invite section", null);
-                 MainTabControl.SelectedTabPageIndex = 6;
+                 tabControlSections.SelectedTabPageIndex = 6;
                  break;
            }
 
            // The temporary avatar is cleared only when the editable state actually changes.
-           if (pnlTopMenuUser.IsEditableState != mailVisible)
+           if (pnlTopMenuUser.IsEditableState != topEditable)
            {
               CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering (pnlTopMenuUser.IsEditableState != topEditable) section", null);
-              pnlTopMenuUser.IsEditableState = mailVisible;
+              pnlTopMenuUser.IsEditableState = topEditable;
               CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): pnlTopMenuUser.setTempAvatar(null) calling", null);
               pnlTopMenuUser.setTempAvatar(null);
            }
            // Leaving the profile page while personal data is being edited ends edit mode. The top
            // panel indicator is cleared first, then the data panel.
-           if ((!mailVisible) && (pnlPersonalData.IsEditState))
+           if ((!topEditable) && (pnlPersonalData.IsEditState))
            {
               CommonLogger.Debug("MainForm, selectMenuPage(Object, MainMenuEventArgs): entering ((!topEditable) && (pnlPersonalData.IsEditState)) section", null);
 
@@ -229,22 +229,22 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm, MainMenuContactsAll_Clicked(): called", null);
             Contact contact = new Contact();
-            contact.DisplayName = tbFilterName.Text;
+            contact.DisplayName = txtFilterContacts.Text;
             CommonLogger.Debug("MainForm, MainMenuContactsAll_Clicked(): myContactsEngine.ApplyFilter(tempCon) calling", null);
-            myContactsEngine.ApplyFilter(contact);
+            contactsDisplay.ApplyFilter(contact);
             // CurrentSortStyle is set on the type, so it is shared by all contacts. The list is
             // re-sorted only when the style actually changes.
             if (Contact.CurrentSortStyle != EnumContactSortStyle.ecssDisplayName)
             {
                 Contact.CurrentSortStyle = EnumContactSortStyle.ecssDisplayName;
                 CommonLogger.Debug("MainForm, MainMenuContactsAll_Clicked(): myContactsEngine.SortItems() calling", null);
-                myContactsEngine.SortItems();
+                contactsDisplay.SortItems();
             }
 
-            pnlContactFilterStatus.Visible = false;
+            lblMenuContactsFavorites.Visible = false;
             // With the status panel hidden, the list extends up to the filter label.
-            lvContacts.Width = lblFilterName.Left;
-            myContactsEngine.ListViewType = EnumEngineListViewType.elvtBase;
+            pnlContacts.Width = txtFilterContactsBck.Left;
+            contactsDisplay.ListViewType = EnumEngineListViewType.elvtBase;
             CommonLogger.Debug("MainForm, MainMenuContactsAll_Clicked(): finished", null);
         }
 
@@ -256,20 +256,20 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm, MainMenuContactsVippie_Clicked(): called", null);
             Contact contact = new Contact();
-            contact.DisplayName = tbFilterName.Text;
+            contact.DisplayName = txtFilterContacts.Text;
             contact.Profiles.itemAdd(new ContactItemProfile());
             CommonLogger.Debug("MainForm, MainMenuContactsVippie_Clicked(): myContactsEngine.ApplyFilter(tempCon) calling", null);
-            myContactsEngine.ApplyFilter(contact);
+            contactsDisplay.ApplyFilter(contact);
             if (Contact.CurrentSortStyle != EnumContactSortStyle.ecssDisplayName)
             {
                 Contact.CurrentSortStyle = EnumContactSortStyle.ecssDisplayName;
                 CommonLogger.Debug("MainForm, MainMenuContactsVippie_Clicked(): myContactsEngine.SortItems() calling", null);
-                myContactsEngine.SortItems();
+                contactsDisplay.SortItems();
             }
 
-            pnlContactFilterStatus.Visible = false;
-            lvContacts.Width = lblFilterName.Left;
-            myContactsEngine.ListViewType = EnumEngineListViewType.elvtBase;
+            lblMenuContactsFavorites.Visible = false;
+            pnlContacts.Width = txtFilterContactsBck.Left;
+            contactsDisplay.ListViewType = EnumEngineListViewType.elvtBase;
             CommonLogger.Debug("MainForm, MainMenuContactsVippie_Clicked(): finished", null);
         }
 
@@ -282,21 +282,21 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm, MainMenuContactsFav_Clicked(): called", null);
             Contact contact = new Contact();
-            contact.DisplayName = tbFilterName.Text;
+            contact.DisplayName = txtFilterContacts.Text;
             CommonLogger.Debug("MainForm, MainMenuContactsFav_Clicked(): myContactsEngine.ApplyFilter(tempCon) starting", null);
-            myContactsEngine.ApplyFilter(contact);
+            contactsDisplay.ApplyFilter(contact);
             if (Contact.CurrentSortStyle != EnumContactSortStyle.ecssRankDisplayName)
             {
                 Contact.CurrentSortStyle = EnumContactSortStyle.ecssRankDisplayName;
                 CommonLogger.Debug("MainForm, MainMenuContactsFav_Clicked(): myContactsEngine.SortItems() starting", null);
-                myContactsEngine.SortItems();
+                contactsDisplay.SortItems();
             }
 
             // The list is narrowed to end at the status panel before the panel is shown, so the
             // two never overlap.
-            lvContacts.Width = pnlContactFilterStatus.Left;
-            pnlContactFilterStatus.Visible = true;
-            myContactsEngine.ListViewType = EnumEngineListViewType.elvtFav;
+            pnlContacts.Width = lblMenuContactsFavorites.Left;
+            lblMenuContactsFavorites.Visible = true;
+            contactsDisplay.ListViewType = EnumEngineListViewType.elvtFav;
             CommonLogger.Debug("MainForm, MainMenuContactsFav_Clicked(): finished", null);
         }
 
@@ -325,7 +325,7 @@ namespace SipPhone.VippieII.MainWindow
                 pnlSettings.DJIOAEDJBLCMCOMAJDMDEGLHJNPCOLLDLIFK();
             }
 
-            pnlHTMLHelp.Visible = false;
+            pnlHelp.Visible = false;
             pnlPersonalData.Visible = true;
             pnlPersonalData.Dock = DockStyle.Fill;
             CommonLogger.Debug("MainForm, MainMenuMoreProfile_Clicked(): finished", null);
@@ -340,7 +340,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, MainMenuMoreSettings_Clicked(): called", null);
             pnlSettings.DKDCFMEILKONNPFEKIBAPEKAKKIDNPMDKHIK();
             pnlPersonalData.Visible = false;
-            pnlHTMLHelp.Visible = false;
+            pnlHelp.Visible = false;
             pnlSettings.Dock = DockStyle.Fill;
             pnlSettings.Visible = true;
             CommonLogger.Debug("MainForm, MainMenuMoreSettings_Clicked(): finished", null);
@@ -361,8 +361,8 @@ namespace SipPhone.VippieII.MainWindow
                 pnlSettings.DJIOAEDJBLCMCOMAJDMDEGLHJNPCOLLDLIFK();
             }
 
-            pnlHTMLHelp.Dock = DockStyle.Fill;
-            pnlHTMLHelp.Visible = true;
+            pnlHelp.Dock = DockStyle.Fill;
+            pnlHelp.Visible = true;
             CommonLogger.Debug("MainForm, MainMenuMoreHelp_Clicked(): finished", null);
         }
 
@@ -379,10 +379,10 @@ namespace SipPhone.VippieII.MainWindow
               CommonLogger.Debug("MainForm, VippieMainForm_Activated(object, EventArgs): SuspendActive=true, exiting", null);
               return;
            }
-           // isFocused is set before showActiveStatus, which reads it to log focus gained.
-           if (!isFocused)
+           // isFormActive is set before showActiveStatus, which reads it to log focus gained.
+           if (!isFormActive)
            {
-              isFocused = true;
+              isFormActive = true;
               CommonLogger.Debug("MainForm, VippieMainForm_Activated(object, EventArgs): showActiveStatus() calling", null);
               showActiveStatus();
               CommonLogger.Debug("MainForm, VippieMainForm_Activated(object, EventArgs): setAttachedCallsList() calling", null);
@@ -391,7 +391,7 @@ namespace SipPhone.VippieII.MainWindow
               popUpFormsManager.repositionRestart();
 
               // MainForm_Shown(true) is called only after the form has been initialized.
-              if (currentWS.isInitializedForm)
+              if (appState.isInitializedForm)
                  MainForm_Shown(true);
 
            }
@@ -399,12 +399,12 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         /// <summary>
-        /// Only logs the focus state held in isFocused. Callers must update isFocused first.
+        /// Only logs the focus state held in isFormActive. Callers must update isFormActive first.
         /// </summary>
         [global::System.Runtime.CompilerServices.MethodImpl(global::System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void showActiveStatus()
         {
-            if (isFocused)
+            if (isFormActive)
             {
                 CommonLogger.Debug("MainForm, showActiveStatus(): main focus got", null);
                 return;
@@ -421,7 +421,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm, setAttachedCallsList(): called", null);
             List<string> callsAttached = new List<string>();
-            foreach (KeyValuePair<string, AppCallInfo> current in callsManager.CallsAttached)
+            foreach (KeyValuePair<string, AppCallInfo> current in this.ciTable)
             {
                 callsAttached.Add(current.Key);
             }
@@ -438,7 +438,7 @@ namespace SipPhone.VippieII.MainWindow
         private void VippieMainForm_Deactivate(object sender, EventArgs e)
         {
            CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): called", null);
-           if (!currentWS.isInitializedForm)
+           if (!appState.isInitializedForm)
            {
               CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): section !currentWS.isInitializedForm entered, quitting", null);
               return;
@@ -452,10 +452,10 @@ namespace SipPhone.VippieII.MainWindow
            // The stamp is updated on every deactivation that passes the checks above, even when
            // the form was already unfocused.
            lastFormVisibleStamp = DateTime.Now;
-           if (isFocused)
+           if (isFormActive)
            {
               // Cleared before showActiveStatus so that it logs focus lost.
-              isFocused = false;
+              isFormActive = false;
               CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): showActiveStatus() calling", null);
               showActiveStatus();
               CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): setAttachedCallsList() calling", null);

@@ -15,23 +15,23 @@ namespace SipPhone.VippieII.MainWindow
         /// unmatched control leaves it unchanged.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void pnlRight_ControlAdded(object b, ControlEventArgs c)
+        private void pnlRight_ControlAdded(object sender, ControlEventArgs e)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlRight_ControlAdded(object, ControlEventArgs): called");
-            Control tmpctrl = c.Control;
+            Control addedControl = e.Control;
 
             // ========== PAGE CONTACTS ==========
-            if (this.npcContacts != null)
+            if (this.contactsDisplay != null)
             {
                 // Controls are compared by reference, so only the exact instance the page holds
                 // matches.
-                if (tmpctrl == this.npcContacts.itemEditDetails)
+                if (addedControl == this.contactsDisplay.itemEditDetails)
                 {
                     activeViewPage = EnumAppViewPage.eavpContactsEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.npcContacts.itemViewDetails)
+                    if (addedControl == this.contactsDisplay.itemViewDetails)
                     {
                         activeViewPage = EnumAppViewPage.eavpContactsView;
                     }
@@ -41,15 +41,15 @@ namespace SipPhone.VippieII.MainWindow
 
             // ========== PAGE CHAT ==========
             // chat page
-            if (this.theChatPage != null)
+            if (this.chatDisplay != null)
             {
-                if (tmpctrl == this.theChatPage.itemEditDetails)
+                if (addedControl == this.chatDisplay.itemEditDetails)
                 {
                     activeViewPage = EnumAppViewPage.eavpChatEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.theChatPage.itemViewDetails)
+                    if (addedControl == this.chatDisplay.itemViewDetails)
                     {
                         activeViewPage = EnumAppViewPage.eavpChatView;
                     }
@@ -57,15 +57,15 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             // ========== PAGE HISTORY ==========
-            if (this.myHistoryEngine != null)
+            if (this.historyDisplay != null)
             {
-                if (tmpctrl == this.myHistoryEngine.itemEditDetails)
+                if (addedControl == this.historyDisplay.itemEditDetails)
                 {
                     activeViewPage = EnumAppViewPage.eavpHistoryEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.myHistoryEngine.itemViewDetails)
+                    if (addedControl == this.historyDisplay.itemViewDetails)
                     {
                         activeViewPage = EnumAppViewPage.eavpHistoryView;
                     }
@@ -73,15 +73,15 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             // ================ PAGE VOICEMAIL ==========
-            if (this.myVoicemailEngine != null)
+            if (this.voicemailDisplay != null)
             {
-                if (tmpctrl == this.myVoicemailEngine.itemEditDetails)
+                if (addedControl == this.voicemailDisplay.itemEditDetails)
                 {
                     activeViewPage = EnumAppViewPage.eavpVoicemailEdit;
                 }
                 else
                 {
-                    if (tmpctrl == this.myVoicemailEngine.itemViewDetails)
+                    if (addedControl == this.voicemailDisplay.itemViewDetails)
                     {
                         activeViewPage = EnumAppViewPage.eavpVoicemailView;
                     }
@@ -90,13 +90,13 @@ namespace SipPhone.VippieII.MainWindow
 
 
             // Ganz andere Pages....
-            if (tmpctrl == this.pnlCall)
+            if (addedControl == this.pnlRight)
             {
                 // The call and add-contact panels are tested last, so they override any page match
                 // above.
                 activeViewPage = EnumAppViewPage.eavpCall;
             }
-            if (tmpctrl == this.pnlAddContact)
+            if (addedControl == this.frmAddContact)
             {
                 activeViewPage = EnumAppViewPage.eavpAddContact;
             }
@@ -104,7 +104,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void pnlReturnToCall_ButtonReturnClicked(object b, EventArgs c)
+        private void pnlReturnToCall_ButtonReturnClicked(object sender, EventArgs e)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, pnlReturnToCall_ButtonReturnClicked(object, ControlEventArgs): called");
             vgaRestoreFromTray();

@@ -41,27 +41,27 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void trayMenuShow_Click(object b, EventArgs c)
+		private void trayMenuShow_Click(object sender, EventArgs e)
 		{
 			Visible = true;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void trayIcon_MouseClick(object b, MouseEventArgs c)
+		private void trayIcon_MouseClick(object sender, MouseEventArgs e)
 		{
-			if (c.Button != MouseButtons.Left)
+			if (e.Button != MouseButtons.Left)
 			{
 				return;
 			}
 			Visible = true;
 		}
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void btnHide_Click(object b, EventArgs c)
+		private void btnHide_Click(object sender, EventArgs e)
 		{
 			if (isModalActive)
 			{
 				modalFlashCount = 0;
-				modalFlashTimer.Start();
+				timerMove.Start();
 				return;
 			}
 			Visible = false;
@@ -69,12 +69,12 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void btnClose_Click(object b, EventArgs c)
+		private void btnClose_Click(object sender, EventArgs e)
 		{
 			if (isModalActive)
 			{
 				modalFlashCount = 0;
-				modalFlashTimer.Start();
+				timerMove.Start();
 				return;
 			}
 			if (this.isClosing)
@@ -86,12 +86,12 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void titleBar_MouseDown(object b, MouseEventArgs c)
+		private void titleBar_MouseDown(object sender, MouseEventArgs e)
 		{
 			if (isModalActive)
 			{
 				modalFlashCount = 0;
-				modalFlashTimer.Start();
+				timerMove.Start();
 				return;
 			}
 			dragState.IsDragging = true;
@@ -100,7 +100,7 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void titleBar_MouseMove(object b, MouseEventArgs c)
+		private void titleBar_MouseMove(object sender, MouseEventArgs e)
 		{
 			if (!dragState.IsDragging)
 			{
@@ -112,18 +112,18 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void titleBar_MouseUp(object b, MouseEventArgs c)
+		private void titleBar_MouseUp(object sender, MouseEventArgs e)
 		{
 			dragState.IsDragging = false;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void resizeGrip_MouseDown(object b, MouseEventArgs c)
+		private void resizeGrip_MouseDown(object sender, MouseEventArgs e)
 		{
 			if (isModalActive)
 			{
 				modalFlashCount = 0;
-				modalFlashTimer.Start();
+				timerMove.Start();
 				return;
 			}
 			dragState.IsResizing = true;
@@ -134,7 +134,7 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void resizeGrip_MouseMove(object b, MouseEventArgs c)
+		private void resizeGrip_MouseMove(object sender, MouseEventArgs e)
 		{
 			if (!dragState.IsResizing)
 			{
@@ -153,13 +153,13 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void resizeGrip_MouseUp(object b, MouseEventArgs c)
+		private void resizeGrip_MouseUp(object sender, MouseEventArgs e)
 		{
 			dragState.IsResizing = false;
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private void updateRestart_Click(object b, EventArgs c)
+		private void updateRestart_Click(object sender, EventArgs e)
 		{
 			if (AppState.UpdateReady)
 			{
@@ -175,35 +175,34 @@ namespace SipPhone.VippieII.MainWindow
 			{
 				return;
 			}
-			VippieMainForm.FLASHWINFO ogf = default(VippieMainForm.FLASHWINFO);
-			ogf.cbSize = System.Convert.ToUInt32(Marshal.SizeOf(ogf));
-			ogf.hwnd = base.Handle;
-			ogf.dwFlags = 3u;
-			ogf.uCount = 3u;
-			ogf.dwTimeout = 0u;
-			FlashWindowEx(ref ogf);
+			VippieMainForm.FLASHWINFO flashInfo = default(VippieMainForm.FLASHWINFO);
+			flashInfo.cbSize = System.Convert.ToUInt32(Marshal.SizeOf(flashInfo));
+			flashInfo.hwnd = base.Handle;
+			flashInfo.dwFlags = 3u;
+			flashInfo.uCount = 3u;
+			flashInfo.dwTimeout = 0u;
+			FlashWindowEx(ref flashInfo);
 		}
 		#endregion
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public void UpdateIconBadge(bool b)
+		public void UpdateIconBadge(bool clear)
 		{
-			SipPhone.VippieII.Common.FormVisibilityConnector forceWindowData = this.ForeWindowData;
-			if (b || forceWindowData.FormType != EnumFormType.eftNone)
+			if (clear || this.ForeWindowData.FormType != EnumFormType.eftNone)
 			{
 				this.UpdateIconBadge(0);
 				return;
 			}
-			int limit = MissedCallCounter.Count(badgeContext) + UnreadChatCounter.Count(badgeContext);
-			this.UpdateIconBadge(limit);
+			int badgeCount = MissedCallCounter.Count(lastFormVisibleStamp) + UnreadChatCounter.Count(lastFormVisibleStamp);
+			this.UpdateIconBadge(badgeCount);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		public void UpdateIconBadge(int contactCount)
+		public void UpdateIconBadge(int badgeCount)
 		{
-			if (lastContactCount != contactCount)
+			if (lastBadgeCount != badgeCount)
 			{
-				if (contactCount == 0)
+				if (badgeCount == 0)
 				{
 					base.Icon = AppIcons.GetAppIcon();
 				}
@@ -219,7 +218,7 @@ namespace SipPhone.VippieII.MainWindow
 					stringFormat.Alignment = StringAlignment.Center;
 					stringFormat.LineAlignment = StringAlignment.Center;
 					using (SolidBrush brush = new SolidBrush(SipPhone.VippieII.Properties.ConfigurationSettings.Default.ICON_BADGE_FONT_COLOR))
-						graphics.DrawString(contactCount.ToString(), SipPhone.VippieII.Properties.ConfigurationSettings.Default.ICON_BADGE_FONT, brush, destF, stringFormat);
+						graphics.DrawString(badgeCount.ToString(), SipPhone.VippieII.Properties.ConfigurationSettings.Default.ICON_BADGE_FONT, brush, destF, stringFormat);
 					graphics.Flush();
 					graphics.Dispose();
 					stringFormat.Dispose();
@@ -239,7 +238,7 @@ namespace SipPhone.VippieII.MainWindow
 				IntPtr iconHandle = this.Icon.Handle;
 				base.Icon = new Icon(this.Icon, new System.Drawing.Size(128, 128));
 				DestroyIcon(iconHandle);
-				lastContactCount = contactCount;
+				lastBadgeCount = badgeCount;
 			}
 		}
 
@@ -255,7 +254,7 @@ namespace SipPhone.VippieII.MainWindow
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): line empty", null);
 			}
-			double num = 0.0;
+			double balance = 0.0;
 			NumberFormatInfo numberFormatInfo = new NumberFormatInfo();
 			numberFormatInfo.NumberDecimalSeparator = ".";
 			numberFormatInfo.NumberGroupSeparator = " ";
@@ -266,16 +265,16 @@ namespace SipPhone.VippieII.MainWindow
 			try
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): Trying to parse account balance", null);
-				num = Convert.ToDouble(line, numberFormatInfo);
+				balance = Convert.ToDouble(line, numberFormatInfo);
 			}
 			catch (Exception ex)
 			{
 				SipPhone.Common.Logger.CommonLogger.Warn("MainForm, accountBalanceChangedAction(String): balance parsing error", ex);
-				num = 0.0;
+				balance = 0.0;
 			}
-			this.accountBalance = num;
+			this.accountBalance = balance;
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): pnlTopMenuUser.setAccountBalance(newB) calling", null);
-			this.pnlTopMenuUser.setAccountBalance(num);
+			this.pnlTopMenuUser.setAccountBalance(balance);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): dialpadMain.updateCallCost() calling", null);
 			this.dialpadMain.updateCallCost();
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm, accountBalanceChangedAction(String): finished", null);
@@ -341,7 +340,7 @@ namespace SipPhone.VippieII.MainWindow
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		void IViewOtherNotifications.LongProcessInfoStart(int pupil, string text, Control c)
+		void IViewOtherNotifications.LongProcessInfoStart(int pupil, string text, Control caller)
 		{
 			SipPhone.Common.Logger.CommonLogger.Warn("Long process info start called", null);
 		}
@@ -355,11 +354,11 @@ namespace SipPhone.VippieII.MainWindow
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		int IViewOtherNotifications.GetDestIndex(int dialplanNo, string prefix)
 		{
-			if (this.bOneServers == null || !this.bOneServers.ContainsKey(dialplanNo) || string.IsNullOrEmpty(prefix))
+			if (this.serversByType == null || !this.serversByType.ContainsKey(dialplanNo) || string.IsNullOrEmpty(prefix))
 			{
 				return -1;
 			}
-			List<BOneServer> list = this.bOneServers[dialplanNo];
+			List<BOneServer> list = this.serversByType[dialplanNo];
 			for (int i = 0; i < list.Count; i++)
 			{
 				if (prefix.IndexOf(list[i].prefix) == 0)
@@ -387,7 +386,7 @@ namespace SipPhone.VippieII.MainWindow
 				VippieMainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<VippieMainForm.ContactPhonesMessage>(line);
 				for (int i = 0; i < phonesMessage.phones.Count; i++)
 				{
-					List<Contact> list = ContactStore.FindByPhone(phonesMessage.phones[i].number);
+					List<Contact> list = contactsDisplay.FindByPhone(phonesMessage.phones[i].number);
 					for (int j = 0; j < list.Count; j++)
 					{
 						this.updateContactWebApi(list[j]);
@@ -410,7 +409,7 @@ namespace SipPhone.VippieII.MainWindow
 				VippieMainForm.ContactPhonesMessage phonesMessage = JsonConvert.DeserializeObject<VippieMainForm.ContactPhonesMessage>(line);
 				for (int i = 0; i < phonesMessage.phones.Count; i++)
 				{
-					List<Contact> list = ContactStore.FindByPhone(phonesMessage.phones[i].number);
+					List<Contact> list = contactsDisplay.FindByPhone(phonesMessage.phones[i].number);
 					for (int j = 0; j < list.Count; j++)
 					{
 						this.updateContactWebApi(list[j]);
@@ -421,6 +420,7 @@ namespace SipPhone.VippieII.MainWindow
 			SipPhone.Common.Logger.CommonLogger.Debug("Siplink del", null);
 		}
 
+		/// <summary>The accounts of this sign-in get the destinations the balancing answer gave, and no old servers.</summary>
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void loadBOneDestinations()
 		{
@@ -432,32 +432,32 @@ namespace SipPhone.VippieII.MainWindow
 				}));
 				return;
 			}
-			this.destinationDialpad.clearDest(0);
-			if (this.bOneServers != null)
+			this.appCenter.clearDest(0);
+			if (this.serversByType != null)
 			{
-				List<BOneServer> list;
-				this.bOneServers.TryGetValue(0, out list);
-				if (list != null)
+				List<BOneServer> onnetServers;
+				this.serversByType.TryGetValue(0, out onnetServers);
+				if (onnetServers != null)
 				{
-					using (List<BOneServer>.Enumerator enumerator = list.GetEnumerator())
+					using (List<BOneServer>.Enumerator enumerator = onnetServers.GetEnumerator())
 					{
 						while (enumerator.MoveNext())
 						{
-							BOneServer current = enumerator.Current;
-							this.destinationDialpad.addDest(current.dns, "");
+							BOneServer server = enumerator.Current;
+							this.appCenter.addDest(server.dns, "");
 						}
 					}
 				}
-				List<BOneServer> list2;
-				this.bOneServers.TryGetValue(1, out list2);
-				if (list2 != null)
+				List<BOneServer> offnetServers;
+				this.serversByType.TryGetValue(1, out offnetServers);
+				if (offnetServers != null)
 				{
-					using (List<BOneServer>.Enumerator enumerator2 = list2.GetEnumerator())
+					using (List<BOneServer>.Enumerator enumerator2 = offnetServers.GetEnumerator())
 					{
 						while (enumerator2.MoveNext())
 						{
-							BOneServer current2 = enumerator2.Current;
-							this.destinationDialpad.addDestOffnet(current2.dns, "");
+							BOneServer server = enumerator2.Current;
+							this.appCenter.addDestOffnet(server.dns, "");
 						}
 					}
 				}
@@ -468,7 +468,7 @@ namespace SipPhone.VippieII.MainWindow
 		protected void onRegisterUserResponse(RegisterUserResponse response)
 		{
 			AppState.RegistrationInProgress = false;
-			if (this.A1RegionControl == null)
+			if (this._loginView == null)
 			{
 				return;
 			}
@@ -476,13 +476,13 @@ namespace SipPhone.VippieII.MainWindow
 			{
 				if (AppState.ShowRegistrationSuccess)
 				{
-					this.A1RegionControl.showRegisterSuccess();
+					this._loginView.showRegisterSuccess();
 					return;
 				}
 			}
 			else
 			{
-				this.A1RegionControl.showRegisterError(response.ResCode);
+				this._loginView.showRegisterError(response.ResCode);
 			}
 		}
 

@@ -12,22 +12,22 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, onNewMessageAction(ChatMessage newMessage): called", null);
             // All changes below go to this new ChatMessage built from newMessage.
             SipPhone.Common.Chat.ChatMessage chatMessage = new SipPhone.Common.Chat.ChatMessage(newMessage);
-            bool act = false;
+            bool needUpdate = false;
 
             if (chatMessage.Contact == null)
             {
                 SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, onNewMessageAction(ChatMessage newMessage): searching for contact in chatEngine", null);
                 // First lookup in the chat engine, which passes false and an empty id. The
                 // contacts engine below is tried only if this finds nothing.
-                if (this.chatEngine != null)
+                if (this.chatDisplay != null)
                 {
                     if (chatMessage.AddressInt)
                     {
-                        chatMessage.Contact = this.chatEngine.getContactByInt(chatMessage.Address, false, "");
+                        chatMessage.Contact = this.chatDisplay.getContactByInt(chatMessage.Address, false, "");
                     }
                     else
                     {
-                        chatMessage.Contact = this.chatEngine.getContactBySip(chatMessage.Address, false, "");
+                        chatMessage.Contact = this.chatDisplay.getContactBySip(chatMessage.Address, false, "");
                     }
                 }
             }
@@ -40,15 +40,15 @@ namespace SipPhone.VippieII.MainWindow
                 // lookup above passes false.
                 string unknownId = "unknown" + chatMessage.Address;
 
-                if (this.contactsEngine != null)
+                if (this.contactsDisplay != null)
                 {
                     if (chatMessage.AddressInt)
                     {
-                        chatMessage.Contact = this.contactsEngine.getContactByInt(chatMessage.Address, true, unknownId);
+                        chatMessage.Contact = this.contactsDisplay.getContactByInt(chatMessage.Address, true, unknownId);
                     }
                     else
                     {
-                        chatMessage.Contact = this.contactsEngine.getContactBySip(chatMessage.Address, true, unknownId);
+                        chatMessage.Contact = this.contactsDisplay.getContactBySip(chatMessage.Address, true, unknownId);
                     }
                 }
             }
@@ -98,13 +98,13 @@ namespace SipPhone.VippieII.MainWindow
                 // MessageId always comes from the first parse, even when ecfID was found by the
                 // second.
                 chatMessage.MessID = chatConfirmation.MessageId;
-                act = true;
+                needUpdate = true;
                 if (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT || (chatConfirmation2 != null && chatConfirmation2.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT))
                 {
                     // The first parse wins when both markers carry an attachment.
-                    SipPhone.VippieII.Chat.ChatConfirmation chatConfirmation3 = (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT) ? chatConfirmation : chatConfirmation2;
-                    chatMessage.AttID = chatConfirmation3.AttachmentId;
-                    chatMessage.AttType = chatConfirmation3.AttachmentType + ":" + chatConfirmation3.AttachmentExtension;
+                    SipPhone.VippieII.Chat.ChatConfirmation attachmentConfirmation = (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT) ? chatConfirmation : chatConfirmation2;
+                    chatMessage.AttID = attachmentConfirmation.AttachmentId;
+                    chatMessage.AttType = attachmentConfirmation.AttachmentType + ":" + attachmentConfirmation.AttachmentExtension;
                 }
             }
 
@@ -116,39 +116,39 @@ namespace SipPhone.VippieII.MainWindow
                 chatMessage2.Address = chatMessage.Address;
                 chatMessage2.AddressInt = false;
                 chatMessage2.Contact = chatMessage.Contact;
-                chatMessage2.LocalContact = this.sipEngine.getDisplayName(0);
+                chatMessage2.LocalContact = this.appCenter.getDisplayName(0);
                 chatMessage2.DisplayName = chatMessage.DisplayName;
                 chatMessage2.ContactID = chatMessage.ContactID;
                 // A delivery receipt goes back to the sender on account 0. For a message id of 42
                 // the text is "~[CONF:42]".
                 chatMessage2.MessageText = "~[CONF:" + chatConfirmation.MessageId + "]";
-                this.sipEngine.sendSMS(chatMessage2, 0);
-                act = true;
+                this.appCenter.sendSMS(chatMessage2, 0);
+                needUpdate = true;
                 if (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT || (chatConfirmation2 != null && chatConfirmation2.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT))
                 {
-                    SipPhone.VippieII.Chat.ChatConfirmation chatConfirmation4 = (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT) ? chatConfirmation : chatConfirmation2;
-                    chatMessage.AttID = chatConfirmation4.AttachmentId;
+                    SipPhone.VippieII.Chat.ChatConfirmation attachmentConfirmation = (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfATT) ? chatConfirmation : chatConfirmation2;
+                    chatMessage.AttID = attachmentConfirmation.AttachmentId;
                     // IndexOf returns -1 when there is no dot, so "jpg" becomes ".jpg" while
                     // ".png" is kept. AttType then reads like "0:.jpg". The outgoing branch above
                     // adds no dot.
-                    if (chatConfirmation4.AttachmentExtension.IndexOf(".") != 0)
+                    if (attachmentConfirmation.AttachmentExtension.IndexOf(".") != 0)
                     {
-                        chatConfirmation4.AttachmentExtension = "." + chatConfirmation4.AttachmentExtension;
+                        attachmentConfirmation.AttachmentExtension = "." + attachmentConfirmation.AttachmentExtension;
                     }
-                    chatMessage.AttType = chatConfirmation4.AttachmentType + ":" + chatConfirmation4.AttachmentExtension;
+                    chatMessage.AttType = attachmentConfirmation.AttachmentType + ":" + attachmentConfirmation.AttachmentExtension;
 
                     // For attachment type "0" a thumbnail is downloaded at the size chatThumbnails
                     // reports.
-                    if (chatConfirmation4.AttachmentType == "0")
+                    if (attachmentConfirmation.AttachmentType == "0")
                     {
-                        string thumbPath = getFileName(SipPhone.VippieII.Common.FolderType.ftThumb, chatConfirmation4.AttachmentExtension);
+                        string thumbPath = getFileName(SipPhone.VippieII.Common.FolderType.ftThumb, attachmentConfirmation.AttachmentExtension);
                         downloadImageWebApi(thumbPath, chatMessage, SipPhone.VippieII.Properties.Settings.Default.getThumbSize().Width, SipPhone.VippieII.Properties.Settings.Default.getThumbSize().Height);
                     }
                 }
             }
 
             // A receipt for one of our messages swaps in the stored original from SQLite and marks
-            // it Confirmed. The found row gets the resolved Contact. If no row matches, act stays
+            // it Confirmed. The found row gets the resolved Contact. If no row matches, needUpdate stays
             // false and nothing is shown.
             if (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfCONF && chatMessage.Incoming)
             {
@@ -158,18 +158,18 @@ namespace SipPhone.VippieII.MainWindow
                     messageForConfirmation.Contact = chatMessage.Contact;
                     chatMessage = messageForConfirmation;
                     chatMessage.Status = "Confirmed";
-                    act = true;
+                    needUpdate = true;
                 }
             }
 
-            // Plain text and ecfUNS messages are always listed. The marker branches above set act
+            // Plain text and ecfUNS messages are always listed. The marker branches above set needUpdate
             // themselves.
             if (chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfNONE || chatConfirmation.Function == SipPhone.VippieII.Chat.EChatFunction.ecfUNS)
             {
-                act = true;
+                needUpdate = true;
             }
 
-            if (act)
+            if (needUpdate)
             {
                 SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, onNewMessageAction(ChatMessage newMessage): needUpdate section entered", null);
 
@@ -180,32 +180,32 @@ namespace SipPhone.VippieII.MainWindow
                 // form.
                 if (isNewIncoming && this.ForeWindowData.FormType == SipPhone.VippieII.Common.EnumFormType.eftMain)
                 {
-                    this.chatNotifier.showNotification(chatMessage);
+                    this.showNotification(chatMessage);
                     this.FlashWindowIfInactive();
                 }
 
-                bool applicationInTheRailChat = !(this.mainMenuSelection == SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat);
+                bool chatNotSelected = !(this.currentMenuSelection == SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat);
                 // True when no conversation is selected, a different contact's is selected, or the
                 // chat edit and view pages are not showing, so the user is not looking at this
                 // message.
-                bool showMessageInDashBord = this.chatEngine.SelectedItem == null || this.chatEngine.SelectedItem.ContactID != chatMessage.ContactID || (this.currentViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit && this.currentViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView);
+                bool conversationNotInView = this.chatDisplay.SelectedItem == null || this.chatDisplay.SelectedItem.ContactID != chatMessage.ContactID || (this.activeViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit && this.activeViewPage != SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView);
 
-                this.chatEngine.itemAddOrUpdate(chatMessage);
+                this.chatDisplay.itemAddOrUpdate(chatMessage);
 
                 // Runs before updateViews. A true result means an open chat window, or the call
                 // panel on the call page, showed the message.
                 bool handledByObserver = this.notifyAppChatObservers(chatMessage, isNewIncoming);
 
-                this.chatEngine.updateViews();
+                this.chatDisplay.updateViews();
 
 
                 // The chat menu item is marked only for incoming messages that no observer showed,
                 // while chat is not the selected menu and this conversation is not in view.
                 if (!handledByObserver && chatMessage.Incoming)
                 {
-                    if (applicationInTheRailChat)
+                    if (chatNotSelected)
                     {
-                        if (showMessageInDashBord)
+                        if (conversationNotInView)
                         {
                             this.pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsChat, 0);
                         }
@@ -249,9 +249,9 @@ namespace SipPhone.VippieII.MainWindow
                 return;
             }
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, typingStateChanged(): starting", null);
-            this.chatEngine.typingStateChanged(address, isTyping);
+            this.chatDisplay.typingStateChanged(address, isTyping);
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, typingStateChanged(): pnlActiveCall notyfing", null);
-            this.pnlActiveCall.typingStateChanged(address, isTyping);
+            this.mainCallView.typingStateChanged(address, isTyping);
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, typingStateChanged(): chatForms notyfing", null);
             if (this.chatForms != null)
             {
@@ -288,22 +288,22 @@ namespace SipPhone.VippieII.MainWindow
             {
                 // All of this contact's messages still marked New become Read.
                 SipPhone.Common.Chat.SQLite3Chat.getInstance().changeStatusForMessage(item.Contact, "New", "Read");
-                this.chatEngine.updateViews();
+                this.chatDisplay.updateViews();
             }
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, chatEngineItemSelectedCallback(ChatMessage item): finished", null);
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        public bool notifyAppChatObservers(SipPhone.Common.Chat.ChatMessage cmd, bool isNew)
+        public bool notifyAppChatObservers(SipPhone.Common.Chat.ChatMessage message, bool isNew)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IChatMessage, notifiyAppChatObservers(ChatMessage cmd, bool isNew): called", null);
-            // pnlActiveCall.notifyNewMessage is evaluated first, so the panel always receives the
+            // mainCallView.notifyNewMessage is evaluated first, so the panel always receives the
             // message. It counts as handled only while the call page is current.
-            bool handled = this.pnlActiveCall.notifyNewMessage(cmd, isNew) && this.currentViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpCall;
+            bool handled = this.mainCallView.notifyNewMessage(message, isNew) && this.activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpCall;
             // There is no early exit, so every open chat window receives the message.
             foreach (SipPhone.VippieII.Chat.FormChat formChat in this.chatForms)
             {
-                if (formChat.notifyNewMessage(cmd))
+                if (formChat.notifyNewMessage(message))
                 {
                     handled = true;
                 }
@@ -330,7 +330,7 @@ namespace SipPhone.VippieII.MainWindow
                 }
 
                 // Unsubscribed before Close so the closed form gets no further presence events.
-                this.presenceEngine.ContactStatusChanged -= oldForm.onContactStatusChanged;
+                this.statusManager.ContactStatusChanged -= oldForm.onContactStatusChanged;
 
                 oldForm.Close();
 
@@ -376,28 +376,28 @@ namespace SipPhone.VippieII.MainWindow
                 return;
             }
 
-            SipPhone.CommApp.WebApiClient.CRnumber CRnumber = data.getResult();
+            SipPhone.CommApp.WebApiClient.CRnumber rates = data.getResult();
 
             // Rates below -0.5, such as -1, are stored as 0.
-            if (CRnumber.cr.r < -0.5)
+            if (rates.cr.r < -0.5)
             {
-                CRnumber.cr.r = 0d;
+                rates.cr.r = 0d;
             }
 
-            if (CRnumber.sr.r < -0.5)
+            if (rates.sr.r < -0.5)
             {
-                CRnumber.sr.r = 0d;
+                rates.sr.r = 0d;
             }
 
             // The cache is keyed by data.getNumber(), and a repeat lookup overwrites the older
             // entry.
             if (this.ratesCache.ContainsKey(data.getNumber()))
             {
-                this.ratesCache[data.getNumber()] = CRnumber;
+                this.ratesCache[data.getNumber()] = rates;
             }
             else
             {
-                this.ratesCache.Add(data.getNumber(), CRnumber);
+                this.ratesCache.Add(data.getNumber(), rates);
             }
 
             // getRatesNumber sets SuspendCallingOuterDelegate, so the caller's delegate runs here,
@@ -443,7 +443,7 @@ namespace SipPhone.VippieII.MainWindow
 
             SipPhone.CommApp.WebApiClient.WebSynch webSynch = new SipPhone.CommApp.WebApiClient.WebSynch();
 
-            SipPhone.VippieII.WebApi.WebApiDataGetCRnumber getCRnumber = new SipPhone.VippieII.WebApi.WebApiDataGetCRnumber(this.sipEngine.getUsername(0), this.sipEngine.getUsername(0), this.sipEngine.getData(0), number);
+            SipPhone.VippieII.WebApi.WebApiDataGetCRnumber getCRnumber = new SipPhone.VippieII.WebApi.WebApiDataGetCRnumber(this.appCenter.getUsername(0), this.appCenter.getUsername(0), this.appCenter.getData(0), number);
 
             // The result comes back through getRatesNumberRes, which also holds the caller's
             // delegate.
@@ -466,10 +466,10 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IVippieIIWebApi, setVoicemailSettings(int, string, WebProgressDelegate): called", null);
             SipPhone.CommApp.WebApiClient.WebSynch webSynch = new SipPhone.CommApp.WebApiClient.WebSynch();
             // Uses the same account-0 details as the rates request. The result handler only logs.
-            SipPhone.VippieII.WebApi.WebApiDataSetVoicemail getCRnumber = new SipPhone.VippieII.WebApi.WebApiDataSetVoicemail(this.sipEngine.getUsername(0), this.sipEngine.getUsername(0), this.sipEngine.getData(0), setting, value);
+            SipPhone.VippieII.WebApi.WebApiDataSetVoicemail setVoicemailRequest = new SipPhone.VippieII.WebApi.WebApiDataSetVoicemail(this.appCenter.getUsername(0), this.appCenter.getUsername(0), this.appCenter.getData(0), setting, value);
 
-            getCRnumber.setResultHandlers(new Action<SipPhone.VippieII.WebApi.WebApiDataSetVoicemail>(this.getSetVoicemailSettingsRes), this, outerDelegate, caller);
-            webSynch.addRequest(getCRnumber);
+            setVoicemailRequest.setResultHandlers(new Action<SipPhone.VippieII.WebApi.WebApiDataSetVoicemail>(this.getSetVoicemailSettingsRes), this, outerDelegate, caller);
+            webSynch.addRequest(setVoicemailRequest);
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.IVippieIIWebApi, setVoicemailSettings(int, string, WebProgressDelegate): finished", null);
         }
 

@@ -21,18 +21,18 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>
         /// Handles clicks from the main dialpad.
         /// </summary>
-        /// <param name="b">from</param>
-        /// <param name="c">arguments</param>
+        /// <param name="sender">from</param>
+        /// <param name="e">arguments</param>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void dialpadMain_Clicked(object b, DialpadEventArgs c)
+        public void dialpadMain_Clicked(object sender, DialpadEventArgs e)
         {
-            CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): starting with e.button: " + c.DpButton.ToString());
-            switch ((enumDialpadButton)c.DpButton)
+            CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): starting with e.button: " + e.DpButton.ToString());
+            switch ((enumDialpadButton)e.DpButton)
             {
                 case enumDialpadButton.eDBaudio: //From audio button
                     {
-                        CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): audio section with e.StrNumber: " + c.StrNumber);
-                        String addr = c.StrNumber;
+                        CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): audio section with e.StrNumber: " + e.StrNumber);
+                        String addr = e.StrNumber;
                         // An empty or null number starts no call. The number is also checked again
                         // after cleaning, because cleaning can leave nothing behind.
                         if (!String.IsNullOrEmpty(addr)) {
@@ -42,44 +42,44 @@ namespace SipPhone.VippieII.MainWindow
                             {
                                 // Contact sources are searched in a fixed order and the first
                                 // match wins. The final lookup passes true so that a blank contact
-                                // comes back, which means mem is not null from here on.
-                                Contact mem = PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.getContactByInt(addr, false);
-                                if (mem == null) mem = POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.getContactByInt(addr, false);
-                                if (mem == null) mem = EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.getContactByInt(addr, false);
-                                if (mem == null) mem = ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.getContactByInt(addr, false);
-                                if (mem == null) mem = PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.getContactByInt(addr, true); // forces blank contact to be returned
-                                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.SetCallChannel(mem, addr, true);
+                                // comes back, which means contact is not null from here on.
+                                Contact contact = contactsDisplay.getContactByInt(addr, false);
+                                if (contact == null) contact = historyDisplay.getContactByInt(addr, false);
+                                if (contact == null) contact = voicemailDisplay.getContactByInt(addr, false);
+                                if (contact == null) contact = chatDisplay.getContactByInt(addr, false);
+                                if (contact == null) contact = contactsDisplay.getContactByInt(addr, true); // forces blank contact to be returned
+                                contactsDisplay.SetCallChannel(contact, addr, true);
                                 //make audio call, using any user selected options
                                 CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): appCe.addNewCallInitEntry(\"int\" + addr, null): starting");
                                 // The same prefixed string is used for the call entry and for the
                                 // call itself, so the two can be matched up.
-                                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.addNewCallInitEntry(ConfigurationSettings.Default.INT_PREFIX + addr, mem);
+                                appCenter.addNewCallInitEntry(ConfigurationSettings.Default.INT_PREFIX + addr, contact);
                                 CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): appCe.MakeCall(\"int\" + addr, false, 1): starting");
-                                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.MakeCall(ConfigurationSettings.Default.INT_PREFIX + addr, false, 1, false, -1, true);
+                                appCenter.MakeCall(ConfigurationSettings.Default.INT_PREFIX + addr, false, 1, false, -1, true);
                             }
                         }
                     }
                     break;
                 case enumDialpadButton.eDBchat: //From chat button.
                     {
-                        CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): chat section with e.StrNumber: " + c.StrNumber);
-                        String addrChat = c.StrNumber;
+                        CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): chat section with e.StrNumber: " + e.StrNumber);
+                        String addrChat = e.StrNumber;
                         if (!String.IsNullOrEmpty(addrChat))
                         {
                             //remove leading 011, + char and only show numbers and feature codes
                             addrChat = NGPOEOIGBBOCEPGCONEFJPFCFPGJEMCPDMCA.ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG(addrChat);
                             if (addrChat.Length > 0)
                             {
-                                Contact mem = PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.getContactByInt(addrChat, false);
-                                if (mem == null) mem = POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.getContactByInt(addrChat, false);
-                                if (mem == null) mem = EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.getContactByInt(addrChat, false);
+                                Contact contact = contactsDisplay.getContactByInt(addrChat, false);
+                                if (contact == null) contact = historyDisplay.getContactByInt(addrChat, false);
+                                if (contact == null) contact = voicemailDisplay.getContactByInt(addrChat, false);
                                 // Unlike audio, chat makes only four lookups. The fourth source
                                 // itself is asked for the blank contact.
-                                if (mem == null) mem = ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.getContactByInt(addrChat, true); // forces blank contact to be returned;
+                                if (contact == null) contact = chatDisplay.getContactByInt(addrChat, true); // forces blank contact to be returned;
                                 CommonLogger.Debug("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): vgaShowSendMessage(null, \"int\" + addrChat) starting");
                                 // The message view receives the prefixed address, not the bare
                                 // cleaned number.
-                                vgaShowSendMessage(mem, ConfigurationSettings.Default.INT_PREFIX + addrChat);
+                                vgaShowSendMessage(contact, ConfigurationSettings.Default.INT_PREFIX + addrChat);
                             }
                         }
                     }
@@ -89,42 +89,42 @@ namespace SipPhone.VippieII.MainWindow
                     CommonLogger.Warn("MainForm, dialpadMain_Clicked(Object, DialpadEventArgs): video section entered");
                     break;
                 case enumDialpadButton.eDBnum0: //From 0 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(0);
+                    appCenter.PlayResource(0);
                     break;
                 case enumDialpadButton.eDBnum1: //From 1 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(1);
+                    appCenter.PlayResource(1);
                     break;
                 case enumDialpadButton.eDBnum2: //From 2 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(2);
+                    appCenter.PlayResource(2);
                     break;
                 case enumDialpadButton.eDBnum3: //From 3 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(3);
+                    appCenter.PlayResource(3);
                     break;
                 case enumDialpadButton.eDBnum4: //From 4 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(4);
+                    appCenter.PlayResource(4);
                     break;
                 case enumDialpadButton.eDBnum5: //From 5 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(5);
+                    appCenter.PlayResource(5);
                     break;
                 case enumDialpadButton.eDBnum6: //From 6 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(6);
+                    appCenter.PlayResource(6);
                     break;
                 case enumDialpadButton.eDBnum7: //From 7 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(7);
+                    appCenter.PlayResource(7);
                     break;
                 case enumDialpadButton.eDBnum8: //From 8 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(8);
+                    appCenter.PlayResource(8);
                     break;
                 case enumDialpadButton.eDBnum9: //From 9 key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(9);
+                    appCenter.PlayResource(9);
                     break;
                 // The star key and the hash key follow the digits as tone indexes 10 and 11, after
                 // 0 to 9.
                 case enumDialpadButton.eDBast: //From * key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(10);
+                    appCenter.PlayResource(10);
                     break;
                 case enumDialpadButton.eDBhas: //From # key
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PlayResource(11);
+                    appCenter.PlayResource(11);
                     break;
                 default:
                     break;
@@ -133,12 +133,12 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void emptyPlaceholder(Control b)
+        public void emptyPlaceholder(Control parent)
         {
             CommonLogger.Debug("MainForm, emptyPlaceholder(Control): called");
             // Only this one control triggers the right panel to empty and the call bar to be
             // re-evaluated; other controls are ignored.
-            if (b == LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD)
+            if (parent == pnlRight)
             {
                 CommonLogger.Debug("MainForm, emptyPlaceholder(Control): hideAllOnPanelRight(true) calling");
                 hideAllOnPanelRight(true);
@@ -149,7 +149,7 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void restorePlaceholder(Control b)
+        public void restorePlaceholder(Control parent)
         {
             CommonLogger.Debug("MainForm, restorePlaceholder(Control): called");
             CommonLogger.Debug("MainForm, restorePlaceholder(Control): finished");
@@ -161,15 +161,15 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, UpdateSettingsData(): called");
                 // The settings dialog is created once, lazily; later calls reuse the existing
                 // instance.
-                if (KOBBBOCNFHCLLMNBFLIGDJEGONPMCJPEFBIE == null)
+                if (settingsDialog == null)
                 {
-                    KOBBBOCNFHCLLMNBFLIGDJEGONPMCJPEFBIE = new SettingsDlg();
+                    settingsDialog = new SettingsDlg();
                 }
             CommonLogger.Debug("MainForm, UpdateSettingsData(): finished");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void VippieMainForm_ResizeEnd(object b, EventArgs c)
+        private void VippieMainForm_ResizeEnd(object sender, EventArgs e)
         {
             CommonLogger.Debug("MainForm, VippieMainForm_ResizeEnd(object, EventArgs): called");
 
@@ -177,19 +177,19 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void VippieMainForm_FormClosing(object b, FormClosingEventArgs c)
+        private void VippieMainForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             // This flag is raised before any shutdown work and lowered again only after the engine
             // has been disposed. If the close is cancelled below, it stays raised.
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.OKOAEOAHMINCCEAJBODPGMPMBGDGFBPLAAFC = true;
+            loginState.OKOAEOAHMINCCEAJBODPGMPMBGDGFBPLAAFC = true;
             CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): called");
             // Going offline is done only while the phone is still marked as initialised, and
             // before LogoutAndDestroyPhone. That call clears the same flag, so the order cannot be
             // swapped.
-            if (DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL)
+            if (loginState.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL)
             {
                 CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): appCe.setUserOffline() calling");
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.setUserOffline(0);//Dispose phone first...
+                appCenter.setUserOffline(0);//Dispose phone first...
             }
             CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): destroyNotifyIcon() calling");
             DisposeTrayIcon();//Destroy notify icon
@@ -204,14 +204,14 @@ namespace SipPhone.VippieII.MainWindow
             if (LogoutAndDestroyPhone())//returns false if not allowed to LogoutAndDestroyPhone() for some reason, not shut down
             {
                 CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): appCe.Dispose() calling");
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.Dispose();
-                DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.OKOAEOAHMINCCEAJBODPGMPMBGDGFBPLAAFC = false;
+                appCenter.Dispose();
+                loginState.OKOAEOAHMINCCEAJBODPGMPMBGDGFBPLAAFC = false;
             }
             else //We cant shut down, abort the close and leave
             {
                 // Cancelling keeps the window object alive. LogoutAndDestroyPhone has already
                 // hidden it and removed it from the taskbar, so the user sees it as closed.
-                c.Cancel = true;
+                e.Cancel = true;
             }
             CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): finished");
         }
@@ -223,11 +223,11 @@ namespace SipPhone.VippieII.MainWindow
             bool retVal = true;
             // When the phone is not marked as initialised, nothing is torn down and true is
             // returned. A second call after a successful one is therefore harmless.
-            if (DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL)
+            if (loginState.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL)
             {
                 // While video is busy, teardown is refused. The form is hidden instead, so the
                 // in-call window can finish its own cleanup first.
-                if (LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.IsVideoBusy())//Should be safe to hide VippieMainForm first to allow InCall form to finish shutdown/cleanup
+                if (appCenter.IsVideoBusy())//Should be safe to hide VippieMainForm first to allow InCall form to finish shutdown/cleanup
                 {
                     Hide();
                     ShowInTaskbar = false;
@@ -238,9 +238,9 @@ namespace SipPhone.VippieII.MainWindow
                 {
                     // Accounts are removed before the phone is deinitialised. The flag is cleared
                     // only after both steps, so a later call will not repeat them.
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.RemoveAllAccounts();
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.PhoneDeinitialize();
-                    DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL = false;
+                    appCenter.RemoveAllAccounts();
+                    appCenter.PhoneDeinitialize();
+                    loginState.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL = false;
                 }
             }
             CommonLogger.Debug("MainForm, LogoutAndDestroyPhone(): finished");
@@ -253,7 +253,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, showHideReturnToCall(): called");
             // This can be called before the phone engine exists or after it has gone; in that case
             // the bar is left unchanged.
-            if (LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB == null)
+            if (appCenter == null)
             {
                 CommonLogger.Warn("MainForm, showHideReturnToCall(): appCe=null, exiting");
                 return;
@@ -261,19 +261,19 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, showHideReturnToCall(): pnlReturnToCall.setCalls(tempTable) calling");
             // The call list is handed to the bar before the count check below, so the check and
             // the bar see the same list.
-            OKBLGPDEHIOBGDIOHAAIPMHHJHICAJKNGEJO.MGFOBFOLKMGICHDIONMHBCPKKLLIBJCNAOME(OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA);
+            pnlReturnToCall.MGFOBFOLKMGICHDIONMHBCPKKLLIBJCNAOME(ciTable);
 
             // The bar shows, at 40 pixels high, only when this other control is not visible and at
             // least one call exists. In every other case its height collapses to 0.
-            if (!NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.Visible && OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA.Count > 0)
+            if (!mainCallView.Visible && ciTable.Count > 0)
             {
                 CommonLogger.Debug("MainForm, showHideReturnToCall(): pnlReturnToCall showing");
-                this.OKBLGPDEHIOBGDIOHAAIPMHHJHICAJKNGEJO.Height = 40;
+                this.pnlReturnToCall.Height = 40;
             }
             else
             {
                 CommonLogger.Debug("MainForm, showHideReturnToCall(): pnlReturnToCall hiding");
-                this.OKBLGPDEHIOBGDIOHAAIPMHHJHICAJKNGEJO.Height = 0;
+                this.pnlReturnToCall.Height = 0;
             }
 
             // This pumps pending window messages so the height change is painted at once. Other
@@ -283,56 +283,56 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void showTutor(int b)
+        public void showTutor(int page)
         {
-            CommonLogger.Debug("MainForm, showTutor(int): called with pageIndex: " + b.ToString());
+            CommonLogger.Debug("MainForm, showTutor(int): called with pageIndex: " + page.ToString());
             // The saved window state is set to Normal as well as the live one, so the tutorial is
             // placed against a non-maximised layout. That saved value does not later bring back
             // the maximised state.
             if (WindowState == FormWindowState.Maximized)
             {
                 CommonLogger.Debug("MainForm, showTutor(int): form demaximizing");
-                EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Normal;
+                trackedWindowState = FormWindowState.Normal;
                 this.WindowState = FormWindowState.Normal;
             }
             // Only pages 0, 1 and 3 switch the main menu; other page numbers keep the current menu
             // page. Page 0 uses the stored selection and sub-index, while pages 1 and 3 force the
             // contacts page.
-            switch (b)
+            switch (page)
             {
                 case 0:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
-                    BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.SetSelection(new MainMenuEventArgs(BLNJMKKAJPNHGCBCAKPKLNPGCKLAEDHOKALI, EIKILBPLOIEGODKFHLIGHHGNELKKHGIPKMIO));
+                    pnlMainMenu.SetSelection(new MainMenuEventArgs(menuBeforeTutorial, subMenuBeforeTutorial));
                     break;
                 case 1:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
-                    BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.SetSelection(new MainMenuEventArgs(MainMenuSelectionEnum.mmsContacts, 1));
+                    pnlMainMenu.SetSelection(new MainMenuEventArgs(MainMenuSelectionEnum.mmsContacts, 1));
                     break;
                 case 3:
                     CommonLogger.Debug("MainForm, showTutor(int): pnlMainMenu.selectMenuPage() calling");
-                    BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.SetSelection(new MainMenuEventArgs(MainMenuSelectionEnum.mmsContacts, 3));
+                    pnlMainMenu.SetSelection(new MainMenuEventArgs(MainMenuSelectionEnum.mmsContacts, 3));
                     break;
                 default:
                     break;
             }
             // Zero and any negative number both end the tutorial. This branch never calls
             // showTutor again, so the retries below always stop here.
-            if (b <= 0)
+            if (page <= 0)
             {
                 CommonLogger.Debug("MainForm, showTutor(int):hidinh tutorial");
-                ((Control)this.ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN).Hide();
+                this.pnlTutorial.Hide();
                 ShowHideRightPanel(false, false);
 
-                this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = false;
+                this.tutorialVisible = false;
             }
-            else if (b <= 3)
+            else if (page <= 3)
             {
                 CommonLogger.Debug("MainForm, showTutor(int): showing small tutorial view");
                 ShowHideRightPanel(false, true);
 
-                if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
+                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(this.pnlMainMenu.Width, this.pnlLeft.Top), page))
                 {
-                    this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = true;
+                    this.tutorialVisible = true;
                 }
                 else
                 {
@@ -345,10 +345,10 @@ namespace SipPhone.VippieII.MainWindow
             else // > 3
             {
                 CommonLogger.Debug("MainForm, showTutor(int): showing large tutorial view");
-                if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
+                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(this.pnlMainMenu.Width, this.pnlLeft.Top), page))
                 {
                     ShowHideRightPanel(true, true);
-                    this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = true;
+                    this.tutorialVisible = true;
                 }
                 else
                 {
@@ -360,27 +360,27 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void pnlTutorial_BtnNextClicked(object b, EventArgs c)
+        private void pnlTutorial_BtnNextClicked(object sender, EventArgs e)
         {
             CommonLogger.Debug("MainForm, pnlTutorial_BtnNextClicked(object, EventArgs): called");
-            int tempSelected = ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.GDBAMIIBAIEKEOEHCFNEJDPFJECCEHHFEGOK();
+            int currentPage = pnlTutorial.GDBAMIIBAIEKEOEHCFNEJDPFJECCEHHFEGOK();
             // A current page of 0 means no tutorial is showing, so Next does nothing.
-            if (tempSelected == 0) return;
+            if (currentPage == 0) return;
             // Page 5 is the last page, so Next closes the tutorial. Any other page moves on by
             // one; for example, from page 3 it goes to 4, which switches to the large view.
-            if (tempSelected == 5)
+            if (currentPage == 5)
             {
                 showTutor(0);
             }
             else
             {
-                showTutor(tempSelected + 1);
+                showTutor(currentPage + 1);
             }
             CommonLogger.Debug("MainForm, pnlTutorial_BtnNextClicked(object, EventArgs): finished");
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void pnlTutorial_BtnSkipClicked(object b, EventArgs c)
+        private void pnlTutorial_BtnSkipClicked(object sender, EventArgs e)
         {
             CommonLogger.Debug("MainForm, pnlTutorial_BtnSkipClicked(object, EventArgs): called");
             showTutor(0);

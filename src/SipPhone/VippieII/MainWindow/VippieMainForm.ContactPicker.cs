@@ -16,20 +16,20 @@ namespace SipPhone.VippieII.MainWindow
         /// an empty selection sends nothing.
         /// </summary>
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void btnSelectOK_Click(object b, EventArgs c)
+        private void btnSelectOK_Click(object sender, EventArgs e)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectOK_Click(object, EventArgs): called");
-            List<Contact> myContactList = myContactsSelectEngine.getSelectedList();
+            List<Contact> pickedContacts = selContactsDisplay.getSelectedList();
             // With no pending message, or with null or empty text, nothing is sent, but the list
             // is still hidden below.
             if (currentSelectMessage != null && !string.IsNullOrEmpty(currentSelectMessage.MessageText) )
             {
-                foreach (Contact con in myContactList)
+                foreach (Contact contact in pickedContacts)
                 {
                     SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectOK_Click(object, EventArgs): sendMessage(con, currentSelectMessage.MessageText) calling");
                     // Each call builds its own chat message, so every tagged recipient gets a
                     // separately generated ID tag.
-                    this.sendMessage(con, currentSelectMessage.MessageText);
+                    this.sendMessage(contact, currentSelectMessage.MessageText);
 
                 }
             }
@@ -39,12 +39,12 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private void btnSelectCancel_Click(object b, EventArgs c)
+        private void btnSelectCancel_Click(object sender, EventArgs e)
         {
             // Cancel sends nothing; it only queries the selection and hides the list.
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectCancel_Click(object, EventArgs): called");
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectCancel_Click(object, EventArgs): myContactsSelectEngine.getSelectedList() calling");
-            this.myContactsSelectEngine.getSelectedList();
+            this.selContactsDisplay.getSelectedList();
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectCancel_Click(object, EventArgs): vgaHideSelectContactList() calling");
             vgaHideSelectContactList();
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm, btnSelectCancel_Click(object, EventArgs): finished");

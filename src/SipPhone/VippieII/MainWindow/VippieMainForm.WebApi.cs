@@ -33,6 +33,9 @@ namespace SipPhone.VippieII.MainWindow {
 	using SipPhone.App.Interfaces;
 	using SipPhone.VippieII.Contacts;
 
+	/// <summary>
+	/// methods for webapi issues in winforms 
+	/// </summary>
 	partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage, IVippieIIWebApi {
 
 		#region IVippieIIWebApi
@@ -42,7 +45,7 @@ namespace SipPhone.VippieII.MainWindow {
 		{
 			CommonLogger.Debug("MainForm.IVippieIIWebApi, getVoicemailSettings(WebProgressDelegate): called");
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
-			SipPhone.CommApp.WebApiClient.WebApiDataVoicemail webApi = new SipPhone.CommApp.WebApiClient.WebApiDataVoicemail(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0));
+			SipPhone.CommApp.WebApiClient.WebApiDataVoicemail webApi = new SipPhone.CommApp.WebApiClient.WebApiDataVoicemail(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0));
 			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataVoicemail>(this.getGetVoicemailSettingsRes), this, outerDelegate, outerControl);
 			webApiSender.addRequest(webApi);
 			CommonLogger.Debug("MainForm.IVippieIIWebApi, getVoicemailSettings(WebProgressDelegate): finished");
@@ -79,14 +82,14 @@ namespace SipPhone.VippieII.MainWindow {
 				return;
 			}
 
-			string fpath = System.IO.Path.Combine(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.dataFolder, "Avatar.jpg");
+			string fpath = System.IO.Path.Combine(appCenter.dataFolder, "Avatar.jpg");
 			if (File.Exists(fpath)) File.Delete(fpath);
 			data.getAvatarImage().Save(fpath);
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.setUserAvatarPath(fpath);
-			OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK.fillFavoritesList();
+			appCenter.setUserAvatarPath(fpath);
+			contactsDisplay.fillFavoritesList();
 
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.AppConf.UserALC = DateTime.Now.ToUniversalTime();
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.AppConf.SaveUserALC();
+			appCenter.AppConf.UserALC = DateTime.Now.ToUniversalTime();
+			appCenter.AppConf.SaveUserALC();
 
 			CommonLogger.Debug("MainForm.IVippieIIWebApi, getUserAvatarRes(WebProgressData): finished");
 		}
@@ -95,7 +98,7 @@ namespace SipPhone.VippieII.MainWindow {
 		{
 			CommonLogger.Debug("MainForm.IVippieIIWebApi, getUserAvatar(WebProgressDelegate): called");
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
-			SipPhone.CommApp.WebApiClient.WebApiDataAvatar webApi = new SipPhone.CommApp.WebApiClient.WebApiDataAvatar(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), 0, 0);
+			SipPhone.CommApp.WebApiClient.WebApiDataAvatar webApi = new SipPhone.CommApp.WebApiClient.WebApiDataAvatar(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), appCenter.getUsername(0), 0, 0);
 
 			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataAvatar>(this.getUserAvatarRes), this, null, null);
 			webApiSender.addRequest(webApi);
@@ -193,7 +196,7 @@ namespace SipPhone.VippieII.MainWindow {
 				CommonLogger.Debug("MainForm.IVippieIIWebApi, updateContactWebApi(Contact, WebProgressDelegate): finished");
 			}
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
-			SipPhone.CommApp.WebApiClient.WebApiDataContactUpdate webApi = new SipPhone.CommApp.WebApiClient.WebApiDataContactUpdate(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), ctContactChange);
+			SipPhone.CommApp.WebApiClient.WebApiDataContactUpdate webApi = new SipPhone.CommApp.WebApiClient.WebApiDataContactUpdate(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), ctContactChange);
 
 			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataContactUpdate>(this.resUpdateContactWebApi), this, null, null);
 			webApiSender.addRequest(webApi);
@@ -214,7 +217,7 @@ namespace SipPhone.VippieII.MainWindow {
 			argsDictionary.Add("name", contact.firstName);
 
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
-            SipPhone.CommApp.WebApiClient.WebApiDataContactAdd webApi = new SipPhone.CommApp.WebApiClient.WebApiDataContactAdd(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), contact);
+            SipPhone.CommApp.WebApiClient.WebApiDataContactAdd webApi = new SipPhone.CommApp.WebApiClient.WebApiDataContactAdd(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), contact);
             webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataContactAdd>(this.resAddContact), this, null, null);
             CommonLogger.Debug("MainForm.IVippieIIWebApi, addContactWebApi(CTcontactAdd): adding request");
             webApiSender.addRequest(webApi);
@@ -226,8 +229,7 @@ namespace SipPhone.VippieII.MainWindow {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		private string GetFileType(string path)
 		{
-			string result = SipPhone.CommApp.WebApiClient.WebApiDataBaseSendFile<SipPhone.VippieII.WebApi.WebApiDataUpload>.GetContentTypeInt(path).ToString();
-			return result;
+			return SipPhone.CommApp.WebApiClient.WebApiDataBaseSendFile<SipPhone.VippieII.WebApi.WebApiDataUpload>.GetContentTypeInt(path).ToString();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -258,7 +260,7 @@ namespace SipPhone.VippieII.MainWindow {
 			}
 
 			data.Message.AttType = type + ":" + ext;
-			ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.itemAddOrUpdate(data.Message);
+			chatDisplay.itemAddOrUpdate(data.Message);
 			updateChatMessagesList(data.Message);
 		}
 
@@ -266,7 +268,7 @@ namespace SipPhone.VippieII.MainWindow {
 		public void sendFileWebApiEnd(SipPhone.VippieII.WebApi.WebApiDataUpload data)
 		{
 			if (data.Message == null) return;
-			if (ABNDODFKNPBCNFJKKCLCPNGNOHLADCNIAHNM.Contains(data.Message.Id)) ABNDODFKNPBCNFJKKCLCPNGNOHLADCNIAHNM.Remove(data.Message.Id);
+			if (_uploadingMessageIds.Contains(data.Message.Id)) _uploadingMessageIds.Remove(data.Message.Id);
 
 			ChatMessage message = data.Message;
 
@@ -276,7 +278,7 @@ namespace SipPhone.VippieII.MainWindow {
 			if (data.ResCode != 200)
 			{
 				message.Status = "Error";
-				LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.ChatMessageShowSending(message);
+				appCenter.ChatMessageShowSending(message);
 				return;
 			}
 
@@ -292,7 +294,7 @@ namespace SipPhone.VippieII.MainWindow {
 			message.MessageText = xMLmessageAttach;
 			message.AttID = data.ResLine;
 
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.sendSMS(message, 0);
+			appCenter.sendSMS(message, 0);
 		}
 
 
@@ -301,11 +303,11 @@ namespace SipPhone.VippieII.MainWindow {
 				System.Action<SipPhone.VippieII.WebApi.WebApiDataUpload> outerDelegate,
 				System.Windows.Forms.Control outerControl)
 		{
-			if (!ABNDODFKNPBCNFJKKCLCPNGNOHLADCNIAHNM.Contains(message.Id)) ABNDODFKNPBCNFJKKCLCPNGNOHLADCNIAHNM.Add(message.Id);
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.ChatMessageShowSending(message);
+			if (!_uploadingMessageIds.Contains(message.Id)) _uploadingMessageIds.Add(message.Id);
+			appCenter.ChatMessageShowSending(message);
 
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
-			SipPhone.VippieII.WebApi.WebApiDataUpload webApi = new SipPhone.VippieII.WebApi.WebApiDataUpload(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), message, password, username);
+			SipPhone.VippieII.WebApi.WebApiDataUpload webApi = new SipPhone.VippieII.WebApi.WebApiDataUpload(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), message, password, username);
 
 			webApi.setResultHandlers(new Action<SipPhone.VippieII.WebApi.WebApiDataUpload>(this.sendFileWebApiEnd), this, outerDelegate, outerControl);
 
@@ -328,11 +330,11 @@ namespace SipPhone.VippieII.MainWindow {
 				return;
 			}
 
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.deleteUserFromList(0);
+			appCenter.deleteUserFromList(0);
 
-			if (DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.AllowMultiple && !DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.IsLoadProfile)
+			if (loginState.AllowMultiple && !loginState.IsLoadProfile)
 			{
-				DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.ShowOtherAccounts = true;
+				loginState.ShowOtherAccounts = true;
 				removeAccounts();
 			}
 		}
@@ -341,7 +343,7 @@ namespace SipPhone.VippieII.MainWindow {
 		public void removeWebApi()
 		{
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
-			SipPhone.CommApp.WebApiClient.WebApiDataRemove webApi = new SipPhone.CommApp.WebApiClient.WebApiDataRemove(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0));
+			SipPhone.CommApp.WebApiClient.WebApiDataRemove webApi = new SipPhone.CommApp.WebApiClient.WebApiDataRemove(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0));
 
 			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataRemove>(this.removeWebApiRes), this, null, null);
 			webApiSender.addRequest(webApi);
@@ -351,14 +353,14 @@ namespace SipPhone.VippieII.MainWindow {
 		public void downloadFileWebApiRes(SipPhone.CommApp.WebApiClient.WebApiDataDownload data)
 		{
 			if (data.getChatMessage() == null) return;
-			if (ODFJIELKFPJJDBNJCIPNONEFMHEJMAFGPHOF.Contains(data.getChatMessage().Id)) ODFJIELKFPJJDBNJCIPNONEFMHEJMAFGPHOF.Remove(data.getChatMessage().Id);
+			if (_downloadingMessageIds.Contains(data.getChatMessage().Id)) _downloadingMessageIds.Remove(data.getChatMessage().Id);
 
 			if (data.ResCode != 200)
 			{
 				if (data.getChatMessage() != null)
 				{
 					data.getChatMessage().Status = "Error";
-					LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.ChatMessageShowSending(data.getChatMessage());
+					appCenter.ChatMessageShowSending(data.getChatMessage());
 				}
 
 				return;
@@ -366,7 +368,7 @@ namespace SipPhone.VippieII.MainWindow {
 
 			data.getChatMessage().PathFull = data.DownloadedFileFullPath();
 			data.getChatMessage().Status = "Read";
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.ChatMessageShowSending(data.getChatMessage());
+			appCenter.ChatMessageShowSending(data.getChatMessage());
 
 			if (data.AttachOpen())
 			{
@@ -379,13 +381,13 @@ namespace SipPhone.VippieII.MainWindow {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void downloadFileWebApi(string password, SipPhone.Common.Chat.ChatMessage message, bool open)
 		{
-			if (ODFJIELKFPJJDBNJCIPNONEFMHEJMAFGPHOF.Contains(message.Id)) return;
-			ODFJIELKFPJJDBNJCIPNONEFMHEJMAFGPHOF.Add(message.Id);
+			if (_downloadingMessageIds.Contains(message.Id)) return;
+			_downloadingMessageIds.Add(message.Id);
 
 			SipPhone.CommApp.WebApiClient.WebSynch webApiSender = new SipPhone.CommApp.WebApiClient.WebSynch();
 			message.Status = "Downloading";
-			LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.ChatMessageShowSending(message);
-			SipPhone.CommApp.WebApiClient.WebApiDataDownload webApi = new SipPhone.CommApp.WebApiClient.WebApiDataDownload(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), message, message.AttID, password, open, 0, 0);
+			appCenter.ChatMessageShowSending(message);
+			SipPhone.CommApp.WebApiClient.WebApiDataDownload webApi = new SipPhone.CommApp.WebApiClient.WebApiDataDownload(appCenter.getUsername(0), appCenter.getUsername(0), appCenter.getData(0), message, message.AttID, password, open, 0, 0);
 
 			webApi.setResultHandlers(new Action<SipPhone.CommApp.WebApiClient.WebApiDataDownload>(this.downloadFileWebApiRes), this, null, null);
 			webApiSender.addRequest(webApi);
@@ -398,10 +400,10 @@ namespace SipPhone.VippieII.MainWindow {
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		public void updateChatMessagesList(ChatMessage messageToAdd)
 		{
-			ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.updateChatMessagesList(messageToAdd);
-			NGIPMJOOGCMFMABAGHOMHDHBGGKNLDPNCFGK.updateChatMessagesList(messageToAdd);
-			for (int i = 0; i < GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC.Count; i++)
-				GFODNADAMGDCDMKDPCKHMILCPFJGHAGLAIHC[i].notifyNewMessage(messageToAdd);
+			chatDisplay.updateChatMessagesList(messageToAdd);
+			mainCallView.updateChatMessagesList(messageToAdd);
+			for (int i = 0; i < chatForms.Count; i++)
+				chatForms[i].notifyNewMessage(messageToAdd);
 		}
 		#endregion
 }

@@ -28,57 +28,57 @@ namespace SipPhone.VippieII.MainWindow
 
             if ((progressData.ResCode == 200 || progressData.ResCode == 428) && progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE() != null)
             {
-                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
-                FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
-                if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit ||
-                    BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView)
+                contactsDisplay.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+                selContactsDisplay.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+                if (activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit ||
+                    activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView)
                 {
 
                     // If the open chat item belongs to the removed contact, the selection and edit
                     // panel are cleared before the item is removed. Otherwise the view would stay
                     // on a contact that no longer exists. Each of the three lists repeats this
                     // check only when its own page is active.
-                    if (ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.SelectedItem != null &&
-                        ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
+                    if (chatDisplay.SelectedItem != null &&
+                        chatDisplay.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
                     {
                         ShowHideRightPanel(false, false);
-                        ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.selectItem(null);
-                        ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.showEdit(false, null);
+                        chatDisplay.selectItem(null);
+                        chatDisplay.showEdit(false, null);
                     }
                 }
-                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.DeleteContactItems(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
-                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.readFromDataBase();
+                chatDisplay.DeleteContactItems(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
+                chatDisplay.readFromDataBase();
 
-                if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryEdit ||
-                               BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryView)
+                if (activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryEdit ||
+                               activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryView)
                 {
-                    if (POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.SelectedItem != null &&
-                        POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
+                    if (historyDisplay.SelectedItem != null &&
+                        historyDisplay.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
                     {
                         ShowHideRightPanel(false, false);
-                        POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.selectItem(null);
-                        POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.showEdit(false, null);
+                        historyDisplay.selectItem(null);
+                        historyDisplay.showEdit(false, null);
                     }
 
                 }
-                POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.DeleteContactItems(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
-                POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.readFromDataBase();
+                historyDisplay.DeleteContactItems(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
+                historyDisplay.readFromDataBase();
 
-                if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpVoicemailEdit ||
-                               BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpVoicemailView)
+                if (activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpVoicemailEdit ||
+                               activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpVoicemailView)
                 {
 
-                    if (EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.SelectedItem != null &&
-                        EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
+                    if (voicemailDisplay.SelectedItem != null &&
+                        voicemailDisplay.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
                     {
                         ShowHideRightPanel(false, false);
-                        EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.selectItem(null);
-                        EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.showEdit(false, null);
+                        voicemailDisplay.selectItem(null);
+                        voicemailDisplay.showEdit(false, null);
                     }
 
                 }
-                EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.DeleteContactItems(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
-                EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.readFromDataBase();
+                voicemailDisplay.DeleteContactItems(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
+                voicemailDisplay.readFromDataBase();
 
 
             }
@@ -158,7 +158,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, updateOneContactFromWebApi(CTcontact): called");
 
-            SipPhone.Common.Contacts.Contact existingContact = PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemFindById(contact.id.ToString());
+            SipPhone.Common.Contacts.Contact existingContact = contactsDisplay.itemFindById(contact.id.ToString());
             SipPhone.Common.Contacts.Contact newContact;
             if (existingContact == null)
             {
@@ -174,7 +174,7 @@ namespace SipPhone.VippieII.MainWindow
                 newContact = new SipPhone.Common.Contacts.Contact(existingContact);
                 newContact.Phones.Clear();
                 newContact.Profiles.Clear();
-                string n = newContact.DisplayName;
+                string oldDisplayName = newContact.DisplayName;
             }
 
             newContact.FirstName = contact.firstName;
@@ -187,16 +187,16 @@ namespace SipPhone.VippieII.MainWindow
             }
             newContact.Rank = contact.favorite;
 
-            string s = "";
+            string displayName = "";
             if (!String.IsNullOrEmpty(newContact.FirstName))
             {
-                s += newContact.FirstName;
+                displayName += newContact.FirstName;
             }
             // The space is added only when both parts are present. "Ann" and "Lee" give "Ann Lee",
             // only "Lee" gives "Lee", and neither gives "".
-            s += (!String.IsNullOrEmpty(s) && !String.IsNullOrEmpty(newContact.LastName)) ? " " : "";
-            s += newContact.LastName;
-            newContact.DisplayName = s;
+            displayName += (!String.IsNullOrEmpty(displayName) && !String.IsNullOrEmpty(newContact.LastName)) ? " " : "";
+            displayName += newContact.LastName;
+            newContact.DisplayName = displayName;
             newContact.Custom1 = "";
 
             int rankProfile = 0;
@@ -221,17 +221,17 @@ namespace SipPhone.VippieII.MainWindow
                 {
                     // phone
                     SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, updateOneContactFromWebApi(CTcontact): item recognized as a phone");
-                    SipPhone.Common.Contacts.ContactItemPhone p = new SipPhone.Common.Contacts.ContactItemPhone();
-                    p.PhoneType = decodePhoneType(contact.items[i].label);
-                    p.ContactID = contact.id.ToString();
-                    p.CanSMS = true;
-                    p.CanVideo = false;
-                    p.Pricing = 0.05;
-                    p.Name = contact.items[i].value;
-                    p.Number = contact.items[i].value;
-                    p.Rank = rankPhone++;
+                    SipPhone.Common.Contacts.ContactItemPhone phone = new SipPhone.Common.Contacts.ContactItemPhone();
+                    phone.PhoneType = decodePhoneType(contact.items[i].label);
+                    phone.ContactID = contact.id.ToString();
+                    phone.CanSMS = true;
+                    phone.CanVideo = false;
+                    phone.Pricing = 0.05;
+                    phone.Name = contact.items[i].value;
+                    phone.Number = contact.items[i].value;
+                    phone.Rank = rankPhone++;
 
-                    newContact.Phones.itemAdd(p);
+                    newContact.Phones.itemAdd(phone);
                 }
             }
             newContact.Deleted = false;
@@ -248,21 +248,21 @@ namespace SipPhone.VippieII.MainWindow
 
             // A contact that is not yet known to this list goes through the add path, and a known
             // one is updated in place. Every other list and view then gets the same new object.
-            if (PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.getContactByID(newContact.Id, false) == null)
+            if (contactsDisplay.getContactByID(newContact.Id, false) == null)
             {
-                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemAddOrUpdate(newContact);
+                contactsDisplay.itemAddOrUpdate(newContact);
             }
             else
             {
-                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemAddOrUpdate(newContact);
+                contactsDisplay.itemAddOrUpdate(newContact);
             }
-            FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.itemAddOrUpdate(newContact);
-            ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.AssignItemsToContact(newContact);
-            ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.UpdateContactDisplayName(newContact);
-            POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.AssignItemsToContact(newContact);
-            POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.UpdateContactDisplayName(newContact);
-            EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.AssignItemsToContact(newContact);
-            EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.UpdateContactDisplayName(newContact);
+            selContactsDisplay.itemAddOrUpdate(newContact);
+            chatDisplay.AssignItemsToContact(newContact);
+            chatDisplay.UpdateContactDisplayName(newContact);
+            historyDisplay.AssignItemsToContact(newContact);
+            historyDisplay.UpdateContactDisplayName(newContact);
+            voicemailDisplay.AssignItemsToContact(newContact);
+            voicemailDisplay.UpdateContactDisplayName(newContact);
 
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, updateOneContactFromWebApi(CTcontact):finished");
             return newContact;
@@ -310,9 +310,9 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.CommApp.WebApiClient.WebSynch webSync = new SipPhone.CommApp.WebApiClient.WebSynch();
             ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.KIMIHKPPHFPAEIDHPHDJKOLACNDEKDEAMIOB webGetPersProgress =
                 new ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.KIMIHKPPHFPAEIDHPHDJKOLACNDEKDEAMIOB(
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0),
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0),
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0));
+                appCenter.getUsername(0),
+                appCenter.getUsername(0),
+                appCenter.getData(0));
             // The response is handled by showResUserData once the request added to webSync
             // completes.
             webGetPersProgress.setResultHandlers(showResUserData, this, null, null);
@@ -338,31 +338,31 @@ namespace SipPhone.VippieII.MainWindow
             }
             if (personalData != null)
             {
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.fn = personalData.fn;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.ln = personalData.ln;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.un = personalData.un;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.em = personalData.em;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.co = personalData.co;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.ci = personalData.ci;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.sx = personalData.sx;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.tz = personalData.tz;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.bd = personalData.bd;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.sp = personalData.sp;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.pn = personalData.pn;
-                EDILBNHBIEPAEEOAJEMHBEAABDGLJPAMHDHG.cc = personalData.cc;
+                accountSettings.fn = personalData.fn;
+                accountSettings.ln = personalData.ln;
+                accountSettings.un = personalData.un;
+                accountSettings.em = personalData.em;
+                accountSettings.co = personalData.co;
+                accountSettings.ci = personalData.ci;
+                accountSettings.sx = personalData.sx;
+                accountSettings.tz = personalData.tz;
+                accountSettings.bd = personalData.bd;
+                accountSettings.sp = personalData.sp;
+                accountSettings.pn = personalData.pn;
+                accountSettings.cc = personalData.cc;
             }
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, showResUserData(WebProgressData): finished");
         }
 
         private void createTrayIcon()
         {
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO = new NotifyIcon();
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Icon = NHFMOEIGABPCADBOJPHLHCKGPNKGHMANDFDB.LLAIONOOBDAGDHGJPABIBHDDPKJEBFNKGEHB();
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Text = Application.ProductName;
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.MouseClick += new MouseEventHandler(trayIcon_MouseClick);
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.ContextMenuStrip = KMOLEAGNPNOAMDMJJCHDJENIEPJDLFHBMIGP;
+            trayIcon = new NotifyIcon();
+            trayIcon.Icon = NHFMOEIGABPCADBOJPHLHCKGPNKGHMANDFDB.LLAIONOOBDAGDHGJPABIBHDDPKJEBFNKGEHB();
+            trayIcon.Text = Application.ProductName;
+            trayIcon.MouseClick += new MouseEventHandler(trayIcon_MouseClick);
+            trayIcon.ContextMenuStrip = contextMenuStripNotify;
             // The icon is shown only after its image, text, click handler and menu are attached.
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Visible = true;
+            trayIcon.Visible = true;
         }
 
         /// <summary>
@@ -381,18 +381,17 @@ namespace SipPhone.VippieII.MainWindow
         }
         void exitMenuItem_Click(object sender, EventArgs e)
         {
-            // While MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC is set, the click only resets
-            // MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK to 0 and starts
-            // OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP, and the exit is not carried out. The restore,
+            // While isModalActive is set, the click only resets modalFlashCount to 0 and starts
+            // timerMove, and the exit is not carried out. The restore,
             // maximize, minimize and toggle handlers follow the same rule.
-            if (MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC)
+            if (isModalActive)
             {
-                MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK = 0;
-                OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP.Start();
+                modalFlashCount = 0;
+                timerMove.Start();
                 return;
             }
             // This flag is set before closeForm, so it is already true when the close runs.
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.AIOOEMHJKIGPACPOLOOOJIDLEOOFGKDKFLDO = true;
+            loginState.AIOOEMHJKIGPACPOLOOOJIDLEOOFGKDKFLDO = true;
             closeForm();
         }
         void emptyEventHandler(object sender, EventArgs e)
@@ -400,34 +399,34 @@ namespace SipPhone.VippieII.MainWindow
         }
 
         /// <summary>
-        /// Layout follows the tracked EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK, not this.WindowState. A
+        /// Layout follows trackedWindowState, not this.WindowState. A
         /// maximized window gets a 28 high bar with buttons at top 5, and otherwise the bar is 23
         /// high with buttons at top 0.
         /// </summary>
         void updateCaptionLayout()
         {
-            if (EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK == FormWindowState.Maximized)
+            if (trackedWindowState == FormWindowState.Maximized)
             {
-                MBBJDDILONMGEHFNEFDPEHMDBPDPBEOLPNOB.Height = 28;
-                ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top = 5;
+                formTitleBar.Height = 28;
+                btnFormHideRight.Top = 5;
             }
             else
             {
-                MBBJDDILONMGEHFNEFDPEHMDBPDPBEOLPNOB.Height = 23;
-                ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top = 0;
+                formTitleBar.Height = 23;
+                btnFormHideRight.Top = 0;
             }
-            JBHAAFFAEADKAHNBEOKNFMMFCPHAFEHFKMGJ.Top = ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top;
-            MNCMEBHLFPBMNPMHEGAANMCIGEMMDEOJAGND.Top = ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top;
-            GDNCBINEKBILLCEKKEFCPLLDBCMMODIMADAE.Top = ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top;
-            KJAHMOCPGDLBIHLGJFCFCAFPFJJCMPNFCJFO.Top = ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top;
-            CKJGPCJCBAGBBCICLOPHHOLDOLCBCHNAENAD.Top = GDNCBINEKBILLCEKKEFCPLLDBCMMODIMADAE.Top;
-            ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Visible = DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO;
+            btnFormMinimize.Top = btnFormHideRight.Top;
+            btnFormClose.Top = btnFormHideRight.Top;
+            btnFormMaximize.Top = btnFormHideRight.Top;
+            lblFormCaption.Top = btnFormHideRight.Top;
+            btnFormRestore.Top = btnFormMaximize.Top;
+            btnFormHideRight.Visible = layoutSizes.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO;
             // This control sits one pixel below the shared button top.
-            IFIMPIEJKJEGGNMIHJMBINBFLODJCKBLHKEO.Top = ILNBMHIMBFHMNJCHKDCLMEPFAODKJINEAHHJ.Top + 1;
+            btnFormIcon.Top = btnFormHideRight.Top + 1;
             // These two buttons share one position and swap: exactly one of them is visible,
             // chosen by whether the window is maximized.
-            GDNCBINEKBILLCEKKEFCPLLDBCMMODIMADAE.Visible = EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK != FormWindowState.Maximized;
-            CKJGPCJCBAGBBCICLOPHHOLDOLCBCHNAENAD.Visible = EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK == FormWindowState.Maximized;
+            btnFormMaximize.Visible = trackedWindowState != FormWindowState.Maximized;
+            btnFormRestore.Visible = trackedWindowState == FormWindowState.Maximized;
         }
 
 
@@ -435,20 +434,20 @@ namespace SipPhone.VippieII.MainWindow
         {
             // The probe point is 10,10 in client coordinates. Disabled children are skipped, so
             // only an enabled child there counts.
-            Control child = LKOFOIJNMDEONNHPOILJGKKFMEENFJNPLOBD.GetChildAtPoint(new Point(10, 10), GetChildAtPointSkip.Disabled);
+            Control child = pnlRight.GetChildAtPoint(new Point(10, 10), GetChildAtPointSkip.Disabled);
             return (child != null) ? true : false;
         }
         public void restoreWindow()
         {
-            if (MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC)
+            if (isModalActive)
             {
-                MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK = 0;
-                OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP.Start();
+                modalFlashCount = 0;
+                timerMove.Start();
                 return;
             }
             // The tracked state is set together with WindowState on every path, because
             // updateCaptionLayout reads only the tracked value.
-            EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Normal;
+            trackedWindowState = FormWindowState.Normal;
             this.WindowState = FormWindowState.Normal;
             // The first argument is true when an enabled child sits at the top-left probe point
             // after restoring.
@@ -462,57 +461,56 @@ namespace SipPhone.VippieII.MainWindow
 
         void maximizeButton_Click(object sender, EventArgs e)
         {
-            if (MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC)
+            if (isModalActive)
             {
-                MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK = 0;
-                OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP.Start();
+                modalFlashCount = 0;
+                timerMove.Start();
                 return;
             }
-            // When APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL is set,
-            // JAJGEMPFEGOIKDHDEADIHOMAOJMADCBBAINA(0) runs before the window is maximized.
-            if (APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
+            // When tutorialVisible is set, showTutor(0) runs before the window is maximized.
+            if (tutorialVisible)
             {
                 showTutor(0);
             }
-            EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Maximized;
+            trackedWindowState = FormWindowState.Maximized;
             this.WindowState = FormWindowState.Maximized;
         }
 
         void minimizeButton_Click(object sender, EventArgs e)
         {
-            if (MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC)
+            if (isModalActive)
             {
-                MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK = 0;
-                OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP.Start();
+                modalFlashCount = 0;
+                timerMove.Start();
                 return;
             }
-            EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Minimized;
+            trackedWindowState = FormWindowState.Minimized;
             this.WindowState = FormWindowState.Minimized;
         }
 
         void maximizeRestoreToggle_Click(object sender, EventArgs e)
         {
-            if (MGIPJODHBGDONNDBGPAMKKNMFCCOBLHOFMLC)
+            if (isModalActive)
             {
-                MPELBACJHDMJHOAHFCHGNHBFMAKEPHKDKLAK = 0;
-                OFEFPMAFBOANHKFJJONFJONEJEGGLFGCCHGP.Start();
+                modalFlashCount = 0;
+                timerMove.Start();
                 return;
             }
             // The toggle decides from the real WindowState, while the other buttons set the state
             // directly.
             if (this.WindowState == FormWindowState.Maximized)
             {
-                EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Normal;
+                trackedWindowState = FormWindowState.Normal;
                 this.WindowState = FormWindowState.Normal;
                 ShowHideRightPanel(hasChildAtTopLeft(), false);
             }
             else
             {
-                if (APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL)
+                if (tutorialVisible)
                 {
                     showTutor(0);
                 }
-                EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = FormWindowState.Maximized;
+                trackedWindowState = FormWindowState.Maximized;
                 this.WindowState = FormWindowState.Maximized;
             }
         }

@@ -47,8 +47,8 @@ namespace SipPhone.VippieII.MainWindow
                 p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI().PathThumb = p_response.FGALCFBCAKPDOEKNKOFPNHCMBANOCKEKEIPA();
                 // The item is stored and the view refreshed after PathThumb is set, so the list
                 // shows the new thumbnail.
-                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.itemAddOrUpdate(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
-                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.itemEditDetails.updateThisView();
+                chatDisplay.itemAddOrUpdate(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
+                chatDisplay.itemEditDetails.updateThisView();
                 updateChatMessagesList(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
             }
         }
@@ -57,7 +57,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             WebSynch rqst = new WebSynch();
             // The username is passed twice, once in each of the first two request arguments.
-            WebApiClientGetImageRequest request = new WebApiClientGetImageRequest(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(), p_MessageItem, p_MessageItem.AttID, p_name, false, p_X, p_Y);
+            WebApiClientGetImageRequest request = new WebApiClientGetImageRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), p_MessageItem, p_MessageItem.AttID, p_name, false, p_X, p_Y);
             request.setResultHandlers(onImageDownloaded, this, null, null);
             rqst.addRequest(request);
         }
@@ -71,36 +71,36 @@ namespace SipPhone.VippieII.MainWindow
             // old password in the config and user database.
             if (p_response.ResCode == 200)
             {
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.userData.AppPassword = p_response.ENNGLDJJPKJJPLEBGFNAHKCDOKJEEFINKFCD();
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.UpdateUserDbData(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.userData);
+                appCenter.userData.AppPassword = p_response.ENNGLDJJPKJJPLEBGFNAHKCDOKJEEFINKFCD();
+                appCenter.UpdateUserDbData(appCenter.userData);
             }
         }
 
 
-        public void changePassword(string p_newPassword, Action<WebApiClientUpdatePasswordRequest> outerDelegate, Control c)
+        public void changePassword(string p_newPassword, Action<WebApiClientUpdatePasswordRequest> outerDelegate, Control caller)
         {
             WebSynch rqst = new WebSynch();
             // The currently stored password is sent along with the new one; it is read at request
             // time, before onPasswordUpdated can overwrite it.
-            WebApiClientUpdatePasswordRequest request = new WebApiClientUpdatePasswordRequest(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.userData.AppPassword, p_newPassword);
-            request.setResultHandlers(onPasswordUpdated, this, outerDelegate, c);
+            WebApiClientUpdatePasswordRequest request = new WebApiClientUpdatePasswordRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), appCenter.userData.AppPassword, p_newPassword);
+            request.setResultHandlers(onPasswordUpdated, this, outerDelegate, caller);
             rqst.addRequest(request);
         }
 
-        public void sendFeedback(string feedback, Action<WebApiClientSendReportRequest> outerDelegate, Control c)
+        public void sendFeedback(string feedback, Action<WebApiClientSendReportRequest> outerDelegate, Control caller)
         {
             WebSynch rqst = new WebSynch();
-            WebApiClientSendReportRequest request = new WebApiClientSendReportRequest(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(), feedback);
+            WebApiClientSendReportRequest request = new WebApiClientSendReportRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), feedback);
             // There is no local result handler for feedback; only the caller's delegate is
             // notified.
-            request.setResultHandlers(null, this, outerDelegate, c);
+            request.setResultHandlers(null, this, outerDelegate, caller);
             rqst.addRequest(request);
         }
 
-        public void searchContacts(string p_textfromUI, Action<WebApiClientSearchRequest> outerDelegate, Control c)
+        public void searchContacts(string p_textfromUI, Action<WebApiClientSearchRequest> outerDelegate, Control caller)
         {
             bool need_rqst = false;
-            string t = "";
+            string searchType = "";
 
             // Spaces and dashes are stripped before classification so that input like "481 23-45"
             // is treated as the digit string "4812345" and can match the phone-number pattern.
@@ -115,12 +115,12 @@ namespace SipPhone.VippieII.MainWindow
             if (p_textfromUI.Length > 2 && Regex.IsMatch(p_textfromUI, "^[1-9][0-9]*$"))
             {
                 need_rqst = true;
-                t = "pn";
+                searchType = "pn";
             }
 
             if (!need_rqst && Regex.IsMatch(p_textfromUI, "^[_A-Za-z0-9-\\+]+(\\.[_A-Za-z0-9-]+)*@[A-Za-z0-9-]+(\\.[A-Za-z0-9]+)*(\\.[A-Za-z]{2,})$"))
             {
-                t = "em";
+                searchType = "em";
                 need_rqst = true;
             }
 
@@ -128,14 +128,14 @@ namespace SipPhone.VippieII.MainWindow
             // input, is sent as a free-text query.
             if (!need_rqst)
             {
-                t = "q";
+                searchType = "q";
             }
 
             WebSynch rqst = new WebSynch();
-            WebApiClientSearchRequest request = new WebApiClientSearchRequest(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(), t, p_textfromUI);
+            WebApiClientSearchRequest request = new WebApiClientSearchRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), searchType, p_textfromUI);
             // No local result handler and no view are passed here, so only the caller's delegate
             // sees the search result.
-            request.setResultHandlers(null, null, outerDelegate, c);
+            request.setResultHandlers(null, null, outerDelegate, caller);
             rqst.addRequest(request);
         }
         
@@ -162,7 +162,7 @@ namespace SipPhone.VippieII.MainWindow
         public void getBalance()
         {
             WebSynch rqst = new WebSynch();
-            WebApiClientGetBalanceRequest request = new WebApiClientGetBalanceRequest(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(), LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData());
+            WebApiClientGetBalanceRequest request = new WebApiClientGetBalanceRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData());
             request.setResultHandlers(onBalanceReceived, this);
             rqst.addRequest(request);
         }
@@ -177,22 +177,22 @@ namespace SipPhone.VippieII.MainWindow
                 p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtCallNotAnswered ||
                 p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtCallRecieved)
             {
-                POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.itemAddOrUpdate(p_hidata);
+                historyDisplay.itemAddOrUpdate(p_hidata);
                 // A missed call marks the recents menu: when recents is not the current selection,
                 // indicator 0 and 1 are both set, otherwise only 1 is set, and only if 1 is not
                 // already the value held.
                 if (p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtCallMissed)
                 {
-                    if (NNFFJFPFFLILFMFMBFPHGJPEINKMNOPKFKPI != SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents)
+                    if (currentMenuSelection != SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents)
                     {
-                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
-                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
+                        pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
+                        pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
                     }
                     else
                     {
-                        if (KHPNCHMABAIOBHJINAPEEMHJBEIHMMNMCCIC != 1)
+                        if (currentMenuSub != 1)
                         {
-                            BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
+                            pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 1);
                         }
                     }
                 }
@@ -201,21 +201,21 @@ namespace SipPhone.VippieII.MainWindow
                 p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtVoicemailOld ||
                 p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtVoicemailUnheard)
             {
-                EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.itemAddOrUpdate(p_hidata);
+                voicemailDisplay.itemAddOrUpdate(p_hidata);
                 // A new voicemail follows the same rule as a missed call, using indicator 2
                 // instead of 1.
                 if (p_hidata.CallType == SipPhone.Common.History.CallTypeE.CtVoicemailNew)
                 {
-                    if (NNFFJFPFFLILFMFMBFPHGJPEINKMNOPKFKPI != SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents)
+                    if (currentMenuSelection != SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents)
                     {
-                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
-                        BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
+                        pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 0);
+                        pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
                     }
                     else
                     {
-                        if (KHPNCHMABAIOBHJINAPEEMHJBEIHMMNMCCIC != 2)
+                        if (currentMenuSub != 2)
                         {
-                            BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
+                            pnlMainMenu.StartIndicator(SipPhone.VippieII.Menus.MainMenuSelectionEnum.mmsRecents, 2);
                         }
                     }
                 }
@@ -298,12 +298,12 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug(String.Format("MainForm, ShowSplashScreen(): started"), null);
             // Application.Run blocks this thread until the splash form closes, so the method
             // returns only after the splash screen is gone and the field has been cleared.
-            JNMLBFJPDCOPNDJHBPDGICHNOIGFNNHDDALA = new NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF.KJBIACLCNPKINCPMONEHMKMOHEBIDIEBJGGG();
-            JNMLBFJPDCOPNDJHBPDGICHNOIGFNNHDDALA.PBHEFCCAEPOAFJIIAKBNMCNGPIGHNJEAMAAC(DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO);
-            JNMLBFJPDCOPNDJHBPDGICHNOIGFNNHDDALA.ShowInTaskbar = false;
-            JNMLBFJPDCOPNDJHBPDGICHNOIGFNNHDDALA.BringToFront();
-            Application.Run(JNMLBFJPDCOPNDJHBPDGICHNOIGFNNHDDALA);
-            JNMLBFJPDCOPNDJHBPDGICHNOIGFNNHDDALA = null;
+            splashForm = new NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF.KJBIACLCNPKINCPMONEHMKMOHEBIDIEBJGGG();
+            splashForm.PBHEFCCAEPOAFJIIAKBNMCNGPIGHNJEAMAAC(loginState);
+            splashForm.ShowInTaskbar = false;
+            splashForm.BringToFront();
+            Application.Run(splashForm);
+            splashForm = null;
             SipPhone.Common.Logger.CommonLogger.Debug(String.Format("MainForm, ShowSplashScreen(): finished"), null);
         }  
 
@@ -312,51 +312,51 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug(String.Format("MainForm, ShowLoginForm: started"), null);
             // Waits 2.5 seconds before creating the login form.
             System.Threading.Thread.Sleep(2500);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI = new NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF.JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO(this, DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.X, DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.Y);
+            _loginView = new NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF.JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO(this, layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.X, layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.Y);
 
 		// Skins are enabled and registered before the login form is shown so that it opens with
 		// the default look and feel applied.
 		DevExpress.Skins.SkinManager.EnableFormSkins();
         DevExpress.Skins.SkinManager.Default.RegisterAssembly(typeof(ApplicationSkins).Assembly);
-        DevExpress.LookAndFeel.UserLookAndFeel.Default.Assign(ONGJEBAJAAHCCOEFCMFAHHALDJBBMDIJGIJE);
+        DevExpress.LookAndFeel.UserLookAndFeel.Default.Assign(lookAndFeel);
 
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.PBHEFCCAEPOAFJIIAKBNMCNGPIGHNJEAMAAC(DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO);
+            _loginView.PBHEFCCAEPOAFJIIAKBNMCNGPIGHNJEAMAAC(loginState);
 
             // Callbacks are wired before Application.Run, because the login form can raise them as
             // soon as it is shown.
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.LDDDLHMLNIHEFHJBCBCOFDPGAJFGMMEIKJBE = new Action(DAHAHMOLLCAMNMNMAPFEJAJNAOBJNPPOONMF);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.NDKBLPIIAPAOJLBPIJDLNGKJBALKOPMCGEOM = new System.Action(closeForm);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL = new Action<string, string, bool, bool>(Login);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.BMKHNDHFGMGIHABOCOMKPHGAELPCCHBPKNPK = new System.Action(closeForUpdate);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.GEJPMBCPHCFBDKFDLJEOEJJNIKHLKLKIFHPO = new Action<string, string, string>(registerNewUser);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.MOIOAFMKJLGPOMEJFBBHPINNGHOPGDCCINLJ = new Action<object, int, int>(EAODFIAGPIHGEMDIOPPMKINELCALPAKJPCKG);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.EAOMBOPEAPPJMBCFEDOAEIGLDLOBJKAJOBEJ = new Action(JPJIPPMAEDHIKAAFIFKDKDKJACPOHGHBNBCD);
+            _loginView.LDDDLHMLNIHEFHJBCBCOFDPGAJFGMMEIKJBE = new Action(OnLoginFormShown);
+            _loginView.NDKBLPIIAPAOJLBPIJDLNGKJBALKOPMCGEOM = new System.Action(closeForm);
+            _loginView.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL = new Action<string, string, bool, bool>(Login);
+            _loginView.BMKHNDHFGMGIHABOCOMKPHGAELPCCHBPKNPK = new System.Action(closeForUpdate);
+            _loginView.GEJPMBCPHCFBDKFDLJEOEJJNIKHLKLKIFHPO = new Action<string, string, string>(registerNewUser);
+            _loginView.MOIOAFMKJLGPOMEJFBBHPINNGHOPGDCCINLJ = new Action<object, int, int>(EAODFIAGPIHGEMDIOPPMKINELCALPAKJPCKG);
+            _loginView.EAOMBOPEAPPJMBCFEDOAEIGLDLOBJKAJOBEJ = new Action(OnLoginCancelled);
 
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.EMKCOEKCNAMEMGBIJBICGKNDLELBIMGFAJIO = true;
+            loginState.EMKCOEKCNAMEMGBIJBICGKNDLELBIMGFAJIO = true;
 
             SipPhone.Common.Logger.CommonLogger.Debug(String.Format("MainForm, ShowLoginForm: loginForm showing"), null);
             // Blocks until the login form closes; everything below runs only after that.
-            Application.Run(FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI);
+            Application.Run(_loginView);
             SipPhone.Common.Logger.CommonLogger.Debug(String.Format("MainForm, ShowLoginForm: loginForm finished"), null);
 
             // After the login form closes, these flags are set back to false and the login
             // condition state to lcsNot, so a later call starts from the same cleared state.
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI = null;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.GAGPEDDJOPADOIFBFOOOILKPAEOHGAEGIHID=false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.JOOIJNHPFOJGIFBFFCKJIKCADKDMIOEPIPBJ=false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.PCAIMAAENIEOJEEJFEIAMMLMAAABJEIHOBEA=false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.LEJJOGAAEMIFJGMAHBLFAHMMCKBLPJKBAEKA=false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.EMKCOEKCNAMEMGBIJBICGKNDLELBIMGFAJIO=false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.GPPLONLGBEBMEGPNCOPJHNHLDOKNKCKPGHGJ=false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.EECJCFMJBFDOEAHEEPLDIEENMBLFMJFHJEGJ=false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.MHNCBHBLJOHGFIKJNGGBHKPKMCLGLMFJKFHF=false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.ONINOOPFLKGOAHDBNAMABOOHMELKPMDGGBEF= SipPhone.VippieII.Common.LoginCnditionsStates.lcsNot ;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.AIOOEMHJKIGPACPOLOOOJIDLEOOFGKDKFLDO =false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.OJFDODMCCOFAJLHDCIEJKMFNDCCHBCFIACNB =false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.NJNMBOKEBEPOBANLEBAJNIDDLGIOFKJKNDLP =false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.CLGJLPGJJDDELKFMAIKHBHAGJJLFNCINGAMG =false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.POOKINCJMFAFPLCLKFKFNBMGOBKLOMHBKHAD =false;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.PCGDNPONCHLECOMLOPFIAFEEOEKLHEIODDAD =false;
+            _loginView = null;
+            loginState.GAGPEDDJOPADOIFBFOOOILKPAEOHGAEGIHID=false;
+            loginState.JOOIJNHPFOJGIFBFFCKJIKCADKDMIOEPIPBJ=false;
+            loginState.PCAIMAAENIEOJEEJFEIAMMLMAAABJEIHOBEA=false;
+            loginState.LEJJOGAAEMIFJGMAHBLFAHMMCKBLPJKBAEKA=false;
+            loginState.EMKCOEKCNAMEMGBIJBICGKNDLELBIMGFAJIO=false;
+            loginState.GPPLONLGBEBMEGPNCOPJHNHLDOKNKCKPGHGJ=false;
+            loginState.EECJCFMJBFDOEAHEEPLDIEENMBLFMJFHJEGJ=false;
+            loginState.MHNCBHBLJOHGFIKJNGGBHKPKMCLGLMFJKFHF=false;
+            loginState.ONINOOPFLKGOAHDBNAMABOOHMELKPMDGGBEF= SipPhone.VippieII.Common.LoginCnditionsStates.lcsNot ;
+            loginState.AIOOEMHJKIGPACPOLOOOJIDLEOOFGKDKFLDO =false;
+            loginState.OJFDODMCCOFAJLHDCIEJKMFNDCCHBCFIACNB =false;
+            loginState.NJNMBOKEBEPOBANLEBAJNIDDLGIOFKJKNDLP =false;
+            loginState.CLGJLPGJJDDELKFMAIKHBHAGJJLFNCINGAMG =false;
+            loginState.POOKINCJMFAFPLCLKFKFNBMGOBKLOMHBKHAD =false;
+            loginState.PCGDNPONCHLECOMLOPFIAFEEOEKLHEIODDAD =false;
 
 
 

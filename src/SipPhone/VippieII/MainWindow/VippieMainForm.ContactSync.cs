@@ -49,35 +49,37 @@ namespace SipPhone.VippieII.MainWindow
 			// The first argument is passed twice, as both of the first two parameters. The ids 0,
 			// 0 and the changeTime parameter go unused, so every call requests the avatar
 			// regardless of the time given.
-			CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI avatarRequest = new CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), contactId, 0, 0);
+			CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI avatarRequest = new CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI(this.appCenter.getUsername(0), this.appCenter.getUsername(0), this.appCenter.getData(0), contactId, 0, 0);
 			avatarRequest.setResultHandlers(new Action<CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI>(this.resAddContactAvatar), this, null, null);
 			webSynch.addRequest(avatarRequest);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getContactAvatar(String, DateTime): finished");
 		}
 
+		/// <summary>The SIP domain for a number: that of the on-net destination it matches.</summary>
 		public string getRegDomain(string destination)
 		{
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): called");
-			// Index 0 selects the voice destination table. getVideoRegDomain uses 1 for video. A
+			// Index 0 selects the on-net destination table. getOffnetRegDomain uses 1 for off-net. A
 			// negative index means no match and yields the fixed default domain.
-			int destIndexCall = this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getDestIndex(0, destination);
+			int destIndexCall = this.appCenter.getDestIndex(0, destination);
 			if (destIndexCall >= 0)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with found value");
-				return this.ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI[0][destIndexCall].dns;
+				return this.serversByType[0][destIndexCall].dns;
 			}
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with default value");
 			return "s1.sip-service.example";
 		}
 
-		public string getVideoRegDomain(string destination)
+		/// <summary>The SIP domain for a number reached off-net.</summary>
+		public string getOffnetRegDomain(string destination)
 		{
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): called");
-			int destIndexVideoCall = this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getDestIndex(1, destination);
+			int destIndexVideoCall = this.appCenter.getDestIndex(1, destination);
 			if (destIndexVideoCall >= 0)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with found value");
-				return this.ELFKAHLMPIJHILIFADLJFBJIAGIJMAFOPHJI[1][destIndexVideoCall].dns;
+				return this.serversByType[1][destIndexVideoCall].dns;
 			}
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getRegDomain(String): finished with default value");
 			return "s1.sip-service.example";
@@ -92,31 +94,31 @@ namespace SipPhone.VippieII.MainWindow
 			if (webProgressData.ResCode == 200 && webProgressData.KEGJJKMCMCHKIEANNFOACMPJPNHNBLEDHNLO() != null)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): new avatar section entered");
-				Bitmap bitmap1 = webProgressData.KEGJJKMCMCHKIEANNFOACMPJPNHNBLEDHNLO();
-				string text1 = Path.Combine(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.dataFolder, "Avatars");
+				Bitmap avatar = webProgressData.KEGJJKMCMCHKIEANNFOACMPJPNHNBLEDHNLO();
+				string avatarFolder = Path.Combine(this.appCenter.dataFolder, "Avatars");
 				// File.Exists is false for a directory. CreateDirectory is therefore called every
 				// time, which does nothing when the folder already exists.
-				if (!File.Exists(text1))
+				if (!File.Exists(avatarFolder))
 				{
-					Directory.CreateDirectory(text1);
+					Directory.CreateDirectory(avatarFolder);
 				}
 				// The file name comes from the contact id encrypted with a fixed key, so the same
 				// contact always maps to the same cache file.
-				string text2 = StringCipher.EncryptPath(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "<avatar-path-key>");
-				string text3 = Path.Combine(text1, text2 + ".jpg");
+				string avatarFileName = StringCipher.EncryptPath(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "<avatar-path-key>");
+				string avatarPath = Path.Combine(avatarFolder, avatarFileName + ".jpg");
 				try
 				{
-					if (File.Exists(text3))
+					if (File.Exists(avatarPath))
 					{
 						SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): deleting old file");
 						// The old file is deleted first, so if Save then throws, the contact has
 						// no cached avatar and updateAvatar is skipped.
-						File.Delete(text3);
+						File.Delete(avatarPath);
 					}
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): saving new file");
-					bitmap1.Save(text3);
+					avatar.Save(avatarPath);
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): dstatusManager.updateAvatar() calling");
-					this.JBGEIGANJOOEPOFGDEDBKBBPEEBCOMMDCOFG.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), text3, DateTime.UtcNow);
+					this.statusManager.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), avatarPath, DateTime.UtcNow);
 				}
 				catch (Exception ex)
 				{
@@ -127,27 +129,27 @@ namespace SipPhone.VippieII.MainWindow
 			else if (webProgressData.ResCode == 404)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): no avatar section entered");
-				string text4 = Path.Combine(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.dataFolder, "Avatars");
-				if (!File.Exists(text4))
+				string avatarFolder = Path.Combine(this.appCenter.dataFolder, "Avatars");
+				if (!File.Exists(avatarFolder))
 				{
-					Directory.CreateDirectory(text4);
+					Directory.CreateDirectory(avatarFolder);
 				}
-				string text5 = StringCipher.EncryptPath(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "<avatar-path-key>");
-				string text6 = Path.Combine(text4, text5 + ".jpg");
+				string avatarFileName = StringCipher.EncryptPath(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "<avatar-path-key>");
+				string avatarPath = Path.Combine(avatarFolder, avatarFileName + ".jpg");
 				try
 				{
-					if (File.Exists(text6))
+					if (File.Exists(avatarPath))
 					{
 						SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): deleting old file");
-						File.Delete(text6);
+						File.Delete(avatarPath);
 					}
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): dstatusManager.updateAvatar() calling");
 					// An empty path records that the contact has no avatar.
-					this.JBGEIGANJOOEPOFGDEDBKBBPEEBCOMMDCOFG.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "", DateTime.UtcNow);
+					this.statusManager.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "", DateTime.UtcNow);
 				}
-				catch (Exception ex2)
+				catch (Exception ex)
 				{
-					SipPhone.Common.Logger.CommonLogger.Warn("MainForm.WeApi, resAddContactAvatar(WebProgressData): avatar file operiation error", ex2);
+					SipPhone.Common.Logger.CommonLogger.Warn("MainForm.WeApi, resAddContactAvatar(WebProgressData): avatar file operiation error", ex);
 					return;
 				}
 			}
@@ -165,29 +167,29 @@ namespace SipPhone.VippieII.MainWindow
 				// contact is requested only once.
 				List<ATcheck> list = webProgressData.PHPPECFKBBEPJLKCGPMNBGEPIGIJBCGLLMGC();
 				list.Sort();
-				int index1 = 0;
+				int first = 0;
 				DateTime currALC = DateTime.Now;
 				// The new ALC value is saved before any avatar request is sent, so a later
 				// findGlobalALC returns this time even when some downloads then fail.
 				SQLite3UserAppData.getInstance().UpdateAppDataField("ALC", currALC.ToString());
-				// This is an in-place duplicate removal. num only moves forward when nothing was
-				// removed, because RemoveAt shifts the next entry into the slot at num. An empty
+				// This is an in-place duplicate removal. later only moves forward when nothing was
+				// removed, because RemoveAt shifts the next entry into the slot at later. An empty
 				// or single-entry list skips the loop.
-				while (index1 < list.Count - 1)
+				while (first < list.Count - 1)
 				{
-					int num = index1 + 1;
-					while (num < list.Count)
+					int later = first + 1;
+					while (later < list.Count)
 					{
-						if (list[index1].l == list[num].l)
+						if (list[first].l == list[later].l)
 						{
-							list.RemoveAt(num);
+							list.RemoveAt(later);
 						}
 						else
 						{
-							num = num + 1;
+							later = later + 1;
 						}
 					}
-					index1++;
+					first++;
 				}
 				for (int i = 0; i < list.Count; i++)
 				{
@@ -212,7 +214,7 @@ namespace SipPhone.VippieII.MainWindow
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): appCe.sendSubscribe(0) calling");
 					// The subscription is sent before avatars are requested, once for each profile
 					// login of the new contact.
-					this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.sendSubscribe(0);
+					this.appCenter.sendSubscribe(0);
 					foreach (ContactItemProfile contactItemProfile in contact.Profiles)
 					{
 						string login = contactItemProfile.Login;
@@ -235,24 +237,24 @@ namespace SipPhone.VippieII.MainWindow
 			{
 				// Sorting is suspended on both lists while contacts are merged one at a time, and
 				// it is restored with a single SortItems call each at the end.
-				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.IsSortSuspended = true;
-				this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.IsSortSuspended = true;
+				this.contactsDisplay.IsSortSuspended = true;
+				this.selContactsDisplay.IsSortSuspended = true;
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): parsing contact list");
-				this.JMHEEECNEFAPBHIIEHOBEPBAPPOKAHLJNAHD = webProgressData.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH();
-				int num = 0;
-				DateTime now;
-				foreach (CTcontact ct in this.JMHEEECNEFAPBHIIEHOBEPBAPPOKAHLJNAHD)
+				this.webApiContacts = webProgressData.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH();
+				int syncedCount = 0;
+				DateTime started;
+				foreach (CTcontact ct in this.webApiContacts)
 				{
-					now = DateTime.Now;
+					started = DateTime.Now;
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): updateOneContactFromWebApi(con) calling");
 					// Passing false here, where resAddContact passes true, is the only difference
 					// between the bulk sync path and the single-add path.
 					this.updateOneContactFromWebApi(ct, false);
-					DateTime now2 = DateTime.Now;
-					// num2 is elapsed milliseconds, since 10,000 ticks make one millisecond. For
+					DateTime finished = DateTime.Now;
+					// elapsedMs is elapsed milliseconds, since 10,000 ticks make one millisecond. For
 					// example, 25,000 ticks gives 2.
-					long num2 = (now2.Ticks - now.Ticks) / 10000L;
-					num++;
+					long elapsedMs = (finished.Ticks - started.Ticks) / 10000L;
+					syncedCount++;
 					// This keeps the window responsive during a long sync. It also lets other UI
 					// events run in the middle of the merge while sorting is still suspended.
 					Application.DoEvents();
@@ -268,22 +270,22 @@ namespace SipPhone.VippieII.MainWindow
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): CheckAvatars() calling");
 				this.CheckAvatars();
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): processing engines");
-				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.IsSortSuspended = false;
-				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.SortItems();
-				this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.IsSortSuspended = false;
-				this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.SortItems();
+				this.contactsDisplay.IsSortSuspended = false;
+				this.contactsDisplay.SortItems();
+				this.selContactsDisplay.IsSortSuspended = false;
+				this.selContactsDisplay.SortItems();
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): updateOneContactFromWebApi(con) calling");
-				this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.sendSubscribe(0);
+				this.appCenter.sendSubscribe(0);
 			}
 			else
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): error reading contacts");
 				// This counter is only incremented here. Retries stop once it reaches 10, so the
 				// delayed read runs at most 9 times across the object's lifetime.
-				this.PJODEBEJLIBJLNGMFHLDIOMDHJCHMKECABFG++;
-				if (this.PJODEBEJLIBJLNGMFHLDIOMDHJCHMKECABFG < 10)
+				this.contactSyncCounter++;
+				if (this.contactSyncCounter < 10)
 				{
-					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): starting delayed request, i=" + this.PJODEBEJLIBJLNGMFHLDIOMDHJCHMKECABFG);
+					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): starting delayed request, i=" + this.contactSyncCounter);
 					this.startDelayedReadContacts();
 				}
 				else
@@ -311,7 +313,7 @@ namespace SipPhone.VippieII.MainWindow
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(contactId): contactId empty, exiting");
 				return;
 			}
-			Contact contact = this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemFindById(contactId);
+			Contact contact = this.contactsDisplay.itemFindById(contactId);
 			if (contact != null)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(contactId): removing contact");
@@ -329,8 +331,8 @@ namespace SipPhone.VippieII.MainWindow
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(oldContact): called");
 			// The contact is removed from both in-memory lists and then from the SQLite contacts
 			// table. The web service is not contacted here.
-			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemRemove(oldContact);
-			this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.itemRemove(oldContact);
+			this.contactsDisplay.itemRemove(oldContact);
+			this.selContactsDisplay.itemRemove(oldContact);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(oldContact): removing from database, contacts table");
 			SQLite3Contacts.getInstance().deleteContact(oldContact);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, removeContact(oldContact): finished");
@@ -342,8 +344,8 @@ namespace SipPhone.VippieII.MainWindow
 			List<Contact> list = new List<Contact>();
 			// Contacts are collected under the list mutex and removed only after releasing it.
 			// removeContact calls itemRemove, which would modify the dictionary being enumerated.
-			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.ItemsMutWait();
-			using (Dictionary<string, Contact>.Enumerator enumerator = this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.Items.GetEnumerator())
+			this.contactsDisplay.ItemsMutWait();
+			using (Dictionary<string, Contact>.Enumerator enumerator = this.contactsDisplay.Items.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -354,7 +356,7 @@ namespace SipPhone.VippieII.MainWindow
 					}
 				}
 			}
-			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.ItemsMutRelease();
+			this.contactsDisplay.ItemsMutRelease();
 			for (int i = 0; i < list.Count; i++)
 			{
 				this.removeContact(list[i]);
@@ -366,8 +368,8 @@ namespace SipPhone.VippieII.MainWindow
 		{
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, markContactNotSynchronized(): called");
 			SQLite3Contacts.getInstance().markAllNotSynchronized();
-			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.ItemsMutWait();
-			using (Dictionary<string, Contact>.Enumerator enumerator = this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.Items.GetEnumerator())
+			this.contactsDisplay.ItemsMutWait();
+			using (Dictionary<string, Contact>.Enumerator enumerator = this.contactsDisplay.Items.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
 				{
@@ -375,9 +377,9 @@ namespace SipPhone.VippieII.MainWindow
 					keyValuePair.Value.Synchronized = false;
 				}
 			}
-			this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.ItemsMutRelease();
-			this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.ItemsMutWait();
-			using (Dictionary<string, Contact>.Enumerator enumerator2 = this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.Items.GetEnumerator())
+			this.contactsDisplay.ItemsMutRelease();
+			this.selContactsDisplay.ItemsMutWait();
+			using (Dictionary<string, Contact>.Enumerator enumerator2 = this.selContactsDisplay.Items.GetEnumerator())
 			{
 				while (enumerator2.MoveNext())
 				{
@@ -385,7 +387,7 @@ namespace SipPhone.VippieII.MainWindow
 					keyValuePair2.Value.Synchronized = false;
 				}
 			}
-			this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.ItemsMutRelease();
+			this.selContactsDisplay.ItemsMutRelease();
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, markContactNotSynchronized(): finished");
 		}
 
@@ -432,7 +434,7 @@ namespace SipPhone.VippieII.MainWindow
 				ctcontactDelete.id = 0;
 			}
 			WebSynch webSynch = new WebSynch();
-			CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH deleteRequest = new CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), ctcontactDelete, contact);
+			CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH deleteRequest = new CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH(this.appCenter.getUsername(0), this.appCenter.getUsername(0), this.appCenter.getData(0), ctcontactDelete, contact);
 			deleteRequest.setResultHandlers(new Action<CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH>(this.resDeleteContactWebApi), this, null, null);
 			webSynch.addRequest(deleteRequest);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, deleteContactWebApi(Contact): finished");

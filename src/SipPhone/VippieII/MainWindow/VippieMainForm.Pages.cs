@@ -30,22 +30,22 @@ namespace SipPhone.VippieII.MainWindow
             // before a new one takes them. On the first call the field is null and this is skipped.
             if (contactsDisplay != null)
             {
-                contactsDisplay.ItemsCountChanged -= contactsEngine_ItemsCountChanged;
+                contactsDisplay.ItemsCountChanged -= pnlContacts_CountChange;
                 contactsDisplay.EditsParent = null;
                 contactsDisplay.ListParent = null;
             }
-            contactsDisplay = new GroupsSubControl.ContactsListDisplay<GroupsSubControl.ViewModes, GroupsSubControl.EditModes, GroupsSubControl.TopButtons, GenericListDisplay<GroupsSubControl.TopButtons, Contact>>(flowLayoutPanel, rightedPanel, this);
-            // historyTabCommands keeps its own reference, so it is updated each time the display
+            contactsDisplay = new GroupsSubControl.ContactsListDisplay<GroupsSubControl.ViewModes, GroupsSubControl.EditModes, GroupsSubControl.TopButtons, GenericListDisplay<GroupsSubControl.TopButtons, Contact>>(pnlContacts, pnlRight, this);
+            // appCenter keeps its own reference, so it is updated each time the display
             // is rebuilt.
-            historyTabCommands.contactsEngine = contactsDisplay;
+            appCenter.contactsEngine = contactsDisplay;
             contactsDisplay.SetGlobalAccess(this);
             contactsDisplay.SetPlaceholder(this);
             // Groups are turned off for both the display and the tab commands together.
             contactsDisplay.MyGroupsEngine = null;
-            historyTabCommands.groupsEngine = null;
+            appCenter.groupsEngine = null;
             contactsDisplay.itemListView.BackColor = Color.Transparent;
-            connectButtonNotify.BringToFront();
-            contactsDisplay.ItemsCountChanged += new EventHandler<EventArgsCountChanged>(contactsEngine_ItemsCountChanged);
+            pnlAddcontactBck.BringToFront();
+            contactsDisplay.ItemsCountChanged += new EventHandler<EventArgsCountChanged>(pnlContacts_CountChange);
             contactsDisplay.itemEditDetails.DefaultActionClick += defaultAction_Click;
             contactsDisplay.itemEditDetails.AlternateActionClick += alternateAction_Click;
             CommonLogger.Debug("MainForm, InitializeContacts(): finished");
@@ -86,9 +86,9 @@ namespace SipPhone.VippieII.MainWindow
                 // subscription.
                 historyDisplay.itemSelectedCallback -= new ItemSelectedCallback<HistoryDataItem>(historyEngine_ItemSelected);
             }
-            // The chained assignment gives historyTabCommands and the field the same new instance,
+            // The chained assignment gives appCenter and the field the same new instance,
             // so the two cannot drift apart.
-            historyTabCommands.historyEngine = historyDisplay = new AppHistoryListSubControl.HistoryListDisplay<AppHistoryListSubControl.ViewModes, HistoryItemDisplayBase, AppHistoryListSubControl.HistoryTopButtons, AppHistoryListSubControl.HistoryItemsDisplay>(historyListPanel, rightedPanel, this);
+            appCenter.historyEngine = historyDisplay = new AppHistoryListSubControl.HistoryListDisplay<AppHistoryListSubControl.ViewModes, HistoryItemDisplayBase, AppHistoryListSubControl.HistoryTopButtons, AppHistoryListSubControl.HistoryItemsDisplay>(pnlHistory, pnlRight, this);
             // New history display starts unfiltered, showing every call type.
             historyDisplay.ApplyFilterByCallType(CallTypeE.CtAll);
             // InitializeContacts must run first. Otherwise the finder is null, or is a contacts
@@ -105,7 +105,7 @@ namespace SipPhone.VippieII.MainWindow
                 // this form.
                 voicemailDisplay.itemSelectedCallback -= new ItemSelectedCallback<HistoryDataItem>(this.voicemailEngine_ItemSelected);
             }
-            historyTabCommands.voicemailEngine = voicemailDisplay = new AppHistoryListSubControl.VoicemailListDisplay<AppHistoryListSubControl.VoicemailViewModes, HistoryItemDisplayBase, AppHistoryListSubControl.HistoryTopButtons, AppHistoryListSubControl.HistoryItemsDisplay>(voicemailPanel, rightedPanel, this);
+            appCenter.voicemailEngine = voicemailDisplay = new AppHistoryListSubControl.VoicemailListDisplay<AppHistoryListSubControl.VoicemailViewModes, HistoryItemDisplayBase, AppHistoryListSubControl.HistoryTopButtons, AppHistoryListSubControl.HistoryItemsDisplay>(pnlVoicemail, pnlRight, this);
             voicemailDisplay.ContactFinder = contactsDisplay;
             voicemailDisplay.SetGlobalAccess(this);
             voicemailDisplay.SetPlaceholder(this);
@@ -125,7 +125,7 @@ namespace SipPhone.VippieII.MainWindow
                 chatDisplay.setCountChangedListener(null);
                 chatDisplay.itemSelectedCallback -= new ItemSelectedCallback<ChatMessage>(chatEngine_ItemSelected);
             }
-            historyTabCommands.chatEngine = chatDisplay = new AppChatListSubControl.ChatListDisplay<AppChatListSubControl.ViewModes, MessageItemDisplayBase, AppChatListSubControl.ChatTopButtons, AppChatListSubControl.ChatItemsDisplay>(chatListPanel, rightedPanel, this);
+            appCenter.chatEngine = chatDisplay = new AppChatListSubControl.ChatListDisplay<AppChatListSubControl.ViewModes, MessageItemDisplayBase, AppChatListSubControl.ChatTopButtons, AppChatListSubControl.ChatItemsDisplay>(pnlMessages, pnlRight, this);
             // Depends on contactsDisplay already being built, as for history and voicemail.
             chatDisplay.ContactFinder = contactsDisplay;
             chatDisplay.SetGlobalAccess(this);
@@ -162,39 +162,39 @@ namespace SipPhone.VippieII.MainWindow
         private void initializeSettings()
         {
             CommonLogger.Debug("MainForm, initializeSettings(): started");
-            barManager.PIDMLEJJJCPPFFLJJBCCDKFJEODHMGHKGGAM(this);
-            barManager.MAAEEPDJFFMKPBBOOCCGHDPBFODHNNGEMBBH(this);
+            pnlSettings.PIDMLEJJJCPPFFLJJBCCDKFJEODHMGHKGGAM(this);
+            pnlSettings.MAAEEPDJFFMKPBBOOCCGHDPBFODHNNGEMBBH(this);
             CommonLogger.Debug("MainForm, initializeSettings(): finished");
         }
 
         private void initializePersonalData()
         {
             CommonLogger.Debug("MainForm, initializePersonalData(): started");
-            _FormPersonalData.SetGlobalAccess(this);
-            _FormPersonalData.SetPlaceholder(this);
+            pnlPersonalData.SetGlobalAccess(this);
+            pnlPersonalData.SetPlaceholder(this);
             CommonLogger.Debug("MainForm, initializePersonalData(): finished");
         }
 
         private void initializeHelp()
         {
             CommonLogger.Debug("MainForm, initializeHelp(): started");
-            formHelpSystem.Presenter = this;
-            formHelpSystem.Model = this;
+            pnlHelp.Presenter = this;
+            pnlHelp.Model = this;
             CommonLogger.Debug("MainForm, initializeHelp(): finished");
         }
 
         #region Add Contact Page
-        void addContactButton_Click(object b, EventArgs c)
+        void addContactButton_Click(object sender, EventArgs e)
         {
             showAddContact();
         }
 
-        public void showAddContact(Contact r = null)
+        public void showAddContact(Contact contact = null)
         {
             CommonLogger.Debug("MainForm, showAddContact(Contact): started");
             // The current right-panel page is torn down only when a different page is recorded.
             // Otherwise the open add-contact form is reused and just re-initialized.
-            if (currentViewPage != EnumAppViewPage.eavpAddContact)
+            if (activeViewPage != EnumAppViewPage.eavpAddContact)
             {
                 CommonLogger.Debug("MainForm, showAddContact(Contact): hideAllOnPanelRight(true) calling");
                 hideAllOnPanelRight(true);
@@ -212,10 +212,10 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             frmAddContact.Dock = DockStyle.Fill;
-            // r is null when opened from the add-contact button.
-            frmAddContact.initialize(r);
+            // contact is null when opened from the add-contact button.
+            frmAddContact.initialize(contact);
             // Docked and initialized before it is attached to the right panel and shown.
-            frmAddContact.Parent = rightedPanel;
+            frmAddContact.Parent = pnlRight;
             frmAddContact.Visible = true;
             CommonLogger.Debug("MainForm, showAddContact(Contact): finished");
         }
@@ -224,10 +224,10 @@ namespace SipPhone.VippieII.MainWindow
         public void hideAllOnPanelRight(bool keepVisible)
         {
             CommonLogger.Debug("MainForm, hideAllOnPanelRight(bool): starting with " + keepVisible);
-            CommonLogger.Debug("MainForm, hideAllOnPanelRight(bool): currentVirewPage: " + currentViewPage);
-            // Only the page recorded in currentViewPage is hidden. Anything else on the panel is
+            CommonLogger.Debug("MainForm, hideAllOnPanelRight(bool): currentVirewPage: " + activeViewPage);
+            // Only the page recorded in activeViewPage is hidden. Anything else on the panel is
             // left as it is.
-            switch (currentViewPage)
+            switch (activeViewPage)
             {
                 case EnumAppViewPage.eavpAddContact:
                     // The add-contact form is cleaned up before it is detached, so the next
@@ -237,8 +237,8 @@ namespace SipPhone.VippieII.MainWindow
                     frmAddContact.Visible = false;
                     break;
                 case EnumAppViewPage.eavpCall:
-                    frmCall.Parent = null;
-                    frmCall.Visible = false;
+                    mainCallView.Parent = null;
+                    mainCallView.Visible = false;
                     break;
                 case EnumAppViewPage.eavpChatEdit:
                     chatDisplay.showEdit(false, null);
@@ -275,7 +275,7 @@ namespace SipPhone.VippieII.MainWindow
             // keepVisible is true when a new page is about to be placed, as from showAddContact.
             ShowHideRightPanel(keepVisible, false);
             // Reset so a repeat call hides nothing twice.
-            currentViewPage = EnumAppViewPage.eavpNone;
+            activeViewPage = EnumAppViewPage.eavpNone;
             CommonLogger.Debug("MainForm, hideAllOnPanelRight(bool): finished");
         }
     }
