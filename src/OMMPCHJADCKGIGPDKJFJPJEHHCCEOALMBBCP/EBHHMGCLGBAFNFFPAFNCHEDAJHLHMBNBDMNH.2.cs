@@ -22,12 +22,10 @@ using System.Threading;
 
 using SipPhone.CommApp;
 using SipPhone.CommApp.WebApiClient;
-using ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN;
 using DevExpress.LookAndFeel;
 using System.Drawing;
 using SipPhone.App.Interfaces;
 using GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC;
-using ABNDNJFKKMEGNJIMPBKFKABHFNFJCGAEDBBP;
 using Microsoft.VisualBasic.CompilerServices;
 
 namespace SipPhone.VippieII.MainWindow
@@ -49,8 +47,8 @@ namespace SipPhone.VippieII.MainWindow
 			// The first argument is passed twice, as both of the first two parameters. The ids 0,
 			// 0 and the changeTime parameter go unused, so every call requests the avatar
 			// regardless of the time given.
-			CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI avatarRequest = new CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), contactId, 0, 0);
-			avatarRequest.setResultHandlers(new Action<CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI>(this.resAddContactAvatar), this, null, null);
+			WebApiDataContactAvatar avatarRequest = new WebApiDataContactAvatar(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), contactId, 0, 0);
+			avatarRequest.setResultHandlers(new Action<WebApiDataContactAvatar>(this.resAddContactAvatar), this, null, null);
 			webSynch.addRequest(avatarRequest);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getContactAvatar(String, DateTime): finished");
 		}
@@ -83,16 +81,16 @@ namespace SipPhone.VippieII.MainWindow
 			return "s1.sip-service.example";
 		}
 
-		public void resAddContactAvatar(CLOGJHBKKECFMHGAHMJIGBCGDNDKNFDBFJHI webProgressData)
+		public void resAddContactAvatar(WebApiDataContactAvatar webProgressData)
 		{
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): called");
 			// On a 200 with an image, the cached file is replaced and its path recorded. On a 404,
 			// any cached file is deleted and an empty path recorded. Other codes leave the cache
 			// untouched.
-			if (webProgressData.ResCode == 200 && webProgressData.KEGJJKMCMCHKIEANNFOACMPJPNHNBLEDHNLO() != null)
+			if (webProgressData.ResCode == 200 && webProgressData.getAvatarImage() != null)
 			{
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): new avatar section entered");
-				Bitmap bitmap1 = webProgressData.KEGJJKMCMCHKIEANNFOACMPJPNHNBLEDHNLO();
+				Bitmap bitmap1 = webProgressData.getAvatarImage();
 				string text1 = Path.Combine(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.dataFolder, "Avatars");
 				// File.Exists is false for a directory. CreateDirectory is therefore called every
 				// time, which does nothing when the folder already exists.
@@ -102,7 +100,7 @@ namespace SipPhone.VippieII.MainWindow
 				}
 				// The file name comes from the contact id encrypted with a fixed key, so the same
 				// contact always maps to the same cache file.
-				string text2 = StringCipher.EncryptPath(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "<avatar-path-key>");
+				string text2 = StringCipher.EncryptPath(webProgressData.getId(), "<avatar-path-key>");
 				string text3 = Path.Combine(text1, text2 + ".jpg");
 				try
 				{
@@ -116,7 +114,7 @@ namespace SipPhone.VippieII.MainWindow
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): saving new file");
 					bitmap1.Save(text3);
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): dstatusManager.updateAvatar() calling");
-					this.JBGEIGANJOOEPOFGDEDBKBBPEEBCOMMDCOFG.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), text3, DateTime.UtcNow);
+					this.JBGEIGANJOOEPOFGDEDBKBBPEEBCOMMDCOFG.updateAvatar(webProgressData.getId(), text3, DateTime.UtcNow);
 				}
 				catch (Exception ex)
 				{
@@ -132,7 +130,7 @@ namespace SipPhone.VippieII.MainWindow
 				{
 					Directory.CreateDirectory(text4);
 				}
-				string text5 = StringCipher.EncryptPath(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "<avatar-path-key>");
+				string text5 = StringCipher.EncryptPath(webProgressData.getId(), "<avatar-path-key>");
 				string text6 = Path.Combine(text4, text5 + ".jpg");
 				try
 				{
@@ -143,7 +141,7 @@ namespace SipPhone.VippieII.MainWindow
 					}
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): dstatusManager.updateAvatar() calling");
 					// An empty path records that the contact has no avatar.
-					this.JBGEIGANJOOEPOFGDEDBKBBPEEBCOMMDCOFG.updateAvatar(webProgressData.APPMAEHNMLJMBPIOCMKFCMHFGKLBHHOFMPND(), "", DateTime.UtcNow);
+					this.JBGEIGANJOOEPOFGDEDBKBBPEEBCOMMDCOFG.updateAvatar(webProgressData.getId(), "", DateTime.UtcNow);
 				}
 				catch (Exception ex2)
 				{
@@ -154,16 +152,16 @@ namespace SipPhone.VippieII.MainWindow
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): finished");
 		}
 
-		public void processAvatars(GECPLCDHLICPECNNBAJEELCEKKKHMNFGOCAP webProgressData)
+		public void processAvatars(AvatarChangesResponse webProgressData)
 		{
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, processAvatars(WebProgressData): called");
-			if (webProgressData.ResCode == 200 && webProgressData.PHPPECFKBBEPJLKCGPMNBGEPIGIJBCGLLMGC() != null)
+			if (webProgressData.ResCode == 200 && webProgressData.getChangedAvatars() != null)
 			{
 				// Sorting first puts entries with the same l next to each other, but the duplicate
 				// scan below compares every later entry anyway, so the removal works whatever
 				// order Sort produces. For example, l values 7, 3, 7, 7 reduce to 3, 7 and each
 				// contact is requested only once.
-				List<ATcheck> list = webProgressData.PHPPECFKBBEPJLKCGPMNBGEPIGIJBCGLLMGC();
+				List<ATcheck> list = webProgressData.getChangedAvatars();
 				list.Sort();
 				int index1 = 0;
 				DateTime currALC = DateTime.Now;
@@ -198,7 +196,7 @@ namespace SipPhone.VippieII.MainWindow
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, processAvatars(WebProgressData): finished");
 		}
 
-		public void resAddContact(JNIEBFGOJGOIPEPLCPOFCKOHNINHAFLKPMEP webProgressData)
+		public void resAddContact(ContactAddResponse webProgressData)
 		{
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): called");
 			if (webProgressData.ResCode == 200)
@@ -206,7 +204,7 @@ namespace SipPhone.VippieII.MainWindow
 				try
 				{
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): Trying to parse contact");
-					CTcontact ct = webProgressData.KNCHPJOIEIKJOEIADMHJAELPNFPONKMFNNCD();
+					CTcontact ct = webProgressData.getAddedContact();
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): updateOneContactFromWebApi(newContact) calling");
 					Contact contact = this.updateOneContactFromWebApi(ct, true);
 					SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): appCe.sendSubscribe(0) calling");
@@ -228,17 +226,17 @@ namespace SipPhone.VippieII.MainWindow
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContact(WebProgressData): finished");
 		}
 
-		public void UpdateAllContactsFromWebAPI(NBKBPMAJFDLDHJNPCOPKIIENMILANMODHGMD webProgressData)
+		public void UpdateAllContactsFromWebAPI(GroupContactResponse webProgressData)
 		{
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): called");
-			if (webProgressData.ResCode == 200 && webProgressData.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH() != null)
+			if (webProgressData.ResCode == 200 && webProgressData.getContacts() != null)
 			{
 				// Sorting is suspended on both lists while contacts are merged one at a time, and
 				// it is restored with a single SortItems call each at the end.
 				this.PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.IsSortSuspended = true;
 				this.FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.IsSortSuspended = true;
 				SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, UpdateAllContactsFromWebAPI(WebProgressData): parsing contact list");
-				this.JMHEEECNEFAPBHIIEHOBEPBAPPOKAHLJNAHD = webProgressData.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH();
+				this.JMHEEECNEFAPBHIIEHOBEPBAPPOKAHLJNAHD = webProgressData.getContacts();
 				int num = 0;
 				DateTime now;
 				foreach (CTcontact ct in this.JMHEEECNEFAPBHIIEHOBEPBAPPOKAHLJNAHD)
@@ -432,8 +430,8 @@ namespace SipPhone.VippieII.MainWindow
 				ctcontactDelete.id = 0;
 			}
 			WebSynch webSynch = new WebSynch();
-			CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH deleteRequest = new CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), ctcontactDelete, contact);
-			deleteRequest.setResultHandlers(new Action<CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH>(this.resDeleteContactWebApi), this, null, null);
+			WebApiDataContactDelete deleteRequest = new WebApiDataContactDelete(this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0), this.LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0), ctcontactDelete, contact);
+			deleteRequest.setResultHandlers(new Action<WebApiDataContactDelete>(this.resDeleteContactWebApi), this, null, null);
 			webSynch.addRequest(deleteRequest);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, deleteContactWebApi(Contact): finished");
 		}

@@ -12,7 +12,7 @@ namespace SipPhone.VippieII.MainWindow
 {
     internal partial class VippieMainForm
     {
-        public void resDeleteContactWebApi(ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH progressData)
+        public void resDeleteContactWebApi(SipPhone.CommApp.WebApiClient.WebApiDataContactDelete progressData)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resDeleteContactWebApi(WebProgressData): called");
 
@@ -20,16 +20,16 @@ namespace SipPhone.VippieII.MainWindow
             // the in-memory removals below run.
             if (progressData.ResCode == 200 || progressData.ResCode == 428)
             {
-                if (progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE() != null)
+                if (progressData.getLocalContact() != null)
                 {
-                    SipPhone.Common.Contacts.SQLite3Contacts.getInstance().deleteContact(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+                    SipPhone.Common.Contacts.SQLite3Contacts.getInstance().deleteContact(progressData.getLocalContact());
                 }
             }
 
-            if ((progressData.ResCode == 200 || progressData.ResCode == 428) && progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE() != null)
+            if ((progressData.ResCode == 200 || progressData.ResCode == 428) && progressData.getLocalContact() != null)
             {
-                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
-                FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+                PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.itemRemove(progressData.getLocalContact());
+                FCCOMNAACJLGEPJCBGJJMJOECEFFDHCODAKK.itemRemove(progressData.getLocalContact());
                 if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit ||
                     BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView)
                 {
@@ -39,21 +39,21 @@ namespace SipPhone.VippieII.MainWindow
                     // on a contact that no longer exists. Each of the three lists repeats this
                     // check only when its own page is active.
                     if (ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.SelectedItem != null &&
-                        ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
+                        ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.SelectedItem.ContactID == progressData.getLocalContact().Id)
                     {
                         ShowHideRightPanel(false, false);
                         ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.selectItem(null);
                         ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.showEdit(false, null);
                     }
                 }
-                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
+                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.getLocalContact().Id);
                 ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.readFromDataBase();
 
                 if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryEdit ||
                                BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryView)
                 {
                     if (POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.SelectedItem != null &&
-                        POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
+                        POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.SelectedItem.ContactID == progressData.getLocalContact().Id)
                     {
                         ShowHideRightPanel(false, false);
                         POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.selectItem(null);
@@ -61,7 +61,7 @@ namespace SipPhone.VippieII.MainWindow
                     }
 
                 }
-                POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
+                POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.getLocalContact().Id);
                 POKMDMDCGAEBKDBGNOAHJFKOJDBHHIENBIGD.readFromDataBase();
 
                 if (BPDHCOCHJHGFAOGONCBFGAEIOEFEKBCPJNAH == SipPhone.VippieII.Common.EnumAppViewPage.eavpVoicemailEdit ||
@@ -69,7 +69,7 @@ namespace SipPhone.VippieII.MainWindow
                 {
 
                     if (EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.SelectedItem != null &&
-                        EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
+                        EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.SelectedItem.ContactID == progressData.getLocalContact().Id)
                     {
                         ShowHideRightPanel(false, false);
                         EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.selectItem(null);
@@ -77,7 +77,7 @@ namespace SipPhone.VippieII.MainWindow
                     }
 
                 }
-                EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
+                EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.GOFOPIGLAEDOAGKIHBOGPLOBFHMJBCNCMAKB(progressData.getLocalContact().Id);
                 EMHFNGMHDLNPMBKCLCHCMFGLKLGGPNEJEMBF.readFromDataBase();
 
 
@@ -308,8 +308,8 @@ namespace SipPhone.VippieII.MainWindow
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, webApiGetProfile(): called");
             SipPhone.CommApp.WebApiClient.WebSynch webSync = new SipPhone.CommApp.WebApiClient.WebSynch();
-            ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.KIMIHKPPHFPAEIDHPHDJKOLACNDEKDEAMIOB webGetPersProgress =
-                new ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.KIMIHKPPHFPAEIDHPHDJKOLACNDEKDEAMIOB(
+            SipPhone.CommApp.WebApiClient.WebApiDataPersonalData webGetPersProgress =
+                new SipPhone.CommApp.WebApiClient.WebApiDataPersonalData(
                 LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0),
                 LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getUsername(0),
                 LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.getData(0));
@@ -320,13 +320,13 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, webApiGetProfile(): finished");
         }
 
-        public void showResUserData(ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.KIMIHKPPHFPAEIDHPHDJKOLACNDEKDEAMIOB progressData)
+        public void showResUserData(SipPhone.CommApp.WebApiClient.WebApiDataPersonalData progressData)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, showResUserData(WebProgressData): called");
             SipPhone.CommApp.WebApiClient.CTpresonalData personalData = null;
             // A non-200 status or a missing payload stores a freshly constructed default record.
             // On failure the fields below are therefore overwritten, not left as they were.
-            if (progressData.ResCode != 200 || progressData.JFKJJNEKBCOGBLGKIKPHBNDGIKOIANNNFJAH() == null)
+            if (progressData.ResCode != 200 || progressData.getPersonalData() == null)
             {
                 // error, initialize with default
                 SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, showResUserData(): error, initializing with default");
@@ -334,7 +334,7 @@ namespace SipPhone.VippieII.MainWindow
             }
             else
             {
-                personalData = progressData.JFKJJNEKBCOGBLGKIKPHBNDGIKOIANNNFJAH();
+                personalData = progressData.getPersonalData();
             }
             if (personalData != null)
             {

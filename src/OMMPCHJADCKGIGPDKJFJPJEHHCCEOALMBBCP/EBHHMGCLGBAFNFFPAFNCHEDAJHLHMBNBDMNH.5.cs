@@ -25,11 +25,11 @@ namespace SipPhone.VippieII.MainWindow
     using SipPhone.App.Interfaces;
     using SipPhone.CommApp.WebApiClient;
     using InputTextParser = NGPOEOIGBBOCEPGCONEFJPFCFPGJEMCPDMCA.ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF;
-    using WebApiClientGetImageRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.KAGPGLIEPOJOOFLKFKFGHCEIBDJHJCFDFIHM;
-    using WebApiClientUpdatePasswordRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.EPMKOLHLGOAKLKGFMIJNEKNFFHHHAGDLFGMJ;
-    using WebApiClientSendReportRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.EADJNLMFBPIMHNFAJNIIBPHCGALMJNIBOKIF;
-    using WebApiClientSearchRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.OGKMAPGCLOCHMJHCHIACAAEPLCBHMKBCODLB;
-    using WebApiClientGetBalanceRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.OOFNMHGPJHDPBPDCJCBKGGDJMHHHNDGNEKIJ;
+    using WebApiClientGetImageRequest = SipPhone.CommApp.WebApiClient.WebApiDataImageDownload;
+    using WebApiClientUpdatePasswordRequest = SipPhone.CommApp.WebApiClient.WebApiDataPassword;
+    using WebApiClientSendReportRequest = SipPhone.CommApp.WebApiClient.WebApiDataFeedback;
+    using WebApiClientSearchRequest = SipPhone.CommApp.WebApiClient.WebApiDataSearch;
+    using WebApiClientGetBalanceRequest = SipPhone.CommApp.WebApiClient.WebApiDataBalance;
 
     internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo,
     SipPhone.App.Interfaces.IViewPresence, SipPhone.App.Interfaces.IViewAppStatus, SipPhone.App.Interfaces.IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, SipPhone.App.Interfaces.IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder,
@@ -42,14 +42,14 @@ namespace SipPhone.VippieII.MainWindow
         {
             // The thumbnail path is only stored when the request returned 200 and the message
             // object is present; otherwise the chat item keeps its previous state.
-            if (p_response.ResCode == 200 && p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI() != null)
+            if (p_response.ResCode == 200 && p_response.getMessage() != null)
             {
-                p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI().PathThumb = p_response.FGALCFBCAKPDOEKNKOFPNHCMBANOCKEKEIPA();
+                p_response.getMessage().PathThumb = p_response.getPath();
                 // The item is stored and the view refreshed after PathThumb is set, so the list
                 // shows the new thumbnail.
-                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.itemAddOrUpdate(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
+                ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.itemAddOrUpdate(p_response.getMessage());
                 ACKKHGICBJMHJJJPANGHDNJGKBFKILHPBPAM.Ed.updateThisView();
-                updateChatMessagesList(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
+                updateChatMessagesList(p_response.getMessage());
             }
         }
 
@@ -71,7 +71,7 @@ namespace SipPhone.VippieII.MainWindow
             // old password in the config and user database.
             if (p_response.ResCode == 200)
             {
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.userData.AppPassword = p_response.ENNGLDJJPKJJPLEBGFNAHKCDOKJEEFINKFCD();
+                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.userData.AppPassword = p_response.getNewPassword();
                 LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.UpdateUserDbData(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.userData);
             }
         }
@@ -146,7 +146,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             // The balance is only shown when the request returned 200 and carries a body; on any
             // other result the displayed balance is left unchanged.
-            if (p_response.ResCode == 200 && p_response.CDGBLDHPAFIBMKPJMAEPCPMMFAHIJPELCBFP() != null)
+            if (p_response.ResCode == 200 && p_response.getBalance() != null)
             {
                 // The balance is formatted with a fixed format rather than the user's culture so
                 // it always reads with a dot decimal separator and space-grouped thousands, e.g.
@@ -155,7 +155,7 @@ namespace SipPhone.VippieII.MainWindow
                 formatInfo.NumberDecimalSeparator = ".";
                 formatInfo.NumberGroupSeparator = " ";
                 formatInfo.NumberGroupSizes = new int[] { 3 };
-                accountBalanceChangedAction(p_response.CDGBLDHPAFIBMKPJMAEPCPMMFAHIJPELCBFP().bv.ToString(formatInfo));
+                accountBalanceChangedAction(p_response.getBalance().bv.ToString(formatInfo));
             }
         }
 

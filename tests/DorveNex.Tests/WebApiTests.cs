@@ -2,7 +2,6 @@ using System;
 using System.IO;
 using System.Threading;
 using System.Windows.Forms;
-using ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN;
 using DorveNex_Application.WebApi;
 using SipPhone.CommApp.WebApiClient;
 using SipPhone.Common.Chat;
@@ -100,19 +99,19 @@ namespace DorveNex.Tests
             contact.items.Add(new CTitemShort { label = "Mobile", type = 1, value = "48500100200" });
             WebApiDataContactAdd add = Send(new WebApiDataContactAdd(sip.l, sip.l, sip.p, contact));
             Assert.Equal(200, add.ResCode);
-            CTcontact added = add.KNCHPJOIEIKJOEIADMHJAELPNFPONKMFNNCD();
+            CTcontact added = add.getAddedContact();
 
             WebGetGroupContact list = Send(new WebGetGroupContact(sip.l, sip.l, sip.p, "{\"id\":0}"));
             Assert.Equal(200, list.ResCode);
-            CTcontact listed = Assert.Single(list.KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH(), c => c.id == added.id);
+            CTcontact listed = Assert.Single(list.getContacts(), c => c.id == added.id);
             Assert.Equal("Dora", listed.firstName);
             Assert.Equal("48500100200", Assert.Single(listed.items).value);
 
             Contact local = new Contact(added.id.ToString());
-            CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH delete = Send(new CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH(sip.l, sip.l, sip.p, new CTcontactDelete { id = added.id }, local));
+            WebApiDataContactDelete delete = Send(new WebApiDataContactDelete(sip.l, sip.l, sip.p, new CTcontactDelete { id = added.id }, local));
             Assert.Equal(200, delete.ResCode);
-            Assert.Same(local, delete.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
-            Assert.DoesNotContain(Send(new WebGetGroupContact(sip.l, sip.l, sip.p, "{\"id\":0}")).KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH(), c => c.id == added.id);
+            Assert.Same(local, delete.getLocalContact());
+            Assert.DoesNotContain(Send(new WebGetGroupContact(sip.l, sip.l, sip.p, "{\"id\":0}")).getContacts(), c => c.id == added.id);
         }
 
         [Fact]
@@ -136,8 +135,8 @@ namespace DorveNex.Tests
         public void ChangedPasswordIsTheOneTheNextSignInNeeds()
         {
             CTauthorize sip = SignIn("alice-pass");
-            Assert.Equal(403, Send(new EPMKOLHLGOAKLKGFMIJNEKNFFHHHAGDLFGMJ(sip.l, sip.l, sip.p, "not-the-password", "new-pass")).ResCode);
-            Assert.Equal(200, Send(new EPMKOLHLGOAKLKGFMIJNEKNFFHHHAGDLFGMJ(sip.l, sip.l, sip.p, "alice-pass", "new-pass")).ResCode);
+            Assert.Equal(403, Send(new WebApiDataPassword(sip.l, sip.l, sip.p, "not-the-password", "new-pass")).ResCode);
+            Assert.Equal(200, Send(new WebApiDataPassword(sip.l, sip.l, sip.p, "alice-pass", "new-pass")).ResCode);
 
             Assert.Equal(401, Send(new WebAuthorize("device", "alice", "alice-pass")).ResCode);
             Assert.Equal("100100", SignIn("new-pass").l);

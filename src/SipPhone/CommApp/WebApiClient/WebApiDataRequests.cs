@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using ABNDNJFKKMEGNJIMPBKFKABHFNFJCGAEDBBP;
 using Newtonsoft.Json.Linq;
 using RegistrationApi;
 using SipPhone.VippieII.WebApi;
@@ -79,7 +78,7 @@ namespace SipPhone.CommApp.WebApiClient
     }
 
     /// <summary>Reads the contacts of a group; the group is given as JSON, {"id":0} for all contacts.</summary>
-    public class WebGetGroupContact : WebApiDataBaseString<WebGetGroupContact>, NBKBPMAJFDLDHJNPCOPKIIENMILANMODHGMD
+    public class WebGetGroupContact : WebApiDataBaseString<WebGetGroupContact>, GroupContactResponse
     {
         private List<CTcontact> contacts;
 
@@ -87,7 +86,7 @@ namespace SipPhone.CommApp.WebApiClient
         {
         }
 
-        public List<CTcontact> KNFNGEHKAPBKCPJHDFMHHEFECAFKDBKIFMJH()
+        public List<CTcontact> getContacts()
         {
             return contacts;
         }
@@ -99,7 +98,7 @@ namespace SipPhone.CommApp.WebApiClient
     }
 
     /// <summary>Asks which of the user's contacts changed their avatar after the given time.</summary>
-    public class WebGetAvatars : WebApiDataBaseString<WebGetAvatars>, GECPLCDHLICPECNNBAJEELCEKKKHMNFGOCAP
+    public class WebGetAvatars : WebApiDataBaseString<WebGetAvatars>, AvatarChangesResponse
     {
         private List<ATcheck> changed;
 
@@ -108,7 +107,7 @@ namespace SipPhone.CommApp.WebApiClient
         {
         }
 
-        public List<ATcheck> PHPPECFKBBEPJLKCGPMNBGEPIGIJBCGLLMGC()
+        public List<ATcheck> getChangedAvatars()
         {
             return changed;
         }
@@ -120,7 +119,7 @@ namespace SipPhone.CommApp.WebApiClient
     }
 
     /// <summary>Adds a contact; the answer is the contact as the service stored it, with its id.</summary>
-    public class WebApiDataContactAdd : WebApiDataBaseString<WebApiDataContactAdd>, JNIEBFGOJGOIPEPLCPOFCKOHNINHAFLKPMEP
+    public class WebApiDataContactAdd : WebApiDataBaseString<WebApiDataContactAdd>, ContactAddResponse
     {
         private CTcontact added;
 
@@ -128,7 +127,7 @@ namespace SipPhone.CommApp.WebApiClient
         {
         }
 
-        public CTcontact KNCHPJOIEIKJOEIADMHJAELPNFPONKMFNNCD()
+        public CTcontact getAddedContact()
         {
             return added;
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN;
 using AppShared;
 using ContactHistory.Controls;
 using DevExpress.XtraEditors;
@@ -352,7 +351,7 @@ namespace SipPhone.Common.Contacts.ContactList
 
             /// <summary>Lists the users the search found, each with its name and number.</summary>
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            private void searchContacts_Result(OGKMAPGCLOCHMJHCHIACAAEPLCBHMKBCODLB request)
+            private void searchContacts_Result(WebApiDataSearch request)
             {
                 CommonLogger.Debug("GroupsSubControl.AddContactSubControl, searchContacts_Result(WebApiClientSearchRequest): called, ResCode: " + request.ResCode);
                 lstFound.Items.Clear();

@@ -2,20 +2,19 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
-using SipPhone.CommApp.WebApiClient;
 using SipPhone.Common.Chat;
 
-namespace ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN
+namespace SipPhone.CommApp.WebApiClient
 {
     /// <summary>Downloads a message's picture attachment and saves it, shrunk to the given size, as a JPEG file.</summary>
-    public class KAGPGLIEPOJOOFLKFKFGHCEIBDJHJCFDFIHM : WebApiDataBaseString<KAGPGLIEPOJOOFLKFKFGHCEIBDJHJCFDFIHM>
+    public class WebApiDataImageDownload : WebApiDataBaseString<WebApiDataImageDownload>
     {
         private ChatMessage message;
         private string path;
         private int width;
         private int height;
 
-        public KAGPGLIEPOJOOFLKFKFGHCEIBDJHJCFDFIHM(string login, string userName, string password, ChatMessage message, string attachmentId, string path, bool open, int width, int height)
+        public WebApiDataImageDownload(string login, string userName, string password, ChatMessage message, string attachmentId, string path, bool open, int width, int height)
             : base(login, userName, password, "download.ashx", new Dictionary<string, string> { { "id", attachmentId } })
         {
             this.message = message;
@@ -24,12 +23,12 @@ namespace ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN
             this.height = height;
         }
 
-        public ChatMessage GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI()
+        public ChatMessage getMessage()
         {
             return message;
         }
 
-        public string FGALCFBCAKPDOEKNKOFPNHCMBANOCKEKEIPA()
+        public string getPath()
         {
             return path;
         }
