@@ -322,7 +322,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 pnlSettings.Visible = false;
                 CommonLogger.Debug("MainForm, MainMenuMoreProfile_Clicked(): pnlSettings.resetMenus() calling", null);
-                pnlSettings.DJIOAEDJBLCMCOMAJDMDEGLHJNPCOLLDLIFK();
+                pnlSettings.resetMenus();
             }
 
             pnlHTMLHelp.Visible = false;
@@ -338,7 +338,7 @@ namespace SipPhone.VippieII.MainWindow
         public void MainMenuMoreSettings_Clicked()
         {
             CommonLogger.Debug("MainForm, MainMenuMoreSettings_Clicked(): called", null);
-            pnlSettings.DKDCFMEILKONNPFEKIBAPEKAKKIDNPMDKHIK();
+            pnlSettings.setSettings();
             pnlPersonalData.Visible = false;
             pnlHTMLHelp.Visible = false;
             pnlSettings.Dock = DockStyle.Fill;
@@ -358,7 +358,7 @@ namespace SipPhone.VippieII.MainWindow
             if (pnlSettings.Visible)
             {
                 pnlSettings.Visible = false;
-                pnlSettings.DJIOAEDJBLCMCOMAJDMDEGLHJNPCOLLDLIFK();
+                pnlSettings.resetMenus();
             }
 
             pnlHTMLHelp.Dock = DockStyle.Fill;

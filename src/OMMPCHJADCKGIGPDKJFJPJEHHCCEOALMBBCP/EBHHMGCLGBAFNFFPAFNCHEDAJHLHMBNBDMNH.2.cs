@@ -25,13 +25,13 @@ using SipPhone.CommApp.WebApiClient;
 using DevExpress.LookAndFeel;
 using System.Drawing;
 using SipPhone.App.Interfaces;
-using GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC;
+using Vippie.MainWindow.Panels;
 using Microsoft.VisualBasic.CompilerServices;
 
 namespace SipPhone.VippieII.MainWindow
 {
     internal partial class VippieMainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus,
-            IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND
+            IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, ISettingsPresenter
     {
         private void getContactAvatar(string contactId, DateTime changeTime)
 		{

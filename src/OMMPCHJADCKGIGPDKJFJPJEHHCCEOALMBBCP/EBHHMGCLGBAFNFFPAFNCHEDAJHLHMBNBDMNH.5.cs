@@ -34,7 +34,7 @@ namespace SipPhone.VippieII.MainWindow
     internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo,
     SipPhone.App.Interfaces.IViewPresence, SipPhone.App.Interfaces.IViewAppStatus, SipPhone.App.Interfaces.IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, SipPhone.App.Interfaces.IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder,
     SipPhone.VippieII.Common.IWindowCenterer, SipPhone.App.Interfaces.IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage,
-    GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC.GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND
+    Vippie.MainWindow.Panels.ISettingsPresenter
     {
         // this class represents the app managing main window
 

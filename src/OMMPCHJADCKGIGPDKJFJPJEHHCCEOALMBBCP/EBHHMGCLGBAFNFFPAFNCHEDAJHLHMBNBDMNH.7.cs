@@ -16,7 +16,7 @@ using SipPhone.VippieII.Properties;
 
 namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class VippieMainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC.GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND, IViewHistory, IGlobalAccess, IViewChatMessage
+    internal partial class VippieMainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, Vippie.MainWindow.Panels.ISettingsPresenter, IViewHistory, IGlobalAccess, IViewChatMessage
     {
         /// <summary>
         /// Handles clicks from the main dialpad.

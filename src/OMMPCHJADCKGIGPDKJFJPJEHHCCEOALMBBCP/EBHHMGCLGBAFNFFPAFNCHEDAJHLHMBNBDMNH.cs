@@ -787,8 +787,8 @@ namespace SipPhone.VippieII.MainWindow
             this.pnlSettings.Name = "pnlSettings";
             this.pnlSettings.Size = new Size(299, 109);
             this.pnlSettings.TabIndex = 3;
-            this.pnlSettings.PIDMLEJJJCPPFFLJJBCCDKFJEODHMGHKGGAM(null);
-            this.pnlSettings.MJHEEKOFLGNFLEBKNDDEPGELCAALBOIEOIBI += new EventHandler(this.pnlSettings_SettingsClicked);
+            this.pnlSettings.setPresenter(null);
+            this.pnlSettings.SettingsClicked += new EventHandler(this.pnlSettings_SettingsClicked);
             // 
             // pnlPersonalData
             // 

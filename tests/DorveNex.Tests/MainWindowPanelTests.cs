@@ -78,7 +78,7 @@ namespace DorveNex.Tests
                 form.Controls.Add(settings);
                 form.Show();
                 // The window resets the page again when it leaves it, with every section closed.
-                settings.DJIOAEDJBLCMCOMAJDMDEGLHJNPCOLLDLIFK();
+                settings.resetMenus();
                 Control sections = settings.Controls[0].Controls[0];
                 Control first = sections.Controls[sections.Controls.Count - 1];
                 Click(first.Controls[0]);

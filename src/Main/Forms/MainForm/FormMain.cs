@@ -162,8 +162,8 @@ namespace SipPhone.VippieII.MainWindow
         private void initializeSettings()
         {
             CommonLogger.Debug("MainForm, initializeSettings(): started");
-            barManager.PIDMLEJJJCPPFFLJJBCCDKFJEODHMGHKGGAM(this);
-            barManager.MAAEEPDJFFMKPBBOOCCGHDPBFODHNNGEMBBH(this);
+            barManager.setPresenter(this);
+            barManager.setGlobalAccess(this);
             CommonLogger.Debug("MainForm, initializeSettings(): finished");
         }
 

@@ -1,7 +1,0 @@
-namespace GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC
-{
-    /// <summary>The main window as the presenter the settings page is given.</summary>
-    public interface GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND
-    {
-    }
-}
