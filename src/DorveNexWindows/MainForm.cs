@@ -391,7 +391,7 @@ namespace SipPhone.VippieII.MainWindow
               popUpFormsManager.repositionRestart();
 
               // MainForm_Shown(true) is called only after the form has been initialized.
-              if (currentWS.isInitializedForm)
+              if (currentWS.MainFormReady)
                  MainForm_Shown(true);
 
            }
@@ -438,7 +438,7 @@ namespace SipPhone.VippieII.MainWindow
         private void VippieMainForm_Deactivate(object sender, EventArgs e)
         {
            CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): called", null);
-           if (!currentWS.isInitializedForm)
+           if (!currentWS.MainFormReady)
            {
               CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): section !currentWS.isInitializedForm entered, quitting", null);
               return;

@@ -392,7 +392,7 @@ namespace SipPhone.VippieII.MainWindow
                 return;
             }
             // This flag is set before closeForm, so it is already true when the close runs.
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.AIOOEMHJKIGPACPOLOOOJIDLEOOFGKDKFLDO = true;
+            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.IsExiting = true;
             closeForm();
         }
         void emptyEventHandler(object sender, EventArgs e)

@@ -2,7 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using LoginData;
-using NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF;
+using SipPhone.VippieII.MainWindow;
 using SipPhone.LanmeniaII.UI;
 using Xunit;
 
@@ -15,11 +15,11 @@ namespace DorveNex.Tests
         {
             var conditions = new LoginViewState();
             using (var mainForm = new Form())
-            using (var login = new JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO(mainForm, 400, 300))
+            using (var login = new LoginForm(mainForm, 400, 300))
             {
-                login.PBHEFCCAEPOAFJIIAKBNMCNGPIGHNJEAMAAC(conditions);
+                login.setLoginConditions(conditions);
                 Tuple<string, string, bool, bool> signIn = null;
-                login.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL = (user, password, remember, auto) => signIn = Tuple.Create(user, password, remember, auto);
+                login.LoginCallback = (user, password, remember, auto) => signIn = Tuple.Create(user, password, remember, auto);
                 login.Show();
 
                 Find(login, "txtUser").Text = "alice";

@@ -7,7 +7,6 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using LoginData;
-using NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF;
 using SipPhone.App;
 using SipPhone.Common.Chat;
 using SipPhone.Common.Delegates;
@@ -87,11 +86,11 @@ namespace DorveNex.Tests
                 // Signing out hides the window and brings a new login form, which stays open.
                 form.DoLogout();
                 DateTime end = DateTime.Now.AddSeconds(30);
-                JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO next = null;
+                LoginForm next = null;
                 while (DateTime.Now < end && (next == null || !next.IsHandleCreated))
                 {
                     Thread.Sleep(100);
-                    next = (JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO)LoginView.GetValue(form);
+                    next = (LoginForm)LoginView.GetValue(form);
                 }
                 Thread.Sleep(2000);
                 bool loginShown = next != null && next == LoginView.GetValue(form) && !next.IsDisposed && (bool)next.Invoke(new Func<bool>(() => next.Visible));
@@ -136,13 +135,13 @@ namespace DorveNex.Tests
             internal static LoginViewState LogIn(VippieMainForm form, string user, string password, object formerLogin)
             {
                 DateTime end = DateTime.Now.AddSeconds(60);
-                JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO login = null;
+                LoginForm login = null;
                 while (DateTime.Now < end && (login == null || login == formerLogin || !login.IsHandleCreated))
                 {
                     Thread.Sleep(100);
-                    login = (JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO)LoginView.GetValue(form);
+                    login = (LoginForm)LoginView.GetValue(form);
                 }
-                login.Invoke(new Action(() => login.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL(user, password, false, false)));
+                login.Invoke(new Action(() => login.LoginCallback(user, password, false, false)));
 
                 LoginViewState state = (LoginViewState)typeof(VippieMainForm).GetProperty("loginState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form, null);
                 while (DateTime.Now < end && !(AppCenter.Instance.IsLoggedIn && form.Visible) && state.View != ELoginViews.elvLoginFailed)

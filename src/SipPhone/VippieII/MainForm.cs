@@ -337,7 +337,7 @@ namespace SipPhone.VippieII.MainWindow
         return;
       }
       // The phone is up: signing out or closing takes it down again.
-      _loginConditions.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL = true;
+      _loginConditions.IsPhoneInitialized = true;
     }
 
     #region IVippieIIGlobalAccess

@@ -276,7 +276,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             isClosing = true;
             AppState.RestartPending = forUpdate;
-            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.AIOOEMHJKIGPACPOLOOOJIDLEOOFGKDKFLDO = true;
+            DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.IsExiting = true;
         }
 
         private void closeForUpdate()

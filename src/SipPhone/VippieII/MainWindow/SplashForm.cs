@@ -1,4 +1,4 @@
-namespace NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF
+namespace SipPhone.VippieII.MainWindow
 {
     using System;
     using System.Drawing;
@@ -13,14 +13,14 @@ namespace NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF
     /// The splash screen shown on its own thread while the main window starts. It closes itself once the login
     /// conditions say the sign-in window is showing or the user is logged in.
     /// </summary>
-    internal class KJBIACLCNPKINCPMONEHMKMOHEBIDIEBJGGG : Form
+    internal class SplashForm : Form
     {
         private LoginViewState conditions;
         private readonly PanelProgress progress = new PanelProgress();
         private readonly Timer conditionsTimer = new Timer();
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public KJBIACLCNPKINCPMONEHMKMOHEBIDIEBJGGG()
+        public SplashForm()
         {
             FormBorderStyle = FormBorderStyle.None;
             StartPosition = FormStartPosition.CenterScreen;
@@ -38,7 +38,7 @@ namespace NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF
 
         /// <summary>Takes the login conditions the main window fills.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void PBHEFCCAEPOAFJIIAKBNMCNGPIGHNJEAMAAC(LoginViewState loginConditions)
+        public void setLoginConditions(LoginViewState loginConditions)
         {
             conditions = loginConditions;
         }
@@ -46,7 +46,7 @@ namespace NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void conditionsTimer_Tick(object sender, EventArgs e)
         {
-            if (conditions != null && (conditions.EMKCOEKCNAMEMGBIJBICGKNDLELBIMGFAJIO || conditions.IsLoggedIn))
+            if (conditions != null && (conditions.IsLoginFormShown || conditions.IsLoggedIn))
             {
                 CommonLogger.Debug("SplashForm, conditionsTimer_Tick(): sign-in window showing, closing");
                 Close();

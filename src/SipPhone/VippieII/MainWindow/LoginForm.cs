@@ -1,4 +1,4 @@
-namespace NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF
+namespace SipPhone.VippieII.MainWindow
 {
     using System;
     using System.Drawing;
@@ -16,7 +16,7 @@ namespace NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF
     /// login conditions) comes back through methods that pass themselves to this form's thread. It closes itself
     /// once the conditions say the user is logged in.
     /// </summary>
-    internal class JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO : Form
+    internal class LoginForm : Form
     {
         private LoginViewState conditions;
         private ELoginViews currentView = ELoginViews.elvLogin;
@@ -46,28 +46,28 @@ namespace NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF
         private Timer conditionsTimer;
 
         /// <summary>Raised once the window is shown, so the sign-in checks can start.</summary>
-        public Action LDDDLHMLNIHEFHJBCBCOFDPGAJFGMMEIKJBE { get; set; }
+        public Action FormShownCallback { get; set; }
 
         /// <summary>Raised when the user closes the window without having signed in.</summary>
-        public Action NDKBLPIIAPAOJLBPIJDLNGKJBALKOPMCGEOM { get; set; }
+        public Action CloseCallback { get; set; }
 
         /// <summary>Signs in with the user name, password, remember-password and automatic sign-in choices.</summary>
-        public Action<string, string, bool, bool> EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL { get; set; }
+        public Action<string, string, bool, bool> LoginCallback { get; set; }
 
         /// <summary>Raised when the user asks for the update this version needs.</summary>
-        public Action BMKHNDHFGMGIHABOCOMKPHGAELPCCHBPKNPK { get; set; }
+        public Action UpdateCallback { get; set; }
 
         /// <summary>Creates an account with the user name, password and e-mail address.</summary>
-        public Action<string, string, string> GEJPMBCPHCFBDKFDLJEOEJJNIKHLKLKIFHPO { get; set; }
+        public Action<string, string, string> RegisterCallback { get; set; }
 
         /// <summary>Tells where the window's centre is after the user moved it.</summary>
-        public Action<object, int, int> MOIOAFMKJLGPOMEJFBBHPINNGHOPGDCCINLJ { get; set; }
+        public Action<object, int, int> MovedCallback { get; set; }
 
         /// <summary>Raised when the user cancels a sign-in in progress.</summary>
-        public Action EAOMBOPEAPPJMBCFEDOAEIGLDLOBJKAJOBEJ { get; set; }
+        public Action CancelLoginCallback { get; set; }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO(Form mainForm, int x, int y)
+        public LoginForm(Form mainForm, int x, int y)
         {
             InitializeComponent();
             // The window opens centred on the point the main window keeps as its own centre.
@@ -131,9 +131,9 @@ namespace NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF
             conditionsTimer = new Timer { Interval = 250 };
             conditionsTimer.Tick += (s, e) => getDataFromMainForm();
 
-            Shown += JEACLEGG_Shown;
-            ResizeEnd += JEACLEGG_ResizeEnd;
-            FormClosing += JEACLEGG_FormClosing;
+            Shown += LoginForm_Shown;
+            ResizeEnd += LoginForm_ResizeEnd;
+            FormClosing += LoginForm_FormClosing;
             ResumeLayout(false);
         }
 
@@ -155,7 +155,7 @@ namespace NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF
 
         /// <summary>Takes the login conditions the main window fills, and shows what they already say.</summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void PBHEFCCAEPOAFJIIAKBNMCNGPIGHNJEAMAAC(LoginViewState loginConditions)
+        public void setLoginConditions(LoginViewState loginConditions)
         {
             conditions = loginConditions;
             if (conditions != null)
@@ -282,9 +282,9 @@ namespace NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF
             CommonLogger.Debug("LoginForm, btnLogin_Click(): signing in");
             switchView(ELoginViews.elvLoggingIn);
             progress.StartAnimation();
-            if (EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL != null)
+            if (LoginCallback != null)
             {
-                EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL(txtUser.Text.Trim(), txtPassword.Text, chkRemember.Checked, chkAutoLogin.Checked);
+                LoginCallback(txtUser.Text.Trim(), txtPassword.Text, chkRemember.Checked, chkAutoLogin.Checked);
             }
         }
 
@@ -292,9 +292,9 @@ namespace NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF
         private void btnCancel_Click(object sender, EventArgs e)
         {
             StopLoginAnimation();
-            if (EAOMBOPEAPPJMBCFEDOAEIGLDLOBJKAJOBEJ != null)
+            if (CancelLoginCallback != null)
             {
-                EAOMBOPEAPPJMBCFEDOAEIGLDLOBJKAJOBEJ();
+                CancelLoginCallback();
             }
         }
 
@@ -306,47 +306,47 @@ namespace NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF
                 return;
             }
             lblRegister.Text = "";
-            if (GEJPMBCPHCFBDKFDLJEOEJJNIKHLKLKIFHPO != null)
+            if (RegisterCallback != null)
             {
-                GEJPMBCPHCFBDKFDLJEOEJJNIKHLKLKIFHPO(txtRegUser.Text.Trim(), txtRegPassword.Text, txtRegEmail.Text.Trim());
+                RegisterCallback(txtRegUser.Text.Trim(), txtRegPassword.Text, txtRegEmail.Text.Trim());
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void btnUpdate_Click(object sender, EventArgs e)
         {
-            if (BMKHNDHFGMGIHABOCOMKPHGAELPCCHBPKNPK != null)
+            if (UpdateCallback != null)
             {
-                BMKHNDHFGMGIHABOCOMKPHGAELPCCHBPKNPK();
+                UpdateCallback();
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void JEACLEGG_Shown(object sender, EventArgs e)
+        private void LoginForm_Shown(object sender, EventArgs e)
         {
             conditionsTimer.Start();
-            if (LDDDLHMLNIHEFHJBCBCOFDPGAJFGMMEIKJBE != null)
+            if (FormShownCallback != null)
             {
-                LDDDLHMLNIHEFHJBCBCOFDPGAJFGMMEIKJBE();
+                FormShownCallback();
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void JEACLEGG_ResizeEnd(object sender, EventArgs e)
+        private void LoginForm_ResizeEnd(object sender, EventArgs e)
         {
-            if (MOIOAFMKJLGPOMEJFBBHPINNGHOPGDCCINLJ != null)
+            if (MovedCallback != null)
             {
-                MOIOAFMKJLGPOMEJFBBHPINNGHOPGDCCINLJ(this, Left + Width / 2, Top + Height / 2);
+                MovedCallback(this, Left + Width / 2, Top + Height / 2);
             }
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void JEACLEGG_FormClosing(object sender, FormClosingEventArgs e)
+        private void LoginForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             conditionsTimer.Stop();
-            if (!signedIn && e.CloseReason == CloseReason.UserClosing && NDKBLPIIAPAOJLBPIJDLNGKJBALKOPMCGEOM != null)
+            if (!signedIn && e.CloseReason == CloseReason.UserClosing && CloseCallback != null)
             {
-                NDKBLPIIAPAOJLBPIJDLNGKJBALKOPMCGEOM();
+                CloseCallback();
             }
         }
     }

@@ -9,9 +9,7 @@ namespace SipPhone.VippieII.MainState
         public bool NoInternet;
         /// <summary>The network interface of the last connection check; 0 without a connection.</summary>
         public int ActiveInterface;
-
-        // The names the window's other parts use: the form is set up; a tenant is being activated.
-        public bool isInitializedForm { get { return MainFormReady; } }
+        /// <summary>Whether a tenant is being activated.</summary>
         public bool isDuringTennantActivation;
     }
 }
