@@ -24,7 +24,7 @@ namespace SipPhone.VippieII.MainWindow
     using SipPhone.App;
     using SipPhone.App.Interfaces;
     using SipPhone.CommApp.WebApiClient;
-    using InputTextParser = NGPOEOIGBBOCEPGCONEFJPFCFPGJEMCPDMCA.ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF;
+    using InputTextParser = SipPhone.VippieII.Common.NumberUtils;
     using WebApiClientGetImageRequest = SipPhone.CommApp.WebApiClient.WebApiDataImageDownload;
     using WebApiClientUpdatePasswordRequest = SipPhone.CommApp.WebApiClient.WebApiDataPassword;
     using WebApiClientSendReportRequest = SipPhone.CommApp.WebApiClient.WebApiDataFeedback;
@@ -107,7 +107,7 @@ namespace SipPhone.VippieII.MainWindow
             p_textfromUI = p_textfromUI.Replace(" ", "");
             p_textfromUI = p_textfromUI.Replace("-", "");
 
-            p_textfromUI = InputTextParser.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG(p_textfromUI);
+            p_textfromUI = InputTextParser.cleanNumber(p_textfromUI);
 
             // A phone-number search needs at least 3 characters, all digits, not starting with 0;
             // e.g. "48123" qualifies, "012345" and "12" do not and fall through to the later

@@ -37,7 +37,7 @@ namespace SipPhone.VippieII.MainWindow
                         // after cleaning, because cleaning can leave nothing behind.
                         if (!String.IsNullOrEmpty(addr)) {
                             //remove leading 011, + char and only show numbers and feature codes
-                            addr = NGPOEOIGBBOCEPGCONEFJPFCFPGJEMCPDMCA.ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG(addr);
+                            addr = SipPhone.VippieII.Common.NumberUtils.cleanNumber(addr);
                             if (addr.Length > 0)
                             {
                                 // Contact sources are searched in a fixed order and the first
@@ -67,7 +67,7 @@ namespace SipPhone.VippieII.MainWindow
                         if (!String.IsNullOrEmpty(addrChat))
                         {
                             //remove leading 011, + char and only show numbers and feature codes
-                            addrChat = NGPOEOIGBBOCEPGCONEFJPFCFPGJEMCPDMCA.ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG(addrChat);
+                            addrChat = SipPhone.VippieII.Common.NumberUtils.cleanNumber(addrChat);
                             if (addrChat.Length > 0)
                             {
                                 Contact mem = PNFCLBIMENFNPBMCIGKCHGBPEPBPBNOKMFMM.getContactByInt(addrChat, false);

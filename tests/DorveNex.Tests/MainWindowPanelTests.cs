@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.Windows.Forms;
-using NGPOEOIGBBOCEPGCONEFJPFCFPGJEMCPDMCA;
 using SipPhone.Common.Delegates;
 using SipPhone.VippieII.Chat;
 using SipPhone.VippieII.Common;
@@ -111,11 +110,11 @@ namespace DorveNex.Tests
         [Fact]
         public void NumberCleanerKeepsOnlyWhatCanBeDialled()
         {
-            Assert.Equal("481234567", ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG(" +48 (12) 345-67 "));
-            Assert.Equal("4812", ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG("011 48-12"));
-            Assert.Equal("*21#", ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG("*21#"));
-            Assert.Equal("jan@example.com", ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG("jan@example.com "));
-            Assert.Equal("", ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG(null));
+            Assert.Equal("481234567", NumberUtils.cleanNumber(" +48 (12) 345-67 "));
+            Assert.Equal("4812", NumberUtils.cleanNumber("011 48-12"));
+            Assert.Equal("*21#", NumberUtils.cleanNumber("*21#"));
+            Assert.Equal("jan@example.com", NumberUtils.cleanNumber("jan@example.com "));
+            Assert.Equal("", NumberUtils.cleanNumber(null));
         }
 
         internal static Control Find(Control parent, string name)
