@@ -18,7 +18,7 @@ namespace SipPhone.VippieII.Common
     /// <summary>The window that hosts the call view and takes the texts it forwards.</summary>
     internal interface ICallViewHost
     {
-        void NMMNLFDGKPCCLKCELFNGDNNFJLHBEGNHAGAF(string text, bool flag);
+        void TakeText(string text, bool flag);
     }
 
     /// <summary>
@@ -30,7 +30,7 @@ namespace SipPhone.VippieII.Common
     internal partial class GUI_MainCallView
     {
         /// <summary>The kinds of button the view shows.</summary>
-        internal enum FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN
+        internal enum CallButtonKind
         {
             Answer,
             AnswerVideo,
@@ -40,17 +40,17 @@ namespace SipPhone.VippieII.Common
             Transfer
         }
 
-        private AppCenter LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB;
-        private ILanmeniaIIGlobalAccess MNMCNOICECKBMKJCGDDFOPJJBAIBPKAACIPH;
-        private ICallViewHost HONLOOIFOKBEOLFAGFLCOBNDCGONHHKOHEHG;
+        private AppCenter appCenter;
+        private ILanmeniaIIGlobalAccess globalAccess;
+        private ICallViewHost host;
         /// <summary>Every call AppCenter holds, as last read.</summary>
-        private Dictionary<string, AppCallInfo> PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI = new Dictionary<string, AppCallInfo>();
+        private Dictionary<string, AppCallInfo> allCalls = new Dictionary<string, AppCallInfo>();
         /// <summary>The connected calls, which the keypad's tones go to.</summary>
-        private Dictionary<string, AppCallInfo> JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD = new Dictionary<string, AppCallInfo>();
+        private Dictionary<string, AppCallInfo> connectedCalls = new Dictionary<string, AppCallInfo>();
         /// <summary>The last call shown, whose party the call-back button calls.</summary>
-        private AppCallInfo DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB;
-        private bool LKKAGGMJKHMOCMDEKKOLILFLMLBDIABGFMHH;
-        private Timer MIFJBIJPFMELIKOPHGODECKNCFILDKNOIGBD;
+        private AppCallInfo lastCall;
+        private bool clickGuardActive;
+        private Timer clickGuardTimer;
 
         private Form parentForm;
         private Timer refreshTimer;
@@ -64,32 +64,32 @@ namespace SipPhone.VippieII.Common
         public void setParent(Form parent)
         {
             parentForm = parent;
-            HONLOOIFOKBEOLFAGFLCOBNDCGONHHKOHEHG = parent as ICallViewHost;
+            host = parent as ICallViewHost;
         }
 
         public void setGlobalAccess(ILanmeniaIIGlobalAccess access)
         {
-            MNMCNOICECKBMKJCGDDFOPJJBAIBPKAACIPH = access;
+            globalAccess = access;
         }
 
         /// <summary>Builds the view's controls and starts reading the calls from AppCenter.</summary>
         public void initializeFields()
         {
-            LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB = AppCenter.Instance;
+            appCenter = AppCenter.Instance;
             SuspendLayout();
             lblCalls = new LabelControl { Name = "lblCalls", Dock = DockStyle.Top, Height = 60, AutoSizeMode = LabelAutoSizeMode.None };
             lblCalls.Appearance.TextOptions.HAlignment = DevExpress.Utils.HorzAlignment.Center;
 
-            btnAnswer = CallButton("btnAnswer", Resources.CallAnswerText(), FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN.Answer, AnswerRinging_Click);
-            btnAnswerVideo = CallButton("btnAnswerVideo", Resources.CallAnswerVideoText(), FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN.AnswerVideo, AnswerRingingWithVideo_Click);
-            btnHangUp = CallButton("btnHangUp", Resources.CallEndText(), FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN.HangUp, HangUp_Click);
-            btnHold = CallButton("btnHold", Resources.CallHoldText(), FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN.Hold, delegate { if (TryBeginClickGuard(500)) HoldActiveCalls(); });
-            btnCallContact = CallButton("btnCallContact", Resources.CallBackText(), FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN.CallContact, CallContactAudio_Click);
+            btnAnswer = CallButton("btnAnswer", Resources.CallAnswerText(), CallButtonKind.Answer, AnswerRinging_Click);
+            btnAnswerVideo = CallButton("btnAnswerVideo", Resources.CallAnswerVideoText(), CallButtonKind.AnswerVideo, AnswerRingingWithVideo_Click);
+            btnHangUp = CallButton("btnHangUp", Resources.CallEndText(), CallButtonKind.HangUp, HangUp_Click);
+            btnHold = CallButton("btnHold", Resources.CallHoldText(), CallButtonKind.Hold, delegate { if (TryBeginClickGuard(500)) HoldActiveCalls(); });
+            btnCallContact = CallButton("btnCallContact", Resources.CallBackText(), CallButtonKind.CallContact, CallContactAudio_Click);
             FlowLayoutPanel buttons = new FlowLayoutPanel { Dock = DockStyle.Top, Height = 30 };
             buttons.Controls.AddRange(new Control[] { btnAnswer, btnAnswerVideo, btnHangUp, btnHold, btnCallContact });
 
             txtTransfer = new TextEdit { Name = "txtTransfer", Width = 180 };
-            btnTransfer = CallButton("btnTransfer", Resources.CallTransferText(), FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN.Transfer, Transfer_Click);
+            btnTransfer = CallButton("btnTransfer", Resources.CallTransferText(), CallButtonKind.Transfer, Transfer_Click);
             pnlTransfer = new FlowLayoutPanel { Name = "pnlTransfer", Dock = DockStyle.Top, Height = 30, Visible = false };
             pnlTransfer.Controls.AddRange(new Control[] { txtTransfer, btnTransfer });
 
@@ -101,8 +101,8 @@ namespace SipPhone.VippieII.Common
             dialpad.KeyPressed += Dialpad_KeyPressed;
 
             Controls.AddRange(new Control[] { dialpad, lstChat, pnlVideo, pnlTransfer, buttons, lblCalls });
-            MIFJBIJPFMELIKOPHGODECKNCFILDKNOIGBD = new Timer();
-            MIFJBIJPFMELIKOPHGODECKNCFILDKNOIGBD.Tick += ClickGuardTimer_Tick;
+            clickGuardTimer = new Timer();
+            clickGuardTimer.Tick += ClickGuardTimer_Tick;
             refreshTimer = new Timer { Interval = 500 };
             refreshTimer.Tick += delegate { RefreshCalls(); };
             refreshTimer.Start();
@@ -116,7 +116,7 @@ namespace SipPhone.VippieII.Common
         public bool HasCallAction()
         {
             RefreshCalls();
-            foreach (AppCallInfo call in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.Values)
+            foreach (AppCallInfo call in allCalls.Values)
             {
                 if (call.currState.IsRinging && call.currState.IsIncoming)
                     return true;
@@ -128,7 +128,7 @@ namespace SipPhone.VippieII.Common
         public bool contains(AppCallInfo call)
         {
             RefreshCalls();
-            return call != null && PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.ContainsKey(call.call_id);
+            return call != null && allCalls.ContainsKey(call.call_id);
         }
 
         public new bool IsHandleCreated()
@@ -138,13 +138,13 @@ namespace SipPhone.VippieII.Common
 
         public void showTransferTab()
         {
-            pnlTransfer.Visible = JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Count > 0;
+            pnlTransfer.Visible = connectedCalls.Count > 0;
         }
 
         /// <summary>The call's party offers video: answering with video is offered.</summary>
         public void CallStatePreCanVideoQuery(AppCallInfo call)
         {
-            DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB = call;
+            lastCall = call;
             btnAnswerVideo.Visible = true;
         }
 
@@ -172,7 +172,7 @@ namespace SipPhone.VippieII.Common
         /// <summary>Shows a message to or from the party of one of the calls.</summary>
         public void updateChatMessagesList(ChatMessage message)
         {
-            foreach (AppCallInfo call in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.Values)
+            foreach (AppCallInfo call in allCalls.Values)
             {
                 if (IsPartyOf(call, message.Address, message.ContactID))
                 {
@@ -187,7 +187,7 @@ namespace SipPhone.VippieII.Common
         public bool notifyNewMessage(ChatMessage message, bool isNew)
         {
             RefreshCalls();
-            foreach (AppCallInfo call in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.Values)
+            foreach (AppCallInfo call in allCalls.Values)
             {
                 if (IsPartyOf(call, message.Address, message.ContactID))
                 {
@@ -201,7 +201,7 @@ namespace SipPhone.VippieII.Common
         /// <summary>Marks, in the calls line, the party that is typing a message.</summary>
         public void typingStateChanged(string address, bool isTyping)
         {
-            foreach (AppCallInfo call in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.Values)
+            foreach (AppCallInfo call in allCalls.Values)
             {
                 if (IsPartyOf(call, address, null))
                 {
@@ -214,9 +214,9 @@ namespace SipPhone.VippieII.Common
         /// <summary>Empties the view: the calls, the messages and the video areas.</summary>
         public void ClearAllViews()
         {
-            PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI.Clear();
-            JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Clear();
-            DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB = null;
+            allCalls.Clear();
+            connectedCalls.Clear();
+            lastCall = null;
             lblCalls.Text = "";
             lstChat.Items.Clear();
             lstChat.Visible = false;
@@ -229,7 +229,7 @@ namespace SipPhone.VippieII.Common
             return address == call.name || (call.contact != null && !string.IsNullOrEmpty(contactId) && contactId == call.contact.Id);
         }
 
-        private LabelControl CallButton(string name, string text, FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN kind, EventHandler click)
+        private LabelControl CallButton(string name, string text, CallButtonKind kind, EventHandler click)
         {
             LabelControl button = PanelLabels.Button(name, text, click);
             button.Tag = new ButtonEntry(true, kind, (int)kind);
@@ -239,15 +239,15 @@ namespace SipPhone.VippieII.Common
         /// <summary>Reads the calls from AppCenter and shows them with the buttons that fit.</summary>
         private void RefreshCalls()
         {
-            if (LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB == null)
+            if (appCenter == null)
                 return;
             Dictionary<string, AppCallInfo> calls;
-            lock (LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.CiTable)
+            lock (appCenter.CiTable)
             {
-                calls = new Dictionary<string, AppCallInfo>(LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.CiTable);
+                calls = new Dictionary<string, AppCallInfo>(appCenter.CiTable);
             }
-            PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI = calls;
-            JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD = new Dictionary<string, AppCallInfo>();
+            allCalls = calls;
+            connectedCalls = new Dictionary<string, AppCallInfo>();
             List<string> lines = new List<string>();
             bool ringing = false;
             foreach (KeyValuePair<string, AppCallInfo> entry in calls)
@@ -255,10 +255,10 @@ namespace SipPhone.VippieII.Common
                 AppCallInfo call = entry.Value;
                 if (call.currState.IsEnded)
                     continue;
-                DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB = call;
+                lastCall = call;
                 ringing |= call.currState.IsRinging && call.currState.IsIncoming;
                 if (call.currState.IsConfirmed)
-                    JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Add(entry.Key, call);
+                    connectedCalls.Add(entry.Key, call);
                 string name = !string.IsNullOrEmpty(call.remote_display_name) ? call.remote_display_name : call.name;
                 lines.Add(name + " - " + call.state_text);
             }
@@ -266,8 +266,8 @@ namespace SipPhone.VippieII.Common
             btnAnswer.Visible = ringing;
             btnAnswerVideo.Visible = ringing;
             btnHangUp.Visible = lines.Count > 0;
-            btnHold.Visible = JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Count > 0;
-            btnCallContact.Visible = lines.Count == 0 && DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB != null && DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB.contact != null;
+            btnHold.Visible = connectedCalls.Count > 0;
+            btnCallContact.Visible = lines.Count == 0 && lastCall != null && lastCall.contact != null;
             showTransferTab();
         }
 
@@ -276,10 +276,10 @@ namespace SipPhone.VippieII.Common
         {
             if (!TryBeginClickGuard(500))
                 return;
-            foreach (KeyValuePair<string, AppCallInfo> entry in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI)
+            foreach (KeyValuePair<string, AppCallInfo> entry in allCalls)
             {
                 if (!entry.Value.currState.IsEnded)
-                    LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.EndCall(entry.Key, entry.Value);
+                    appCenter.EndCall(entry.Key, entry.Value);
             }
         }
 
@@ -288,10 +288,10 @@ namespace SipPhone.VippieII.Common
         {
             if (!TryBeginClickGuard(500) || txtTransfer.Text.Length == 0)
                 return;
-            foreach (string callId in JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD.Keys)
+            foreach (string callId in connectedCalls.Keys)
             {
                 CommonLogger.Debug("GUI_MainCallView, Transfer_Click: " + callId + " to " + txtTransfer.Text);
-                LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.TransferCall(NumberUtils.cleanNumber(txtTransfer.Text), callId);
+                appCenter.TransferCall(NumberUtils.cleanNumber(txtTransfer.Text), callId);
                 return;
             }
         }
@@ -301,7 +301,7 @@ namespace SipPhone.VippieII.Common
             if (disposing && refreshTimer != null)
             {
                 refreshTimer.Dispose();
-                MIFJBIJPFMELIKOPHGODECKNCFILDKNOIGBD.Dispose();
+                clickGuardTimer.Dispose();
             }
             base.Dispose(disposing);
         }

@@ -22,14 +22,14 @@ namespace SipPhone.VippieII.Common
 			// Ringing calls are first copied into a separate dictionary, so answering cannot
 			// change the collection being enumerated.
 			Dictionary<string, AppCallInfo> ringingCalls = new Dictionary<string, AppCallInfo>();
-			foreach (KeyValuePair<string, AppCallInfo> entry in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI) {
+			foreach (KeyValuePair<string, AppCallInfo> entry in allCalls) {
 				if (entry.Value.currState.IsRinging) {
 					ringingCalls.Add(entry.Key, entry.Value);
 				}
 			}
 			// Every ringing call is answered, not just one; true asks for video.
 			foreach(KeyValuePair<string, AppCallInfo> call in ringingCalls) {
-				LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.answerCall(call.Value, true);
+				appCenter.answerCall(call.Value, true);
 			}
 		}
 
@@ -40,14 +40,14 @@ namespace SipPhone.VippieII.Common
 				return;
 			}
 			Dictionary<string, AppCallInfo> ringingCalls = new Dictionary<string, AppCallInfo>();
-			foreach (KeyValuePair<string, AppCallInfo> entry in PNKOKCAGJICNOMECEEHBJMBPKDJLABADEHLI) {
+			foreach (KeyValuePair<string, AppCallInfo> entry in allCalls) {
 				if (entry.Value.currState.IsRinging) {
 					ringingCalls.Add(entry.Key, entry.Value);
 				}
 			}
 			// Same as the video handler but answers with audio only, passing false.
 			foreach(KeyValuePair<string, AppCallInfo> call in ringingCalls) {
-				LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.answerCall(call.Value, false);
+				appCenter.answerCall(call.Value, false);
 			}
 		}
 
@@ -59,8 +59,8 @@ namespace SipPhone.VippieII.Common
 			}
 			// Nothing happens unless both objects and the contact are set, so a click with no
 			// selected contact is silently dropped after still arming the click guard.
-			if (MNMCNOICECKBMKJCGDDFOPJJBAIBPKAACIPH != null && DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB != null && DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB.contact != null) {
-				MNMCNOICECKBMKJCGDDFOPJJBAIBPKAACIPH.vgaCallContactAudio(DIKEFAJMFLNJGHOMIBHGBDOHKKEHLHNIIHOB.contact, false);
+			if (globalAccess != null && lastCall != null && lastCall.contact != null) {
+				globalAccess.vgaCallContactAudio(lastCall.contact, false);
 			}
 		}
 
@@ -70,15 +70,15 @@ namespace SipPhone.VippieII.Common
 			// The flag check and set share one lock so two racing clicks cannot both pass; only
 			// the first within the interval proceeds.
 			lock(this) {
-				if (LKKAGGMJKHMOCMDEKKOLILFLMLBDIABGFMHH) {
+				if (clickGuardActive) {
 					return false;
 				}
-				LKKAGGMJKHMOCMDEKKOLILFLMLBDIABGFMHH = true;
+				clickGuardActive = true;
 			}
 			// The timer tick clears the flag, so a click is ignored until the interval elapses,
 			// 500 ms by default.
-			MIFJBIJPFMELIKOPHGODECKNCFILDKNOIGBD.Interval = interval;
-			MIFJBIJPFMELIKOPHGODECKNCFILDKNOIGBD.Start();
+			clickGuardTimer.Interval = interval;
+			clickGuardTimer.Start();
 			return true;
 		}
 
@@ -86,14 +86,14 @@ namespace SipPhone.VippieII.Common
 		private void ClickGuardTimer_Tick(object sender, EventArgs e)
 		{
 			// Stopping the timer makes the guard one-shot; the next accepted click restarts it.
-			LKKAGGMJKHMOCMDEKKOLILFLMLBDIABGFMHH = false;
-			MIFJBIJPFMELIKOPHGODECKNCFILDKNOIGBD.Stop();
+			clickGuardActive = false;
+			clickGuardTimer.Stop();
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 		internal void ForwardToHost(string text, bool flag)
 		{
-			HONLOOIFOKBEOLFAGFLCOBNDCGONHHKOHEHG.NMMNLFDGKPCCLKCELFNGDNNFJLHBEGNHAGAF(text, flag);
+			host.TakeText(text, flag);
 		}
 
 		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -105,8 +105,8 @@ namespace SipPhone.VippieII.Common
 			}
 			char digit = e.StrNumber[0];
 			// The same tone goes to every call in this collection, one sendDTMF per call.
-			foreach (KeyValuePair<string, AppCallInfo> entry in JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD) {
-				LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.sendDTMF(entry.Value.call_id, digit);
+			foreach (KeyValuePair<string, AppCallInfo> entry in connectedCalls) {
+				appCenter.sendDTMF(entry.Value.call_id, digit);
 			}
 		}
 
@@ -124,11 +124,11 @@ namespace SipPhone.VippieII.Common
 			// Keys are copied before holding, so a hold that changes the live collection cannot
 			// break the loop.
 			Dictionary<string, AppCallInfo> activeCalls = new Dictionary<string, AppCallInfo>();
-			foreach (KeyValuePair<string, AppCallInfo> entry in JEELLLCAPJCIJPMDJHFCMCGMILJLKNJDEEHD) {
+			foreach (KeyValuePair<string, AppCallInfo> entry in connectedCalls) {
 				activeCalls.Add(entry.Key, entry.Value);
 			}
 			foreach(KeyValuePair<string, AppCallInfo> call in activeCalls) {
-				LNOKALJHPGJKNEKHAEJBHMALPJHDFIBJGEDB.CallHold(call.Key);
+				appCenter.CallHold(call.Key);
 			}
 		}
 
@@ -158,11 +158,11 @@ namespace SipPhone.VippieII.Common
 		private class ButtonEntry
 		{
 			private bool enabled;
-			private GUI_MainCallView.FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN kind;
+			private GUI_MainCallView.CallButtonKind kind;
 			private int order;
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			public ButtonEntry(bool isEnabled, GUI_MainCallView.FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN buttonKind, int position)
+			public ButtonEntry(bool isEnabled, GUI_MainCallView.CallButtonKind buttonKind, int position)
 			{
 				enabled = isEnabled;
 				kind = buttonKind;
@@ -176,7 +176,7 @@ namespace SipPhone.VippieII.Common
 			}
 
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			public GUI_MainCallView.FKEMDELDIBIKJFNLMNLPICJPHIAICJCGOCEN GetKind()
+			public GUI_MainCallView.CallButtonKind GetKind()
 			{
 				return kind;
 			}
