@@ -7,7 +7,7 @@ using DevExpress.Skins;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
 using SipPhone.VippieII.Common;
-using OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP;
+using SipPhone.VippieII.Properties;
 namespace SipPhone.VippieII.MainWindow
 {
     internal partial class VippieMainForm
@@ -357,7 +357,7 @@ namespace SipPhone.VippieII.MainWindow
         private void createTrayIcon()
         {
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO = new NotifyIcon();
-            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Icon = NHFMOEIGABPCADBOJPHLHCKGPNKGHMANDFDB.LLAIONOOBDAGDHGJPABIBHDDPKJEBFNKGEHB();
+            EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Icon = AppImages.LLAIONOOBDAGDHGJPABIBHDDPKJEBFNKGEHB();
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.Text = Application.ProductName;
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.MouseClick += new MouseEventHandler(trayIcon_MouseClick);
             EMHHGLHGOKAPJJAMNMNLBENLALCJKKJMPBGO.ContextMenuStrip = KMOLEAGNPNOAMDMJJCHDJENIEPJDLFHBMIGP;

@@ -1,9 +1,9 @@
 using System.Drawing;
 
-namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
+namespace SipPhone.VippieII.Properties
 {
     /// <summary>Pictures of round backgrounds, social links and the tray; their names are hidden, so each is a blank placeholder.</summary>
-    internal static class NHFMOEIGABPCADBOJPHLHCKGPNKGHMANDFDB
+    internal static class AppImages
     {
         internal static Bitmap AIICNGKHKBKHILCODHICCFMKOHHLLGLDGEMB() { return SipPhone.VippieII.Properties.BlankImage.Create(50, 50); }
 

@@ -1,9 +1,9 @@
 using System.Drawing;
 
-namespace OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP
+namespace SipPhone.VippieII.Properties
 {
     /// <summary>Pictures of the busy spinner; their names are hidden, so each is a blank placeholder.</summary>
-    internal static class IALLEHPADDBNHDMEEPEENPIKCBFCBHMEHDFC
+    internal static class SpinnerImages
     {
         internal static Bitmap AEEKFEJGJEOFMCLFGCCIEKOCDPIDPPFIGFGH() { return SipPhone.VippieII.Properties.BlankImage.Create(68, 68); }
 
