@@ -17,24 +17,16 @@ namespace ClientLayout
         public int MinContentHeight = 410;
 
         // The smallest and largest left panel, the right panel's width and whether it shows, the window centre.
-        public int AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC = 198;
-        public int DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK = 500;
-        public int OLOMGIPCCEKDDLDFDABODCNAFFJAECMAENPD = 289;
-        public bool EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO = true;
-        public Point PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO;
-
-        // The names the window's other parts use for the same sizes.
-        public int OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN { get { return LeftPanelWidth; } set { LeftPanelWidth = value; } }
-        public int JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD { get { return MinRightPanelWidth; } set { MinRightPanelWidth = value; } }
-        public int HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG { get { return SplitterWidth; } set { SplitterWidth = value; } }
-        public int POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL { get { return BorderWidth; } set { BorderWidth = value; } }
-        public int MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK { get { return BorderHeight; } set { BorderHeight = value; } }
-        public int JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL { get { return MinContentHeight; } set { MinContentHeight = value; } }
+        public int MinLeftPanelWidth = 198;
+        public int MaxLeftPanelWidth = 500;
+        public int RightPanelWidth = 289;
+        public bool RightPanelShown = true;
+        public Point WindowCenter;
 
         /// <summary>The window's width for these sizes: the left panel, and the right one while it shows.</summary>
-        public int EPDFIDIGCGHCALKHDBOKPCKCLENDKJEIALCM()
+        public int GetWindowWidth()
         {
-            return LeftPanelWidth + BorderWidth + (EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO ? SplitterWidth + OLOMGIPCCEKDDLDFDABODCNAFFJAECMAENPD : 0);
+            return LeftPanelWidth + BorderWidth + (RightPanelShown ? SplitterWidth + RightPanelWidth : 0);
         }
     }
 }

@@ -33,24 +33,16 @@ namespace ClientLayout {
     public int GetTotalHeight() { return HeaderHeight + Menu2PaneHeight + ContentHeight + FormTopPadding; }
 
     public bool IsMouseDown;
-    public bool IsMoving;
+    public bool IsDragging;
     public bool IsResizing;
     /// <summary>
     /// Starts at (0,0) until a mouse-down stores a position.
     /// </summary>
-    public System.Drawing.Point MouseDownLocation = new Point();
-    public System.Drawing.Point FormLocation;
+    public System.Drawing.Point StartCursor = new Point();
+    public System.Drawing.Point StartLocation;
     public System.Drawing.Point RestoreLocation;
-    public System.Drawing.Size FormSize;
-    public System.Drawing.Size RestoreSize;
-
-    // The names the window's title-bar drag and top-edge resize use for the same state.
-    public bool IsDragging { get { return IsMoving; } set { IsMoving = value; } }
-    public System.Drawing.Point StartLocation { get { return FormLocation; } set { FormLocation = value; } }
-    public System.Drawing.Point StartCursor { get { return MouseDownLocation; } set { MouseDownLocation = value; } }
-    public System.Drawing.Size StartSize { get { return FormSize; } set { FormSize = value; } }
-    public System.Drawing.Size CurrentSize { get { return RestoreSize; } set { RestoreSize = value; } }
-    public int MinimumBodyHeight { get { return ContentHeight; } set { ContentHeight = value; } }
+    public System.Drawing.Size StartSize;
+    public System.Drawing.Size CurrentSize;
     #endregion
   }
 }

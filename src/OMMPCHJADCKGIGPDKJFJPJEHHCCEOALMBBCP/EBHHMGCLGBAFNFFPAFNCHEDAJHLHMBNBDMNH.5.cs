@@ -312,7 +312,7 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug(String.Format("MainForm, ShowLoginForm: started"), null);
             // Waits 2.5 seconds before creating the login form.
             System.Threading.Thread.Sleep(2500);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI = new SipPhone.VippieII.MainWindow.LoginForm(this, DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.X, DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.Y);
+            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI = new SipPhone.VippieII.MainWindow.LoginForm(this, DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.WindowCenter.X, DGNJGNBNKBFAPKBNFAAMHIJMJMAFIPCPEPCI.WindowCenter.Y);
 
 		// Skins are enabled and registered before the login form is shown so that it opens with
 		// the default look and feel applied.

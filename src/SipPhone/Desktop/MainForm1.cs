@@ -142,7 +142,7 @@ namespace SipPhone.VippieII.MainWindow
 			}
 			Point point = System.Windows.Forms.Cursor.Position;
 			Point point2 = new System.Drawing.Point(point.X, System.Windows.Forms.Cursor.Position.Y);
-			if (dragState.StartSize.Height - point2.Y + dragState.StartCursor.Y < dragState.MinimumBodyHeight + dragState.HeaderHeight)
+			if (dragState.StartSize.Height - point2.Y + dragState.StartCursor.Y < dragState.ContentHeight + dragState.HeaderHeight)
 			{
 				return;
 			}

@@ -53,7 +53,7 @@ namespace SipPhone.VippieII.MainWindow
             EHFNEJJLABIGCCDCJGFCFKNFOMBMNDDBDNMK = WindowState;
             // The window, and the login form over it, open in the middle of the screen.
             Rectangle screen = Screen.PrimaryScreen.WorkingArea;
-            layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO = new Point(screen.Left + screen.Width / 2, screen.Top + screen.Height / 2);
+            layoutSizes.WindowCenter = new Point(screen.Left + screen.Width / 2, screen.Top + screen.Height / 2);
             layoutSizes.BorderWidth = Width - ClientSize.Width;
             ShowHideRightPanel(false, false);
             updateCaptionLayout();
