@@ -385,11 +385,11 @@ namespace SipPhone.VippieII
         {
             // The date of birth cannot be later than today. The calendar opens in the year-group
             // view so distant years are quick to reach.
-            dateEditDOB.Properties.MaxValue = DateTime.Today;
+            birthDateEdit.Properties.MaxValue = DateTime.Today;
             
-            if (((DevExpress.Utils.Win.IPopupControl)dateEditDOB).PopupWindow is DevExpress.XtraEditors.Popup.PopupDateEditForm)
+            if (((DevExpress.Utils.Win.IPopupControl)birthDateEdit).PopupWindow is DevExpress.XtraEditors.Popup.PopupDateEditForm)
             {
-                DevExpress.XtraEditors.Popup.PopupDateEditForm fc = ((DevExpress.Utils.Win.IPopupControl)dateEditDOB).PopupWindow as DevExpress.XtraEditors.Popup.PopupDateEditForm;
+                DevExpress.XtraEditors.Popup.PopupDateEditForm fc = ((DevExpress.Utils.Win.IPopupControl)birthDateEdit).PopupWindow as DevExpress.XtraEditors.Popup.PopupDateEditForm;
                 fc.Calendar.View = DevExpress.XtraEditors.Controls.DateEditCalendarViewType.YearsGroupInfo;
             }
         }

@@ -85,10 +85,10 @@ namespace SipPhone.VippieII
                 {
                     // The avatar is uploaded from a temporary file in the data folder. It is
                     // written before the upload starts, together with a fresh UTC timestamp.
-                    path = System.IO.Path.Combine(UserAccount.dataFolder, "Avatar_temp.jpg");
-                    UserAccount.setUserAvatarPath(path);
-                    UserAccount.AppConf.UserALC = DateTime.UtcNow;
-                    UserAccount.AppConf.SaveUserALC();
+                    path = System.IO.Path.Combine(AppCore.dataFolder, "Avatar_temp.jpg");
+                    AppCore.setUserAvatarPath(path);
+                    AppCore.AppConf.UserALC = DateTime.UtcNow;
+                    AppCore.AppConf.SaveUserALC();
                     this.avatarSaved = true;
                     this.UploadAvatar(path);
                 }
@@ -114,7 +114,7 @@ namespace SipPhone.VippieII
         public void SendProfileUpdate()
         {
             WebSynch synch = new WebSynch();
-            UpdateProfileRequest request = new UpdateProfileRequest(UserAccount.getUsername(0), UserAccount.getUsername(0), UserAccount.getData(0), this.profile);
+            UpdateProfileRequest request = new UpdateProfileRequest(AppCore.getUsername(0), AppCore.getUsername(0), AppCore.getData(0), this.profile);
             request.setResultHandlers(null, null, new Action<UpdateProfileRequest>(this.resWebApiPersonalData), this);
             this.personalDataPending = true;
             synch.addRequest(request);
@@ -124,7 +124,7 @@ namespace SipPhone.VippieII
         public void UploadAvatar(string avatarPath)
         {
             WebSynch synch = new WebSynch();
-            UploadAvatarRequest request = new UploadAvatarRequest(UserAccount.getUsername(0), UserAccount.getUsername(0), UserAccount.getData(0), avatarPath);
+            UploadAvatarRequest request = new UploadAvatarRequest(AppCore.getUsername(0), AppCore.getUsername(0), AppCore.getData(0), avatarPath);
             request.setResultHandlers(null, null, new Action<UploadAvatarRequest>(this.resSendAvatarToServer), this);
             this.avatarUploadPending = true;
             synch.addRequest(request);
@@ -137,7 +137,7 @@ namespace SipPhone.VippieII
         public void RequestProfile()
         {
             WebSynch synch = new WebSynch();
-            GetProfileRequest request = new GetProfileRequest(UserAccount.getUsername(0), UserAccount.getUsername(0), UserAccount.getData(0));
+            GetProfileRequest request = new GetProfileRequest(AppCore.getUsername(0), AppCore.getUsername(0), AppCore.getData(0));
             request.setResultHandlers(new Action<GetProfileRequest>(this.OnProfileReceived), this, null, null);
             synch.addRequest(request);
             // Like the avatar flag, this is reset once the request is queued.
@@ -147,7 +147,7 @@ namespace SipPhone.VippieII
         [MethodImpl(MethodImplOptions.NoInlining)]
         public void OnConfirmationClosed(object sender, EventArgs e)
         {
-            MainForm.vgaHideGlobalConfirmation();
+            mainForm.vgaHideGlobalConfirmation();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -164,7 +164,7 @@ namespace SipPhone.VippieII
             // pattern, which requires a final label of at least two letters.
             if ((input.Length > 0) && !Regex.IsMatch(input, @"^[_A-Za-z0-9-\+]+(\.[_A-Za-z0-9-]+)*@[A-Za-z0-9-]+(\.[A-Za-z0-9]+)*(\.[A-Za-z]{2,})$"))
             {
-                MainForm.vgaShowGlobalConfirmation(Resources.InvalidEmailText(), "", new EventHandler(this.OnConfirmationClosed), null);
+                mainForm.vgaShowGlobalConfirmation(Resources.InvalidEmailText(), "", new EventHandler(this.OnConfirmationClosed), null);
                 return false;
             }
             DateTime birthDate = birthDateEdit.DateTime;
@@ -174,7 +174,7 @@ namespace SipPhone.VippieII
             {
                 if ((DateTime.Compare(birthDate, DateTime.Now) > 0) || (birthDate.Year < 1900))
                 {
-                    MainForm.vgaShowGlobalConfirmation(Resources.InvalidBirthDateText(), "", new EventHandler(this.OnConfirmationClosed), null);
+                    mainForm.vgaShowGlobalConfirmation(Resources.InvalidBirthDateText(), "", new EventHandler(this.OnConfirmationClosed), null);
                     return false;
                 }
             }
@@ -224,9 +224,9 @@ namespace SipPhone.VippieII
                     }
                     this.profile.em = "NULL";
                 }
-                if (this.profile.co != this.countryCode)
+                if (this.profile.co != this.countryAcronym)
                 {
-                    this.profile.co = this.countryCode;
+                    this.profile.co = this.countryAcronym;
                     flag2 = true;
                 }
                 switch (genderCombo.SelectedIndex)
@@ -320,7 +320,7 @@ namespace SipPhone.VippieII
                 }
                 if (string.IsNullOrEmpty(displayName))
                 {
-                    displayName = UserAccount.getDisplayName(0);
+                    displayName = AppCore.getDisplayName(0);
                 }
                 if (!string.IsNullOrEmpty(displayName))
                 {
@@ -418,26 +418,26 @@ namespace SipPhone.VippieII
                 {
                     birthDateEdit.EditValue = Resources.NotSetText();
                 }
-                this.countryCode = contact.co;
+                this.countryAcronym = contact.co;
                 if (!string.IsNullOrEmpty(contact.cc) || this.editMode)
                 {
-                    this.callingCode = contact.cc;
+                    this.countryNumber = contact.cc;
                 }
                 else
                 {
-                    this.callingCode = Resources.NotSetText();
+                    this.countryNumber = Resources.NotSetText();
                 }
-                FormCountries countries = MainForm.FrmCountries.getReplacingClicked(new EventHandler<CountryClickedEventArgs>(this.CountryClicked));
+                FormCountries countries = mainForm.FrmCountries.getReplacingClicked(new EventHandler<CountryClickedEventArgs>(this.CountryClicked));
                 Bitmap flagForAcronim = countries.getFlagForAcronim(contact.co);
                 this.SetCountryFlag(flagForAcronim);
                 string nameForAcronym = countries.getNameForAcronym(contact.co);
                 if (!string.IsNullOrEmpty(nameForAcronym) || this.editMode)
                 {
-                    countryLabel.Text = nameForAcronym;
+                    linkPersonalDataCountry.Text = nameForAcronym;
                 }
                 else
                 {
-                    countryLabel.Text = Resources.NotSetText();
+                    linkPersonalDataCountry.Text = Resources.NotSetText();
                 }
                 if (!string.IsNullOrEmpty(contact.ci) || this.editMode)
                 {

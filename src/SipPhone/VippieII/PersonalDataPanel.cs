@@ -24,9 +24,9 @@ namespace SipPhone.VippieII
     internal partial class PersonalDataPanel
     {
         private readonly Color _validColor = Color.Gray;
-        private readonly Queue<string> _queue = new Queue<string>();
+        private readonly Queue<string> filesToDelete = new Queue<string>();
         private string _fileName = "";
-        private System.Windows.Forms.Timer _queueTimer;
+        private System.Windows.Forms.Timer deleteFilesTimer;
 
         private IVippieIIGlobalAccess mainForm;
         private IPlaceholder placeholder;
@@ -47,7 +47,7 @@ namespace SipPhone.VippieII
         private Panel fieldsPanel;
         private TextEdit firstNameEdit, lastNameEdit, emailEdit, cityEdit;
         private ComboBoxEdit genderCombo;
-        private DateEdit dateEditDOB;
+        private DateEdit birthDateEdit;
         private LabelControl btnCountryFlag;
         private LabelControl linkPersonalDataCountry;
         private CheckBox searchableCheck;
@@ -76,20 +76,7 @@ namespace SipPhone.VippieII
             SetEditMode(false);
         }
 
-        // The names the profile editor's parts give the same state.
-        private IVippieIIGlobalAccess MainForm { get { return mainForm; } }
         private AppCenter AppCore { get { return AppCenter.Instance; } }
-        private AppCenter UserAccount { get { return AppCenter.Instance; } }
-        private string countryCode { get { return countryAcronym; } set { countryAcronym = value; } }
-        private string callingCode { get { return countryNumber; } set { countryNumber = value; } }
-        private DateEdit birthDateEdit { get { return dateEditDOB; } }
-        private DateEdit date { get { return dateEditDOB; } }
-        private TextEdit email { get { return emailEdit; } }
-        private ComboBoxEdit typeOfTime { get { return genderCombo; } }
-        private TextEdit sender_callerid { get { return phoneNumberLabel; } }
-        private Label countryLabel { get { return linkPersonalDataCountry; } }
-        private Queue<string> filesToDelete { get { return _queue; } }
-        private System.Windows.Forms.Timer deleteFilesTimer { get { return _queueTimer; } }
 
         /// <summary>Whether the personal data is open for editing.</summary>
         public bool IsEditState { get { return editMode; } }
@@ -161,7 +148,7 @@ namespace SipPhone.VippieII
                 field.ReadOnly = !editable;
             }
             genderCombo.Enabled = editable;
-            dateEditDOB.Enabled = editable;
+            birthDateEdit.Enabled = editable;
             searchableCheck.Enabled = editable;
             linkPersonalDataCountry.Enabled = editable;
         }
@@ -169,7 +156,7 @@ namespace SipPhone.VippieII
         /// <summary>Asks the service to delete the user's avatar; the answer comes to resAvatarDelete.</summary>
         private void DeleteAvatar()
         {
-            WebApi.AvatarDeleteResult request = new WebApi.AvatarDeleteResult(UserAccount.getUsername(0), UserAccount.getUsername(0), UserAccount.getData(0));
+            WebApi.AvatarDeleteResult request = new WebApi.AvatarDeleteResult(AppCore.getUsername(0), AppCore.getUsername(0), AppCore.getData(0));
             request.setResultHandlers(new Action<WebApi.AvatarDeleteResult>(this.resAvatarDelete), this);
             avatarDeletePending = true;
             avatarDeleted = false;
@@ -213,16 +200,16 @@ namespace SipPhone.VippieII
             emailEdit = Field("emailEdit", 10, 52);
             genderCombo = new ComboBoxEdit { Name = "genderCombo", Bounds = new Rectangle(10, 78, 200, 22), DropDownStyle = ComboBoxStyle.DropDownList };
             genderCombo.Items.AddRange(new object[] { Resources.NotSetText(), "m", "f" });
-            genderCombo.SelectedIndexChanged += new EventHandler(OnTypeOfTimeChanged);
-            dateEditDOB = new DateEdit { Name = "dateEditDOB", Bounds = new Rectangle(10, 104, 200, 22) };
-            dateEditDOB.Popup += new EventHandler(dateEditDOB_Popup);
-            dateEditDOB.ValueChanged += new EventHandler(OnEmailDateChanged);
+            genderCombo.SelectedIndexChanged += new EventHandler(OnGenderChanged);
+            birthDateEdit = new DateEdit { Name = "dateEditDOB", Bounds = new Rectangle(10, 104, 200, 22) };
+            birthDateEdit.Popup += new EventHandler(dateEditDOB_Popup);
+            birthDateEdit.ValueChanged += new EventHandler(OnBirthDateChanged);
             btnCountryFlag = Button("btnCountryFlag", "", 10, 130, null);
             btnCountryFlag.Size = new Size(24, 20);
             linkPersonalDataCountry = Button("linkPersonalDataCountry", Resources.PersonalDataSelectCountry(), 40, 130, new EventHandler(linkPersonalDataCountry_Click));
             cityEdit = Field("cityEdit", 10, 156);
             searchableCheck = new CheckBox { Name = "searchableCheck", Bounds = new Rectangle(10, 182, 200, 20), Text = ConfigurationSettings.Default.APPLICATION_NAME_SHORT };
-            fieldsPanel.Controls.AddRange(new Control[] { firstNameEdit, lastNameEdit, emailEdit, genderCombo, dateEditDOB, btnCountryFlag, linkPersonalDataCountry, cityEdit, searchableCheck });
+            fieldsPanel.Controls.AddRange(new Control[] { firstNameEdit, lastNameEdit, emailEdit, genderCombo, birthDateEdit, btnCountryFlag, linkPersonalDataCountry, cityEdit, searchableCheck });
 
             btnEditProfile = Button("btnEditProfile", Resources.PersonalDataEdit(), 10, 415, delegate { SetEditMode(true); });
             saveButton = Button("saveButton", Resources.ConfirmOkText(), 10, 415, new EventHandler(OnSaveClick));
@@ -248,8 +235,8 @@ namespace SipPhone.VippieII
             panelLinkAccountShadow.Controls.Add(linkAccountControl);
             panelLinkAccountShadow.Resize += new EventHandler(panelLinkAccountShadow_Resize);
 
-            _queueTimer = new System.Windows.Forms.Timer { Interval = 10000 };
-            _queueTimer.Tick += new EventHandler(OnQueueTimer);
+            deleteFilesTimer = new System.Windows.Forms.Timer { Interval = 10000 };
+            deleteFilesTimer.Tick += new EventHandler(OnDeleteFilesTimer);
 
             Controls.AddRange(new Control[] { panelCameraShadow, panelLinkAccountShadow, busyOverlay, picAvatar, displayNameLabel, phoneNumberLabel, lblComment, lblBalance,
                 btnCameraAvatar, btnFileAvatar, btnRemoveAvatar, lblAvatarError, fieldsPanel, btnEditProfile, saveButton, cancelButton, btnAccount, btnTopUp, btnLinkAccount, btnRemoveAccount });

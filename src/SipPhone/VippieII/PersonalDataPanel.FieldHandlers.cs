@@ -14,18 +14,18 @@ namespace SipPhone.VippieII
     partial class PersonalDataPanel : XtraUserControl
     {
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public void OnQueueTimer(object sender, EventArgs e)
+        public void OnDeleteFilesTimer(object sender, EventArgs e)
         {
             // A file is taken from the queue only once the previous one is deleted, so one file is
             // handled per tick.
-            if (String.IsNullOrEmpty(_fileName) && _queue.Count > 0)
+            if (String.IsNullOrEmpty(_fileName) && filesToDelete.Count > 0)
             {
-                _fileName = _queue.Dequeue();
+                _fileName = filesToDelete.Dequeue();
             }
 
             if (String.IsNullOrEmpty(_fileName))
             {
-                _queueTimer.Stop();
+                deleteFilesTimer.Stop();
             }
 
             try
@@ -38,44 +38,44 @@ namespace SipPhone.VippieII
             catch { }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void OnTypeOfTimeChanged(object sender, EventArgs e)
+        void OnGenderChanged(object sender, EventArgs e)
         {
-            // Index 0 is the placeholder state with no time type chosen, so it takes _validColor.
+            // Index 0 is the placeholder state with no gender chosen, so it takes _validColor.
             // Other choices use the email field's text colour.
-            if (typeOfTime.SelectedIndex == 0)
+            if (genderCombo.SelectedIndex == 0)
             {
-                typeOfTime.Properties.Appearance.ForeColor = _validColor;   
+                genderCombo.Properties.Appearance.ForeColor = _validColor;   
             }
             else
             {
-                typeOfTime.Properties.Appearance.ForeColor = this.email.Properties.Appearance.ForeColor;
+                genderCombo.Properties.Appearance.ForeColor = this.emailEdit.Properties.Appearance.ForeColor;
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
-        void OnEmailDateChanged(object sender, EventArgs e)
+        void OnBirthDateChanged(object sender, EventArgs e)
         {
-            var value = date.DateTime;
+            var value = birthDateEdit.DateTime;
             // Years before 1900 count as no date set.
             if (value.Year < 1900)
             {
-                date.Properties.Appearance.ForeColor = _validColor;
+                birthDateEdit.Properties.Appearance.ForeColor = _validColor;
             }
             else
             {
-                date.Properties.Appearance.ForeColor = this.email.Properties.Appearance.ForeColor;
+                birthDateEdit.Properties.Appearance.ForeColor = this.emailEdit.Properties.Appearance.ForeColor;
             }
         }
         [MethodImpl(MethodImplOptions.NoInlining)]
         void OnNumberChanged(object sender, EventArgs e)
         {
             // The restricted-number text is the placeholder for a withheld caller.
-            if (sender_callerid.Text == Resources.ContactsRestricted)
+            if (phoneNumberLabel.Text == Resources.ContactsRestricted)
             {
-                sender_callerid.Properties.Appearance.ForeColor = _validColor;
+                phoneNumberLabel.Properties.Appearance.ForeColor = _validColor;
             }
             else
             {
-                sender_callerid.Properties.Appearance.ForeColor = this.email.Properties.Appearance.ForeColor;
+                phoneNumberLabel.Properties.Appearance.ForeColor = this.emailEdit.Properties.Appearance.ForeColor;
             }
         }
     }
