@@ -1,6 +1,6 @@
 using System;
 using SipPhone.LanmeniaII.Chat.Helpers;
-using GMGBCCIGJDFNMEOJKPAFGOKHMPCJMGAANBKH = SipPhone.LanmeniaII.Chat.Emoticons.EmotObject;
+using SipPhone.LanmeniaII.Chat.Emoticons;
 
 namespace ChatElements
 {
@@ -9,7 +9,7 @@ namespace ChatElements
         public EnumChatElem Kind;
         public float Position;
         public float Extent;
-        public GMGBCCIGJDFNMEOJKPAFGOKHMPCJMGAANBKH Emoticon;
+        public EmotObject Emoticon;
         public String Text;
 
         /// <summary>
@@ -20,7 +20,7 @@ namespace ChatElements
         /// <summary>
         /// Sets only Kind, Emoticon and Position; Text stays null and Extent stays zero.
         /// </summary>
-        public ChatElement(float position, GMGBCCIGJDFNMEOJKPAFGOKHMPCJMGAANBKH emoticon)
+        public ChatElement(float position, EmotObject emoticon)
         {
             Kind = EnumChatElem.eclEmot;
             Emoticon = emoticon;

@@ -261,7 +261,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, showHideReturnToCall(): pnlReturnToCall.setCalls(tempTable) calling");
             // The call list is handed to the bar before the count check below, so the check and
             // the bar see the same list.
-            OKBLGPDEHIOBGDIOHAAIPMHHJHICAJKNGEJO.MGFOBFOLKMGICHDIONMHBCPKKLLIBJCNAOME(OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA);
+            OKBLGPDEHIOBGDIOHAAIPMHHJHICAJKNGEJO.setCalls(OEFIMHPNJIHCBNLNGPDHLLONDGIEJNMHJJNA);
 
             // The bar shows, at 40 pixels high, only when this other control is not visible and at
             // least one call exists. In every other case its height collapses to 0.
@@ -330,7 +330,7 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm, showTutor(int): showing small tutorial view");
                 ShowHideRightPanel(false, true);
 
-                if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
+                if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.ShowPage(OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
                 {
                     this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = true;
                 }
@@ -345,7 +345,7 @@ namespace SipPhone.VippieII.MainWindow
             else // > 3
             {
                 CommonLogger.Debug("MainForm, showTutor(int): showing large tutorial view");
-                if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
+                if (ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.ShowPage(OEHKECJGNJPMGCPLPKNDJMHFBACPNHNMNADK, new Point(((Control)this.BGCMEFLGMFEKEECNGFNNPINKGDFLINKCEIOI).Width, ((Control)this.HOEBGBJDLFLFNEHPFMOOHFKAHINMCKHBFKJH).Top), b))
                 {
                     ShowHideRightPanel(true, true);
                     this.APLBPKKCFBHIFHHFCEOBCJEICDHICBOHENJL = true;
@@ -363,7 +363,7 @@ namespace SipPhone.VippieII.MainWindow
         private void pnlTutorial_BtnNextClicked(object b, EventArgs c)
         {
             CommonLogger.Debug("MainForm, pnlTutorial_BtnNextClicked(object, EventArgs): called");
-            int tempSelected = ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.GDBAMIIBAIEKEOEHCFNEJDPFJECCEHHFEGOK();
+            int tempSelected = ANGKLFMDNJKLLJMPALCPGCJEGPBIACOOFFPN.GetPage();
             // A current page of 0 means no tutorial is showing, so Next does nothing.
             if (tempSelected == 0) return;
             // Page 5 is the last page, so Next closes the tutorial. Any other page moves on by

@@ -10,6 +10,6 @@ namespace SipPhone.VippieII.Common
     {
         Point getWindowCenter();
 
-        void EAODFIAGPIHGEMDIOPPMKINELCALPAKJPCKG(object sender, int x, int y);
+        void setWindowCenter(object sender, int x, int y);
     }
 }

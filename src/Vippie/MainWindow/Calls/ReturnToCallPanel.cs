@@ -31,7 +31,7 @@ namespace Vippie.MainWindow.Calls
         public event EventHandler ReturnClicked;
 
         /// <summary>Shows the given calls: the remote party and state of a single call, else their number.</summary>
-        public void MGFOBFOLKMGICHDIONMHBCPKKLLIBJCNAOME(Dictionary<string, AppCallInfo> table)
+        public void setCalls(Dictionary<string, AppCallInfo> table)
         {
             if (table.Count == 0)
             {

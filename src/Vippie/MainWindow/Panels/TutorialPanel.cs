@@ -50,7 +50,7 @@ namespace Vippie.MainWindow.Panels
         /// Shows the given page (1 to 5) at the point, in the window's coordinates, beside the list
         /// it explains. False, with nothing shown, for a page outside the tour.
         /// </summary>
-        public bool BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(object list, Point location, int pageIndex)
+        public bool ShowPage(object list, Point location, int pageIndex)
         {
             if (pageIndex < 1 || pageIndex > PageCount)
                 return false;
@@ -64,7 +64,7 @@ namespace Vippie.MainWindow.Panels
         }
 
         /// <summary>The page shown; 0 while the tour is hidden.</summary>
-        public int GDBAMIIBAIEKEOEHCFNEJDPFJECCEHHFEGOK()
+        public int GetPage()
         {
             return Visible ? page : 0;
         }
