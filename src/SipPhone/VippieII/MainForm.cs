@@ -518,7 +518,7 @@ namespace SipPhone.VippieII.MainWindow
     public void vgaUpdatePopupsVisibility()
     {
       UpdatePopupsVisibility();
-      _notifications.UpdateVisibility();
+      _notifications.repositionRestart();
     }
 
     // ------------------------------------------------------

@@ -307,7 +307,7 @@ namespace SipPhone.VippieII
         #endregion
 
         #region avatar methods
-        private void PanelPersonalData_Resize(object sender, EventArgs e)
+        private void PersonalDataPanel_Resize(object sender, EventArgs e)
         {
             // Centres the error label. For example, a 300-wide panel and a 200-wide label give
             // Left = 50. On a 150-wide panel Left = -25, and the width is cut to 175 so the label

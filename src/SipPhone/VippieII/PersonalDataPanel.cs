@@ -261,11 +261,6 @@ namespace SipPhone.VippieII
             return label;
         }
 
-        private void PersonalDataPanel_Resize(object sender, EventArgs e)
-        {
-            PanelPersonalData_Resize(sender, e);
-        }
-
         /// <summary>An edited display name is handed on when the field is left.</summary>
         private void displayNameLabel_Leave(object sender, EventArgs e)
         {

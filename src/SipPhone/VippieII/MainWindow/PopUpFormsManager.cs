@@ -60,11 +60,6 @@ namespace SipPhone.VippieII.MainWindow
             callsMain = callIds;
         }
 
-        public void UpdateVisibility()
-        {
-            repositionRestart();
-        }
-
         /// <summary>Opens the windows that are missing, closes those no longer wanted and stacks them anew.</summary>
         public void repositionRestart()
         {

@@ -267,7 +267,7 @@ namespace SipPhone.VippieII.MainWindow
 
         private void MainForm_Shown(bool focused)
         {
-            popUpFormsManager.UpdateVisibility();
+            popUpFormsManager.repositionRestart();
             if (focused)
                 updateChatCounters();
         }
