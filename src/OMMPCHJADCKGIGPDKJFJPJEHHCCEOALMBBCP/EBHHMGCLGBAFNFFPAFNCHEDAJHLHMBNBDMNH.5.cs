@@ -329,7 +329,7 @@ namespace SipPhone.VippieII.MainWindow
             FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.LoginCallback = new Action<string, string, bool, bool>(Login);
             FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.UpdateCallback = new System.Action(closeForUpdate);
             FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.RegisterCallback = new Action<string, string, string>(registerNewUser);
-            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.MovedCallback = new Action<object, int, int>(setWindowCenter);
+            FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.MovedCallback = new Action<object, int, int>(setNewCenter);
             FMABLJAFKPJGPAGENFEEDLLJELCIKFGMMGNI.CancelLoginCallback = new Action(JPJIPPMAEDHIKAAFIFKDKDKJACPOHGHBNBCD);
 
             DIOJKJKLABGOIMGHJMGCIPBNKGELILEHHFHO.IsLoginFormShown = true;

@@ -201,12 +201,12 @@ namespace SipPhone.VippieII.MainWindow
 		/// Invoke, which blocks until the UI thread finishes.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void setWindowCenter(object sender, int x, int y)
+		public void setNewCenter(object sender, int x, int y)
 		{
 			if (base.InvokeRequired)
 			{
 				CommonLogger.Debug("MainForm, setNewCenter(Object, int, int): self invoking");
-				base.Invoke(new Action<object, int, int>(this.setWindowCenter), new object[]
+				base.Invoke(new Action<object, int, int>(this.setNewCenter), new object[]
 				{
 					sender,
 					x,

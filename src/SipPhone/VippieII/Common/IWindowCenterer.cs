@@ -10,6 +10,6 @@ namespace SipPhone.VippieII.Common
     {
         Point getWindowCenter();
 
-        void setWindowCenter(object sender, int x, int y);
+        void setNewCenter(object sender, int x, int y);
     }
 }
