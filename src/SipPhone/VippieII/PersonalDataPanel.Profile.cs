@@ -25,16 +25,16 @@ namespace SipPhone.VippieII
             // A snapshot of this control is taken so the overlay's background can copy the pixels
             // behind it. If no snapshot comes back, no overlay is shown and the controls stay
             // enabled.
-            Bitmap b = GraphicsBitmapConverter.CopyInvisibleControl(this);
-            if (b != null)
+            Bitmap snapshot = GraphicsBitmapConverter.CopyInvisibleControl(this);
+            if (snapshot != null)
             {
                 // The overlay is centred on this control. The same point is used both to cut the
                 // background out of the snapshot and to place the overlay, so the two line up.
                 Point p = new Point((base.Width - busyOverlay.Width) / 2, (base.Height - busyOverlay.Height) / 2);
-                Bitmap bitmap2 = b.Clone(new Rectangle(p, busyOverlay.Size), b.PixelFormat);
-                b.Dispose();
+                Bitmap background = snapshot.Clone(new Rectangle(p, busyOverlay.Size), snapshot.PixelFormat);
+                snapshot.Dispose();
                 busyOverlay.Location = p;
-                busyOverlay.SetForegroundImage(bitmap2);
+                busyOverlay.SetForegroundImage(background);
                 busyOverlay.Show();
                 busyOverlay.StartAnimation();
                 SetControlsEnabled(false);
@@ -51,11 +51,11 @@ namespace SipPhone.VippieII
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private void SetControlsEnabled(bool b)
+        private void SetControlsEnabled(bool enabled)
         {
-            this.fieldsPanel.Enabled = b;
-            this.saveButton.Enabled = b;
-            this.cancelButton.Enabled = b;
+            this.fieldsPanel.Enabled = enabled;
+            this.saveButton.Enabled = enabled;
+            this.cancelButton.Enabled = enabled;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -184,33 +184,33 @@ namespace SipPhone.VippieII
         [MethodImpl(MethodImplOptions.NoInlining)]
         public bool ApplyChanges()
         {
-            bool flag;
-            bool flag2;
+            bool result;
+            bool changed;
             string sx = "NULL";
             // With no profile loaded, nothing is changed and false is returned.
             if (this.profile == null)
             {
-                flag = false;
+                result = false;
             }
             else
             {
-                flag2 = false;
+                changed = false;
                 if (this.profile.fn != firstNameEdit.Text)
                 {
                     this.profile.fn = firstNameEdit.Text;
-                    flag2 = true;
+                    changed = true;
                 }
                 if (this.profile.ln != lastNameEdit.Text)
                 {
                     this.profile.ln = lastNameEdit.Text;
-                    flag2 = true;
+                    changed = true;
                 }
                 if (this.emailEdit.Text.Length > 0)
                 {
                     if (this.profile.em != emailEdit.Text)
                     {
                         this.profile.em = emailEdit.Text;
-                        flag2 = true;
+                        changed = true;
                     }
                 }
                 else
@@ -220,14 +220,14 @@ namespace SipPhone.VippieII
                     // stays unchanged.
                     if (!string.IsNullOrEmpty(this.profile.em) && (this.profile.em.ToUpperInvariant() != "NULL"))
                     {
-                        flag2 = true;
+                        changed = true;
                     }
                     this.profile.em = "NULL";
                 }
                 if (this.profile.co != this.countryAcronym)
                 {
                     this.profile.co = this.countryAcronym;
-                    flag2 = true;
+                    changed = true;
                 }
                 switch (genderCombo.SelectedIndex)
                 {
@@ -246,14 +246,14 @@ namespace SipPhone.VippieII
                     if (!string.IsNullOrEmpty(this.profile.sx) || !(sx == "NULL"))
                     {
                         this.profile.sx = sx;
-                        flag2 = true;
+                        changed = true;
                     }
                 }
                 DateTime birthDate = birthDateEdit.DateTime;
                 // The birth date in the profile is kept as text in yyyy-MM-dd form. This string is
                 // compared to decide whether anything changed.
-                string str2 = birthDate.ToString("yyyy-MM-dd");
-                if (this.profile.bd != str2)
+                string birthDateText = birthDate.ToString("yyyy-MM-dd");
+                if (this.profile.bd != birthDateText)
                 {
                     if (!string.IsNullOrEmpty(this.profile.bd))
                     {
@@ -262,24 +262,24 @@ namespace SipPhone.VippieII
                         if (birthDateEdit.DateTime.Year >= 2)
                         {
                             this.profile.bd = birthDate.ToString("yyyy-MM-dd");
-                            flag2 = true;
+                            changed = true;
                         }
                         else
                         {
                             this.profile.bd = "NULL";
-                            flag2 = true;
+                            changed = true;
                         }
                     }
                     else if (birthDateEdit.DateTime.Year >= 2)
                     {
                         this.profile.bd = birthDate.ToString("yyyy-MM-dd");
-                        flag2 = true;
+                        changed = true;
                     }
                 }
                 if (this.profile.ci != cityEdit.Text)
                 {
                     this.profile.ci = cityEdit.Text;
-                    flag2 = true;
+                    changed = true;
                 }
                 // The searchable setting is always written as "1" or "0". A different earlier
                 // value, including null, counts as a change.
@@ -287,7 +287,7 @@ namespace SipPhone.VippieII
                 {
                     if (this.profile.sp != "1")
                     {
-                        flag2 = true;
+                        changed = true;
                     }
                     this.profile.sp = "1";
                 }
@@ -295,13 +295,13 @@ namespace SipPhone.VippieII
                 {
                     if (this.profile.sp != "0")
                     {
-                        flag2 = true;
+                        changed = true;
                     }
                     this.profile.sp = "0";
                 }
-                flag = flag2;
+                result = changed;
             }
-            return flag;
+            return result;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -468,22 +468,22 @@ namespace SipPhone.VippieII
             // rectangle starting at y=100; 640x480 gives 480x480 starting at x=80. An odd
             // difference truncates, so the extra pixel stays at the far edge.
             Rectangle rect = (width <= height) ? new Rectangle(0, (int)(((double)(height - width)) / 2.0), width, width) : new Rectangle((int)(((double)(width - height)) / 2.0), 0, height, height);
-            Bitmap bitmap2 = cloneBitmap.Clone(rect, cloneBitmap.PixelFormat);
+            Bitmap square = cloneBitmap.Clone(rect, cloneBitmap.PixelFormat);
             // Only squares wider than 200 pixels are scaled down. Smaller ones are returned at
             // their own size and are not enlarged.
-            if (bitmap2.Width > 200)
+            if (square.Width > 200)
             {
-                Bitmap bitmap3 = new Bitmap(200, 200);
-                Graphics graphics = Graphics.FromImage(bitmap3);
+                Bitmap scaled = new Bitmap(200, 200);
+                Graphics graphics = Graphics.FromImage(scaled);
                 // The whole cropped square is drawn into the 200x200 target, so a 480x480 crop is
                 // scaled by 200/480.
-                graphics.DrawImage(bitmap2, new Rectangle(0, 0, 200, 200), new Rectangle(0, 0, bitmap2.Width, bitmap2.Height), GraphicsUnit.Pixel);
+                graphics.DrawImage(square, new Rectangle(0, 0, 200, 200), new Rectangle(0, 0, square.Width, square.Height), GraphicsUnit.Pixel);
                 graphics.Flush();
                 graphics.Dispose();
-                bitmap2.Dispose();
-                return bitmap3;
+                square.Dispose();
+                return scaled;
             }
-            return bitmap2;
+            return square;
         }
     }
 }
