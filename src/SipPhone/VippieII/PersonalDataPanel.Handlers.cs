@@ -177,7 +177,7 @@ namespace SipPhone.VippieII
             mainForm.vgaHideGlobalConfirmation();
         }
 
-        public void resAvatarDelete(WebApi.AvatarDeleteResult result)
+        public void resAvatarDelete(WebApi.AvatarDeleteRequest result)
         {
 
             avatarDeletePending = false;

@@ -156,8 +156,8 @@ namespace SipPhone.VippieII
         /// <summary>Asks the service to delete the user's avatar; the answer comes to resAvatarDelete.</summary>
         private void DeleteAvatar()
         {
-            WebApi.AvatarDeleteResult request = new WebApi.AvatarDeleteResult(AppCore.getUsername(0), AppCore.getUsername(0), AppCore.getData(0));
-            request.setResultHandlers(new Action<WebApi.AvatarDeleteResult>(this.resAvatarDelete), this);
+            WebApi.AvatarDeleteRequest request = new WebApi.AvatarDeleteRequest(AppCore.getUsername(0), AppCore.getUsername(0), AppCore.getData(0));
+            request.setResultHandlers(new Action<WebApi.AvatarDeleteRequest>(this.resAvatarDelete), this);
             avatarDeletePending = true;
             avatarDeleted = false;
             new WebSynch().addRequest(request);

@@ -17,7 +17,7 @@ namespace SipPhone.VippieII.WebApi
         void updateContactWebApi(Contact contact);
 
         /// <summary>Searches the service's users by the number, e-mail or text; the result goes to outerDelegate.</summary>
-        void searchContacts(string p_textfromUI, Action<SipPhone.CommApp.WebApiClient.WebApiDataSearch> outerDelegate, Control c);
+        void searchContacts(string p_textfromUI, Action<WebApiDataSearch> outerDelegate, Control c);
 
         /// <summary>Uploads the message's file, then sends the message that names it.</summary>
         void sendFileWebApi(string username, string password, ChatMessage message, Action<WebApiDataUpload> outerDelegate, Control outerControl);

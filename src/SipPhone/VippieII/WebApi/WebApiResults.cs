@@ -26,9 +26,9 @@ namespace SipPhone.VippieII.WebApi
     }
 
     /// <summary>Deletes the user's avatar from the service.</summary>
-    public class AvatarDeleteResult : WebApiDataBaseString<AvatarDeleteResult>
+    public class AvatarDeleteRequest : WebApiDataBaseString<AvatarDeleteRequest>
     {
-        public AvatarDeleteResult(string login, string userName, string password) : base(login, userName, password, "avatar_delete.ashx", null)
+        public AvatarDeleteRequest(string login, string userName, string password) : base(login, userName, password, "avatar_delete.ashx", null)
         {
         }
     }
