@@ -7,12 +7,12 @@ using DevExpress.Skins;
 using DevExpress.LookAndFeel;
 using DevExpress.XtraEditors;
 using SipPhone.VippieII.Common;
-using OMMPCHJADCKGIGPDKJFJPJEHHCCEOALMBBCP;
+using SipPhone.VippieII.Properties;
 namespace SipPhone.VippieII.MainWindow
 {
     internal partial class VippieMainForm
     {
-        public void resDeleteContactWebApi(ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.CAMKCFNJAEJEBKKKJENKJJOFGHLLALGOMDAH progressData)
+        public void resDeleteContactWebApi(SipPhone.CommApp.WebApiClient.WebApiDataContactDelete progressData)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resDeleteContactWebApi(WebProgressData): called");
 
@@ -20,16 +20,16 @@ namespace SipPhone.VippieII.MainWindow
             // the in-memory removals below run.
             if (progressData.ResCode == 200 || progressData.ResCode == 428)
             {
-                if (progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE() != null)
+                if (progressData.getLocalContact() != null)
                 {
-                    SipPhone.Common.Contacts.SQLite3Contacts.getInstance().deleteContact(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+                    SipPhone.Common.Contacts.SQLite3Contacts.getInstance().deleteContact(progressData.getLocalContact());
                 }
             }
 
-            if ((progressData.ResCode == 200 || progressData.ResCode == 428) && progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE() != null)
+            if ((progressData.ResCode == 200 || progressData.ResCode == 428) && progressData.getLocalContact() != null)
             {
-                contactsDisplay.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
-                selContactsDisplay.itemRemove(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE());
+                contactsDisplay.itemRemove(progressData.getLocalContact());
+                selContactsDisplay.itemRemove(progressData.getLocalContact());
                 if (activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit ||
                     activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatView)
                 {
@@ -39,21 +39,21 @@ namespace SipPhone.VippieII.MainWindow
                     // on a contact that no longer exists. Each of the three lists repeats this
                     // check only when its own page is active.
                     if (chatDisplay.SelectedItem != null &&
-                        chatDisplay.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
+                        chatDisplay.SelectedItem.ContactID == progressData.getLocalContact().Id)
                     {
                         ShowHideRightPanel(false, false);
                         chatDisplay.selectItem(null);
                         chatDisplay.showEdit(false, null);
                     }
                 }
-                chatDisplay.DeleteContactItems(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
+                chatDisplay.DeleteContactItems(progressData.getLocalContact().Id);
                 chatDisplay.readFromDataBase();
 
                 if (activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryEdit ||
                                activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpHistoryView)
                 {
                     if (historyDisplay.SelectedItem != null &&
-                        historyDisplay.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
+                        historyDisplay.SelectedItem.ContactID == progressData.getLocalContact().Id)
                     {
                         ShowHideRightPanel(false, false);
                         historyDisplay.selectItem(null);
@@ -61,7 +61,7 @@ namespace SipPhone.VippieII.MainWindow
                     }
 
                 }
-                historyDisplay.DeleteContactItems(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
+                historyDisplay.DeleteContactItems(progressData.getLocalContact().Id);
                 historyDisplay.readFromDataBase();
 
                 if (activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpVoicemailEdit ||
@@ -69,7 +69,7 @@ namespace SipPhone.VippieII.MainWindow
                 {
 
                     if (voicemailDisplay.SelectedItem != null &&
-                        voicemailDisplay.SelectedItem.ContactID == progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id)
+                        voicemailDisplay.SelectedItem.ContactID == progressData.getLocalContact().Id)
                     {
                         ShowHideRightPanel(false, false);
                         voicemailDisplay.selectItem(null);
@@ -77,7 +77,7 @@ namespace SipPhone.VippieII.MainWindow
                     }
 
                 }
-                voicemailDisplay.DeleteContactItems(progressData.FDKACHBFGPMMNDDEGKNDCFBLLKGIJLAGEILE().Id);
+                voicemailDisplay.DeleteContactItems(progressData.getLocalContact().Id);
                 voicemailDisplay.readFromDataBase();
 
 
@@ -308,8 +308,8 @@ namespace SipPhone.VippieII.MainWindow
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, webApiGetProfile(): called");
             SipPhone.CommApp.WebApiClient.WebSynch webSync = new SipPhone.CommApp.WebApiClient.WebSynch();
-            ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.KIMIHKPPHFPAEIDHPHDJKOLACNDEKDEAMIOB webGetPersProgress =
-                new ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.KIMIHKPPHFPAEIDHPHDJKOLACNDEKDEAMIOB(
+            SipPhone.CommApp.WebApiClient.WebApiDataPersonalData webGetPersProgress =
+                new SipPhone.CommApp.WebApiClient.WebApiDataPersonalData(
                 appCenter.getUsername(0),
                 appCenter.getUsername(0),
                 appCenter.getData(0));
@@ -320,13 +320,13 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, webApiGetProfile(): finished");
         }
 
-        public void showResUserData(ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.KIMIHKPPHFPAEIDHPHDJKOLACNDEKDEAMIOB progressData)
+        public void showResUserData(SipPhone.CommApp.WebApiClient.WebApiDataPersonalData progressData)
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, showResUserData(WebProgressData): called");
             SipPhone.CommApp.WebApiClient.CTpresonalData personalData = null;
             // A non-200 status or a missing payload stores a freshly constructed default record.
             // On failure the fields below are therefore overwritten, not left as they were.
-            if (progressData.ResCode != 200 || progressData.JFKJJNEKBCOGBLGKIKPHBNDGIKOIANNNFJAH() == null)
+            if (progressData.ResCode != 200 || progressData.getPersonalData() == null)
             {
                 // error, initialize with default
                 SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, showResUserData(): error, initializing with default");
@@ -334,7 +334,7 @@ namespace SipPhone.VippieII.MainWindow
             }
             else
             {
-                personalData = progressData.JFKJJNEKBCOGBLGKIKPHBNDGIKOIANNNFJAH();
+                personalData = progressData.getPersonalData();
             }
             if (personalData != null)
             {
@@ -357,7 +357,7 @@ namespace SipPhone.VippieII.MainWindow
         private void createTrayIcon()
         {
             trayIcon = new NotifyIcon();
-            trayIcon.Icon = NHFMOEIGABPCADBOJPHLHCKGPNKGHMANDFDB.LLAIONOOBDAGDHGJPABIBHDDPKJEBFNKGEHB();
+            trayIcon.Icon = AppImages.LLAIONOOBDAGDHGJPABIBHDDPKJEBFNKGEHB();
             trayIcon.Text = Application.ProductName;
             trayIcon.MouseClick += new MouseEventHandler(trayIcon_MouseClick);
             trayIcon.ContextMenuStrip = contextMenuStripNotify;
@@ -391,7 +391,7 @@ namespace SipPhone.VippieII.MainWindow
                 return;
             }
             // This flag is set before closeForm, so it is already true when the close runs.
-            loginState.AIOOEMHJKIGPACPOLOOOJIDLEOOFGKDKFLDO = true;
+            loginState.IsExiting = true;
             closeForm();
         }
         void emptyEventHandler(object sender, EventArgs e)
@@ -420,7 +420,7 @@ namespace SipPhone.VippieII.MainWindow
             btnFormMaximize.Top = btnFormHideRight.Top;
             lblFormCaption.Top = btnFormHideRight.Top;
             btnFormRestore.Top = btnFormMaximize.Top;
-            btnFormHideRight.Visible = layoutSizes.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO;
+            btnFormHideRight.Visible = layoutSizes.RightPanelShown;
             // This control sits one pixel below the shared button top.
             btnFormIcon.Top = btnFormHideRight.Top + 1;
             // These two buttons share one position and swap: exactly one of them is visible,

@@ -16,7 +16,7 @@ using SipPhone.VippieII.Properties;
 
 namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class VippieMainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC.GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND, IViewHistory, IGlobalAccess, IViewChatMessage
+    internal partial class VippieMainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, Vippie.MainWindow.Panels.ISettingsPresenter, IViewHistory, IGlobalAccess, IViewChatMessage
     {
         /// <summary>
         /// Handles clicks from the main dialpad.
@@ -37,7 +37,7 @@ namespace SipPhone.VippieII.MainWindow
                         // after cleaning, because cleaning can leave nothing behind.
                         if (!String.IsNullOrEmpty(addr)) {
                             //remove leading 011, + char and only show numbers and feature codes
-                            addr = NGPOEOIGBBOCEPGCONEFJPFCFPGJEMCPDMCA.ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG(addr);
+                            addr = SipPhone.VippieII.Common.NumberUtils.cleanNumber(addr);
                             if (addr.Length > 0)
                             {
                                 // Contact sources are searched in a fixed order and the first
@@ -67,7 +67,7 @@ namespace SipPhone.VippieII.MainWindow
                         if (!String.IsNullOrEmpty(addrChat))
                         {
                             //remove leading 011, + char and only show numbers and feature codes
-                            addrChat = NGPOEOIGBBOCEPGCONEFJPFCFPGJEMCPDMCA.ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG(addrChat);
+                            addrChat = SipPhone.VippieII.Common.NumberUtils.cleanNumber(addrChat);
                             if (addrChat.Length > 0)
                             {
                                 Contact contact = contactsDisplay.getContactByInt(addrChat, false);
@@ -181,12 +181,12 @@ namespace SipPhone.VippieII.MainWindow
         {
             // This flag is raised before any shutdown work and lowered again only after the engine
             // has been disposed. If the close is cancelled below, it stays raised.
-            loginState.OKOAEOAHMINCCEAJBODPGMPMBGDGFBPLAAFC = true;
+            loginState.IsFormClosing = true;
             CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): called");
             // Going offline is done only while the phone is still marked as initialised, and
             // before LogoutAndDestroyPhone. That call clears the same flag, so the order cannot be
             // swapped.
-            if (loginState.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL)
+            if (loginState.IsPhoneInitialized)
             {
                 CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): appCe.setUserOffline() calling");
                 appCenter.setUserOffline(0);//Dispose phone first...
@@ -205,7 +205,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): appCe.Dispose() calling");
                 appCenter.Dispose();
-                loginState.OKOAEOAHMINCCEAJBODPGMPMBGDGFBPLAAFC = false;
+                loginState.IsFormClosing = false;
             }
             else //We cant shut down, abort the close and leave
             {
@@ -223,7 +223,7 @@ namespace SipPhone.VippieII.MainWindow
             bool retVal = true;
             // When the phone is not marked as initialised, nothing is torn down and true is
             // returned. A second call after a successful one is therefore harmless.
-            if (loginState.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL)
+            if (loginState.IsPhoneInitialized)
             {
                 // While video is busy, teardown is refused. The form is hidden instead, so the
                 // in-call window can finish its own cleanup first.
@@ -240,7 +240,7 @@ namespace SipPhone.VippieII.MainWindow
                     // only after both steps, so a later call will not repeat them.
                     appCenter.RemoveAllAccounts();
                     appCenter.PhoneDeinitialize();
-                    loginState.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL = false;
+                    loginState.IsPhoneInitialized = false;
                 }
             }
             CommonLogger.Debug("MainForm, LogoutAndDestroyPhone(): finished");
@@ -261,7 +261,7 @@ namespace SipPhone.VippieII.MainWindow
             CommonLogger.Debug("MainForm, showHideReturnToCall(): pnlReturnToCall.setCalls(tempTable) calling");
             // The call list is handed to the bar before the count check below, so the check and
             // the bar see the same list.
-            pnlReturnToCall.MGFOBFOLKMGICHDIONMHBCPKKLLIBJCNAOME(ciTable);
+            pnlReturnToCall.setCalls(ciTable);
 
             // The bar shows, at 40 pixels high, only when this other control is not visible and at
             // least one call exists. In every other case its height collapses to 0.
@@ -330,7 +330,7 @@ namespace SipPhone.VippieII.MainWindow
                 CommonLogger.Debug("MainForm, showTutor(int): showing small tutorial view");
                 ShowHideRightPanel(false, true);
 
-                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(this.pnlMainMenu.Width, this.pnlLeft.Top), page))
+                if (pnlTutorial.ShowPage(contactsDisplay, new Point(this.pnlMainMenu.Width, this.pnlLeft.Top), page))
                 {
                     this.tutorialVisible = true;
                 }
@@ -345,7 +345,7 @@ namespace SipPhone.VippieII.MainWindow
             else // > 3
             {
                 CommonLogger.Debug("MainForm, showTutor(int): showing large tutorial view");
-                if (pnlTutorial.BAOAJCLJKAAFBCBOLLJLJMGFCIHFLKPDCLBP(contactsDisplay, new Point(this.pnlMainMenu.Width, this.pnlLeft.Top), page))
+                if (pnlTutorial.ShowPage(contactsDisplay, new Point(this.pnlMainMenu.Width, this.pnlLeft.Top), page))
                 {
                     ShowHideRightPanel(true, true);
                     this.tutorialVisible = true;
@@ -363,7 +363,7 @@ namespace SipPhone.VippieII.MainWindow
         private void pnlTutorial_BtnNextClicked(object sender, EventArgs e)
         {
             CommonLogger.Debug("MainForm, pnlTutorial_BtnNextClicked(object, EventArgs): called");
-            int currentPage = pnlTutorial.GDBAMIIBAIEKEOEHCFNEJDPFJECCEHHFEGOK();
+            int currentPage = pnlTutorial.GetPage();
             // A current page of 0 means no tutorial is showing, so Next does nothing.
             if (currentPage == 0) return;
             // Page 5 is the last page, so Next closes the tutorial. Any other page moves on by

@@ -322,7 +322,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 pnlSettings.Visible = false;
                 CommonLogger.Debug("MainForm, MainMenuMoreProfile_Clicked(): pnlSettings.resetMenus() calling", null);
-                pnlSettings.DJIOAEDJBLCMCOMAJDMDEGLHJNPCOLLDLIFK();
+                pnlSettings.resetMenus();
             }
 
             pnlHelp.Visible = false;
@@ -338,7 +338,7 @@ namespace SipPhone.VippieII.MainWindow
         public void MainMenuMoreSettings_Clicked()
         {
             CommonLogger.Debug("MainForm, MainMenuMoreSettings_Clicked(): called", null);
-            pnlSettings.DKDCFMEILKONNPFEKIBAPEKAKKIDNPMDKHIK();
+            pnlSettings.setSettings();
             pnlPersonalData.Visible = false;
             pnlHelp.Visible = false;
             pnlSettings.Dock = DockStyle.Fill;
@@ -358,7 +358,7 @@ namespace SipPhone.VippieII.MainWindow
             if (pnlSettings.Visible)
             {
                 pnlSettings.Visible = false;
-                pnlSettings.DJIOAEDJBLCMCOMAJDMDEGLHJNPCOLLDLIFK();
+                pnlSettings.resetMenus();
             }
 
             pnlHelp.Dock = DockStyle.Fill;
@@ -391,7 +391,7 @@ namespace SipPhone.VippieII.MainWindow
               popUpFormsManager.repositionRestart();
 
               // MainForm_Shown(true) is called only after the form has been initialized.
-              if (appState.isInitializedForm)
+              if (appState.MainFormReady)
                  MainForm_Shown(true);
 
            }
@@ -438,7 +438,7 @@ namespace SipPhone.VippieII.MainWindow
         private void VippieMainForm_Deactivate(object sender, EventArgs e)
         {
            CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): called", null);
-           if (!appState.isInitializedForm)
+           if (!appState.MainFormReady)
            {
               CommonLogger.Debug("MainForm, VippieMainForm_Deactivate(object, EventArgs): section !currentWS.isInitializedForm entered, quitting", null);
               return;

@@ -162,8 +162,8 @@ namespace SipPhone.VippieII.MainWindow
         private void initializeSettings()
         {
             CommonLogger.Debug("MainForm, initializeSettings(): started");
-            pnlSettings.PIDMLEJJJCPPFFLJJBCCDKFJEODHMGHKGGAM(this);
-            pnlSettings.MAAEEPDJFFMKPBBOOCCGHDPBFODHNNGEMBBH(this);
+            pnlSettings.setPresenter(this);
+            pnlSettings.setGlobalAccess(this);
             CommonLogger.Debug("MainForm, initializeSettings(): finished");
         }
 

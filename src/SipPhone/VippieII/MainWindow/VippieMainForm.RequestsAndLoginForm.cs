@@ -24,17 +24,17 @@ namespace SipPhone.VippieII.MainWindow
     using SipPhone.App;
     using SipPhone.App.Interfaces;
     using SipPhone.CommApp.WebApiClient;
-    using InputTextParser = NGPOEOIGBBOCEPGCONEFJPFCFPGJEMCPDMCA.ABDPLBKKKAJCPAPBLHNFACGBFLOHEAHNFCEF;
-    using WebApiClientGetImageRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.KAGPGLIEPOJOOFLKFKFGHCEIBDJHJCFDFIHM;
-    using WebApiClientUpdatePasswordRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.EPMKOLHLGOAKLKGFMIJNEKNFFHHHAGDLFGMJ;
-    using WebApiClientSendReportRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.EADJNLMFBPIMHNFAJNIIBPHCGALMJNIBOKIF;
-    using WebApiClientSearchRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.OGKMAPGCLOCHMJHCHIACAAEPLCBHMKBCODLB;
-    using WebApiClientGetBalanceRequest = ACABFOHHBGEIOKHMPDDLKNCBBLCOONHIODJN.OOFNMHGPJHDPBPDCJCBKGGDJMHHHNDGNEKIJ;
+    using InputTextParser = SipPhone.VippieII.Common.NumberUtils;
+    using WebApiClientGetImageRequest = SipPhone.CommApp.WebApiClient.WebApiDataImageDownload;
+    using WebApiClientUpdatePasswordRequest = SipPhone.CommApp.WebApiClient.WebApiDataPassword;
+    using WebApiClientSendReportRequest = SipPhone.CommApp.WebApiClient.WebApiDataFeedback;
+    using WebApiClientSearchRequest = SipPhone.CommApp.WebApiClient.WebApiDataSearch;
+    using WebApiClientGetBalanceRequest = SipPhone.CommApp.WebApiClient.WebApiDataBalance;
 
     internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo,
     SipPhone.App.Interfaces.IViewPresence, SipPhone.App.Interfaces.IViewAppStatus, SipPhone.App.Interfaces.IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, SipPhone.App.Interfaces.IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder,
     SipPhone.VippieII.Common.IWindowCenterer, SipPhone.App.Interfaces.IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage,
-    GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC.GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND
+    Vippie.MainWindow.Panels.ISettingsPresenter
     {
         // this class represents the app managing main window
 
@@ -42,14 +42,14 @@ namespace SipPhone.VippieII.MainWindow
         {
             // The thumbnail path is only stored when the request returned 200 and the message
             // object is present; otherwise the chat item keeps its previous state.
-            if (p_response.ResCode == 200 && p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI() != null)
+            if (p_response.ResCode == 200 && p_response.getMessage() != null)
             {
-                p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI().PathThumb = p_response.FGALCFBCAKPDOEKNKOFPNHCMBANOCKEKEIPA();
+                p_response.getMessage().PathThumb = p_response.getPath();
                 // The item is stored and the view refreshed after PathThumb is set, so the list
                 // shows the new thumbnail.
-                chatDisplay.itemAddOrUpdate(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
+                chatDisplay.itemAddOrUpdate(p_response.getMessage());
                 chatDisplay.itemEditDetails.updateThisView();
-                updateChatMessagesList(p_response.GFPJLMNLCMFKFDHNHLGPMJBFKNEELMENAAGI());
+                updateChatMessagesList(p_response.getMessage());
             }
         }
 
@@ -71,7 +71,7 @@ namespace SipPhone.VippieII.MainWindow
             // old password in the config and user database.
             if (p_response.ResCode == 200)
             {
-                appCenter.userData.AppPassword = p_response.ENNGLDJJPKJJPLEBGFNAHKCDOKJEEFINKFCD();
+                appCenter.userData.AppPassword = p_response.getNewPassword();
                 appCenter.UpdateUserDbData(appCenter.userData);
             }
         }
@@ -107,7 +107,7 @@ namespace SipPhone.VippieII.MainWindow
             p_textfromUI = p_textfromUI.Replace(" ", "");
             p_textfromUI = p_textfromUI.Replace("-", "");
 
-            p_textfromUI = InputTextParser.OIFGLOPIMFKPLCDLEEGFIIHLINGPIDAFNGAG(p_textfromUI);
+            p_textfromUI = InputTextParser.cleanNumber(p_textfromUI);
 
             // A phone-number search needs at least 3 characters, all digits, not starting with 0;
             // e.g. "48123" qualifies, "012345" and "12" do not and fall through to the later
@@ -146,7 +146,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             // The balance is only shown when the request returned 200 and carries a body; on any
             // other result the displayed balance is left unchanged.
-            if (p_response.ResCode == 200 && p_response.CDGBLDHPAFIBMKPJMAEPCPMMFAHIJPELCBFP() != null)
+            if (p_response.ResCode == 200 && p_response.getBalance() != null)
             {
                 // The balance is formatted with a fixed format rather than the user's culture so
                 // it always reads with a dot decimal separator and space-grouped thousands, e.g.
@@ -155,7 +155,7 @@ namespace SipPhone.VippieII.MainWindow
                 formatInfo.NumberDecimalSeparator = ".";
                 formatInfo.NumberGroupSeparator = " ";
                 formatInfo.NumberGroupSizes = new int[] { 3 };
-                accountBalanceChangedAction(p_response.CDGBLDHPAFIBMKPJMAEPCPMMFAHIJPELCBFP().bv.ToString(formatInfo));
+                accountBalanceChangedAction(p_response.getBalance().bv.ToString(formatInfo));
             }
         }
 
@@ -298,8 +298,8 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug(String.Format("MainForm, ShowSplashScreen(): started"), null);
             // Application.Run blocks this thread until the splash form closes, so the method
             // returns only after the splash screen is gone and the field has been cleared.
-            splashForm = new NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF.KJBIACLCNPKINCPMONEHMKMOHEBIDIEBJGGG();
-            splashForm.PBHEFCCAEPOAFJIIAKBNMCNGPIGHNJEAMAAC(loginState);
+            splashForm = new SipPhone.VippieII.MainWindow.SplashForm();
+            splashForm.setLoginConditions(loginState);
             splashForm.ShowInTaskbar = false;
             splashForm.BringToFront();
             Application.Run(splashForm);
@@ -312,7 +312,7 @@ namespace SipPhone.VippieII.MainWindow
             SipPhone.Common.Logger.CommonLogger.Debug(String.Format("MainForm, ShowLoginForm: started"), null);
             // Waits 2.5 seconds before creating the login form.
             System.Threading.Thread.Sleep(2500);
-            _loginView = new NKNEIGEJMEFPDFECCIEDKIDEPGOMDFMHIBJF.JEACLEGGGGKHHONFPHDDBCLLANEFOLKELMIO(this, layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.X, layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.Y);
+            _loginView = new SipPhone.VippieII.MainWindow.LoginForm(this, layoutSizes.WindowCenter.X, layoutSizes.WindowCenter.Y);
 
 		// Skins are enabled and registered before the login form is shown so that it opens with
 		// the default look and feel applied.
@@ -320,19 +320,19 @@ namespace SipPhone.VippieII.MainWindow
         DevExpress.Skins.SkinManager.Default.RegisterAssembly(typeof(ApplicationSkins).Assembly);
         DevExpress.LookAndFeel.UserLookAndFeel.Default.Assign(lookAndFeel);
 
-            _loginView.PBHEFCCAEPOAFJIIAKBNMCNGPIGHNJEAMAAC(loginState);
+            _loginView.setLoginConditions(loginState);
 
             // Callbacks are wired before Application.Run, because the login form can raise them as
             // soon as it is shown.
-            _loginView.LDDDLHMLNIHEFHJBCBCOFDPGAJFGMMEIKJBE = new Action(OnLoginFormShown);
-            _loginView.NDKBLPIIAPAOJLBPIJDLNGKJBALKOPMCGEOM = new System.Action(closeForm);
-            _loginView.EEFEMJCHBPMHOBBNLEPAEIFGOLDBBPNGLGBL = new Action<string, string, bool, bool>(Login);
-            _loginView.BMKHNDHFGMGIHABOCOMKPHGAELPCCHBPKNPK = new System.Action(closeForUpdate);
-            _loginView.GEJPMBCPHCFBDKFDLJEOEJJNIKHLKLKIFHPO = new Action<string, string, string>(registerNewUser);
-            _loginView.MOIOAFMKJLGPOMEJFBBHPINNGHOPGDCCINLJ = new Action<object, int, int>(EAODFIAGPIHGEMDIOPPMKINELCALPAKJPCKG);
-            _loginView.EAOMBOPEAPPJMBCFEDOAEIGLDLOBJKAJOBEJ = new Action(OnLoginCancelled);
+            _loginView.FormShownCallback = new Action(OnLoginFormShown);
+            _loginView.CloseCallback = new System.Action(closeForm);
+            _loginView.LoginCallback = new Action<string, string, bool, bool>(Login);
+            _loginView.UpdateCallback = new System.Action(closeForUpdate);
+            _loginView.RegisterCallback = new Action<string, string, string>(registerNewUser);
+            _loginView.MovedCallback = new Action<object, int, int>(setNewCenter);
+            _loginView.CancelLoginCallback = new Action(OnLoginCancelled);
 
-            loginState.EMKCOEKCNAMEMGBIJBICGKNDLELBIMGFAJIO = true;
+            loginState.IsLoginFormShown = true;
 
             SipPhone.Common.Logger.CommonLogger.Debug(String.Format("MainForm, ShowLoginForm: loginForm showing"), null);
             // Blocks until the login form closes; everything below runs only after that.
@@ -342,21 +342,21 @@ namespace SipPhone.VippieII.MainWindow
             // After the login form closes, these flags are set back to false and the login
             // condition state to lcsNot, so a later call starts from the same cleared state.
             _loginView = null;
-            loginState.GAGPEDDJOPADOIFBFOOOILKPAEOHGAEGIHID=false;
-            loginState.JOOIJNHPFOJGIFBFFCKJIKCADKDMIOEPIPBJ=false;
-            loginState.PCAIMAAENIEOJEEJFEIAMMLMAAABJEIHOBEA=false;
-            loginState.LEJJOGAAEMIFJGMAHBLFAHMMCKBLPJKBAEKA=false;
-            loginState.EMKCOEKCNAMEMGBIJBICGKNDLELBIMGFAJIO=false;
-            loginState.GPPLONLGBEBMEGPNCOPJHNHLDOKNKCKPGHGJ=false;
-            loginState.EECJCFMJBFDOEAHEEPLDIEENMBLFMJFHJEGJ=false;
-            loginState.MHNCBHBLJOHGFIKJNGGBHKPKMCLGLMFJKFHF=false;
-            loginState.ONINOOPFLKGOAHDBNAMABOOHMELKPMDGGBEF= SipPhone.VippieII.Common.LoginCnditionsStates.lcsNot ;
-            loginState.AIOOEMHJKIGPACPOLOOOJIDLEOOFGKDKFLDO =false;
-            loginState.OJFDODMCCOFAJLHDCIEJKMFNDCCHBCFIACNB =false;
-            loginState.NJNMBOKEBEPOBANLEBAJNIDDLGIOFKJKNDLP =false;
-            loginState.CLGJLPGJJDDELKFMAIKHBHAGJJLFNCINGAMG =false;
-            loginState.POOKINCJMFAFPLCLKFKFNBMGOBKLOMHBKHAD =false;
-            loginState.PCGDNPONCHLECOMLOPFIAFEEOEKLHEIODDAD =false;
+            loginState.Flag04=false;
+            loginState.Flag09=false;
+            loginState.Flag14=false;
+            loginState.Flag10=false;
+            loginState.IsLoginFormShown=false;
+            loginState.Flag08=false;
+            loginState.Flag03=false;
+            loginState.Flag11=false;
+            loginState.ConditionState1= SipPhone.VippieII.Common.LoginCnditionsStates.lcsNot ;
+            loginState.IsExiting =false;
+            loginState.Flag13 =false;
+            loginState.Flag12 =false;
+            loginState.Flag02 =false;
+            loginState.Flag16 =false;
+            loginState.Flag15 =false;
 
 
 

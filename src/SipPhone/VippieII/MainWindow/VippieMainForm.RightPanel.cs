@@ -15,7 +15,7 @@ using SipPhone.VippieII;
 using SipPhone.VippieII.Common;
 namespace SipPhone.VippieII.MainWindow
 {
-	internal partial class VippieMainForm : RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo, SipPhone.App.Interfaces.IViewPresence, SipPhone.App.Interfaces.IViewAppStatus, SipPhone.App.Interfaces.IViewCallState, IVippieIIGlobalAccess, SipPhone.App.Interfaces.IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, SipPhone.App.Interfaces.IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage, GHILABLINCBEEMCBACFPGFBMGCIBNFBCFBIC.GEIIKBGJIPHNAIDEOJLDFEBBPFGJDCGLBFND
+	internal partial class VippieMainForm : RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo, SipPhone.App.Interfaces.IViewPresence, SipPhone.App.Interfaces.IViewAppStatus, SipPhone.App.Interfaces.IViewCallState, IVippieIIGlobalAccess, SipPhone.App.Interfaces.IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder, SipPhone.VippieII.Common.IWindowCenterer, SipPhone.App.Interfaces.IViewHistory, SipPhone.Common.Interfaces.IGlobalAccess, SipPhone.App.Interfaces.IViewChatMessage, Vippie.MainWindow.Panels.ISettingsPresenter
 	{
 		/// <summary>
 		/// Shows or hides the right-hand panel and re-derives the form and panel size limits. The
@@ -29,12 +29,12 @@ namespace SipPhone.VippieII.MainWindow
 			CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): starting with showRight:" + showRight.ToString() + "tutorView:" + tutorView.ToString());
 			if (showRight)
 			{
-				if (!this.layoutSizes.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO)
+				if (!this.layoutSizes.RightPanelShown)
 				{
 					CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): showing right");
 					this.MaximumSize = new Size(10000, 5000);
-					this.layoutSizes.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO = true;
-					this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN = this.pnlLeft.Width;
+					this.layoutSizes.RightPanelShown = true;
+					this.layoutSizes.LeftPanelWidth = this.pnlLeft.Width;
 					// The left panel is pinned to its current size and docked left before the
 					// right panel appears. This keeps docking from squeezing it while the form
 					// grows.
@@ -44,7 +44,7 @@ namespace SipPhone.VippieII.MainWindow
 					// The right panel is fixed to its stored width and the left panel's height. It
 					// is only released to Fill after the form has been resized, so it opens at its
 					// remembered width.
-					this.pnlRight.MaximumSize = new Size(this.layoutSizes.OLOMGIPCCEKDDLDFDABODCNAFFJAECMAENPD, this.pnlLeft.Height);
+					this.pnlRight.MaximumSize = new Size(this.layoutSizes.RightPanelWidth, this.pnlLeft.Height);
 					this.pnlRight.Size = this.pnlRight.MaximumSize;
 					this.pnlRight.MinimumSize = this.pnlRight.MaximumSize;
 					this.pnlRight.Show();
@@ -53,7 +53,7 @@ namespace SipPhone.VippieII.MainWindow
 					// 16 and 8 give a form width of 824.
 					if (base.WindowState != FormWindowState.Maximized)
 					{
-						base.Width = this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.layoutSizes.OLOMGIPCCEKDDLDFDABODCNAFFJAECMAENPD + this.layoutSizes.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL;
+						base.Width = this.layoutSizes.LeftPanelWidth + this.layoutSizes.RightPanelWidth + this.layoutSizes.SplitterWidth + this.layoutSizes.BorderWidth;
 					}
 					else
 					{
@@ -72,24 +72,24 @@ namespace SipPhone.VippieII.MainWindow
 					// The tutorial window height minus the MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK
 					// offset is used here. The same offset is added back for the form limits
 					// below.
-					this.pnlLeft.MinimumSize = new Size(this.layoutSizes.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
-					this.pnlLeft.MaximumSize = new Size(this.layoutSizes.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK, 5000);
-					this.pnlRight.MinimumSize = new Size(this.layoutSizes.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					this.pnlLeft.MinimumSize = new Size(this.layoutSizes.MinLeftPanelWidth, this.layoutSizes.MinContentHeight - this.layoutSizes.BorderHeight);
+					this.pnlLeft.MaximumSize = new Size(this.layoutSizes.MaxLeftPanelWidth, 5000);
+					this.pnlRight.MinimumSize = new Size(this.layoutSizes.MinRightPanelWidth, this.layoutSizes.MinContentHeight - this.layoutSizes.BorderHeight);
 					this.pnlRight.MaximumSize = new Size(10000, 5000);
 					if (!tutorView)
 					{
 						// The minimum width is the left width plus both extras plus the minimum
 						// right width. The right panel can therefore never be squeezed below
 						// JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD.
-						this.MinimumSize = new Size(this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.layoutSizes.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.layoutSizes.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+						this.MinimumSize = new Size(this.layoutSizes.LeftPanelWidth + this.layoutSizes.BorderWidth + this.layoutSizes.MinRightPanelWidth + this.layoutSizes.SplitterWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
 					}
 					else
 					{
 						// In tutorial view the maximum and minimum sizes are set to the same
 						// values, which locks the form to a fixed size. MaximumSize is set before
 						// MinimumSize in this branch.
-						this.MaximumSize = new Size(this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.layoutSizes.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.layoutSizes.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
-						this.MinimumSize = new Size(this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.layoutSizes.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.layoutSizes.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+						this.MaximumSize = new Size(this.layoutSizes.LeftPanelWidth + this.layoutSizes.BorderWidth + this.layoutSizes.MinRightPanelWidth + this.layoutSizes.SplitterWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
+						this.MinimumSize = new Size(this.layoutSizes.LeftPanelWidth + this.layoutSizes.BorderWidth + this.layoutSizes.MinRightPanelWidth + this.layoutSizes.SplitterWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
 					}
 				}
 				else if (tutorView != this.tutorialVisible)
@@ -97,32 +97,32 @@ namespace SipPhone.VippieII.MainWindow
 					if (!tutorView)
 					{
 						this.MaximumSize = new Size(10000, 5000);
-						this.MinimumSize = new Size(this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.layoutSizes.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.layoutSizes.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+						this.MinimumSize = new Size(this.layoutSizes.LeftPanelWidth + this.layoutSizes.BorderWidth + this.layoutSizes.MinRightPanelWidth + this.layoutSizes.SplitterWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
 						this.pnlRight.MaximumSize = new Size(10000, 5000);
 					}
 					else
 					{
-						this.MaximumSize = new Size(this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.layoutSizes.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.layoutSizes.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
-						this.MinimumSize = new Size(this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL + this.layoutSizes.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD + this.layoutSizes.HMIEBAIODOGNAEGECDBKKBPCBCPHDCMGKEMG, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+						this.MaximumSize = new Size(this.layoutSizes.LeftPanelWidth + this.layoutSizes.BorderWidth + this.layoutSizes.MinRightPanelWidth + this.layoutSizes.SplitterWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
+						this.MinimumSize = new Size(this.layoutSizes.LeftPanelWidth + this.layoutSizes.BorderWidth + this.layoutSizes.MinRightPanelWidth + this.layoutSizes.SplitterWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
 					}
 				}
 			}
-			else if (this.layoutSizes.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO)
+			else if (this.layoutSizes.RightPanelShown)
 			{
 				CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): hiding right");
 				// The minimum size is lowered before any shrinking happens, so the narrower width
 				// set later is not clamped up by the old minimum.
-				this.MinimumSize = new Size(this.layoutSizes.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+				this.MinimumSize = new Size(this.layoutSizes.MinLeftPanelWidth + this.layoutSizes.BorderWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
 				// The visibility flag is cleared before the early width capture. This means
 				// everything later in this branch treats the panel as hidden.
-				this.layoutSizes.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO = false;
+				this.layoutSizes.RightPanelShown = false;
 				if (base.WindowState != FormWindowState.Maximized)
 				{
 					// Both panel widths are remembered only while the window is not maximized, so
 					// the maximized widths never overwrite the normal-mode values. The stored
 					// right width is never less than the minimum right width.
-					this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN = this.pnlLeft.Width;
-					this.layoutSizes.OLOMGIPCCEKDDLDFDABODCNAFFJAECMAENPD = Math.Max(this.pnlRight.Width, this.layoutSizes.JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD);
+					this.layoutSizes.LeftPanelWidth = this.pnlLeft.Width;
+					this.layoutSizes.RightPanelWidth = Math.Max(this.pnlRight.Width, this.layoutSizes.MinRightPanelWidth);
 				}
 				// Both panels are frozen at their current sizes before the right panel is
 				// re-docked and hidden. This stops the left panel from jumping while the right
@@ -143,8 +143,8 @@ namespace SipPhone.VippieII.MainWindow
 					Point location = new Point(base.Left, base.Top);
 					base.Location = screen2.Bounds.Location;
 					base.WindowState = FormWindowState.Normal;
-					this.MaximumSize = new Size(this.layoutSizes.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, 5000);
-					base.Width = this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL;
+					this.MaximumSize = new Size(this.layoutSizes.MaxLeftPanelWidth + this.layoutSizes.BorderWidth, 5000);
+					base.Width = this.layoutSizes.LeftPanelWidth + this.layoutSizes.BorderWidth;
 					base.WindowState = FormWindowState.Maximized;
 					base.Location = location;
 				}
@@ -152,22 +152,22 @@ namespace SipPhone.VippieII.MainWindow
 				{
 					// When not maximized, Width is set before MaximumSize. The wider limit still
 					// allows the old width at that point, and then the cap is applied.
-					base.Width = this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL;
-					this.MaximumSize = new Size(this.layoutSizes.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, 5000);
+					base.Width = this.layoutSizes.LeftPanelWidth + this.layoutSizes.BorderWidth;
+					this.MaximumSize = new Size(this.layoutSizes.MaxLeftPanelWidth + this.layoutSizes.BorderWidth, 5000);
 				}
 				else
 				{
 					// In tutorial view the window is locked at the maximum left width plus the
 					// extra. Its height is the tutorial height plus the offset.
-					this.MaximumSize = new Size(this.layoutSizes.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
-					this.MinimumSize = new Size(this.layoutSizes.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					this.MaximumSize = new Size(this.layoutSizes.MaxLeftPanelWidth + this.layoutSizes.BorderWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
+					this.MinimumSize = new Size(this.layoutSizes.MaxLeftPanelWidth + this.layoutSizes.BorderWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
 				}
 				// The left panel only fills the form after the right panel is hidden. Its limits
 				// are then loosened to the usual left-panel range.
 				this.pnlRight.Hide();
 				this.pnlLeft.Dock = DockStyle.Fill;
-				this.pnlLeft.MinimumSize = new Size(this.layoutSizes.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL - this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
-				this.pnlLeft.MaximumSize = new Size(this.layoutSizes.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK, 5000);
+				this.pnlLeft.MinimumSize = new Size(this.layoutSizes.MinLeftPanelWidth, this.layoutSizes.MinContentHeight - this.layoutSizes.BorderHeight);
+				this.pnlLeft.MaximumSize = new Size(this.layoutSizes.MaxLeftPanelWidth, 5000);
 			}
 			else if (tutorView != this.tutorialVisible)
 			{
@@ -175,20 +175,20 @@ namespace SipPhone.VippieII.MainWindow
 				{
 					// The right panel is already hidden and only the tutorial mode changed, so
 					// just the form limits and width are re-derived here.
-					this.MinimumSize = new Size(this.layoutSizes.AGCHFMJMDENCJKOCPIEAHOLLBIOANOGNEONC + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
-					base.Width = this.layoutSizes.OJHNAOPHANEONEEJFCPNGLAIENOENNPKPABN + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL;
-					this.MaximumSize = new Size(this.layoutSizes.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, 5000);
+					this.MinimumSize = new Size(this.layoutSizes.MinLeftPanelWidth + this.layoutSizes.BorderWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
+					base.Width = this.layoutSizes.LeftPanelWidth + this.layoutSizes.BorderWidth;
+					this.MaximumSize = new Size(this.layoutSizes.MaxLeftPanelWidth + this.layoutSizes.BorderWidth, 5000);
 				}
 				else
 				{
-					this.MaximumSize = new Size(this.layoutSizes.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
-					this.MinimumSize = new Size(this.layoutSizes.DPGFMEBEGHANCAOPLGMMIGBHLPIGBHCHBEFK + this.layoutSizes.POEPJDBGJHJEJCEDLDAOEAGEDBOFKIANHHKL, this.layoutSizes.JMNKJHFFNFHKCFMFKPHHHCAHEEPDABOKBIIL + this.layoutSizes.MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK);
+					this.MaximumSize = new Size(this.layoutSizes.MaxLeftPanelWidth + this.layoutSizes.BorderWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
+					this.MinimumSize = new Size(this.layoutSizes.MaxLeftPanelWidth + this.layoutSizes.BorderWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
 				}
 			}
 			// This records the requested state even when nothing was changed. The visibility of
 			// the related control instead follows the actual panel flag.
 			this.rightPanelRequested = showRight;
-			this.btnFormHideRight.Visible = this.layoutSizes.EHDLOIKIECAIPINHHMOHDEHBMKAACINLANBO;
+			this.btnFormHideRight.Visible = this.layoutSizes.RightPanelShown;
 			CommonLogger.Debug("MainForm, ShowHideRightPanel(bool, bool): updateFormButtons() calling");
 			// The form buttons are refreshed after each call, including calls that changed
 			// nothing.
@@ -201,12 +201,12 @@ namespace SipPhone.VippieII.MainWindow
 		/// Invoke, which blocks until the UI thread finishes.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public void EAODFIAGPIHGEMDIOPPMKINELCALPAKJPCKG(object sender, int x, int y)
+		public void setNewCenter(object sender, int x, int y)
 		{
 			if (base.InvokeRequired)
 			{
 				CommonLogger.Debug("MainForm, setNewCenter(Object, int, int): self invoking");
-				base.Invoke(new Action<object, int, int>(this.EAODFIAGPIHGEMDIOPPMKINELCALPAKJPCKG), new object[]
+				base.Invoke(new Action<object, int, int>(this.setNewCenter), new object[]
 				{
 					sender,
 					x,
@@ -215,8 +215,8 @@ namespace SipPhone.VippieII.MainWindow
 				return;
 			}
 			CommonLogger.Debug("MainForm, setNewCenter(Object, int, int): starting");
-			this.layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.X = x;
-			this.layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.Y = y;
+			this.layoutSizes.WindowCenter.X = x;
+			this.layoutSizes.WindowCenter.Y = y;
 			// When the form itself is the sender, the centre is only recorded and the window is
 			// not moved. This avoids repositioning the window in response to its own move.
 			if (sender != this)
@@ -225,7 +225,7 @@ namespace SipPhone.VippieII.MainWindow
 				// instead of the form's Width. The top is clamped at 0 so the caption stays on
 				// screen. For example, with a centre of (800, 100) and a height of 600, the top is
 				// max(0, -200), which is 0.
-				base.Location = new Point(this.layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.X - this.layoutSizes.EPDFIDIGCGHCALKHDBOKPCKCLENDKJEIALCM() / 2, Math.Max(0, this.layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO.Y - base.Height / 2));
+				base.Location = new Point(this.layoutSizes.WindowCenter.X - this.layoutSizes.GetWindowWidth() / 2, Math.Max(0, this.layoutSizes.WindowCenter.Y - base.Height / 2));
 			}
 			CommonLogger.Debug("MainForm, setNewCenter(Object, int, int): finished");
 		}

@@ -337,7 +337,7 @@ namespace SipPhone.VippieII.MainWindow
         return;
       }
       // The phone is up: signing out or closing takes it down again.
-      loginState.JMDBOFEALNFPAAOJAEFEANLGJPCFCNCDLNIL = true;
+      loginState.IsPhoneInitialized = true;
     }
 
     #region IVippieIIGlobalAccess
@@ -518,7 +518,7 @@ namespace SipPhone.VippieII.MainWindow
     public void vgaUpdatePopupsVisibility()
     {
       UpdatePopupsVisibility();
-      popUpFormsManager.UpdateVisibility();
+      popUpFormsManager.repositionRestart();
     }
 
     // ------------------------------------------------------

@@ -53,7 +53,7 @@ namespace SipPhone.VippieII.MainWindow
             trackedWindowState = WindowState;
             // The window, and the login form over it, open in the middle of the screen.
             Rectangle screen = Screen.PrimaryScreen.WorkingArea;
-            layoutSizes.PIMEKGMLEDHNPNHDMLGJMFGHNHDAPHNMODAO = new Point(screen.Left + screen.Width / 2, screen.Top + screen.Height / 2);
+            layoutSizes.WindowCenter = new Point(screen.Left + screen.Width / 2, screen.Top + screen.Height / 2);
             layoutSizes.BorderWidth = Width - ClientSize.Width;
             ShowHideRightPanel(false, false);
             updateCaptionLayout();
@@ -228,7 +228,7 @@ namespace SipPhone.VippieII.MainWindow
 
         private void MainForm_Shown(bool focused)
         {
-            popUpFormsManager.UpdateVisibility();
+            popUpFormsManager.repositionRestart();
             if (focused)
                 updateChatCounters();
         }
@@ -237,7 +237,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             isClosing = true;
             AppState.RestartPending = forUpdate;
-            loginState.AIOOEMHJKIGPACPOLOOOJIDLEOOFGKDKFLDO = true;
+            loginState.IsExiting = true;
         }
 
         private void closeForUpdate()

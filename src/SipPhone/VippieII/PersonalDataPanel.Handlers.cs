@@ -177,7 +177,7 @@ namespace SipPhone.VippieII
             mainForm.vgaHideGlobalConfirmation();
         }
 
-        public void resAvatarDelete(WebApi.AvatarDeleteResult result)
+        public void resAvatarDelete(WebApi.AvatarDeleteRequest result)
         {
 
             avatarDeletePending = false;
@@ -307,7 +307,7 @@ namespace SipPhone.VippieII
         #endregion
 
         #region avatar methods
-        private void PanelPersonalData_Resize(object sender, EventArgs e)
+        private void PersonalDataPanel_Resize(object sender, EventArgs e)
         {
             // Centres the error label. For example, a 300-wide panel and a 200-wide label give
             // Left = 50. On a 150-wide panel Left = -25, and the width is cut to 175 so the label
@@ -385,11 +385,11 @@ namespace SipPhone.VippieII
         {
             // The date of birth cannot be later than today. The calendar opens in the year-group
             // view so distant years are quick to reach.
-            dateEditDOB.Properties.MaxValue = DateTime.Today;
+            birthDateEdit.Properties.MaxValue = DateTime.Today;
             
-            if (((DevExpress.Utils.Win.IPopupControl)dateEditDOB).PopupWindow is DevExpress.XtraEditors.Popup.PopupDateEditForm)
+            if (((DevExpress.Utils.Win.IPopupControl)birthDateEdit).PopupWindow is DevExpress.XtraEditors.Popup.PopupDateEditForm)
             {
-                DevExpress.XtraEditors.Popup.PopupDateEditForm fc = ((DevExpress.Utils.Win.IPopupControl)dateEditDOB).PopupWindow as DevExpress.XtraEditors.Popup.PopupDateEditForm;
+                DevExpress.XtraEditors.Popup.PopupDateEditForm fc = ((DevExpress.Utils.Win.IPopupControl)birthDateEdit).PopupWindow as DevExpress.XtraEditors.Popup.PopupDateEditForm;
                 fc.Calendar.View = DevExpress.XtraEditors.Controls.DateEditCalendarViewType.YearsGroupInfo;
             }
         }
