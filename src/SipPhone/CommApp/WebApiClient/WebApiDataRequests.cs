@@ -158,27 +158,6 @@ namespace SipPhone.CommApp.WebApiClient
         }
     }
 
-    /// <summary>Downloads the avatar of a login; 404 when it has none.</summary>
-    public class WebApiDataAvatar : WebApiDataBaseString<WebApiDataAvatar>
-    {
-        private Bitmap image;
-
-        public WebApiDataAvatar(string login, string userName, string password, string id, int width, int height)
-            : base(login, userName, password, "avatar.ashx", new Dictionary<string, object> { { "id", id }, { "w", width }, { "h", height } })
-        {
-        }
-
-        public Bitmap getAvatarImage()
-        {
-            return image;
-        }
-
-        protected override int readResult(Stream answer)
-        {
-            return readBitmap(answer, out image);
-        }
-    }
-
     /// <summary>Reads the user's voicemail settings.</summary>
     public class WebApiDataVoicemail : WebApiDataBaseString<WebApiDataVoicemail>, WebApiDataGetVoicemail
     {

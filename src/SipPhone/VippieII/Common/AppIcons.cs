@@ -26,14 +26,6 @@ namespace SipPhone.VippieII.Common
         }
     }
 
-    internal static class AppIconProvider
-    {
-        public static Icon GetAppIcon()
-        {
-            return AppIcons.GetAppIcon();
-        }
-    }
-
     /// <summary>Calls missed since a time, for the badge on the program's icon.</summary>
     internal static class MissedCallCounter
     {

@@ -47,8 +47,8 @@ namespace SipPhone.VippieII.MainWindow
 			// The first argument is passed twice, as both of the first two parameters. The ids 0,
 			// 0 and the changeTime parameter go unused, so every call requests the avatar
 			// regardless of the time given.
-			WebApiDataContactAvatar avatarRequest = new WebApiDataContactAvatar(this.appCenter.getUsername(0), this.appCenter.getUsername(0), this.appCenter.getData(0), contactId, 0, 0);
-			avatarRequest.setResultHandlers(new Action<WebApiDataContactAvatar>(this.resAddContactAvatar), this, null, null);
+			WebApiDataAvatar avatarRequest = new WebApiDataAvatar(this.appCenter.getUsername(0), this.appCenter.getUsername(0), this.appCenter.getData(0), contactId, 0, 0);
+			avatarRequest.setResultHandlers(new Action<WebApiDataAvatar>(this.resAddContactAvatar), this, null, null);
 			webSynch.addRequest(avatarRequest);
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, getContactAvatar(String, DateTime): finished");
 		}
@@ -83,7 +83,7 @@ namespace SipPhone.VippieII.MainWindow
 			return "s1.sip-service.example";
 		}
 
-		public void resAddContactAvatar(WebApiDataContactAvatar webProgressData)
+		public void resAddContactAvatar(WebApiDataAvatar webProgressData)
 		{
 			SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resAddContactAvatar(WebProgressData): called");
 			// On a 200 with an image, the cached file is replaced and its path recorded. On a 404,

@@ -32,7 +32,7 @@ using EventArgsCountChanged = SipPhone.Common.Interfaces.EventArgsCountChanged;
 
 namespace SipPhone.VippieII.MainWindow
 {
-    internal partial class VippieMainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, AppShared.IMainFormView
+    internal partial class VippieMainForm : RibbonForm, IViewAccountBalance, IViewOtherNotifications, IViewContact, IViewConnectVideo, IViewPresence, IViewAppStatus, IViewCallState, IVippieIIGlobalAccess, IViewCloseAppNotify, IPlaceholder, IWindowCenterer, IViewHistory, IGlobalAccess, IViewChatMessage, SipPhone.VippieII.Common.IMainFormView
     {
         [System.Runtime.CompilerServices.MethodImpl(MethodImplOptions.NoInlining)]
         private void VippieMainForm_Resize(object sender, EventArgs e)

@@ -50,7 +50,7 @@ namespace SipPhone.VippieII.MainWindow
                 IViewHistory,
                 IGlobalAccess,
                 IViewChatMessage,
-                EngineInterfaces.IEngineHost
+                SipPhone.VippieII.Common.IMainFormView
     {
         #region BEGIN External initialized data      
 

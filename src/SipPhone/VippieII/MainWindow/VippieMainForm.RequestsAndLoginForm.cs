@@ -24,12 +24,7 @@ namespace SipPhone.VippieII.MainWindow
     using SipPhone.App;
     using SipPhone.App.Interfaces;
     using SipPhone.CommApp.WebApiClient;
-    using InputTextParser = SipPhone.VippieII.Common.NumberUtils;
-    using WebApiClientGetImageRequest = SipPhone.CommApp.WebApiClient.WebApiDataImageDownload;
-    using WebApiClientUpdatePasswordRequest = SipPhone.CommApp.WebApiClient.WebApiDataPassword;
-    using WebApiClientSendReportRequest = SipPhone.CommApp.WebApiClient.WebApiDataFeedback;
-    using WebApiClientSearchRequest = SipPhone.CommApp.WebApiClient.WebApiDataSearch;
-    using WebApiClientGetBalanceRequest = SipPhone.CommApp.WebApiClient.WebApiDataBalance;
+    using SipPhone.VippieII.Common;
 
     internal partial class VippieMainForm : DevExpress.XtraBars.Ribbon.RibbonForm, SipPhone.App.Interfaces.IViewAccountBalance, SipPhone.App.Interfaces.IViewOtherNotifications, SipPhone.App.Interfaces.IViewContact, SipPhone.App.Interfaces.IViewConnectVideo,
     SipPhone.App.Interfaces.IViewPresence, SipPhone.App.Interfaces.IViewAppStatus, SipPhone.App.Interfaces.IViewCallState, SipPhone.VippieII.Common.IVippieIIGlobalAccess, SipPhone.App.Interfaces.IViewCloseAppNotify, SipPhone.Common.Interfaces.IPlaceholder,
@@ -38,7 +33,7 @@ namespace SipPhone.VippieII.MainWindow
     {
         // this class represents the app managing main window
 
-        public void onImageDownloaded(WebApiClientGetImageRequest p_response)
+        public void onImageDownloaded(WebApiDataImageDownload p_response)
         {
             // The thumbnail path is only stored when the request returned 200 and the message
             // object is present; otherwise the chat item keeps its previous state.
@@ -57,7 +52,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             WebSynch rqst = new WebSynch();
             // The username is passed twice, once in each of the first two request arguments.
-            WebApiClientGetImageRequest request = new WebApiClientGetImageRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), p_MessageItem, p_MessageItem.AttID, p_name, false, p_X, p_Y);
+            WebApiDataImageDownload request = new WebApiDataImageDownload(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), p_MessageItem, p_MessageItem.AttID, p_name, false, p_X, p_Y);
             request.setResultHandlers(onImageDownloaded, this, null, null);
             rqst.addRequest(request);
         }
@@ -65,7 +60,7 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>
         /// Renew password in app config
         /// </summary>
-        protected void onPasswordUpdated(WebApiClientUpdatePasswordRequest p_response)
+        protected void onPasswordUpdated(WebApiDataPassword p_response)
         {
             // The stored password is only replaced on a 200 response, so a failed change keeps the
             // old password in the config and user database.
@@ -77,27 +72,27 @@ namespace SipPhone.VippieII.MainWindow
         }
 
 
-        public void changePassword(string p_newPassword, Action<WebApiClientUpdatePasswordRequest> outerDelegate, Control caller)
+        public void changePassword(string p_newPassword, Action<WebApiDataPassword> outerDelegate, Control caller)
         {
             WebSynch rqst = new WebSynch();
             // The currently stored password is sent along with the new one; it is read at request
             // time, before onPasswordUpdated can overwrite it.
-            WebApiClientUpdatePasswordRequest request = new WebApiClientUpdatePasswordRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), appCenter.userData.AppPassword, p_newPassword);
+            WebApiDataPassword request = new WebApiDataPassword(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), appCenter.userData.AppPassword, p_newPassword);
             request.setResultHandlers(onPasswordUpdated, this, outerDelegate, caller);
             rqst.addRequest(request);
         }
 
-        public void sendFeedback(string feedback, Action<WebApiClientSendReportRequest> outerDelegate, Control caller)
+        public void sendFeedback(string feedback, Action<WebApiDataFeedback> outerDelegate, Control caller)
         {
             WebSynch rqst = new WebSynch();
-            WebApiClientSendReportRequest request = new WebApiClientSendReportRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), feedback);
+            WebApiDataFeedback request = new WebApiDataFeedback(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), feedback);
             // There is no local result handler for feedback; only the caller's delegate is
             // notified.
             request.setResultHandlers(null, this, outerDelegate, caller);
             rqst.addRequest(request);
         }
 
-        public void searchContacts(string p_textfromUI, Action<WebApiClientSearchRequest> outerDelegate, Control caller)
+        public void searchContacts(string p_textfromUI, Action<WebApiDataSearch> outerDelegate, Control caller)
         {
             bool need_rqst = false;
             string searchType = "";
@@ -107,7 +102,7 @@ namespace SipPhone.VippieII.MainWindow
             p_textfromUI = p_textfromUI.Replace(" ", "");
             p_textfromUI = p_textfromUI.Replace("-", "");
 
-            p_textfromUI = InputTextParser.cleanNumber(p_textfromUI);
+            p_textfromUI = NumberUtils.cleanNumber(p_textfromUI);
 
             // A phone-number search needs at least 3 characters, all digits, not starting with 0;
             // e.g. "48123" qualifies, "012345" and "12" do not and fall through to the later
@@ -132,7 +127,7 @@ namespace SipPhone.VippieII.MainWindow
             }
 
             WebSynch rqst = new WebSynch();
-            WebApiClientSearchRequest request = new WebApiClientSearchRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), searchType, p_textfromUI);
+            WebApiDataSearch request = new WebApiDataSearch(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData(), searchType, p_textfromUI);
             // No local result handler and no view are passed here, so only the caller's delegate
             // sees the search result.
             request.setResultHandlers(null, null, outerDelegate, caller);
@@ -142,7 +137,7 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>
         /// Renew user balance
         /// </summary>
-        public void onBalanceReceived(WebApiClientGetBalanceRequest p_response)
+        public void onBalanceReceived(WebApiDataBalance p_response)
         {
             // The balance is only shown when the request returned 200 and carries a body; on any
             // other result the displayed balance is left unchanged.
@@ -162,7 +157,7 @@ namespace SipPhone.VippieII.MainWindow
         public void getBalance()
         {
             WebSynch rqst = new WebSynch();
-            WebApiClientGetBalanceRequest request = new WebApiClientGetBalanceRequest(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData());
+            WebApiDataBalance request = new WebApiDataBalance(appCenter.getUsername(), appCenter.getUsername(), appCenter.getData());
             request.setResultHandlers(onBalanceReceived, this);
             rqst.addRequest(request);
         }

@@ -69,7 +69,7 @@ namespace SipPhone.VippieII.MainWindow
 					}
 					this.splitterMain.Show();
 					this.pnlRight.Dock = DockStyle.Fill;
-					// The tutorial window height minus the MAHHJMIGBAJLFDDKMMNLNGIMBBLNEBBMKEEK
+					// The tutorial window height minus the BorderHeight
 					// offset is used here. The same offset is added back for the form limits
 					// below.
 					this.pnlLeft.MinimumSize = new Size(this.layoutSizes.MinLeftPanelWidth, this.layoutSizes.MinContentHeight - this.layoutSizes.BorderHeight);
@@ -80,7 +80,7 @@ namespace SipPhone.VippieII.MainWindow
 					{
 						// The minimum width is the left width plus both extras plus the minimum
 						// right width. The right panel can therefore never be squeezed below
-						// JFOKIKIINLIHKMADEJJCEIDHDICNADGODCLD.
+						// MinRightPanelWidth.
 						this.MinimumSize = new Size(this.layoutSizes.LeftPanelWidth + this.layoutSizes.BorderWidth + this.layoutSizes.MinRightPanelWidth + this.layoutSizes.SplitterWidth, this.layoutSizes.MinContentHeight + this.layoutSizes.BorderHeight);
 					}
 					else
@@ -221,7 +221,7 @@ namespace SipPhone.VippieII.MainWindow
 			// not moved. This avoids repositioning the window in response to its own move.
 			if (sender != this)
 			{
-				// The horizontal offset uses half of EPDFIDIGCGHCALKHDBOKPCKCLENDKJEIALCM()
+				// The horizontal offset uses half of GetWindowWidth()
 				// instead of the form's Width. The top is clamped at 0 so the caption stays on
 				// screen. For example, with a centre of (800, 100) and a height of 600, the top is
 				// max(0, -200), which is 0.

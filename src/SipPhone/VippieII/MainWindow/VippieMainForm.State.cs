@@ -19,8 +19,6 @@ using SelectContactsDisplay = SipPhone.Common.Contacts.ContactList.GroupsSubCont
 using HistoryDisplay = SipPhone.Common.History.AppHistoryListSubControl.HistoryListDisplay<SipPhone.Common.History.AppHistoryListSubControl.ViewModes, SipPhone.Common.History.HistoryItemDisplayBase, SipPhone.Common.History.AppHistoryListSubControl.HistoryTopButtons, SipPhone.Common.History.AppHistoryListSubControl.HistoryItemsDisplay>;
 using VoicemailDisplay = SipPhone.Common.History.AppHistoryListSubControl.VoicemailListDisplay<SipPhone.Common.History.AppHistoryListSubControl.VoicemailViewModes, SipPhone.Common.History.HistoryItemDisplayBase, SipPhone.Common.History.AppHistoryListSubControl.HistoryTopButtons, SipPhone.Common.History.AppHistoryListSubControl.HistoryItemsDisplay>;
 using ChatDisplay = SipPhone.Common.Chat.AppChatListSubControl.ChatListDisplay<SipPhone.Common.Chat.AppChatListSubControl.ViewModes, SipPhone.Common.Chat.MessageItemDisplayBase, SipPhone.Common.Chat.AppChatListSubControl.ChatTopButtons, SipPhone.Common.Chat.AppChatListSubControl.ChatItemsDisplay>;
-using LoginForm = SipPhone.VippieII.MainWindow.LoginForm;
-using SplashForm = SipPhone.VippieII.MainWindow.SplashForm;
 
 namespace SipPhone.VippieII.MainWindow
 {

@@ -100,7 +100,7 @@ namespace SipPhone.VippieII.MainWindow
             btnAppMenu.Text = Resources.AppMenuText().Replace("$APPLICATION_NAME_SHORT", SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT);
             lblAppInfo.Text = Resources.AppInfoText().Replace("$APPLICATION_NAME_SHORT", SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_SHORT);
             Text = SipPhone.VippieII.Properties.ConfigurationSettings.Default.APPLICATION_NAME_LONG;
-            Icon = AppIconProvider.GetAppIcon();
+            Icon = AppIcons.GetAppIcon();
 
             lblMenuContactsBin.ToolTip = Resources.CommonTooltipText();
             lblMenuContactsFavorites.ToolTip = Resources.SecondTooltipText();

@@ -353,7 +353,7 @@ namespace SipPhone.Common.Contacts.ContactList
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             private void searchContacts_Result(WebApiDataSearch request)
             {
-                CommonLogger.Debug("GroupsSubControl.AddContactSubControl, searchContacts_Result(WebApiClientSearchRequest): called, ResCode: " + request.ResCode);
+                CommonLogger.Debug("GroupsSubControl.AddContactSubControl, searchContacts_Result(WebApiDataSearch): called, ResCode: " + request.ResCode);
                 lstFound.Items.Clear();
                 found = request.ResCode == 200 && request.getContacts() != null ? request.getContacts() : new List<CTcontact>();
                 foreach (CTcontact contact in found)

@@ -4,13 +4,13 @@ using System.IO;
 
 namespace SipPhone.CommApp.WebApiClient
 {
-    /// <summary>Downloads the avatar of a contact's login; 404 when it has none.</summary>
-    public class WebApiDataContactAvatar : WebApiDataBaseString<WebApiDataContactAvatar>
+    /// <summary>Downloads the avatar of a login; 404 when it has none.</summary>
+    public class WebApiDataAvatar : WebApiDataBaseString<WebApiDataAvatar>
     {
         private string id;
         private Bitmap image;
 
-        public WebApiDataContactAvatar(string login, string userName, string password, string id, int width, int height)
+        public WebApiDataAvatar(string login, string userName, string password, string id, int width, int height)
             : base(login, userName, password, "avatar.ashx", new Dictionary<string, object> { { "id", id }, { "w", width }, { "h", height } })
         {
             this.id = id;
