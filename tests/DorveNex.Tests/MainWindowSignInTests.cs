@@ -143,7 +143,7 @@ namespace DorveNex.Tests
                 }
                 login.Invoke(new Action(() => login.LoginCallback(user, password, false, false)));
 
-                LoginViewState state = (LoginViewState)typeof(VippieMainForm).GetProperty("loginState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form, null);
+                LoginViewState state = (LoginViewState)typeof(VippieMainForm).GetField("appState", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                 while (DateTime.Now < end && !(AppCenter.Instance.IsLoggedIn && form.Visible) && state.View != ELoginViews.elvLoginFailed)
                     Thread.Sleep(100);
                 return state;

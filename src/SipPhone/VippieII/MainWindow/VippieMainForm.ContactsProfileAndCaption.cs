@@ -391,7 +391,7 @@ namespace SipPhone.VippieII.MainWindow
                 return;
             }
             // This flag is set before closeForm, so it is already true when the close runs.
-            loginState.IsExiting = true;
+            appState.IsExiting = true;
             closeForm();
         }
         void emptyEventHandler(object sender, EventArgs e)

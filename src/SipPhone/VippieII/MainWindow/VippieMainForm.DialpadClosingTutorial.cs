@@ -181,12 +181,12 @@ namespace SipPhone.VippieII.MainWindow
         {
             // This flag is raised before any shutdown work and lowered again only after the engine
             // has been disposed. If the close is cancelled below, it stays raised.
-            loginState.IsFormClosing = true;
+            appState.IsFormClosing = true;
             CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): called");
             // Going offline is done only while the phone is still marked as initialised, and
             // before LogoutAndDestroyPhone. That call clears the same flag, so the order cannot be
             // swapped.
-            if (loginState.IsPhoneInitialized)
+            if (appState.IsPhoneInitialized)
             {
                 CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): appCe.setUserOffline() calling");
                 appCenter.setUserOffline(0);//Dispose phone first...
@@ -205,7 +205,7 @@ namespace SipPhone.VippieII.MainWindow
             {
                 CommonLogger.Debug("MainForm, VippieMainForm_FormClosing(object, FormClosingEventArgs): appCe.Dispose() calling");
                 appCenter.Dispose();
-                loginState.IsFormClosing = false;
+                appState.IsFormClosing = false;
             }
             else //We cant shut down, abort the close and leave
             {
@@ -223,7 +223,7 @@ namespace SipPhone.VippieII.MainWindow
             bool retVal = true;
             // When the phone is not marked as initialised, nothing is torn down and true is
             // returned. A second call after a successful one is therefore harmless.
-            if (loginState.IsPhoneInitialized)
+            if (appState.IsPhoneInitialized)
             {
                 // While video is busy, teardown is refused. The form is hidden instead, so the
                 // in-call window can finish its own cleanup first.
@@ -240,7 +240,7 @@ namespace SipPhone.VippieII.MainWindow
                     // only after both steps, so a later call will not repeat them.
                     appCenter.RemoveAllAccounts();
                     appCenter.PhoneDeinitialize();
-                    loginState.IsPhoneInitialized = false;
+                    appState.IsPhoneInitialized = false;
                 }
             }
             CommonLogger.Debug("MainForm, LogoutAndDestroyPhone(): finished");

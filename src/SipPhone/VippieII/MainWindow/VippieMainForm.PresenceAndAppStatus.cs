@@ -442,13 +442,13 @@ namespace SipPhone.VippieII.MainWindow
 
                 case pjsip_status_code.PJSIP_SC_OK:
                     {
-                        if (loginState.IsLoggedIn)
+                        if (appState.IsLoggedIn)
                             break;
                         SetLoggedInView(true);
                         // Must come before the logout item line, which reads IsLoggedIn.
-                        loginState.IsLoggedIn = true;
-                        loginState.IsLoggingIn = false;
-                        toolStripMenuSignOut.Enabled = loginState.IsLoggedIn;
+                        appState.IsLoggedIn = true;
+                        appState.IsLoggingIn = false;
+                        toolStripMenuSignOut.Enabled = appState.IsLoggedIn;
                         UpdateLoginControls(true);
                         PostLogin();
 
@@ -463,19 +463,19 @@ namespace SipPhone.VippieII.MainWindow
                 case pjsip_status_code.PJSIP_SC_UNAUTHORIZED:
                 case pjsip_status_code.PJSIP_SC_SERVICE_UNAVAILABLE:
                     {
-                        if (loginState.IsLoggingIn)
+                        if (appState.IsLoggingIn)
                         {
-                            loginState.IsLoggingIn = false;
-                            loginState.IsLoginPending = false;
+                            appState.IsLoggingIn = false;
+                            appState.IsLoginPending = false;
 
-                            loginState.NetworkConditionState = LoginCnditionsStates.lcsNot;
-                            loginState.AccountConditionState = LoginCnditionsStates.lcsNot;
+                            appState.NetworkConditionState = LoginCnditionsStates.lcsNot;
+                            appState.AccountConditionState = LoginCnditionsStates.lcsNot;
 
-                            loginState.LoginConditionsChecked = false;
+                            appState.LoginConditionsChecked = false;
                         }
-                        if (loginState.IsLoggedIn && !loginState.IsLoggingOut)
+                        if (appState.IsLoggedIn && !appState.IsLoggingOut)
                         {
-                            loginState.IsReconnecting = true;
+                            appState.IsReconnecting = true;
                             Reconnect();
                         }
                         if (pnlTopMenuUser != null)
@@ -485,19 +485,19 @@ namespace SipPhone.VippieII.MainWindow
                 default:
                     {
                         CommonLogger.Debug("MainForm.IAppStatus, AppStatusAction(IAppAccInfo): LoginStatus unhandeled ");
-                        if (loginState.IsLoggingIn)
+                        if (appState.IsLoggingIn)
                         {
-                            loginState.IsLoggingIn = false;
-                            loginState.IsLoginPending = false;
+                            appState.IsLoggingIn = false;
+                            appState.IsLoginPending = false;
 
-                            loginState.NetworkConditionState = LoginCnditionsStates.lcsNot;
-                            loginState.AccountConditionState = LoginCnditionsStates.lcsNot;
+                            appState.NetworkConditionState = LoginCnditionsStates.lcsNot;
+                            appState.AccountConditionState = LoginCnditionsStates.lcsNot;
 
-                            loginState.LoginConditionsChecked = false;
+                            appState.LoginConditionsChecked = false;
                         }
-                        if (loginState.IsLoggedIn && !loginState.IsLoggingOut)
+                        if (appState.IsLoggedIn && !appState.IsLoggingOut)
                         {
-                            loginState.IsReconnecting = true;
+                            appState.IsReconnecting = true;
                             Reconnect();
                         }
                         if (pnlTopMenuUser != null)
@@ -518,7 +518,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             CommonLogger.Debug("MainForm.IAppStatus, postLogin(): called");
             appCenter.setDtmfType(1);
-            loginState.PostLoginDone = true;
+            appState.PostLoginDone = true;
             List<IntStrData> codecs = appCenter.AppConf.GetAudioCodecs();
             // Audio priorities are Opus 128, PCMU 64, PCMA 32, names containing "729" 16, and
             // everything else 0. The match is by substring of the upper-cased name, and the first

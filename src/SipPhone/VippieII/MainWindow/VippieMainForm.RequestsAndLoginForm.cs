@@ -294,7 +294,7 @@ namespace SipPhone.VippieII.MainWindow
             // Application.Run blocks this thread until the splash form closes, so the method
             // returns only after the splash screen is gone and the field has been cleared.
             splashForm = new SipPhone.VippieII.MainWindow.SplashForm();
-            splashForm.setLoginConditions(loginState);
+            splashForm.setLoginConditions(appState);
             splashForm.ShowInTaskbar = false;
             splashForm.BringToFront();
             Application.Run(splashForm);
@@ -315,7 +315,7 @@ namespace SipPhone.VippieII.MainWindow
         DevExpress.Skins.SkinManager.Default.RegisterAssembly(typeof(ApplicationSkins).Assembly);
         DevExpress.LookAndFeel.UserLookAndFeel.Default.Assign(lookAndFeel);
 
-            _loginView.setLoginConditions(loginState);
+            _loginView.setLoginConditions(appState);
 
             // Callbacks are wired before Application.Run, because the login form can raise them as
             // soon as it is shown.
@@ -327,7 +327,7 @@ namespace SipPhone.VippieII.MainWindow
             _loginView.MovedCallback = new Action<object, int, int>(setNewCenter);
             _loginView.CancelLoginCallback = new Action(OnLoginCancelled);
 
-            loginState.IsLoginFormShown = true;
+            appState.IsLoginFormShown = true;
 
             SipPhone.Common.Logger.CommonLogger.Debug(String.Format("MainForm, ShowLoginForm: loginForm showing"), null);
             // Blocks until the login form closes; everything below runs only after that.
@@ -337,21 +337,21 @@ namespace SipPhone.VippieII.MainWindow
             // After the login form closes, these flags are set back to false and the login
             // condition state to lcsNot, so a later call starts from the same cleared state.
             _loginView = null;
-            loginState.Flag04=false;
-            loginState.Flag09=false;
-            loginState.Flag14=false;
-            loginState.Flag10=false;
-            loginState.IsLoginFormShown=false;
-            loginState.Flag08=false;
-            loginState.Flag03=false;
-            loginState.Flag11=false;
-            loginState.ConditionState1= SipPhone.VippieII.Common.LoginCnditionsStates.lcsNot ;
-            loginState.IsExiting =false;
-            loginState.Flag13 =false;
-            loginState.Flag12 =false;
-            loginState.Flag02 =false;
-            loginState.Flag16 =false;
-            loginState.Flag15 =false;
+            appState.Flag04=false;
+            appState.Flag09=false;
+            appState.Flag14=false;
+            appState.Flag10=false;
+            appState.IsLoginFormShown=false;
+            appState.Flag08=false;
+            appState.Flag03=false;
+            appState.Flag11=false;
+            appState.ConditionState1= SipPhone.VippieII.Common.LoginCnditionsStates.lcsNot ;
+            appState.IsExiting =false;
+            appState.Flag13 =false;
+            appState.Flag12 =false;
+            appState.Flag02 =false;
+            appState.Flag16 =false;
+            appState.Flag15 =false;
 
 
 

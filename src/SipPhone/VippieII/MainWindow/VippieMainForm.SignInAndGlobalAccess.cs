@@ -111,8 +111,8 @@ namespace SipPhone.VippieII.MainWindow
         || (response.GetAuthorize() == null))
       {
 
-        loginState.IsAuthorized = false;
-        loginState.AuthorizeState = LoginCnditionsStates.lcsError;
+        appState.IsAuthorized = false;
+        appState.AuthorizeState = LoginCnditionsStates.lcsError;
         if ((_loginView != null)) _loginView.StopLoginAnimation();
         if (_loginView != null) _loginView.ShowLoginError(response.ResCode);
       }
@@ -123,15 +123,15 @@ namespace SipPhone.VippieII.MainWindow
         // as code 406.
         if (String.IsNullOrEmpty(appCfg.l)) // Login name
         {
-          loginState.IsAuthorized = false;
-          loginState.AuthorizeState = LoginCnditionsStates.lcsError;
+          appState.IsAuthorized = false;
+          appState.AuthorizeState = LoginCnditionsStates.lcsError;
           if (_loginView != null) _loginView.StopLoginAnimation();
           if (_loginView != null) _loginView.ShowLoginError(406);
         }
         else
         {
-          loginState.IsAuthorized = true;
-          loginState.AuthorizeState = LoginCnditionsStates.lcsOK;
+          appState.IsAuthorized = true;
+          appState.AuthorizeState = LoginCnditionsStates.lcsOK;
           ProceedAfterAuthorize();
         }
       }
@@ -148,8 +148,8 @@ namespace SipPhone.VippieII.MainWindow
         || (response.GetAuthorize() == null))
       {
 
-        loginState.IsLoggedIn = false;
-        loginState.LoginState = LoginCnditionsStates.lcsError;
+        appState.IsLoggedIn = false;
+        appState.LoginState = LoginCnditionsStates.lcsError;
         if ((_loginView != null)) _loginView.StopLoginAnimation();
         if (_loginView != null) _loginView.ShowLoginError(response.ResCode);
       }
@@ -158,8 +158,8 @@ namespace SipPhone.VippieII.MainWindow
         CTauthorize appCfg = response.GetAuthorize();
         if (String.IsNullOrEmpty(appCfg.l)) // Login name
         {
-          loginState.IsLoggedIn = false;
-          loginState.LoginState = LoginCnditionsStates.lcsError;
+          appState.IsLoggedIn = false;
+          appState.LoginState = LoginCnditionsStates.lcsError;
           if (_loginView != null) _loginView.StopLoginAnimation();
           if (_loginView != null) _loginView.ShowLoginError(406);
         }
@@ -284,7 +284,7 @@ namespace SipPhone.VippieII.MainWindow
 
 
 
-          loginState.LoginState = LoginCnditionsStates.lcsOK;
+          appState.LoginState = LoginCnditionsStates.lcsOK;
         }
       }
 
@@ -337,7 +337,7 @@ namespace SipPhone.VippieII.MainWindow
         return;
       }
       // The phone is up: signing out or closing takes it down again.
-      loginState.IsPhoneInitialized = true;
+      appState.IsPhoneInitialized = true;
     }
 
     #region IVippieIIGlobalAccess

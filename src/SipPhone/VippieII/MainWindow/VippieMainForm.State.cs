@@ -33,8 +33,7 @@ namespace SipPhone.VippieII.MainWindow
         // The application core.
         private AppCenter appCenter;
 
-        // Sign-in: the conditions shared with the splash and login forms (part of the window's state), and those forms.
-        private LoginViewState loginState { get { return appState; } }
+        // Sign-in: the splash and login forms.
         private LoginForm _loginView;
         private SplashForm splashForm;
         private string _loginUsername;

@@ -72,7 +72,7 @@ namespace SipPhone.VippieII.MainWindow
             if (e.Mode != Microsoft.Win32.PowerModes.Resume)
                 return;
             CheckConnection();
-            if (loginState.IsLoggedIn && !loginState.IsLoggingOut)
+            if (appState.IsLoggedIn && !appState.IsLoggingOut)
                 Reconnect();
         }
 
@@ -89,7 +89,7 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>The user and password are accepted: the web API chain starts with the hello.</summary>
         private void ProceedAfterAuthorize()
         {
-            loginState.IsLoggingIn = true;
+            appState.IsLoggingIn = true;
             WebApiHello();
         }
 
@@ -97,7 +97,7 @@ namespace SipPhone.VippieII.MainWindow
         private void resAutorize(SipPhone.CommApp.WebApiClient.WebAuthorize response)
         {
             OnLoginAuthorizeResponse(response);
-            if (loginState.LoginState == LoginCnditionsStates.lcsOK)
+            if (appState.LoginState == LoginCnditionsStates.lcsOK)
                 StartLoginThread();
         }
 
@@ -173,9 +173,9 @@ namespace SipPhone.VippieII.MainWindow
         /// <summary>The user gave up a sign-in in progress: the accounts it registered are removed.</summary>
         private void OnLoginCancelled()
         {
-            loginState.IsLoggingIn = false;
-            loginState.IsLoginPending = false;
-            if (!loginState.IsLoggedIn)
+            appState.IsLoggingIn = false;
+            appState.IsLoginPending = false;
+            if (!appState.IsLoggedIn)
                 appCenter.RemoveAllAccounts();
         }
 
@@ -237,7 +237,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             isClosing = true;
             AppState.RestartPending = forUpdate;
-            loginState.IsExiting = true;
+            appState.IsExiting = true;
         }
 
         private void closeForUpdate()

@@ -304,7 +304,7 @@ namespace SipPhone.VippieII.MainWindow
                 {
                     // A 200 reply marks the settings condition OK even when the body yields no
                     // HData.
-                    loginState.okSettings = LoginCnditionsStates.lcsOK;
+                    appState.okSettings = LoginCnditionsStates.lcsOK;
                     HData jObj = response.getHdata();
                     if (jObj != null)
                     {
@@ -312,7 +312,7 @@ namespace SipPhone.VippieII.MainWindow
                         // error state. Either way the login form is told to re-read its data.
                         if (response.verCheck(jObj.mv) == true)
                         {
-                            loginState.updateRequestDone = true;
+                            appState.updateRequestDone = true;
                             if (_loginView != null)
                             {
                                 _loginView.getDataFromMainForm();
@@ -321,7 +321,7 @@ namespace SipPhone.VippieII.MainWindow
                         }
                         else
                         {
-                            loginState.updateErrorRequestDone = true;
+                            appState.updateErrorRequestDone = true;
                             if (_loginView != null)
                             {
                                 _loginView.getDataFromMainForm();
@@ -391,7 +391,7 @@ namespace SipPhone.VippieII.MainWindow
                 if (serversByType != null)
                 {
                     CommonLogger.Debug("MainForm.WebApi, resBalancing(WebProgressData): setting loginCond.Balancing to true");
-                    loginState.ballancingRequestDone = true;
+                    appState.ballancingRequestDone = true;
                     WebApiAutorize();
                 }
                 else

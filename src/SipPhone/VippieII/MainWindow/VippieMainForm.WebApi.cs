@@ -332,9 +332,9 @@ namespace SipPhone.VippieII.MainWindow {
 
 			appCenter.deleteUserFromList(0);
 
-			if (loginState.AllowMultiple && !loginState.IsLoadProfile)
+			if (appState.AllowMultiple && !appState.IsLoadProfile)
 			{
-				loginState.ShowOtherAccounts = true;
+				appState.ShowOtherAccounts = true;
 				removeAccounts();
 			}
 		}
