@@ -724,7 +724,7 @@ namespace SipPhone.App
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
         public void SetWelcomeRecDefNameTemplatePrefix(string name)
         {
-            welcomeVideoName = name;
+            welcomeRecNamePrefix = name;
         }
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -738,7 +738,7 @@ namespace SipPhone.App
                 // are tried, and at most 3 of them can be taken.
                 for (int i = 1; i < dict.Count + 2 ; i++)
                 {
-                    var candidateName = welcomeVideoName + i.ToString();
+                    var candidateName = welcomeRecNamePrefix + i.ToString();
                     if (!dict.ContainsKey(candidateName))
                         return candidateName;
                 }

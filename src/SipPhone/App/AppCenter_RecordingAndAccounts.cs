@@ -22,7 +22,7 @@ namespace SipPhone.App
 	{
 		private bool optionFlag2 = true;
 
-		private string welcomeVideoName = "WelcomeVideo";
+		private string welcomeRecNamePrefix = "WelcomeVideo";
 
 		private IntPtr mainWindowHandle = IntPtr.Zero;
 
