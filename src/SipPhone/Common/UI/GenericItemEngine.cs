@@ -367,10 +367,7 @@ namespace SipPhone.Common.UI
 			itemsMut.WaitOne();
 
 			// First we se if this item is in the directory.
-			if (currItem != null && items.ContainsKey(currItem.Id))
-			{
-            }
-            else if (currItem != null)
+			if (currItem != null && !items.ContainsKey(currItem.Id))
 			{
 				// If its new we add it to the dictionary
 				items.Add(currItem.Id, currItem);
