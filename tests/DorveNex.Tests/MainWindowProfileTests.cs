@@ -37,7 +37,7 @@ namespace DorveNex.Tests
             Func<string> reopen = () =>
             {
                 MainWindowPanelTests.Click(MainWindowPanelTests.Find(MainWindowPanelTests.Find(form, "subContacts"), "itemMain"));
-                avatarShown = ((PictureBox)MainWindowPanelTests.Find(MainWindowPanelTests.Find(form, "pnlTopMenuUser"), "picAvatar")).Image != null;
+                avatarShown = StripShowsPicture(form);
                 MainWindowPanelTests.Click(MainWindowPanelTests.Find(MainWindowPanelTests.Find(form, "subMore"), "itemSub1"));
                 page = MainWindowPanelTests.Find(form, "pnlPersonalData");
                 return MainWindowPanelTests.Find(page, "cityEdit").Text;
@@ -47,10 +47,7 @@ namespace DorveNex.Tests
                 reopen();
                 MainWindowPanelTests.Click(MainWindowPanelTests.Find(page, "btnEditProfile"));
                 MainWindowPanelTests.Find(page, "cityEdit").Text = "Krakow";
-                string picture = Path.Combine(dataFolder, "face.png");
-                new Bitmap(8, 8).Save(picture);
-                ((OpenFileDialog)typeof(PersonalDataPanel).GetField("openFileAvatar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page)).FileName = picture;
-                typeof(PersonalDataPanel).GetMethod("openFileAvatar_FileOk", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { null, null });
+                ChoosePicture(page, dataFolder);
                 MainWindowPanelTests.Click(MainWindowPanelTests.Find(page, "saveButton"));
             }));
             string city = "";
@@ -67,6 +64,21 @@ namespace DorveNex.Tests
                 Thread.Sleep(100);
             WebAuthorize signIn = WebApiTests.Send(new WebAuthorize("device", "alice", "alice-pass"));
             return "city: " + city + (avatarShown ? "; avatar on the strip" : "; no avatar on the strip") + "; users: " + AppCenter.Instance.getDbUsersList().Count + "; sign-in: " + signIn.ResCode;
+        }
+
+        /// <summary>Chooses a new picture on the open profile page as its file dialog does.</summary>
+        internal static void ChoosePicture(Control page, string dataFolder)
+        {
+            string picture = Path.Combine(dataFolder, "face.png");
+            new Bitmap(8, 8).Save(picture);
+            ((OpenFileDialog)typeof(PersonalDataPanel).GetField("openFileAvatar", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(page)).FileName = picture;
+            typeof(PersonalDataPanel).GetMethod("openFileAvatar_FileOk", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(page, new object[] { null, null });
+        }
+
+        /// <summary>Whether the strip at the top of the window shows a picture; called on the window's thread.</summary>
+        internal static bool StripShowsPicture(VippieMainForm form)
+        {
+            return ((PictureBox)MainWindowPanelTests.Find(MainWindowPanelTests.Find(form, "pnlTopMenuUser"), "picAvatar")).Image != null;
         }
     }
 }

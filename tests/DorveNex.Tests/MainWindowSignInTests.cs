@@ -60,7 +60,7 @@ namespace DorveNex.Tests
         [Fact]
         public void TheWindowSignsInChatsFromTheKeypadAndSignsOut()
         {
-            Assert.Equal("signed in, shown, SIP 100100, authorized, relays: relay.example:3478 relays ruth, chat: 100100: hi | Me: hi  (Sent); signed out: login form, hidden", SignIn("alice-pass"));
+            Assert.Equal("signed in, shown, SIP 100100, authorized, relays: relay.example:3478 relays ruth, chat: 100100: hi | Me: hi  (Sent), picture saved: on the strip; signed out: login form, hidden; bob: no picture on the strip", SignIn("alice-pass"));
         }
 
         [Fact]
@@ -82,6 +82,7 @@ namespace DorveNex.Tests
                 string result = (AppCenter.Instance.IsLoggedIn ? "signed in" : "not signed in") + ", " + (visible ? "shown" : "hidden") + ", SIP " + AppCenter.Instance.getUsername(0);
                 result += (state.IsAuthorized ? ", authorized" : ", not authorized") + ", relays: " + Relays();
                 result += ", chat: " + ChatToOwnNumber(form);
+                result += ", picture saved: " + (SavePicture(form, dataFolder) ? "on the strip" : "not on the strip");
 
                 // Signing out hides the window and brings a new login form, which stays open.
                 form.DoLogout();
@@ -95,7 +96,39 @@ namespace DorveNex.Tests
                 Thread.Sleep(2000);
                 bool loginShown = next != null && next == LoginView.GetValue(form) && !next.IsDisposed && (bool)next.Invoke(new Func<bool>(() => next.Visible));
                 visible = (bool)form.Invoke(new Func<bool>(() => form.Visible));
-                return result + "; signed out: " + (loginShown ? "login form" : "no login form") + ", " + (visible ? "shown" : "hidden");
+                result += "; signed out: " + (loginShown ? "login form" : "no login form") + ", " + (visible ? "shown" : "hidden");
+
+                // The next account, which has no picture, shows none on the strip once its sign-in has run.
+                LogIn(form, "bob", "bob-pass", next);
+                Func<bool> picture = () => (bool)form.Invoke(new Func<bool>(() => StripShowsPicture(form)));
+                end = DateTime.Now.AddSeconds(10);
+                while (DateTime.Now < end && picture())
+                    Thread.Sleep(100);
+                return result + "; bob: " + (picture() ? "a picture on the strip" : "no picture on the strip");
+            }
+
+            /// <summary>
+            /// Chooses a picture on the profile page and saves it with OK, waits until it is the account's saved picture,
+            /// goes back to the contacts and tells whether the strip shows it.
+            /// </summary>
+            private static bool SavePicture(VippieMainForm form, string dataFolder)
+            {
+                form.Invoke(new Action(() =>
+                {
+                    MainWindowPanelTests.Click(MainWindowPanelTests.Find(MainWindowPanelTests.Find(form, "subMore"), "itemSub1"));
+                    Control page = MainWindowPanelTests.Find(form, "pnlPersonalData");
+                    MainWindowPanelTests.Click(MainWindowPanelTests.Find(page, "btnEditProfile"));
+                    ChoosePicture(page, dataFolder);
+                    MainWindowPanelTests.Click(MainWindowPanelTests.Find(page, "saveButton"));
+                }));
+                DateTime end = DateTime.Now.AddSeconds(15);
+                while (DateTime.Now < end && AppCenter.Instance.getUserThumb() == null)
+                    Thread.Sleep(100);
+                return (bool)form.Invoke(new Func<bool>(() =>
+                {
+                    MainWindowPanelTests.Click(MainWindowPanelTests.Find(MainWindowPanelTests.Find(form, "subContacts"), "itemMain"));
+                    return StripShowsPicture(form);
+                }));
             }
 
             /// <summary>The relays of the signed-in account, each as host:port realm user.</summary>

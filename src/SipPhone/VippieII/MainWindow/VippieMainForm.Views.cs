@@ -142,9 +142,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             pnlTopMenuUser.UpdateAccountStatus();
             pnlTopMenuUser.Comment = appCenter.AppConf.UserStatusLine;
-            Bitmap avatar = appCenter.getUserThumb();
-            if (avatar != null)
-                pnlTopMenuUser.setTempAvatar(avatar);
+            pnlTopMenuUser.setTempAvatar(appCenter.getUserThumb());
             pnlTopMenuUser.setAccountBalance(accountBalance);
             getBalance();
         }
