@@ -142,7 +142,7 @@ namespace SipPhone.VippieII.MainWindow
         {
             pnlTopMenuUser.UpdateAccountStatus();
             pnlTopMenuUser.Comment = appCenter.AppConf.UserStatusLine;
-            pnlTopMenuUser.setTempAvatar(appCenter.getUserThumb());
+            pnlTopMenuUser.setTempAvatar(null);
             pnlTopMenuUser.setAccountBalance(accountBalance);
             getBalance();
         }
