@@ -16,18 +16,10 @@ namespace SipPhone.VippieII.MainWindow
         {
             SipPhone.Common.Logger.CommonLogger.Debug("MainForm.WeApi, resDeleteContactWebApi(WebProgressData): called");
 
-            // Only status 200 or 428 deletes the contact from the SQLite store, and only then do
-            // the in-memory removals below run.
-            if (progressData.ResCode == 200 || progressData.ResCode == 428)
-            {
-                if (progressData.getLocalContact() != null)
-                {
-                    SipPhone.Common.Contacts.SQLite3Contacts.getInstance().deleteContact(progressData.getLocalContact());
-                }
-            }
-
+            // Only status 200 or 428 deletes the contact from the SQLite store and from the lists.
             if ((progressData.ResCode == 200 || progressData.ResCode == 428) && progressData.getLocalContact() != null)
             {
+                SipPhone.Common.Contacts.SQLite3Contacts.getInstance().deleteContact(progressData.getLocalContact());
                 contactsDisplay.itemRemove(progressData.getLocalContact());
                 selContactsDisplay.itemRemove(progressData.getLocalContact());
                 if (activeViewPage == SipPhone.VippieII.Common.EnumAppViewPage.eavpChatEdit ||
